@@ -1,0 +1,529 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using System.Web;
+using System.Threading;
+using Microsoft.Win32;
+using Microsoft.Win32.SafeHandles;
+using Microsoft.ApplicationBlocks.Updater;
+using System.Data;
+using System.Data.SqlClient;
+using System.Data.OleDb;
+using System.Data.Odbc;
+using AxValtaVio;
+using SKYPE4COMLib;
+using SpeechLib;
+using FenreNia;
+using NCTAudioFile3Lib;
+using NCTAudioDTMFSignals3Lib;
+using ValraVex;
+using AxSHDocVw;
+using Shell32;
+
+
+
+namespace BRALERIX
+{
+    internal partial class FormMainBRALERIX : Form
+    {
+
+        internal void SetUpPanels()
+        {
+            
+            // The progress form is created lazily, because HideAllWindows may already have created
+            // it.
+            if (ColorScheme == null) { ColorScheme = new StartupProgressForm(EnableLogging); }
+            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓀᓊᓝᓌᓑᒉᒼᓌᓛᓎᓎᓗᒗᒗᒗ"), 32);
+
+            Connector = new SpeechTranscriptForm(this);
+            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓀᓎᓊᓝᓑᓎᓛᒗᒗᒗ"), 33);
+
+            DialerPanelInstance = new WeatherDataProvider();
+            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓛᓊᓏᓏᓒᓌᒗᒗᒗ"), 34);
+
+            RecognitionState = new ArticleSummarizer();
+            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓞᓛᓛᓎᓗᓌᓢᒗᒗᒗ"), 35);
+
+            AudioRouterInstance = new CurrencyConverter();
+            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓒᓖᓎᒉᓘᓏᒉᒭᓊᓢᒗᒗᒗ"), 36);
+
+            CallState = new TimeZoneConverter();
+            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒱᓎᓕᓙᒗᒗᒗ"), 37);
+
+            HotkeyManagerInstance = new PathResolver();
+            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒗᒗᒗ"), 38);
+
+            LogWriter = new SpokenNumberParser();
+
+            // The tracer is created only when logging is on, so DebugTracerInstance may stay null.
+            if (IsLogEnabled)
+            {
+                
+                ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒭᓒᓌᓝᓒᓘᓗᓊᓛᓢᒗᒗᒗ"), 39);
+                DebugTracerInstance = new DebugTracer();
+            }
+
+            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒻᓎᓐᓎᓡᒗᒗᒗ"), 40);
+            AudioSettings = new ExcelReportProcessor();
+
+            // DialerState gets one of two implementations depending on HighAccuracy, and
+            // Initialize runs only when Active is set.
+            if (Active)
+            {
+                
+                ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒪᓝᓝᓊᓌᓑᓒᓗᓐᒉᓝᓘᒉᒸᓞᓝᓕᓘᓘᓔᒉᒗᒗᒗ"), 45);
+                if (HighAccuracy)
+                {
+                    DialerState = new ExtendedHotkeySet();
+                }
+                else
+                {
+                    DialerState = new OutlookSession();
+                }
+                DialerState.Initialize();
+            }
+
+
+            if (SipPhone != null) { SipPhone.LoadRecentNumbers(); }
+
+            // CallHistory always ends up holding exactly ten zero entries, whatever it held
+            // before.
+            CallHistory.Clear();
+            for (int Index = 0; Index < 10; Index++) { CallHistory.Add(0); }
+            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒰᓛᓊᓖᓖᓊᓛᒉᒫᓞᓒᓕᓍᓒᓗᓐᒉᒬᓕᓊᓜᓜᒗᒗᒗ"), 50);
+
+
+            if (HighAccuracy)
+            {
+                ContactList = new DefaultGrammarBuilder();
+            }
+            else
+            {
+                ContactList = new SpeechGrammarBuilder();
+            }
+            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓒᓖᓎᓛᓜᒗᒗᒗ"), 52);
+
+
+            // Each timer is created only if it is missing, so calling this method again does not
+            // attach a second Tick handler.
+            if (BlinkTimer == null)
+            {
+                BlinkTimer = new System.Windows.Forms.Timer();
+                BlinkTimer.Interval = 1000;
+                BlinkTimer.Tick += new EventHandler(OnBlinkTimerTick);
+            }
+
+            if (RetryTimer == null)
+            {
+                RetryTimer = new System.Windows.Forms.Timer();
+                RetryTimer.Interval = 1000;
+                RetryTimer.Tick += new EventHandler(OnRetryTimerTick);
+            }
+
+
+            if (PollTimer2 == null)
+            {
+                PollTimer2 = new System.Windows.Forms.Timer();
+                // This poll timer ticks ten times as often as the blink and retry timers (100 ms
+                // against 1000 ms).
+                PollTimer2.Interval = 100;
+                PollTimer2.Tick += new EventHandler(OnPollTimer2Tick);
+            }
+
+
+
+            ActionBarInstance.VisibleChanged += new System.EventHandler(OnTrayHover);
+
+        }
+
+        internal void RunStartup()
+        {
+            
+            // Both flags are set before the steps run; IsInitializing is cleared only on normal
+            // return, so an exception leaves it set.
+            IsBusy = true;
+            IsInitializing = true;
+            StopTimer();
+            RefreshGuiFields(true);
+            ReadControlFile();
+            CleanUpMemory();
+            StartApplication();
+            IsInitializing = false;
+        }
+
+        internal void HideAllWindows()
+        {
+            this.Hide();
+            MainMenuItem.Checked = false;
+            if (SipPhone != null)
+            {
+                SipPhone.Hide();
+                MenuAutoAnswerItem.Checked = false;
+            }
+            
+            if (Connector != null)
+            {
+                Connector.Hide();
+                ControlMenuItem.Checked = false;
+            }
+            if (ColorScheme == null) { ColorScheme = new StartupProgressForm(EnableLogging); }
+        }
+
+        internal void CleanUpMemory()
+        {
+            try
+            {
+                if (!DisplayOnly && CallSessionInstance != null)
+                {
+                    CallSessionInstance.ToggleContactsTab(true);
+                    CallSessionInstance = null;
+                }
+                // The call state is kept only when DisplayOnly and AutoReadAloud are both set.
+                if (!DisplayOnly || !AutoReadAloud)
+                {
+                    ActiveCallStateInstance = null;
+                }
+
+                if (!IsAutoAnswer)
+                {
+                    PhoneDevice = null;
+                }
+
+                if (!AdvancedMode)
+                {
+                    ContactSessionInstance = null;
+                }
+
+                // Without auto start, the SIP control is detached before the phone reference is
+                // dropped, and the status timer is disposed.
+                if (!IsAutoStart)
+                {
+                    ClosePhoneForm();
+                    if (SipPhone != null)
+                    {
+                        IsDeviceConnected = false;
+                        SipPhone.SipControl = null;
+                        SipPhone = null;
+                    }
+                    
+                    if (StatusTimer != null)
+                    {
+                        StatusTimer.Dispose();
+                        StatusTimer = null;
+                    }
+                }
+                
+                IsCollecting = false;
+                // A full collection runs after the references above are dropped so the released
+                // COM wrappers can be reclaimed.
+                GC.Collect();
+
+            }
+            catch (Exception ex)
+            {
+                Logger.Write(StringDecoder.DecodeText("ᒭᓒᓜᓙᓘᓜᓎᒾᓗᓞᓜᓎᓍᒹᓑᓘᓗᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            }
+        }
+
+        internal void StartReadyTimer()
+        {
+            if (PollTimer == null)
+            {
+                PollTimer = new System.Windows.Forms.Timer();
+                // A 1 ms interval makes the tick fire on the first message-loop pass after
+                // start-up.
+                PollTimer.Interval = 1;
+                PollTimer.Tick += new EventHandler(OnReadyTimerTick);
+                PollTimer.Start();
+            }
+        }
+
+        internal void OnReadyTimerTick(object sender, System.EventArgs ex)
+        {
+            if (ActionBarInstance.PreviousTrayChecked)
+            {
+                HideMainWindow(false);
+            }
+            // The timer is disposed after its first tick, so this handler runs only once;
+            // PollTimer keeps the disposed instance, so StartReadyTimer will not start it again.
+            PollTimer.Dispose();
+        }
+
+        internal void InitSpeechRecognition()
+        {
+            //Speech Recognition Inproc
+            try
+            {
+                PrimaryRecognizer = new SpInprocRecognizerClass();
+                Loader = new SpeechRecognitionSettings();
+                PrimaryRecoContext = (SpInProcRecoContext)PrimaryRecognizer.CreateRecoContext();
+                // The context starts disabled so no recognition events fire before grammars and
+                // the input device are set up; StartRecognition enables it later.
+                PrimaryRecoContext.State = SpeechRecoContextState.SRCS_Disabled;
+            }
+            catch (Exception ex)
+            {
+                Logger.Write(StringDecoder.DecodeText("ᒻᓎᓌᓘᓐᓗᓒᓣᓎᓛᒉᒲᓗᓒᓝᓒᓊᓕᓒᓣᓊᓝᓒᓘᓗᒉᒮᓛᓛᓘᓛᒉᓒᓗᒉᒰᓎᓝᒉᒻᓎᓌᓘᓐᓗᓒᓣᓎᓛᓜᒉᒦᒉ") + ex.ToString());
+                MessageBox.Show(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓙᓎᓎᓌᓑᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒉᓒᓜᒉᓗᓘᓝᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒗᒉᒉᒉᑳᒽᓑᓒᓜᒉᓖᓊᓢᒉᓋᓎᒉᓌᓊᓞᓜᓎᓍᒉᓋᓢᒉᓊᓗᒉᓒᓗᓌᓘᓖᓙᓕᓎᓝᓎᒉᓒᓗᓜᓝᓊᓕᓕᓊᓝᓒᓘᓗᒉᒉᒉᑳᓘᓏᒉᓝᓑᓎᒉᒼᓙᓎᓎᓌᓑᒉᒪᓍᓍᒖᒲᓗᒉᓏᓘᓛᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᒮᓡᓙᓕᓘᓛᓎᓛᒕᒉᓘᓛᒉᒉᒉᑳᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒸᓏᓏᓒᓌᓎᒉᒛᒙᒙᒜᒗᒉᑳᑳᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓙᓎᓎᓌᓑᒉᓖᓞᓜᓝᒉᓋᓎᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒉᓝᓘᒉᓛᓞᓗᒉᒹᒪᒵᒗᒉᒉᑳᓀᓎᒉᓊᓙᓘᓕᓘᓐᓒᓣᓎᒉᓏᓘᓛᒉᓝᓑᓒᓜᒉᓒᓗᓌᓘᓗᓟᓎᓗᓒᓎᓗᓌᓎᒗᑳ"), StringDecoder.DecodeText("ᒷᓘᒉᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓙᓎᓎᓌᓑᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗ"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                base.Dispose();
+            }
+            // This runs even when the try above failed and the form was disposed; in that case
+            // PrimaryRecoContext may still be null when it is passed on.
+            Loader.SetRecognizer(ref PrimaryRecoContext, ref PrimaryRecognizer);
+
+            SecondaryRecognizer = new SpInprocRecognizerClass();
+            KeypadModel = new RegistrySpeechSettings();
+            SecondaryRecoContext = (SpInProcRecoContext)SecondaryRecognizer.CreateRecoContext();
+            // The secondary recognizer gets its own context, also disabled, and is configured
+            // separately from the primary one.
+            SecondaryRecoContext.State = SpeechRecoContextState.SRCS_Disabled;
+            KeypadModel.SetRecognizer(ref SecondaryRecoContext, ref SecondaryRecognizer);
+
+
+            ////Speech Voice
+            PrimaryVoice = new SpVoiceClass();
+           
+        }
+
+        internal void InitVoices()
+        {
+            SecondaryVoice = new SpVoiceClass();
+            TertiaryVoice = new SpVoiceClass();
+            QuaternaryVoice = new SpVoiceClass();
+
+            ComboBox cmbVoiceVoice = CallPanel.TargetBox;
+            Dictation.PopulateTtsOutputs(PrimaryVoice, ref cmbVoiceVoice);
+            Dictation.FillSpeechChannels(ref PrimaryVoice, ref SecondaryVoice, ref TertiaryVoice, ref QuaternaryVoice, ref cmbVoiceVoice, true, true);
+            CallPanel.TargetBox = cmbVoiceVoice;
+
+            try
+            {
+                PrimaryVoice.EventInterests = SpeechVoiceEvents.SVEPrivate;
+                PrimaryVoice.Speak(StringDecoder.DecodeText("ᒸᓗᓎᒉᓖᓘᓖᓎᓗᓝᒗ"), Flags: SpeakFlagsDefault);
+            }
+            catch (Exception ex)
+            {
+                Logger.Write(StringDecoder.DecodeText("ᒿᓘᓒᓌᓎᒼᓎᓝᓞᓙᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+
+
+                // CreateSubKey opens the key if it already exists and creates it otherwise, so
+                // MyReg is non-null unless the call itself throws.
+                RegistryKey MyReg = Registry.CurrentUser.CreateSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"));
+
+                try
+                {
+                    // GetValue returns null when the value is absent, so ToString throws and
+                    // control drops to the inner catch, which shows the "cannot speak" warning
+                    // instead.
+                    string MensajeError = MyReg.GetValue(StringDecoder.DecodeText("ᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ")).ToString();
+                    // The stored value is cleared before the channels are refilled, so the next
+                    // fill does not pick the same stored device again.
+                    MyReg.SetValue(StringDecoder.DecodeText("ᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), StringDecoder.DecodeText(""));
+
+                    // Refilling the channels after the registry value is cleared lets the voices
+                    // pick another output; the combo box copy is written back because it is passed
+                    // by ref.
+                    Dictation.FillSpeechChannels(ref PrimaryVoice, ref SecondaryVoice, ref TertiaryVoice, ref QuaternaryVoice, ref cmbVoiceVoice, true, true);
+                    CallPanel.TargetBox = cmbVoiceVoice;
+
+                    PrimaryVoice.EventInterests = SpeechVoiceEvents.SVEPrivate;
+                    PrimaryVoice.Speak(StringDecoder.DecodeText("ᒮᓡᓌᓞᓜᓎᒉᓖᓎᒗᒉᒉᒭᓞᓎᒉᓝᓘᒉᓊᓗᒉᓊᓞᓍᓒᓘᒉᓍᓒᓏᓏᓒᓌᓞᓕᓝᓢᒕᒉᒲᒉᓗᓎᓎᓍᓎᓍᒉᓝᓘᒉᓜᓎᓕᓎᓌᓝᒉᓊᒉᓗᓎᓠᒉᓜᓙᓎᓊᓔᓎᓛᒗᒉᒉᒲᒉᓑᓘᓙᓎᒉᓝᓑᓊᓝᒐᓜᒉᓘᓔᓊᓢᒗᒉᒉᒸᓗᓎᒉᒶᓘᓖᓎᓗᓝᒗ"), Flags: SpeakFlagsAlternate);
+
+                    // The message joins the old value read above with the value read again after
+                    // the refill, so the user sees both the old and the new device.
+                    object[] MyMessage = new object[] { StringDecoder.DecodeText("ᒹᓎᓛᓑᓊᓙᓜᒉᓍᓞᓎᒉᓝᓘᒉᓊᒉᓖᓒᓜᓜᓒᓗᓐᒉᓘᓛᒉᓌᓘᓛᓛᓞᓙᓝᓎᓍᒉᓍᓛᓒᓟᓎᓛᒕᒉᒉᒉᒉᑳᒹᒪᒵᒉᓊᓞᓝᓘᓖᓊᓝᓒᓌᓊᓕᓕᓢᒉᓜᓎᓕᓎᓌᓝᓎᓍᒉᓊᒉᓗᓎᓠᒉᓊᓞᓍᓒᓘᒉᓘᓞᓝᓙᓞᓝᒉᓍᓎᓟᓒᓌᓎᒗᒉᒉᒉᑳᑳᒑᒉ"), MensajeError, StringDecoder.DecodeText("ᒉᒖᒖᒧᒉ"), MyReg.GetValue(StringDecoder.DecodeText("ᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ")), StringDecoder.DecodeText("ᒉᒒᒉᒉᒉᑳ") };
+                    MessageBox.Show(string.Concat(MyMessage), StringDecoder.DecodeText("ᒷᓎᓠᒉᒼᓙᓎᓊᓔᓎᓛᒉᒼᓎᓕᓎᓌᓝᓎᓍ"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+                catch (Exception ex2)
+                {
+                    Logger.Write(StringDecoder.DecodeText("ᒿᓘᓒᓌᓎᒻᓎᓝᓛᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex2.ToString());
+
+
+                    MessageBox.Show(StringDecoder.DecodeText("ᒹᒪᒵᒉᓌᓊᓗᓗᓘᓝᒉᓜᓙᓎᓊᓔᒉᓕᓘᓌᓊᓕᓕᓢᒊᑳᑳᒹᓎᓛᓑᓊᓙᓜᒉᓝᓑᓎᓛᓎᒉᓒᓜᒉᓗᓘᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒉᓜᓘᓞᓗᓍᒉᓌᓊᓛᓍᒕᒉᓘᓛᑳᓝᓑᓎᒉᓜᓎᓕᓎᓌᓝᓎᓍᒉᓟᓘᓒᓌᓎᒉᓖᓒᓐᓑᓝᒉᓗᓘᓝᒉᓋᓎᒉᓌᓘᓖᓙᓊᓝᓊᓋᓕᓎᒗᑳᑳᒹᓕᓎᓊᓜᓎᒉᓌᓑᓎᓌᓔᒉᒹᒪᒵᒉᒸᓙᓝᓒᓘᓗᓜᒉᒘᒉᒰᓎᓗᓎᓛᓊᓕᒉᒼᓎᓝᓝᓒᓗᓐᓜᒕᒉᓘᓛᑳᓝᓑᓎᒉᓀᓒᓗᓍᓘᓠᓜᒉᒼᓘᓞᓗᓍᓜᒉᓊᓗᓍᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒉᓌᓘᓗᓝᓛᓘᓕᒉᓙᓊᓗᓎᓕᒗᒉᒉᒉᒉᑳ"), StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓊᓗᓗᓘᓝᒉᒼᓙᓎᓊᓔ"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
+                finally
+                {
+                    if (MyReg != null)
+                    {
+                        MyReg.Close();
+                    }
+                }
+            }
+
+        }
+
+        internal void StartRecognition()
+        {
+            ComboBox cmbVoiceSR = CallPanel.ActionBox;
+            Dictation.PopulateSreInputs(PrimaryRecognizer, ref cmbVoiceSR);
+            ////Speech Recognition Inprocc
+            Dictation.ApplySreInput(ref SecondaryRecognizer, true);
+            Dictation.CheckSreInput(ref SecondaryRecognizer, 2);
+            // The secondary recognizer is put into the inactive state, purging queued audio, so
+            // only the primary recognizer listens after start-up.
+            SecondaryRecognizer.State = SpeechRecognizerState.SRSInactiveWithPurge;
+            Dictation.FillSpeechRecognitionRecognizer(ref PrimaryRecognizer, ref cmbVoiceSR, true, true);
+            CallPanel.ActionBox = cmbVoiceSR;
+
+            try
+            {
+                PrimaryRecoContext.State = SpeechRecoContextState.SRCS_Enabled;
+            }
+            catch (Exception ex)
+            {
+                Logger.Write(StringDecoder.DecodeText("ᒿᓘᓒᓌᓎᒮᓟᓎᓗᓝᒲᓗᓝᓎᓛᓎᓜᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            }
+            try
+            {
+                // Grammar states are set only after the context is enabled; if either grammar
+                // fails, the registry-driven retry below refills the recognizer input and tries
+                // again.
+                GrammarSlot01.State = SpeechGrammarState.SGSEnabled;
+                GrammarSlot30.State = SpeechGrammarState.SGSEnabled;
+            }
+            catch (Exception ex2)
+            {
+                Logger.Write(StringDecoder.DecodeText("ᒬᓑᓊᓗᓐᓎᒰᓛᓊᓖᓖᓊᓛᒼᓝᓊᓝᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex2.ToString());
+
+                RegistryKey MyReg = Registry.CurrentUser.CreateSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"));
+
+                try
+                {
+                    // The same missing-value rule applies here: with no stored input device,
+                    // ToString throws and the inner catch shows the "cannot hear" warning.
+                    string MensajeError = MyReg.GetValue(StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ")).ToString();
+                    MyReg.SetValue(StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), StringDecoder.DecodeText(""));
+
+                    Dictation.FillSpeechRecognitionRecognizer(ref PrimaryRecognizer, ref cmbVoiceSR, true, true);
+
+                    CallPanel.ActionBox = cmbVoiceSR;
+
+                    GrammarSlot01.State = SpeechGrammarState.SGSEnabled;
+                    GrammarSlot30.State = SpeechGrammarState.SGSEnabled;
+
+                    PrimaryVoice.EventInterests = SpeechVoiceEvents.SVEPrivate;
+                    PrimaryVoice.Speak(StringDecoder.DecodeText("ᒮᓡᓌᓞᓜᓎᒉᓖᓎᒗᒉᒉᒭᓞᓎᒉᓝᓘᒉᓊᓗᒉᓊᓞᓍᓒᓘᒉᓍᓒᓏᓏᓒᓌᓞᓕᓝᓢᒕᒉᒲᒉᓗᓎᓎᓍᓎᓍᒉᓝᓘᒉᓜᓎᓕᓎᓌᓝᒉᓊᒉᓗᓎᓠᒉᓖᓒᓌᓛᓘᓙᓑᓘᓗᓎᒗᒉᒉᒲᒉᓑᓘᓙᓎᒉᓝᓑᓊᓝᒐᓜᒉᓘᓔᓊᓢᒗ"), Flags: SpeakFlagsAlternate);
+
+                    object[] MyMessage = new object[] { StringDecoder.DecodeText("ᒹᓎᓛᓑᓊᓙᓜᒉᓍᓞᓎᒉᓝᓘᒉᓊᒉᓖᓒᓜᓜᓒᓗᓐᒉᓘᓛᒉᓌᓘᓛᓛᓞᓙᓝᓎᓍᒉᓍᓛᓒᓟᓎᓛᒕᒉᒉᒉᒉᑳᒹᒪᒵᒉᓊᓞᓝᓘᓖᓊᓝᓒᓌᓊᓕᓕᓢᒉᓜᓎᓕᓎᓌᓝᓎᓍᒉᓊᒉᓗᓎᓠᒉᓊᓞᓍᓒᓘᒉᓒᓗᓙᓞᓝᒉᓍᓎᓟᓒᓌᓎᒗᒉᒉᒉᑳᑳᒑᒉ"), MensajeError, StringDecoder.DecodeText("ᒉᒖᒖᒧᒉ"), MyReg.GetValue(StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ")), StringDecoder.DecodeText("ᒉᒒᒉᒉᒉᑳ") };
+                    MessageBox.Show(string.Concat(MyMessage), StringDecoder.DecodeText("ᒷᓎᓠᒉᒶᓒᓌᓛᓘᓙᓑᓘᓗᓎᒉᒼᓎᓕᓎᓌᓝᓎᓍ"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+                catch (Exception ex3)
+                {
+                    Logger.Write(StringDecoder.DecodeText("ᒰᓛᓊᓖᓖᓊᓛᒻᓎᓝᓛᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex3.ToString());
+                    MessageBox.Show(StringDecoder.DecodeText("ᒹᒪᒵᒉᓌᓊᓗᓗᓘᓝᒉᓑᓎᓊᓛᒉᓕᓘᓌᓊᓕᓕᓢᒊᑳᑳᒹᓎᓛᓑᓊᓙᓜᒉᓝᓑᓎᓛᓎᒉᓒᓜᒉᓗᓘᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒉᓜᓘᓞᓗᓍᒉᓌᓊᓛᓍᒨᑳᑳᒹᓕᓎᓊᓜᓎᒉᓌᓑᓎᓌᓔᒉᒹᒪᒵᒉᒸᓙᓝᓒᓘᓗᓜᒉᒘᒉᒰᓎᓗᓎᓛᓊᓕᒉᒼᓎᓝᓝᓒᓗᓐᓜᒕᒉᓘᓛᑳᓝᓑᓎᒉᓀᓒᓗᓍᓘᓠᓜᒉᒼᓘᓞᓗᓍᓜᒉᓊᓗᓍᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒉᓌᓘᓗᓝᓛᓘᓕᒉᓙᓊᓗᓎᓕᒗᒉᒉᒉᒉᑳ"), StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓊᓗᓗᓘᓝᒉᒱᓎᓊᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
+                finally
+                {
+                    if (MyReg != null)
+                    {
+                        MyReg.Close();
+
+                    }
+
+                }
+            }
+            // Runs whatever the grammar retry did; a failed check only logs and speaks a hint and
+            // does not stop start-up.
+            if (!Dictation.CheckSreInput(ref PrimaryRecognizer, 1))
+            {
+                Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓑᓊᓗᓐᓒᓗᓐᒉᓝᓑᓎᒉᒼᒻᒮᒉᓊᓞᓍᓒᓘᒉᓏᓘᓛᓖᓊᓝᒗ"));
+
+                try
+                {
+                    PrimaryVoice.Speak(StringDecoder.DecodeText("ᒽᓑᓎᒉᓕᓘᓌᓊᓕᒉᓖᓒᓌᓛᓘᓙᓑᓘᓗᓎᒕᒉᓞᓜᓎᓍᒉᓋᓎᓏᓘᓛᓎᒕᒉᓖᓊᓢᒉᓑᓊᓟᓎᒉᓋᓎᓎᓗᒉᓛᓎᓖᓘᓟᓎᓍᒗᒉᒉᒬᓑᓎᓌᓔᒉᒸᓙᓝᓒᓘᓗᓜᒣᒉᒰᓎᓗᓎᓛᓊᓕᒉᒼᓎᓝᓝᓒᓗᓐᓜᒗ"), Flags: SpeakFlagsAlternate);
+
+                }
+                catch (Exception ex)
+                {
+                    Logger.Write(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᒪᓞᓍᓒᓘᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                }
+            }
+
+            Dictation.InitializeSynthesizer();
+
+
+            if (HighAccuracy && Active)
+            {
+                InitPhoneAudio();
+            }
+
+
+            try
+            {
+                // The volume is read only when the SIP phone exists; the same value is stored in
+                // both CurrentCallId and CurrentVolume.
+                if (SipPhone != null && PrimaryRecognizer != null)
+                {
+                    CurrentCallId = CurrentVolume = ((ISpeechAudio)PrimaryRecognizer.AudioInputStream).Volume;
+                }
+            }
+            catch (Exception ex)
+            {
+                // The exception message is matched against a fixed code. A match means the
+                // microphone mixer control is missing, and IsCallTransferring is cleared; any
+                // other failure is only logged.
+                if (ex.Message.IndexOf(StringDecoder.DecodeText("ᒙᓡᒡᒙᒙᒝᒞᒙᒙᒚ")) > 0)
+                {
+                    IsCallTransferring = false;
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒶᓒᓌᓛᓘᓙᓑᓘᓗᓎᒉᒶᓒᓡᓎᓛᒉᒶᓒᓜᓜᓒᓗᓐᒉᒓᒓᒓᒓ"));
+
+                }
+                else
+                {
+                    Logger.Write(StringDecoder.DecodeText("ᒰᓎᓝᒬᓞᓛᓛᓎᓗᓝᒿᓘᓕᓞᓖᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                }
+            }
+
+            SetListeningState(true, StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᒉᒪᓞᓍᓒᓘ"));
+        }
+
+        internal bool InitPhoneAudio()
+        {
+
+            // PendingItems is replaced with a new empty list on every call, even when the player
+            // is not created.
+            PendingItems = new ArrayList(0);
+            bool Result = false;
+
+            // The player is created only once, and only in high-accuracy mode; later calls leave
+            // the existing instance alone and return false.
+            if (HighAccuracy && CallRouter == null)
+            {
+                try
+                {
+                    CallRouter = new WavePlayer();
+                    CallRouter.FindOutputDevice(Dictation.GetTtsDeviceName());
+                }
+                catch (Exception ex)
+                {
+                    Logger.Write(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓀᓊᓟᓎᒹᓕᓊᓢᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                    DialogResult ResultOfMetroCanSay = MessageBox.Show(StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓒᓜᒉᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᒹᒪᒵᒐᓜᒉᓊᓞᓍᓒᓘᒉᓕᓒᓋᓛᓊᓛᓒᓎᓜᒗᑳᒹᒪᒵᒉᓠᓒᓕᓕᒉᓗᓘᓝᒉᓋᓎᒉᓊᓋᓕᓎᒉᓝᓘᒉᓙᓕᓊᓢᒉᓊᓞᓍᓒᓘᒉᓏᓒᓕᓎᓜᒗᒉᒉᒉᒉᑳᑳᒹᓕᓎᓊᓜᓎᒉᓛᓎᒖᓒᓗᓜᓝᓊᓕᓕᒉᒹᒪᒵᒗᒉᒉᓀᓎᒉᓊᓙᓘᓕᓘᓐᓒᓣᓎᒉᓏᓘᓛᒉᓝᓑᓒᓜᒉᓒᓗᓌᓘᓗᓟᓎᓗᓒᓎᓗᓌᓎᒗᒉᒉᒉ"), StringDecoder.DecodeText("ᒹᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᒪᓞᓍᓒᓘᒉᒵᓒᓋᓛᓊᓛᓒᓎᓜ"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
+                    // Cancel ends the application only when Active is set; otherwise start-up goes
+                    // on without the wave player.
+                    if (Active && ResultOfMetroCanSay == DialogResult.Cancel)
+                    {
+                        ShutdownApplication(false);
+                    }
+                }
+
+                // If construction failed, high-accuracy mode is switched off so later code does
+                // not expect a wave player.
+                if (CallRouter == null)
+                {
+                    HighAccuracy = false;
+                }
+                else
+                {
+                    Result = true;
+
+                    // The playback-ended handler is attached only once, because this branch runs
+                    // only while CallRouter was null.
+                    CallRouter.AddPlaybackEnded(new WavePlayer.PlaybackEndedHandler(OnPlaybackEnded));
+                }
+            }
+
+            return Result;
+
+        }
+    }
+}

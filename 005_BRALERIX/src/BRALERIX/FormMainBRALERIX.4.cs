@@ -1,0 +1,982 @@
+using Microsoft.Win32;
+using SpeechLib;
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace BRALERIX
+{
+	internal partial class FormMainBRALERIX : Form
+	{
+		internal void RefreshVoiceStatus(bool highlight)
+		{
+			// Nothing is done unless auto-start is on and the SIP phone and its control both
+			// exist.
+			if (!this.IsAutoStart  ||  this.SipPhone == null  ||  this.SipPhone.PhoneControl == null)
+			{
+				return;
+			}
+			this.SipPhone.SetBusy(true);
+			this.UpdateSipDisplay();
+			if (highlight)
+			{
+				this.CallerLabel.ForeColor = Color.Sienna;
+			}
+			this.SipPhone.SetStatus(StringLookup.DecodeText("ᒙ"));
+			this.SipPhone.SetHighlight(highlight);
+			this.FormatCallerLabel(ref this.CallerLabel);
+			this.SipPhone.AttachLabel(ref this.CallerLabel);
+			this.SipPhone.ShowVoiceInfo(this.Dictation.GetVoiceName(), this.Dictation.GetRate());
+		}
+
+		internal bool PrepareRecognizer()
+		{
+			if (this.DisplayOnly)
+			{
+				if (this.CallSessionInstance == null)
+				{
+					this.CallSessionInstance = new CallSession();
+				}
+				this.MenuAutoAnswerItem.Enabled = true;
+				// The status handlers are attached only once, guarded by IsPhonebookLoaded, so
+				// reconnecting does not subscribe them twice.
+				if (this.CallSessionInstance.TryConnect(ref this.KeypadModel, ref this.SecondaryRecognizer))
+				{
+					if (!this.IsPhonebookLoaded)
+					{
+						this.CallSessionInstance.GeneralStatusChanged += new CallSession.GeneralStatusHandler(this.SayMessage);
+						this.CallSessionInstance.CallStatusChanged += new CallSession.CallStatusHandler(this.ApplyPlaybackState);
+						this.IsPhonebookLoaded = true;
+					}
+					return true;
+				}
+			}
+			return false;
+		}
+
+		internal void InitializeTimers()
+		{
+			// The call state and announcement timer are created only once, in display-only mode.
+			// The export timer is created once in any mode.
+			if (this.DisplayOnly  &&  this.ActiveCallStateInstance == null)
+			{
+				this.ActiveCallStateInstance = new ActiveCallState();
+				this.ActiveCallStateInstance.Attach(ref this.Dictation);
+				this.ActiveCallStateInstance.SetActivityHandler(new ActiveCallState.ActivityHandler(this.HandleIdleTimeout));
+				this.AnnouncementTimer = new System.Windows.Forms.Timer();
+				this.AnnouncementTimer.Interval = 100;
+				this.AnnouncementTimer.Tick += this.OnRepeatTimerTick;
+			}
+			this.CallPanel.LoadToggleState();
+			this.CallPanel.LoadDetailText();
+			if (this.ExportTimer == null)
+			{
+				this.ExportTimer = new System.Windows.Forms.Timer();
+				this.ExportTimer.Interval = 3000;
+				this.ExportTimer.Tick += this.OnStopTimerTick;
+			}
+		}
+
+		internal void ApplyControlSettings(ref ComboBox comboBox, ref ListBox listBox, ref CheckedListBox commandList, bool resetItems, bool keepSelection)
+		{
+			if (this.AdvancedMode)
+			{
+				if (this.Active)
+				{
+					this.DialerState.Pause();
+				}
+				this.CallPanel.ErrorLabel.Hide();
+				this.ContactSessionInstance.LoadControls(ref comboBox, ref listBox, ref commandList, resetItems, keepSelection);
+				this.CallPanel.LoadTypeSelection();
+				// Resume is guarded against a null DialerState, while Pause above is not. Pause
+				// therefore assumes DialerState exists whenever Active is set.
+				if (this.Active && this.DialerState != null)
+				{
+					this.DialerState.Resume();
+				}
+				this.ContactSessionInstance.FillCommandList(ref commandList, this.Active, this.DisplayOnly);
+				// The grammars are built first and then committed in pairs. A failed commit is
+				// logged and does not stop the remaining commits.
+				this.ContactSessionInstance.BuildGrammars(ref this.GrammarSlot04, ref this.GrammarSlot05, ref this.ConfirmGrammar, 3600);
+				if (!this.TryCommitGrammar(ref this.GrammarSlot04, ref this.ControlGrammar))
+				{
+					ErrorLogger.Log(StringLookup.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓘᓗᓝᓊᓌᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+				}
+				if (!this.TryCommitGrammar(ref this.GrammarSlot05, ref this.DictationGrammar))
+				{
+					ErrorLogger.Log(StringLookup.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓊᓕᒖᓘᓞᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+				}
+				if (!this.TryCommitGrammar(ref this.ConfirmGrammar, ref this.GrammarSlot40))
+				{
+					ErrorLogger.Log(StringLookup.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓜᓎᓗᓍᒉᓖᓎᓜᓜᓊᓐᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+				}
+				if (this.Active && this.ContactsPanel != null)
+				{
+					this.ContactsPanel.SetItems(commandList.Items);
+				}
+				if (this.SipPhone != null)
+				{
+					this.SipPhone.CommandList.Items.Clear();
+					this.SipPhone.CommandList.Items.AddRange(this.CallPanel.ItemList2.Items);
+				}
+			}
+		}
+
+		internal void SaveSettingsToRegistry()
+		{
+			// The settings key is created if it does not exist. A null key skips the save and the
+			// status refresh.
+			RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(StringLookup.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"));
+			if (registryKey != null)
+			{
+				registryKey.SetValue(StringLookup.DecodeText("ᒷᓘᒻᓎᓜᓙᓘᓗᓜᓎᒽᓒᓖᓎᒸᓞᓝ"), this.CallPanel.TimeoutSeconds);
+				registryKey.SetValue(StringLookup.DecodeText("ᒾᓜᓎᓛᒷᓊᓖᓎ"), this.UserName);
+				registryKey.SetValue(StringLookup.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), this.DisplayName);
+				registryKey.SetValue(StringLookup.DecodeText("ᒵᓘᓌᓊᓕᓃᓒᓙᒬᓘᓍᓎ"), this.GreetingPrefix);
+				registryKey.SetValue(StringLookup.DecodeText("ᒾᓜᓎᒬᓊᓕᓕᓒᓗᒼᓎᓌᓞᓛᓒᓝᓢ"), this.IsCallActive);
+				registryKey.SetValue(StringLookup.DecodeText("ᒬᓊᓕᓕᓒᓗᒼᓎᓌᓞᓛᓒᓝᓢᒹᓑᓛᓊᓜᓎ"), AppResources.EncodeValue(this.DialedDigits, false));
+				registryKey.SetValue(StringLookup.DecodeText("ᒾᓜᓎᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢ"), this.IsLineInFocus);
+				registryKey.SetValue(StringLookup.DecodeText("ᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢᒹᓑᓛᓊᓜᓎ"), AppResources.EncodeValue(this.PendingCommand, false));
+				registryKey.SetValue(StringLookup.DecodeText("ᒽᓘᓞᓌᓑᒽᓘᓗᓎᒵᓘᓌᓔ"), this.IsLineHungUp);
+				// CallPanel is dereferenced unconditionally above, so this null check does not
+				// protect the earlier writes.
+				if (this.CallPanel != null)
+				{
+					registryKey.SetValue(StringLookup.DecodeText("ᒹᓎᓛᓜᓘᓗᓊᓕᓒᓣᓎᓍᒬᓕᓘᓜᓒᓗᓐ"), this.CallPanel.FilteredLines);
+				}
+				registryKey.Close();
+				this.ActionPanel.RefreshStatus();
+			}
+		}
+
+		internal void UpdateRecognitionText()
+		{
+			// The digit grammars are reloaded only when the trimmed preview text has changed. The
+			// settings are saved either way.
+			if (this.DialedDigits != this.CallPanel.PreviewText.Text.Trim())
+			{
+				this.DialedDigits = this.CallPanel.PreviewText.Text.Trim();
+				string pstrID = "";
+				string pstrUserID = "";
+				if (this.CallPanel.EnableCheck.Checked)
+				{
+					string text = this.CallPanel.SourceBox.Text;
+					// Each character of the source text is followed by a separator, so every
+					// character is treated as a separate token.
+					for (int i = 0; i < text.Length; i++)
+					{
+						pstrUserID = pstrUserID + text.Substring(i, 1) + StringLookup.DecodeText("ᒉ");
+					}
+				}
+				this.ContactList.LoadDigitGrammar(ref this.GrammarSlot22, this.DialedDigits, pstrUserID, ref pstrID);
+				this.ContactList.LoadDigitGrammar(ref this.GrammarSlot56, this.DialedDigits, pstrUserID, ref pstrID);
+			}
+			this.SaveSettingsToRegistry();
+		}
+
+		internal void RefreshFilterLists()
+		{
+			this.ContactList.LoadFilterGrammar(ref this.CommandGrammar, this.CallPanel.FilteredLines);
+			this.ContactList.LoadFilterGrammar(ref this.GrammarSlot60, this.CallPanel.FilteredLines);
+			this.SaveSettingsToRegistry();
+		}
+
+		internal void ApplyCommandSettings(bool readFilter)
+		{
+			// While busy, no name or wildcard grammars are rebuilt and nothing is saved.
+			if (this.IsBusy)
+			{
+				return;
+			}
+			this.DisplayName = this.CallPanel.NoteBox.Text.Trim();
+			string pstrID = "";
+			this.ContactList.LoadNameGrammars(ref this.GrammarSlot30, ref this.GrammarSlot07, this.DisplayName, ref pstrID);
+			this.ContactList.LoadNameGrammar(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
+			this.ContactList.LoadAliasGrammar(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
+			this.TryCommitGrammar(ref this.GrammarSlot30, ref this.GrammarSlot64);
+			this.TryCommitGrammar(ref this.GrammarSlot07, ref this.GrammarSlot41);
+			// With readFilter false, the stored IsLineInFocus and PendingCommand values are
+			// reused.
+			if (readFilter)
+			{
+				this.IsLineInFocus = this.CallPanel.WildcardCheck.Checked;
+				this.PendingCommand = this.CallPanel.FilterBox.Text.Trim();
+			}
+			pstrID = "";
+			this.ContactList.LoadWildcardGrammar(ref this.GrammarSlot02, ref pstrID, this.DisplayName, this.IsLineInFocus, this.PendingCommand);
+			this.TryCommitGrammar(ref this.GrammarSlot02, ref this.GrammarSlot36);
+			this.SaveSettingsToRegistry();
+		}
+
+		internal void SetVoiceState()
+		{
+			this.Dictation.SetVoiceMode(ref this.PrimaryVoice, 1);
+		}
+
+		internal void StartVoiceSession()
+		{
+			try
+			{
+				if (this.SipPhone != null)
+				{
+					this.SipPhone.Reset();
+				}
+				this.Dictation.InitializeVoices(ref this.SipPhone, ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice);
+				this.PrimaryVoice.Speak(StringLookup.DecodeText("ᒱᓒᒉ") + this.UserName + StringLookup.DecodeText("ᒗ"), this.SpeakFlagsAlternate);
+				this.Cursor = Cursors.Default;
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log(StringLookup.DecodeText("ᒯᓒᓗᓒᓜᓑᒬᓑᓊᓗᓐᓒᓗᓐᒼᓎᓕᓎᓌᓝᓎᓍᒿᓘᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+			}
+		}
+
+		internal void AppendLogEntries(ArrayList entries)
+		{
+			string pstrID = "";
+			this.ContactList.LoadListGrammar(ref this.GrammarSlot03, 11194703, ref pstrID, 3300, entries);
+			this.TryCommitGrammar(ref this.GrammarSlot03, ref this.GrammarSlot37);
+		}
+
+		internal void DisplayText(string typeName)
+		{
+			this.CallPanel.SelectTypeByName(typeName);
+		}
+
+		internal void ResetRecognitionState()
+		{
+			this.CallPanel.RemoveInvalidEntries();
+			this.CallPanel.SetEditState(false, true);
+			this.HistoryPanel.ShowItem(ComboBoxBinding.DefaultIndex);
+			this.HistoryPanel.ApplyItems();
+			this.ActionPanel.SetStatusText(StringLookup.DecodeText("ᒹᒪᒵᒉᓀᓎᓋ"));
+			this.SyncGrammarVoice();
+			this.CallPanel.BindGrid();
+		}
+
+		internal void ConfigureDefaultCommands(bool showAll)
+		{
+			try
+			{
+				this.CallPanel.LoadData();
+				this.CallPanel.RemoveInvalidEntries();
+				if (showAll)
+				{
+					this.CallPanel.SetEditState(false, true);
+					this.HistoryPanel.ShowItem(0);
+					this.HistoryPanel.ShowItem(1);
+					this.HistoryPanel.ShowItem(2);
+					this.HistoryPanel.ShowItem(3);
+					this.HistoryPanel.ShowItem(4);
+					this.HistoryPanel.ShowItem(5);
+					this.HistoryPanel.ShowItem(6);
+					this.HistoryPanel.ShowItem(7);
+					this.HistoryPanel.ShowItem(8);
+					this.HistoryPanel.ApplyItems();
+					this.SyncGrammarVoice();
+					this.CallPanel.BindGrid();
+				}
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log(StringLookup.DecodeText("ᒻᓎᓏᓛᓎᓜᓑᒹᓛᓎᓜᓎᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+			}
+		}
+
+		internal string NormalizeText(string text)
+		{
+			string[,] array = new string[4, 2];
+			array[0, 0] = StringLookup.DecodeText("ᒑᒗᒓᒨᒒᒉᒓᓅᒑᒑᓄᓇᒒᓆᒓᒨᒒᒉᒓᓅᒒᒉᒓᒑᒗᒓᒒᒓ");
+			array[0, 1] = StringLookup.DecodeText("ᒍᒚᒕᒉᒍᒛᒕᒉᒍᒜ");
+			array[1, 0] = StringLookup.DecodeText("ᒖ");
+			array[1, 1] = StringLookup.DecodeText("ᒉ");
+			array[2, 0] = StringLookup.DecodeText("ᒘ");
+			array[2, 1] = StringLookup.DecodeText("ᒉ");
+			array[3, 0] = StringLookup.DecodeText("ᒉᒔ");
+			array[3, 1] = StringLookup.DecodeText("ᒉ");
+			string[,] array2 = array;
+			try
+			{
+				// Array2.Length counts every cell of the 4x2 table, so dividing by 2 gives the
+				// number of pattern/replacement rows. The rows are applied in order, each one on
+				// the result of the row before.
+				for (int i = 0; i < array2.Length / 2; i++)
+				{
+					text = Regex.Replace(text, array2[i, 0], array2[i, 1]);
+				}
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log(StringLookup.DecodeText("ᒻᓎᓖᓘᓟᓎᒹᓊᓛᓎᓗᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+			}
+			// If a pattern throws, the text is still returned with the replacements made before
+			// the failure.
+			return text.Trim();
+		}
+
+		internal void HandleIdleTimeout(int streamNumber, object streamPosition)
+		{
+			if (this.StatusText())
+			{
+				return;
+			}
+			if (this.IsAnnouncementQueued && !this.IsNetworkAvailable)
+			{
+				return;
+			}
+			this.VolumeTimer.Stop();
+			// Only the first test checks RuleTypeBox and RuleActiveBox; by this point StatusText()
+			// has already returned false.
+			if ((this.CallPanel.RuleTypeBox.SelectedIndex == 0  &&  this.StatusText())  ||  (this.CallPanel.RuleActiveBox.SelectedIndex == 0  &&  this.StatusText()))
+			{
+				this.Connector.ShowWarning(StringLookup.DecodeText("ᒋᒪᓗᓢᒼᓘᓞᓗᓍᒋᒉᒲᓗᓝᓎᓛᓛᓞᓙᓝᑳ"));
+				this.QueueAction(30, true, StringLookup.DecodeText("ᒹᓑᓛᓊᓜᓎᒉᒼᓝᓊᓛᓝ"));
+			}
+		}
+
+		internal bool IsBusy2()
+		{
+			return (this.HighAccuracy  &&  this.CallRouter != null  &&  this.CallRouter.IsActive)  ||  (this.PrimaryVoice.Status.RunningState == SpeechRunState.SRSEIsSpeaking  &&  this.LastCommandHeard.Length > 100);
+		}
+
+		internal void OnTimeoutTick(object sender, EventArgs e)
+		{
+			if (this.IsRecognitionPaused)
+			{
+				return;
+			}
+			this.VolumeTimer.Stop();
+			this.Connector.ShowWarning(StringLookup.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓋᓊᓛᓐᓎᒉᓒᓗᒗᑳ"));
+			this.QueueAction(30, true, StringLookup.DecodeText("ᒫᓊᓛᓐᓎᒉᒲᓗ"));
+		}
+
+		internal int GetRuleConfidence(ISpeechPhraseRule rule)
+		{
+			int result = 0;
+			try
+			{
+				float engineConfidence = rule.EngineConfidence;
+				// Rounds the confidence to two decimals and scales it to a percentage, e.g. 0.8765
+				// becomes 0.88, which becomes 88. A failed read returns 0.
+				result = (int)(100.0 * Math.Round((double)engineConfidence, 2));
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log(StringLookup.DecodeText("ᒮᓗᓐᓒᓗᓎᒬᓘᓗᓏᓒᓍᓎᓗᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+			}
+			return result;
+		}
+
+		internal FormMainBRALERIX.RecognitionResult ParseRecoResult(ISpeechRecoResult recoResult)
+		{
+			FormMainBRALERIX.RecognitionResult result = default(FormMainBRALERIX.RecognitionResult);
+			result.Rule.Id = recoResult.PhraseInfo.Rule.Id;
+			result.Phrase.Text = recoResult.PhraseInfo.GetText(0, -1, true);
+			result.Phrase.RawText = recoResult.PhraseInfo.GetText(0, -1, false);
+			// A null Elements or Properties collection yields a Count of 0 and leaves Items null.
+			// Callers loop on Count, so they never touch Items in that case.
+			if (recoResult.PhraseInfo.Elements == null)
+			{
+				result.Elements.Count = 0;
+			}
+			else
+			{
+				result.Elements.Count = recoResult.PhraseInfo.Elements.Count;
+				result.Elements.Items = new ArrayList(0);
+				for (int i = 0; i < result.Elements.Count; i++)
+				{
+					FormMainBRALERIX.PhraseElement element = default(FormMainBRALERIX.PhraseElement);
+					element.Text = recoResult.PhraseInfo.Elements.Item(i).DisplayText;
+					result.Elements.Items.Add(element);
+				}
+			}
+			if (recoResult.PhraseInfo.Properties == null)
+			{
+				result.Properties.Count = 0;
+			}
+			else
+			{
+				result.Properties.Count = recoResult.PhraseInfo.Properties.Count;
+				// Items is allocated only when Count > 0, so with a zero count it stays null.
+				if (result.Properties.Count > 0)
+				{
+					result.Properties.Items = new ArrayList(0);
+					for (int j = 0; j < result.Properties.Count; j++)
+					{
+						FormMainBRALERIX.PhraseProperty property = default(FormMainBRALERIX.PhraseProperty);
+						property.Id = recoResult.PhraseInfo.Properties.Item(j).Id;
+						property.FirstElement = recoResult.PhraseInfo.Properties.Item(j).FirstElement;
+						property.ElementCount = recoResult.PhraseInfo.Properties.Item(j).NumberOfElements;
+						property.Name = recoResult.PhraseInfo.Properties.Item(j).Name;
+						property.Value = recoResult.PhraseInfo.Properties.Item(j).Value;
+						result.Properties.Items.Add(property);
+					}
+				}
+			}
+			return result;
+		}
+
+		internal string[] GetPropertyValues(FormMainBRALERIX.RecognitionResult result, ref int[] propertyIds)
+		{
+			int count = result.Properties.Count;
+			// Both output arrays are sized from the property count, so an empty result returns
+			// empty arrays. A null property value is replaced with a fixed text.
+			propertyIds = new int[count];
+			string[] array = new string[count];
+			this.ConfigPath = result.Phrase.Text.ToString();
+			try
+			{
+				for (int i = 0; i < count; i++)
+				{
+					FormMainBRALERIX.PhraseProperty property = (FormMainBRALERIX.PhraseProperty)result.Properties.Items[i];
+					propertyIds[i] = property.Id;
+					if (property.Value != null)
+					{
+						array[i] = property.Value.ToString();
+					}
+					else
+					{
+						array[i] = StringLookup.DecodeText("ᒙ");
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log(StringLookup.DecodeText("ᒻᓎᓌᓘᒻᓎᓜᓞᓕᓝᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				this.SpeakText(StringLookup.DecodeText("ᒼᓘᓛᓛᓢᒉ") + this.UserName + StringLookup.DecodeText("ᒕᒉᒲᒉᓌᓘᓞᓕᓍᒉᓗᓘᓝᒉᓏᓒᓐᓞᓛᓎᒉᓘᓞᓝᒉᓝᓑᓘᓜᓎᒉᓠᓘᓛᓍᓜᒗ"));
+			}
+			return array;
+		}
+
+		internal string[] GetElementTexts(FormMainBRALERIX.RecognitionResult result)
+		{
+			int count = result.Elements.Count;
+			string[] array = new string[count];
+			try
+			{
+				for (int i = 0; i < count; i++)
+				{
+					array[i] = ((FormMainBRALERIX.PhraseElement)result.Elements.Items[i]).Text;
+				}
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log(StringLookup.DecodeText("ᒻᓎᓌᓘᒻᓎᓜᓞᓕᓝᒮᓕᓎᓖᓎᓗᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				this.SpeakText(StringLookup.DecodeText("ᒼᓘᓛᓛᓢᒉ") + this.UserName + StringLookup.DecodeText("ᒕᒉᒲᒉᓌᓘᓞᓕᓍᓗᒐᓝᒉᓖᓊᓔᓎᒉᓝᓑᓊᓝᒉᓘᓞᓝᒗ"));
+			}
+			return array;
+		}
+
+		internal string GetPhraseText(FormMainBRALERIX.RecognitionResult result)
+		{
+			string text = "";
+			try
+			{
+				// When properties exist, the text comes only from the elements that the first
+				// property spans (FirstElement .. FirstElement+ElementCount-1). Otherwise the full
+				// phrase text is used.
+				if (result.Properties.Count > 0)
+				{
+					FormMainBRALERIX.PhraseProperty property = (FormMainBRALERIX.PhraseProperty)result.Properties.Items[0];
+					int num = property.FirstElement;
+					int count = property.ElementCount;
+					for (int i = 0; i < count; i++)
+					{
+						text = text + ((FormMainBRALERIX.PhraseElement)result.Elements.Items[num + i]).Text + StringLookup.DecodeText("ᒉ");
+					}
+					// An empty char array trims whitespace, which drops the separator added after
+					// the last element.
+					text = text.TrimEnd(new char[0]);
+				}
+				else
+				{
+					text = result.Phrase.Text;
+				}
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log(StringLookup.DecodeText("ᒰᓎᓝᒽᓑᓎᒻᓎᓌᓘᓛᓍᒼᓝᓛᓒᓗᓐᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+			}
+			return text;
+		}
+
+		internal void AdjustMicrophoneLevel(bool silent)
+		{
+			// Needs at least ten samples; only the entries at indices 8 and 9 are averaged, and
+			// with fewer than ten the history is left as it is.
+			if (this.CallHistory.Count > 9)
+			{
+				// Integer average of the last two samples, e.g. 60 and 44 give 52.
+				int num = ((int)this.CallHistory[8] + (int)this.CallHistory[9]) / 2;
+				// A level above 50 counts as too loud; a level below 25 counts as too quiet, but
+				// only while IsConferenceActive is false. A zero average changes nothing.
+				if (num > 50 || (num < 25 && num > 0 &&  !this.IsConferenceActive))
+				{
+					// The factor scales the level toward 40 when it is loud and toward 30 when it
+					// is quiet, e.g. 40/52 ≈ 0.77 and 30/20 = 1.5.
+					decimal factor = (num > 50) ? (new decimal(40) / num) : (new decimal(30) / num);
+					// Caps the boost at 1.5, so a very low level such as 10 (30/10 = 3) is still
+					// raised by no more than 1.5.
+					if (factor > new decimal(15, 0, 0, false, 1))
+					{
+						factor = new decimal(15, 0, 0, false, 1);
+					}
+					// A factor below 0.8 means the level is well above target; the warning and
+					// queued action are skipped when silent or when the current mode is locked.
+					if (!silent && factor < new decimal(8, 0, 0, false, 1) &&  !this.IsModeLocked(this.RecognitionMode))
+					{
+						this.Connector.ShowWarning(StringLookup.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓒᓗᓝᓎᓛᓛᓞᓙᓝᒗᑳ"));
+						this.QueueAction(31, true, StringLookup.DecodeText("ᒪᓞᓝᓘᒽᓞᓗᓎ"));
+					}
+					if (this.StatusText() && this.IsCallTransferring)
+					{
+						try
+						{
+							// A failed volume read is ignored, and the previous CurrentVolume is
+							// used in its place.
+							try
+							{
+								this.CurrentVolume = this.PrimaryRecognizer.AudioInputStream.Volume;
+							}
+							catch
+							{
+							}
+							if (this.CurrentVolume > 0)
+							{
+								// The scaled volume is clamped at 10000, and IsConferenceActive
+								// records whether the cap was hit. While it is set, later quiet
+								// readings are not boosted.
+								this.CurrentCallId = (int)((decimal)this.CurrentVolume * factor);
+								if (this.CurrentCallId < 10000)
+								{
+									this.IsConferenceActive = false;
+								}
+								else
+								{
+									this.CurrentCallId = 10000;
+									this.IsConferenceActive = true;
+								}
+							}
+						}
+						catch (Exception ex)
+						{
+							ErrorLogger.Log(StringLookup.DecodeText("ᒵᓘᓌᓊᓕᒉᒪᓞᓝᓘᒽᓞᓗᓎᒶᓒᓌᓛᓘᓙᓑᓘᓗᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+						}
+					}
+				}
+				// The history is refilled with ten zeros, so the next adjustment waits until both
+				// slots 8 and 9 hold new samples.
+				this.CallHistory.Clear();
+				for (int i = 0; i < 10; i++)
+				{
+					this.CallHistory.Add(0);
+				}
+			}
+		}
+
+		internal void SetListeningState(bool unmute, string pstrCause)
+		{
+			// Locks on the form so that mute and unmute changes from speech callbacks and UI
+			// events do not interleave.
+			lock (this)
+			{
+				// Unmuting is forced when unmute is true or when the app is currently muted.
+				// Otherwise it mutes only when StatusText() is true, and in every other case it
+				// only reports the state.
+				if (unmute || !this.IsAutoStart2)
+				{
+					this.StopTimer();
+					this.ButtonCancel.Image = this.OnlineIcon;
+					this.ButtonCancel.Update();
+					this.MenuSettings.Text = StringLookup.DecodeText("ᒾᓗᒖᒶᓞᓝᓎᒉᒹᒪᒵ");
+					this.IsAutoStart2 = true;
+					this.StartAutoTimer(1);
+					this.Text = StringLookup.DecodeText("ᒪᓍᓘᓗᓍᓘᒉᒖᒉᒹᓎᓛᓜᓘᓗᓊᓕᒉᒪᓞᓍᓒᓘᒉᒵᓒᓗᓔᒉᒑᒉᒓᒓᒓᒉᒶᒾᒽᒮᒭᒉᒓᒓᒓᒉᒒ");
+				}
+				else if (this.StatusText())
+				{
+					this.RestartTimer();
+					this.ButtonCancel.Image = this.OfflineIcon;
+					this.ButtonCancel.Update();
+					this.MenuSettings.Text = StringLookup.DecodeText("ᒶᓞᓝᓎᒉᒹᒪᒵ");
+					this.IsAutoStart2 = false;
+					this.EnableRecognition(1);
+					this.Text = StringLookup.DecodeText("ᒪᓍᓘᓗᓍᓘᒉᒖᒉᒹᓎᓛᓜᓘᓗᓊᓕᒉᒪᓞᓍᓒᓘᒉᒵᓒᓗᓔ");
+				}
+				this.Connector.UpdateState(this.StatusText(), this.CurrentCallId, this.IsAutoStart2);
+				ErrorLogger.Log(StringLookup.DecodeText("ᒶᓞᓝᓎᒉᒾᓗᒖᒶᓞᓝᓎᒉᓏᓛᓘᓖᒉ") + pstrCause + (unmute ? StringLookup.DecodeText("ᒉᒑᒯᓘᓛᓌᓎᒉᒶᓞᓝᓎᒒ") : ""));
+			}
+		}
+
+		internal void HandleStopRequest(bool stopVoices)
+		{
+			if (!this.HoldStatus)
+			{
+				if (this.IsAutoStart2)
+				{
+					this.SetListeningState(false, StringLookup.DecodeText("ᒽᓞᓛᓗᒉᒸᓗᒉᒮᓗᓐᓒᓗᓎ"));
+				}
+				else
+				{
+					this.EnableRecognition(1);
+				}
+			}
+			if (!this.IsCollecting)
+			{
+				if (stopVoices)
+				{
+					this.Dictation.StopVoices(ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice, false);
+				}
+			}
+			ErrorLogger.Log(StringLookup.DecodeText("ᒾᓗᒶᓞᓝᓎᒽᓞᓛᓗᒸᓗᒉᒵᓘᓌᓊᓕᒮᓗᓐᓒᓗᓎ"));
+		}
+
+		internal void ToggleIdleState()
+		{
+			if (this.StatusText())
+			{
+				this.StartAutoTimer(1);
+				return;
+			}
+			this.StartAutoTimer(2);
+		}
+
+		internal void WaitAndResume()
+		{
+			// The short pause gives the voice time to settle before recognition is re-enabled in
+			// the mode that matches StatusText().
+			Thread.Sleep(100);
+			if (this.StatusText())
+			{
+				this.EnableRecognition(1);
+				return;
+			}
+			this.EnableRecognition(2);
+		}
+
+		internal string BuildProsodyXml(string input)
+		{
+			// The rate and volume both come from the selected index. Index 0 gives a volume of
+			// 10^(62/21) rounded, ≈ 895, and a rate of 52-62 = -10. Each step down the list lowers
+			// the volume exponent by 1/21 and raises the rate by 1.
+			double num = 62.0 - (double)this.CallPanel.LanguageBox.SelectedIndex;
+			double num2 = Math.Round(Math.Pow(10.0, num / 21.0), 0);
+			string text = num2.ToString();
+			int num3 = (int)(52.0 - Convert.ToDouble(num));
+			string text2 = num3.ToString();
+			string text3 = input.Replace(StringLookup.DecodeText("ᔔᔐᔤ"), StringLookup.DecodeText("ᒥᓜᓒᓕᓎᓗᓌᓎᒉᓖᓜᓎᓌᒦᒋ") + text + StringLookup.DecodeText("ᒋᒘᒧ"));
+			text3 = Regex.Replace(text3, StringLookup.DecodeText("ᔔᓝᔤᒑᒗᓤᒝᒕᒚᒙᓦᒒᔔᓝᔤ"), StringLookup.DecodeText("ᒥᓌᓘᓗᓝᓎᓡᓝᒉᒲᒭᒉᒦᒉᒋᓝᓒᓖᓎᒋᒧᒍᒚᒥᒘᓌᓘᓗᓝᓎᓡᓝᒧ"));
+			text3 = Regex.Replace(text3, StringLookup.DecodeText("ᓄᔔᔤᓆ"), StringLookup.DecodeText("ᒉ"));
+			text3 = StringLookup.DecodeText("ᒥᓛᓊᓝᓎᒉᓜᓙᓎᓎᓍᒦᒋ") + text2 + StringLookup.DecodeText("ᒋᒧ") + text3 + StringLookup.DecodeText("ᒥᒘᓛᓊᓝᓎᒧ");
+			return text3;
+		}
+
+		internal void SpeakAndLog(string text)
+		{
+			try
+			{
+				if (text == "")
+				{
+					return;
+				}
+				this.TertiaryVoice.Speak(text, this.SpeakFlagsDefault);
+				this.RestartTimer();
+				this.Connector.AppendText(text);
+				this.WaitAndResume();
+				this.WaitForSpeechToFinish(true);
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log(StringLookup.DecodeText("ᒼᓙᓎᓊᓔᒺᓞᓎᓜᓝᓒᓘᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+			}
+		}
+
+		internal void SpeakRandomGreeting()
+		{
+			switch (this.Randomizer.Next(4))
+			{
+			case 0:
+				this.SpeakText(StringLookup.DecodeText("ᒷᓘᒉᓙᓛᓘᓋᓕᓎᓖᒉ") + this.UserName);
+				return;
+			case 1:
+				this.SpeakText(StringLookup.DecodeText("ᒶᓢᒉᓙᓕᓎᓊᓜᓞᓛᓎᒉ") + this.UserName);
+				return;
+			case 2:
+				this.SpeakText(StringLookup.DecodeText("ᒪᓗᓢᒉᓝᓒᓖᓎᒉ") + this.UserName);
+				return;
+			case 3:
+				this.SpeakText(StringLookup.DecodeText("ᓂᓘᓞᒐᓛᓎᒉᓠᓎᓕᓌᓘᓖᓎᒉ") + this.UserName);
+				return;
+			default:
+				return;
+			}
+		}
+
+		internal void SpeakText(string text)
+		{
+			lock (this)
+			{
+				if (text == "")
+				{
+					return;
+				}
+				try
+				{
+					this.ToggleIdleState();
+					this.TertiaryVoice.Speak(text, this.SpeakFlagsDefault);
+					int textLength = this.Connector.OutputBox.TextLength;
+					this.Connector.AppendText(text);
+				}
+				catch (Exception ex)
+				{
+					ErrorLogger.Log(StringLookup.DecodeText("ᒼᓙᓎᓊᓔᒬᓘᓖᓖᓎᓗᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+					if (!this.IsCollecting && this.StatusText())
+					{
+						this.WaitAndResume();
+					}
+				}
+			}
+		}
+
+		internal void ResumeVoice()
+		{
+			lock (this)
+			{
+				try
+				{
+					// Resumes a voice that has not finished and then speaks a short text through
+					// it. A failure is logged but not rethrown.
+					if (this.PrimaryVoice.Status.RunningState != SpeechRunState.SRSEDone)
+					{
+						this.PrimaryVoice.Resume();
+						this.PrimaryVoice.Speak(StringLookup.DecodeText("ᒉ"), this.SpeakFlagsAlternate);
+						ErrorLogger.Log(StringLookup.DecodeText("ᒹᓞᓛᓐᓒᓗᓐᒿᓘᓒᓌᓎ"));
+						Thread.Sleep(100);
+					}
+				}
+				catch (Exception ex)
+				{
+					ErrorLogger.Log(StringLookup.DecodeText("ᒹᓞᓛᓐᓎᒿᓘᓒᓌᓎᓀᓒᓝᓑᒷᓘᒮᓗᓍᒮᓟᓎᓗᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				}
+			}
+		}
+
+		internal void SayMessage(string message, bool keepSpeaking)
+		{
+			if (!keepSpeaking)
+			{
+				this.InterruptSpeech();
+			}
+			this.SpeakText(message);
+			this.UpdateIndicators(this.StatusText(), false, keepSpeaking, false);
+		}
+
+		internal void OnPromptFinished(int streamNumber, object streamPosition)
+		{
+			this.IsIdle = false;
+		}
+
+		internal void OnSpeechEnded(int streamNumber, object streamPosition)
+		{
+			if (this.IsAutoStart2  &&  !this.HoldStatus  &&  this.StatusText())
+			{
+				this.SetListeningState(false, StringLookup.DecodeText("ᒬᓘᓗᓖᓖᓎᓗᓝᒉᒮᓗᓍ"));
+			}
+			else if (this.StatusText())
+			{
+				this.WaitAndResume();
+			}
+			this.RestartTimer();
+		}
+
+		internal void WaitForSpeechToFinish(bool processEvents)
+		{
+			int num = 0;
+			Thread.Sleep(50);
+			// Polls every 50 ms for at most 200 rounds (about 10 s) while StatusText() holds.
+			// Events are pumped only when no call state exists or when it reports that it is not
+			// speaking.
+			while (this.StatusText()  &&  num < 200)
+			{
+				num++;
+				Thread.Sleep(50);
+				if (this.ActiveCallStateInstance != null)
+				{
+					if (!this.ActiveCallStateInstance.IsSpeaking())
+					{
+						if (processEvents)
+						{
+							Application.DoEvents();
+						}
+					}
+				}
+				else if (processEvents)
+				{
+					Application.DoEvents();
+				}
+			}
+		}
+
+		internal void ResetTimestamp()
+		{
+			this.RetryAttempt = 0;
+			this.LastActivityTime = DateTime.Now;
+		}
+
+		internal void ResetGrammars()
+		{
+			this.DisableGrammarSets();
+			this.DisableAllGrammars();
+		}
+
+		internal void DisableGrammarSets()
+		{
+			if (this.IsBusyIndicatorOn)
+			{
+				// The groups are disabled only when their flag says they were enabled, and each
+				// flag is cleared afterwards so the two stay in step.
+				foreach (ISpeechRecoGrammar ispeechRecoGrammar in this.GrammarGroup1)
+				{
+					ispeechRecoGrammar.State = SpeechGrammarState.SGSDisabled;
+				}
+				this.IsBusyIndicatorOn = false;
+			}
+			if (this.IsPromptPlaying)
+			{
+				foreach (ISpeechRecoGrammar ispeechRecoGrammar2 in this.GrammarGroup2)
+				{
+					ispeechRecoGrammar2.State = SpeechGrammarState.SGSDisabled;
+				}
+				this.IsPromptPlaying = false;
+			}
+		}
+
+		internal void DisableAllGrammars()
+		{
+			foreach (ISpeechRecoGrammar ispeechRecoGrammar in this.GrammarGroup3)
+			{
+				ispeechRecoGrammar.State = SpeechGrammarState.SGSDisabled;
+			}
+			foreach (ISpeechRecoGrammar ispeechRecoGrammar2 in this.GrammarGroup4)
+			{
+				ispeechRecoGrammar2.State = SpeechGrammarState.SGSDisabled;
+			}
+			this.ContactsPanel.SetGrammarFlags(false, true);
+		}
+
+		internal void EnableGrammars()
+		{
+			// Only one of groups 1 and 2 is enabled, chosen by StatusText(), and its flag is set
+			// so that DisableGrammarSets can turn it off later.
+			if (this.StatusText())
+			{
+				foreach (ISpeechRecoGrammar ispeechRecoGrammar in this.GrammarGroup1)
+				{
+					ispeechRecoGrammar.State = SpeechGrammarState.SGSEnabled;
+				}
+				this.IsBusyIndicatorOn = true;
+				return;
+			}
+			foreach (ISpeechRecoGrammar ispeechRecoGrammar2 in this.GrammarGroup2)
+			{
+				ispeechRecoGrammar2.State = SpeechGrammarState.SGSEnabled;
+			}
+			this.IsPromptPlaying = true;
+		}
+
+		internal bool TryActivateGrammar(ISpeechRecoGrammar grammar, bool resetAll, bool enableGroups)
+		{
+			// resetAll also disables groups 1 and 2 and clears their flags. Without it, only
+			// groups 3 and 4 are disabled. The target grammar is enabled last, so it stays on
+			// whatever the group settings are.
+			if (resetAll)
+			{
+				this.ResetGrammars();
+			}
+			else
+			{
+				this.DisableAllGrammars();
+			}
+			if (enableGroups)
+			{
+				this.EnableGrammars();
+			}
+			bool result;
+			try
+			{
+				grammar.State = SpeechGrammarState.SGSEnabled;
+				result = true;
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log(StringLookup.DecodeText("ᒼᓠᓒᓝᓌᓑᒰᓛᓊᓖᓖᓊᓛᒽᓘᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				result = false;
+			}
+			return result;
+		}
+
+		internal void ActivateGrammarForState(ISpeechRecoGrammar primaryGrammar, ISpeechRecoGrammar secondaryGrammar)
+		{
+			this.GrammarStage = 1;
+			bool flag = this.StatusText();
+			if (flag)
+			{
+				this.TryActivateGrammar(primaryGrammar, false, true);
+			}
+			else
+			{
+				this.TryActivateGrammar(secondaryGrammar, false, true);
+			}
+			this.ReportGrammarState(flag, 1);
+		}
+
+		internal void DeactivateGrammar(ISpeechRecoGrammar primaryGrammar, ISpeechRecoGrammar secondaryGrammar)
+		{
+			bool flag = this.StatusText();
+			if (flag)
+			{
+				this.TryActivateGrammar(primaryGrammar, true, false);
+			}
+			else
+			{
+				this.TryActivateGrammar(secondaryGrammar, true, false);
+			}
+			this.ReportGrammarState(flag, 2);
+		}
+
+		internal void ReleaseGrammar(ISpeechRecoGrammar primaryGrammar, ISpeechRecoGrammar secondaryGrammar)
+		{
+			bool flag = this.StatusText();
+			if (flag)
+			{
+				this.TryActivateGrammar(primaryGrammar, true, false);
+			}
+			else
+			{
+				this.TryActivateGrammar(secondaryGrammar, true, false);
+			}
+			this.ReportGrammarState(flag, 4);
+		}
+
+		internal void ApplyGrammarRules()
+		{
+			if (this.DebugMode)
+			{
+				this.Connector.ShowGrammarState(this.RecognitionMode, this.GrammarStage, this.LastRuleName);
+				if (this.StatusText())
+				{
+					CheckBox enableCheck = this.Loader.EnableCheck;
+					CheckedListBox[] ruleLists = this.Loader.RuleLists;
+					this.Connector.ShowRuleControls(enableCheck, ruleLists[0], ruleLists[1], ruleLists[2]);
+					return;
+				}
+				CheckBox enableCheck2 = this.KeypadModel.EnableCheck;
+				CheckedListBox[] ruleLists2 = this.KeypadModel.RuleLists;
+				this.Connector.ShowRuleControls(enableCheck2, ruleLists2[0], ruleLists2[1], ruleLists2[2]);
+			}
+		}
+	}
+}

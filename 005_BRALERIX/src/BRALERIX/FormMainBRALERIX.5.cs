@@ -1,0 +1,738 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using System.Text.RegularExpressions;
+using AxValtaVio;
+using SpeechLib;
+
+namespace BRALERIX
+{
+    internal partial class FormMainBRALERIX : Form
+    {
+        /// <summary>
+        /// Locks on the form so a concurrent stop cannot interleave with the counter reset. When
+        /// BlinkTimer is null, it returns without touching the flag or the counters.
+        /// </summary>
+        internal void StopTimer()
+        {
+            lock (this)
+            {
+                if (BlinkTimer == null)
+                {
+                    return;
+                }
+                BlinkTimer.Stop();
+
+                IsBlinkEnabled = false;
+                BlinkCount = 0;
+                MaxBlinkCount = 0;
+
+                if (DebugMode)
+                {
+                    // The label is updated only in DebugMode. Otherwise it keeps showing the last
+                    // count.
+                    Connector.BlinkCountLabel.Text = BlinkCount.ToString();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each Sync method follows the same pattern. It loads the slot that belongs to whichever
+        /// engine is active, then copies the compiled rules into the matching slot of the other
+        /// engine. The slots come in fixed pairs here: 49/15, 61/27, 67/33, 51/17, 55/21, 52/18,
+        /// 63/29, 50/16, 65/31, 46/12, 47/13, 53/19 and 62/28. Swapping a pair in one branch but
+        /// not the other would leave the engines out of step. A failed copy is only logged, and the
+        /// freshly loaded slot stays in place.
+        /// </summary>
+        internal void SyncGrammarPrimary()
+        {
+            string strHiddenChar = StringDecoder.DecodeText("");
+            if (this.IsPrimaryEngineActive())
+            {
+                ContactList.LoadPrimaryGrammar(ref GrammarSlot49, 6211980, ref strHiddenChar, 3400);
+                if (!this.TryCommitGrammar(ref GrammarSlot49, ref GrammarSlot15))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+            }
+            else
+            {
+                ContactList.LoadPrimaryGrammar(ref GrammarSlot15, 6211980, ref strHiddenChar, 3400);
+                if (!this.TryCommitGrammar(ref GrammarSlot15, ref GrammarSlot49))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+        }
+
+        internal void SyncGrammarSecondary()
+        {
+            // Both branches always reload the slot, but they copy it to the other engine only
+            // while IsCallRinging is true. Outside a ringing call the other engine keeps its
+            // previous rules.
+            if (this.IsPrimaryEngineActive())
+            {
+                ContactList.LoadGrammar(ref GrammarSlot61, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
+                if (IsCallRinging && !this.TryCommitGrammar(ref GrammarSlot61, ref GrammarSlot27))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓕᒉᓋᓊᓌᓔᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+            }
+            else
+            {
+                ContactList.LoadGrammar(ref GrammarSlot27, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
+                if (IsCallRinging && !this.TryCommitGrammar(ref GrammarSlot27, ref GrammarSlot61))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓕᒉᓋᓊᓌᓔᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+        }
+
+        internal void SyncGrammarDigits()
+        {
+            string strHiddenChar = StringDecoder.DecodeText("");
+            if (this.IsPrimaryEngineActive())
+            {
+                ContactList.LoadDigitsGrammar(ref GrammarSlot67, 47110328, ref strHiddenChar, 5270);
+                if (!this.TryCommitGrammar(ref GrammarSlot67, ref GrammarSlot33))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓛᓎᓌᓝᒉᓍᓒᓊᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+            }
+            else
+            {
+                ContactList.LoadDigitsGrammar(ref GrammarSlot33, 47110328, ref strHiddenChar, 5270);
+                if (!this.TryCommitGrammar(ref GrammarSlot33, ref GrammarSlot67))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓛᓎᓌᓝᒉᓍᓒᓊᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+        }
+
+        internal void SyncGrammarTimeout()
+        {
+            if (this.IsPrimaryEngineActive())
+            {
+                ContactList.LoadGrammar(ref GrammarSlot51, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
+                if (!this.TryCommitGrammar(ref GrammarSlot51, ref GrammarSlot17))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+            }
+            else
+            {
+                ContactList.LoadGrammar(ref GrammarSlot17, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
+                if (!this.TryCommitGrammar(ref GrammarSlot17, ref GrammarSlot51))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+        }
+
+        internal void SyncGrammarRecording()
+        {
+            string strHiddenChar = StringDecoder.DecodeText("");
+            if (this.IsPrimaryEngineActive())
+            {
+                ContactList.LoadRecordingGrammar(ref GrammarSlot55, 26061948, ref strHiddenChar, 2900);
+                if (!this.TryCommitGrammar(ref GrammarSlot55, ref GrammarSlot21))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓞᓛᓛᓎᓗᓌᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+            }
+            else
+            {
+                ContactList.LoadRecordingGrammar(ref GrammarSlot21, 26061948, ref strHiddenChar, 2900);
+                if (!this.TryCommitGrammar(ref GrammarSlot21, ref GrammarSlot55))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓞᓛᓛᓎᓗᓌᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+        }
+
+        internal void SyncGrammarPlayback()
+        {
+            string strHiddenChar = StringDecoder.DecodeText("");
+            if (this.IsPrimaryEngineActive())
+            {
+                ContactList.LoadPlaybackGrammar(ref GrammarSlot52, 26194806, ref strHiddenChar, 3100);
+                if (!this.TryCommitGrammar(ref GrammarSlot52, ref GrammarSlot18))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓌᓝᓒᓘᓗᓊᓛᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+            }
+            else
+            {
+                ContactList.LoadPlaybackGrammar(ref GrammarSlot18, 26194806, ref strHiddenChar, 3100);
+                if (!this.TryCommitGrammar(ref GrammarSlot18, ref GrammarSlot52))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓌᓝᓒᓘᓗᓊᓛᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+        }
+
+        internal void SyncGrammarNumbers()
+        {
+            string strHiddenChar = StringDecoder.DecodeText("");
+            if (this.IsPrimaryEngineActive())
+            {
+                ContactList.LoadGrammarById(ref GrammarSlot63, 44802361, ref strHiddenChar, 2100);
+                if (!this.TryCommitGrammar(ref GrammarSlot63, ref GrammarSlot29))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+            }
+            else
+            {
+                ContactList.LoadGrammarById(ref GrammarSlot29, 44802361, ref strHiddenChar, 2100);
+                if (!this.TryCommitGrammar(ref GrammarSlot29, ref GrammarSlot63))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+        }
+
+        internal void SyncGrammarHistory()
+        {
+            string strHiddenChar = StringDecoder.DecodeText("");
+            if (this.IsPrimaryEngineActive())
+            {
+                ContactList.LoadHistoryGrammar(ref GrammarSlot68, 1102352, ref strHiddenChar, 50);
+                if (!this.TryCommitGrammar(ref GrammarSlot68, ref GrammarSlot34))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒭᒽᒶᒯᒉᒬᓘᓖᓖᓊᓗᓍᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+            }
+            else
+            {
+                ContactList.LoadHistoryGrammar(ref GrammarSlot34, 1102352, ref strHiddenChar, 50);
+                if (!this.TryCommitGrammar(ref GrammarSlot34, ref GrammarSlot68))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒭᒽᒶᒯᒉᒬᓘᓖᓖᓊᓗᓍᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+        }
+
+        /// <summary>
+        /// Loads two grammars in turn. The second load passes IsSipLoggedIn, and it runs even when
+        /// copying the first grammar failed.
+        /// </summary>
+        internal void SyncGrammarCallBack()
+        {
+            string strHiddenChar = StringDecoder.DecodeText("");
+            if (this.IsPrimaryEngineActive())
+            {
+                ContactList.LoadCallBackGrammar(ref GrammarSlot50, 19800621, ref strHiddenChar, 3700);
+                if (!this.TryCommitGrammar(ref GrammarSlot50, ref GrammarSlot16))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒰᓎᓝᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                ContactList.LoadGrammarById(ref GrammarSlot65, 19800622, ref strHiddenChar, 3710, IsSipLoggedIn);
+                if (!this.TryCommitGrammar(ref GrammarSlot65, ref GrammarSlot31))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒱᓊᓗᓍᓕᓎᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+            }
+            else
+            {
+                ContactList.LoadCallBackGrammar(ref GrammarSlot16, 19800621, ref strHiddenChar, 3700);
+                if (!this.TryCommitGrammar(ref GrammarSlot16, ref GrammarSlot50))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒰᓎᓝᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                ContactList.LoadGrammarById(ref GrammarSlot31, 19800622, ref strHiddenChar, 3710, IsSipLoggedIn);
+                if (!this.TryCommitGrammar(ref GrammarSlot31, ref GrammarSlot65))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒱᓊᓗᓍᓕᓎᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+        }
+
+        /// <summary>
+        /// Runs the start and continue grammars as two independent load-and-copy steps. A failure
+        /// in the first does not skip the second.
+        /// </summary>
+        internal void SyncGrammarTransfer()
+        {
+            string strHiddenChar = StringDecoder.DecodeText("");
+            if (this.IsPrimaryEngineActive())
+            {
+                ContactList.LoadTransferStartGrammar(ref GrammarSlot46, 6211980, ref strHiddenChar, 3500);
+                if (!this.TryCommitGrammar(ref GrammarSlot46, ref GrammarSlot12))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒼᓝᓊᓛᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                ContactList.LoadTransferContinueGrammar(ref GrammarSlot47, 6211980, ref strHiddenChar, 4800);
+                if (!this.TryCommitGrammar(ref GrammarSlot47, ref GrammarSlot13))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒬᓘᓗᓝᓒᓗᓞᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+            else
+            {
+                ContactList.LoadTransferStartGrammar(ref GrammarSlot12, 6211980, ref strHiddenChar, 3500);
+                if (!this.TryCommitGrammar(ref GrammarSlot12, ref GrammarSlot46))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒼᓝᓊᓛᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                ContactList.LoadTransferContinueGrammar(ref GrammarSlot13, 6211980, ref strHiddenChar, 4800);
+                if (!this.TryCommitGrammar(ref GrammarSlot13, ref GrammarSlot47))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒬᓘᓗᓝᓒᓗᓞᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+        }
+
+        /// <summary>
+        /// Unlike the Sync methods, this loads CommandGrammar and GrammarSlot60 without copying
+        /// them to another engine. A non-empty return string from LoadGrammar is treated as an
+        /// error text and appended to the log line.
+        /// </summary>
+        internal void CheckPendingResults()
+        {
+            string strReturn = StringDecoder.DecodeText("");
+            strReturn = ContactList.LoadGrammar(ref CommandGrammar, CallPanel.GrammarFolder, 5600);
+            if (strReturn.Length > 0)
+                Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
+
+            strReturn = ContactList.LoadGrammar(ref GrammarSlot60, CallPanel.GrammarFolder, 5600);
+            if (strReturn.Length > 0)
+                Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᒼᒲᒹᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
+        }
+
+        internal void SyncGrammarRedial()
+        {
+            string strHiddenChar = StringDecoder.DecodeText("");
+            if (this.IsPrimaryEngineActive())
+            {
+                ContactList.LoadRedialGrammar(ref GrammarSlot53, 19470311, ref strHiddenChar, 2800);
+                if (!this.TryCommitGrammar(ref GrammarSlot53, ref GrammarSlot19))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+            }
+            else
+            {
+                ContactList.LoadRedialGrammar(ref GrammarSlot19, 19470311, ref strHiddenChar, 2800);
+                if (!this.TryCommitGrammar(ref GrammarSlot19, ref GrammarSlot53))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+        }
+
+        internal void SyncGrammarVoice()
+        {
+            string strHiddenChar = StringDecoder.DecodeText("");
+            if (this.IsPrimaryEngineActive())
+            {
+                CallPanel.LoadVoiceGrammar(ref GrammarSlot62, 33857742, ref strHiddenChar, 5700);
+                if (!this.TryCommitGrammar(ref GrammarSlot62, ref GrammarSlot28))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+            }
+            else
+            {
+                CallPanel.LoadVoiceGrammar(ref GrammarSlot28, 33857742, ref strHiddenChar, 5700);
+                if (!this.TryCommitGrammar(ref GrammarSlot28, ref GrammarSlot62))
+                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+            }
+        }
+
+        /// <summary>
+        /// Returns an empty string when at least one rule name was found, and a user-facing message
+        /// naming UserName when none were. GrammarSlot44 receives the rule items only if adding
+        /// them to GrammarSlot10 succeeded.
+        /// </summary>
+        internal string BuildGrammarStatus()
+        {
+            ItemList = AudioSettings.GetGrammarRuleNames(RecoContext);
+            if (ItemList.Count > 0)
+            {
+                if (ContactList.AddRuleItems(ItemList, 900000, GrammarSlot10))
+                {
+                    ContactList.AddRuleItems(ItemList, 900000, GrammarSlot44);
+                }
+                return StringDecoder.DecodeText("");
+            }
+            return string.Concat(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ"), UserName, StringDecoder.DecodeText("ᒕᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓊᓌᓌᓎᓜᓜᒉᓊᓗᓢᒉᒹᒪᒵᒉᒼᓑᓎᓎᓝᓜᒗ"));
+        }
+
+        /// <summary>
+        /// Compiles the rules of grammarToLoad and loads the result into grammarToUnload, so both
+        /// grammars of a pair end up with the same rules. It returns false, without throwing, when
+        /// either grammar is null, when the commit yields nothing, or when any step throws.
+        /// </summary>
+        internal bool TryCommitGrammar(ref ISpeechRecoGrammar grammarToLoad, ref ISpeechRecoGrammar grammarToUnload)
+        {
+            if (grammarToLoad == null || grammarToUnload == null)
+            {
+                return false;
+            }
+
+            object rulesCommit = null;
+            bool blnReturn;
+
+            try
+            {
+                ISpeechGrammarRules rules;
+                string strReturn = null;
+
+                // Retrieve the source grammar's rules
+                rules = grammarToLoad.Rules;
+                // Commit the rules and keep the compiled grammar in memory
+                rulesCommit = rules.CommitAndSave(out strReturn);
+                // Check to make sure no errors occurred
+                if (rulesCommit == null)
+                {
+                    blnReturn = false;
+                    return blnReturn;
+                }
+
+                // Load the compiled rules into the other grammar and activate them
+                grammarToUnload.CmdLoadFromMemory(rulesCommit, SpeechLoadOption.SLODynamic);
+                grammarToUnload.CmdSetRuleState(StringDecoder.DecodeText(""), SpeechRuleState.SGDSActive);
+
+                blnReturn = true;
+            }
+            catch (Exception ex)
+            {
+                Logger.Write(StringDecoder.DecodeText("ᒬᓘᓙᓢᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                blnReturn = false;
+            }
+
+            return blnReturn;
+        }
+
+        /// <summary>
+        /// The highlight colour is applied only when DisplayOnly is set and IsAutoStart is not.
+        /// When AddToAddressBook is set, a non-local caller is always styled with true, while a
+        /// local one is styled with false and only when PhoneDevice exists.
+        /// </summary>
+        internal void ApplyPlaybackState(object sender, string e, bool IsLocal, bool AddToAddressBook)
+        {
+            if (DisplayOnly && !IsAutoStart)
+                CallerLabel.ForeColor = CallSessionInstance.HighlightColor;
+
+            if (!AddToAddressBook)
+            {
+                if (PhoneDevice != null)
+                    ApplyCallerLabelStyle(ref CallerLabel, true);
+            }
+            else
+            {
+                if (!IsLocal)
+                    ApplyCallerLabelStyle(ref CallerLabel, true);
+                else if (PhoneDevice != null)
+                    ApplyCallerLabelStyle(ref CallerLabel, false);
+            }
+        }
+
+        /// <summary>
+        /// ActiveHost is assigned only when it is still null and KeypadModel exists, so an existing
+        /// host is never replaced. The window handle is passed as an Int32.
+        /// </summary>
+        internal string ProcessDialString(string PhoneNumber, bool strip)
+        {
+            if (KeypadModel != null && SpeechRecognitionSettings.ActiveHost == null)
+                SpeechRecognitionSettings.ActiveHost = CallSessionInstance;
+
+            return CallSessionInstance.FormatForDial(ref PrimaryVoice, PhoneNumber, false, strip, Handle.ToInt32());
+        }
+
+        /// <summary>
+        /// The four Handle*Event methods share this marshal-then-update shape. Only the Update call
+        /// does the work, and it always runs on the UI thread.
+        /// </summary>
+        internal void HandleCallerIdEvent(object sender, ICydetecSIPControlEvents_OnNotifyLineCallerIDEvent e)
+        {
+            Logger.Write(string.Concat(StringDecoder.DecodeText("ᒼᒲᒹᒉᒬᓊᓕᓕᓎᓛᒲᒭᒉᒮᓟᓎᓗᓝᒣᒉ"), e.callerIDName));
+
+            // SIP control events can arrive off the UI thread, so the handler re-invokes itself on
+            // the form's thread. Invoke blocks the calling thread until the UI thread has run the
+            // handler. The log line above runs on both passes, so a marshalled event is logged
+            // twice.
+            if (this.InvokeRequired)
+            {
+                CallerIdEventHandler d = new CallerIdEventHandler(this.HandleCallerIdEvent);
+                object[] args = new object[1] { e };
+                Invoke(d, args);
+                return;
+            }
+
+            UpdateCallerId(e);
+        }
+
+        internal void HandleLineStateEvent(object sender, ICydetecSIPControlEvents_OnNotifyLineStateEvent e)
+        {
+            Logger.Write(string.Concat(StringDecoder.DecodeText("ᒼᒲᒹᒵᓒᓗᓎᒼᓝᓊᓝᓎᒉᒮᓟᓎᓗᓝᒣᒉ"), e.connectionState));
+
+            if (this.InvokeRequired)
+            {
+                LineStateEventHandler d = new LineStateEventHandler(this.HandleLineStateEvent);
+                object[] args = new object[1] { e };
+                Invoke(d, args);
+                return;
+            }
+
+            UpdateLineState(e);
+        }
+
+        internal void HandleLineInFocusEvent(object sender, ICydetecSIPControlEvents_OnNotifyLineInFocusEvent e)
+        {
+            Logger.Write(string.Concat(StringDecoder.DecodeText("ᒼᒲᒹᒵᓒᓗᓎᒯᓘᓌᓞᓜᒉᒮᓟᓎᓗᓝᒣᒉᒵᓒᓗᓎᒉ"), e.lineID));
+
+            if (this.InvokeRequired)
+            {
+                LineInFocusEventHandler d = new LineInFocusEventHandler(this.HandleLineInFocusEvent);
+                object[] args = new object[1] { e };
+                Invoke(d, args);
+                return;
+            }
+
+            UpdateLineFocus(e);
+        }
+
+        internal void HandleLineHungUpEvent(object sender, ICydetecSIPControlEvents_OnNotifyLineHungUpEvent e)
+        {
+            Logger.Write(string.Concat(StringDecoder.DecodeText("ᒼᒲᒹᒵᓒᓗᒱᓞᓗᓐᒾᓙᒉᒮᓟᓎᓗᓝᒣᒉᒵᓒᓗᓎᒉ"), e.lineID));
+
+            if (this.InvokeRequired)
+            {
+                LineHungUpEventHandler d = new LineHungUpEventHandler(this.HandleLineHungUpEvent);
+                object[] args = new object[1] { e };
+                Invoke(d, args);
+                return;
+            }
+
+            UpdateLineHungUp(e);
+        }
+
+        internal void UpdateCallerId(ICydetecSIPControlEvents_OnNotifyLineCallerIDEvent e)
+        {
+            IsReconnecting = CallPanel.IsKnownCaller(e.callerIDName);
+        }
+
+        /// <summary>
+        /// The reset order is: clear the flags, restore the loader level to 1.0, reload the
+        /// grammars, restart the timer, stop playback, and then report the state. Connector
+        /// therefore sees the state only after everything else has been reset.
+        /// </summary>
+        internal void ResetSession()
+        {
+            IsRecognitionPaused = false;
+
+            IsConferenceActive = false;
+            Loader.IsActive = false;
+
+            Loader.ApplyLevel(true, 1.0f);
+            ResetGrammars();
+            StartAutoTimer(0);
+            HandleStopRequest(true);
+
+            Connector.UpdateState(true, CurrentCallId, IsAutoStart2);
+        }
+
+        /// <summary>
+        /// Chooses one of two greetings depending on IsRecognizerReady. DisplayName is included
+        /// whenever it differs from the decoded default.
+        /// </summary>
+        internal string StatusText
+        {
+            get
+            {
+                if (IsRecognizerReady)
+                {
+                    if (DisplayName != StringDecoder.DecodeText(""))
+                        return string.Concat(StringDecoder.DecodeText("ᒱᓎᓕᓕᓘᒗᒉᒉᒽᓑᓒᓜᒉᓒᓜᒉ"), DisplayName, StringDecoder.DecodeText("ᒗᒉᒉ"));
+                    else
+                        return StringDecoder.DecodeText("ᒱᓎᓕᓕᓘᒗᒉᒉᒽᓑᓒᓜᒉᓒᓜᒉᒹᒪᒵᒗᒉᒉ");
+                }
+                else
+                {
+                    if (DisplayName != StringDecoder.DecodeText(""))
+                        return string.Concat(StringDecoder.DecodeText("ᒱᓎᓕᓕᓘᒕᒉᓝᓑᓒᓜᒉᓒᓜᒉ"), DisplayName, StringDecoder.DecodeText("ᒗᒉᒉ"));
+                    else
+                        return StringDecoder.DecodeText("ᒱᓎᓕᓕᓘᒕᒉᓝᓑᓒᓜᒉᓒᓜᒉᒹᒪᒵᒗᒉᒉ");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Both timer methods do nothing when StatusTimer is null, and both reset ReconnectAttempts
+        /// to 0.
+        /// </summary>
+        internal void StopAutoTimer()
+        {
+            if (StatusTimer != null)
+            {
+                StatusTimer.Stop();
+                ReconnectAttempts = 0;
+            }
+        }
+
+        internal void StartAutoTimer(int Interval)
+        {
+            if (StatusTimer != null)
+            {
+                StatusTimer.Interval = Interval;
+                StatusTimer.Start();
+                ReconnectAttempts = 0;
+            }
+        }
+
+        /// <summary>
+        /// The two 50 ms sleeps block the calling thread for about 100 ms around Initialize.
+        /// AudioMode becomes 2 only when SipPhone exists.
+        /// </summary>
+        internal void InitializeAudio()
+        {
+            if (SipPhone != null)
+            {
+                StartAutoTimer(0);
+                System.Threading.Thread.Sleep(50);
+                SipPhone.Initialize(TTSAudioClass.AudioOutputIndex(), SREAudioClass.AudioInputIndex());
+                System.Threading.Thread.Sleep(50);
+                SipPhone.EnableControl(true);
+                AudioMode = 2;
+            }
+        }
+
+        /// <summary>
+        /// With Clear true, the text is kept and the caret moves to its end. With Clear false, the
+        /// text is emptied. VoiceFormat only resets LastMessage, and it does so even when SipPhone
+        /// is null.
+        /// </summary>
+        internal void SetTextBoxValue(bool Clear, bool VoiceFormat)
+        {
+            if (VoiceFormat)
+                LastMessage = StringDecoder.DecodeText("");
+
+            if (SipPhone != null)
+            {
+                if (Clear == true)
+                    SipPhone.NumberTextBox.Select(SipPhone.NumberTextBox.Text.Length, 0);
+                else
+                    SipPhone.NumberTextBox.Text = StringDecoder.DecodeText("");
+            }
+        }
+
+        /// <summary>
+        /// KeyCode is compared against CallDurationSeconds and MissedCallCount. If both hold the
+        /// same value, only the first branch runs. The device selection below runs even when
+        /// KeyCode matches neither.
+        /// </summary>
+        internal void HandleKeyAction(int KeyCode, bool SelectDevices)
+        {
+            if (SipPhone == null)
+                return;
+            if (KeyCode == CallDurationSeconds)
+            {
+                // AudioMode is set to 0 before ResetSession, so the reset runs with the mode
+                // already cleared.
+                AudioMode = 0;
+                ResetSession();
+                ShowStatusMessage(StringDecoder.DecodeText("ᒬᓘᓗᓏᓎᓛᓎᓗᓌᓎᒉᒱᓊᓗᓐᓞᓙ"));
+                SetCallState(0);
+            }
+            else if (KeyCode == MissedCallCount)
+            {
+                SipPhone.ResetDisplay(true, false);
+                AudioMode = 1;
+                CollectKeypress(2);
+                // CallDurationSeconds is passed as the record argument here, in the same method
+                // where it also serves as a key code.
+                SipPhone.StartRecord(CallDurationSeconds);
+            }
+
+            if (SelectDevices)
+                SipPhone.TryChangeDeviceSelect(1, true);
+
+            if (SelectDevices)
+                SipPhone.TryChangeDeviceSelect(2, true);
+        }
+
+        internal void ReleaseLine()
+        {
+            if (SipPhone != null)
+            {
+                SipPhone.TryChangeDeviceSelect(MissedCallCount, true);
+            }
+        }
+
+        /// <summary>
+        /// Selects the play button index first, then the UnreadVoicemailCount index, both with
+        /// true.
+        /// </summary>
+        internal void ResetLineButtons()
+        {
+            if (SipPhone != null)
+            {
+                SipPhone.TryChangeDeviceSelect(SipPhone.GetPlayButtonIndex(), true);
+                SipPhone.TryChangeDeviceSelect(UnreadVoicemailCount, true);
+            }
+        }
+
+        /// <summary>
+        /// When lngSelItem is below 3, this empties the dial field. Otherwise it reads the stored
+        /// entry and copies it only if it has more than 9 characters; shorter entries leave the
+        /// field unchanged. The normalized number is also kept in LastMessage and VoicemailPath.
+        /// </summary>
+        internal void ApplyDialDigits(int Index, int lngSelItem)
+        {
+            if (SipPhone != null)
+            {
+                try
+                {
+                    if (lngSelItem < 3)
+                        SetTextBoxValue(false, false);
+                    else
+                    {
+                        DialerState.ReadEntry(lngSelItem, Index, 0, ref VoicemailPath, ref CallerIdText, ref LineStateText);
+                        if (VoicemailPath.Length > 9)
+                            SipPhone.NumberTextBox.Text = LastMessage = VoicemailPath = PhoneNumberFormatter.NormalizePhoneNumber(VoicemailPath);
+                    }
+
+                    SipPhone.KeypadPanel.Focus();
+                }
+                catch (Exception e)
+                {
+                    // An exception from reading or normalizing is logged and swallowed, and the
+                    // keypad then does not receive focus.
+                    Logger.Write(StringDecoder.DecodeText("ᒭᓒᓜᓙᓕᓊᓢᒸᓞᓝᓕᓘᓘᓔᒷᓞᓖᓋᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Same as ApplyDialDigits, except that the entry is read at lngSelItem - 1. With
+        /// lngSelItem 3, entry 2 is read.
+        /// </summary>
+        internal void ApplyDialDigitsOffset(int Index, int lngSelItem)
+        {
+            if (SipPhone != null)
+            {
+                try
+                {
+                    if (lngSelItem < 3)
+                        SetTextBoxValue(false, false);
+                    else
+                    {
+                        DialerState.ReadEntry(lngSelItem - 1, Index, 0, ref VoicemailPath, ref CallerIdText, ref LineStateText);
+                        if (VoicemailPath.Length > 9)
+                            SipPhone.NumberTextBox.Text = LastMessage = VoicemailPath = PhoneNumberFormatter.NormalizePhoneNumber(VoicemailPath);
+                    }
+                    SipPhone.KeypadPanel.Focus();
+                }
+                catch (Exception e)
+                {
+                    Logger.Write(StringDecoder.DecodeText("ᒭᓒᓜᓙᓕᓊᓢᒸᓞᓝᓕᓘᓘᓔᒷᓞᓖᓋᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                }
+            }
+        }
+
+        /// <summary>
+        /// The stop button's image is switched together with its Enabled state, so the two stay
+        /// consistent.
+        /// </summary>
+        internal void SetControlsEnabled(bool enabled)
+        {
+            ListPresenter.SetEnabled(enabled);
+            HistoryPanel.SetEnabled(enabled);
+            ContactsPanel.SetEnabled(enabled);
+            CallPanel.StopButton.Enabled = enabled;
+            CallPanel.StopButton.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;
+        }
+
+        /// <summary>
+        /// The previous and next buttons always follow the enabled flag. The dial button changes
+        /// only when the call button is enabled and the number box matches the pattern; otherwise
+        /// it keeps its current state.
+        /// </summary>
+        internal void SetButtonImages(bool enabled)
+        {
+            ContactsPanel.PreviousButton.Image = enabled ? AppResources.ArrowActive : AppResources.ArrowInactive;
+            ContactsPanel.PreviousButton.Enabled = enabled;
+            ContactsPanel.NextButton.Image = enabled ? AppResources.ArrowActive : AppResources.ArrowInactive;
+            ContactsPanel.NextButton.Enabled = enabled;
+            if (ContactsPanel.CallButton.Enabled
+                && Regex.IsMatch(ContactsPanel.NumberBox.Text, StringDecoder.DecodeText("ᒷᓞᓖᓋᓎᓛᓥᒹᓑᓘᓗᓎ"), RegexOptions.IgnoreCase))
+            {
+                ContactsPanel.DialButton.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;
+                ContactsPanel.DialButton.Enabled = enabled;
+            }
+        }
+
+        /// <summary>
+        /// Returns true when the current hour lies in the window from NightBeginTime (inclusive) to
+        /// NightEndTime (exclusive). A window with begin greater than end wraps past midnight. For
+        /// example, begin 22 and end 6 give true at 23 and at 3, and false at 12. With begin 8 and
+        /// end 18, hour 18 already gives false. Equal begin and end values always give false.
+        /// </summary>
+        internal bool IsWithinOperatingHours()
+        {
+            // Only the whole hour is compared, so minutes are ignored. 21:59 counts as hour 21.
+            int hour = DateTime.Now.TimeOfDay.Hours;
+            if (CallPanel.NightBeginTime < CallPanel.NightEndTime
+                && hour >= CallPanel.NightBeginTime
+                && hour < CallPanel.NightEndTime)
+            {
+                return true;
+            }
+            else if (CallPanel.NightBeginTime > CallPanel.NightEndTime)
+            {
+                if (hour >= CallPanel.NightBeginTime || hour < CallPanel.NightEndTime)
+                    return true;
+            }
+            return false;
+        }
+    }
+}

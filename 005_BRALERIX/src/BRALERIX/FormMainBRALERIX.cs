@@ -1,0 +1,891 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Data.Common;
+using System.Collections.Specialized;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using System.Net.NetworkInformation;
+#pragma warning disable 168
+#pragma warning disable 219
+namespace BRALERIX
+{
+	[ComVisible(false)]
+	[System.ComponentModel.LicenseProvider(typeof(global::LicenseKey))]
+	internal partial class FormMainBRALERIX
+		: Form
+	{
+		internal Data.Presets Presets;
+
+		internal bool IsSpeechEnabled;
+
+		internal bool EnableLogging;
+
+		internal bool DebugMode;
+
+		internal static string SharedStringA;
+
+		internal static string SharedStringB;
+
+		internal static string ExportFolder;
+
+		internal static string HelpFolder;
+
+		internal string GreetingPrefix;
+
+		internal string CurrentStatus;
+
+		internal string PhoneNumberText;
+
+		internal string CallerIdText;
+
+		internal string LineStateText;
+
+		internal bool IsCallActive;
+
+		internal string DialedDigits;
+
+		internal string PendingCommand;
+
+		internal bool IsLineInFocus;
+
+		internal bool IsLineHungUp;
+
+		internal static bool IsDebugMode;
+
+		internal static bool IsAutoStart;
+
+		internal static string UserNameText;
+
+		internal static bool IsKioskMode;
+
+		internal static bool IsLogEnabled;
+
+		internal static bool Active;
+
+		internal static int RetryCount;
+
+		internal static int ElapsedSeconds;
+
+		internal static int MaxVoiceRetries;
+
+		internal bool IsExportEnabled;
+
+		internal bool IsGreetingPlayed;
+
+		internal bool IsCallRinging;
+
+		internal static bool IsStartupComplete;
+
+		internal bool IsShownOnce;
+
+		internal string[] VoicePhrases;
+
+		internal string[] VoiceCommands;
+
+		internal SpeechLib.SpeechVoiceSpeakFlags SpeakFlagsDefault;
+
+		internal SpeechLib.SpeechVoiceSpeakFlags SpeakFlagsAlternate;
+
+		internal SpeechLib.SpVoice PrimaryVoice;
+
+		internal SpeechLib.SpVoice SecondaryVoice;
+
+		internal SpeechLib.SpVoice TertiaryVoice;
+
+		internal SpeechLib.SpVoice QuaternaryVoice;
+
+		internal static bool IsRecognizerReady;
+
+		internal ArrayList EventLog;
+
+		internal bool IsEventLogDirty;
+
+		internal bool IsRecognitionPaused;
+
+		internal static bool IsFirstRun;
+
+		internal bool IsBusy;
+
+		internal static bool IsInitializing;
+
+		internal string LastCommandHeard;
+
+		internal string LastErrorText;
+
+		internal bool IsErrorShown;
+
+		internal string SelectedLanguage;
+
+		internal int SelectedLineIndex;
+
+		internal bool IsLineSelected;
+
+		internal bool IsConfigLoaded;
+
+		internal string ConfigPath;
+
+		internal bool IsConfigDirty;
+
+		internal string ConfigBackupPath;
+
+		/// <summary>
+		/// Held for the whole run to stop a second copy of the application from starting.
+		/// </summary>
+		internal static Mutex SingleInstanceMutex;
+
+		/// <summary>
+		/// Set when Windows asks to end the session, in WndProc.
+		/// </summary>
+		internal bool IsExiting;
+
+		internal bool IsPhoneConnected;
+
+		internal bool IsClickPending;
+
+		internal bool IsActivated;
+
+		internal bool IsAnsweringMachineOn;
+
+		internal bool IsHoldActive;
+
+		internal int RingCount;
+
+		internal bool IsMonitoring;
+
+		internal ArrayList ItemList;
+
+		internal ArrayList CallHistory;
+
+		internal bool IsCallTransferring;
+
+		internal bool IsConferenceActive;
+
+		internal int CurrentCallId;
+
+		internal int CurrentVolume;
+
+		internal PopupTooltip PendingTooltip;
+
+		internal static bool IsTrayIconReady;
+
+		internal System.Windows.Forms.Timer PollTimer;
+
+		internal bool IsAutoStart2;
+
+		internal bool HoldStatus;
+
+		/// <summary>
+		/// Status images that are swapped on a button according to the connection state. Both are
+		/// filled in by ApplyImages.
+		/// </summary>
+		internal System.Drawing.Image OnlineIcon;
+
+		internal System.Drawing.Image OfflineIcon;
+
+		internal System.Windows.Forms.Timer BlinkTimer;
+
+		internal System.Windows.Forms.Timer RetryTimer;
+
+		internal System.Windows.Forms.Timer PollTimer2;
+
+		internal int BlinkCount;
+
+		internal int MaxBlinkCount;
+
+		internal bool IsBlinkOn;
+
+		internal bool IsBlinkEnabled;
+
+		internal Random Randomizer;
+
+		internal int RetryAttempt;
+
+		internal DateTime LastActivityTime;
+
+		internal int IdleSeconds;
+
+		internal bool IsIdle;
+
+		internal bool IsAutoDialing;
+
+		internal bool IsLogging;
+
+		internal bool IsDisposing;
+
+		internal static System.Windows.Forms.Timer IdleTimer;
+
+		internal decimal VolumeLevel;
+
+		internal System.Windows.Forms.Timer VolumeTimer;
+
+		internal int LastItemCount;
+
+		internal System.Windows.Forms.Timer UpdateTimer;
+
+		internal int WatchdogCount;
+
+		internal static StartupProgressForm ColorScheme;
+
+		internal ExcelReportProcessor AudioSettings;
+
+		internal PathResolver HotkeyManagerInstance;
+
+		internal OutlookSession DialerState;
+
+		internal TimeZoneConverter CallState;
+
+		internal ArticleSummarizer RecognitionState;
+
+		internal WeatherDataProvider DialerPanelInstance;
+
+		internal SpokenNumberParser LogWriter;
+
+		internal CurrencyConverter AudioRouterInstance;
+
+		internal Logger Logger;
+
+		internal DebugTracer DebugTracerInstance;
+
+		internal SpeechGrammarBuilder ContactList;
+
+		internal RegistrySpeechSettings KeypadModel;
+
+		internal SpeechDeviceManager Dictation;
+
+		internal SpeechRecognitionSettings Loader;
+
+		internal TrialInfoForm HistoryWindow;
+
+		internal AboutForm NetworkClient;
+
+		internal OptionPromptForm ConfirmForm;
+
+		internal OptionPromptForm SecondaryHelper;
+
+		internal StartupOptionsForm ActionBarInstance;
+
+		internal SpeechTranscriptForm Connector;
+
+		internal MortgageCalculatorForm AudioHelper;
+
+		internal bool IsHighContrast;
+
+		internal global::ProtectedLicense Profile;
+
+		internal NameValueCollection AppSettingsMap;
+
+		internal string CurrentTitle;
+
+		internal int LastIndex;
+
+		internal int PreviousIndex;
+
+		internal int CountValue;
+
+		internal int RecoTimeoutMs;
+
+		internal int MaxCommandLength;
+
+		internal int MinConfidence;
+
+		internal int SilenceTimeoutMs;
+
+		internal int DigitCount;
+
+		internal int HistoryCount;
+
+		internal bool IsSpeechEngineReady;
+
+		internal bool IsGrammarLoaded;
+
+		internal bool IsInitialized;
+
+		internal DateTime LastRecognitionTime;
+
+		internal BralerixLicenseClient Narration;
+
+		internal bool IsStatusVisible;
+
+		internal bool IsBusyIndicatorOn;
+
+		internal bool IsPromptPlaying;
+
+		internal SpeechLib.SpInprocRecognizerClass PrimaryRecognizer;
+
+		internal SpeechLib.SpInProcRecoContext PrimaryRecoContext;
+
+		internal SpeechLib.SpInprocRecognizerClass SecondaryRecognizer;
+
+		internal SpeechLib.SpInProcRecoContext SecondaryRecoContext;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot01;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot02;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot03;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot04;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot05;
+
+		internal SpeechLib.ISpeechRecoGrammar ConfirmGrammar;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot07;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot08;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot09;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot10;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot11;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot12;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot13;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot14;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot15;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot16;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot17;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot18;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot19;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot20;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot21;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot22;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot23;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot24;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot25;
+
+		internal SpeechLib.ISpeechRecoGrammar CommandGrammar;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot27;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot28;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot29;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot30;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot31;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot32;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot33;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot34;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot35;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot36;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot37;
+
+		internal SpeechLib.ISpeechRecoGrammar ControlGrammar;
+
+		internal SpeechLib.ISpeechRecoGrammar DictationGrammar;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot40;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot41;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot42;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot43;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot44;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot45;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot46;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot47;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot48;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot49;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot50;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot51;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot52;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot53;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot54;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot55;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot56;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot57;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot58;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot59;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot60;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot61;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot62;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot63;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot64;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot65;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot66;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot67;
+
+		internal SpeechLib.ISpeechRecoGrammar GrammarSlot68;
+
+		/// <summary>
+		/// Groups of grammar slots that can be handled together as sets.
+		/// </summary>
+		internal SpeechLib.ISpeechRecoGrammar[] GrammarGroup1;
+
+		internal SpeechLib.ISpeechRecoGrammar[] GrammarGroup2;
+
+		internal SpeechLib.ISpeechRecoGrammar[] GrammarGroup3;
+
+		internal SpeechLib.ISpeechRecoGrammar[] GrammarGroup4;
+
+		internal SpeechLib.ISpeechRecoGrammar[] GrammarGroup5;
+
+		internal SpeechLib.ISpeechRecoGrammar[] GrammarGroup6;
+
+		internal string[] CommandPhrases;
+
+		internal string[] DigitPhrases;
+
+		internal static string UserName;
+
+		internal string DisplayName;
+
+		internal string ContactName;
+
+		internal string PhoneModel;
+
+		internal string FirmwareVersion;
+
+		internal bool IsPhoneOnline;
+
+		internal int LineCount;
+
+		/// <summary>
+		/// The phone window. It is null whenever no phone is in use, and ClosePhoneForm checks for
+		/// that.
+		/// </summary>
+		internal SIPPhoneForm SipPhone;
+
+		internal string LastMessage;
+
+		internal DateTime LastCallStart;
+
+		internal int CallDurationSeconds;
+
+		internal int MissedCallCount;
+
+		internal int UnreadVoicemailCount;
+
+		internal string VoicemailPath;
+
+		internal System.Windows.Forms.Timer StatusTimer;
+
+		internal int ReconnectAttempts;
+
+		internal int ReconnectDelay;
+
+		internal bool IsReconnecting;
+
+		internal bool IsKeypadLocked;
+
+		internal bool IsMicrophoneActive;
+
+		internal bool IsSpeakerActive;
+
+		internal bool IsSipLoggedIn;
+
+		internal int CallWaitingCount;
+
+		internal string CallerName;
+
+		internal bool HighAccuracy;
+
+		internal bool IsDoNotDisturb;
+
+		internal WavePlayer CallRouter;
+
+		internal ArrayList PendingItems;
+
+		internal static bool IsAutoAnswer;
+
+		internal PhoneClass PhoneDevice;
+
+		internal bool IsDeviceConnected;
+
+		internal bool IsDeviceBusy;
+
+		internal bool IsDeviceReady;
+
+		internal static bool DisplayOnly;
+
+		internal SkypeController CallSessionInstance;
+
+		internal bool IsCollecting;
+
+		internal bool IsPhonebookLoaded;
+
+		internal bool AutoReadAloud;
+
+		internal SpeechMonitor ActiveCallStateInstance;
+
+		internal string CommandKeys;
+
+		internal bool IsVoiceTagSaved;
+
+		internal bool CommandActive;
+
+		internal bool IsRecordingCall;
+
+		internal bool IsRecordingEnabled;
+
+		internal bool IsExportReady;
+
+		internal System.Windows.Forms.Timer ExportTimer;
+
+		internal System.Windows.Forms.Timer AnnouncementTimer;
+
+		internal bool IsAnnouncementQueued;
+
+		internal bool IsNetworkAvailable;
+
+		internal static bool AdvancedMode;
+
+		internal bool CanUseTrial;
+
+		internal ContactGrammarManager ContactSessionInstance;
+
+		internal System.Windows.Forms.NotifyIcon TrayIcon;
+
+		internal System.Windows.Forms.ContextMenu TrayMenu;
+
+		internal System.Windows.Forms.Button ButtonApply;
+
+		internal System.ComponentModel.IContainer ComponentContainer;
+
+		internal System.Windows.Forms.Panel MainPanel;
+
+		internal System.Windows.Forms.Label StatusLabel;
+
+		internal System.Windows.Forms.Label CallerLabel;
+
+		internal System.Windows.Forms.Button ButtonCancel;
+
+		internal System.Windows.Forms.MenuItem MenuOpen;
+
+		internal System.Windows.Forms.MenuItem MenuSettings;
+
+		internal System.Windows.Forms.MenuItem MenuExit;
+
+		internal System.Windows.Forms.MenuItem MenuHelp;
+
+		internal System.Windows.Forms.MenuItem MenuSeparator5;
+
+		internal System.Windows.Forms.Button ActionButton;
+
+		internal System.Windows.Forms.Button AnswerButton;
+
+		internal System.Windows.Forms.MenuItem MenuLog;
+
+		internal System.Windows.Forms.TabPage DialTab;
+
+		internal System.Windows.Forms.TabPage HistoryTab;
+
+		internal System.Windows.Forms.TabPage ContactsTab;
+
+		internal System.Windows.Forms.TabPage AdvancedTab;
+
+		internal System.Windows.Forms.TabControl MainTabs;
+
+		internal System.Windows.Forms.TabPage HelpTab;
+
+		internal System.Windows.Forms.MenuItem MenuFileItem;
+
+		internal System.Windows.Forms.MenuItem MenuEditItem;
+
+		internal System.Windows.Forms.MenuItem MenuToolItem2;
+
+		internal System.Windows.Forms.MenuItem MenuToolItem3;
+
+		internal System.Windows.Forms.MenuItem MenuHelpItem;
+
+		internal System.Windows.Forms.MenuItem MenuExitItem;
+
+		internal SettingsPanel ActionPanel;
+
+		internal BrowserPanel HistoryPanel;
+
+		internal CalendarPanel ContactsPanel;
+
+		internal SpeechCommandPanel ListPresenter;
+
+		internal DataViewHost CallPanel;
+
+		internal System.Windows.Forms.MenuItem MainMenuItem;
+
+		internal System.Windows.Forms.MenuItem MenuAutoAnswerItem;
+
+		internal System.Windows.Forms.Button ButtonSave;
+
+		internal System.Windows.Forms.MenuItem MenuLogItem;
+
+		internal System.Windows.Forms.MenuItem MenuLanguageItem;
+
+		internal System.Windows.Forms.MenuItem ControlMenuItem;
+
+		internal System.Windows.Forms.Panel AdvancedDivider;
+
+		internal System.Windows.Forms.Panel BottomPanel;
+
+		internal System.Windows.Forms.Button ButtonHelp;
+
+		internal System.Windows.Forms.MenuItem MenuMuteItem;
+
+		internal System.Windows.Forms.MenuItem MenuDisabled;
+
+		internal System.Windows.Forms.MenuItem MenuSeparator2;
+
+		internal System.Windows.Forms.MenuItem MenuSettingsItem2;
+
+		internal System.Windows.Forms.MenuItem MenuSettingsItem3;
+
+		internal System.Windows.Forms.MenuItem MenuSecurityItem;
+
+		internal System.Windows.Forms.MenuItem MenuNetworkItem;
+
+		internal System.Windows.Forms.NotifyIcon BalloonIcon;
+		
+		/// <summary>
+		/// Window procedure hook. It records that Windows is asking to end the session before the
+		/// message is passed on, so later closing code can tell a logoff or shutdown apart from a
+		/// normal close.
+		/// </summary>
+		protected override void WndProc(ref Message m)
+		{
+			const int WM_QUERYENDSESSION = 0x0011;
+			if (m.Msg == WM_QUERYENDSESSION)
+			{
+				// Only the flag is set here. The message still goes to the base handler, so the
+				// default reply to Windows does not change.
+				IsExiting = true;
+			}
+			
+			base.WndProc(ref m);
+		}
+		
+		/// <summary>
+		/// Escape stamps the current time onto the transcript form, if that form exists. Every key,
+		/// Escape included, then reports as not handled, so normal key processing carries on.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if (keyData == Keys.Escape)
+				if (Connector != null)
+					Connector.lastKeyTicks = DateTime.Now.Ticks;
+			
+			return false;
+		}
+		
+		/// <summary>
+		/// Shuts the phone window down in a fixed order. Active lines are hung up first, so no call
+		/// is left open. Next the window is hidden and auto-answer is unchecked and disabled, so it
+		/// cannot be switched on without a phone. The line events are then detached, so this form
+		/// stops getting callbacks. The SIP control is shut down last.
+		/// </summary>
+		internal void ClosePhoneForm()
+		{
+			// With no phone form this method does nothing. It is therefore safe to call more than
+			// once, although SipPhone itself is not cleared here.
+			if (SipPhone != null)
+			{
+				// If any step throws, the steps after it are skipped and the exception is only
+				// written to the log. Later handlers may then still be attached.
+				try
+				{
+					SipPhone.HangUpActiveLines();
+					SipPhone.Hide();
+					MenuAutoAnswerItem.Checked = false;
+					MenuAutoAnswerItem.Enabled = false;
+					// Each event is removed with the same handler methods that were attached. A
+					// different delegate target would leave the old subscription in place.
+					SipPhone.SipControl.OnNotifyLineInFocus -= this.HandleLineInFocusEvent;
+					SipPhone.SipControl.OnNotifyLineHungUp -= this.HandleLineHungUpEvent;
+					SipPhone.SipControl.OnNotifyLineState -= this.HandleLineStateEvent;
+					SipPhone.SipControl.OnNotifyLineCallerID -= this.HandleCallerIdEvent;
+					SipPhone.ShutdownSip();
+				}
+				catch (Exception exception)
+				{
+					Logger.Write(StringDecoder.DecodeText("ᒼᒲᒹᒮᓟᓎᓗᓝᒭᓒᓜᓙᓘᓜᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Loads the window, tray and button artwork from the application resources. It runs after
+		/// the controls exist, because it sets properties on them directly.
+		/// </summary>
+		internal void ApplyImages()
+		{
+			// The balloon icon is hidden before the tray icon gets its image.
+			BalloonIcon.Visible = false;
+			base.Icon = AppResources.AppIcon;
+			TrayIcon.Icon = AppResources.AppIcon;
+			// One background image object is shared by all five tab pages, so it is fetched only
+			// once.
+			Image tabBackground = AppResources.TabBackground;
+			DialTab.BackgroundImage = tabBackground;
+			AdvancedTab.BackgroundImage = tabBackground;
+			HelpTab.BackgroundImage = tabBackground;
+			ContactsTab.BackgroundImage = tabBackground;
+			HistoryTab.BackgroundImage = tabBackground;
+			// The online and offline images are kept in fields so the status button can switch
+			// between them later. The cancel button starts with the offline image.
+			OnlineIcon = AppResources.GetImage(StringDecoder.DecodeText("ᒾᓗᒶᓞᓝᓎᒗᓋᓖᓙ"));
+			OfflineIcon = AppResources.GetImage(StringDecoder.DecodeText("ᒶᓞᓝᓎᒗᓋᓖᓙ"));
+			ButtonCancel.Image = OfflineIcon;
+			ButtonApply.Image = AppResources.GetImage(StringDecoder.DecodeText("ᒱᓎᓕᓙᒗᓋᓖᓙ"));
+			ButtonSave.Image = AppResources.GetImage(StringDecoder.DecodeText("ᒼᓝᓘᓙᒗᓋᓖᓙ"));
+			ActionButton.Image = AppResources.GetImage(StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᒗᓋᓖᓙ"));
+		}
+		
+		/// <summary>
+		/// Creates one panel per tab page. Each panel gets the form as its owner, the same light
+		/// grey background and a fixed 715 by 480 size at the top-left corner. The pairing of panel
+		/// types to tabs is deliberate: the BrowserPanel goes on ContactsTab, the CalendarPanel on
+		/// AdvancedTab and the DataViewHost on HistoryTab. Moving one means updating any code that
+		/// looks it up by tab.
+		/// </summary>
+		internal void BuildTabPages()
+		{
+			ActionPanel = new SettingsPanel(this);
+			// The background is RGB 226, 231, 234, the same shade given to all five panels.
+			ActionPanel.BackColor = Color.FromArgb(226, 231, 234);
+			ActionPanel.Location = new Point(0, 0);
+			ActionPanel.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒬᓘᓖᓖᓊᓗᓍᓜ");
+			ActionPanel.Size = new Size(715, 480);
+			// TabIndex 0 makes each panel the first stop within its own page. Every panel except
+			// the one on DialTab also sets TabStop explicitly.
+			ActionPanel.TabIndex = 0;
+			DialTab.Controls.Add(ActionPanel);
+			HistoryPanel = new BrowserPanel(this);
+			HistoryPanel.BackColor = Color.FromArgb(226, 231, 234);
+			HistoryPanel.Location = new Point(0, 0);
+			HistoryPanel.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒹᒪᒵᓀᓎᓋ");
+			HistoryPanel.Size = new Size(715, 480);
+			HistoryPanel.TabIndex = 0;
+			HistoryPanel.TabStop = true;
+			ContactsTab.Controls.Add(HistoryPanel);
+			ContactsPanel = new CalendarPanel(this);
+			ContactsPanel.BackColor = Color.FromArgb(226, 231, 234);
+			ContactsPanel.Location = new Point(0, 0);
+			ContactsPanel.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒹᒪᒵᒸᓞᓝᓕᓘᓘᓔ");
+			ContactsPanel.Size = new Size(715, 480);
+			ContactsPanel.TabIndex = 0;
+			ContactsPanel.TabStop = true;
+			AdvancedTab.Controls.Add(ContactsPanel);
+			ListPresenter = new SpeechCommandPanel(this);
+			ListPresenter.BackColor = Color.FromArgb(226, 231, 234);
+			ListPresenter.Location = new Point(0, 0);
+			ListPresenter.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒹᒪᒵᒭᓊᓝᓊ");
+			ListPresenter.Size = new Size(715, 480);
+			ListPresenter.TabIndex = 0;
+			ListPresenter.TabStop = true;
+			HelpTab.Controls.Add(ListPresenter);
+			CallPanel = new DataViewHost(this);
+			CallPanel.BackColor = Color.FromArgb(226, 231, 234);
+			CallPanel.Location = new Point(0, 0);
+			CallPanel.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒸᓙᓝᓒᓘᓗᓜ");
+			CallPanel.Size = new Size(715, 480);
+			CallPanel.TabIndex = 0;
+			CallPanel.TabStop = true;
+			HistoryTab.Controls.Add(CallPanel);
+		}
+		
+		/// <summary>
+		/// Owner-draw handler for the main tab strip. It fills the header background, then centres
+		/// the tab text over it. The text index comes from the event, so it must be a valid index
+		/// into MainTabs.TabPages.
+		/// </summary>
+		internal void DrawTabHeader(object sender, DrawItemEventArgs ex)
+		{
+			Font font;
+			Brush brush, textBrush;
+			Color color = Color.FromArgb(170, 184, 194);
+			// The selected tab gets a bold copy of the font, a white-to-grey vertical gradient and
+			// a dark blue label. Every other tab is drawn in the colours the event supplies. The
+			// same test is repeated at the end to pick the matching cleanup, so both checks must
+			// stay in step.
+			if (ex.Index == MainTabs.SelectedIndex)
+			{
+				font = new Font(ex.Font, FontStyle.Bold);
+				// The gradient runs across the tab bounds, from white at the top to the tab-strip
+				// grey at the bottom.
+				brush = new System.Drawing.Drawing2D.LinearGradientBrush(ex.Bounds, Color.White, color, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+				textBrush = new SolidBrush(Color.FromArgb(0, 0, 172));
+			}
+			else
+			{
+				font = ex.Font;
+				brush = new SolidBrush(ex.BackColor);
+				textBrush = new SolidBrush(ex.ForeColor);
+			}
+			// The caption is read from the tab page at draw time, so renaming a page changes its
+			// header on the next repaint.
+			string tabText = MainTabs.TabPages[ex.Index].Text;
+			StringFormat stringFormat = new StringFormat();
+			stringFormat.Alignment = StringAlignment.Center;
+			ex.Graphics.FillRectangle(brush, ex.Bounds);
+			Rectangle rectangle = ex.Bounds;
+			// The text rectangle starts 3 pixels lower and is 3 pixels shorter than the tab
+			// bounds, so the label sits slightly below centre. For a 20-pixel-high tab at Y = 0,
+			// the text is laid out in Y = 3 to 20.
+			rectangle = new Rectangle(rectangle.X, rectangle.Y + 3, rectangle.Width, rectangle.Height - 3);
+			ex.Graphics.DrawString(tabText, font, textBrush, rectangle, stringFormat);
+			stringFormat.Dispose();
+			// Dispose only what this method created. In the unselected branch the font comes from
+			// the event arguments and belongs to the tab control, so it must not be disposed here.
+			// In the selected branch the bold font is a new object that this method owns.
+			if (ex.Index == MainTabs.SelectedIndex)
+			{
+				font.Dispose();
+				brush.Dispose();
+			}
+			else
+			{
+				brush.Dispose();
+				textBrush.Dispose();
+			}
+		}
+	}
+}

@@ -1,0 +1,26 @@
+using System.Runtime.CompilerServices;
+
+namespace Elrora.Licensing
+{
+    internal enum CustomFieldType
+    {
+        Text,
+        MultiLine,
+        Checkbox,
+        Custom,
+        Header,
+        Address,
+        Password,
+    }
+
+    /// <summary>
+    /// Values are distinct powers of two, with Unknown as 0, so they can be tested as flags.
+    /// </summary>
+    public enum PeekResult
+    {
+        Unknown,
+        Valid = 2,
+        Invalid = 4,
+        NeedsUser = 8,
+    }
+}

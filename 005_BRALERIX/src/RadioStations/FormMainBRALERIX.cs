@@ -1,0 +1,447 @@
+using System;
+using System.Drawing;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Collections.Generic;
+using System.IO;
+using System.Web;
+using System.Resources;
+
+using System.Threading;
+using System.Net.Sockets;
+using System.Data.SqlClient;
+
+namespace RadioStations
+{
+	internal partial class FormMainBRALERIX : System.Windows.Forms.Form
+	{
+		/// <summary>
+		/// Hover-in handler: swaps each of six base images for its highlighted counterpart. The
+		/// test compares image references, not pixels, so it matches only when the button holds the
+		/// exact object stored in AppResources. A button whose image came from elsewhere is left
+		/// unchanged.
+		/// </summary>
+		internal void ToggleButtonImageOn(object sender, System.EventArgs e)
+		{
+			System.Drawing.Image img = ((Button)sender).Image;
+			if (img == AppResources.ale) {
+				((Button)sender).Image = AppResources.alg;
+			} else if (img == AppResources.ala) {
+				((Button)sender).Image = AppResources.alc;
+			} else if (img == AppResources.ali) {
+				((Button)sender).Image = AppResources.alk;
+			} else if (img == AppResources.alq) {
+				((Button)sender).Image = AppResources.als;
+			} else if (img == AppResources.alm) {
+				((Button)sender).Image = AppResources.alo;
+			} else if (img == AppResources.alu) {
+				((Button)sender).Image = AppResources.alw;
+			}
+		}
+
+		/// <summary>
+		/// Hover-out handler, the exact inverse of ToggleButtonImageOn: each highlighted image goes
+		/// back to its base image. Any new image pair must be added to both methods, or a button
+		/// can stay stuck in one look.
+		/// </summary>
+		internal void ToggleButtonImageOff(object sender, System.EventArgs e)
+		{
+			System.Drawing.Image img = ((Button)sender).Image;
+			if (img == AppResources.alg) {
+				((Button)sender).Image = AppResources.ale;
+			} else if (img == AppResources.alc) {
+				((Button)sender).Image = AppResources.ala;
+			} else if (img == AppResources.alk) {
+				((Button)sender).Image = AppResources.ali;
+			} else if (img == AppResources.als) {
+				((Button)sender).Image = AppResources.alq;
+			} else if (img == AppResources.alo) {
+				((Button)sender).Image = AppResources.alm;
+			} else if (img == AppResources.alw) {
+				((Button)sender).Image = AppResources.alu;
+			}
+		}
+
+		/// <summary>
+		/// Mouse-down handler: only the six highlighted images have a pressed variant. A button
+		/// clicked while still showing a base image does not change.
+		/// </summary>
+		internal void ShowButtonPressed(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			System.Drawing.Image img = ((Button)sender).Image;
+			if (img == AppResources.alg) {
+				((Button)sender).Image = AppResources.alh;
+			} else if (img == AppResources.alc) {
+				((Button)sender).Image = AppResources.ald;
+			} else if (img == AppResources.alk) {
+				((Button)sender).Image = AppResources.all;
+			} else if (img == AppResources.als) {
+				((Button)sender).Image = AppResources.alt;
+			} else if (img == AppResources.alo) {
+				((Button)sender).Image = AppResources.alp;
+			} else if (img == AppResources.alw) {
+				((Button)sender).Image = AppResources.alx;
+			}
+		}
+
+		/// <summary>
+		/// Mouse-up handler, the inverse of ShowButtonPressed: each pressed image returns to its
+		/// highlighted image, because the pointer is still over the button on release.
+		/// </summary>
+		internal void ShowButtonReleased(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			System.Drawing.Image img = ((Button)sender).Image;
+			if (img == AppResources.alh) {
+				((Button)sender).Image = AppResources.alg;
+			} else if (img == AppResources.ald) {
+				((Button)sender).Image = AppResources.alc;
+			} else if (img == AppResources.all) {
+				((Button)sender).Image = AppResources.alk;
+			} else if (img == AppResources.alt) {
+				((Button)sender).Image = AppResources.als;
+			} else if (img == AppResources.alp) {
+				((Button)sender).Image = AppResources.alo;
+			} else if (img == AppResources.alx) {
+				((Button)sender).Image = AppResources.alw;
+			}
+		}
+
+		/// <summary>
+		/// Reads the logical state back from whichever of the four images (base, highlighted,
+		/// pressed) the button shows. This keeps the state correct while hover or press images are
+		/// on screen.
+		/// </summary>
+		internal ButtonState GetButtonState(System.Windows.Forms.Button button)
+		{
+			System.Drawing.Image img = button.Image;
+			// Each state lists every image variant that the handlers above can produce for it. A
+			// new variant must be listed here too, or it falls through to Off.
+			if ((img == AppResources.ale) || (img == AppResources.alq) || (img == AppResources.alg) || (img == AppResources.alh) || (img == AppResources.als) || (img == AppResources.alt)) {
+				return ButtonState.On;
+			} else if ((img == AppResources.ala) || (img == AppResources.alm) || (img == AppResources.alc) || (img == AppResources.ald) || (img == AppResources.alo) || (img == AppResources.alp)) {
+				return ButtonState.Off;
+			} else if ((img == AppResources.ali) || (img == AppResources.alu) || (img == AppResources.alk) || (img == AppResources.all) || (img == AppResources.alw) || (img == AppResources.alx)) {
+				return ButtonState.Waiting;
+			}
+			// An unrecognised image, including a null one, is reported as Off.
+			return ButtonState.Off;
+		}
+
+		/// <summary>
+		/// Thread-exception handler that sends every unhandled UI-thread exception to the shared
+		/// error handler.
+		/// </summary>
+		internal static void OnThreadException(object object0, System.Threading.ThreadExceptionEventArgs threadExceptionEventArgs0)
+		{
+			ErrorTrapper.ErrorHandler.HandleError(threadExceptionEventArgs0.Exception);
+		}
+
+		internal void ShowHelp(object sender, System.EventArgs e)
+		{
+			// The helper form is created lazily, once, and reused on every later call.
+			if (AudioHelper == null) {
+				AudioHelper = new MortgageCalculatorForm(this);
+			}
+			AudioHelper.Show();
+			LastCommandHeard = StringDecoder.DecodeText("ᒻᓎᓊᓍᓢᒉᓠᓒᓝᓑᒉᒽᓘᓞᓌᓑᒽᓘᓗᓎᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒗᒉᒉᒹᓛᓎᓜᓜᒉᓝᓑᓎᒉᓜᓝᓊᓛᒉᓔᓎᓢᒉᓏᓘᓛᒉᓊᓞᓍᓒᓘᒉᓙᓛᓘᓖᓙᓝᓜᒗ");
+			this.a(LastCommandHeard, true, true, false);
+		}
+
+		internal void ClearPhoneNumber()
+		{
+			// The chained assignment clears both the input box and CurrentStatus to the same empty
+			// string.
+			CallPanel.InputTextBox.Text = CurrentStatus = "";
+			CallPanel.InputTextBox.Enabled = false;
+			// Resets both call flags so the next call starts without a played greeting or a
+			// ringing state.
+			IsGreetingPlayed = IsCallRinging = false;
+		}
+
+		internal void RefreshTitle()
+		{
+			// UseTrialCredit updates all five fields by reference. Read CountValue only after this
+			// call.
+			string logText = Narration.UseTrialCredit(ref bgy, ref CurrentTitle, ref DigitCount, ref CountValue, ref HistoryCount);
+			// Both indices are reset to the same freshly updated count.
+			PreviousIndex = LastIndex = CountValue;
+			Logger.a(logText);
+			StatusLabel.Text = CurrentTitle;
+		}
+
+		/// <summary>
+		/// Deletes the matching files directly in the folder, not in subfolders. path is joined to
+		/// each name by plain concatenation, so it must already end with a directory separator.
+		/// </summary>
+		internal void DeleteOldFiles(string path)
+		{
+			System.IO.DirectoryInfo dirInfo = new System.IO.DirectoryInfo(path);
+			System.IO.FileInfo[] files = dirInfo.GetFiles();
+			foreach (System.IO.FileInfo file in files) {
+				// Names are lowercased first, so the prefix and suffix tests ignore case.
+				string name = file.Name.ToLower();
+				if ((name.StartsWith(StringDecoder.DecodeText("ᓙᓊᓕᒗᓎᓡᓎᒗᓕᓒᓌᓎᓗᓜᓎᓜᒗ")) || (name.EndsWith(StringDecoder.DecodeText("ᒗᓕᓒᓌ")) && !name.StartsWith(StringDecoder.DecodeText("ᓙᓊᓕ"))))) {
+					System.IO.File.Delete(path + file.Name);
+				}
+			}
+		}
+
+		internal void InitializeServices()
+		{
+			// Reuses the existing splash form if there is one, so InitializeServices and
+			// StartApplication share a single splash form.
+			StartupProgressForm formSplash = ColorScheme ?? (ColorScheme = new StartupProgressForm(EnableLogging));
+			formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓎᓡᓝᒖᓝᓘᒖᒼᓙᓎᓎᓌᓑᒉᒮᓗᓐᓒᓗᓎᓜᒗᒗᒗ"), 20);
+			InitSpeechRecognition();
+			Loader.ApplyBralerixSettings();
+		    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒗᒗᒗ"), 25);
+			// An output device set earlier is kept. HighAccuracy only decides which type is
+			// created the first time.
+			if (Dictation == null) {
+				Dictation = (HighAccuracy ? new SipAwareOutputDevice() : new SpeechDeviceManager());
+			}
+			Logger = new Logger();
+			// Logger is assigned on the line above, so the null-conditional never skips the call
+			// here.
+			Logger?.eya();
+		}
+
+		/// <summary>
+		/// Startup sequence. The form stays hidden while the splash form reports progress. It is
+		/// shown or kept in the tray only near the end.
+		/// </summary>
+		internal void StartApplication()
+		{
+			Hide();
+			StartupProgressForm formSplash = ColorScheme ?? (ColorScheme = new StartupProgressForm(EnableLogging));
+			// A failure in this block is logged and shown, but startup carries on with the steps
+			// after the catch.
+			try {
+				formSplash.Show();
+				if (!IsInitializing) {
+				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒶᓊᓒᓗᒉᒿᓘᓒᓌᓎᒗᒗᒗ"), 30);
+					InitVoices();
+				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒿᓊᓛᓒᓊᓋᓕᓎᓜᒗᒗᒗ"), 31);
+					SetUpPanels();
+				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᓙᓎᓎᓌᓑᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒗᒗᒗ"), 57);
+					fbr();
+				}
+			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒾᓜᓎᓛᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 60);
+				fbz();
+				if (Connector != null) {
+					Connector.StartSession(DisplayName);
+				}
+				if (!IsAutoStart) {
+					CleanUpMemory();
+				} else if (SipPhone != null) {
+					SipPhone.ReloadSettings(DisplayName);
+					SipPhone.RebuildRecentMenu(IsInitializing);
+				}
+			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒰᓛᓊᓖᓖᓊᓛᓜᒗᒗᒗ"), 65);
+				InitializeGrammars();
+			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒪᓞᓍᓒᓘᒗᒗᒗ"), 66);
+				StartRecognition();
+			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓘᓗᓝᓛᓘᓕᓜᒗᒗᒗ"), 67);
+				CallPanel.LoadSettings();
+			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒹᒪᒵᒉᒼᓑᓎᓎᓝᒉᒽᓒᓝᓕᓎᓜᒗᒗᒗ"), 68);
+				LastCommandHeard = BuildGrammarStatus();
+				// Speaks only when BuildGrammarStatus returned a non-empty status.
+				if (LastCommandHeard != "") {
+					PrimaryVoice.Speak(LastCommandHeard, SpeakFlagsAlternate);
+				}
+				bool boolean0 = AudioSettings.LoadReplacementTable();
+				if (!boolean0) {
+					LastCommandHeard = StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ") + UserName + StringDecoder.DecodeText("ᒕᒉᒲᒉᓌᓘᓞᓕᓍᒉᓗᓘᓝᒉᓘᓙᓎᓗᒉᓝᓑᓎᒉᒻᓎᓐᓞᓕᓊᓛᒉᒮᓡᓙᓛᓎᓜᓜᓒᓘᓗᓜᒉᓜᓑᓎᓎᓝᒗ");
+					PrimaryVoice.Speak(LastCommandHeard, SpeakFlagsAlternate);
+				}
+				formSplash.ReportProgress(StringDecoder.DecodeText("ᒻᓎᓐᓎᓡᒉᒵᓘᓊᓍᓎᓍᒉ") + boolean0, 69);
+				ListPresenter.UpdateCommandItems(ItemList);
+			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᓙᓎᓎᓍᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 70);
+			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 72);
+				// The decimal cast is needed because NumericUpDown.Value is a decimal.
+				CallPanel.LevelUpDown.Value = (decimal)LogWriter.LoadPrecision();
+				string diretorioConfiguracao = HistoryPanel.gfr();
+				HistoryPanel.gfq();
+				CallPanel.fzp(false);
+				CallPanel.fvx();
+				CallPanel.a(true, true);
+			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒹᒪᒵᒉᓀᓎᓋᒣ") + diretorioConfiguracao, 75);
+				if (AutoReadAloud) {
+					InitializeTimers();
+				}
+				// AdvancedMode is fixed here from DisplayOnly. The ApplyControlSettings step later
+				// depends on it.
+				AdvancedMode = DisplayOnly;
+				if (AdvancedMode) {
+					ContactSessionInstance = new ContactGrammarManager();
+				}
+				if (Active) {
+				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒗᒗᒗ"), 76);
+					RunRecognitionLoop();
+				}
+				// Set after RunRecognitionLoop, and true only when both flags hold.
+				CanUseTrial = DisplayOnly && Active;
+				if (IsAutoStart) {
+				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒹᒪᒵᒬᓘᓗᓗᓎᓌᓝᒗᒗᒗ"), 80);
+					if (SipPhone == null) {
+						EnsureSipPhone();
+					}
+					RefreshVoiceStatus(false);
+				} else {
+					if (!DisplayOnly) {
+						AnswerButton.Hide();
+						AnswerButton.Enabled = false;
+						MenuAutoAnswerItem.Enabled = false;
+						// Moves ActionButton into the space left by the hidden AnswerButton.
+						ActionButton.Location = new System.Drawing.Point(65, 510);
+					}
+				}
+				CallPanel.ConfigureTabs();
+			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᒬᓘᓗᓗᓎᓌᓝᓒᓘᓗᒗᒗᒗ"), 82);
+				AppResources appResources = new AppResources();
+				long long0 = appResources.a(true);
+				// Two thresholds on the returned value: above 90000000 the connection is treated
+				// as failed and logged; above 1000 only a spoken warning is given; at 1000 or
+				// below nothing is said.
+				if (long0 > 90000000L) {
+					Logger.a(StringDecoder.DecodeText("ᒷᓘᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᓌᓘᓗᓗᓎᓌᓝᓒᓘᓗᒉᓏᓘᓞᓗᓍ"));
+					PrimaryVoice.Speak(StringDecoder.DecodeText("ᒲᒐᓖᒉᓗᓘᓝᒉᓊᓋᓕᓎᒉᓝᓘᒉᓌᓘᓗᓗᓎᓌᓝᒉᓝᓘᒉᓝᓑᓎᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᓜᓘᒉᓜᓘᓖᓎᒉᓏᓎᓊᓝᓞᓛᓎᓜᒉᓖᓊᓢᒉᓗᓘᓝᒉᓋᓎᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒗ"), SpeakFlagsAlternate);
+				} else if (long0 > 1000L) {
+					PrimaryVoice.Speak(StringDecoder.DecodeText("ᒱᓎᓢᒉ") + UserName + StringDecoder.DecodeText("ᒗᒉᒉᒽᓑᓎᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᓜᓎᓎᓖᓜᒉᓜᓕᓘᓠᒗᒉᒉᒹᓕᓎᓊᓜᓎᒉᓎᓡᓌᓞᓜᓎᒉᓖᓎᒉᓒᓏᒉᒲᒐᓖᒉᓊᒉᓕᓒᓝᓝᓕᓎᒉᓜᓕᓞᓐᓐᓒᓜᓑᒉᓝᓘᓍᓊᓢᒗ"), SpeakFlagsAlternate);
+				}
+			} catch (System.Exception exception) {
+				Logger.a(StringDecoder.DecodeText("ᒮᓡᓌᓎᓙᓝᓒᓘᓗᒉᓠᓑᓎᓗᒉᓒᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓖᓊᓒᓗᒉᓊᓙᓙᓕᓒᓌᓊᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+				System.Windows.Forms.MessageBox.Show(StringDecoder.DecodeText("ᒮᓡᓌᓎᓙᓝᓒᓘᓗᒉᓌᓊᓞᓐᓑᓝᒉᓠᓑᓎᓗᒉᓒᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓖᓊᓒᓗᒉᓊᓙᓙᓕᓒᓌᓊᓝᓒᓘᓗᒗᒉᒽᓑᓒᓜᒉᓊᓙᓙᓕᓒᓌᓊᓝᓒᓘᓗᒉᓖᓊᓢᒉᓗᓘᓝᒉᓛᓞᓗᒉᓌᓘᓛᓛᓎᓌᓝᓕᓢᒗᑶᑳᑶᑳ") + exception.ToString(), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"));
+			}
+			formSplash.ReportProgress(StringDecoder.DecodeText("ᒫᓞᓒᓕᓍᓒᓗᓐᒉᓝᓑᓎᒉᒬᓘᓖᓖᓊᓗᓍᒉᒵᓒᓋᓛᓊᓛᓢᒗᒗᒗ"), 83);
+			if (!IsInitializing) {
+				fbo();
+			}
+			formSplash.ReportProgress(StringDecoder.DecodeText("ᒿᓘᓒᓌᓎᓜᒉᒼᓎᓝᓞᓙᒉᒬᓘᓖᓙᓕᓎᓝᓎᒗᒗᒗ"), 85);
+			// If the grammar cannot be activated, the user is told twice, by voice and by message
+			// box, before the app closes. An active instance uses ShutdownApplication; otherwise
+			// only this form is disposed.
+			if (!this.TryActivateGrammar(GrammarSlot02, true, false)) {
+				SpeakText(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᒲᒉᓠᓒᓕᓕᒉᓗᓘᓝᒉᓋᓎᒉᓊᓋᓕᓎᒉᓝᓘᒉᓕᓘᓊᓍᒉᓌᓘᓖᓖᓊᓗᓍᓜᒗᒉᒉᒽᓑᓒᓜᒉᓖᓊᓢᒉᓋᓎᒉᓌᓊᓞᓜᓎᓍᒉᓋᓢᒉᓊᒉᓖᓒᓜᓜᓒᓗᓐᒉᓘᓛᒉᓌᓘᓛᓛᓞᓙᓝᒉᓖᓒᓌᓛᓘᓙᓑᓘᓗᓎᒉᓍᓛᓒᓟᓎᓛᒗᒉᒉᒹᓕᓎᓊᓜᓎᒉᓌᓑᓎᓌᓔᒉᓀᓒᓗᓍᓘᓠᓜᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒉᓝᓘᒉᓎᓗᓜᓞᓛᓎᒉᓝᓑᓎᓢᒉᓊᓛᓎᒉᓏᓞᓗᓌᓝᓒᓘᓗᓒᓗᓐᒉᓙᓛᓘᓙᓎᓛᓕᓢᒗᒉᒉᒪᓕᓜᓘᒕᒉᓝᓛᓢᒉᓞᓗᓒᓜᓝᓊᓕᓕᓒᓗᓐᒉᓊᓗᓍᒉᓛᓎᒖᓒᓗᓜᓝᓊᓕᓕᓒᓗᓐᒉᒹᒪᒵᒗᒉᒉᒹᓕᓎᓊᓜᓎᒉᓝᓛᓢᒉᓊᓐᓊᓒᓗᒗᒉᒉᒰᓘᓘᓍᓋᓢᓎᒗ"));
+				System.Windows.Forms.MessageBox.Show(StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᓝᓑᓎᒉᓕᓘᓌᓊᓕᒉᓖᓒᓌᓛᓘᓙᓑᓘᓗᓎᒕᒉᒉᒉᑳᓙᓎᓛᓑᓊᓙᓜᒉᓍᓞᓎᒉᓝᓘᒉᓊᒉᓖᓒᓜᓜᓒᓗᓐᒉᓘᓛᒉᓌᓘᓛᓛᓞᓙᓝᒉᓍᓛᓒᓟᓎᓛᒗᒉᒉᒉᑳᒹᒪᒵᒉᓖᓞᓜᓝᒉᓜᓑᓞᓝᒉᓍᓘᓠᓗᒉᓗᓘᓠᒗ"), StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓊᓗᓗᓘᓝᒉᒱᓎᓊᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				if (Active) {
+					ShutdownApplication(true);
+				} else {
+					Dispose();
+				}
+			}
+			// The grammar syncs run in this order, each preceded by its own splash step. Some run
+			// only when Active, IsCallRinging or IsLogEnabled is set.
+			if (IsSpeechEnabled) {
+				if (Active) {
+				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒬᓘᓗᓝᓊᓌᓝᓜᒗᒗᒗ"), 86);
+					this.StartAutoTimer(0);
+				}
+				if (Active) {
+				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒗᒗᒗ"), 87);
+					DialerState.fkw(913609137);
+					SyncGrammarPrimary();
+					formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒶᓊᓒᓕᒗᒗᒗ"), 88);
+					SyncGrammarCallBack();
+					formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒷᓘᓝᓎᓜᒗᒗᒗ"), 89);
+					SyncGrammarTransfer();
+					if (IsSpeakerActive && (CommandGrammar.Rules.Count < 1)) {
+						CheckPendingResults();
+					}
+				}
+				if (IsCallRinging) {
+				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓕᒉᒫᓊᓌᓔᒗᒗᒗ"), 91);
+					SyncGrammarSecondary();
+				}
+				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒭᓒᓛᓎᓌᓝᒉᒭᓒᓊᓕᒗᒗᒗ"), 92);
+				SyncGrammarDigits();
+				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒗᒗᒗ"), 93);
+				SyncGrammarTimeout();
+				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓞᓛᓛᓎᓗᓌᓢᒗᒗᒗ"), 94);
+				SyncGrammarRecording();
+				if (IsLogEnabled) {
+					formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒭᓒᓌᓝᓒᓘᓗᓊᓛᓢᒗᒗᒗ"), 95);
+					SyncGrammarPlayback();
+				}
+				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒱᓎᓕᓙᒗᒗᒗ"), 96);
+				SyncGrammarNumbers();
+				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒭᒽᒶᒯᒉᒬᓘᓖᓖᓊᓗᓍᓜᒗᒗᒗ"), 97);
+				SyncGrammarHistory();
+				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓀᓎᓊᓝᓑᓎᓛᒗᒗᒗ"), 98);
+				SyncGrammarRedial();
+				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒹᒪᒵᒉᓀᓎᓋᒗᒗᒗ"), 99);
+				SyncGrammarVoice();
+			}
+			formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᓌᓛᓒᓙᓝᓜᒉᓊᓗᓍᒉᒪᓕᓊᓛᓖᓜᒗᒗᒗ"), 100);
+			CallPanel.StartMonitoring();
+			formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓘᓞᓌᓑᒽᓘᓗᓎᒉᒴᓎᓢᓜᒗᒗᒗ"), 105);
+			ActionPanel.PopulateComboBoxes();
+			if (Active && !IsInitializing) {
+				fdz();
+			} else if (!Active) {
+				// Without Active, the advanced tab is removed, the dial tab is selected, and the
+				// remaining tab labels are rewritten with padding to fill the width.
+				MainTabs.Controls.Remove(AdvancedTab);
+				this.SelectTab(DialTab);
+				MainTabs.Padding = new System.Drawing.Point(25, 3);
+				DialTab.Text = StringDecoder.DecodeText("ᒉᒉᒬᓘᓖᓖᓊᓗᓍᓜᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉ");
+				ContactsTab.Text = StringDecoder.DecodeText("ᒉᒹᒪᒵᒉᓀᓎᓋᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉ");
+				HelpTab.Text = StringDecoder.DecodeText("ᒹᒪᒵᒉᒭᓊᓝᓊᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉ");
+			}
+			if (AdvancedMode) {
+				System.Windows.Forms.ListBox listBox0 = CallPanel.ProfilesList;
+				System.Windows.Forms.CheckedListBox listBox1 = CallPanel.ItemList2;
+				System.Windows.Forms.ComboBox comboBox0 = ContactsPanel.FieldCombo4;
+				this.ApplyControlSettings(ref comboBox0, ref listBox0, ref listBox1, Active, DisplayOnly);
+			}
+			formSplash.ReportProgress(StringDecoder.DecodeText("ᒪᓕᓕᒉᒯᓒᓗᓒᓜᓑᓎᓍ"), 115);
+			try {
+				// Hours runs from 0 to 23: below 12 is morning, 18 and above is evening, 12 to 17
+				// is afternoon.
+				int int0 = System.DateTime.Now.TimeOfDay.Hours;
+				string string0 = "";
+				if (int0 < 12) {
+					string0 = StringDecoder.DecodeText("ᒰᓘᓘᓍᒉᓖᓘᓛᓗᓒᓗᓐᒉ");
+				} else if (int0 > 17) {
+					string0 = StringDecoder.DecodeText("ᒰᓘᓘᓍᒉᓎᓟᓎᓗᓒᓗᓐᒉ");
+				} else {
+					string0 = StringDecoder.DecodeText("ᒰᓘᓘᓍᒉᓊᓏᓝᓎᓛᓗᓘᓘᓗᒉ");
+				}
+				string0 = string0 + UserName + StringDecoder.DecodeText("ᒗᒉᒉᒲᒐᓖᒉᓛᓎᓊᓍᓢᒗ");
+				this.SpeakText(string0);
+			} catch (System.Exception exception) {
+				Logger.a(StringDecoder.DecodeText("ᒲᓖᒻᓎᓊᓍᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+				System.Windows.Forms.MessageBox.Show(StringDecoder.DecodeText("ᒹᒪᒵᒉᓌᓊᓗᓗᓘᓝᒉᓜᓙᓎᓊᓔᒉᓕᓘᓌᓊᓕᓕᓢᒊᑳᑳᒹᓎᓛᓑᓊᓙᓜᒉᓝᓑᓎᓛᓎᒉᓒᓜᒉᓗᓘᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒉᓜᓘᓞᓗᓍᒉᓌᓊᓛᓍᒕᒉᓘᓛᑳᓝᓑᓎᒉᓜᓎᓕᓎᓌᓝᓎᓍᒉᓟᓘᓒᓌᓎᒉᓖᓒᓐᓑᓝᒉᓗᓘᓝᒉᓋᓎᒉᓌᓘᓖᓙᓊᓝᓊᓋᓕᓎᒗᑳᑳᒹᓕᓎᓊᓜᓎᒉᓌᓑᓎᓌᓔᒉᒹᒪᒵᒉᒸᓙᓝᓒᓘᓗᓜᒉᒘᒉᒰᓎᓗᓎᓛᓊᓕᒉᒼᓎᓝᓝᓒᓗᓐᓜᒕᒉᓘᓛᑳᓝᓑᓎᒉᓀᓒᓗᓍᓘᓠᓜᒉᒼᓘᓞᓗᓍᓜᒉᓊᓗᓍᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒉᓌᓘᓗᓝᓛᓘᓕᒉᓙᓊᓗᓎᓕᒗᒉᒉᒉᒉᑳ"), StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓊᓗᓗᓘᓝᒉᒼᓙᓎᓊᓔ"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+			}
+			Logger.a(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒹᓛᓘᓌᓎᓜᓜᒉᒬᓘᓖᓙᓕᓎᓝᓎ"));
+			if (Logger != null) {
+				Logger.eya();
+				Logger.eyb();
+			}
+			// 1000 ms, so the timer ticks once per second. The fgi handler is attached only
+			// outside initialisation; the timer starts either way.
+			UpdateTimer.Interval = 1000;
+			if (!IsInitializing) {
+				UpdateTimer.Tick += fgi;
+			}
+			UpdateTimer.Start();
+			// Compares the stored setting, made uppercase, against a fixed uppercase value, so the
+			// setting's case does not matter.
+			HoldStatus = ((string)AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒶᓊᓗᓞᓊᓕᓕᓢᒶᓞᓝᓎᓍ"), 0)).ToUpper() == StringDecoder.DecodeText("ᒽᒻᒾᒮ");
+			fcx();
+			CloseLoadingForm();
+			// Restores the previous tray choice: the window is shown with a taskbar entry, or it
+			// stays hidden and leaves the taskbar.
+			if ((!ActionBarInstance.PreviousTrayChecked)) {
+				this.ShowMainWindow(true);
+				ShowInTaskbar = true;
+			} else {
+				HideMainWindow(false);
+				ShowInTaskbar = false;
+			}
+			IsBusy = false;
+			StartReadyTimer();
+			HistoryPanel.ger();
+		}
+	}
+}
