@@ -10,8 +10,6 @@ using Microsoft.Win32;
 
 using System.Runtime.Versioning;
 
-using SHDocVw;
-using Shell32;
 
 
 /// <summary>

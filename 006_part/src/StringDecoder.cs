@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 
 internal static class StringDecoder
 {
-    internal static string Decode(string s)
+    internal static string DecodeText(string s)
     {
         char[] array = s.ToCharArray();
         char[] array2 = array;
