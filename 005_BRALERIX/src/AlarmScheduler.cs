@@ -77,7 +77,7 @@ internal class AlarmScheduler
 				alarmTimer.Interval =   10 * 1000;
 				alarmTimer.Start();			
 
-				Logger.a(StringDecoder.DecodeText("ᒻᓎᓋᓞᓒᓕᓍᒰᓛᓒᓍᓜᒉᒼᓌᓛᓒᓙᓝᓜᒣᒉ") + scripts.userScripts.Rows.Count + StringDecoder.DecodeText("ᒕᒉᒪᓕᓊᓛᓖᓜᒣᒉ") + scripts.dailyAlarms.Rows.Count);
+				Logger.Log(StringDecoder.DecodeText("ᒻᓎᓋᓞᓒᓕᓍᒰᓛᓒᓍᓜᒉᒼᓌᓛᓒᓙᓝᓜᒣᒉ") + scripts.userScripts.Rows.Count + StringDecoder.DecodeText("ᒕᒉᒪᓕᓊᓛᓖᓜᒣᒉ") + scripts.dailyAlarms.Rows.Count);
 
 				isBusy = false;
 				return StringDecoder.DecodeText("");
@@ -92,7 +92,7 @@ internal class AlarmScheduler
 		catch (System.Exception exc) 
 		{
 			isBusy = false;
-			Logger.a(StringDecoder.DecodeText("ᒻᓎᓋᓞᓒᓕᓍᒼᓌᓛᓒᓙᓝᓜᒪᓕᓊᓛᓖᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒻᓎᓋᓞᓒᓕᓍᒼᓌᓛᓒᓙᓝᓜᒪᓕᓊᓛᓖᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
 			return StringDecoder.DecodeText("ᒗᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓘᓙᓎᓗᒉᒼᓌᓛᓒᓙᓝᓜᒉᓊᓗᓍᒉᒪᓕᓊᓛᓖᓜᒗ");
 		}
 	}
@@ -120,7 +120,7 @@ internal class AlarmScheduler
 		} 
 		catch( System.Exception exc) 
 		{
-			Logger.a( StringDecoder.DecodeText("ᒫᓞᓒᓕᓍᒭᓊᓝᓊᒰᓛᓒᓍᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
+			Logger.Log( StringDecoder.DecodeText("ᒫᓞᓒᓕᓍᒭᓊᓝᓊᒰᓛᓒᓍᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
 			return false;
 		}
 	}
@@ -288,7 +288,7 @@ internal class AlarmScheduler
 		} 
 		catch (System.Exception exc) 
 		{
-			Logger.a(StringDecoder.DecodeText("ᒻᓎᓊᓍᒼᓌᓛᓒᓙᓝᓜᓁᒶᒵᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉᓄᓙᓊᓝᓑᓜᒉᒦᒉᓑᓝᓝᓙᒣᒘᒘᒟᒢᒗᒡᒝᒗᒚᒜᒚᒗᒠᒡᒘᒬᓘᓗᓏᓒᓐᒘᒕᒉ") + FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᓆᒉ") + exc.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒻᓎᓊᓍᒼᓌᓛᓒᓙᓝᓜᓁᒶᒵᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉᓄᓙᓊᓝᓑᓜᒉᒦᒉᓑᓝᓝᓙᒣᒘᒘᒟᒢᒗᒡᒝᒗᒚᒜᒚᒗᒠᒡᒘᒬᓘᓗᓏᓒᓐᒘᒕᒉ") + FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᓆᒉ") + exc.ToString());
 		}
 	}
     
@@ -313,7 +313,7 @@ internal class AlarmScheduler
 		} 
 		catch (System.Exception exc) 
 		{
-			Logger.a(StringDecoder.DecodeText("ᓀᓛᓒᓝᓎᒼᓌᓛᓒᓙᓝᓜᓁᒶᒵᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString()); 
+			Logger.Log(StringDecoder.DecodeText("ᓀᓛᓒᓝᓎᒼᓌᓛᓒᓙᓝᓜᓁᒶᒵᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString()); 
 		}
 	}
     
@@ -344,7 +344,7 @@ internal class AlarmScheduler
 		}
 		catch( System.Exception exc ) 
 		{
-			Logger.a( StringDecoder.DecodeText("ᒹᓞᓛᓐᓎᒼᓌᓛᓒᓙᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
+			Logger.Log( StringDecoder.DecodeText("ᒹᓞᓛᓐᓎᒼᓌᓛᓒᓙᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
 		}
 
 		// Commits the deletions, which removes the marked rows from the table.
@@ -378,7 +378,7 @@ internal class AlarmScheduler
 		}
 		catch( System.Exception exc) 
 		{
-			Logger.a(StringDecoder.DecodeText("ᒹᓞᓛᓐᓎᒼᓌᓛᓒᓙᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒹᓞᓛᓐᓎᒼᓌᓛᓒᓙᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
 		}
 		// Removes the rows marked as deleted above.
 		scripts.AcceptChanges();
@@ -575,7 +575,7 @@ internal class AlarmScheduler
 				}
 			} catch(System.Exception exc) 
 			{
-				Logger.a(StringDecoder.DecodeText("ᒬᓑᓎᓌᓔᒭᓊᓒᓕᓢᒪᓕᓊᓛᓖᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒬᓑᓎᓌᓔᒭᓊᓒᓕᓢᒪᓕᓊᓛᓖᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
 			}
 		}
 		aryMessages.TrimToSize();
@@ -605,7 +605,7 @@ internal class AlarmScheduler
 					{
 						System.Diagnostics.Process.Start(url);
 					}
-					catch (System.Exception exc) { Logger.a(StringDecoder.DecodeText("ᒹᓛᓘᓌᓎᓜᓜᒼᓝᓊᓛᓝᒪᓕᓊᓖᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString()); }
+					catch (System.Exception exc) { Logger.Log(StringDecoder.DecodeText("ᒹᓛᓘᓌᓎᓜᓜᒼᓝᓊᓛᓝᒪᓕᓊᓖᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString()); }
 				}
 			}
 			// Each message is prefixed with a separator, so the result starts with one when not

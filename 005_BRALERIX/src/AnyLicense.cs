@@ -7,7 +7,7 @@ using System.Globalization;
 internal class AnyLicense : LicenseGroup {
 	public override string Description {
 		get {
-			return LocalizationManager.AssemblyName().TranslateText("sdt.constraint.or.desc");
+			return LocalizationManager.Instance.TranslateText("sdt.constraint.or.desc");
 		}
 	}
 	public override string Name {

@@ -17,7 +17,7 @@ internal class AssemblyLicense : LicenseLimit {
 	}
 	public override string Description {
 		get {
-			return LocalizationManager.AssemblyName().TranslateText("sdt.constraint.reference.desc");
+			return LocalizationManager.Instance.TranslateText("sdt.constraint.reference.desc");
 		}
 	}
 	public override string Name {
@@ -63,7 +63,7 @@ internal class AssemblyLicense : LicenseLimit {
 				// look for a specific signature, as soon as we find it we're done.
 				System.String fullname = asm.FullName;
 				System.String shortname = null;
-				int start = fullname.IndexOf(LocalizationManager.AssemblyName().TranslateText("registered.to"));
+				int start = fullname.IndexOf(LocalizationManager.Instance.TranslateText("registered.to"));
 				System.Int32 end = 0;
 				if ( start > -1 ) {
 					start += 15; // add length of the word above
@@ -80,7 +80,7 @@ internal class AssemblyLicense : LicenseLimit {
 			} catch {}
 		}
 
-		base.GetLicense().AppendValidationMessage( LocalizationManager.AssemblyName().FormatString("sdt.error.reference.notreferenced", base.GetLicense().GetDisplayCompany() != null && base.GetLicense().GetDisplayCompany().Length > 0 ? base.GetLicense().GetDisplayCompany() : LocalizationManager.AssemblyName().TranslateText("sdt.component"), RequiredAssemblyName ));
+		base.GetLicense().AppendValidationMessage( LocalizationManager.Instance.FormatString("sdt.error.reference.notreferenced", base.GetLicense().GetDisplayCompany() != null && base.GetLicense().GetDisplayCompany().Length > 0 ? base.GetLicense().GetDisplayCompany() : LocalizationManager.Instance.TranslateText("sdt.component"), RequiredAssemblyName ));
 
 		return false;
 	}

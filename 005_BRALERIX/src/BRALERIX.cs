@@ -178,7 +178,7 @@ internal class CompositeLicense : LicenseGroup
 	{
 		get
 		{
-			return LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᒪᒷᒭᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
+			return LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒪᒷᒭᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
 		}
 	}
 
@@ -298,7 +298,7 @@ internal class ServerLicense : LicenseLimit
 	{
 		get
 		{
-			return LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᒪᒹᒹᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
+			return LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒪᒹᒹᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
 		}
 	}
 
@@ -367,7 +367,7 @@ internal class ServerLicense : LicenseLimit
 			}
 			if(!reg.TryAcquire(ServerKey, type.FullName))
 			{
-				base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᓈᒪᓙᓙᒵᓒᓖᓒᓝᒻᓎᓊᓌᓑᓎᓍ"), new object[] { this.GetLicense() }));
+				base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᓈᒪᓙᓙᒵᓒᓖᓒᓝᒻᓎᓊᓌᓑᓎᓍ"), new object[] { this.GetLicense() }));
 				return false;
 			}
 			return true;
@@ -381,7 +381,7 @@ internal class ServerLicense : LicenseLimit
 		}
 		if(!reg.TryAcquire(ServerKey, type.FullName))
 		{
-			base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᓈᒪᓙᓙᒵᓒᓖᓒᓝᒻᓎᓊᓌᓑᓎᓍ"), new object[] { this.GetLicense() }));
+			base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᓈᒪᓙᓙᒵᓒᓖᓒᓝᒻᓎᓊᓌᓑᓎᓍ"), new object[] { this.GetLicense() }));
 			return false;
 		}
 		return true;
@@ -432,7 +432,7 @@ internal class ServerLicense : LicenseLimit
 
 	public override string GetDetailsDescription()
 	{
-		LocalizationManager loc = LocalizationManager.AssemblyName();
+		LocalizationManager loc = LocalizationManager.Instance;
 		string format = StringDecoder.DecodeText("ᒶᒪᒹᒹᒵᓈᒭᓎᓝᓊᓒᓕᓎᓍᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ");
 		object[] args = new object[2];
 		args[0] = this.GetLicense();
@@ -514,7 +514,7 @@ internal class NoticeForm2 : Form
 	{
 		InfoUrl = null;
 		this.InitializeComponents();
-		LocalizationManager.AssemblyName().LocalizeControl(this);
+		LocalizationManager.Instance.LocalizeControl(this);
 		this.MessageText.Text = text;
 		this.MessageText.SelectionLength = 0;
 		this.MessageText.ReadOnly = true;
@@ -648,8 +648,8 @@ internal class ExpiryForm : NoticeForm2
 	public ExpiryForm(ExpiringLicense license) : base(license.GetLicense(), StringDecoder.DecodeText(""))
 	{
 		this.InitializeComponents();
-		this.MessageLabel.Text = LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᓈᒫᓎᓝᓊᒮᓡᓙᓒᓛᓎᓍ"), new object[] { license.GetLicense() });
-		this.Text = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᒫᒵᓈᒫᓎᓝᓊᒮᓡᓙᓒᓛᓎᓍ"));
+		this.MessageLabel.Text = LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᓈᒫᓎᓝᓊᒮᓡᓙᓒᓛᓎᓍ"), new object[] { license.GetLicense() });
+		this.Text = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒫᒵᓈᒫᓎᓝᓊᒮᓡᓙᓒᓛᓎᓍ"));
 		// Extra height makes room for the label placed below the text box.
 		base.Height += 20;
 	}
@@ -757,7 +757,7 @@ internal class ExpiringLicense : LicenseLimit
 	{
 		get
 		{
-			return LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᒫᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
+			return LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒫᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
 		}
 	}
 
@@ -797,12 +797,12 @@ internal class ExpiringLicense : LicenseLimit
 			}
 			else
 			{
-				NoticeForm2 frm = new NoticeForm2(LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᓈᒫᓎᓝᓊᒮᓡᓙᓒᓛᓎᓍ"), new object[] { updateUrl }), updateUrl);
+				NoticeForm2 frm = new NoticeForm2(LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᓈᒫᓎᓝᓊᒮᓡᓙᓒᓛᓎᓍ"), new object[] { updateUrl }), updateUrl);
 				try { frm.ShowDialog(); }
 				finally { if (frm !=  null) { frm.Dispose(); }}
 			}
 		}
-		base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᓈᒫᓎᓝᓊᒮᓡᓙᓒᓛᓎᓍ"), new object[] { updateUrl }));
+		base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᓈᒫᓎᓝᓊᒮᓡᓙᓒᓛᓎᓍ"), new object[] { updateUrl }));
 		return false;
 	}
 
@@ -880,7 +880,7 @@ internal class ExpiringLicense : LicenseLimit
 
 	public override string GetDetailsDescription()
 	{
-		LocalizationManager loc = LocalizationManager.AssemblyName();
+		LocalizationManager loc = LocalizationManager.Instance;
 		string format = StringDecoder.DecodeText("ᒶᒫᒵᓈᒭᓎᓝᓊᓒᓕᓎᓍᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ");
 		object[] args = new object[2];
 		args[0] = expires;

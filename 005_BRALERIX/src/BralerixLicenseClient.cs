@@ -92,7 +92,7 @@ internal class BralerixLicenseClient
 	{
 		get
 		{
-			string stored = (string) AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ"), 0);
+			string stored = (string) AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ"), 0);
 			stored = AppResources.euw(stored, true);
 			string part = StringDecoder.DecodeText("");
 			try
@@ -108,7 +108,7 @@ internal class BralerixLicenseClient
 		}
 		set
 		{
-			string stored = (string) AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ"), 0);
+			string stored = (string) AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ"), 0);
 			stored = AppResources.euw(stored, true);
 			string other = StringDecoder.DecodeText("");
 			try
@@ -120,14 +120,14 @@ internal class BralerixLicenseClient
 			catch
 			{
 			}
-			AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ"), (object) AppResources.a(value + StringDecoder.DecodeText("ᒉᒣᒉ") + other, true));
+			AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ"), (object) AppResources.EncodeValue(value + StringDecoder.DecodeText("ᒉᒣᒉ") + other, true));
 		}
 	}
 	internal static string ServiceAccount
 	{
 		get
 		{
-			string stored = (string) AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ"), 0);
+			string stored = (string) AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ"), 0);
 			stored = AppResources.euw(stored, true);
 			string part = StringDecoder.DecodeText("");
 			try
@@ -141,7 +141,7 @@ internal class BralerixLicenseClient
 		}
 		set
 		{
-			string stored = (string) AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ"), 0);
+			string stored = (string) AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ"), 0);
 			stored = AppResources.euw(stored, true);
 			string other = StringDecoder.DecodeText("");
 			try
@@ -151,7 +151,7 @@ internal class BralerixLicenseClient
 			catch
 			{
 			}
-			AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ"), (object) AppResources.a(other + StringDecoder.DecodeText("ᒉᒣᒉ") + value, true));
+			AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ"), (object) AppResources.EncodeValue(other + StringDecoder.DecodeText("ᒉᒣᒉ") + value, true));
 		}
 	}
 	/// <summary>
@@ -307,7 +307,7 @@ internal class BralerixLicenseClient
 		}
 		catch (Exception error)
 		{
-			Logger.a(StringDecoder.DecodeText("ᒼᓎᓝᒲᓗᓒᓝᓒᓊᓕᓟᓊᓕᓞᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + error.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒼᓎᓝᒲᓗᓒᓝᓒᓊᓕᓟᓊᓕᓞᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + error.ToString());
 		}
 		key.Close();
 	}
@@ -417,7 +417,7 @@ internal class BralerixLicenseClient
 	{
 		if (!BRALERIX.FormMainBRALERIX.IsDebugMode)
 		{
-			Logger.a(StringDecoder.DecodeText("ᒷᓘᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᓝᓘᒉᓐᓎᓝᒉᒹᒪᒵᒉᒮᓍᓒᓝᓒᓘᓗᒉᓊᓗᓍᒉᒼᓎᓛᓟᓒᓌᓎᒗ"));
+			Logger.Log(StringDecoder.DecodeText("ᒷᓘᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᓝᓘᒉᓐᓎᓝᒉᒹᒪᒵᒉᒮᓍᓒᓝᓒᓘᓗᒉᓊᓗᓍᒉᒼᓎᓛᓟᓒᓌᓎᒗ"));
 			return;
 		}
 		string response = StringDecoder.DecodeText("");
@@ -433,7 +433,7 @@ internal class BralerixLicenseClient
 			}
 			catch (Exception error)
 			{
-				Logger.a(StringDecoder.DecodeText("ᒰᓎᓝᒮᓍᓒᓝᓒᓘᓗᒪᓗᓍᒼᓎᓛᓟᓒᓌᓎᒉᒻᓎᓝᓛᓒᓎᓟᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + error.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒰᓎᓝᒮᓍᓒᓝᓒᓘᓗᒪᓗᓍᒼᓎᓛᓟᓒᓌᓎᒉᒻᓎᓝᓛᓒᓎᓟᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + error.ToString());
 			}
 		}
 		// The server counts as unreachable only when all 6 attempts were used. A success on the
@@ -464,7 +464,7 @@ internal class BralerixLicenseClient
 			}
 			catch (Exception error)
 			{
-				Logger.a(StringDecoder.DecodeText("ᒰᓎᓝᒮᓍᓒᓝᓒᓘᓗᒪᓗᓍᒼᓎᓛᓟᓒᓌᓎᒉᒼᓊᓟᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + error.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒰᓎᓝᒮᓍᓒᓝᓒᓘᓗᒪᓗᓍᒼᓎᓛᓟᓒᓌᓎᒉᒼᓊᓟᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + error.ToString());
 			}
 		}
 	}

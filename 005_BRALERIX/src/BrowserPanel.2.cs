@@ -95,7 +95,7 @@ partial class BrowserPanel : UserControl
         }
       }
     } catch (Exception ex) {
-      Logger.a(StringDecoder.DecodeText("ᒻᓎᓊᓍᒭᓘᓌᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+      Logger.Log(StringDecoder.DecodeText("ᒻᓎᓊᓍᒭᓘᓌᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
     }
     return txtDoc;
   }
@@ -256,7 +256,7 @@ partial class BrowserPanel : UserControl
      
       }
     } catch (Exception ex) {
-      Logger.a(StringDecoder.DecodeText("ᒻᓎᓊᓍᒸᓕᓎᒭᓋᒮᓡᓌᓎᓕᒭᓘᓌᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+      Logger.Log(StringDecoder.DecodeText("ᒻᓎᓊᓍᒸᓕᓎᒭᓋᒮᓡᓌᓎᓕᒭᓘᓌᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
     }
   }
 
@@ -299,7 +299,7 @@ partial class BrowserPanel : UserControl
         }
       }
     } catch (Exception ex) {
-      Logger.a(StringDecoder.DecodeText("ᒰᓎᓝᒽᓛᓊᓏᓏᓒᓌᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+      Logger.Log(StringDecoder.DecodeText("ᒰᓎᓝᒽᓛᓊᓏᓏᓒᓌᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
     }
     return what;            
   }
@@ -385,7 +385,7 @@ partial class BrowserPanel : UserControl
         }
       }
     } catch (Exception ex) {
-      Logger.a(StringDecoder.DecodeText("ᒰᓎᓝᓀᓎᓊᓝᓑᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+      Logger.Log(StringDecoder.DecodeText("ᒰᓎᓝᓀᓎᓊᓝᓑᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
     }
     return what;
   }
@@ -409,7 +409,7 @@ partial class BrowserPanel : UserControl
         what = StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᒲᒉᓑᓊᓍᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓝᓛᓢᓒᓗᓐᒉᓝᓘᒉᓐᓎᓝᒉᓝᓑᓊᓝᒉᓜᓝᓘᓌᓔᒉᓚᓞᓘᓝᓎᒗ"); 
       }
     } catch (Exception ex) {
-      Logger.a(StringDecoder.DecodeText("ᒰᓎᓝᒼᓝᓘᓌᓔᒺᓞᓘᓝᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+      Logger.Log(StringDecoder.DecodeText("ᒰᓎᓝᒼᓝᓘᓌᓔᒺᓞᓘᓝᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
     }
     return what;
   }

@@ -316,7 +316,7 @@ internal partial class CalendarPanel : UserControl
 		catch (System.Exception exception)
 		{
 			// Any failure is only logged. Settings restored before the failure stay applied.
-			Logger.a(StringDecoder.DecodeText("ᒫᓞᓒᓕᓍᒸᓞᓝᓕᓘᓘᓔᒬᓘᓖᓋᓘᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒫᓞᓒᓕᓍᒸᓞᓝᓕᓘᓘᓔᒬᓘᓖᓋᓘᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 		}
 		finally
 		{
@@ -409,7 +409,7 @@ internal partial class CalendarPanel : UserControl
 		}
 		catch (System.Exception exception)
 		{
-			Logger.a(StringDecoder.DecodeText("ᒽᓛᓢᒽᓘᒵᓒᓐᓑᓝᒭᓒᓊᓕᒽᓑᓊᓝᒷᓞᓖᓋᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒽᓛᓢᒽᓘᒵᓒᓐᓑᓝᒭᓒᓊᓕᒽᓑᓊᓝᒷᓞᓖᓋᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 		}
 	}
 

@@ -165,7 +165,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᒹᓛᓎᓙᓘᓜᓒᓝᓒᓘᓗᒻᓞᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᒹᓛᓎᓙᓘᓜᓒᓝᓒᓘᓗᒻᓞᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             return false;
         }
         return true;
@@ -205,7 +205,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᓀᓑᓊᓝᒻᓞᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᓀᓑᓊᓝᒻᓞᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             return false;
         }
         return true;
@@ -260,7 +260,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒭᓒᓊᓕᒸᓞᓝᒵᓘᓌᓊᓝᓒᓘᓗᒻᓞᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒭᓒᓊᓕᒸᓞᓝᒵᓘᓌᓊᓝᓒᓘᓗᒻᓞᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             return false;
         }
         return true;
@@ -388,7 +388,7 @@ internal partial class ContactSpeechManager
         // nickname, 4 company.
         long[] MAPIPropTags = { PR_DISPLAY_NAME_PREFIX, PR_GIVEN_NAME, PR_SURNAME, PR_NICKNAME, PR_COMPANY_NAME };
 
-        Logger.Write(StringDecoder.DecodeText("ᒶᓊᓔᓒᓗᓐᒉᒽᓊᓋᓕᓎᒉᓏᓘᓛᒉᒬᓘᓗᓝᓊᓌᓝᓜ"));
+        Logger.Log(StringDecoder.DecodeText("ᒶᓊᓔᓒᓗᓐᒉᒽᓊᓋᓕᓎᒉᓏᓘᓛᒉᒬᓘᓗᓝᓊᓌᓝᓜ"));
 
         Redemption.MAPITable oMAPITable;
         Items olkitms;
@@ -406,7 +406,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒻᓎᓍᓎᓖᓙᓝᓒᓘᓗᒗᒶᒪᒹᒲᒽᓊᓋᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒻᓎᓍᓎᓖᓙᓝᓒᓘᓗᒗᒶᒪᒹᒲᒽᓊᓋᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             return false;
         }
         int intMAPITableRowCount = oMAPITable.RowCount;
@@ -472,7 +472,7 @@ internal partial class ContactSpeechManager
             }
             catch (System.Exception ex)
             {
-                Logger.Write(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᒯᓒᓎᓕᓍᒭᓊᓝᓊᒰᓛᓊᓖᓖᓊᓛᒚᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᒯᓒᓎᓕᓍᒭᓊᓝᓊᒰᓛᓊᓖᓖᓊᓛᒚᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             }
         }
 
@@ -487,7 +487,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᒯᓒᓎᓕᓍᒭᓊᓝᓊᒰᓛᓊᓖᓖᓊᓛᒛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᒯᓒᓎᓕᓍᒭᓊᓝᓊᒰᓛᓊᓖᓖᓊᓛᒛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
         }
 
         bool bDisplayError = false;
@@ -513,7 +513,7 @@ internal partial class ContactSpeechManager
                 // neighbouring contacts can be compared.
                 if (i == 0)
                 {
-                    Logger.Write(StringDecoder.DecodeText("ᒯᓛᓒᓎᓗᓍᓕᓢᒷᓊᓖᓎᒉᒲᓗᓟᓊᓕᓒᓍᒉᒯᓒᓛᓜᓝᒉᒬᓘᓗᓝᓊᓌᓝ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒯᓛᓒᓎᓗᓍᓕᓢᒷᓊᓖᓎᒉᒲᓗᓟᓊᓕᓒᓍᒉᒯᓒᓛᓜᓝᒉᒬᓘᓗᓝᓊᓌᓝ"));
                 }
                 else
                 {
@@ -521,12 +521,12 @@ internal partial class ContactSpeechManager
                     ContactItem currentcontactitem = (ContactItem)olkitms[(int)sortedRowIndexes[i - 1] + 1];
                     ContactItem nextcontactitem = (ContactItem)olkitms[(int)sortedRowIndexes[i] + 1];
 
-                    Logger.Write(StringDecoder.DecodeText("ᒭᓞᓙᓕᓒᓌᓊᓝᓎᒘᒲᓗᓟᓊᓕᓒᓍᒉᒬᓘᓗᓝᓊᓌᓝᒨᒉᒯᓒᓛᓜᓝᒷᓊᓖᓎᒉᒋ") + currentcontactitem.FirstName
+                    Logger.Log(StringDecoder.DecodeText("ᒭᓞᓙᓕᓒᓌᓊᓝᓎᒘᒲᓗᓟᓊᓕᓒᓍᒉᒬᓘᓗᓝᓊᓌᓝᒨᒉᒯᓒᓛᓜᓝᒷᓊᓖᓎᒉᒋ") + currentcontactitem.FirstName
                         + StringDecoder.DecodeText("ᒋᒕᒉᒵᓊᓜᓝᒷᓊᓖᓎᒉᒋ") + currentcontactitem.LastName
                         + StringDecoder.DecodeText("ᒋᒕᒉᒷᓒᓌᓔᒷᓊᓖᓎᒉᒋ") + currentcontactitem.NickName
                         + StringDecoder.DecodeText("ᒋᒕᒉᒬᓘᓖᓙᓊᓗᓢᒉᒋ") + currentcontactitem.CompanyName
                         + StringDecoder.DecodeText("ᒋ"));
-                    Logger.Write(StringDecoder.DecodeText("ᒭᓞᓙᓕᓒᓌᓊᓝᓎᒘᒲᓗᓟᓊᓕᓒᓍᒉᒬᓘᓗᓝᓊᓌᓝᒨᒉᒯᓒᓛᓜᓝᒷᓊᓖᓎᒉᒋ") + nextcontactitem.FirstName
+                    Logger.Log(StringDecoder.DecodeText("ᒭᓞᓙᓕᓒᓌᓊᓝᓎᒘᒲᓗᓟᓊᓕᓒᓍᒉᒬᓘᓗᓝᓊᓌᓝᒨᒉᒯᓒᓛᓜᓝᒷᓊᓖᓎᒉᒋ") + nextcontactitem.FirstName
                         + StringDecoder.DecodeText("ᒋᒕᒉᒵᓊᓜᓝᒷᓊᓖᓎᒉᒋ") + nextcontactitem.LastName
                         + StringDecoder.DecodeText("ᒋᒕᒉᒷᓒᓌᓔᒷᓊᓖᓎᒉᒋ") + nextcontactitem.NickName
                         + StringDecoder.DecodeText("ᒋᒕᒉᒬᓘᓖᓙᓊᓗᓢᒉᒋ") + nextcontactitem.CompanyName
@@ -549,13 +549,13 @@ internal partial class ContactSpeechManager
         }
         else
         {
-            Logger.Write(StringDecoder.DecodeText("ᑳᑳᒉᒉᒉᒹᒵᒮᒪᒼᒮᒉᒷᒸᒽᒮᒣᒉᒹᒪᒵᒉᓞᓜᓎᓜᒉᒯᓛᓒᓎᓗᓍᓕᓢᒉᒷᓊᓖᓎᓜᒉᒑᓞᓜᓞᓊᓕᓕᓢᒉᒯᓒᓛᓜᓝᒉᒷᓊᓖᓎᒉᒔᒉᒵᓊᓜᓝᒉᒷᓊᓖᓎᒒᒉᓝᓘᒉᓍᓒᓜᓝᓒᓗᓐᓞᓒᓜᓑᒉᒸᓞᓝᓕᓘᓘᓔᒉᒬᓘᓗᓝᓊᓌᓝᓜᒗᑳᒉᒉᒉᒼᓘᓖᓎᒉᓘᓏᒉᓝᓑᓎᒉᒯᓛᓒᓎᓗᓍᓕᓢᒉᒷᓊᓖᓎᓜᒉᓌᓘᓖᓙᓞᓝᓎᓍᒉᓋᓢᒉᒹᒪᒵᒉᓊᓙᓙᓎᓊᓛᒉᓝᓘᒉᓋᓎᒉᓒᓗᓍᓒᓜᓝᓒᓗᓐᓞᓒᓜᓑᓊᓋᓕᓎᒉᓊᓗᓍᒉᓌᓊᓗᓗᓘᓝᒉᓋᓎᒉᓛᓎᓜᓘᓕᓟᓎᓍᒗᑳᒉᒉᒉᒲᓏᒉᓍᓎᓜᓒᓛᓎᓍᒕᒉᓙᓕᓎᓊᓜᓎᒉᓎᓍᓒᓝᒉᓢᓘᓞᓛᒉᒬᓘᓗᓝᓊᓌᓝᓜᒉᓍᓒᓛᓎᓌᓝᓕᓢᒉᓒᓗᒉᒸᓞᓝᓕᓘᓘᓔᒕᒉᓜᓘᒉᓝᓑᓊᓝᒉᓎᓊᓌᓑᒉᓘᓗᓎᒉᓒᓜᒉᓞᓗᓒᓚᓞᓎᒗᒉᒉᒽᓑᓎᒉᓏᓘᓕᓕᓘᓠᓒᓗᓐᑳᒉᒉᒉᓕᓘᓐᒉᓎᓗᓝᓛᓒᓎᓜᒉᓖᓊᓢᒉᓑᓎᓕᓙᒗᒉᒉᒽᓑᓊᓗᓔᒉᓢᓘᓞᒉᓟᓎᓛᓢᒉᓖᓞᓌᓑᒗᑳᑳᒉᒉᒉᒑᓂᓘᓞᒉᓌᓊᓗᒉᓜᓎᓎᒉᓝᓑᓒᓜᒉᓗᓘᓝᓒᓌᓎᒉᓊᓐᓊᓒᓗᒉᓋᓢᒉᓘᓙᓎᓗᓒᓗᓐᒉ") + BRALERIX.FormMainBRALERIX.HelpFolder + StringDecoder.DecodeText("ᒹᒪᒵᓈᒵᓘᓐᒗᓝᓡᓝᒒᓅᓗ"));
+            Logger.Log(StringDecoder.DecodeText("ᑳᑳᒉᒉᒉᒹᒵᒮᒪᒼᒮᒉᒷᒸᒽᒮᒣᒉᒹᒪᒵᒉᓞᓜᓎᓜᒉᒯᓛᓒᓎᓗᓍᓕᓢᒉᒷᓊᓖᓎᓜᒉᒑᓞᓜᓞᓊᓕᓕᓢᒉᒯᓒᓛᓜᓝᒉᒷᓊᓖᓎᒉᒔᒉᒵᓊᓜᓝᒉᒷᓊᓖᓎᒒᒉᓝᓘᒉᓍᓒᓜᓝᓒᓗᓐᓞᓒᓜᓑᒉᒸᓞᓝᓕᓘᓘᓔᒉᒬᓘᓗᓝᓊᓌᓝᓜᒗᑳᒉᒉᒉᒼᓘᓖᓎᒉᓘᓏᒉᓝᓑᓎᒉᒯᓛᓒᓎᓗᓍᓕᓢᒉᒷᓊᓖᓎᓜᒉᓌᓘᓖᓙᓞᓝᓎᓍᒉᓋᓢᒉᒹᒪᒵᒉᓊᓙᓙᓎᓊᓛᒉᓝᓘᒉᓋᓎᒉᓒᓗᓍᓒᓜᓝᓒᓗᓐᓞᓒᓜᓑᓊᓋᓕᓎᒉᓊᓗᓍᒉᓌᓊᓗᓗᓘᓝᒉᓋᓎᒉᓛᓎᓜᓘᓕᓟᓎᓍᒗᑳᒉᒉᒉᒲᓏᒉᓍᓎᓜᓒᓛᓎᓍᒕᒉᓙᓕᓎᓊᓜᓎᒉᓎᓍᓒᓝᒉᓢᓘᓞᓛᒉᒬᓘᓗᓝᓊᓌᓝᓜᒉᓍᓒᓛᓎᓌᓝᓕᓢᒉᓒᓗᒉᒸᓞᓝᓕᓘᓘᓔᒕᒉᓜᓘᒉᓝᓑᓊᓝᒉᓎᓊᓌᓑᒉᓘᓗᓎᒉᓒᓜᒉᓞᓗᓒᓚᓞᓎᒗᒉᒉᒽᓑᓎᒉᓏᓘᓕᓕᓘᓠᓒᓗᓐᑳᒉᒉᒉᓕᓘᓐᒉᓎᓗᓝᓛᓒᓎᓜᒉᓖᓊᓢᒉᓑᓎᓕᓙᒗᒉᒉᒽᓑᓊᓗᓔᒉᓢᓘᓞᒉᓟᓎᓛᓢᒉᓖᓞᓌᓑᒗᑳᑳᒉᒉᒉᒑᓂᓘᓞᒉᓌᓊᓗᒉᓜᓎᓎᒉᓝᓑᓒᓜᒉᓗᓘᓝᓒᓌᓎᒉᓊᓐᓊᓒᓗᒉᓋᓢᒉᓘᓙᓎᓗᓒᓗᓐᒉ") + BRALERIX.FormMainBRALERIX.HelpFolder + StringDecoder.DecodeText("ᒹᒪᒵᓈᒵᓘᓐᒗᓝᓡᓝᒒᓅᓗ"));
 
             Logger oLogger = new Logger();
             if (oLogger != null)
             {
                 oLogger.WriteSeparator();
-                Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒉᒹᒪᒵᒉᒯᓘᓞᓗᓍᒉᒲᓗᓍᓒᓜᓝᓒᓗᓐᓞᓒᓜᓑᓊᓋᓕᓎᒉᒸᓞᓝᓕᓘᓘᓔᒉᒬᓘᓗᓝᓊᓌᓝᓜᒉᒓᒓᒓ"));
+                Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒹᒪᒵᒉᒯᓘᓞᓗᓍᒉᒲᓗᓍᓒᓜᓝᓒᓗᓐᓞᓒᓜᓑᓊᓋᓕᓎᒉᒸᓞᓝᓕᓘᓘᓔᒉᒬᓘᓗᓝᓊᓌᓝᓜᒉᒓᒓᒓ"));
                 oLogger.WriteSeparator();
             }
 
@@ -751,7 +751,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒰᓎᓝᒬᓘᓗᓝᓊᓌᓝᒭᓊᓝᓊᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒰᓎᓝᒬᓘᓗᓝᓊᓌᓝᒭᓊᓝᓊᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
         }
 
         if (iContact < 0)
@@ -1069,7 +1069,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(string.Concat(StringDecoder.DecodeText("ᒽᓑᓎᒯᓛᓒᓎᓗᓍᓕᓢᒪᓍᓍᓛᓎᓜᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), ex.ToString()));
+            Logger.Log(string.Concat(StringDecoder.DecodeText("ᒽᓑᓎᒯᓛᓒᓎᓗᓍᓕᓢᒪᓍᓍᓛᓎᓜᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), ex.ToString()));
         }
         return sResult;
     }
@@ -1147,7 +1147,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒰᓞᓎᓜᓜᒽᓑᓎᒷᓞᓖᓋᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒰᓞᓎᓜᓜᒽᓑᓎᒷᓞᓖᓋᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
         }
 
         // Returns empty and leaves iField unchanged when no number is present or an exception is
@@ -1181,7 +1181,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(string.Concat(StringDecoder.DecodeText("ᒰᓎᓝᒽᓑᓎᒬᓘᓗᓝᓊᓌᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), ex.ToString()));
+            Logger.Log(string.Concat(StringDecoder.DecodeText("ᒰᓎᓝᒽᓑᓎᒬᓘᓗᓝᓊᓌᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), ex.ToString()));
         }
         return oContact;
     }
@@ -1293,7 +1293,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᒯᓒᓎᓕᓍᒭᓊᓝᓊᒯᓘᓛᒵᓒᓜᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᒯᓒᓎᓕᓍᒭᓊᓝᓊᒯᓘᓛᒵᓒᓜᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             strHeaderData = "";
         }
 
@@ -1632,7 +1632,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(string.Concat(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᒯᓒᓎᓕᓍᒭᓊᓝᓊᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), ex.ToString()));
+            Logger.Log(string.Concat(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᒯᓒᓎᓕᓍᒭᓊᓝᓊᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), ex.ToString()));
             strHeaderData = "";
         }
 
@@ -1680,7 +1680,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(StringDecoder.DecodeText("ᓀᓛᓒᓝᓎᒷᓎᓠᒱᓘᓝᒬᓘᓗᓝᓊᓌᓝᒼᓝᓊᓝᓞᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᓀᓛᓒᓝᓎᒷᓎᓠᒱᓘᓝᒬᓘᓗᓝᓊᓌᓝᒼᓝᓊᓝᓞᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
         }
     }
 
@@ -1720,7 +1720,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒽᓑᓎᓜᓎᒷᓎᓠᒪᓍᓍᓛᓎᓜᓜᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒽᓑᓎᓜᓎᒷᓎᓠᒪᓍᓍᓛᓎᓜᓜᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
         }
 
         return alEmails;
@@ -1757,7 +1757,7 @@ internal partial class ContactSpeechManager
         oMAPITable.Item = OutlookSession.ContactItems;
         if (oMAPITable.Item == null)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒉᒷᓘᒉᒸᓞᓝᓕᓘᓘᓔᒉᓌᓘᓗᓝᓊᓌᓝᓜᒉᓒᓝᓎᓖᓜᒉᓏᓘᓞᓗᓍ"));
+            Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒷᓘᒉᒸᓞᓝᓕᓘᓘᓔᒉᓌᓘᓗᓝᓊᓌᓝᓜᒉᓒᓝᓎᓖᓜᒉᓏᓘᓞᓗᓍ"));
             return false;
         }
         oMAPITable.Columns = MAPIPropTags;
@@ -1766,7 +1766,7 @@ internal partial class ContactSpeechManager
         int intMAPITableRowCount = oMAPITable.RowCount;
         if (intMAPITableRowCount < 1)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒉᒷᓘᒉᒸᓞᓝᓕᓘᓘᓔᒉᓌᓘᓗᓝᓊᓌᓝᓜᒉᓏᓘᓞᓗᓍ"));
+            Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒷᓘᒉᒸᓞᓝᓕᓘᓘᓔᒉᓌᓘᓗᓝᓊᓌᓝᓜᒉᓏᓘᓞᓗᓍ"));
             return false;
         }
 
@@ -1820,7 +1820,7 @@ internal partial class ContactSpeechManager
             }
             catch (System.Exception ex)
             {
-                Logger.Write(string.Concat(StringDecoder.DecodeText("ᒓᒓᒓᒉᒸᓞᓝᓕᓘᓘᓔᒉᒬᓘᓗᓝᓊᓌᓝᒉᒯᓒᓕᓕᒉᒷᓊᓖᓎᒉᒵᓒᓜᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), ex.ToString()));
+                Logger.Log(string.Concat(StringDecoder.DecodeText("ᒓᒓᒓᒉᒸᓞᓝᓕᓘᓘᓔᒉᒬᓘᓗᓝᓊᓌᓝᒉᒯᓒᓕᓕᒉᒷᓊᓖᓎᒉᒵᓒᓜᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), ex.ToString()));
                 return false;
             }
         }
@@ -1838,7 +1838,7 @@ internal partial class ContactSpeechManager
         // Nothing is checked when there are no exported names or no list.
         if ((ItemProcessor.ExportedNames == null) || (ItemProcessor.ExportedNames.Count < 1) || (oCheckedListBox == null))
         {
-            Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒉᒷᓘᒉᓕᓒᓜᓝᒉᓘᓏᒉᓑᓘᓝᒉᓌᓘᓗᓝᓊᓌᓝᒉᓏᓛᓒᓎᓗᓍᓕᓢᒉᓗᓊᓖᓎᓜᒗ"));
+            Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒷᓘᒉᓕᓒᓜᓝᒉᓘᓏᒉᓑᓘᓝᒉᓌᓘᓗᓝᓊᓌᓝᒉᓏᓛᓒᓎᓗᓍᓕᓢᒉᓗᓊᓖᓎᓜᒗ"));
             return;
         }
         try
@@ -1852,7 +1852,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒬᓑᓎᓌᓔᒸᓏᓏᒱᓘᓝᒬᓘᓗᓝᓊᓌᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒉᒣᒉ") + ex.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒬᓑᓎᓌᓔᒸᓏᓏᒱᓘᓝᒬᓘᓗᓝᓊᓌᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒉᒣᒉ") + ex.ToString());
         }
     }
 
@@ -1868,7 +1868,7 @@ internal partial class ContactSpeechManager
             currentContact = (ContactItem)outlookContacts[index];
             if (currentContact == null)
             {
-                Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒉᒷᓘᒉᓌᓘᓗᓝᓊᓌᓝᒉᓏᓘᓞᓗᓍᒉᓝᓘᒉᓝᓘᓐᓐᓕᓎᒉᓑᓘᓝᒉᓌᓘᓗᓝᓊᓌᓝᒉᓜᓝᓊᓝᓞᓜᒗ"));
+                Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒷᓘᒉᓌᓘᓗᓝᓊᓌᓝᒉᓏᓘᓞᓗᓍᒉᓝᓘᒉᓝᓘᓐᓐᓕᓎᒉᓑᓘᓝᒉᓌᓘᓗᓝᓊᓌᓝᒉᓜᓝᓊᓝᓞᓜᒗ"));
                 return;
             }
 
@@ -1893,7 +1893,7 @@ internal partial class ContactSpeechManager
         }
         catch (System.Exception ex)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒉᒽᓘᓐᓐᓕᓎᒉᓑᓘᓝᒉᓜᓝᓊᓝᓞᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒽᓘᓐᓐᓕᓎᒉᓑᓘᓝᒉᓜᓝᓊᓝᓞᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
         }
     }
 

@@ -537,7 +537,7 @@ internal partial class DataViewHost : UserControl
 				}
 				catch (Exception exception)
 				{
-					Logger.Write(StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒼᓙᓎᓊᓔᒿᓘᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+					Logger.Log(StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒼᓙᓎᓊᓔᒿᓘᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 				}
 			}
 			Session.FinishSpeech();
@@ -742,25 +742,25 @@ internal partial class DataViewHost : UserControl
 
 	internal string ReadStoredText()
 	{
-		string value = (string)AppResources.ReadRegistryValue(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒹᓊᓜᓜᓠᓘᓛᓍᒽᓘᓗᓎᓜ"), 0);
+		string value = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒹᓊᓜᓜᓠᓘᓛᓍᒽᓘᓗᓎᓜ"), 0);
 		// The value is kept encrypted in the registry and decrypted on each read. The false flag
 		// passed here is the same one used when writing.
-		return AppResources.DecryptText(value, false);
+		return AppResources.euw(value, false);
 	}
 
 	internal void WriteStoredText(string value)
 	{
-		AppResources.WriteRegistryValue(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒹᓊᓜᓜᓠᓘᓛᓍᒽᓘᓗᓎᓜ"), AppResources.EncryptText(value, false));
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒹᓊᓜᓜᓠᓘᓛᓍᒽᓘᓗᓎᓜ"), AppResources.EncodeValue(value, false));
 	}
 
 	internal bool ReadStoredFlag()
 	{
-		string value = (string)AppResources.ReadRegistryValue(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒾᓜᓎᒹᓊᓜᓜᓠᓘᓛᓍᒽᓘᓗᓎᓜ"), 0);
+		string value = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒾᓜᓎᒹᓊᓜᓜᓠᓘᓛᓍᒽᓘᓗᓎᓜ"), 0);
 		return value.ToUpper() == StringDecoder.DecodeText("ᒽᒻᒾᒮ");
 	}
 
 	internal void WriteStoredFlag(bool value)
 	{
-		AppResources.WriteRegistryValue(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒾᓜᓎᒹᓊᓜᓜᓠᓘᓛᓍᒽᓘᓗᓎᓜ"), value);
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒾᓜᓎᒹᓊᓜᓜᓠᓘᓛᓍᒽᓘᓗᓎᓜ"), value);
 	}
 }

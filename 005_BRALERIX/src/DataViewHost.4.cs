@@ -16,7 +16,7 @@ internal partial class DataViewHost : System.Windows.Forms.UserControl
         {
             // Stops before touching Presets when the data file can't be ensured, so the views keep
             // whatever they held before.
-            if (!AppResources.EnsureDataFile(BRALERIX.FormMainBRALERIX.DataFilePath, StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"), StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ")))
+            if (!AppResources.a(BRALERIX.FormMainBRALERIX.DataFilePath, StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"), StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ")))
             {
                 return;
             }
@@ -64,7 +64,7 @@ internal partial class DataViewHost : System.Windows.Forms.UserControl
             }
             // A read-only data folder skips the write silently, so edits made this session are
             // lost without a log entry.
-            if (AppResources.IsFolderWritable(BRALERIX.FormMainBRALERIX.DataFilePath))
+            if (AppResources.eur(BRALERIX.FormMainBRALERIX.DataFilePath))
             {
                 MainForm.Presets.WriteXml(BRALERIX.FormMainBRALERIX.DataFilePath + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
             }

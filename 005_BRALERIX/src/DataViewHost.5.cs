@@ -103,7 +103,7 @@ using System.Xml.Serialization;
                     }
                     catch (Exception exception)
                     {
-                        Logger.a(StringDecoder.DecodeText("ᒹᓘᓍᓌᓊᓜᓝᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+                        Logger.Log(StringDecoder.DecodeText("ᒹᓘᓍᓌᓊᓜᓝᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
                     }
                 }
                 // Committing per category means a failure in a later category does not undo this
@@ -144,7 +144,7 @@ using System.Xml.Serialization;
                     }
                     catch (Exception exception2)
                     {
-                        Logger.a(StringDecoder.DecodeText("ᒹᓕᓊᓢᓕᓒᓜᓝᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception2.ToString());
+                        Logger.Log(StringDecoder.DecodeText("ᒹᓕᓊᓢᓕᓒᓜᓝᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception2.ToString());
                     }
                 }
                 grammar.Rules.Commit();
@@ -183,7 +183,7 @@ using System.Xml.Serialization;
                     }
                     catch (Exception exception3)
                     {
-                        Logger.a(StringDecoder.DecodeText("ᒻᓊᓍᓒᓘᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception3.ToString());
+                        Logger.Log(StringDecoder.DecodeText("ᒻᓊᓍᓒᓘᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception3.ToString());
                     }
                 }
                 grammar.Rules.Commit();
@@ -224,7 +224,7 @@ using System.Xml.Serialization;
                     }
                     catch (Exception exception4)
                     {
-                        Logger.a(StringDecoder.DecodeText("ᒻᓜᓜᒯᓎᓎᓍᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception4.ToString());
+                        Logger.Log(StringDecoder.DecodeText("ᒻᓜᓜᒯᓎᓎᓍᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception4.ToString());
                     }
                 }
                 grammar.Rules.Commit();
@@ -263,7 +263,7 @@ using System.Xml.Serialization;
                     }
                     catch (Exception exception5)
                     {
-                        Logger.a(StringDecoder.DecodeText("ᓀᓎᓋᒹᓊᓐᓎᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception5.ToString());
+                        Logger.Log(StringDecoder.DecodeText("ᓀᓎᓋᒹᓊᓐᓎᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception5.ToString());
                     }
                 }
                 grammar.Rules.Commit();
@@ -304,7 +304,7 @@ using System.Xml.Serialization;
                     }
                     catch (Exception exception6)
                     {
-                        Logger.a(StringDecoder.DecodeText("ᒭᓘᓌᓞᓖᓎᓗᓝᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception6.ToString());
+                        Logger.Log(StringDecoder.DecodeText("ᒭᓘᓌᓞᓖᓎᓗᓝᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception6.ToString());
                     }
                 }
                 grammar.Rules.Commit();
@@ -393,7 +393,7 @@ using System.Xml.Serialization;
                     }
                     catch (Exception exception7)
                     {
-                        Logger.a(StringDecoder.DecodeText("ᒽᓛᓊᓏᓏᓒᓌᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception7.ToString());
+                        Logger.Log(StringDecoder.DecodeText("ᒽᓛᓊᓏᓏᓒᓌᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception7.ToString());
                     }
                 }
                 // Two exits from suffixState: one fixed word, or an empty transition. Together
@@ -445,7 +445,7 @@ using System.Xml.Serialization;
                     }
                     catch (Exception exception8)
                     {
-                        Logger.a(StringDecoder.DecodeText("ᓀᓎᓊᓝᓑᓎᓛᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception8.ToString());
+                        Logger.Log(StringDecoder.DecodeText("ᓀᓎᓊᓝᓑᓎᓛᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception8.ToString());
                     }
                 }
                 grammar.Rules.Commit();
@@ -487,7 +487,7 @@ using System.Xml.Serialization;
                     }
                     catch (Exception exception9)
                     {
-                        Logger.a(StringDecoder.DecodeText("ᒼᓝᓘᓌᓔᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception9.ToString());
+                        Logger.Log(StringDecoder.DecodeText("ᒼᓝᓘᓌᓔᒰᓛᓊᓖᓖᓊᓛᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception9.ToString());
                     }
                 }
                 // There is no empty transition here, unlike traffic, so the closing phrase is
@@ -511,7 +511,7 @@ using System.Xml.Serialization;
             }
             catch (Exception exception10)
             {
-                Logger.a(StringDecoder.DecodeText("ᒶᓊᓔᓎᒹᓊᓕᓀᓎᓋᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception10.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒶᓊᓔᓎᒹᓊᓕᓀᓎᓋᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception10.ToString());
                 // If activation or enabling throws, the method reports failure. All categories
                 // have already been committed by this point.
                 return false;

@@ -198,7 +198,7 @@ internal class WebLicense : LicenseLimit
     {
         get
         {
-            return LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᒪᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
+            return LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒪᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
         }
     }
     public override string Name
@@ -333,14 +333,14 @@ internal class WebLicense : LicenseLimit
                         }
                         catch (System.UnauthorizedAccessException)
                         {
-                            base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString(
+                            base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString(
                                 StringDecoder.DecodeText("ᒮᓈᒪᓌᓝᓒᓟᓊᓝᓎᒷᓘᓝᒼᓊᓟᓎᓍ"),
                                 new object[] { HttpContext.Current.Request.Url }));
                         }
                     }
                     else
                     {
-                        base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒪᓌᓝᓒᓟᓊᓝᓒᓘᓗᒴᓎᓢ")));
+                        base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒪᓌᓝᓒᓟᓊᓝᓒᓘᓗᒴᓎᓢ")));
                     }
                 }
             }
@@ -356,7 +356,7 @@ internal class WebLicense : LicenseLimit
                 }
                 else
                 {
-                    base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString(
+                    base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString(
                         StringDecoder.DecodeText("ᒮᓈᒷᓘᓝᒪᓌᓝᓒᓟᓊᓝᓎᓍ"),
                         new object[] { base.GetLicense().GetSerialNumber() }));
                 }
@@ -461,13 +461,13 @@ internal class WebLicense : LicenseLimit
                 {
                     if (!ProtectedLicense.IsHttpContextAvailable())
                     {
-                        base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString(
+                        base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString(
                             StringDecoder.DecodeText("ᒮᓈᒬᓘᓞᓕᓍᒷᓘᓝᒪᓌᓝᓒᓟᓊᓝᓎ"),
                             new object[] { this.ServerUrl, ErrorFormatter.Format(e) }));
                     }
                     else
                     {
-                        base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString(
+                        base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString(
                             StringDecoder.DecodeText("ᒮᓈᒪᓌᓝᓒᓟᓊᓝᓎᒷᓘᓝᒼᓊᓟᓎᓍ"),
                             new object[] { HttpContext.Current.Request.Url }));
                     }
@@ -478,7 +478,7 @@ internal class WebLicense : LicenseLimit
                 retry = ProxyDialog.PromptForProxy(null, e, es.Url);
                 if (!retry)
                 {
-                    base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString(
+                    base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString(
                         StringDecoder.DecodeText("ᒮᓈᒬᓘᓞᓕᓍᒷᓘᓝᒪᓌᓝᓒᓟᓊᓝᓎ"),
                         new object[] { this.ServerUrl, ErrorFormatter.Format(e) }));
                 }
@@ -516,7 +516,7 @@ internal class WebLicense : LicenseLimit
                 }
                 if (!PromptActivation(type))
                 {
-                    base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᓈᒭᓒᓍᒷᓘᓝᒪᓌᓝᓒᓟᓊᓝᓎᒸᓛᒬᓘᓗᓝᓒᓗᓞᓎ")));
+                    base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒭᓒᓍᒷᓘᓝᒪᓌᓝᓒᓟᓊᓝᓎᒸᓛᒬᓘᓗᓝᓒᓗᓞᓎ")));
                     return false;
                 }
                 return true;
@@ -536,7 +536,7 @@ internal class WebLicense : LicenseLimit
                 }
                 if (!PromptActivation(type))
                 {
-                    base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString(
+                    base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString(
                         StringDecoder.DecodeText("ᒮᓈᒹᓛᓘᓏᓒᓕᓎᒶᓒᓜᓖᓊᓝᓌᓑ"),
                         new object[] { base.GetLicense().GetLicenseStorage().GetSavePath() }));
                     return false;
@@ -573,9 +573,9 @@ internal class WebLicense : LicenseLimit
         // uses the bare serial. Each license on a page registers its own pair, and a repeat
         // registration for the same serial is ignored by ASP.NET.
         c.Page.RegisterClientScriptBlock(base.GetLicense().GetSerialNumber() + StringDecoder.DecodeText("ᒛ"),
-            LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᒪᒵᓈᒱᓎᓊᓍᓎᓛᒱᓝᓖᓕ")));
+            LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒪᒵᓈᒱᓎᓊᓍᓎᓛᒱᓝᓖᓕ")));
         c.Page.RegisterStartupScript(base.GetLicense().GetSerialNumber(),
-            LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒶᒪᒵᓈᒯᓘᓘᓝᓎᓛᒱᓝᓖᓕ"), new object[]
+            LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒶᒪᒵᓈᒯᓘᓘᓝᓎᓛᒱᓝᓖᓕ"), new object[]
             {
                 Convert.ToInt32(d.TotalDays, CultureInfo.CurrentUICulture),
                 pd.StyleSheet,

@@ -77,7 +77,7 @@ internal class DomainLicense : LicenseLimit
   {
     get
     {
-      return LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᒭᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
+      return LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒭᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
     }
   }
   public override string Name
@@ -144,7 +144,7 @@ internal class DomainLicense : LicenseLimit
       }
     }
     //if they got this far, then they're not validated
-    base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒭᓘᓖᓊᓒᓗ"), new object[] { HttpContext.Current.Request.Url.Host }));
+    base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒭᓘᓖᓊᓒᓗ"), new object[] { HttpContext.Current.Request.Url.Host }));
     return false;
   }
   public override void Granted(LicenseContext context, Type type, object instance)
@@ -166,7 +166,7 @@ internal class DomainLicense : LicenseLimit
     if (ProtectedLicense.IsHttpContextAvailable())
       if (HttpContext.Current.Items[cachestring] != null)
         if ((string)HttpContext.Current.Items[cachestring] != StringDecoder.DecodeText("ᒿᒪᒵᒲᒭ"))
-          throw new LicenseException(type, instance, LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒭᓘᓖᓊᓒᓗ"), new object[] { HttpContext.Current.Request.Url.Host }));
+          throw new LicenseException(type, instance, LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒭᓘᓖᓊᓒᓗ"), new object[] { HttpContext.Current.Request.Url.Host }));
 
     //see if its a match
     foreach (string domain in GetLicense())
@@ -181,7 +181,7 @@ internal class DomainLicense : LicenseLimit
     }
 
     //it wasn't granted, so it's invalid
-    base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒭᓘᓖᓊᓒᓗ"), new object[] { HttpContext.Current.Request.Url.Host }));
+    base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒭᓘᓖᓊᓒᓗ"), new object[] { HttpContext.Current.Request.Url.Host }));
     throw new LicenseException(type, instance, base.GetLicense().GetValidationMessage());
   }
   #endregion
@@ -302,7 +302,7 @@ internal class DomainLicense : LicenseLimit
       description.Append(ed);
     }
     if (this.Address != IPAddress.None)
-      description.Append(LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒶᒭᒵᓈᒭᓎᓝᓊᓒᓕᓎᓍᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"), new object[] { Address }));
+      description.Append(LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒶᒭᒵᓈᒭᓎᓝᓊᓒᓕᓎᓍᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"), new object[] { Address }));
     return description.ToString();
   }
 }

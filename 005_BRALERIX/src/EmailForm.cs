@@ -291,7 +291,7 @@ If submitting for an error, please ensure to include what environment/situation 
 		// Set icon for form
 		Icon = AppResources.akw;
 		//Set background image
-		BackgroundImage = AppResources.a(".\\bmk2004_small.gif");
+		BackgroundImage = AppResources.GetImage(".\\bmk2004_small.gif");
 		ShowInTaskbar = true;
 		TopMost = true;
 		BringToFront();
@@ -334,7 +334,7 @@ If submitting for an error, please ensure to include what environment/situation 
 			{
 				// Failures are logged and retried, and if every attempt fails the method returns
 				// -1.
-				Logger.a("Connection To Licensing Error:  " + e.Message);
+				Logger.Log("Connection To Licensing Error:  " + e.Message);
 			}
 			finally
 			{
@@ -463,7 +463,7 @@ If submitting for an error, please ensure to include what environment/situation 
 		resources.a(ConfigFilePath, LogFilePath, license);
 
 		this.Text = "  Your E-Mail Address for Support Request";
-		this.BackgroundImage = AppResources.a("support_small.bmp");
+		this.BackgroundImage = AppResources.GetImage("support_small.bmp");
 		// Enlarges the form and moves the links and button down to make room for the body box and
 		// attachment controls.
 		this.ClientSize = new System.Drawing.Size(290, 384);

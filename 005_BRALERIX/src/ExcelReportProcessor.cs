@@ -314,7 +314,7 @@ internal class ExcelReportProcessor
         }
         catch (Exception excArgument)
         {
-            Logger.LogException("Excel Problem: " + excArgument.ToString());
+            ErrorLogger.Log("Excel Problem: " + excArgument.ToString());
             // Every exception in the block above ends up here, not just a missing file.
             return "The Excel file you have selected does not exist: " + xlsFileName;
         }
@@ -344,7 +344,7 @@ internal class ExcelReportProcessor
     internal DataTable LoadTable(string strFileName)
     {
         DataTable tableToReturn = new DataTable();
-        if (AppResources.CheckPathExists(folderPath, strFileName + ".xls"))
+        if (AppResources.a(folderPath, strFileName + ".xls"))
         {
             try
             {
@@ -362,7 +362,7 @@ internal class ExcelReportProcessor
             }
             catch (Exception ex)
             {
-                Logger.LogException("Error in validating fundamental: " + ex.ToString());
+                ErrorLogger.Log("Error in validating fundamental: " + ex.ToString());
             }
         }
 
@@ -405,7 +405,7 @@ internal class ExcelReportProcessor
         }
         catch (Exception ex)
         {
-            Logger.LogException("Error in validating fundamental: " + ex.ToString());
+            ErrorLogger.Log("Error in validating fundamental: " + ex.ToString());
         }
         finally
         {
@@ -477,7 +477,7 @@ internal class ExcelReportProcessor
                 }
                 catch
                 {
-                    Logger.LogException("The file has some unreadable content: " + ((_Application)OpenWorksheet.Application.Parent).Name);
+                    ErrorLogger.Log("The file has some unreadable content: " + ((_Application)OpenWorksheet.Application.Parent).Name);
                 }
                 lastRow++;
             }
@@ -543,7 +543,7 @@ internal class ExcelReportProcessor
         }
         catch (Exception eAux)
         {
-            Logger.LogException("Excel_Class: GetAssignArea has problem: " + eAux.ToString());
+            ErrorLogger.Log("Excel_Class: GetAssignArea has problem: " + eAux.ToString());
             return false;
         }
     }
@@ -632,7 +632,7 @@ internal class ExcelReportProcessor
         }
         catch (Exception sys)
         {
-            Logger.LogException("System has a problem when opening the Excel Workbook: " + sys.ToString());
+            ErrorLogger.Log("System has a problem when opening the Excel Workbook: " + sys.ToString());
             this.CloseExcel(false);
             return false;
         }
@@ -696,7 +696,7 @@ internal class ExcelReportProcessor
         }
         catch (Exception erry)
         {
-            Logger.LogException("Excel_Class: Error in Replace_REGEX_Pattern: " + erry.ToString());
+            ErrorLogger.Log("Excel_Class: Error in Replace_REGEX_Pattern: " + erry.ToString());
         }
         return output;
     }
@@ -747,7 +747,7 @@ internal class ExcelReportProcessor
         }
         catch (Exception ex)
         {
-            Logger.LogException(StringDecoder.DecodeText("ᒵᓘᓘᓔᓞᓙᒽᓑᓎᒭᓊᓝᓊᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+            ErrorLogger.Log(StringDecoder.DecodeText("ᒵᓘᓘᓔᓞᓙᒽᓑᓎᒭᓊᓝᓊᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             return StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᓝᓑᓊᓝᒉᓜᓑᓎᓎᓝᒉᓖᓊᓢᒉᓋᓎᒉᓌᓕᓘᓜᓎᓍᒉᓗᓘᓠᒗᒉᒉᒹᓕᓎᓊᓜᓎᒉᓝᓛᓢᒉᓜᓊᓢᓒᓗᓐᒕᒉᒐᒵᓘᓘᓔᒉᓞᓙᒉ") + currentFile + StringDecoder.DecodeText("ᒗᒐ");
         }
         return strHeader;
@@ -810,7 +810,7 @@ internal class ExcelReportProcessor
     /// </summary>
     internal bool LoadReplacementTable()
     {
-        if (AppResources.CheckPathExists(BRALERIX.FormMainBRALERIX.SharedStringB, "BRALERIX_Process.xls", ""))
+        if (AppResources.a(BRALERIX.FormMainBRALERIX.SharedStringB, "BRALERIX_Process.xls", ""))
         {
             try
             {
@@ -838,7 +838,7 @@ internal class ExcelReportProcessor
             }
             catch (Exception ex)
             {
-                Logger.LogException("Excel_Class: Error in Process: " + ex.ToString());
+                ErrorLogger.Log("Excel_Class: Error in Process: " + ex.ToString());
                 return false;
             }
         }
@@ -894,7 +894,7 @@ internal class ExcelReportProcessor
             }
             catch (Exception ex)
             {
-                Logger.LogException("Excel_Class: Error in Run_Process: " + ex.ToString());
+                ErrorLogger.Log("Excel_Class: Error in Run_Process: " + ex.ToString());
             }
             // This also runs after a failed Regex.Replace, on the text produced up to that point.
             this.ApplyRegexPatterns(ref output); // Execute
@@ -922,7 +922,7 @@ internal class ExcelReportProcessor
         }
         catch (Exception erry)
         {
-            Logger.LogException("Excel_Class: swap_Clean Problem: " + erry.ToString());
+            ErrorLogger.Log("Excel_Class: swap_Clean Problem: " + erry.ToString());
         }
     }
     /// <summary>

@@ -39,7 +39,7 @@ internal class FlagLicense : LicenseLimit {
 	}
 	public override string Description {
 		get {
-			return LocalizationManager.AssemblyName().TranslateText("sdt.constraint.restrict.desc");
+			return LocalizationManager.Instance.TranslateText("sdt.constraint.restrict.desc");
 		}
 	}
 	public override string Name {
@@ -50,12 +50,12 @@ internal class FlagLicense : LicenseLimit {
 	public override bool Validate(LicenseContext context, Type type, object instance) {
 		if (ProtectedLicense.IsHttpContextAvailable()) {
 			if (!IsAllowed) {
-				base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString("sdt.error.restrict.nodesigntime"));
+				base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString("sdt.error.restrict.nodesigntime"));
 				return false;
 			}
 		} else {
 			if (IsRequired) {
-				base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName().FormatString("sdt.error.restrict.nobuildtime"));
+				base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString("sdt.error.restrict.nobuildtime"));
 				return false;
 			}
 		}
@@ -100,6 +100,6 @@ internal class FlagLicense : LicenseLimit {
 		return e;
 	}
 	public override string GetDetailsDescription() {
-		return LocalizationManager.AssemblyName().FormatString("DetailsSDTConstraintRestrict", new object[] { IsAllowed, IsRequired });
+		return LocalizationManager.Instance.FormatString("DetailsSDTConstraintRestrict", new object[] { IsAllowed, IsRequired });
 	}
 }

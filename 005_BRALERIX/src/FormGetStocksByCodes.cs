@@ -149,7 +149,7 @@ internal class StockImportForm : System.Windows.Forms.Form
 	{
 		try
 		{
-			if(AppResources.Exists(FormMainBRALERIX.SharedStringB,StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"),StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ")))
+			if(AppResources.a(FormMainBRALERIX.SharedStringB,StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"),StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ")))
 			{
 				BRALERIX.Data.Presets PresetDataTable=new BRALERIX.Data.Presets();
 				PresetDataTable.ReadXml(FormMainBRALERIX.SharedStringB+StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
@@ -181,14 +181,14 @@ internal class StockImportForm : System.Windows.Forms.Form
 					}					
 					catch(Exception exc)
 					{
-						Logger.StoreError(StringDecoder.DecodeText("ᒼᓝᓘᓌᓔᒷᓊᓖᓎᒻᓎᓐᓎᓡᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+exc.ToString());
+						ErrorLogger.Log(StringDecoder.DecodeText("ᒼᓝᓘᓌᓔᒷᓊᓖᓎᒻᓎᓐᓎᓡᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+exc.ToString());
 					}			
 				}        
 				// Saving only happens when the folder still exists; otherwise the found stocks
 				// reach the combo box but not the file.
 				if(PresetDataTable!=null)
 				{
-					if(AppResources.DoesFileExist(FormMainBRALERIX.SharedStringB))
+					if(AppResources.eur(FormMainBRALERIX.SharedStringB))
 					{
 						PresetDataTable.WriteXml(FormMainBRALERIX.SharedStringB+StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
 					}
@@ -197,7 +197,7 @@ internal class StockImportForm : System.Windows.Forms.Form
 		}
 		catch(Exception exc)
 		{
-			Logger.StoreError(StringDecoder.DecodeText("ᒼᓊᓟᓎᒶᓢᒼᓝᓘᓌᓔᒬᓑᓊᓗᓐᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+exc.ToString());
+			ErrorLogger.Log(StringDecoder.DecodeText("ᒼᓊᓟᓎᒶᓢᒼᓝᓘᓌᓔᒬᓑᓊᓗᓐᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+exc.ToString());
 		}
 		// The form disposes itself on both the success and failure paths, so the dialog closes
 		// even when reading or writing the presets throws.
@@ -274,7 +274,7 @@ internal class StockImportForm : System.Windows.Forms.Form
 		}    
 		catch(Exception exc)
 		{
-			Logger.StoreError(StringDecoder.DecodeText("ᓕᓘᓘᓔᓞᓙᒬᓘᓖᓙᓊᓗᓢᒷᓊᓖᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+exc.ToString());
+			ErrorLogger.Log(StringDecoder.DecodeText("ᓕᓘᓘᓔᓞᓙᒬᓘᓖᓙᓊᓗᓢᒷᓊᓖᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+exc.ToString());
 		}
 		return ResultCodes;
 	}

@@ -446,7 +446,7 @@ internal class HotkeyControl : System.Windows.Forms.UserControl
     // save hotkeys
     internal void SaveSettings()
     {
-        AppResources.SetRegistryValue(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), this.RegistryName, (int)this.Hotkey);
+        AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), this.RegistryName, (int)this.Hotkey);
     }
 
 	#endregion Save Key

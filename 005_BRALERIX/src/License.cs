@@ -673,7 +673,7 @@ internal class WebContextLicense : LicenseLimit
     {
         get
         {
-            return LocalizationManager.AssemblyName().TranslateText(
+            return LocalizationManager.Instance.TranslateText(
                 StringDecoder.DecodeText("ᒶᒵᒬᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
         }
     }
@@ -704,7 +704,7 @@ internal class WebContextLicense : LicenseLimit
         }
 
         this.GetLicense().AppendValidationMessage(
-            LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᓈᒷᓘᓝᒵᓘᓌᓊᓕ")));
+            LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒷᓘᓝᒵᓘᓌᓊᓕ")));
         return false;
     }
 
@@ -719,7 +719,7 @@ internal class WebContextLicense : LicenseLimit
 
         // If Validation Failed, Throw a License Exception:
         throw new System.ComponentModel.LicenseException(type, instance,
-            LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᓈᒷᓘᓝᒵᓘᓌᓊᓕ")));
+            LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒷᓘᓝᒵᓘᓌᓊᓕ")));
     }
 
     public override bool LoadFromXml(XmlNode node)
@@ -782,7 +782,7 @@ internal class MachineLicense : LicenseLimit
     {
         get
         {
-            return LocalizationManager.AssemblyName().TranslateText(
+            return LocalizationManager.Instance.TranslateText(
                 StringDecoder.DecodeText("ᒶᒶᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
         }
     }
@@ -807,7 +807,7 @@ internal class MachineLicense : LicenseLimit
         // base.GetLicense is needed here because this class's own GetLicense returns the machine
         // name.
         base.GetLicense().AppendValidationMessage(
-            LocalizationManager.AssemblyName().FormatString(
+            LocalizationManager.Instance.FormatString(
                 StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒶᓊᓌᓑᓒᓗᓎ"), new object[] { MachineName2 }));
         return false;
     }

@@ -715,13 +715,13 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
     {
         if (value)
         {
-            CancelButton.Text = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒾᒲᓈᒬᓊᓗᓌᓎᓕ"));
+            CancelButton.Text = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒾᒲᓈᒬᓊᓗᓌᓎᓕ"));
             ActivateButton.SetBounds(280, 56, -1, -1, System.Windows.Forms.BoundsSpecified.Location);
             TrialButton.Enabled = false;
             TrialButton.Visible = false;
             return;
         }
-        CancelButton.Text = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒾᒲᒻᓈᒻᓎᓖᓒᓗᓍᒶᓎᒵᓊᓝᓎᓛ"));
+        CancelButton.Text = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒾᒲᒻᓈᒻᓎᓖᓒᓗᓍᒶᓎᒵᓊᓝᓎᓛ"));
         ActivateButton.SetBounds(160, 56, -1, -1, System.Windows.Forms.BoundsSpecified.Location);
         TrialButton.Enabled = true;
         TrialButton.Visible = true;
@@ -829,7 +829,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
         // BringToFront, together with top docking, makes each new field appear below the ones
         // added earlier.
         fieldPanel.BringToFront();
-        LocalizationManager.AssemblyName().LocalizeControl(fieldPanel);
+        LocalizationManager.Instance.LocalizeControl(fieldPanel);
     }
 
     protected override void OnLoad(EventArgs e)
@@ -940,7 +940,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
         // created boxes.
         SerialNumber = serialNumber;
         FirstNameTextBox.Select();
-        LocalizationManager.AssemblyName().LocalizeControl(this);
+        LocalizationManager.Instance.LocalizeControl(this);
         // The product name is appended to the window title.
         if (ProductType != null)
         {
@@ -958,12 +958,12 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
         if (CustomFieldsGroup.Visible)
         {
             this.ClientSize = new System.Drawing.Size(this.ClientSize.Width, CustomFieldsGroup.Location.Y + CustomFieldsGroup.Height + ButtonPanel.Height + 16);
-            ToggleDetailsButton.Text = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒾᒲᒻᓈᒵᓎᓜᓜ"));
+            ToggleDetailsButton.Text = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒾᒲᒻᓈᒵᓎᓜᓜ"));
         }
         else
         {
             this.ClientSize = new System.Drawing.Size(this.ClientSize.Width, InputPanel.Location.Y + InputPanel.Size.Height + ButtonPanel.Height + 12);
-            ToggleDetailsButton.Text = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒾᒲᒻᓈᒶᓘᓛᓎ"));
+            ToggleDetailsButton.Text = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒾᒲᒻᓈᒶᓘᓛᓎ"));
             FirstNameTextBox.Focus();
         }
         this.CenterToScreen();
@@ -1049,7 +1049,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                 {
                     if (FirstName == null || FirstName.Length == 0)
                     {
-                        errorMsg = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒯᓒᓛᓜᓝᒷᓊᓖᓎᒻᓎᓚᓞᓒᓛᓎᓍ"));
+                        errorMsg = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒯᓒᓛᓜᓝᒷᓊᓖᓎᒻᓎᓚᓞᓒᓛᓎᓍ"));
                         FirstNameTextBox.Focus();
                     }
                 }
@@ -1057,7 +1057,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                 {
                     if (LastName == null || LastName.Length == 0)
                     {
-                        errorMsg = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒵᓊᓜᓝᒷᓊᓖᓎᒻᓎᓚᓞᓒᓛᓎᓍ"));
+                        errorMsg = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒵᓊᓜᓝᒷᓊᓖᓎᒻᓎᓚᓞᓒᓛᓎᓍ"));
                         LastNameTextBox.Focus();
                     }
                 }
@@ -1065,7 +1065,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                 {
                     if (Company == null || Company.Length == 0)
                     {
-                        errorMsg = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒶᓒᓍᓍᓕᓎᒷᓊᓖᓎᒻᓎᓚᓞᓒᓛᓎᓍ"));
+                        errorMsg = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒶᓒᓍᓍᓕᓎᒷᓊᓖᓎᒻᓎᓚᓞᓒᓛᓎᓍ"));
                         CompanyTextBox.Focus();
                     }
                 }
@@ -1073,7 +1073,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                 {
                     if (SerialNumber == null || SerialNumber.Length == 0)
                     {
-                        errorMsg = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒼᓎᓛᓒᓊᓕᒷᓞᓖᓋᓎᓛᒻᓎᓚᓞᓒᓛᓎᓍ"));
+                        errorMsg = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒼᓎᓛᓒᓊᓕᒷᓞᓖᓋᓎᓛᒻᓎᓚᓞᓒᓛᓎᓍ"));
                         SerialSegmentsPanel.Focus();
                     }
                 }
@@ -1081,7 +1081,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                 {
                     if (Email == null || Email.Length == 0)
                     {
-                        errorMsg = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒸᓛᓐᓊᓗᓒᓣᓊᓝᓒᓘᓗᒻᓎᓚᓞᓒᓛᓎᓍ"));
+                        errorMsg = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒸᓛᓐᓊᓗᓒᓣᓊᓝᓒᓘᓗᒻᓎᓚᓞᓒᓛᓎᓍ"));
                         EmailTextBox.Focus();
                     }
                 }
@@ -1114,7 +1114,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                             {
                                 if (!((CheckBox)ctl.Controls[0]).Checked)
                                 {
-                                    errorMsg = LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᒻᓈᓂᓘᓞᒶᓞᓜᓝᒼᓎᓕᓎᓌᓝ"), new object[] { ctl.Controls[0].Text });
+                                    errorMsg = LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᒻᓈᓂᓘᓞᒶᓞᓜᓝᒼᓎᓕᓎᓌᓝ"), new object[] { ctl.Controls[0].Text });
                                     CustomFieldsGroup.Visible = true;
                                     UpdateLayoutSize();
                                     ctl.Controls[0].Focus();
@@ -1122,7 +1122,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                             }
                             else if ((((TextBox)ctl.Controls[0]).Text == null || ((TextBox)ctl.Controls[0]).Text.Length == 0))
                             {
-                                errorMsg = LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᒻᓈᓂᓘᓞᒶᓞᓜᓝᒮᓗᓝᓎᓛᒪᒿᓊᓕᓞᓎᒯᓘᓛ"), new object[] { ctl.Controls[1].Text });
+                                errorMsg = LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᒻᓈᓂᓘᓞᒶᓞᓜᓝᒮᓗᓝᓎᓛᒪᒿᓊᓕᓞᓎᒯᓘᓛ"), new object[] { ctl.Controls[1].Text });
                                 CustomFieldsGroup.Visible = true;
                                 UpdateLayoutSize();
                                 ctl.Controls[0].Focus();
@@ -1140,7 +1140,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
         // This check runs even when no required fields are configured.
         if ((SerialRequired && (SerialNumber == null || SerialNumber.Length == 0)))
         {
-            MessageBox.Show(this, LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒼᓎᓛᓒᓊᓕᒷᓞᓖᓋᓎᓛᒻᓎᓚᓞᓒᓛᓎᓍ")), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            MessageBox.Show(this, LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒼᓎᓛᓒᓊᓕᒷᓞᓖᓋᓎᓛᒻᓎᓚᓞᓒᓛᓎᓍ")), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
             SerialSegmentsPanel.Controls[0].Select();
             this.BringToFront();
             return;
@@ -1149,7 +1149,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
         // must match.
         if (((ValidationPattern != null && ValidationPattern.Length > 0) && !System.Text.RegularExpressions.Regex.IsMatch(SerialNumber, ValidationPattern)))
         {
-            MessageBox.Show(this, LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒼᓎᓛᓒᓊᓕᒷᓞᓖᓋᓎᓛ")), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            MessageBox.Show(this, LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒼᓎᓛᓒᓊᓕᒷᓞᓖᓋᓎᓛ")), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
             SerialSegmentsPanel.Controls[0].Select();
             this.BringToFront();
             return;
@@ -1184,7 +1184,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
             {
                 if ((License.HasProviderLicense()))
                 {
-                    if ((MessageBox.Show(this, LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᒻᓈᒬᓘᓗᓝᓒᓗᓞᓎᒲᓗᒽᓛᓒᓊᓕ")), LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᒻᓈᒬᓘᓗᓝᓒᓗᓞᓎᒲᓗᒽᓛᓒᓊᓕᒽᓒᓝᓕᓎ")), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.No))
+                    if ((MessageBox.Show(this, LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒻᓈᒬᓘᓗᓝᓒᓗᓞᓎᒲᓗᒽᓛᓒᓊᓕ")), LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒻᓈᒬᓘᓗᓝᓒᓗᓞᓎᒲᓗᒽᓛᓒᓊᓕᒽᓒᓝᓕᓎ")), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.No))
                     {
                         SerialSegmentsPanel.Controls[0].Select();
                         this.BringToFront();
@@ -1193,7 +1193,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                 }
                 else
                 {
-                    MessageBox.Show(this, LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒼᓎᓛᓒᓊᓕᒷᓞᓖᓋᓎᓛ")), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    MessageBox.Show(this, LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒼᓎᓛᓒᓊᓕᒷᓞᓖᓋᓎᓛ")), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     SerialSegmentsPanel.Controls[0].Select();
                     this.BringToFront();
                     return;
@@ -1286,7 +1286,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
             ActivationProgressBar.Visible = true;
             ActivationProgressBar.Value = 0;
             CancelButton.Enabled = true;
-            CancelButton.Text = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒾᒲᓈᒬᓊᓗᓌᓎᓕ"));
+            CancelButton.Text = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒾᒲᓈᒬᓊᓗᓌᓎᓕ"));
             cancelRequested = false;
             activationInProgress = true;
             this.Cursor = Cursors.AppStarting;
@@ -1349,7 +1349,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                                 retry = ProxyDialog.PromptForProxy(this, ex, serverUrl);
                                 if (!retry)
                                 {
-                                    errors.Append(LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᒻᓈᒬᓘᓞᓕᓍᒷᓘᓝᒻᓎᓐᓒᓜᓝᓎᓛ"), new object[] { serverUrl, ErrorFormatter.a(ex) }));
+                                    errors.Append(LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᒻᓈᒬᓘᓞᓕᓍᒷᓘᓝᒻᓎᓐᓒᓜᓝᓎᓛ"), new object[] { serverUrl, ErrorFormatter.a(ex) }));
                                 }
                             }
                         } while (retry);
@@ -1399,7 +1399,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                             // without saving, though the finally block still re-enables the form.
                             if (File.Exists(LicenseFilePath))
                             {
-                                if (MessageBox.Show(this, LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒶᒻᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎ"), new object[] { LicenseFilePath }), StringDecoder.DecodeText("ᒸᓟᓎᓛᓠᓛᓒᓝᓎᒨ"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.No)
+                                if (MessageBox.Show(this, LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒶᒻᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎ"), new object[] { LicenseFilePath }), StringDecoder.DecodeText("ᒸᓟᓎᓛᓠᓛᓒᓝᓎᒨ"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.No)
                                 {
                                     LicenseSaveDialog.FileName = LicenseFilePath;
                                     if (LicenseSaveDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
@@ -1423,11 +1423,11 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                     // dialog stays a usable size.
                     if (License != null)
                     {
-                        ErrorFormatter.a(LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒬᓘᓞᓕᓍᒷᓘᓝᒬᓘᓖᓙᓕᓎᓝᓎ")), ex, ProductType != null ? ProductType.Assembly : null);
+                        ErrorFormatter.a(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᒻᓈᒬᓘᓞᓕᓍᒷᓘᓝᒬᓘᓖᓙᓕᓎᓝᓎ")), ex, ProductType != null ? ProductType.Assembly : null);
                     }
                     else
                     {
-                        MessageBox.Show(this, LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᒻᓈᒬᓘᓞᓕᓍᒷᓘᓝᒬᓘᓖᓙᓕᓎᓝᓎᒚ"), new object[] { ex.Message.Length > 500 ? ex.Message.Substring(0, 500) : ex.Message }), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        MessageBox.Show(this, LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᒻᓈᒬᓘᓞᓕᓍᒷᓘᓝᒬᓘᓖᓙᓕᓎᓝᓎᒚ"), new object[] { ex.Message.Length > 500 ? ex.Message.Substring(0, 500) : ex.Message }), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     }
                     Application.DoEvents();
                     return;
@@ -1442,7 +1442,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                 ApplyRegistrationMode(wasLocked);
                 if (!IsRegisterLocked)
                 {
-                    CancelButton.Text = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒾᒲᒻᓈᒻᓎᓖᓒᓗᓍᒶᓎᒵᓊᓝᓎᓛ"));
+                    CancelButton.Text = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒾᒲᒻᓈᒻᓎᓖᓒᓗᓍᒶᓎᒵᓊᓝᓎᓛ"));
                 }
                 activationInProgress = false;
                 this.Cursor = Cursors.Default;
@@ -1526,7 +1526,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
     {
         if ((IsRegisterLocked && this.DialogResult != System.Windows.Forms.DialogResult.OK))
         {
-            if ((MessageBox.Show(this, LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᒻᓈᒻᓎᓐᓒᓜᓝᓛᓊᓝᓒᓘᓗᒻᓎᓚᓞᓒᓛᓎᓍ")), LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᒻᓈᒻᓎᓐᓒᓜᓝᓛᓊᓝᓒᓘᓗᒻᓎᓚᓞᓒᓛᓎᓍᒽᓒᓝᓕᓎ")), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.No))
+            if ((MessageBox.Show(this, LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒻᓈᒻᓎᓐᓒᓜᓝᓛᓊᓝᓒᓘᓗᒻᓎᓚᓞᓒᓛᓎᓍ")), LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒻᓈᒻᓎᓐᓒᓜᓝᓛᓊᓝᓒᓘᓗᒻᓎᓚᓞᓒᓛᓎᓍᒽᓒᓝᓕᓎ")), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.No))
             {
                 e.Cancel = true;
                 return;

@@ -65,7 +65,7 @@ internal class LicenseDialog : Form
 	public LicenseDialog(ProtectedLicense license, WebLicense limit, Type type)
 	{
 		InitializeComponent();
-		LocalizationManager.AssemblyName().LocalizeControl(this);
+		LocalizationManager.Instance.LocalizeControl(this);
 		CurrentLicense = license;
 		CurrentLimit = limit;
 		ProductType = type;
@@ -560,7 +560,7 @@ internal class LicenseDialog : Form
 					Activated = true;
 					return;
 				} else {
-					MessageBox.Show(this, LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒪᓌᓝᓒᓟᓊᓝᓒᓘᓗᒴᓎᓢ")), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					MessageBox.Show(this, LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒪᓌᓝᓒᓟᓊᓝᓒᓘᓗᒴᓎᓢ")), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return;
 				}
 			} else {
@@ -573,7 +573,7 @@ internal class LicenseDialog : Form
 				KeyPart1Box.Select();
 			}
 		} else {
-			ConfirmButton.Text = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒾᒲᓈᒬᓊᓗᓌᓎᓕ"));
+			ConfirmButton.Text = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒾᒲᓈᒬᓊᓗᓌᓎᓕ"));
 			ActivationProgress.Visible = true;
 			ActivationProgress.Value = 0;
 			ProgressTimer.Enabled = true;
@@ -600,7 +600,7 @@ internal class LicenseDialog : Form
 				base.DialogResult = DialogResult.OK;
 			}
 			Cursor = Cursors.Default;
-			ConfirmButton.Text = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒾᒲᓈᒬᓘᓗᓝᓒᓗᓞᓎ"));
+			ConfirmButton.Text = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒾᒲᓈᒬᓘᓗᓝᓒᓗᓞᓎ"));
 			ConfirmButton.Enabled = true;
 			ActivationProgress.Visible = false;
 			ProgressTimer.Enabled = false;
@@ -610,7 +610,7 @@ internal class LicenseDialog : Form
 	internal void CopyCodesToClipboard(object sender, EventArgs e)
 	{
 		// Request and response codes are placed into one localized format string before copying.
-		string codes = LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒶᒪᒵᓈᒬᓕᓒᓙᓋᓘᓊᓛᓍ"), RequestCodeBox.Text, ResponseCodeBox.Text);
+		string codes = LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒶᒪᒵᓈᒬᓕᓒᓙᓋᓘᓊᓛᓍ"), RequestCodeBox.Text, ResponseCodeBox.Text);
 		Clipboard.SetDataObject(codes, true);
 	}
 

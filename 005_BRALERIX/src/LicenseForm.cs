@@ -63,7 +63,7 @@ internal class LicenseForm : System.Windows.Forms.Form
 		// The panel background is loaded as a resource located relative to the licence type's
 		// assembly.
 		this.LicensePanel.BackgroundImage = (System.Drawing.Image)LicenseLimit.LoadImage(LicenseLimit.ResolveResourcePath(StringDecoder.DecodeText("ᓊᓌᓝᓒᓟᓊᓝᓒᓘᓗᒗᓓᓙᓐ"), typeof(ProtectedLicense)), null, new string[0]);
-		LocalizationManager.AssemblyName().LocalizeControl(this);
+		LocalizationManager.Instance.LocalizeControl(this);
 		ProductInfo productInfo = AssemblyProductReader.a(license.GetLicensedType());
 		this.WebsiteLink.Text = productInfo.b;
 		this.CopyrightLabel.Text = productInfo.c;
@@ -309,7 +309,7 @@ internal class LicenseForm : System.Windows.Forms.Form
 		// so the steps below can assume the source file exists at this moment.
 		if (this.FilePathTextBox.Text == null || this.FilePathTextBox.Text.Length == 0 || !System.IO.File.Exists(this.FilePathTextBox.Text))
 		{
-			System.Windows.Forms.MessageBox.Show(this, LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᒼᓈᒶᓞᓜᓝᒼᓎᓕᓎᓌᓝᒵᓘᓌᓊᓝᓒᓘᓗ")), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+			System.Windows.Forms.MessageBox.Show(this, LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᒼᓈᒶᓞᓜᓝᒼᓎᓕᓎᓌᓝᒵᓘᓌᓊᓝᓒᓘᓗ")), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
 		}
 		else
 		{
@@ -345,10 +345,10 @@ internal class LicenseForm : System.Windows.Forms.Form
 			// still open, and No lets the user pick another target.
 			if (System.IO.File.Exists(text))
 			{
-				switch (System.Windows.Forms.MessageBox.Show(this, LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎ"), new object[]
+				switch (System.Windows.Forms.MessageBox.Show(this, LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎ"), new object[]
 				{
 					this.SaveLicenseDialog.FileName
-				}), LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎᒽᓒᓝᓕᓎ")), System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question))
+				}), LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎᒽᓒᓝᓕᓎ")), System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question))
 				{
 				case System.Windows.Forms.DialogResult.Cancel:
 					return;
@@ -387,7 +387,7 @@ internal class LicenseForm : System.Windows.Forms.Form
 			}
 			catch (System.Exception exception)
 			{
-				System.Windows.Forms.MessageBox.Show(this, LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᒼᓈᒬᓘᓞᓕᓍᒷᓘᓝᒬᓘᓙᓢ"), new object[]
+				System.Windows.Forms.MessageBox.Show(this, LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᒼᓈᒬᓘᓞᓕᓍᒷᓘᓝᒬᓘᓙᓢ"), new object[]
 				{
 					exception.Message
 				}), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);

@@ -277,7 +277,7 @@ internal partial class MortgageCalculatorForm : Form
         BuildLayout();
         TopMost = true;
         Icon = AppResources.akw;
-        BackgroundImage = AppResources.a("BRALERIX.TakeOff.gif");
+        BackgroundImage = AppResources.GetImage("BRALERIX.TakeOff.gif");
     }
 
     protected override void Dispose(bool disposing)

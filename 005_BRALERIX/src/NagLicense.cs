@@ -150,7 +150,7 @@ internal class NagLicense:LicenseLimit
    }
 
 
-   public override string Description => LocalizationManager.AssemblyName().TranslateText ( StringDecoder.DecodeText("ᒶᒰᒫᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ") );
+   public override string Description => LocalizationManager.Instance.TranslateText ( StringDecoder.DecodeText("ᒶᒰᒫᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ") );
 
 
    public override string Name => StringDecoder.DecodeText("ᒰᒾᒲᒉᒫᓛᓊᓗᓍᓎᓍ");
@@ -198,7 +198,7 @@ internal class NagLicense:LicenseLimit
             return true;
          }
       }
-      this.GetLicense().AppendValidationMessage ( LocalizationManager.AssemblyName().TranslateText ( StringDecoder.DecodeText("ᒮᓈᒭᓒᓍᒷᓘᓝᒬᓘᓗᓝᓒᓗᓞᓎ") ) );
+      this.GetLicense().AppendValidationMessage ( LocalizationManager.Instance.TranslateText ( StringDecoder.DecodeText("ᒮᓈᒭᓒᓍᒷᓘᓝᒬᓘᓗᓝᓒᓗᓞᓎ") ) );
       return false;
    }
 
@@ -285,7 +285,7 @@ internal class NagLicense:LicenseLimit
 
    public override string GetDetailsDescription()
    {
-      LocalizationManager manager = LocalizationManager.AssemblyName();
+      LocalizationManager manager = LocalizationManager.Instance;
       string format = StringDecoder.DecodeText("ᒶᒰᒫᒵᓈᒭᓎᓝᓊᓒᓕᓎᓍᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ");
       object[] args = new object[2]
       {

@@ -938,7 +938,7 @@ internal sealed partial class ProtectedLicense : License, ISerializable {
 		// Registration needs a cache key. Without one, the method fails before any server is
 		// contacted.
 		if(this.GetCacheKey() == null || this.GetCacheKey().Length == 0) {
-			stringErrs.Append(LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᓈᒵᓒᓌᓎᓗᓜᓎᒷᓘᓝᒼᓒᓐᓗᓎᓍ")));
+			stringErrs.Append(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒵᓒᓌᓎᓗᓜᓎᒷᓘᓝᒼᓒᓐᓗᓎᓍ")));
 			return false;
 		}
 		EmailLimit k;
@@ -984,7 +984,7 @@ internal sealed partial class ProtectedLicense : License, ISerializable {
 				swtch = ProxyDialog.PromptForProxy(null, e, serverUrl);
 				if(!swtch) {
 					stringErrs.Append(
-						LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᓈᒻᓎᓐᓒᓜᓝᓛᓊᓝᓒᓘᓗᒯᓊᓒᓕᓎᓍ"), new object[] { serverUrl, ErrorFormatter.Format(e) }));
+						LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᓈᒻᓎᓐᓒᓜᓝᓛᓊᓝᓒᓘᓗᒯᓊᓒᓕᓎᓍ"), new object[] { serverUrl, ErrorFormatter.Format(e) }));
 					return false;
 				}
 			}
@@ -1152,23 +1152,23 @@ internal sealed partial class ProtectedLicense : License, ISerializable {
 			SetParentLicense(null);
 			_LicensedType = type;
 			if (GetCacheKey() == null || GetCacheKey().Length == 0) {
-				AppendValidationMessage (LocalizationManager.AssemblyName().TranslateText (StringDecoder.DecodeText ("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒼᓒᓐᓗᓊᓝᓞᓛᓎ")));
+				AppendValidationMessage (LocalizationManager.Instance.TranslateText (StringDecoder.DecodeText ("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒼᓒᓐᓗᓊᓝᓞᓛᓎ")));
 				return false;
 			}
 			if (GetLicenseVersion() > CurrentVersion) {
-				AppendValidationMessage (LocalizationManager.AssemblyName().TranslateText (StringDecoder.DecodeText ("ᒮᓈᒵᓊᓝᓎᓛᒿᓎᓛᓜᓒᓘᓗ")));
+				AppendValidationMessage (LocalizationManager.Instance.TranslateText (StringDecoder.DecodeText ("ᒮᓈᒵᓊᓝᓎᓛᒿᓎᓛᓜᓒᓘᓗ")));
 				return false;
 			}
 			// A 1.0 license must list the licensed type's full name or a wildcard entry among its
 			// assembly names. Later versions skip this check.
 			if (GetLicenseVersion() == Version10 && !GetAssemblyNames().Contains(type.FullName) && !GetAssemblyNames().Contains(StringDecoder.DecodeText("ᒓ"))) {
-				AppendValidationMessage (LocalizationManager.AssemblyName().TranslateText (StringDecoder.DecodeText ("ᒮᓈᒶᓒᓜᓜᓒᓗᓐᒬᓘᓖᓙᓘᓗᓎᓗᓝᓜ")));
+				AppendValidationMessage (LocalizationManager.Instance.TranslateText (StringDecoder.DecodeText ("ᒮᓈᒶᓒᓜᓜᓒᓗᓐᒬᓘᓖᓙᓘᓗᓎᓗᓝᓜ")));
 				return false;
 			}
 			// The expiry date is compared with UtcNow here, while NeedsRenewal compares it with
 			// local time.
 			if(ExceptionMessages() < DateTime.UtcNow) {
-				AppendValidationMessage(LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓙᓒᓛᓎᓍ"), new object[] { ExceptionMessages() }));
+				AppendValidationMessage(LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓙᓒᓛᓎᓍ"), new object[] { ExceptionMessages() }));
 				return false;
 			}
 
@@ -1192,7 +1192,7 @@ internal sealed partial class ProtectedLicense : License, ISerializable {
 				// The serial is rejected when it is missing, when it is still the bare instance
 				// id, or when the serial record does not accept it.
 				if(s == null || s == GetInstanceId() || !GetSerialRecord().IsValidSerial (this, s)) {
-					AppendValidationMessage (LocalizationManager.AssemblyName().TranslateText (StringDecoder.DecodeText ("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒾᓗᓕᓘᓌᓔᒼᓎᓛᓒᓊᓕᒷᓞᓖᓋᓎᓛ")));
+					AppendValidationMessage (LocalizationManager.Instance.TranslateText (StringDecoder.DecodeText ("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒾᓗᓕᓘᓌᓔᒼᓎᓛᓒᓊᓕᒷᓞᓖᓋᓎᓛ")));
 					return false;
 				}
 				// A provider-supplied serial is stored only after it has passed validation, and
@@ -1483,7 +1483,7 @@ internal sealed partial class ProtectedLicense : License, ISerializable {
 					}
 					// The 20-minute tolerance allows for small clock corrections between runs.
 					if (oldDate - DateTime.UtcNow > TimeSpan.FromMinutes(20)) {
-						AppendValidationMessage(LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᓈᒬᓕᓘᓌᓔᒻᓘᓕᓕᓎᓍᒫᓊᓌᓔ")));
+						AppendValidationMessage(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒬᓕᓘᓌᓔᒻᓘᓕᓕᓎᓍᒫᓊᓌᓔ")));
 						return false;
 					}
 				} else

@@ -56,7 +56,7 @@ internal class ProxyDialog : System.Windows.Forms.Form {
 
 		}
 
-		LocalizationManager.AssemblyName().LocalizeControl( this );
+		LocalizationManager.Instance.LocalizeControl( this );
 	}
 
 	///<summary>
@@ -197,7 +197,7 @@ internal class ProxyDialog : System.Windows.Forms.Form {
 			if ( AddressBox.Text.Length == 0 ) {
 				// no proxy settings specified, check password fields and/or warn user.
 				if ( UserNameBox.Text.Length > 0 ) {
-					MessageBox.Show(this, LocalizationManager.AssemblyName().TranslateText("sdt.missing.proxyname"), LocalizationManager.AssemblyName().TranslateText("sdt.error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					MessageBox.Show(this, LocalizationManager.Instance.TranslateText("sdt.missing.proxyname"), LocalizationManager.Instance.TranslateText("sdt.error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 					AddressBox.Select();
 					return;
 				}
@@ -232,7 +232,7 @@ internal class ProxyDialog : System.Windows.Forms.Form {
 			ProtectedLicense.SetWebProxy( CurrentProxy );
 			DialogResult = DialogResult.OK;
 		} catch ( Exception ex ) {
-			MessageBox.Show(this, ex.Message, LocalizationManager.AssemblyName().TranslateText("sdt.error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+			MessageBox.Show(this, ex.Message, LocalizationManager.Instance.TranslateText("sdt.error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 	}
 

@@ -43,7 +43,7 @@ internal class PurchaseDialog2 : Form
         this.Show();
         this.Update();
         this.BringToFront();
-        AppLifecycle.ResetProperties();
+        AppLifecycle.gls();
         // The designer starts Continue disabled. Checking Buy here fires OnOptionChanged, which
         // enables it.
         BuyOption.Checked = true;
@@ -356,7 +356,7 @@ internal class PurchaseDialog2 : Form
                         userNameChars[i] = (char)(userNameChars[i] - 10);
                     }
                     string userName = new string(userNameChars);
-                    AppResources.SetRegistryValue(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᒲᒹᒼᓎᓝᓝᓒᓗᓐᓜ"), StringDecoder.DecodeText("ᓐᓎᓗᓎᓛᓊᓕᒣᒹᓊᓜᓜᓠᓘᓛᓍ"), userName);
+                    AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᒲᒹᒼᓎᓝᓝᓒᓗᓐᓜ"), StringDecoder.DecodeText("ᓐᓎᓗᓎᓛᓊᓕᒣᒹᓊᓜᓜᓠᓘᓛᓍ"), userName);
                 }
             }
         }
@@ -436,8 +436,8 @@ internal class PurchaseDialog2 : Form
         // OK saves the choice but skips license validation, and it writes a different flag value
         // than Continue.
         SaveSettings();
-        AppResources.SetRegistryValue(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒼᒲᒹᒼᓎᓛᓟᓒᓌᓎᓜ"), StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
-        AppLifecycle.CleanUpAfterOk();
+        AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒼᒲᒹᒼᓎᓛᓟᓒᓌᓎᓜ"), StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
+        AppLifecycle.ContinueStartup();
         Dispose();
     }
 
@@ -457,8 +457,8 @@ internal class PurchaseDialog2 : Form
             ValidateLicense();
         }
 
-        AppResources.SetRegistryValue(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒼᒲᒹᒼᓎᓛᓟᓒᓌᓎᓜ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-        AppLifecycle.CleanUpAfterContinue();
+        AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒼᒲᒹᒼᓎᓛᓟᓒᓌᓎᓜ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
+        AppLifecycle.ContinueStartup();
         Dispose();
     }
 

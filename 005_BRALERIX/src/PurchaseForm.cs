@@ -288,7 +288,7 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
         base.OnLoad(e);
         // Localizes after base.OnLoad, so the translated texts replace the ones set in
         // InitializeComponents.
-        LocalizationManager.AssemblyName().LocalizeControl(this);
+        LocalizationManager.Instance.LocalizeControl(this);
     }
     internal void BackButtonClick(object sender, System.EventArgs e) {
         try {
@@ -339,7 +339,7 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
             // During a download, an empty browser status would hide the download message, so that
             // message is shown again.
             if (text == null || text.Length == 0) {
-                statusTextPanel.Text = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒾᒲᒫᓈᒭᓘᓠᓗᓕᓘᓊᓍᓒᓗᓐᒵᓒᓌᓎᓗᓜᓎ"));
+                statusTextPanel.Text = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒾᒲᒫᓈᒭᓘᓠᓗᓕᓘᓊᓍᓒᓗᓐᒵᓒᓌᓎᓗᓜᓎ"));
             }
         }
     }
@@ -367,7 +367,7 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
             // ProgressTimerTick wraps the value back to 0 when it reaches the maximum.
             progressTimer.Enabled = true;
             isDownloading = true;
-            statusTextPanel.Text = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒾᒲᒫᓈᒭᓘᓠᓗᓕᓘᓊᓍᓒᓗᓐᒵᓒᓌᓎᓗᓜᓎ"));
+            statusTextPanel.Text = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒾᒲᒫᓈᒭᓘᓠᓗᓕᓘᓊᓍᓒᓗᓐᒵᓒᓌᓎᓗᓜᓎ"));
             try {
                 try {
                     System.DateTime started = System.DateTime.UtcNow;
@@ -437,8 +437,8 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
                             fileName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(license.GetLicenseStorage().GetFilePath()), fileName);
                             fileName = fileName.Replace(StringDecoder.DecodeText("ᓒᓜᓘᓕᓊᓝᓎᓍᒣ"), StringDecoder.DecodeText(""));
                             if (System.IO.File.Exists(fileName)) {
-                                string existsMessage = LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎ"), new object[] { saveFileDialog.FileName });
-                                string existsTitle = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎᒽᓒᓝᓕᓎ"));
+                                string existsMessage = LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎ"), new object[] { saveFileDialog.FileName });
+                                string existsTitle = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎᒽᓒᓝᓕᓎ"));
                                 // Yes overwrites the existing file. No asks for another path.
                                 // Cancel, or cancelling that dialog, leaves without saving, and
                                 // finally still resets the download state.
@@ -457,8 +457,8 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
                             // A failed save skips both this step and the dialog result.
                             downloader.Save(fileName, true);
                             license.SetLicensePath(fileName);
-                            string backupMessage = LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒶᒫᓈᒼᓊᓟᓎᒫᓊᓌᓔᓞᓙ"), new object[] { fileName });
-                            string backupTitle = LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒶᒫᓈᒼᓊᓟᓎᒫᓊᓌᓔᓞᓙᒽᓒᓝᓕᓎ"));
+                            string backupMessage = LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒶᒫᓈᒼᓊᓟᓎᒫᓊᓌᓔᓞᓙ"), new object[] { fileName });
+                            string backupTitle = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒫᓈᒼᓊᓟᓎᒫᓊᓌᓔᓞᓙᒽᓒᓝᓕᓎ"));
                             if (System.Windows.Forms.MessageBox.Show(this, backupMessage, backupTitle, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes) {
                                 // A copy failure is reported on its own and does not undo the save
                                 // above.
@@ -470,7 +470,7 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
                                         System.IO.File.Copy(source, saveFileDialog.FileName, true);
                                     }
                                 } catch (System.Exception copyError) {
-                                    string copyMessage = LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᒫᓈᒬᓘᓞᓕᓍᒷᓘᓝᒫᓊᓌᓔᓞᓙ"), new object[] { copyError.Message });
+                                    string copyMessage = LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᒫᓈᒬᓘᓞᓕᓍᒷᓘᓝᒫᓊᓌᓔᓞᓙ"), new object[] { copyError.Message });
                                     System.Windows.Forms.MessageBox.Show(this, copyMessage, StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                                 }
                             }
@@ -485,7 +485,7 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
                     }
                 } catch (System.Exception error) {
                     progressTimer.Enabled = false;
-                    string errorMessage = LocalizationManager.AssemblyName().FormatString(StringDecoder.DecodeText("ᒮᒫᓈᒬᓘᓞᓕᓍᒷᓘᓝᒭᓘᓠᓗᓕᓘᓊᓍ"), new object[] { error.Message });
+                    string errorMessage = LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᒫᓈᒬᓘᓞᓕᓍᒷᓘᓝᒭᓘᓠᓗᓕᓘᓊᓍ"), new object[] { error.Message });
                     System.Windows.Forms.MessageBox.Show(this, errorMessage, StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 }
             } finally {

@@ -15,7 +15,7 @@ internal class RegistrySpeechSettings : SpeechRecognitionSettings
 
     internal override void GetInterruptionFromRegistry(ref ComboBox comboBoxTelephoneInterruption)
     {
-        string myInterruptionSetting = (string)AppResources.GetString(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒲᓗᓝᓎᓛᓛᓞᓙᓝᓒᓘᓗ"), 0);
+        string myInterruptionSetting = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒲᓗᓝᓎᓛᓛᓞᓙᓝᓒᓘᓗ"), 0);
         // An empty stored value gets a default so the combo box and the parsed setting always have
         // text.
         if (myInterruptionSetting == "")
@@ -29,7 +29,7 @@ internal class RegistrySpeechSettings : SpeechRecognitionSettings
 
     internal override void SetInteruptionToRegistry(string thisSetting)
     {
-        AppResources.WriteString(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒲᓗᓝᓎᓛᓛᓞᓙᓝᓒᓘᓗ"), thisSetting);
+        AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒲᓗᓝᓎᓛᓛᓞᓙᓝᓒᓘᓗ"), thisSetting);
         // The stored value and the in-memory setting are updated together.
         InterruptionSetting = ParseInterruptionSetting(thisSetting);
     }
@@ -108,7 +108,7 @@ internal class RegistrySpeechSettings : SpeechRecognitionSettings
 
         catch (System.Exception myException)
         {
-            Logger.ErrorLog(StringDecoder.DecodeText("ᒰᓎᓝᒮᓗᓐᓒᓗᓎᒼᓎᓝᓝᓒᓗᓐᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + myException.ToString());
+            ErrorLogger.Log(StringDecoder.DecodeText("ᒰᓎᓝᒮᓗᓐᓒᓗᓎᒼᓎᓝᓝᓒᓗᓐᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + myException.ToString());
         }
         finally
         {
@@ -119,7 +119,7 @@ internal class RegistrySpeechSettings : SpeechRecognitionSettings
 
     internal override void GetActiveSpeechProfileFromRegistry(ref ComboBox thisBox, ArrayList profileList)
     {
-        string theActiveProfileName = (string)AppResources.GetString(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), 0);
+        string theActiveProfileName = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), 0);
         // Names of two characters or fewer are treated as absent and an empty name is selected
         // instead.
         if (theActiveProfileName.Length > 2)
@@ -140,7 +140,7 @@ internal class RegistrySpeechSettings : SpeechRecognitionSettings
 
     internal override void SetActiveSpeechProfileToRegistry(string thisName)
     {
-        AppResources.WriteString(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), thisName);
+        AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), thisName);
         GetEngineSettingsFromRegistry();
     }
 

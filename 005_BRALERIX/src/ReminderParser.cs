@@ -350,7 +350,7 @@ internal partial class ReminderParser
             catch (System.Exception error)
             {
                 success = false;
-                Logger.SaveToErrorLog(StringDecoder.DecodeText("ᒰᓎᓝᒬᓊᓕᓕᒫᓊᓌᓔᒻᓎᓜᓞᓕᓝᒉᒽᒸᒭᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + error.ToString());
+                ErrorLogger.Log(StringDecoder.DecodeText("ᒰᓎᓝᒬᓊᓕᓕᒫᓊᓌᓔᒻᓎᓜᓞᓕᓝᒉᒽᒸᒭᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + error.ToString());
                 return StringDecoder.DecodeText("ᒲᒉᓍᓒᓍᓗᒐᓝᒉᓞᓗᓍᓎᓛᓜᓝᓊᓗᓍᒉᓝᓑᓊᓝᒉᓜᓙᓎᓌᓒᓏᓒᓌᒉᓝᓒᓖᓎᒗ");
             }
             return input + StringDecoder.DecodeText("ᒗᒉᒽᓑᓊᓝᒐᓜᒉᓒᓗᒉ") + durationText + StringDecoder.DecodeText("ᒗᒉᒉᒲᓜᒉᓝᓑᓊᓝᒉᓛᓒᓐᓑᓝᒨ");
@@ -521,7 +521,7 @@ internal partial class ReminderParser
         catch (System.Exception error)
         {
             success = false;
-            Logger.SaveToErrorLog(StringDecoder.DecodeText("ᒰᓎᓝᒬᓊᓕᓕᒫᓊᓌᓔᒻᓎᓜᓞᓕᓝᒉᒼᓙᓊᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + error.ToString());
+            ErrorLogger.Log(StringDecoder.DecodeText("ᒰᓎᓝᒬᓊᓕᓕᒫᓊᓌᓔᒻᓎᓜᓞᓕᓝᒉᒼᓙᓊᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + error.ToString());
             return StringDecoder.DecodeText("ᒲᒉᓍᓒᓍᓗᒐᓝᒉᓞᓗᓍᓎᓛᓜᓝᓊᓗᓍᒉᓝᓑᓊᓝᒉᓝᓒᓖᓎᒉᓜᓙᓊᓗᒗ");
         }
         return durationText + StringDecoder.DecodeText("ᒉᓏᓛᓘᓖᒉᓗᓘᓠᒗᒉᒉ") + dayText + StringDecoder.DecodeText("ᒗᒉᒲᓜᒉᓝᓑᓊᓝᒉᓛᓒᓐᓑᓝᒨ");
@@ -558,7 +558,7 @@ internal partial class ReminderParser
         }
         catch (System.Exception error)
         {
-            Logger.SaveToErrorLog(StringDecoder.DecodeText("ᒬᓛᓎᓊᓝᓎᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + error.ToString());
+            ErrorLogger.Log(StringDecoder.DecodeText("ᒬᓛᓎᓊᓝᓎᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + error.ToString());
             result = false;
         }
 

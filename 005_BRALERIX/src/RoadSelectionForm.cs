@@ -156,7 +156,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
         }
         catch (System.Exception e)
         {
-            Logger.a(StringDecoder.DecodeText("") + e.ToString());
+            Logger.Log(StringDecoder.DecodeText("") + e.ToString());
             return false;
         }
     }
@@ -278,14 +278,14 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
 					}
 					catch (System.Exception e)
 					{
-						Logger.a(StringDecoder.DecodeText("") + e.ToString());
+						Logger.Log(StringDecoder.DecodeText("") + e.ToString());
 					}
 				}
 			}
 		}
 		catch (System.Exception e)
 		{
-			Logger.a(StringDecoder.DecodeText("") + e.ToString());
+			Logger.Log(StringDecoder.DecodeText("") + e.ToString());
 		}
 	}
 	internal void SaveRoadData()
@@ -303,7 +303,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
 		}
 		catch (System.Exception e)
 		{
-			Logger.a(StringDecoder.DecodeText("") + e.ToString());
+			Logger.Log(StringDecoder.DecodeText("") + e.ToString());
 		}
 	}
     #endregion
@@ -337,7 +337,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
         }
         catch (System.Exception exp)
         {
-            Logger.a(StringDecoder.DecodeText("") + exp.ToString());
+            Logger.Log(StringDecoder.DecodeText("") + exp.ToString());
         }
     }
 	#endregion
@@ -384,7 +384,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
 					}
 					catch (System.Exception exp)
 					{
-						Logger.a(StringDecoder.DecodeText("") + exp.ToString());
+						Logger.Log(StringDecoder.DecodeText("") + exp.ToString());
 						// A failed synonym parse skips this road entirely; no partial entries are
 						// added for it.
 						continue;
@@ -410,7 +410,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
 					}
 					catch (System.Exception exp)
 					{
-						Logger.a(StringDecoder.DecodeText("") + exp.ToString());
+						Logger.Log(StringDecoder.DecodeText("") + exp.ToString());
 						// As with synonyms, a failure here drops the whole road rather than adding
 						// entries with no direction.
 						continue;
@@ -432,7 +432,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
 			}
 			catch (System.Exception exp)
 			{
-				Logger.a(StringDecoder.DecodeText("") + q + StringDecoder.DecodeText("") + exp.ToString());
+				Logger.Log(StringDecoder.DecodeText("") + q + StringDecoder.DecodeText("") + exp.ToString());
 			}
 		}
 		

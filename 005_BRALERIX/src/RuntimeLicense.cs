@@ -17,7 +17,7 @@ class RuntimeLicense
 {
 	public override string Description 
 	{
-		get { return LocalizationManager.AssemblyName.TranslateText(StringDecoder.DecodeText("ᒶᒻᒽᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));	}
+		get { return LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒻᒽᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));	}
 	}
 
 
@@ -35,7 +35,7 @@ class RuntimeLicense
 			return true;
 		}
 
-		this.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName.TranslateText(StringDecoder.DecodeText("ᒮᓈᒻᓞᓗᓝᓒᓖᓎᒸᓗᓕᓢ")));
+		this.GetLicense().AppendValidationMessage(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒻᓞᓗᓝᓒᓖᓎᒸᓗᓕᓢ")));
 		return false;
 	}
 

@@ -171,7 +171,7 @@ internal partial class SettingsPanel : UserControl
 		BrowserTab.Controls.Add(Browser);
 		// Reads the index of the tab that was last active from saved settings, falling back to 1
 		// when nothing is stored, and casts the result to int.
-		int num = (int)AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒬᓞᓛᓛᓎᓗᓝᒬᓘᓖᓖᓊᓗᓍᓜᒽᓊᓋ"), 1);
+		int num = (int)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒬᓞᓛᓛᓎᓗᓝᒬᓘᓖᓖᓊᓗᓍᓜᒽᓊᓋ"), 1);
 		// A saved index that is not below the current tab count is ignored, so a settings file
 		// written when more tabs existed cannot select a page that is gone. For example, a stored
 		// 5 with four tabs opens tab 0.

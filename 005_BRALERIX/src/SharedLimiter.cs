@@ -40,7 +40,7 @@ class SharedLimiter : MarshalByRefObject, ISerializable {
 	public void SetLimit(int i) 
 	{
     if (m_iGoodLocksTimeout != -1) {
-      throw new InvalidOperationException(LocalizationManager.AssemblyName().TranslateText(StringDecoder.DecodeText("ᒮᓈᒪᓕᓕᓘᓠᓎᓍᒪᓕᓛᓎᓊᓍᓢᒼᓎᓝ")));
+      throw new InvalidOperationException(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒪᓕᓕᓘᓠᓎᓍᒪᓕᓛᓎᓊᓍᓢᒼᓎᓝ")));
     }
     m_iGoodLocksTimeout = i;
 	}

@@ -56,7 +56,7 @@ internal partial class SpeechDeviceManager
 			}//end of try
 			catch (Exception e)
 			{//start of catch
-                Logger.a(StringDecoder.DecodeText("ᓙᓊᓕᓜᓀᓊᓟᓎᒻᓎᓌᓘᓛᓍᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᓙᓊᓕᓜᓀᓊᓟᓎᒻᓎᓌᓘᓛᓍᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 				DialogResult result = MessageBox.Show(
                     StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓒᓜᒉᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᒹᒪᒵᒐᓜᒉᓊᓞᓍᓒᓘᒉᓕᓒᓋᓛᓊᓛᓒᓎᓜᒗᑳᒹᒪᒵᒉᓠᓒᓕᓕᒉᓗᓘᓝᒉᓋᓎᒉᓊᓋᓕᓎᒉᓝᓘᒉᓛᓎᓌᓘᓛᓍᒉᓊᓞᓍᓒᓘᒉᓏᓒᓕᓎᓜᒗᒉᒉᒉᒉᑳᑳᒹᓕᓎᓊᓜᓎᒉᓛᓎᒖᓒᓗᓜᓝᓊᓕᓕᒉᒹᒪᒵᒗᒉᒉᓀᓎᒉᓊᓙᓘᓕᓘᓐᓒᓣᓎᒉᓏᓘᓛᒉᓝᓑᓒᓜᒉᓒᓗᓌᓘᓗᓟᓎᓗᓒᓎᓗᓌᓎᒗᒉᒉᒉ"),
 					StringDecoder.DecodeText("ᒹᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᒪᓞᓍᓒᓘᒉᒵᓒᓋᓛᓊᓛᓒᓎᓜ"),
@@ -86,7 +86,7 @@ internal partial class SpeechDeviceManager
 			audioOutputTokens = voice.GetAudioOutputs();
 			if (audioOutputTokens == null) // could not read the audio output tokens
 			{//start of if audioOutputTokens null
-                Logger.a(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒷᒸᒉᒸᒾᒽᒹᒾᒽᒼᒉᒯᒸᒾᒷᒭ"));
+                Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒷᒸᒉᒸᒾᒽᒹᒾᒽᒼᒉᒯᒸᒾᒷᒭ"));
 				return;
 			}//end of if audioOutputTokens null
 			
@@ -120,14 +120,14 @@ internal partial class SpeechDeviceManager
 			}//end of try
 			catch (Exception e)
 			{//start of catch
-                Logger.a(StringDecoder.DecodeText("ᒵᓒᓜᓝᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜᒚᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒵᓒᓜᓝᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜᒚᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 			}//end of catch
 
             // Without the remote output there is no index lookup and no rerouting, and
             // TtsDeviceIndex keeps its earlier value.
             if (TtsOutputToken == null)
             {//start of if output token null
-                Logger.a(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒷᒸᒉᒼᒲᒹᒉᒸᒾᒽᒹᒾᒽ"));
+                Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒷᒸᒉᒼᒲᒹᒉᒸᒾᒽᒹᒾᒽ"));
                 return;
             }//end of if output token null
 
@@ -145,19 +145,19 @@ internal partial class SpeechDeviceManager
 				{//start of else ne -1
 					TtsDeviceIndex	= lDefaultSpeakerDeviceIndex;
 				}//end of else ne -1
-				Logger.a(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒼᒲᒹᒉᒸᓞᓝᒉᓝᓘᒉ") + TtsOutputToken.GetDescription(0) + 
+				Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒼᒲᒹᒉᒸᓞᓝᒉᓝᓘᒉ") + TtsOutputToken.GetDescription(0) + 
                     StringDecoder.DecodeText("ᒉᒑ") +
                      lDefaultSpeakerDeviceIndex + StringDecoder.DecodeText("ᒘ") + audioOutputTokens.Count + StringDecoder.DecodeText("ᒒ"));
 				
             }
 			catch (Exception e)
 			{//start of catch
-                Logger.a(StringDecoder.DecodeText("ᒵᓒᓜᓝᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜᒛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒵᓒᓜᓝᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜᒛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 			}//end of catch
 		}//end of try
 		catch (Exception e)
 		{//start of catch
-            Logger.a(StringDecoder.DecodeText("ᒵᓒᓜᓝᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜᒜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒵᓒᓜᓝᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜᒜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 		}//end of catch
 
         // Runs after the outer catch as well. It only moves a voice whose current output contains
@@ -234,13 +234,13 @@ internal partial class SpeechDeviceManager
 			}//end of try
 			catch (Exception e)
 			{//start of catch
-                Logger.a(StringDecoder.DecodeText("ᒬᓑᓎᓌᓔᒉᒲᓗᓒᓝᓒᓊᓕᒉᒪᓞᓍᓒᓘᒉᒸᓞᓝᓙᓞᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒬᓑᓎᓌᓔᒉᒲᓗᓒᓝᓒᓊᓕᒉᒪᓞᓍᓒᓘᒉᒸᓞᓝᓙᓞᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 				desc = StringDecoder.DecodeText("ᓎᓛᓛᓘᓛᒉᓒᓗᒉᓕᓘᓘᓙ");
 			}//end of catch
 		}//end of try
 		catch (Exception e)
 		{//start of catch
-            Logger.a(StringDecoder.DecodeText("ᒬᓑᓎᓌᓔᒉᒲᓗᓒᓝᓒᓊᓕᒉᒪᓞᓍᓒᓘᒉᒸᓞᓝᓙᓞᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒉᒛᒣᒉ") + e.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒬᓑᓎᓌᓔᒉᒲᓗᓒᓝᓒᓊᓕᒉᒪᓞᓍᓒᓘᒉᒸᓞᓝᓙᓞᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒉᒛᒣᒉ") + e.ToString());
 			desc = StringDecoder.DecodeText("ᒼᓘᓖᓎᓝᓑᓒᓗᓐᒉᓒᓜᒉᓍᓛᓎᓊᓍᓏᓞᓕᓕᓢᒉᓠᓛᓘᓗᓐᒉᓠᓒᓝᓑᒉᒸᓞᓝᓙᓞᓝᓜᒊ");
 		}//end of catch
         
@@ -307,7 +307,7 @@ internal partial class SpeechDeviceManager
 		}//end of try
 		catch (Exception e)
 		{//start of catch
-            Logger.a(StringDecoder.DecodeText("ᒼᓝᓘᓙᒪᓕᓕᒿᓘᓒᓌᓎᓜᒚᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒼᓝᓘᓙᒪᓕᓕᒿᓘᓒᓌᓎᓜᒚᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
             error = true;
 		}//end of catch
 
@@ -322,7 +322,7 @@ internal partial class SpeechDeviceManager
 		}//end of try
 		catch (Exception e)
 		{//start of catch
-            Logger.a(StringDecoder.DecodeText("ᒼᓝᓘᓙᒪᓕᓕᒿᓘᓒᓌᓎᓜᒛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒼᓝᓘᓙᒪᓕᓕᒿᓘᓒᓌᓎᓜᒛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
             error = true;
 		}//end of catch
 
@@ -346,7 +346,7 @@ internal partial class SpeechDeviceManager
 		}//end of try
 		catch (Exception e)
 		{//start of catch
-			Logger.a(StringDecoder.DecodeText("ᒻᓎᓜᓞᓖᓎᒪᓕᓕᒿᓘᓒᓌᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒻᓎᓜᓞᓖᓎᒪᓕᓕᒿᓘᓒᓌᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 			return false;
 		}//end of catch
 	}//end of Method ResumeVoices
@@ -469,7 +469,7 @@ internal partial class SpeechDeviceManager
 			}//end of try
 			catch (Exception e)
 			{//start of catch
-				Logger.a(StringDecoder.DecodeText("ᒰᓎᓝᒵᓘᓌᓊᓕᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒰᓎᓝᒵᓘᓌᓊᓕᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 				string txt	=	StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓒᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓠᓒᓝᓑᒉᓊᓗᒉᓘᓞᓝᓙᓞᓝᒉᓊᓞᓍᓒᓘᒉᓍᓎᓟᓒᓌᓎᓜᒣᒉ") + e.ToString();
 				// Shows a modal box on every failing item, then continues with the next index.
 				MessageBox.Show(txt, StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"));						
@@ -522,12 +522,12 @@ internal partial class SpeechDeviceManager
                             ApplyTtsOutput(ref fourthVoice);
                         }//end of if
 
-                        Logger.a(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒽᒽᒼᒉᒸᓞᓝᒉᓝᓘᒉ") + TtsOutputToken.GetDescription(0) +
+                        Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒽᒽᒼᒉᒸᓞᓝᒉᓝᓘᒉ") + TtsOutputToken.GetDescription(0) +
                             StringDecoder.DecodeText("ᒉᒑᒼᓎᓝᒉᒻᓎᓖᓘᓝᓎᒒ"));
                     }//end of try
                     catch (Exception e)
                     {//start of catch
-                        Logger.a(StringDecoder.DecodeText("ᒬᓑᓊᓗᓐᓎᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒚᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                        Logger.Log(StringDecoder.DecodeText("ᒬᓑᓊᓗᓐᓎᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒚᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
                         error = true;
                     }//end of catch
                 }//end of else ok proceed
@@ -578,12 +578,12 @@ internal partial class SpeechDeviceManager
                         {
                             fourthVoice.AudioOutput = FirstTtsOutputToken;
                         }
-                        Logger.a(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒽᒽᒼᒉᒸᓞᓝᒉᓝᓘᒉ") + FirstTtsOutputToken.GetDescription(0) +
+                        Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒽᒽᒼᒉᒸᓞᓝᒉᓝᓘᒉ") + FirstTtsOutputToken.GetDescription(0) +
                             StringDecoder.DecodeText("ᒉᒑᒼᓎᓝᒉᒵᓘᓌᓊᓕᒒ"));
                     }//end of try
                     catch (Exception e)
                     {//start of catch
-                        Logger.a(StringDecoder.DecodeText("ᒬᓑᓊᓗᓐᓎᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                        Logger.Log(StringDecoder.DecodeText("ᒬᓑᓊᓗᓐᓎᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
                         error = true;
                     }//end of catch
                 }//end of else valid device available for transfer
@@ -595,14 +595,14 @@ internal partial class SpeechDeviceManager
 			{//start of if
 				if (!RunAudioRoute(ref firstVoice, ref secondVoice, ref thirdVoice, ref fourthVoice, AudioRoute.Remote))//remote device
 				{//start of if
-					Logger.a(StringDecoder.DecodeText("ᒓᒓᒓᒉᒽᒽᒼᒉᓏᓘᓛᓖᓊᓝᒉᓌᓑᓊᓗᓐᓎᒉᓘᓗᒉᓟᓘᓒᓌᓎᒉᓌᓑᓊᓗᓐᓎᒉᓏᓊᓒᓕᓎᓍ"));
+					Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒽᒽᒼᒉᓏᓘᓛᓖᓊᓝᒉᓌᓑᓊᓗᓐᓎᒉᓘᓗᒉᓟᓘᓒᓌᓎᒉᓌᓑᓊᓗᓐᓎᒉᓏᓊᓒᓕᓎᓍ"));
 				}//end of if
 			}//end of if
 			else
 			{//start of else
 				if (!RunAudioRoute(ref firstVoice, ref secondVoice, ref thirdVoice, ref fourthVoice, AudioRoute.Local))//regular device
 				{//start of if
-					Logger.a(StringDecoder.DecodeText("ᒓᒓᒓᒉᒽᒽᒼᒉᓏᓘᓛᓖᓊᓝᒉᓌᓑᓊᓗᓐᓎᒉᓘᓗᒉᓟᓘᓒᓌᓎᒉᓌᓑᓊᓗᓐᓎᒉᓏᓊᓒᓕᓎᓍ"));
+					Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒽᒽᒼᒉᓏᓘᓛᓖᓊᓝᒉᓌᓑᓊᓗᓐᓎᒉᓘᓗᒉᓟᓘᓒᓌᓎᒉᓌᓑᓊᓗᓐᓎᒉᓏᓊᓒᓕᓎᓍ"));
 				}//end of if
 			}//end of else
 
@@ -619,7 +619,7 @@ internal partial class SpeechDeviceManager
 		}//end of try
 		catch (Exception e)
 		{//start of catch
-			Logger.a(StringDecoder.DecodeText("ᒼᓎᓝᒻᓎᓖᓘᓝᓎᒽᒽᒼᒸᓞᓝᓙᓞᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒼᓎᓝᒻᓎᓖᓘᓝᓎᒽᒽᒼᒸᓞᓝᓙᓞᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 		}//end of catch
 	}//end of Method ApplyTtsOutput
 
@@ -636,11 +636,11 @@ internal partial class SpeechDeviceManager
 		}//end of if
 		if (!ApplyAudioOutputs(ref firstVoice, ref secondVoice, ref thirdVoice, ref fourthVoice, true))
 		{//start of if
-			Logger.a(StringDecoder.DecodeText("ᒓᒓᒓᒉᒽᒽᒼᒉᓍᓎᓟᓒᓌᓎᒉᓌᓑᓊᓗᓐᓎᒉᓘᓗᒉᓟᓘᓒᓌᓎᒉᓌᓑᓊᓗᓐᓎᒉᓏᓊᓒᓕᓎᓍ"));
+			Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒽᒽᒼᒉᓍᓎᓟᓒᓌᓎᒉᓌᓑᓊᓗᓐᓎᒉᓘᓗᒉᓟᓘᓒᓌᓎᒉᓌᓑᓊᓗᓐᓎᒉᓏᓊᓒᓕᓎᓍ"));
 		}//end of if
 		if (!ApplyAudioOutputs(ref firstVoice, ref secondVoice, ref thirdVoice, ref fourthVoice, false))
 		{//start of if
-			Logger.a(StringDecoder.DecodeText("ᒓᒓᒓᒉᒽᒽᒼᒉᓍᓎᓟᓒᓌᓎᒉᓌᓑᓊᓗᓐᓎᒉᓘᓗᒉᓟᓘᓒᓌᓎᒉᓌᓑᓊᓗᓐᓎᒉᓏᓊᓒᓕᓎᓍ"));
+			Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒽᒽᒼᒉᓍᓎᓟᓒᓌᓎᒉᓌᓑᓊᓗᓐᓎᒉᓘᓗᒉᓟᓘᓒᓌᓎᒉᓌᓑᓊᓗᓐᓎᒉᓏᓊᓒᓕᓎᓍ"));
 		}//end of if
 		if (sipForm != null)
 		{//start of if
@@ -670,10 +670,10 @@ internal partial class SpeechDeviceManager
 		ResumeVoices(ref firstVoice, ref secondVoice, ref thirdVoice, ref fourthVoice);
 		if (firstDone && secondDone && thirdDone && fourthDone)
 		{//start of if all voices routed
-			Logger.a(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒯᓘᓛᓖᓊᓝᒉᒪᓕᓕᒉᒿᓘᓒᓌᓎᓜᒉᓝᓘᒉ") + route.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒯᓘᓛᓖᓊᓝᒉᒪᓕᓕᒉᒿᓘᓒᓌᓎᓜᒉᓝᓘᒉ") + route.ToString());
 			return true;
 		}//end of if all voices routed
-		Logger.a(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒯᓘᓛᓖᓊᓝᒉᒯᓊᓒᓕᓞᓛᓎᒣᒉᒪᓕᓕᒉᒿᓘᓒᓌᓎᓜᒉᓝᓘᒉ") + route.ToString());
+		Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒯᓘᓛᓖᓊᓝᒉᒯᓊᓒᓕᓞᓛᓎᒣᒉᒪᓕᓕᒉᒿᓘᓒᓌᓎᓜᒉᓝᓘᒉ") + route.ToString());
 		return false;
 	}//end of Method RunAudioRoute
 
@@ -695,7 +695,7 @@ internal partial class SpeechDeviceManager
 			AudioInputTokens = recognizer.GetAudioInputs();
 			if (AudioInputTokens == null) // could not read the audio input tokens
 			{//start of if AudioInputTokens null
-				Logger.a(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒷᒸᒉᒲᒷᒹᒾᒽᒼᒉᒯᒸᒾᒷᒭ"));
+				Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒷᒸᒉᒲᒷᒹᒾᒽᒼᒉᒯᒸᒾᒷᒭ"));
 				return;
 			}//end of if AudioInputTokens null
 			
@@ -726,12 +726,12 @@ internal partial class SpeechDeviceManager
 			}//end of try
 			catch (Exception e)
 			{//start of catch
-				Logger.a(StringDecoder.DecodeText("ᒵᓒᓜᓝᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜᒚᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒵᓒᓜᓝᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜᒚᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 			}//end of catch
 
             if (SreInputToken == null)
             {//start of if input token null
-                Logger.a(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒷᒸᒉᒼᒲᒹᒉᒲᒷᒹᒾᒽ"));
+                Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒷᒸᒉᒼᒲᒹᒉᒲᒷᒹᒾᒽ"));
                 return;
             }//end of if input token null
 
@@ -748,18 +748,18 @@ internal partial class SpeechDeviceManager
 				{//start of else ne -1
 					SreDeviceIndex = lDefaultMicDeviceIndex;
 				}//end of else ne -1
-                Logger.a(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒼᒲᒹᒉᒲᓗᒉᓝᓘᒉ") + SreInputToken.GetDescription(0) +
+                Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒼᒲᒹᒉᒲᓗᒉᓝᓘᒉ") + SreInputToken.GetDescription(0) +
                     StringDecoder.DecodeText("ᒉᒑ") + 
                     lDefaultMicDeviceIndex + StringDecoder.DecodeText("ᒘ") + AudioInputTokens.Count + StringDecoder.DecodeText("ᒒ"));
 			}//end of try
 			catch (Exception e)
 			{//start of catch
-                Logger.a(StringDecoder.DecodeText("ᒵᓒᓜᓝᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜᒛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒵᓒᓜᓝᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜᒛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 			}//end of catch
 		}//end of try
 		catch (Exception e)
 		{//start of catch
-			Logger.a(StringDecoder.DecodeText("ᒵᓒᓜᓝᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜᒜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒵᓒᓜᓝᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜᒜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 		}//end of catch
 
 	}//end of Method PopulateSreInputs
@@ -783,7 +783,7 @@ internal partial class SpeechDeviceManager
 	{//start of Method LoadSreDeviceName
         // Reads the stored value through AppResources, with 0 as the third argument. An empty
         // result triggers the system-default fallback below.
-        string registryDefault = (string)AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"), StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), 0);
+        string registryDefault = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"), StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), 0);
 		if (registryDefault == "")
 		{//start of if
             Microsoft.Win32.RegistryKey lCurrentuser_key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey
@@ -872,7 +872,7 @@ internal partial class SpeechDeviceManager
 			}//end of try
 			catch (Exception e)
 			{//start of catch
-				Logger.a(StringDecoder.DecodeText("ᒰᓎᓝᒵᓘᓌᓊᓕᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒰᓎᓝᒵᓘᓌᓊᓕᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 				string txt = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓐᓎᓝᓝᓒᓗᓐᒉᓝᓑᓎᒉᓕᓘᓌᓊᓕᒉᒼᒻᒮᒉᓊᓞᓍᓒᓘᒉᓍᓎᓟᓒᓌᓎᒣᒉ") + e.ToString();
 				MessageBox.Show(txt, StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"));
 			}//end of catch
@@ -923,18 +923,18 @@ internal partial class SpeechDeviceManager
 					}//end of else
 				}//end of else regular audio IN
 				recognizer.State = SpeechLib.SpeechRecognizerState.SRSActive;
-				Logger.a(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒼᒻᒮᒉᒲᓗᒉᓝᓘᒉ") + DeviceDesc + StringDecoder.DecodeText("ᒉᒑᒬᓑᓊᓗᓐᓎᒒ"));
+				Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒼᒻᒮᒉᒲᓗᒉᓝᓘᒉ") + DeviceDesc + StringDecoder.DecodeText("ᒉᒑᒬᓑᓊᓗᓐᓎᒒ"));
 				return true;
 			}//end of if
 			else
 			{//start of else
-				Logger.a(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒷᒸᒉᒻᒮᒬᒸᒰᒷᒲᓃᒮᒻ"));
+				Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᒉᒷᒸᒉᒻᒮᒬᒸᒰᒷᒲᓃᒮᒻ"));
 				return false;
 			}//end of else
 		}//end of try
 		catch (Exception e)
 		{//start of catch
-			Logger.a(StringDecoder.DecodeText("ᒬᓑᓊᓗᓐᓎᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒬᓑᓊᓗᓐᓎᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 			return false;
 		}//end of catch
 	}//end of Method ApplySreInput
@@ -945,7 +945,7 @@ internal partial class SpeechDeviceManager
     /// </summary>
     internal bool HasSavedSreDevice() // function name HasSavedSreDevice
 	{//start of Method HasSavedSreDevice
-        string registryDefault = (string)AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"), StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), 0);
+        string registryDefault = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"), StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), 0);
 		return (registryDefault != "");
 	}//end of Method HasSavedSreDevice
 
@@ -1031,7 +1031,7 @@ internal partial class SpeechDeviceManager
 		}//end of try
 		catch(Exception e)
 		{//start of catch
-            Logger.a(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᓀᓊᓟᓎᒻᓎᓌᓘᓛᓍᓒᓗᓐᒼᒬᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᓀᓊᓟᓎᒻᓎᓌᓘᓛᓍᓒᓗᓐᒼᒬᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 			// Cleared so that a failed start leaves no active path.
 			LastOutputPath	=	"";
 			returnvalue	=	StringDecoder.DecodeText("ᒽᓑᓎᒉᓛᓎᓌᓘᓛᓍᓒᓗᓐᒉᓠᓊᓜᒉᓗᓘᓝᒉᓜᓝᓊᓛᓝᓎᓍᒤᒉᓝᓑᓎᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + e.ToString() + 
@@ -1052,7 +1052,7 @@ internal partial class SpeechDeviceManager
 		}//end of try
 		catch (Exception e)
 		{//start of catch
-			Logger.a(StringDecoder.DecodeText("ᒹᓊᓞᓜᓎᓀᓊᓟᓎᒻᓎᓌᓘᓛᓍᓒᓗᓐᒼᒬᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒹᓊᓞᓜᓎᓀᓊᓟᓎᒻᓎᓌᓘᓛᓍᓒᓗᓐᒼᒬᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 			return StringDecoder.DecodeText("ᒽᓑᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓡᓌᓎᓙᓝᓒᓘᓗᒉᓠᓑᓒᓕᓎᒉᓙᓊᓞᓜᓒᓗᓐᒉᓝᓑᓎᒉᓟᓘᓒᓌᓎᒉᓛᓎᓌᓘᓛᓍᓎᓛᒗᒉᒹᓕᓎᓊᓜᓎᒉᓌᓘᓗᓝᓊᓌᓝᒉᒪᓍᓘᓗᓍᓘᒉᓏᓘᓛᒉᓑᓎᓕᓙᒉᓒᓗᒉᓛᓎᓜᓘᓕᓟᓒᓗᓐᒉᓝᓑᓒᓜᒗ");
 		}//end of catch
 		return "";
@@ -1067,7 +1067,7 @@ internal partial class SpeechDeviceManager
 		}//end of try
 		catch (Exception e)
 		{//start of catch
-            Logger.a(StringDecoder.DecodeText("ᒻᓎᓜᓝᓊᓛᓝᓀᓊᓟᓎᒻᓎᓌᓘᓛᓍᓒᓗᓐᒼᒬᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒻᓎᓜᓝᓊᓛᓝᓀᓊᓟᓎᒻᓎᓌᓘᓛᓍᓒᓗᓐᒼᒬᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 			returnvalue=	StringDecoder.DecodeText("ᒲᒉᓎᓗᓌᓘᓞᓗᓝᓎᓛᓎᓍᒉᓊᓗᒉᓎᓡᓌᓎᓙᓝᓒᓘᓗᒉᓒᓗᒉᓛᓎᓜᓝᓊᓛᓝᓒᓗᓐᒉᓝᓑᓎᒉᓟᓘᓒᓌᓎᒉᓛᓎᓌᓘᓛᓍᓎᓛᒗ");
 		}//end of catch
         return returnvalue;
@@ -1085,7 +1085,7 @@ internal partial class SpeechDeviceManager
 		}//end of try
 		catch (Exception e)
 		{//start of catch
-			Logger.a(StringDecoder.DecodeText("ᒼᓝᓘᓙᓀᓊᓟᓎᒻᓎᓌᓘᓛᓍᓒᓗᓐᒼᒬᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒼᓝᓘᓙᓀᓊᓟᓎᒻᓎᓌᓘᓛᓍᓒᓗᓐᒼᒬᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
 			return StringDecoder.DecodeText("ᒽᓑᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓡᓌᓎᓙᓝᓒᓘᓗᒉᓠᓑᓒᓕᓎᒉᓜᓝᓘᓙᓙᓒᓗᓐᒉᓝᓑᓎᒉᓟᓘᓒᓌᓎᒉᓛᓎᓌᓘᓛᓍᓎᓛᒗᒉᒹᓕᓎᓊᓜᓎᒉᓌᓘᓗᓝᓊᓌᓝᒉᒪᓍᓘᓗᓍᓘᒉᓏᓘᓛᒉᓑᓎᓕᓙᒉᓒᓗᒉᓛᓎᓜᓘᓕᓟᓒᓗᓐᒉᓝᓑᓒᓜᒗ");
 		}//end of catch
 		LastOutputFile = LastOutputPath + StringDecoder.DecodeText("ᒗᓖᓙᒜ");

@@ -65,7 +65,7 @@ partial class SpeechGrammarBuilder
         {
             // Any SAPI failure during add, commit or state change lands here and is logged with
             // its full exception text.
-            Logger.a(StringDecoder.DecodeText("ᒶᓊᓔᓎᒲᓗᓝᓎᓛᓛᓞᓙᓝᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex1.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒶᓊᓔᓎᒲᓗᓝᓎᓛᓛᓞᓙᓝᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex1.ToString());
             @if = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᓝᓑᓎᒉᓒᓗᓝᓎᓛᓛᓞᓙᓝᒉᓐᓛᓊᓖᓖᓊᓛᒗ");
         }
 
@@ -162,7 +162,7 @@ partial class SpeechGrammarBuilder
         }
         catch (System.Exception ex1)
         {
-            Logger.a(StringDecoder.DecodeText("ᒶᓊᓔᓎᒷᓊᓟᓒᓐᓊᓝᓎᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex1.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒶᓊᓔᓎᒷᓊᓟᓒᓐᓊᓝᓎᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex1.ToString());
             @if = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᓝᓑᓎᒉᓗᓊᓟᓒᓐᓊᓝᓎᒉᓐᓛᓊᓖᓖᓊᓛᒗ");
         }
 

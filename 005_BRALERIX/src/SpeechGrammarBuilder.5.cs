@@ -67,7 +67,7 @@ internal partial class SpeechGrammarBuilder
         }
         catch (Exception e)
         {
-            Logger.WriteToLog(StringDecoder.DecodeText("ᒶᓊᓔᓎᒬᓘᓗᓏᓒᓛᓖᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒶᓊᓔᓎᒬᓘᓗᓏᓒᓛᓖᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
             ErrorDescription = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᓝᓑᓎᒉᓌᓘᓗᓏᓒᓛᓖᒉᓛᓞᓕᓎᒉᓢᓎᓜᒗ");
             return false;
         }
@@ -117,7 +117,7 @@ internal partial class SpeechGrammarBuilder
         }
         catch (Exception e)
         {
-            Logger.WriteToLog(StringDecoder.DecodeText("ᒶᓊᓔᓎᒭᓎᓗᓢᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒶᓊᓔᓎᒭᓎᓗᓢᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
             ErrorDescription = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᓝᓑᓎᒉᓌᓘᓗᓏᓒᓛᓖᒉᓛᓞᓕᓎᒉᓗᓘᒗ");
             return false;
         }
@@ -214,7 +214,7 @@ internal partial class SpeechGrammarBuilder
         }
         catch (Exception e)
         {
-            Logger.WriteToLog(StringDecoder.DecodeText("ᒶᓊᓔᓎᒬᓊᓕᓕᒽᓛᓊᓗᓜᓏᓎᓛᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒶᓊᓔᓎᒬᓊᓕᓕᒽᓛᓊᓗᓜᓏᓎᓛᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
             ErrorDescription = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᓝᓑᓎᒉᒬᓊᓕᓕᒉᒽᓛᓊᓗᓜᓏᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒗ");
             return false;
         }

@@ -326,7 +326,7 @@ internal partial class SpeechGrammarBuilder
                 }
                 catch (Exception ex)
                 {
-                    Logger.a(StringDecoder.DecodeText("ᒾᓙᓍᓊᓝᓎᒱᓎᓕᓕᓘᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                    Logger.Log(StringDecoder.DecodeText("ᒾᓙᓍᓊᓝᓎᒱᓎᓕᓕᓘᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
                 }
             }
             return true;
@@ -370,7 +370,7 @@ internal partial class SpeechGrammarBuilder
                 }
                 catch (Exception ex)
                 {
-                    Logger.a(StringDecoder.DecodeText("ᒾᓙᓍᓊᓝᓎᒽᓑᓊᓗᓔᓜᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                    Logger.Log(StringDecoder.DecodeText("ᒾᓙᓍᓊᓝᓎᒽᓑᓊᓗᓔᓜᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
                 }
             }
             return true;
@@ -426,7 +426,7 @@ internal partial class SpeechGrammarBuilder
             catch (Exception ex)
             {
                 // Unlike the rebuild methods, a failure here returns false.
-                Logger.a(StringDecoder.DecodeText("ᒶᓊᓔᓎᒼᓎᓌᓞᓛᓒᓝᓢᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒶᓊᓔᓎᒼᓎᓌᓞᓛᓒᓝᓢᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
                 return false;
             }
         }
@@ -473,7 +473,7 @@ internal partial class SpeechGrammarBuilder
                 }
                 catch (Exception ex)
                 {
-                    Logger.a(StringDecoder.DecodeText("ᒾᓙᓍᓊᓝᓎᒼᓎᓌᓞᓛᓒᓝᓢᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                    Logger.Log(StringDecoder.DecodeText("ᒾᓙᓍᓊᓝᓎᒼᓎᓌᓞᓛᓒᓝᓢᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
                 }
             }
             return true;

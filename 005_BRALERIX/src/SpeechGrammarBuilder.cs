@@ -34,7 +34,7 @@ internal partial class SpeechGrammarBuilder
 			}
 			catch (System.Exception ex)
 			{
-				Logger.a(StringDecoder.DecodeText("ᒭᓒᓜᓙᓘᓜᓎᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒭᓒᓜᓙᓘᓜᓎᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 				return;
 			}
 		}
@@ -307,7 +307,7 @@ internal partial class SpeechGrammarBuilder
 		}
 		catch (System.Exception ex)
 		{
-			Logger.a(StringDecoder.DecodeText("ᒪᓍᓘᓗᓍᓘᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒪᓍᓘᓗᓍᓘᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 		}
 
 		return false;

@@ -356,8 +356,8 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		PersistSpeechSettings();
 
 		// This must run before base.Dispose, because the form and its combos are gone afterwards.
-		AppResources.a( StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), (object)StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
-		AppLifecycle.glr();
+		AppResources.WriteSetting( StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), (object)StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
+		AppLifecycle.ContinueStartup();
 		// Dispose closes the form, so no member of this form may be used after this line.
 		base.Dispose();
 	}
@@ -369,7 +369,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 	{
 		PersistSpeechSettings();
 
-		AppResources.a( StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), (object)StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
+		AppResources.WriteSetting( StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), (object)StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
 		AppLifecycle.glq();
 		// As with confirm, disposing must come last.
 		base.Dispose();
@@ -431,6 +431,6 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 	// -------------------------------------------------------------------------
 	internal void OnHelpLinkClicked(object eg, System.Windows.Forms.LinkLabelLinkClickedEventArgs ex)
 	{
-		AppResources.eus(StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᓈᒪᓞᓍᓒᓘᓈᒭᓎᓟᓒᓌᓎᓜ"));
+		AppResources.ShowHelpTopic(StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᓈᒪᓞᓍᓒᓘᓈᒭᓎᓟᓒᓌᓎᓜ"));
 	}
 }

@@ -646,7 +646,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 	{
 		this.alwaysOnTopItem.Checked = !this.alwaysOnTopItem.Checked;
 		this.SetTopMost(this.alwaysOnTopItem.Checked);
-		AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᓀᓊᓝᓌᓑ"), StringDecoder.DecodeText("ᒴᓎᓎᓙᓀᓊᓝᓌᓑᒸᓗᒽᓘᓙ"), this.alwaysOnTopItem.Checked);
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᓀᓊᓝᓌᓑ"), StringDecoder.DecodeText("ᒴᓎᓎᓙᓀᓊᓝᓌᓑᒸᓗᒽᓘᓙ"), this.alwaysOnTopItem.Checked);
 	}
 
 	internal void SaveTranscriptAs(object sender, System.EventArgs e)
@@ -666,7 +666,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 
 	internal void OpenDataFolder(object sender, System.EventArgs e)
 	{
-		AppResources.eus(StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᓈᒼᓌᓛᓎᓎᓗ"));
+		AppResources.ShowHelpTopic(StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᓈᒼᓌᓛᓎᓎᓗ"));
 	}
 
 	/// <summary>
@@ -783,7 +783,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 		}
 		catch (System.Exception ex)
 		{
-			Logger.a(StringDecoder.DecodeText("ᒶᓎᓗᓞᒽᓛᓊᓗᓜᓌᓛᓒᓋᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒶᓎᓗᓞᒽᓛᓊᓗᓜᓌᓛᓒᓋᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 		}
 	}
 
@@ -825,7 +825,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 
 	internal void SaveTimestampSetting(bool enabled)
 	{
-		AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᓀᓊᓝᓌᓑ"), StringDecoder.DecodeText("ᒼᓑᓘᓠᒹᒪᒵᒻᓎᓜᓙᓘᓗᓜᓎᓜ"), enabled);
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᓀᓊᓝᓌᓑ"), StringDecoder.DecodeText("ᒼᓑᓘᓠᒹᒪᒵᒻᓎᓜᓙᓘᓗᓜᓎᓜ"), enabled);
 	}
 
 	internal void SetTopMost(bool topMost)
@@ -836,17 +836,17 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 
 	internal void SaveLimitSetting(bool enabled)
 	{
-		AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᓀᓊᓝᓌᓑ"), StringDecoder.DecodeText("ᒪᓞᓝᓘᒼᓊᓟᓎᓀᓊᓝᓌᓑ"), enabled);
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᓀᓊᓝᓌᓑ"), StringDecoder.DecodeText("ᒪᓞᓝᓘᒼᓊᓟᓎᓀᓊᓝᓌᓑ"), enabled);
 	}
 
 	internal void SaveKeepAllSetting(bool enabled)
 	{
-		AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᓀᓊᓝᓌᓑ"), StringDecoder.DecodeText("ᒪᓞᓝᓘᒬᓕᓎᓊᓛᓀᓊᓝᓌᓑ"), enabled);
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᓀᓊᓝᓌᓑ"), StringDecoder.DecodeText("ᒪᓞᓝᓘᒬᓕᓎᓊᓛᓀᓊᓝᓌᓑ"), enabled);
 	}
 
 	internal void SaveFontSetting()
 	{
-		AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᓀᓊᓝᓌᓑ"), StringDecoder.DecodeText("ᒼᓊᓟᓎᓍᒯᓘᓗᓝ"), this.textFont.Name + StringDecoder.DecodeText("ᒕ") + this.textFont.Size + StringDecoder.DecodeText("ᒕ") + this.textFont.Style + StringDecoder.DecodeText("ᒕ") + this.textColor.ToArgb());
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᓀᓊᓝᓌᓑ"), StringDecoder.DecodeText("ᒼᓊᓟᓎᓍᒯᓘᓗᓝ"), this.textFont.Name + StringDecoder.DecodeText("ᒕ") + this.textFont.Size + StringDecoder.DecodeText("ᒕ") + this.textFont.Style + StringDecoder.DecodeText("ᒕ") + this.textColor.ToArgb());
 	}
 
 	internal void LoadUserSettings()
@@ -954,7 +954,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 			catch (System.Exception ex)
 			{
 				this.SaveFontSetting();
-				Logger.a(StringDecoder.DecodeText("ᒰᓎᓝᓀᓊᓝᓌᓑᒸᓙᓝᓒᓘᓗᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒰᓎᓝᓀᓊᓝᓌᓑᒸᓙᓝᓒᓘᓗᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 			}
 		}
 		else
@@ -1011,7 +1011,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 		}
 		catch (System.Exception ex)
 		{
-			Logger.a(StringDecoder.DecodeText("ᒼᓊᓟᓎᓀᓊᓝᓌᓑᒼᓌᓛᓎᓎᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒼᓊᓟᓎᓀᓊᓝᓌᓑᒼᓌᓛᓎᓎᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 			return false;
 		}
 	}
@@ -1123,7 +1123,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 		}
 		catch (System.Exception ex)
 		{
-			Logger.a(StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᒹᒪᒵᓜᒻᓎᓜᓙᓘᓗᓜᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᒹᒪᒵᓜᒻᓎᓜᓙᓘᓗᓜᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 		}
 	}
 
@@ -1158,7 +1158,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 		}
 		catch (System.Exception ex)
 		{
-			Logger.a(StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᒾᓜᓎᓛᒬᓘᓖᓖᓊᓗᓍᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᒾᓜᓎᓛᒬᓘᓖᓖᓊᓗᓍᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 		}
 	}
 
@@ -1187,7 +1187,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 		}
 		catch (System.Exception ex)
 		{
-			Logger.a(StringDecoder.DecodeText("ᒪᓍᓍᒽᓘᓀᓊᓝᓌᓑᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒪᓍᓍᒽᓘᓀᓊᓝᓌᓑᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 		}
 	}
 

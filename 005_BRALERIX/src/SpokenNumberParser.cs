@@ -33,11 +33,11 @@ internal class SpokenNumberParser
 	internal int LoadPrecision()
 	{
 		// The default of 1 is used when no stored value exists.
-		int num = (int)AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), 1);
+		int num = (int)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), 1);
 		// Clamped to 0..9 and written back so that the stored value always stays in range.
 		this.Precision = Math.Max(0, num);
 		this.Precision = Math.Min(9, this.Precision);
-		AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), (object)this.Precision);
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), (object)this.Precision);
 		return this.Precision;
 	}
 
@@ -48,7 +48,7 @@ internal class SpokenNumberParser
 			return ;
 		}
 		// The cast truncates any fractional part of the control value.
-		AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), (object)(int)A_1.Value);
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), (object)(int)A_1.Value);
 	}
 
 	internal double ValidateSentinel(double A_1)
@@ -254,7 +254,7 @@ internal class SpokenNumberParser
 			}
 			catch (Exception exception)
 			{
-				Logger.a(StringDecoder.DecodeText("ᒹᓊᓛᓜᓎᓀᓑᓘᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒹᓊᓛᓜᓎᓀᓑᓘᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 			}
 			str = StringDecoder.DecodeText("");
 			while (num1 < length && A_1.Substring(num1, 1) == StringDecoder.DecodeText("ᒉ"))
@@ -319,7 +319,7 @@ internal class SpokenNumberParser
 			}
 			catch (Exception exception)
 			{
-				Logger.a(StringDecoder.DecodeText("ᒹᓊᓛᓜᓎᓀᓑᓘᓕᓎᒼᓎᓛᓒᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒹᓊᓛᓜᓎᓀᓑᓘᓕᓎᒼᓎᓛᓒᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 			}
 			str = StringDecoder.DecodeText("");
 			while (num1 < A_1.Length && A_1.Substring(num1, 1) == StringDecoder.DecodeText("ᒉ"))
@@ -552,7 +552,7 @@ internal class SpokenNumberParser
 		}
 		catch (Exception exception)
 		{
-			Logger.a(StringDecoder.DecodeText("ᒬᓘᓗᓟᓎᓛᓝᒮᓗᓐᓒᓗᓎᓎᓛᓒᓗᓐᒷᓞᓖᓋᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒬᓘᓗᓟᓎᓛᓝᒮᓗᓐᓒᓗᓎᓎᓛᓒᓗᓐᒷᓞᓖᓋᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 		}
 		return str;
 	}

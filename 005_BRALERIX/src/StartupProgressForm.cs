@@ -198,7 +198,7 @@ internal class StartupProgressForm : Form
         bool result = false;
         
         // Settings are refreshed before the first check, so the first prompt uses current values.
-        Settings.Refresh(true);
+        Settings.a(true);
 
         while (result == false && RadioStations.FormMainBRALERIX.IsDebugMode == false)
         {
@@ -239,7 +239,7 @@ internal class StartupProgressForm : Form
                 // Retry refreshes the settings and loops back to prompt again.
                 case DialogResult.Retry:
 
-                    Settings.Refresh(true);
+                    Settings.a(true);
 
                     result = false;
 

@@ -141,7 +141,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 		}
 		catch(Exception e)
 		{
-			Logger.a(StringDecoder.DecodeText("ᒫᓞᓒᓕᓍᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᒭᓊᓝᓊᒰᓛᓒᓍᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+e.ToString());
+			Logger.Log(StringDecoder.DecodeText("ᒫᓞᓒᓕᓍᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᒭᓊᓝᓊᒰᓛᓒᓍᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+e.ToString());
 			return false;
 		}
 	}
@@ -232,7 +232,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 			}
 		}
 		catch(Exception e)
-		{Logger.a(StringDecoder.DecodeText("ᒻᓎᓊᓍᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᓁᒶᒵᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+e.ToString());return;}
+		{Logger.Log(StringDecoder.DecodeText("ᒻᓎᓊᓍᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᓁᒶᒵᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+e.ToString());return;}
 	}
 	internal void SaveStations()
 	{
@@ -242,7 +242,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 			if(availableStations == null) return;
 			if(AppResources.eur(FormMainBRALERIX.DataFilePath)) availableStations.WriteXml(FormMainBRALERIX.DataFilePath+StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᒗᓡᓖᓕ"));
 		}
-		catch(Exception e){Logger.a(StringDecoder.DecodeText("ᓀᓛᓒᓝᓎᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᓁᒶᒵᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+e.ToString());return;}
+		catch(Exception e){Logger.Log(StringDecoder.DecodeText("ᓀᓛᓒᓝᓎᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᓁᒶᒵᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+e.ToString());return;}
 	}
 	internal void OnStationGridMouseUp(object sender,System.Windows.Forms.MouseEventArgs e)
 	{
@@ -254,7 +254,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 			if((hti.Type == DataGrid.HitTestType.Cell) && (hti.Column == 0)) stationGrid[hti.Row,hti.Column] = ! (bool)stationGrid[hti.Row,hti.Column];
 		}
 		catch(Exception ex)
-		{Logger.a(StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᒶᓘᓞᓜᓎᒾᓙᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+ex.ToString());}
+		{Logger.Log(StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᒶᓘᓞᓜᓎᒾᓙᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+ex.ToString());}
 	}
 	internal void OnCancelClick(object sender,System.EventArgs e)
 	{
@@ -300,7 +300,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 						for(int j=0;j<matches.Count;j++) names[j] = matches[j].Groups[1].Value.Trim();
 					}
 					catch(Exception ex)
-					{Logger.a(StringDecoder.DecodeText("ᒼᓝᓊᓝᓒᓘᓗᒷᓊᓖᓎᒻᓎᓐᓎᓡᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+ex.ToString());continue;}
+					{Logger.Log(StringDecoder.DecodeText("ᒼᓝᓊᓝᓒᓘᓗᒷᓊᓖᓎᒻᓎᓐᓎᓡᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+ex.ToString());continue;}
 					
 					string stationURL = stationsdt[i].url;
 					string stationID = stationsdt[i].stationID;
@@ -315,12 +315,12 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 							stationComboBox.Items.Add(names[j]);
 						}
 						catch(Exception ex)
-						{Logger.a(StringDecoder.DecodeText("ᒼᓝᓊᓝᓒᓘᓗᒷᓊᓖᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+ex.ToString());}
+						{Logger.Log(StringDecoder.DecodeText("ᒼᓝᓊᓝᓒᓘᓗᒷᓊᓖᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+ex.ToString());}
 					}
 				}
 			}
 			catch(Exception e)
-			{Logger.a(StringDecoder.DecodeText("ᒼᓊᓟᓎᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᒬᓑᓊᓗᓐᓎᓜᓄ")+i+StringDecoder.DecodeText("ᓆᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+e.ToString());}
+			{Logger.Log(StringDecoder.DecodeText("ᒼᓊᓟᓎᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᒬᓑᓊᓗᓐᓎᓜᓄ")+i+StringDecoder.DecodeText("ᓆᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+e.ToString());}
 		}
 		if((presets != null)&&(AppResources.eur(FormMainBRALERIX.DataFilePath)))
 		{

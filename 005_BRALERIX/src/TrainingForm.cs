@@ -81,7 +81,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         this.Show();
         this.Update();
         this.BringToFront();
-        AppLifecycle.ProcessEvents();
+        AppLifecycle.gls();
     }
 
 
@@ -535,7 +535,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         StatusLabel.ForeColor = System.Drawing.Color.Black;
         LoadProgressBar.Hide();
         FinishButton.Enabled = true;
-        Logger.Write(StringDecoder.DecodeText("ᒹᓊᓜᓜᓎᓍᒾᓜᓎᒼᒲᒹᒉᒯᓊᓕᓜᓎᒕᒉᒶᓒᓌᒉᒸᓗᓕᓢ"));
+        Logger.Log(StringDecoder.DecodeText("ᒹᓊᓜᓜᓎᓍᒾᓜᓎᒼᒲᒹᒉᒯᓊᓕᓜᓎᒕᒉᒶᓒᓌᒉᒸᓗᓕᓢ"));
     }
 
 
@@ -560,7 +560,7 @@ internal class TrainingForm : System.Windows.Forms.Form
     {
         // Read from the current user's settings. The compare below ignores case because the value
         // is upper-cased first.
-        string flag = (string)AppResources.GetRegistryValue(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ"), 0);
+        string flag = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ"), 0);
         return flag.ToUpper() == StringDecoder.DecodeText("ᒽᒻᒾᒮ");
     }
     #endregion
@@ -577,7 +577,7 @@ internal class TrainingForm : System.Windows.Forms.Form
     {
         // Startup is cancelled before the form is disposed, so the lifecycle sees the decision
         // first.
-        AppLifecycle.CancelStartup();
+        AppLifecycle.glq();
         ReadyLabel.Hide();
         Dispose();
     }
@@ -633,7 +633,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         }
         catch (Exception err)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒽᓛᓊᓒᓗᒮᓡᓒᓜᓝᓒᓗᓐᒻᓎᓖᓘᓝᓎᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + err.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒽᓛᓊᓒᓗᒮᓡᓒᓜᓝᓒᓗᓐᒻᓎᓖᓘᓝᓎᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + err.ToString());
         }
     }
 
@@ -652,7 +652,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // The recognition flag and the stored training setting are both written before startup
         // continues, and the form is disposed only after that.
         Store.StoreRecognitionFlag(ProfileComboBox.SelectedItem.ToString(), true);
-        AppResources.SetRegistryValue(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
+        AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
         AppLifecycle.ContinueStartup();
         Dispose();
     }
@@ -864,7 +864,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         bool result = false;
         try
         {
-            Logger.Write(StringDecoder.DecodeText("ᓀᓒᓣᓊᓛᓍᒉᒽᓛᓊᓒᓗᒉᒻᓎᓖᓘᓝᓎᒉᒹᓛᓘᓏᓒᓕᓎ"));
+            Logger.Log(StringDecoder.DecodeText("ᓀᓒᓣᓊᓛᓍᒉᒽᓛᓊᓒᓗᒉᒻᓎᓖᓘᓝᓎᒉᒹᓛᓘᓏᓒᓕᓎ"));
 
             bool doNotDisturb = false;
             System.Windows.Forms.ComboBox profileCombo = null;
@@ -920,7 +920,7 @@ internal class TrainingForm : System.Windows.Forms.Form
                 }
                 else
                 {
-                    AppResources.SetRegistryValue(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
+                    AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
 
                     // Keeps asking the user to hang up, hangs up the active line, and waits a
                     // second if it still reports busy. The loop only ends once the line is free.
@@ -938,7 +938,7 @@ internal class TrainingForm : System.Windows.Forms.Form
                     // Do-not-disturb is restored only after the line is free, so it cannot affect
                     // the call still in progress.
                     PhoneForm.SetDoNotDisturb(doNotDisturb);
-                    AppResources.SetRegistryValue(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
+                    AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
                     AppLifecycle.ContinueStartup();
 
                     Dispose();
@@ -953,7 +953,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         {
             // Any exception leaves result as last set, so it can still be true if the failure came
             // after the dial loop.
-            Logger.Write(StringDecoder.DecodeText("ᒽᓛᓊᓒᓗᒻᓎᓖᓘᓝᓎᒹᓛᓘᓏᓒᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒽᓛᓊᓒᓗᒻᓎᓖᓘᓝᓎᒹᓛᓘᓏᓒᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
         }
         return result;
     }
@@ -965,7 +965,7 @@ internal class TrainingForm : System.Windows.Forms.Form
     /// <returns></returns>
     internal bool CreateProfile(string profileName)
     {
-        Logger.Write(StringDecoder.DecodeText("ᓀᓒᓣᓊᓛᓍᒬᓛᓎᓊᓝᓎᒉᒷᓎᓠᒉᒻᓎᓖᓘᓝᓎᒉᒹᓛᓘᓏᓒᓕᓎ"));
+        Logger.Log(StringDecoder.DecodeText("ᓀᓒᓣᓊᓛᓍᒬᓛᓎᓊᓝᓎᒉᒷᓎᓠᒉᒻᓎᓖᓘᓝᓎᒉᒹᓛᓘᓏᓒᓕᓎ"));
         string result = "";
         result = Store.AddProfile(profileName, 2);
         if (result.Length > 0)
@@ -984,7 +984,7 @@ internal class TrainingForm : System.Windows.Forms.Form
     {
         try
         {
-            Logger.Write(StringDecoder.DecodeText("ᓀᓒᓣᓊᓛᓍᒉᒼᓝᓊᓛᓝᒉᒻᓎᓖᓘᓝᓎᒉᒽᓛᓊᓒᓗᓒᓗᓐᒉᒹᓛᓘᓌᓎᓜᓜ"));
+            Logger.Log(StringDecoder.DecodeText("ᓀᓒᓣᓊᓛᓍᒉᒼᓝᓊᓛᓝᒉᒻᓎᓖᓘᓝᓎᒉᒽᓛᓊᓒᓗᓒᓗᓐᒉᒹᓛᓘᓌᓎᓜᓜ"));
             if (!ProfileManager.HasSreInputToken())
             {
                 System.Windows.Forms.MessageBox.Show(StringDecoder.DecodeText("ᑲᒼᓘᓛᓛᓢᒕᒉᓠᓎᒉᓌᓊᓗᓗᓘᓝᒉᓏᓒᓗᓍᒉᓝᓑᓎᒉᒼᒲᒹᒉᓊᓞᓍᓒᓘᒉᓒᓗᓙᓞᓝᒉᓍᓎᓟᓒᓌᓎᒉᒉᒦᒉᒻᓎᓖᓘᓝᓎᒹᒪᒵᒗ"), StringDecoder.DecodeText("ᒸᒴ"));
@@ -1021,7 +1021,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         }
         catch (Exception err)
         {
-            Logger.Write(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐᒹᓛᓘᓌᓎᓜᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + err.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐᒹᓛᓘᓌᓎᓜᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + err.ToString());
         }
     }
     #endregion

@@ -388,7 +388,7 @@ class TrialLicense : LicenseLimit
 	public override string Description 
 	{
 		// Text is localized at call time, so it follows the current UI culture.
-		get { return LocalizationManager.AssemblyName.TranslateText(StringDecoder.DecodeText("ᒶᒻᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));	}
+		get { return LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒻᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));	}
 	}
 
 
@@ -518,7 +518,7 @@ class TrialLicense : LicenseLimit
 				(base.GetLicense().GetSerialNumber().Length <= 0) ||
 				(ForceRegistrationValue == true))
 			{
-				base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName.TranslateText(StringDecoder.DecodeText("ᒮᓈᒶᓞᓜᓝᒻᓎᓐᓒᓜᓝᓎᓛ")));
+				base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒶᓞᓜᓝᒻᓎᓐᓒᓜᓝᓎᓛ")));
 				return false;
 			}
 			else
@@ -580,7 +580,7 @@ class TrialLicense : LicenseLimit
 					if ((frmLocalCopy.SerialRequired == true) || (frmLocalCopy.SkipLicenseStore == true))
 					{
 						base.GetLicense().SetLicensePath(frmLocalCopy.LicenseFilePath);
-						base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName.FormatString(StringDecoder.DecodeText("ᒮᓈᒻᓎᓙᓕᓊᓌᓎᓍᒫᓢ"), new object[] { frmLocalCopy.LicenseFilePath }));
+						base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᓈᒻᓎᓙᓕᓊᓌᓎᓍᒫᓢ"), new object[] { frmLocalCopy.LicenseFilePath }));
 
 						return false;
 					}
@@ -590,7 +590,7 @@ class TrialLicense : LicenseLimit
 					if (frmLocalCopy.License.IsRegistryBacked() == true)
 					{
 						base.GetLicense().SetParentLicense(frmLocalCopy.License);
-						base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName.TranslateText(StringDecoder.DecodeText("ᒮᓈᒾᓗᓕᓘᓌᓔᓎᓍ")));
+						base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒾᓗᓕᓘᓌᓔᓎᓍ")));
 
 						return false;
 					}
@@ -621,7 +621,7 @@ class TrialLicense : LicenseLimit
 
 					if (frmLocalCopy.IsRegisterLocked == true)
 					{
-						base.GetLicense().AppendValidationMessage(LocalizationManager.AssemblyName.TranslateText(StringDecoder.DecodeText("ᒮᓈᒭᓒᓍᒷᓘᓝᒻᓎᓐᓒᓜᓝᓎᓛ")));
+						base.GetLicense().AppendValidationMessage(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒭᓒᓍᒷᓘᓝᒻᓎᓐᓒᓜᓝᓎᓛ")));
 					}
 
 					return (frmLocalCopy.IsRegisterLocked == false);

@@ -5,7 +5,7 @@ using System.ComponentModel;
 internal class UnlimitedLicense : LicenseLimit {
 	public override string Description {
 		get {
-			return LocalizationManager.AssemblyName().TranslateText("sdt.constraint.licensedapp.desc");
+			return LocalizationManager.Instance.TranslateText("sdt.constraint.licensedapp.desc");
 		}
 	}
 	public override string Name {

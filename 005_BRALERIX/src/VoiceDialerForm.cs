@@ -444,7 +444,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
     }
     internal bool IsAutoStartEnabled()
     {
-        string strSetting = (string)AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒵᓘᓌᓊᓕᒽᓛᓊᓒᓗᓒᓗᓐ"), 0);
+        string strSetting = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒵᓘᓌᓊᓕᒽᓛᓊᓒᓗᓒᓗᓐ"), 0);
         // The stored value is upper-cased before the comparison, so the case it was written in
         // does not matter.
         return (strSetting.ToUpper() == StringDecoder.DecodeText("ᒽᒻᒾᒮ"));
@@ -452,7 +452,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
 
     internal void OnCloseClick(object sender, System.EventArgs e)
     {
-        AppLifecycle.glr();
+        AppLifecycle.ContinueStartup();
         // Ensure all objects in this module are correctly released
         //
         this.Dispose();
@@ -488,7 +488,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         }
         catch (System.Exception strOKProfileException)
         {
-            Logger.a(StringDecoder.DecodeText("ᒽᓛᓊᓒᓗᒮᓡᓒᓜᓝᓒᓗᓐᒵᓘᓌᓊᓕᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + strOKProfileException.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒽᓛᓊᓒᓗᒮᓡᓒᓜᓝᓒᓗᓐᒵᓘᓌᓊᓕᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + strOKProfileException.ToString());
         }
     }
         
@@ -497,7 +497,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // The combo's current item is used as the profile name here, and the setup flag is written
         // before the form closes.
         ProfileManager.StoreRecognitionFlag(ContactComboBox.SelectedItem.ToString(), false);
-        AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒵᓘᓌᓊᓕᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
+        AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒵᓘᓌᓊᓕᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
         AppLifecycle.glq();
         // Ensure all objects in this module are correctly released
         //
@@ -688,7 +688,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
                 }
                 else
                 {
-                    AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒵᓘᓌᓊᓕᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
+                    AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒵᓘᓌᓊᓕᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
                     AppLifecycle.glq();
                     // Ensure all objects in this module are correctly released
                     //
@@ -702,7 +702,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         }
         catch (System.Exception ProfileExceptionOccurred)
         {
-            Logger.a(StringDecoder.DecodeText("ᒽᓛᓊᓒᓗᒵᓘᓌᓊᓕᒹᓛᓘᓏᓒᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ProfileExceptionOccurred.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒽᓛᓊᓒᓗᒵᓘᓌᓊᓕᒹᓛᓘᓏᓒᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ProfileExceptionOccurred.ToString());
         }
         return blnExitCode;
     }
@@ -714,7 +714,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
     /// </summary>
     internal bool AddContact(string strNewFolderName)
     {
-        Logger.a(StringDecoder.DecodeText("ᓀᓒᓣᓊᓛᓍᒬᓛᓎᓊᓝᓎᒉᒷᓎᓠᒉᒵᓘᓌᓊᓕᒉᒹᓛᓘᓏᓒᓕᓎ"));
+        Logger.Log(StringDecoder.DecodeText("ᓀᓒᓣᓊᓛᓍᒬᓛᓎᓊᓝᓎᒉᒷᓎᓠᒉᒵᓘᓌᓊᓕᒉᒹᓛᓘᓏᓒᓕᓎ"));
         string strErrMessageCreateNew = "";
         // An empty string means the profile was created. Any other text is the error that is shown
         // to the user.
@@ -739,7 +739,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
     {
         try
         {
-            Logger.a(StringDecoder.DecodeText("ᓀᓒᓣᓊᓛᓍᒉᒼᓝᓊᓛᓝᒉᒵᓘᓌᓊᓕᒉᒽᓛᓊᓒᓗᓒᓗᓐᒉᒹᓛᓘᓌᓎᓜᓜ"));
+            Logger.Log(StringDecoder.DecodeText("ᓀᓒᓣᓊᓛᓍᒉᒼᓝᓊᓛᓝᒉᒵᓘᓌᓊᓕᒉᒽᓛᓊᓒᓗᓒᓗᓐᒉᒹᓛᓘᓌᓎᓜᓜ"));
             // Precondition: an input device must already be saved. Without one, nothing is created
             // and the form is left as it was.
             if (!PhoneHelper.HasSavedSreDevice())
@@ -775,7 +775,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         }
         catch (System.Exception AutoDetectException)
         {
-            Logger.a(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒵᓘᓌᓊᓕᒽᓛᓊᓒᓗᓒᓗᓐᒹᓛᓘᓌᓎᓜᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + AutoDetectException.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒵᓘᓌᓊᓕᒽᓛᓊᓒᓗᓒᓗᓐᒹᓛᓘᓌᓎᓜᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + AutoDetectException.ToString());
         }
     }
     #endregion Script Methods

@@ -96,7 +96,7 @@ class VoiceRegistryStore
         int iSourceComboIndex = FileSourceCombo.SelectedIndex;
         if (iSourceComboIndex >= 0 && iSourceComboIndex < 22)
         {
-            AppResources.SaveSetting("Software\\BRALERIX", "FileSource", (object)FileSourceCombo.SelectedItem.ToString());
+            AppResources.WriteSetting("Software\\BRALERIX", "FileSource", (object)FileSourceCombo.SelectedItem.ToString());
         }
     }
 

@@ -313,14 +313,14 @@ internal class VoiceSettingsForm : Form
 
 	internal void LoadName()
 	{
-		NameTextBox.Text = (string)AppResources.getSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), 0);
+		NameTextBox.Text = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), 0);
 
 		if (NameTextBox.Text == "") NameTextBox.Text = StringDecoder.DecodeText("ᒹᒪᒵ");
 	}
 
 	internal void SaveName()
 	{
-		AppResources.saveSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), NameTextBox.Text);
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), NameTextBox.Text);
 	}
 
 	internal void ValidateName(object sender, System.ComponentModel.CancelEventArgs e)
@@ -339,8 +339,8 @@ internal class VoiceSettingsForm : Form
 	internal void OnCancelClick(object sender, System.EventArgs e)
 	{
 		SaveName();
-		AppResources.saveSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒽᒽᒼᒿᓘᓒᓌᓎ"), StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
-		AppLifecycle.VoiceSetupSkipped();
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒽᒽᒼᒿᓘᓒᓌᓎ"), StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
+		AppLifecycle.ContinueStartup();
 		Dispose();
 	}
 
@@ -360,8 +360,8 @@ internal class VoiceSettingsForm : Form
 			MessageBox.Show(StringDecoder.DecodeText("ᑲᒹᓕᓎᓊᓜᓎᒉᓎᓗᓝᓎᓛᒉᓊᒉᒼᓙᓎᓊᓔᓒᓗᓐᒉᒼᓙᓎᓎᓍᒉᓏᓘᓛᒉᒹᒪᒵᒉᓝᓘᒉᓞᓜᓎᒗᒉᒉᒉ"), StringDecoder.DecodeText("ᒼᓙᓎᓊᓔᓒᓗᓐᒉᒼᓙᓎᓎᓍ"));
 			return;
 		}
-		AppResources.saveSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒽᒽᒼᒿᓘᓒᓌᓎ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-		AppLifecycle.VoiceSetupCompleted();
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒽᒽᒼᒿᓘᓒᓌᓎ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
+		AppLifecycle.ContinueStartup();
 		Dispose();
 	}
 
@@ -431,6 +431,6 @@ internal class VoiceSettingsForm : Form
 
 	internal void OnHelpLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 	{
-		AppResources.OpenURL(StringDecoder.DecodeText("ᒷᓊᓖᓎᓜ"));
+		AppResources.ShowHelpTopic(StringDecoder.DecodeText("ᒷᓊᓖᓎᓜ"));
 	}
 }	// End of Form VoiceSettingsForm

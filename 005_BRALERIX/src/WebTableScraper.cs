@@ -48,7 +48,7 @@ class WebTableScraper
         }
         catch (Exception exception)
         {
-            Logger.a(StringDecoder.DecodeText("ᒸᓙᓎᓗᒺᓞᓎᓛᓢᒼᓑᓎᓎᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒸᓙᓎᓗᒺᓞᓎᓛᓢᒼᓑᓎᓎᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
         }
     }
 
@@ -88,7 +88,7 @@ class WebTableScraper
                     string value4 = Regex.Match(value2, StringDecoder.DecodeText("ᓄᒪᒖᓃᓆᓤᒚᒕᒛᓦ"), RegexOptions.IgnoreCase).ToString();
                     if (value3 != value4)
                     {
-                        Logger.a(StringDecoder.DecodeText("ᒓᒓᒓᒓᒓᒓᒉᒺᓞᓎᓛᓢᒉᒻᓊᓗᓐᓎᒉᒶᓒᓜᓖᓊᓝᓌᓑᒣᒉᒽᓘᓙᒉᒦᒉ") + value3 + StringDecoder.DecodeText("ᒕᒉᒫᓝᓖᒉᒦᒉ") + value4);
+                        Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒓᒓᒉᒺᓞᓎᓛᓢᒉᒻᓊᓗᓐᓎᒉᒶᓒᓜᓖᓊᓝᓌᓑᒣᒉᒽᓘᓙᒉᒦᒉ") + value3 + StringDecoder.DecodeText("ᒕᒉᒫᓝᓖᒉᒦᒉ") + value4);
                     }
                     // The digits taken from each end become the first and last row.
                     int col = int.Parse(Regex.Match(value, StringDecoder.DecodeText("ᓅᓍᓤᒚᒕᒝᓦ")).ToString());
@@ -126,7 +126,7 @@ class WebTableScraper
         }
         catch (Exception exception)
         {
-            Logger.a(StringDecoder.DecodeText("ᒬᓘᓖᓙᓒᓕᓎᒽᓑᓎᒼᓌᓛᓒᓙᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒬᓘᓖᓙᓒᓕᓎᒽᓑᓎᒼᓌᓛᓒᓙᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
         }
         return result;
     }
@@ -156,7 +156,7 @@ class WebTableScraper
         }
         catch (Exception exception)
         {
-            Logger.a(StringDecoder.DecodeText("ᒻᓞᓗᓀᓎᓋᒺᓞᓎᓛᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒻᓞᓗᓀᓎᓋᒺᓞᓎᓛᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
         }
         // Starts at 10 so that the range below still has a last row if the wait loop throws before
         // counting.
@@ -201,13 +201,13 @@ class WebTableScraper
             }
             if (num4 > 19)
             {
-                Logger.a(StringDecoder.DecodeText("ᒺᓞᓎᓛᓢᒻᓎᓏᓛᓎᓜᓑᒉᒻᓎᓝᓛᓒᓎᓜᒣᒉᓏᓊᓒᓕᓎᓍᒉᓊᓏᓝᓎᓛᒉᒛᒙᒉᓊᓝᓝᓎᓖᓙᓝᓜ"));
+                Logger.Log(StringDecoder.DecodeText("ᒺᓞᓎᓛᓢᒻᓎᓏᓛᓎᓜᓑᒉᒻᓎᓝᓛᓒᓎᓜᒣᒉᓏᓊᓒᓕᓎᓍᒉᓊᓏᓝᓎᓛᒉᒛᒙᒉᓊᓝᓝᓎᓖᓙᓝᓜ"));
                 return false;
             }
         }
         catch (Exception exception2)
         {
-            Logger.a(StringDecoder.DecodeText("ᒺᓞᓎᓛᓢᒻᓎᓏᓛᓎᓜᓑᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception2.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒺᓞᓎᓛᓢᒻᓎᓏᓛᓎᓜᓑᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception2.ToString());
         }
         // The snapshot spans from the top-left cell to the last used column and row. The result is
         // a 1-based object array, with null for empty cells.
@@ -229,7 +229,7 @@ class WebTableScraper
         }
         catch (Exception exception3)
         {
-            Logger.a(StringDecoder.DecodeText("ᒼᓑᓎᓎᓝᒽᓘᒪᓛᓛᓊᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception3.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒼᓑᓎᓎᓝᒽᓘᒪᓛᓛᓊᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception3.ToString());
         }
         return true;
     }
@@ -285,7 +285,7 @@ class WebTableScraper
         }
         catch (Exception exception)
         {
-            Logger.a(StringDecoder.DecodeText("ᒬᓘᓖᓙᓒᓕᓎᒬᓘᓕᓞᓖᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒉᒑᒉ") + text + StringDecoder.DecodeText("ᒉ") + value + StringDecoder.DecodeText("ᒉ") + value1 + StringDecoder.DecodeText("ᒉ") + num + StringDecoder.DecodeText("ᒉᒒᒣᒉ") + exception.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒬᓘᓖᓙᓒᓕᓎᒬᓘᓕᓞᓖᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒉᒑᒉ") + text + StringDecoder.DecodeText("ᒉ") + value + StringDecoder.DecodeText("ᒉ") + value1 + StringDecoder.DecodeText("ᒉ") + num + StringDecoder.DecodeText("ᒉᒒᒣᒉ") + exception.ToString());
         }
         return str;
     }
@@ -313,7 +313,7 @@ class WebTableScraper
             // gets scanned.
             if (num <= 1 && num2 <= 1)
             {
-                Logger.a(StringDecoder.DecodeText("ᒬᓊᓗᓗᓘᓝᒉᓊᓞᓝᓘᒖᓌᓘᓗᓏᓒᓐᒉᓝᓑᓎᒉᓠᓎᓋᒖᓙᓊᓐᓎᒗᒉᒉᒷᓘᓝᒉᓎᓗᓘᓞᓐᓑᒉᓛᓘᓠᓜᒉᓊᓗᓍᒉᓌᓘᓕᓞᓖᓗᓜᒗ"));
+                Logger.Log(StringDecoder.DecodeText("ᒬᓊᓗᓗᓘᓝᒉᓊᓞᓝᓘᒖᓌᓘᓗᓏᓒᓐᒉᓝᓑᓎᒉᓠᓎᓋᒖᓙᓊᓐᓎᒗᒉᒉᒷᓘᓝᒉᓎᓗᓘᓞᓐᓑᒉᓛᓘᓠᓜᒉᓊᓗᓍᒉᓌᓘᓕᓞᓖᓗᓜᒗ"));
                 return null;
             }
             for (int i = 0; i < num2; i++)
@@ -477,7 +477,7 @@ class WebTableScraper
         }
         catch (Exception exception)
         {
-            Logger.a(StringDecoder.DecodeText("ᒪᓞᓝᓘᒬᓘᓗᓏᓒᓐᒼᓑᓎᓎᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒪᓞᓝᓘᒬᓘᓗᓏᓒᓐᒼᓑᓎᓎᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
         }
         return arrayList;
     }

@@ -56,13 +56,13 @@ class WorkbookCleaner
             // The count only exceeds 19 when all 20 passes ended with something still busy.
             if (num3 > 19)
             {
-                Logger.a(StringDecoder.DecodeText("ᒮᓡᓌᓎᓕᒻᓎᓏᓛᓎᓜᓑᒉᒻᓎᓝᓛᓒᓎᓜᒣᒉ") + workbook.Name + StringDecoder.DecodeText("ᒉᓏᓊᓒᓕᓎᓍᒉᓊᓏᓝᓎᓛᒉᒛᒙᒉᓊᓝᓝᓎᓖᓙᓝᓜ"));
+                Logger.Log(StringDecoder.DecodeText("ᒮᓡᓌᓎᓕᒻᓎᓏᓛᓎᓜᓑᒉᒻᓎᓝᓛᓒᓎᓜᒣᒉ") + workbook.Name + StringDecoder.DecodeText("ᒉᓏᓊᓒᓕᓎᓍᒉᓊᓏᓝᓎᓛᒉᒛᒙᒉᓊᓝᓝᓎᓖᓙᓝᓜ"));
                 return false;
             }
         }
         catch (Exception exception)
         {
-            Logger.a(StringDecoder.DecodeText("ᓀᓊᓒᓝᒯᓘᓛᒻᓎᓏᓛᓎᓜᓑᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᓀᓊᓒᓝᒯᓘᓛᒻᓎᓏᓛᓎᓜᓑᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
             return false;
         }
         return true;
@@ -159,7 +159,7 @@ class WorkbookCleaner
         }
         catch (Exception exception)
         {
-            Logger.a(StringDecoder.DecodeText("ᒬᓕᓘᓜᓎᒼᓑᓎᓎᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒬᓕᓘᓜᓎᒼᓑᓎᓎᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
         }
         // With quitApp false, the application stays running and only the workbook objects are
         // released.
@@ -187,7 +187,7 @@ class WorkbookCleaner
         }
         catch (Exception exception2)
         {
-            Logger.a(StringDecoder.DecodeText("ᒬᓕᓘᓜᓎᒮᓡᓌᓎᓕᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception2.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒬᓕᓘᓜᓎᒮᓡᓌᓎᓕᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception2.ToString());
         }
     }
 
@@ -205,7 +205,7 @@ class WorkbookCleaner
         }
         catch (Exception exception)
         {
-            Logger.a(StringDecoder.DecodeText("ᒻᓎᓊᓕᓕᓢᒬᓕᓎᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+            Logger.Log(StringDecoder.DecodeText("ᒻᓎᓊᓕᓕᓢᒬᓕᓎᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
         }
     }
 

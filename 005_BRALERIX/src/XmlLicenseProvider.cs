@@ -11,7 +11,7 @@ internal class XmlLicenseProvider : LicenseLimit
                 get
                 {
                         // The text is localized through the assembly's translation table.
-                        return LocalizationManager.AssemblyName.TranslateText(StringDecoder.DecodeText("ᒶᒭᒽᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ")); 
+                        return LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒭᒽᒵᓈᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ")); 
                 }
         } 
  
@@ -30,7 +30,7 @@ internal class XmlLicenseProvider : LicenseLimit
                 if (context.UsageMode == System.ComponentModel.LicenseUsageMode.Designtime) return true; 
 
                 // At run time a localized message is passed to the license before refusing.
-                this.GetLicense().U(LocalizationManager.AssemblyName.TranslateText(StringDecoder.DecodeText("ᒮᓈᒭᓎᓜᓒᓐᓗᓝᓒᓖᓎᒸᓗᓕᓢ")));
+                this.GetLicense().U(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒭᓎᓜᓒᓐᓗᓝᓒᓖᓎᒸᓗᓕᓢ")));
 
                 // Any usage mode other than design time fails.
                 return false;

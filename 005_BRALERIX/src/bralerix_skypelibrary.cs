@@ -97,7 +97,7 @@ using BRALERIX;
 
    {
 
-    Logger.AppendLog("Attempting to start Skype");
+    Logger.Log("Attempting to start Skype");
 
     skype.Client.Start(true, false);
 
@@ -125,7 +125,7 @@ using BRALERIX;
 
     {
 
-     Logger.AppendLog("Disconnecting from Skype");
+     Logger.Log("Disconnecting from Skype");
 
      try
 
@@ -261,7 +261,7 @@ using BRALERIX;
 
     {
 
-     Logger.AppendLog("Restored SkypeIn audio device to [" + audioDevice);
+     Logger.Log("Restored SkypeIn audio device to [" + audioDevice);
 
     }
 
@@ -269,7 +269,7 @@ using BRALERIX;
 
     {
 
-     Logger.AppendLog("Failed to restore SkypeIn audio device to [" + audioDevice + "] Gave up after " + j.ToString());
+     Logger.Log("Failed to restore SkypeIn audio device to [" + audioDevice + "] Gave up after " + j.ToString());
 
     }
 
@@ -279,7 +279,7 @@ using BRALERIX;
 
    {
 
-    Logger.AppendLog("Exception occurred while restoring SkypeIn audio device: " + err.ToString());
+    Logger.Log("Exception occurred while restoring SkypeIn audio device: " + err.ToString());
 
     return false;
 
@@ -392,7 +392,7 @@ using BRALERIX;
 
     {
 
-     Logger.AppendLog("Restored SkypeOut audio device to [" + audioDevice);
+     Logger.Log("Restored SkypeOut audio device to [" + audioDevice);
 
     }
 
@@ -400,7 +400,7 @@ using BRALERIX;
 
     {
 
-     Logger.AppendLog("Failed to restore SkypeOut audio to [" + audioDevice + "] Gave up after " + j.ToString());
+     Logger.Log("Failed to restore SkypeOut audio to [" + audioDevice + "] Gave up after " + j.ToString());
 
     }
 
@@ -410,7 +410,7 @@ using BRALERIX;
 
    {
 
-    Logger.AppendLog("Exception occurred while restoring SkypeOut audio device: " + err.ToString());
+    Logger.Log("Exception occurred while restoring SkypeOut audio device: " + err.ToString());
 
     return false;
 
@@ -445,7 +445,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    Logger.AppendLog("setupAudio() - phone.SetRecognitionListeningEx() returned err");
+    Logger.Log("setupAudio() - phone.SetRecognitionListeningEx() returned err");
 
    }
 
@@ -459,7 +459,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     {
 
-     Logger.AppendLog("setupAudio() - SetTTSSpVoice.SetSpVoiceEx() returned err");
+     Logger.Log("setupAudio() - SetTTSSpVoice.SetSpVoiceEx() returned err");
 
     }
 
@@ -473,7 +473,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     {
 
-     Logger.AppendLog("setupAudio() - SetTTSSpVoice.SetSpVoiceEx() returned err");
+     Logger.Log("setupAudio() - SetTTSSpVoice.SetSpVoiceEx() returned err");
 
     }
 
@@ -525,7 +525,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     {
 
-     Logger.AppendLog("restoreOriginalAudio() - SetTTSSpVoiceEx() returned err");
+     Logger.Log("restoreOriginalAudio() - SetTTSSpVoiceEx() returned err");
 
     }
 
@@ -539,7 +539,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     {
 
-     Logger.AppendLog("restoreOriginalAudio() - SetTTSSpVoice() returned err");
+     Logger.Log("restoreOriginalAudio() - SetTTSSpVoice() returned err");
 
     }
 
@@ -551,7 +551,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    Logger.AppendLog("restoreOriginalAudio() - SetRecognitionListeningEx() returned err");
+    Logger.Log("restoreOriginalAudio() - SetRecognitionListeningEx() returned err");
 
    }
 
@@ -617,7 +617,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
       {
 
-       Logger.AppendLog("Failed to restore original audio out to your Skype external sound device");
+       Logger.Log("Failed to restore original audio out to your Skype external sound device");
 
        earlyReturn = true;
 
@@ -667,7 +667,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     {
 
-     Logger.AppendLog("syncToSkype() - SetTTSSpVoiceEx() returned err");
+     Logger.Log("syncToSkype() - SetTTSSpVoiceEx() returned err");
 
     }
 
@@ -677,7 +677,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     {
 
-     Logger.AppendLog("syncToSkype() - RestoreOriginalAudio() returned err");
+     Logger.Log("syncToSkype() - RestoreOriginalAudio() returned err");
 
     }
 
@@ -765,7 +765,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    Logger.AppendLog(returnStr);
+    Logger.Log(returnStr);
 
    }
 
@@ -1071,7 +1071,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    Logger.AppendLog("Tried to call there was no skype user name");
+    Logger.Log("Tried to call there was no skype user name");
 
     return false;
 
@@ -1135,7 +1135,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
      {
 
-      Logger.AppendLog("callSkype() - Hold() never sent Skype to hold status");
+      Logger.Log("callSkype() - Hold() never sent Skype to hold status");
 
       heldCall.Resume();
 
@@ -1153,7 +1153,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
      {
 
-      Logger.AppendLog("callSkype() - PlaceCall() never sent Skype to ringing status");
+      Logger.Log("callSkype() - PlaceCall() never sent Skype to ringing status");
 
       heldCall.Resume();
 
@@ -1169,7 +1169,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
 
 
-     Logger.AppendLog("joined call the first (1) (@" + currentCall.Id.ToString());
+     Logger.Log("joined call the first (1) (@" + currentCall.Id.ToString());
 
      // Only the new call's id is tracked here. The held call stays in readySkypeCalls.
      activeCalls.Add(currentCall.Id, currentCall);
@@ -1202,7 +1202,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
      {
 
-      Logger.AppendLog("callSkype() - PlaceCall() never sent Skype to ringing status (2)");
+      Logger.Log("callSkype() - PlaceCall() never sent Skype to ringing status (2)");
 
       // A call that never reached ringing is dropped from activeCalls, so IsCallKnown stops
       // reporting it.
@@ -1230,7 +1230,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     {
 
-     Logger.AppendLog("callSkype() - Skype call was placed (3)");
+     Logger.Log("callSkype() - Skype call was placed (3)");
 
     }
 
@@ -1244,7 +1244,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    Logger.AppendLog("callSkype() - PlaceCall() raised an exception: " + err.ToString());
+    Logger.Log("callSkype() - PlaceCall() raised an exception: " + err.ToString());
 
     return false;
 
@@ -1270,7 +1270,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
     // The status is set locally as well as by Finish.
     currentCall.Status = TCallStatus.clsFinished;
 
-    Logger.AppendLog("hangUp() - Skype call was hung up (4)");
+    Logger.Log("hangUp() - Skype call was hung up (4)");
 
    }
 
@@ -1278,7 +1278,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    Logger.AppendLog("hangUp() - No Skype calls to hangup (5)");
+    Logger.Log("hangUp() - No Skype calls to hangup (5)");
 
    }
 
@@ -1448,7 +1448,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    Logger.AppendLog("cardMaximized() - CardMaximized raised an exception: " + err.ToString());
+    Logger.Log("cardMaximized() - CardMaximized raised an exception: " + err.ToString());
 
    }
 
@@ -1544,7 +1544,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    }
 
-   Logger.AppendLog(lastStatusMessage);
+   Logger.Log(lastStatusMessage);
 
 
 
@@ -1574,7 +1574,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     {
 
-     Logger.AppendLog("onSkypeGeneralStatusChanged() - Raising an event [" + lastStatusMessage + "] caused and exception: " + err.ToString());
+     Logger.Log("onSkypeGeneralStatusChanged() - Raising an event [" + lastStatusMessage + "] caused and exception: " + err.ToString());
 
     }
 
@@ -1629,7 +1629,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    Logger.AppendLog("skype_ConnectionStatus() - Skype frame not visible");
+    Logger.Log("skype_ConnectionStatus() - Skype frame not visible");
 
     autoReconnect = true;
 
@@ -1661,7 +1661,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
      autoReconnect = false;
 
-     Logger.AppendLog("skype_ConnectionStatus() - Skype Software: Attach() raised an exception: " + err.ToString());
+     Logger.Log("skype_ConnectionStatus() - Skype Software: Attach() raised an exception: " + err.ToString());
 
     }
 
@@ -1707,7 +1707,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
       autoReconnect = false;
 
-      Logger.AppendLog("skypeTimer_Tick() - Not detaching, trying again in 10 seconds");
+      Logger.Log("skypeTimer_Tick() - Not detaching, trying again in 10 seconds");
 
       try
 
@@ -1721,7 +1721,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
       {
 
-       Logger.AppendLog("skypeTimer_Tick() - Skype Software: Client.Shutdown() raise an exception" + err.ToString());
+       Logger.Log("skypeTimer_Tick() - Skype Software: Client.Shutdown() raise an exception" + err.ToString());
 
       }
 
@@ -1751,7 +1751,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
   {
 
-   Logger.AppendLog("skype_Command error " + Error.ToString() + " - " + Description);
+   Logger.Log("skype_Command error " + Error.ToString() + " - " + Description);
 
   }
 
@@ -2116,7 +2116,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     {
 
-     Logger.AppendLog("isSkypeRunning() - skype.ConnectionStatus() raised an exception: " + err.ToString());
+     Logger.Log("isSkypeRunning() - skype.ConnectionStatus() raised an exception: " + err.ToString());
 
     }
 
@@ -2243,7 +2243,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     reasonStr = "Skype is not yet connected";
 
-    Logger.AppendLog("Cannot call yet - Skype is not connected");
+    Logger.Log("Cannot call yet - Skype is not connected");
 
     return false;
 
@@ -2255,7 +2255,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     reasonStr = "Is there another Skype window open?";
 
-    Logger.AppendLog("Cannot call yet - Another Skype call window is already open");
+    Logger.Log("Cannot call yet - Another Skype call window is already open");
 
     return false;
 
@@ -2573,7 +2573,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    string str = (string)AppResources.RegGet("Software\\Skype\\Phone\\Plugins\\PhoneLibrary", "SpeechEnabledOption", 0);
+    string str = (string)AppResources.ReadSetting("Software\\Skype\\Phone\\Plugins\\PhoneLibrary", "SpeechEnabledOption", 0);
 
     // A missing or empty setting is written back as "Off" and read as disabled. The comparison
     // ignores case, so "on" also enables.
@@ -2581,7 +2581,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     {
 
-     AppResources.RegSet("Software\\Skype\\Phone\\Plugins\\PhoneLibrary", "SpeechEnabledOption", (object)"Off");
+     AppResources.WriteSetting("Software\\Skype\\Phone\\Plugins\\PhoneLibrary", "SpeechEnabledOption", (object)"Off");
 
      return false;
 
@@ -2595,7 +2595,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    AppResources.RegSet("Software\\Skype\\Phone\\Plugins\\PhoneLibrary", "SpeechEnabledOption", (object)(value ? "On" : "Off"));
+    AppResources.WriteSetting("Software\\Skype\\Phone\\Plugins\\PhoneLibrary", "SpeechEnabledOption", (object)(value ? "On" : "Off"));
 
    }
 

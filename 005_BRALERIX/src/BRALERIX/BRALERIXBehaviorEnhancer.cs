@@ -44,7 +44,7 @@ internal class SoundAttachmentCleaner : ItemProcessor
   internal void DeleteSoundFiles(System.Collections.ArrayList filesToBeDeleted)
   {
       // With no export folder there is nothing to delete, and the list is left as it was.
-      if (!AppResources.FolderExists(BRALERIX.FormMainBRALERIX.ExportFolder))
+      if (!AppResources.eur(BRALERIX.FormMainBRALERIX.ExportFolder))
       {
           return;
       }
@@ -179,11 +179,11 @@ internal     static string phoneDef
     {
     get
     {
-        return ((string)AppResources.GetSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᓑᓘᓗᓎ"), StringDecoder.DecodeText("ᒹᓑᓘᓗᓎᒭᓒᓜᓙᓕᓊᓢᒷᓊᓖᓎ"), 0));
+        return ((string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᓑᓘᓗᓎ"), StringDecoder.DecodeText("ᒹᓑᓘᓗᓎᒭᓒᓜᓙᓕᓊᓢᒷᓊᓖᓎ"), 0));
     }
     set
     {
-        AppResources.SaveSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᓑᓘᓗᓎ"), StringDecoder.DecodeText("ᒹᓑᓘᓗᓎᒭᓒᓜᓙᓕᓊᓢᒷᓊᓖᓎ"), value);
+        AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᓑᓘᓗᓎ"), StringDecoder.DecodeText("ᒹᓑᓘᓗᓎᒭᓒᓜᓙᓕᓊᓢᒷᓊᓖᓎ"), value);
     }
     }
 
@@ -232,7 +232,7 @@ internal static PhoneMode Mode
     {
     get
     {
-        string dd = ((string)AppResources.GetSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᒲᒹᒼᓎᓝᓝᓒᓗᓐᓜ"), StringDecoder.DecodeText("ᓐᓎᓗᓎᓛᓊᓕᒣᒬᓊᓕᓕᒽᓛᓊᓗᓜᓏᓎᓛᒶᓘᓍᓎ"), 0));
+        string dd = ((string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᒲᒹᒼᓎᓝᓝᓒᓗᓐᓜ"), StringDecoder.DecodeText("ᓐᓎᓗᓎᓛᓊᓕᒣᒬᓊᓕᓕᒽᓛᓊᓗᓜᓏᓎᓛᒶᓘᓍᓎ"), 0));
         if (dd.Length > 0)
         {
             return (ParseMode(dd));
@@ -244,7 +244,7 @@ internal static PhoneMode Mode
     {
         // Stored through FormatMode, so the text it writes must match what ParseMode accepts or
         // the mode will read back as pcwEnd.
-        AppResources.SaveSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᒲᒹᒼᓎᓝᓝᓒᓗᓐᓜ"), StringDecoder.DecodeText("ᓐᓎᓗᓎᓛᓊᓕᒣᒬᓊᓕᓕᒽᓛᓊᓗᓜᓏᓎᓛᒶᓘᓍᓎ"), FormatMode(value));
+        AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᒲᒹᒼᓎᓝᓝᓒᓗᓐᓜ"), StringDecoder.DecodeText("ᓐᓎᓗᓎᓛᓊᓕᒣᒬᓊᓕᓕᒽᓛᓊᓗᓜᓏᓎᓛᒶᓘᓍᓎ"), FormatMode(value));
     }
     }
 }

@@ -221,7 +221,7 @@ namespace BRALERIX
             }
             catch (Exception ex)
             {
-                Logger.Write(StringDecoder.DecodeText("ᒭᓒᓜᓙᓘᓜᓎᒾᓗᓞᓜᓎᓍᒹᓑᓘᓗᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒭᓒᓜᓙᓘᓜᓎᒾᓗᓞᓜᓎᓍᒹᓑᓘᓗᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             }
         }
 
@@ -263,7 +263,7 @@ namespace BRALERIX
             }
             catch (Exception ex)
             {
-                Logger.Write(StringDecoder.DecodeText("ᒻᓎᓌᓘᓐᓗᓒᓣᓎᓛᒉᒲᓗᓒᓝᓒᓊᓕᓒᓣᓊᓝᓒᓘᓗᒉᒮᓛᓛᓘᓛᒉᓒᓗᒉᒰᓎᓝᒉᒻᓎᓌᓘᓐᓗᓒᓣᓎᓛᓜᒉᒦᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒻᓎᓌᓘᓐᓗᓒᓣᓎᓛᒉᒲᓗᓒᓝᓒᓊᓕᓒᓣᓊᓝᓒᓘᓗᒉᒮᓛᓛᓘᓛᒉᓒᓗᒉᒰᓎᓝᒉᒻᓎᓌᓘᓐᓗᓒᓣᓎᓛᓜᒉᒦᒉ") + ex.ToString());
                 MessageBox.Show(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓙᓎᓎᓌᓑᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒉᓒᓜᒉᓗᓘᓝᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒗᒉᒉᒉᑳᒽᓑᓒᓜᒉᓖᓊᓢᒉᓋᓎᒉᓌᓊᓞᓜᓎᓍᒉᓋᓢᒉᓊᓗᒉᓒᓗᓌᓘᓖᓙᓕᓎᓝᓎᒉᓒᓗᓜᓝᓊᓕᓕᓊᓝᓒᓘᓗᒉᒉᒉᑳᓘᓏᒉᓝᓑᓎᒉᒼᓙᓎᓎᓌᓑᒉᒪᓍᓍᒖᒲᓗᒉᓏᓘᓛᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᒮᓡᓙᓕᓘᓛᓎᓛᒕᒉᓘᓛᒉᒉᒉᑳᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒸᓏᓏᓒᓌᓎᒉᒛᒙᒙᒜᒗᒉᑳᑳᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓙᓎᓎᓌᓑᒉᓖᓞᓜᓝᒉᓋᓎᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒉᓝᓘᒉᓛᓞᓗᒉᒹᒪᒵᒗᒉᒉᑳᓀᓎᒉᓊᓙᓘᓕᓘᓐᓒᓣᓎᒉᓏᓘᓛᒉᓝᓑᓒᓜᒉᓒᓗᓌᓘᓗᓟᓎᓗᓒᓎᓗᓌᓎᒗᑳ"), StringDecoder.DecodeText("ᒷᓘᒉᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓙᓎᓎᓌᓑᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗ"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 base.Dispose();
             }
@@ -303,7 +303,7 @@ namespace BRALERIX
             }
             catch (Exception ex)
             {
-                Logger.Write(StringDecoder.DecodeText("ᒿᓘᓒᓌᓎᒼᓎᓝᓞᓙᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒿᓘᓒᓌᓎᒼᓎᓝᓞᓙᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 
 
                 // CreateSubKey opens the key if it already exists and creates it otherwise, so
@@ -336,7 +336,7 @@ namespace BRALERIX
                 }
                 catch (Exception ex2)
                 {
-                    Logger.Write(StringDecoder.DecodeText("ᒿᓘᓒᓌᓎᒻᓎᓝᓛᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex2.ToString());
+                    Logger.Log(StringDecoder.DecodeText("ᒿᓘᓒᓌᓎᒻᓎᓝᓛᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex2.ToString());
 
 
                     MessageBox.Show(StringDecoder.DecodeText("ᒹᒪᒵᒉᓌᓊᓗᓗᓘᓝᒉᓜᓙᓎᓊᓔᒉᓕᓘᓌᓊᓕᓕᓢᒊᑳᑳᒹᓎᓛᓑᓊᓙᓜᒉᓝᓑᓎᓛᓎᒉᓒᓜᒉᓗᓘᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒉᓜᓘᓞᓗᓍᒉᓌᓊᓛᓍᒕᒉᓘᓛᑳᓝᓑᓎᒉᓜᓎᓕᓎᓌᓝᓎᓍᒉᓟᓘᓒᓌᓎᒉᓖᓒᓐᓑᓝᒉᓗᓘᓝᒉᓋᓎᒉᓌᓘᓖᓙᓊᓝᓊᓋᓕᓎᒗᑳᑳᒹᓕᓎᓊᓜᓎᒉᓌᓑᓎᓌᓔᒉᒹᒪᒵᒉᒸᓙᓝᓒᓘᓗᓜᒉᒘᒉᒰᓎᓗᓎᓛᓊᓕᒉᒼᓎᓝᓝᓒᓗᓐᓜᒕᒉᓘᓛᑳᓝᓑᓎᒉᓀᓒᓗᓍᓘᓠᓜᒉᒼᓘᓞᓗᓍᓜᒉᓊᓗᓍᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒉᓌᓘᓗᓝᓛᓘᓕᒉᓙᓊᓗᓎᓕᒗᒉᒉᒉᒉᑳ"), StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓊᓗᓗᓘᓝᒉᒼᓙᓎᓊᓔ"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -371,7 +371,7 @@ namespace BRALERIX
             }
             catch (Exception ex)
             {
-                Logger.Write(StringDecoder.DecodeText("ᒿᓘᓒᓌᓎᒮᓟᓎᓗᓝᒲᓗᓝᓎᓛᓎᓜᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒿᓘᓒᓌᓎᒮᓟᓎᓗᓝᒲᓗᓝᓎᓛᓎᓜᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             }
             try
             {
@@ -383,7 +383,7 @@ namespace BRALERIX
             }
             catch (Exception ex2)
             {
-                Logger.Write(StringDecoder.DecodeText("ᒬᓑᓊᓗᓐᓎᒰᓛᓊᓖᓖᓊᓛᒼᓝᓊᓝᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex2.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒬᓑᓊᓗᓐᓎᒰᓛᓊᓖᓖᓊᓛᒼᓝᓊᓝᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex2.ToString());
 
                 RegistryKey MyReg = Registry.CurrentUser.CreateSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"));
 
@@ -409,7 +409,7 @@ namespace BRALERIX
                 }
                 catch (Exception ex3)
                 {
-                    Logger.Write(StringDecoder.DecodeText("ᒰᓛᓊᓖᓖᓊᓛᒻᓎᓝᓛᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex3.ToString());
+                    Logger.Log(StringDecoder.DecodeText("ᒰᓛᓊᓖᓖᓊᓛᒻᓎᓝᓛᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex3.ToString());
                     MessageBox.Show(StringDecoder.DecodeText("ᒹᒪᒵᒉᓌᓊᓗᓗᓘᓝᒉᓑᓎᓊᓛᒉᓕᓘᓌᓊᓕᓕᓢᒊᑳᑳᒹᓎᓛᓑᓊᓙᓜᒉᓝᓑᓎᓛᓎᒉᓒᓜᒉᓗᓘᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒉᓜᓘᓞᓗᓍᒉᓌᓊᓛᓍᒨᑳᑳᒹᓕᓎᓊᓜᓎᒉᓌᓑᓎᓌᓔᒉᒹᒪᒵᒉᒸᓙᓝᓒᓘᓗᓜᒉᒘᒉᒰᓎᓗᓎᓛᓊᓕᒉᒼᓎᓝᓝᓒᓗᓐᓜᒕᒉᓘᓛᑳᓝᓑᓎᒉᓀᓒᓗᓍᓘᓠᓜᒉᒼᓘᓞᓗᓍᓜᒉᓊᓗᓍᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒉᓌᓘᓗᓝᓛᓘᓕᒉᓙᓊᓗᓎᓕᒗᒉᒉᒉᒉᑳ"), StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓊᓗᓗᓘᓝᒉᒱᓎᓊᓛ"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
                 finally
@@ -426,7 +426,7 @@ namespace BRALERIX
             // does not stop start-up.
             if (!Dictation.CheckSreInput(ref PrimaryRecognizer, 1))
             {
-                Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓑᓊᓗᓐᓒᓗᓐᒉᓝᓑᓎᒉᒼᒻᒮᒉᓊᓞᓍᓒᓘᒉᓏᓘᓛᓖᓊᓝᒗ"));
+                Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓑᓊᓗᓐᓒᓗᓐᒉᓝᓑᓎᒉᒼᒻᒮᒉᓊᓞᓍᓒᓘᒉᓏᓘᓛᓖᓊᓝᒗ"));
 
                 try
                 {
@@ -435,7 +435,7 @@ namespace BRALERIX
                 }
                 catch (Exception ex)
                 {
-                    Logger.Write(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᒪᓞᓍᓒᓘᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                    Logger.Log(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᒪᓞᓍᓒᓘᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
                 }
             }
 
@@ -465,12 +465,12 @@ namespace BRALERIX
                 if (ex.Message.IndexOf(StringDecoder.DecodeText("ᒙᓡᒡᒙᒙᒝᒞᒙᒙᒚ")) > 0)
                 {
                     IsCallTransferring = false;
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒶᓒᓌᓛᓘᓙᓑᓘᓗᓎᒉᒶᓒᓡᓎᓛᒉᒶᓒᓜᓜᓒᓗᓐᒉᒓᒓᒓᒓ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒶᓒᓌᓛᓘᓙᓑᓘᓗᓎᒉᒶᓒᓡᓎᓛᒉᒶᓒᓜᓜᓒᓗᓐᒉᒓᒓᒓᒓ"));
 
                 }
                 else
                 {
-                    Logger.Write(StringDecoder.DecodeText("ᒰᓎᓝᒬᓞᓛᓛᓎᓗᓝᒿᓘᓕᓞᓖᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                    Logger.Log(StringDecoder.DecodeText("ᒰᓎᓝᒬᓞᓛᓛᓎᓗᓝᒿᓘᓕᓞᓖᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
                 }
             }
 
@@ -496,7 +496,7 @@ namespace BRALERIX
                 }
                 catch (Exception ex)
                 {
-                    Logger.Write(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓀᓊᓟᓎᒹᓕᓊᓢᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                    Logger.Log(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓀᓊᓟᓎᒹᓕᓊᓢᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
                     DialogResult ResultOfMetroCanSay = MessageBox.Show(StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓒᓜᒉᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᒹᒪᒵᒐᓜᒉᓊᓞᓍᓒᓘᒉᓕᓒᓋᓛᓊᓛᓒᓎᓜᒗᑳᒹᒪᒵᒉᓠᓒᓕᓕᒉᓗᓘᓝᒉᓋᓎᒉᓊᓋᓕᓎᒉᓝᓘᒉᓙᓕᓊᓢᒉᓊᓞᓍᓒᓘᒉᓏᓒᓕᓎᓜᒗᒉᒉᒉᒉᑳᑳᒹᓕᓎᓊᓜᓎᒉᓛᓎᒖᓒᓗᓜᓝᓊᓕᓕᒉᒹᒪᒵᒗᒉᒉᓀᓎᒉᓊᓙᓘᓕᓘᓐᓒᓣᓎᒉᓏᓘᓛᒉᓝᓑᓒᓜᒉᓒᓗᓌᓘᓗᓟᓎᓗᓒᓎᓗᓌᓎᒗᒉᒉᒉ"), StringDecoder.DecodeText("ᒹᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᒪᓞᓍᓒᓘᒉᒵᓒᓋᓛᓊᓛᓒᓎᓜ"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
                     // Cancel ends the application only when Active is set; otherwise start-up goes
                     // on without the wave player.

@@ -169,7 +169,7 @@ namespace BRALERIX
             {
                 PrimaryVoice.Speak(StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓕᓘᓊᓍᓒᓗᓐᒉᓘᓗᓎᒉᓘᓛᒉᓖᓘᓛᓎᒉᓐᓛᓊᓖᓖᓊᓛᓜᒗᒉᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓌᓘᓗᓝᓒᓗᓞᓎᒗ"), SpeakFlagsAlternate);
 
-                Logger.a(StringDecoder.DecodeText("ᒓᒓᒓᒉᒯᓊᓝᓊᓕᒉᒮᓛᓛᓘᓛᒉᓕᓘᓊᓍᓒᓗᓐᒉᓝᓑᓎᒉᓏᓘᓕᓕᓘᓠᓒᓗᓐᒉᒰᓛᓊᓖᓖᓊᓛᒉᒲᒭᓜᒣᒉ")
+                Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒯᓊᓝᓊᓕᒉᒮᓛᓛᓘᓛᒉᓕᓘᓊᓍᓒᓗᓐᒉᓝᓑᓎᒉᓏᓘᓕᓕᓘᓠᓒᓗᓐᒉᒰᓛᓊᓖᓖᓊᓛᒉᒲᒭᓜᒣᒉ")
 					+ missingGrammars);
             
                 Dispose();
@@ -236,7 +236,7 @@ namespace BRALERIX
                 // logged and spoken, and setup stops here.
                 if (!TryRecognizeCommand(ref error))
                 {
-                    Logger.a(error);
+                    Logger.Log(error);
                     PrimaryVoice.Speak(error, SpeakFlagsAlternate);
                     Active = false;
                     return;
@@ -250,7 +250,7 @@ namespace BRALERIX
                 if (error == "")
                 {
                     IsExportEnabled = true;
-                    Logger.a(StringDecoder.DecodeText("ᒮᒖᒶᓊᓒᓕᒉᒼᓎᓝᓞᓙᒉᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍᒉᒬᓘᓛᓛᓎᓌᓝᓕᓢ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒮᒖᒶᓊᓒᓕᒉᒼᓎᓝᓞᓙᒉᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍᒉᒬᓘᓛᓛᓎᓌᓝᓕᓢ"));
 
                     // This check only warns aloud. Setup continues whether the session is offline
                     // or not.
@@ -264,7 +264,7 @@ namespace BRALERIX
 
                 else
                 {
-                    Logger.a(error);
+                    Logger.Log(error);
                     PrimaryVoice.Speak(StringDecoder.DecodeText("ᒉᒕᒉᒗᒉᒉ") + error, SpeakFlagsAlternate);
                 }
 
@@ -282,7 +282,7 @@ namespace BRALERIX
                     IdleTimer.Stop();
                     IdleTimer.Dispose();
                 }
-                Logger.a(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᓎᓛᓛᓘᓛᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᓎᓛᓛᓘᓛᒣᒉ") + ex.ToString());
 
                 // Speech can fail in the same way as the work above it, so any error here is
                 // swallowed to keep the handler from throwing.
@@ -412,7 +412,7 @@ namespace BRALERIX
                             }
                             catch (Exception ex)
                             {
-                                Logger.a(StringDecoder.DecodeText("ᒻᓎᓕᓎᓊᓜᓎᒸᓞᓝᓕᓘᓘᓔᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                                Logger.Log(StringDecoder.DecodeText("ᒻᓎᓕᓎᓊᓜᓎᒸᓞᓝᓕᓘᓘᓔᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
                             }
 
                             // Clearing the field lets a repeated call skip the release, because of
@@ -423,22 +423,22 @@ namespace BRALERIX
                 }
                 catch (System.Exception exc)
                 {
-                    Logger.a(StringDecoder.DecodeText("ᒬᓕᓘᓜᓎᒸᓞᓝᓕᓘᓘᓔᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
+                    Logger.Log(StringDecoder.DecodeText("ᒬᓕᓘᓜᓎᒸᓞᓝᓕᓘᓘᓔᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exc.ToString());
                 }
             }
 
             try
             {
                 if (shutDown)
-                    Logger.a(StringDecoder.DecodeText("ᒹᒪᒵᒉᒼᓑᓞᓝᓍᓘᓠᓗᒉᒓᒓᒓᒓᒉᒸᓞᓝᓕᓘᓘᓔᒉᒮᓛᓛᓘᓛᒉᒓᒓᒓᒓ"));
-                else Logger.a(StringDecoder.DecodeText("ᒹᒪᒵᒉᒼᓑᓞᓝᓍᓘᓠᓗᒉᒓᒓᒓᒓᒉᒪᓞᓍᓒᓘᒉᒮᓛᓛᓘᓛᒉᒓᒓᒓᒓ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒹᒪᒵᒉᒼᓑᓞᓝᓍᓘᓠᓗᒉᒓᒓᒓᒓᒉᒸᓞᓝᓕᓘᓘᓔᒉᒮᓛᓛᓘᓛᒉᒓᒓᒓᒓ"));
+                else Logger.Log(StringDecoder.DecodeText("ᒹᒪᒵᒉᒼᓑᓞᓝᓍᓘᓠᓗᒉᒓᒓᒓᒓᒉᒪᓞᓍᓒᓘᒉᒮᓛᓛᓘᓛᒉᒓᒓᒓᒓ"));
 
                 if (SipPhone != null)
                     SipPhone.ShutdownSip();
             }
             catch (System.Exception ex)
             {
-                Logger.a(StringDecoder.DecodeText("ᒼᓑᓞᓝᓍᓘᓠᓗᒼᒲᒹᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒼᓑᓞᓝᓍᓘᓠᓗᒼᒲᒹᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             }
 
             try
@@ -447,7 +447,7 @@ namespace BRALERIX
             }
             catch (System.Exception ex)
             {
-                Logger.a(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᓞᓙᒯᓘᓛᓖᒬᓕᓘᓜᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᓞᓙᒯᓘᓛᓖᒬᓕᓘᓜᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             }
 
             // Close runs before Dispose, so the form's closing events fire while it is still
@@ -460,7 +460,7 @@ namespace BRALERIX
             }
             catch (System.Exception ex)
             {
-                Logger.a(StringDecoder.DecodeText("ᒽᓑᓒᓜᒭᓒᓜᓙᓘᓜᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒽᓑᓒᓜᒭᓒᓜᓙᓘᓜᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             }
 
             try
@@ -469,7 +469,7 @@ namespace BRALERIX
             }
             catch (System.Exception ex)
             {
-                Logger.a(StringDecoder.DecodeText("ᒻᓎᓕᓎᓊᓜᓎᒽᓑᓒᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒻᓎᓕᓎᓊᓜᓎᒽᓑᓒᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             }
 
             try
@@ -488,7 +488,7 @@ namespace BRALERIX
             }
             catch (System.Exception ex)
             {
-                Logger.a(StringDecoder.DecodeText("ᒪᓙᓙᓕᓒᓌᓊᓝᓒᓘᓗᒮᓡᓒᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒪᓙᓙᓕᓒᓌᓊᓝᓒᓘᓗᒮᓡᓒᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             }
         }
 
@@ -539,7 +539,7 @@ namespace BRALERIX
                     // status timer below is not created.
                     if (SipPhone.foz(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᒲᒹᒼᓎᓝᓝᓒᓗᓐᓜ")).Length > 0)
                     {
-                        Logger.a(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓒᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓝᓑᓎᒉᒼᒲᒹᒉᒹᓑᓘᓗᓎ"));
+                        Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓒᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓝᓑᓎᒉᒼᒲᒹᒉᒹᓑᓘᓗᓎ"));
                         PrimaryVoice.Speak(StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓒᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓝᓑᓎᒉᒼᒲᒹᒉᒹᓑᓘᓗᓎᒗ"), SpeakFlagsAlternate);
                         return;
                     }

@@ -25,7 +25,7 @@ namespace BRALERIX
 			{
 				this.CallerLabel.ForeColor = Color.Sienna;
 			}
-			this.SipPhone.SetStatus(StringLookup.DecodeText("ᒙ"));
+			this.SipPhone.SetStatus(StringDecoder.DecodeText("ᒙ"));
 			this.SipPhone.SetHighlight(highlight);
 			this.FormatCallerLabel(ref this.CallerLabel);
 			this.SipPhone.AttachLabel(ref this.CallerLabel);
@@ -103,15 +103,15 @@ namespace BRALERIX
 				this.ContactSessionInstance.BuildGrammars(ref this.GrammarSlot04, ref this.GrammarSlot05, ref this.ConfirmGrammar, 3600);
 				if (!this.TryCommitGrammar(ref this.GrammarSlot04, ref this.ControlGrammar))
 				{
-					ErrorLogger.Log(StringLookup.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓘᓗᓝᓊᓌᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+					ErrorLogger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓘᓗᓝᓊᓌᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
 				}
 				if (!this.TryCommitGrammar(ref this.GrammarSlot05, ref this.DictationGrammar))
 				{
-					ErrorLogger.Log(StringLookup.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓊᓕᒖᓘᓞᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+					ErrorLogger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓊᓕᒖᓘᓞᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
 				}
 				if (!this.TryCommitGrammar(ref this.ConfirmGrammar, ref this.GrammarSlot40))
 				{
-					ErrorLogger.Log(StringLookup.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓜᓎᓗᓍᒉᓖᓎᓜᓜᓊᓐᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+					ErrorLogger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓜᓎᓗᓍᒉᓖᓎᓜᓜᓊᓐᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
 				}
 				if (this.Active && this.ContactsPanel != null)
 				{
@@ -129,23 +129,23 @@ namespace BRALERIX
 		{
 			// The settings key is created if it does not exist. A null key skips the save and the
 			// status refresh.
-			RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(StringLookup.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"));
+			RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"));
 			if (registryKey != null)
 			{
-				registryKey.SetValue(StringLookup.DecodeText("ᒷᓘᒻᓎᓜᓙᓘᓗᓜᓎᒽᓒᓖᓎᒸᓞᓝ"), this.CallPanel.TimeoutSeconds);
-				registryKey.SetValue(StringLookup.DecodeText("ᒾᓜᓎᓛᒷᓊᓖᓎ"), this.UserName);
-				registryKey.SetValue(StringLookup.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), this.DisplayName);
-				registryKey.SetValue(StringLookup.DecodeText("ᒵᓘᓌᓊᓕᓃᓒᓙᒬᓘᓍᓎ"), this.GreetingPrefix);
-				registryKey.SetValue(StringLookup.DecodeText("ᒾᓜᓎᒬᓊᓕᓕᓒᓗᒼᓎᓌᓞᓛᓒᓝᓢ"), this.IsCallActive);
-				registryKey.SetValue(StringLookup.DecodeText("ᒬᓊᓕᓕᓒᓗᒼᓎᓌᓞᓛᓒᓝᓢᒹᓑᓛᓊᓜᓎ"), AppResources.EncodeValue(this.DialedDigits, false));
-				registryKey.SetValue(StringLookup.DecodeText("ᒾᓜᓎᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢ"), this.IsLineInFocus);
-				registryKey.SetValue(StringLookup.DecodeText("ᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢᒹᓑᓛᓊᓜᓎ"), AppResources.EncodeValue(this.PendingCommand, false));
-				registryKey.SetValue(StringLookup.DecodeText("ᒽᓘᓞᓌᓑᒽᓘᓗᓎᒵᓘᓌᓔ"), this.IsLineHungUp);
+				registryKey.SetValue(StringDecoder.DecodeText("ᒷᓘᒻᓎᓜᓙᓘᓗᓜᓎᒽᓒᓖᓎᒸᓞᓝ"), this.CallPanel.TimeoutSeconds);
+				registryKey.SetValue(StringDecoder.DecodeText("ᒾᓜᓎᓛᒷᓊᓖᓎ"), this.UserName);
+				registryKey.SetValue(StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), this.DisplayName);
+				registryKey.SetValue(StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᓃᓒᓙᒬᓘᓍᓎ"), this.GreetingPrefix);
+				registryKey.SetValue(StringDecoder.DecodeText("ᒾᓜᓎᒬᓊᓕᓕᓒᓗᒼᓎᓌᓞᓛᓒᓝᓢ"), this.IsCallActive);
+				registryKey.SetValue(StringDecoder.DecodeText("ᒬᓊᓕᓕᓒᓗᒼᓎᓌᓞᓛᓒᓝᓢᒹᓑᓛᓊᓜᓎ"), AppResources.EncodeValue(this.DialedDigits, false));
+				registryKey.SetValue(StringDecoder.DecodeText("ᒾᓜᓎᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢ"), this.IsLineInFocus);
+				registryKey.SetValue(StringDecoder.DecodeText("ᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢᒹᓑᓛᓊᓜᓎ"), AppResources.EncodeValue(this.PendingCommand, false));
+				registryKey.SetValue(StringDecoder.DecodeText("ᒽᓘᓞᓌᓑᒽᓘᓗᓎᒵᓘᓌᓔ"), this.IsLineHungUp);
 				// CallPanel is dereferenced unconditionally above, so this null check does not
 				// protect the earlier writes.
 				if (this.CallPanel != null)
 				{
-					registryKey.SetValue(StringLookup.DecodeText("ᒹᓎᓛᓜᓘᓗᓊᓕᓒᓣᓎᓍᒬᓕᓘᓜᓒᓗᓐ"), this.CallPanel.FilteredLines);
+					registryKey.SetValue(StringDecoder.DecodeText("ᒹᓎᓛᓜᓘᓗᓊᓕᓒᓣᓎᓍᒬᓕᓘᓜᓒᓗᓐ"), this.CallPanel.FilteredLines);
 				}
 				registryKey.Close();
 				this.ActionPanel.RefreshStatus();
@@ -168,7 +168,7 @@ namespace BRALERIX
 					// character is treated as a separate token.
 					for (int i = 0; i < text.Length; i++)
 					{
-						pstrUserID = pstrUserID + text.Substring(i, 1) + StringLookup.DecodeText("ᒉ");
+						pstrUserID = pstrUserID + text.Substring(i, 1) + StringDecoder.DecodeText("ᒉ");
 					}
 				}
 				this.ContactList.LoadDigitGrammar(ref this.GrammarSlot22, this.DialedDigits, pstrUserID, ref pstrID);
@@ -225,12 +225,12 @@ namespace BRALERIX
 					this.SipPhone.Reset();
 				}
 				this.Dictation.InitializeVoices(ref this.SipPhone, ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice);
-				this.PrimaryVoice.Speak(StringLookup.DecodeText("ᒱᓒᒉ") + this.UserName + StringLookup.DecodeText("ᒗ"), this.SpeakFlagsAlternate);
+				this.PrimaryVoice.Speak(StringDecoder.DecodeText("ᒱᓒᒉ") + this.UserName + StringDecoder.DecodeText("ᒗ"), this.SpeakFlagsAlternate);
 				this.Cursor = Cursors.Default;
 			}
 			catch (Exception ex)
 			{
-				ErrorLogger.Log(StringLookup.DecodeText("ᒯᓒᓗᓒᓜᓑᒬᓑᓊᓗᓐᓒᓗᓐᒼᓎᓕᓎᓌᓝᓎᓍᒿᓘᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				ErrorLogger.Log(StringDecoder.DecodeText("ᒯᓒᓗᓒᓜᓑᒬᓑᓊᓗᓐᓒᓗᓐᒼᓎᓕᓎᓌᓝᓎᓍᒿᓘᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 			}
 		}
 
@@ -252,7 +252,7 @@ namespace BRALERIX
 			this.CallPanel.SetEditState(false, true);
 			this.HistoryPanel.ShowItem(ComboBoxBinding.DefaultIndex);
 			this.HistoryPanel.ApplyItems();
-			this.ActionPanel.SetStatusText(StringLookup.DecodeText("ᒹᒪᒵᒉᓀᓎᓋ"));
+			this.ActionPanel.SetStatusText(StringDecoder.DecodeText("ᒹᒪᒵᒉᓀᓎᓋ"));
 			this.SyncGrammarVoice();
 			this.CallPanel.BindGrid();
 		}
@@ -282,21 +282,21 @@ namespace BRALERIX
 			}
 			catch (Exception ex)
 			{
-				ErrorLogger.Log(StringLookup.DecodeText("ᒻᓎᓏᓛᓎᓜᓑᒹᓛᓎᓜᓎᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				ErrorLogger.Log(StringDecoder.DecodeText("ᒻᓎᓏᓛᓎᓜᓑᒹᓛᓎᓜᓎᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 			}
 		}
 
 		internal string NormalizeText(string text)
 		{
 			string[,] array = new string[4, 2];
-			array[0, 0] = StringLookup.DecodeText("ᒑᒗᒓᒨᒒᒉᒓᓅᒑᒑᓄᓇᒒᓆᒓᒨᒒᒉᒓᓅᒒᒉᒓᒑᒗᒓᒒᒓ");
-			array[0, 1] = StringLookup.DecodeText("ᒍᒚᒕᒉᒍᒛᒕᒉᒍᒜ");
-			array[1, 0] = StringLookup.DecodeText("ᒖ");
-			array[1, 1] = StringLookup.DecodeText("ᒉ");
-			array[2, 0] = StringLookup.DecodeText("ᒘ");
-			array[2, 1] = StringLookup.DecodeText("ᒉ");
-			array[3, 0] = StringLookup.DecodeText("ᒉᒔ");
-			array[3, 1] = StringLookup.DecodeText("ᒉ");
+			array[0, 0] = StringDecoder.DecodeText("ᒑᒗᒓᒨᒒᒉᒓᓅᒑᒑᓄᓇᒒᓆᒓᒨᒒᒉᒓᓅᒒᒉᒓᒑᒗᒓᒒᒓ");
+			array[0, 1] = StringDecoder.DecodeText("ᒍᒚᒕᒉᒍᒛᒕᒉᒍᒜ");
+			array[1, 0] = StringDecoder.DecodeText("ᒖ");
+			array[1, 1] = StringDecoder.DecodeText("ᒉ");
+			array[2, 0] = StringDecoder.DecodeText("ᒘ");
+			array[2, 1] = StringDecoder.DecodeText("ᒉ");
+			array[3, 0] = StringDecoder.DecodeText("ᒉᒔ");
+			array[3, 1] = StringDecoder.DecodeText("ᒉ");
 			string[,] array2 = array;
 			try
 			{
@@ -310,7 +310,7 @@ namespace BRALERIX
 			}
 			catch (Exception ex)
 			{
-				ErrorLogger.Log(StringLookup.DecodeText("ᒻᓎᓖᓘᓟᓎᒹᓊᓛᓎᓗᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				ErrorLogger.Log(StringDecoder.DecodeText("ᒻᓎᓖᓘᓟᓎᒹᓊᓛᓎᓗᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 			}
 			// If a pattern throws, the text is still returned with the replacements made before
 			// the failure.
@@ -332,8 +332,8 @@ namespace BRALERIX
 			// has already returned false.
 			if ((this.CallPanel.RuleTypeBox.SelectedIndex == 0  &&  this.StatusText())  ||  (this.CallPanel.RuleActiveBox.SelectedIndex == 0  &&  this.StatusText()))
 			{
-				this.Connector.ShowWarning(StringLookup.DecodeText("ᒋᒪᓗᓢᒼᓘᓞᓗᓍᒋᒉᒲᓗᓝᓎᓛᓛᓞᓙᓝᑳ"));
-				this.QueueAction(30, true, StringLookup.DecodeText("ᒹᓑᓛᓊᓜᓎᒉᒼᓝᓊᓛᓝ"));
+				this.Connector.ShowWarning(StringDecoder.DecodeText("ᒋᒪᓗᓢᒼᓘᓞᓗᓍᒋᒉᒲᓗᓝᓎᓛᓛᓞᓙᓝᑳ"));
+				this.QueueAction(30, true, StringDecoder.DecodeText("ᒹᓑᓛᓊᓜᓎᒉᒼᓝᓊᓛᓝ"));
 			}
 		}
 
@@ -349,8 +349,8 @@ namespace BRALERIX
 				return;
 			}
 			this.VolumeTimer.Stop();
-			this.Connector.ShowWarning(StringLookup.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓋᓊᓛᓐᓎᒉᓒᓗᒗᑳ"));
-			this.QueueAction(30, true, StringLookup.DecodeText("ᒫᓊᓛᓐᓎᒉᒲᓗ"));
+			this.Connector.ShowWarning(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓋᓊᓛᓐᓎᒉᓒᓗᒗᑳ"));
+			this.QueueAction(30, true, StringDecoder.DecodeText("ᒫᓊᓛᓐᓎᒉᒲᓗ"));
 		}
 
 		internal int GetRuleConfidence(ISpeechPhraseRule rule)
@@ -365,7 +365,7 @@ namespace BRALERIX
 			}
 			catch (Exception ex)
 			{
-				ErrorLogger.Log(StringLookup.DecodeText("ᒮᓗᓐᓒᓗᓎᒬᓘᓗᓏᓒᓍᓎᓗᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				ErrorLogger.Log(StringDecoder.DecodeText("ᒮᓗᓐᓒᓗᓎᒬᓘᓗᓏᓒᓍᓎᓗᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 			}
 			return result;
 		}
@@ -439,14 +439,14 @@ namespace BRALERIX
 					}
 					else
 					{
-						array[i] = StringLookup.DecodeText("ᒙ");
+						array[i] = StringDecoder.DecodeText("ᒙ");
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				ErrorLogger.Log(StringLookup.DecodeText("ᒻᓎᓌᓘᒻᓎᓜᓞᓕᓝᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
-				this.SpeakText(StringLookup.DecodeText("ᒼᓘᓛᓛᓢᒉ") + this.UserName + StringLookup.DecodeText("ᒕᒉᒲᒉᓌᓘᓞᓕᓍᒉᓗᓘᓝᒉᓏᓒᓐᓞᓛᓎᒉᓘᓞᓝᒉᓝᓑᓘᓜᓎᒉᓠᓘᓛᓍᓜᒗ"));
+				ErrorLogger.Log(StringDecoder.DecodeText("ᒻᓎᓌᓘᒻᓎᓜᓞᓕᓝᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				this.SpeakText(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ") + this.UserName + StringDecoder.DecodeText("ᒕᒉᒲᒉᓌᓘᓞᓕᓍᒉᓗᓘᓝᒉᓏᓒᓐᓞᓛᓎᒉᓘᓞᓝᒉᓝᓑᓘᓜᓎᒉᓠᓘᓛᓍᓜᒗ"));
 			}
 			return array;
 		}
@@ -464,8 +464,8 @@ namespace BRALERIX
 			}
 			catch (Exception ex)
 			{
-				ErrorLogger.Log(StringLookup.DecodeText("ᒻᓎᓌᓘᒻᓎᓜᓞᓕᓝᒮᓕᓎᓖᓎᓗᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
-				this.SpeakText(StringLookup.DecodeText("ᒼᓘᓛᓛᓢᒉ") + this.UserName + StringLookup.DecodeText("ᒕᒉᒲᒉᓌᓘᓞᓕᓍᓗᒐᓝᒉᓖᓊᓔᓎᒉᓝᓑᓊᓝᒉᓘᓞᓝᒗ"));
+				ErrorLogger.Log(StringDecoder.DecodeText("ᒻᓎᓌᓘᒻᓎᓜᓞᓕᓝᒮᓕᓎᓖᓎᓗᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				this.SpeakText(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ") + this.UserName + StringDecoder.DecodeText("ᒕᒉᒲᒉᓌᓘᓞᓕᓍᓗᒐᓝᒉᓖᓊᓔᓎᒉᓝᓑᓊᓝᒉᓘᓞᓝᒗ"));
 			}
 			return array;
 		}
@@ -485,7 +485,7 @@ namespace BRALERIX
 					int count = property.ElementCount;
 					for (int i = 0; i < count; i++)
 					{
-						text = text + ((FormMainBRALERIX.PhraseElement)result.Elements.Items[num + i]).Text + StringLookup.DecodeText("ᒉ");
+						text = text + ((FormMainBRALERIX.PhraseElement)result.Elements.Items[num + i]).Text + StringDecoder.DecodeText("ᒉ");
 					}
 					// An empty char array trims whitespace, which drops the separator added after
 					// the last element.
@@ -498,7 +498,7 @@ namespace BRALERIX
 			}
 			catch (Exception ex)
 			{
-				ErrorLogger.Log(StringLookup.DecodeText("ᒰᓎᓝᒽᓑᓎᒻᓎᓌᓘᓛᓍᒼᓝᓛᓒᓗᓐᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				ErrorLogger.Log(StringDecoder.DecodeText("ᒰᓎᓝᒽᓑᓎᒻᓎᓌᓘᓛᓍᒼᓝᓛᓒᓗᓐᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 			}
 			return text;
 		}
@@ -528,8 +528,8 @@ namespace BRALERIX
 					// queued action are skipped when silent or when the current mode is locked.
 					if (!silent && factor < new decimal(8, 0, 0, false, 1) &&  !this.IsModeLocked(this.RecognitionMode))
 					{
-						this.Connector.ShowWarning(StringLookup.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓒᓗᓝᓎᓛᓛᓞᓙᓝᒗᑳ"));
-						this.QueueAction(31, true, StringLookup.DecodeText("ᒪᓞᓝᓘᒽᓞᓗᓎ"));
+						this.Connector.ShowWarning(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓒᓗᓝᓎᓛᓛᓞᓙᓝᒗᑳ"));
+						this.QueueAction(31, true, StringDecoder.DecodeText("ᒪᓞᓝᓘᒽᓞᓗᓎ"));
 					}
 					if (this.StatusText() && this.IsCallTransferring)
 					{
@@ -563,7 +563,7 @@ namespace BRALERIX
 						}
 						catch (Exception ex)
 						{
-							ErrorLogger.Log(StringLookup.DecodeText("ᒵᓘᓌᓊᓕᒉᒪᓞᓝᓘᒽᓞᓗᓎᒶᓒᓌᓛᓘᓙᓑᓘᓗᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+							ErrorLogger.Log(StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒉᒪᓞᓝᓘᒽᓞᓗᓎᒶᓒᓌᓛᓘᓙᓑᓘᓗᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 						}
 					}
 				}
@@ -591,23 +591,23 @@ namespace BRALERIX
 					this.StopTimer();
 					this.ButtonCancel.Image = this.OnlineIcon;
 					this.ButtonCancel.Update();
-					this.MenuSettings.Text = StringLookup.DecodeText("ᒾᓗᒖᒶᓞᓝᓎᒉᒹᒪᒵ");
+					this.MenuSettings.Text = StringDecoder.DecodeText("ᒾᓗᒖᒶᓞᓝᓎᒉᒹᒪᒵ");
 					this.IsAutoStart2 = true;
 					this.StartAutoTimer(1);
-					this.Text = StringLookup.DecodeText("ᒪᓍᓘᓗᓍᓘᒉᒖᒉᒹᓎᓛᓜᓘᓗᓊᓕᒉᒪᓞᓍᓒᓘᒉᒵᓒᓗᓔᒉᒑᒉᒓᒓᒓᒉᒶᒾᒽᒮᒭᒉᒓᒓᒓᒉᒒ");
+					this.Text = StringDecoder.DecodeText("ᒪᓍᓘᓗᓍᓘᒉᒖᒉᒹᓎᓛᓜᓘᓗᓊᓕᒉᒪᓞᓍᓒᓘᒉᒵᓒᓗᓔᒉᒑᒉᒓᒓᒓᒉᒶᒾᒽᒮᒭᒉᒓᒓᒓᒉᒒ");
 				}
 				else if (this.StatusText())
 				{
 					this.RestartTimer();
 					this.ButtonCancel.Image = this.OfflineIcon;
 					this.ButtonCancel.Update();
-					this.MenuSettings.Text = StringLookup.DecodeText("ᒶᓞᓝᓎᒉᒹᒪᒵ");
+					this.MenuSettings.Text = StringDecoder.DecodeText("ᒶᓞᓝᓎᒉᒹᒪᒵ");
 					this.IsAutoStart2 = false;
 					this.EnableRecognition(1);
-					this.Text = StringLookup.DecodeText("ᒪᓍᓘᓗᓍᓘᒉᒖᒉᒹᓎᓛᓜᓘᓗᓊᓕᒉᒪᓞᓍᓒᓘᒉᒵᓒᓗᓔ");
+					this.Text = StringDecoder.DecodeText("ᒪᓍᓘᓗᓍᓘᒉᒖᒉᒹᓎᓛᓜᓘᓗᓊᓕᒉᒪᓞᓍᓒᓘᒉᒵᓒᓗᓔ");
 				}
 				this.Connector.UpdateState(this.StatusText(), this.CurrentCallId, this.IsAutoStart2);
-				ErrorLogger.Log(StringLookup.DecodeText("ᒶᓞᓝᓎᒉᒾᓗᒖᒶᓞᓝᓎᒉᓏᓛᓘᓖᒉ") + pstrCause + (unmute ? StringLookup.DecodeText("ᒉᒑᒯᓘᓛᓌᓎᒉᒶᓞᓝᓎᒒ") : ""));
+				ErrorLogger.Log(StringDecoder.DecodeText("ᒶᓞᓝᓎᒉᒾᓗᒖᒶᓞᓝᓎᒉᓏᓛᓘᓖᒉ") + pstrCause + (unmute ? StringDecoder.DecodeText("ᒉᒑᒯᓘᓛᓌᓎᒉᒶᓞᓝᓎᒒ") : ""));
 			}
 		}
 
@@ -617,7 +617,7 @@ namespace BRALERIX
 			{
 				if (this.IsAutoStart2)
 				{
-					this.SetListeningState(false, StringLookup.DecodeText("ᒽᓞᓛᓗᒉᒸᓗᒉᒮᓗᓐᓒᓗᓎ"));
+					this.SetListeningState(false, StringDecoder.DecodeText("ᒽᓞᓛᓗᒉᒸᓗᒉᒮᓗᓐᓒᓗᓎ"));
 				}
 				else
 				{
@@ -631,7 +631,7 @@ namespace BRALERIX
 					this.Dictation.StopVoices(ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice, false);
 				}
 			}
-			ErrorLogger.Log(StringLookup.DecodeText("ᒾᓗᒶᓞᓝᓎᒽᓞᓛᓗᒸᓗᒉᒵᓘᓌᓊᓕᒮᓗᓐᓒᓗᓎ"));
+			ErrorLogger.Log(StringDecoder.DecodeText("ᒾᓗᒶᓞᓝᓎᒽᓞᓛᓗᒸᓗᒉᒵᓘᓌᓊᓕᒮᓗᓐᓒᓗᓎ"));
 		}
 
 		internal void ToggleIdleState()
@@ -667,10 +667,10 @@ namespace BRALERIX
 			string text = num2.ToString();
 			int num3 = (int)(52.0 - Convert.ToDouble(num));
 			string text2 = num3.ToString();
-			string text3 = input.Replace(StringLookup.DecodeText("ᔔᔐᔤ"), StringLookup.DecodeText("ᒥᓜᓒᓕᓎᓗᓌᓎᒉᓖᓜᓎᓌᒦᒋ") + text + StringLookup.DecodeText("ᒋᒘᒧ"));
-			text3 = Regex.Replace(text3, StringLookup.DecodeText("ᔔᓝᔤᒑᒗᓤᒝᒕᒚᒙᓦᒒᔔᓝᔤ"), StringLookup.DecodeText("ᒥᓌᓘᓗᓝᓎᓡᓝᒉᒲᒭᒉᒦᒉᒋᓝᓒᓖᓎᒋᒧᒍᒚᒥᒘᓌᓘᓗᓝᓎᓡᓝᒧ"));
-			text3 = Regex.Replace(text3, StringLookup.DecodeText("ᓄᔔᔤᓆ"), StringLookup.DecodeText("ᒉ"));
-			text3 = StringLookup.DecodeText("ᒥᓛᓊᓝᓎᒉᓜᓙᓎᓎᓍᒦᒋ") + text2 + StringLookup.DecodeText("ᒋᒧ") + text3 + StringLookup.DecodeText("ᒥᒘᓛᓊᓝᓎᒧ");
+			string text3 = input.Replace(StringDecoder.DecodeText("ᔔᔐᔤ"), StringDecoder.DecodeText("ᒥᓜᓒᓕᓎᓗᓌᓎᒉᓖᓜᓎᓌᒦᒋ") + text + StringDecoder.DecodeText("ᒋᒘᒧ"));
+			text3 = Regex.Replace(text3, StringDecoder.DecodeText("ᔔᓝᔤᒑᒗᓤᒝᒕᒚᒙᓦᒒᔔᓝᔤ"), StringDecoder.DecodeText("ᒥᓌᓘᓗᓝᓎᓡᓝᒉᒲᒭᒉᒦᒉᒋᓝᓒᓖᓎᒋᒧᒍᒚᒥᒘᓌᓘᓗᓝᓎᓡᓝᒧ"));
+			text3 = Regex.Replace(text3, StringDecoder.DecodeText("ᓄᔔᔤᓆ"), StringDecoder.DecodeText("ᒉ"));
+			text3 = StringDecoder.DecodeText("ᒥᓛᓊᓝᓎᒉᓜᓙᓎᓎᓍᒦᒋ") + text2 + StringDecoder.DecodeText("ᒋᒧ") + text3 + StringDecoder.DecodeText("ᒥᒘᓛᓊᓝᓎᒧ");
 			return text3;
 		}
 
@@ -690,7 +690,7 @@ namespace BRALERIX
 			}
 			catch (Exception ex)
 			{
-				ErrorLogger.Log(StringLookup.DecodeText("ᒼᓙᓎᓊᓔᒺᓞᓎᓜᓝᓒᓘᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				ErrorLogger.Log(StringDecoder.DecodeText("ᒼᓙᓎᓊᓔᒺᓞᓎᓜᓝᓒᓘᓗᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 			}
 		}
 
@@ -699,16 +699,16 @@ namespace BRALERIX
 			switch (this.Randomizer.Next(4))
 			{
 			case 0:
-				this.SpeakText(StringLookup.DecodeText("ᒷᓘᒉᓙᓛᓘᓋᓕᓎᓖᒉ") + this.UserName);
+				this.SpeakText(StringDecoder.DecodeText("ᒷᓘᒉᓙᓛᓘᓋᓕᓎᓖᒉ") + this.UserName);
 				return;
 			case 1:
-				this.SpeakText(StringLookup.DecodeText("ᒶᓢᒉᓙᓕᓎᓊᓜᓞᓛᓎᒉ") + this.UserName);
+				this.SpeakText(StringDecoder.DecodeText("ᒶᓢᒉᓙᓕᓎᓊᓜᓞᓛᓎᒉ") + this.UserName);
 				return;
 			case 2:
-				this.SpeakText(StringLookup.DecodeText("ᒪᓗᓢᒉᓝᓒᓖᓎᒉ") + this.UserName);
+				this.SpeakText(StringDecoder.DecodeText("ᒪᓗᓢᒉᓝᓒᓖᓎᒉ") + this.UserName);
 				return;
 			case 3:
-				this.SpeakText(StringLookup.DecodeText("ᓂᓘᓞᒐᓛᓎᒉᓠᓎᓕᓌᓘᓖᓎᒉ") + this.UserName);
+				this.SpeakText(StringDecoder.DecodeText("ᓂᓘᓞᒐᓛᓎᒉᓠᓎᓕᓌᓘᓖᓎᒉ") + this.UserName);
 				return;
 			default:
 				return;
@@ -732,7 +732,7 @@ namespace BRALERIX
 				}
 				catch (Exception ex)
 				{
-					ErrorLogger.Log(StringLookup.DecodeText("ᒼᓙᓎᓊᓔᒬᓘᓖᓖᓎᓗᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+					ErrorLogger.Log(StringDecoder.DecodeText("ᒼᓙᓎᓊᓔᒬᓘᓖᓖᓎᓗᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 					if (!this.IsCollecting && this.StatusText())
 					{
 						this.WaitAndResume();
@@ -752,14 +752,14 @@ namespace BRALERIX
 					if (this.PrimaryVoice.Status.RunningState != SpeechRunState.SRSEDone)
 					{
 						this.PrimaryVoice.Resume();
-						this.PrimaryVoice.Speak(StringLookup.DecodeText("ᒉ"), this.SpeakFlagsAlternate);
-						ErrorLogger.Log(StringLookup.DecodeText("ᒹᓞᓛᓐᓒᓗᓐᒿᓘᓒᓌᓎ"));
+						this.PrimaryVoice.Speak(StringDecoder.DecodeText("ᒉ"), this.SpeakFlagsAlternate);
+						ErrorLogger.Log(StringDecoder.DecodeText("ᒹᓞᓛᓐᓒᓗᓐᒿᓘᓒᓌᓎ"));
 						Thread.Sleep(100);
 					}
 				}
 				catch (Exception ex)
 				{
-					ErrorLogger.Log(StringLookup.DecodeText("ᒹᓞᓛᓐᓎᒿᓘᓒᓌᓎᓀᓒᓝᓑᒷᓘᒮᓗᓍᒮᓟᓎᓗᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+					ErrorLogger.Log(StringDecoder.DecodeText("ᒹᓞᓛᓐᓎᒿᓘᓒᓌᓎᓀᓒᓝᓑᒷᓘᒮᓗᓍᒮᓟᓎᓗᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 				}
 			}
 		}
@@ -783,7 +783,7 @@ namespace BRALERIX
 		{
 			if (this.IsAutoStart2  &&  !this.HoldStatus  &&  this.StatusText())
 			{
-				this.SetListeningState(false, StringLookup.DecodeText("ᒬᓘᓗᓖᓖᓎᓗᓝᒉᒮᓗᓍ"));
+				this.SetListeningState(false, StringDecoder.DecodeText("ᒬᓘᓗᓖᓖᓎᓗᓝᒉᒮᓗᓍ"));
 			}
 			else if (this.StatusText())
 			{
@@ -912,7 +912,7 @@ namespace BRALERIX
 			}
 			catch (Exception ex)
 			{
-				ErrorLogger.Log(StringLookup.DecodeText("ᒼᓠᓒᓝᓌᓑᒰᓛᓊᓖᓖᓊᓛᒽᓘᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+				ErrorLogger.Log(StringDecoder.DecodeText("ᒼᓠᓒᓝᓌᓑᒰᓛᓊᓖᓖᓊᓛᒽᓘᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
 				result = false;
 			}
 			return result;

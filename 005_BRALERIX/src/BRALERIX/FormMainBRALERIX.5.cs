@@ -52,13 +52,13 @@ namespace BRALERIX
             {
                 ContactList.LoadPrimaryGrammar(ref GrammarSlot49, 6211980, ref strHiddenChar, 3400);
                 if (!this.TryCommitGrammar(ref GrammarSlot49, ref GrammarSlot15))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
                 ContactList.LoadPrimaryGrammar(ref GrammarSlot15, 6211980, ref strHiddenChar, 3400);
                 if (!this.TryCommitGrammar(ref GrammarSlot15, ref GrammarSlot49))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
@@ -71,13 +71,13 @@ namespace BRALERIX
             {
                 ContactList.LoadGrammar(ref GrammarSlot61, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
                 if (IsCallRinging && !this.TryCommitGrammar(ref GrammarSlot61, ref GrammarSlot27))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓕᒉᓋᓊᓌᓔᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓕᒉᓋᓊᓌᓔᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
                 ContactList.LoadGrammar(ref GrammarSlot27, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
                 if (IsCallRinging && !this.TryCommitGrammar(ref GrammarSlot27, ref GrammarSlot61))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓕᒉᓋᓊᓌᓔᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓕᒉᓋᓊᓌᓔᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
@@ -88,13 +88,13 @@ namespace BRALERIX
             {
                 ContactList.LoadDigitsGrammar(ref GrammarSlot67, 47110328, ref strHiddenChar, 5270);
                 if (!this.TryCommitGrammar(ref GrammarSlot67, ref GrammarSlot33))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓛᓎᓌᓝᒉᓍᓒᓊᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓛᓎᓌᓝᒉᓍᓒᓊᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
                 ContactList.LoadDigitsGrammar(ref GrammarSlot33, 47110328, ref strHiddenChar, 5270);
                 if (!this.TryCommitGrammar(ref GrammarSlot33, ref GrammarSlot67))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓛᓎᓌᓝᒉᓍᓒᓊᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓛᓎᓌᓝᒉᓍᓒᓊᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
@@ -104,13 +104,13 @@ namespace BRALERIX
             {
                 ContactList.LoadGrammar(ref GrammarSlot51, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
                 if (!this.TryCommitGrammar(ref GrammarSlot51, ref GrammarSlot17))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
                 ContactList.LoadGrammar(ref GrammarSlot17, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
                 if (!this.TryCommitGrammar(ref GrammarSlot17, ref GrammarSlot51))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
@@ -121,13 +121,13 @@ namespace BRALERIX
             {
                 ContactList.LoadRecordingGrammar(ref GrammarSlot55, 26061948, ref strHiddenChar, 2900);
                 if (!this.TryCommitGrammar(ref GrammarSlot55, ref GrammarSlot21))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓞᓛᓛᓎᓗᓌᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓞᓛᓛᓎᓗᓌᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
                 ContactList.LoadRecordingGrammar(ref GrammarSlot21, 26061948, ref strHiddenChar, 2900);
                 if (!this.TryCommitGrammar(ref GrammarSlot21, ref GrammarSlot55))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓞᓛᓛᓎᓗᓌᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓞᓛᓛᓎᓗᓌᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
@@ -138,13 +138,13 @@ namespace BRALERIX
             {
                 ContactList.LoadPlaybackGrammar(ref GrammarSlot52, 26194806, ref strHiddenChar, 3100);
                 if (!this.TryCommitGrammar(ref GrammarSlot52, ref GrammarSlot18))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓌᓝᓒᓘᓗᓊᓛᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓌᓝᓒᓘᓗᓊᓛᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
                 ContactList.LoadPlaybackGrammar(ref GrammarSlot18, 26194806, ref strHiddenChar, 3100);
                 if (!this.TryCommitGrammar(ref GrammarSlot18, ref GrammarSlot52))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓌᓝᓒᓘᓗᓊᓛᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓌᓝᓒᓘᓗᓊᓛᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
@@ -155,13 +155,13 @@ namespace BRALERIX
             {
                 ContactList.LoadGrammarById(ref GrammarSlot63, 44802361, ref strHiddenChar, 2100);
                 if (!this.TryCommitGrammar(ref GrammarSlot63, ref GrammarSlot29))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
                 ContactList.LoadGrammarById(ref GrammarSlot29, 44802361, ref strHiddenChar, 2100);
                 if (!this.TryCommitGrammar(ref GrammarSlot29, ref GrammarSlot63))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
@@ -172,13 +172,13 @@ namespace BRALERIX
             {
                 ContactList.LoadHistoryGrammar(ref GrammarSlot68, 1102352, ref strHiddenChar, 50);
                 if (!this.TryCommitGrammar(ref GrammarSlot68, ref GrammarSlot34))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒭᒽᒶᒯᒉᒬᓘᓖᓖᓊᓗᓍᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒭᒽᒶᒯᒉᒬᓘᓖᓖᓊᓗᓍᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
                 ContactList.LoadHistoryGrammar(ref GrammarSlot34, 1102352, ref strHiddenChar, 50);
                 if (!this.TryCommitGrammar(ref GrammarSlot34, ref GrammarSlot68))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒭᒽᒶᒯᒉᒬᓘᓖᓖᓊᓗᓍᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒭᒽᒶᒯᒉᒬᓘᓖᓖᓊᓗᓍᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
@@ -193,19 +193,19 @@ namespace BRALERIX
             {
                 ContactList.LoadCallBackGrammar(ref GrammarSlot50, 19800621, ref strHiddenChar, 3700);
                 if (!this.TryCommitGrammar(ref GrammarSlot50, ref GrammarSlot16))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒰᓎᓝᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒰᓎᓝᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
                 ContactList.LoadGrammarById(ref GrammarSlot65, 19800622, ref strHiddenChar, 3710, IsSipLoggedIn);
                 if (!this.TryCommitGrammar(ref GrammarSlot65, ref GrammarSlot31))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒱᓊᓗᓍᓕᓎᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒱᓊᓗᓍᓕᓎᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
                 ContactList.LoadCallBackGrammar(ref GrammarSlot16, 19800621, ref strHiddenChar, 3700);
                 if (!this.TryCommitGrammar(ref GrammarSlot16, ref GrammarSlot50))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒰᓎᓝᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒰᓎᓝᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
                 ContactList.LoadGrammarById(ref GrammarSlot31, 19800622, ref strHiddenChar, 3710, IsSipLoggedIn);
                 if (!this.TryCommitGrammar(ref GrammarSlot31, ref GrammarSlot65))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒱᓊᓗᓍᓕᓎᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒱᓊᓗᓍᓕᓎᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
@@ -220,19 +220,19 @@ namespace BRALERIX
             {
                 ContactList.LoadTransferStartGrammar(ref GrammarSlot46, 6211980, ref strHiddenChar, 3500);
                 if (!this.TryCommitGrammar(ref GrammarSlot46, ref GrammarSlot12))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒼᓝᓊᓛᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒼᓝᓊᓛᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
                 ContactList.LoadTransferContinueGrammar(ref GrammarSlot47, 6211980, ref strHiddenChar, 4800);
                 if (!this.TryCommitGrammar(ref GrammarSlot47, ref GrammarSlot13))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒬᓘᓗᓝᓒᓗᓞᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒬᓘᓗᓝᓒᓗᓞᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
             else
             {
                 ContactList.LoadTransferStartGrammar(ref GrammarSlot12, 6211980, ref strHiddenChar, 3500);
                 if (!this.TryCommitGrammar(ref GrammarSlot12, ref GrammarSlot46))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒼᓝᓊᓛᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒼᓝᓊᓛᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
                 ContactList.LoadTransferContinueGrammar(ref GrammarSlot13, 6211980, ref strHiddenChar, 4800);
                 if (!this.TryCommitGrammar(ref GrammarSlot13, ref GrammarSlot47))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒬᓘᓗᓝᓒᓗᓞᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒬᓘᓗᓝᓒᓗᓞᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
@@ -246,11 +246,11 @@ namespace BRALERIX
             string strReturn = StringDecoder.DecodeText("");
             strReturn = ContactList.LoadGrammar(ref CommandGrammar, CallPanel.GrammarFolder, 5600);
             if (strReturn.Length > 0)
-                Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
+                Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
 
             strReturn = ContactList.LoadGrammar(ref GrammarSlot60, CallPanel.GrammarFolder, 5600);
             if (strReturn.Length > 0)
-                Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᒼᒲᒹᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
+                Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᒼᒲᒹᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
         }
 
         internal void SyncGrammarRedial()
@@ -260,13 +260,13 @@ namespace BRALERIX
             {
                 ContactList.LoadRedialGrammar(ref GrammarSlot53, 19470311, ref strHiddenChar, 2800);
                 if (!this.TryCommitGrammar(ref GrammarSlot53, ref GrammarSlot19))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
                 ContactList.LoadRedialGrammar(ref GrammarSlot19, 19470311, ref strHiddenChar, 2800);
                 if (!this.TryCommitGrammar(ref GrammarSlot19, ref GrammarSlot53))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
@@ -277,13 +277,13 @@ namespace BRALERIX
             {
                 CallPanel.LoadVoiceGrammar(ref GrammarSlot62, 33857742, ref strHiddenChar, 5700);
                 if (!this.TryCommitGrammar(ref GrammarSlot62, ref GrammarSlot28))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
                 CallPanel.LoadVoiceGrammar(ref GrammarSlot28, 33857742, ref strHiddenChar, 5700);
                 if (!this.TryCommitGrammar(ref GrammarSlot28, ref GrammarSlot62))
-                    Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
+                    Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
@@ -345,7 +345,7 @@ namespace BRALERIX
             }
             catch (Exception ex)
             {
-                Logger.Write(StringDecoder.DecodeText("ᒬᓘᓙᓢᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒬᓘᓙᓢᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
                 blnReturn = false;
             }
 
@@ -394,7 +394,7 @@ namespace BRALERIX
         /// </summary>
         internal void HandleCallerIdEvent(object sender, ICydetecSIPControlEvents_OnNotifyLineCallerIDEvent e)
         {
-            Logger.Write(string.Concat(StringDecoder.DecodeText("ᒼᒲᒹᒉᒬᓊᓕᓕᓎᓛᒲᒭᒉᒮᓟᓎᓗᓝᒣᒉ"), e.callerIDName));
+            Logger.Log(string.Concat(StringDecoder.DecodeText("ᒼᒲᒹᒉᒬᓊᓕᓕᓎᓛᒲᒭᒉᒮᓟᓎᓗᓝᒣᒉ"), e.callerIDName));
 
             // SIP control events can arrive off the UI thread, so the handler re-invokes itself on
             // the form's thread. Invoke blocks the calling thread until the UI thread has run the
@@ -413,7 +413,7 @@ namespace BRALERIX
 
         internal void HandleLineStateEvent(object sender, ICydetecSIPControlEvents_OnNotifyLineStateEvent e)
         {
-            Logger.Write(string.Concat(StringDecoder.DecodeText("ᒼᒲᒹᒵᓒᓗᓎᒼᓝᓊᓝᓎᒉᒮᓟᓎᓗᓝᒣᒉ"), e.connectionState));
+            Logger.Log(string.Concat(StringDecoder.DecodeText("ᒼᒲᒹᒵᓒᓗᓎᒼᓝᓊᓝᓎᒉᒮᓟᓎᓗᓝᒣᒉ"), e.connectionState));
 
             if (this.InvokeRequired)
             {
@@ -428,7 +428,7 @@ namespace BRALERIX
 
         internal void HandleLineInFocusEvent(object sender, ICydetecSIPControlEvents_OnNotifyLineInFocusEvent e)
         {
-            Logger.Write(string.Concat(StringDecoder.DecodeText("ᒼᒲᒹᒵᓒᓗᓎᒯᓘᓌᓞᓜᒉᒮᓟᓎᓗᓝᒣᒉᒵᓒᓗᓎᒉ"), e.lineID));
+            Logger.Log(string.Concat(StringDecoder.DecodeText("ᒼᒲᒹᒵᓒᓗᓎᒯᓘᓌᓞᓜᒉᒮᓟᓎᓗᓝᒣᒉᒵᓒᓗᓎᒉ"), e.lineID));
 
             if (this.InvokeRequired)
             {
@@ -443,7 +443,7 @@ namespace BRALERIX
 
         internal void HandleLineHungUpEvent(object sender, ICydetecSIPControlEvents_OnNotifyLineHungUpEvent e)
         {
-            Logger.Write(string.Concat(StringDecoder.DecodeText("ᒼᒲᒹᒵᓒᓗᒱᓞᓗᓐᒾᓙᒉᒮᓟᓎᓗᓝᒣᒉᒵᓒᓗᓎᒉ"), e.lineID));
+            Logger.Log(string.Concat(StringDecoder.DecodeText("ᒼᒲᒹᒵᓒᓗᒱᓞᓗᓐᒾᓙᒉᒮᓟᓎᓗᓝᒣᒉᒵᓒᓗᓎᒉ"), e.lineID));
 
             if (this.InvokeRequired)
             {
@@ -647,7 +647,7 @@ namespace BRALERIX
                 {
                     // An exception from reading or normalizing is logged and swallowed, and the
                     // keypad then does not receive focus.
-                    Logger.Write(StringDecoder.DecodeText("ᒭᓒᓜᓙᓕᓊᓢᒸᓞᓝᓕᓘᓘᓔᒷᓞᓖᓋᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                    Logger.Log(StringDecoder.DecodeText("ᒭᓒᓜᓙᓕᓊᓢᒸᓞᓝᓕᓘᓘᓔᒷᓞᓖᓋᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
                 }
             }
         }
@@ -674,7 +674,7 @@ namespace BRALERIX
                 }
                 catch (Exception e)
                 {
-                    Logger.Write(StringDecoder.DecodeText("ᒭᓒᓜᓙᓕᓊᓢᒸᓞᓝᓕᓘᓘᓔᒷᓞᓖᓋᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                    Logger.Log(StringDecoder.DecodeText("ᒭᓒᓜᓙᓕᓊᓢᒸᓞᓝᓕᓘᓘᓔᒷᓞᓖᓋᓎᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
                 }
             }
         }

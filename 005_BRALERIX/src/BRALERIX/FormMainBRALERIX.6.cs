@@ -25,7 +25,7 @@ namespace BRALERIX
 				if (this.DebugMode)
 				{
 					object[] logParts = new object[] { StringDecoder.DecodeText("ᒮᒖᒶᓊᓒᓕᒉᒮᓟᓎᓗᓝᒉᒹᓛᓎᒖᒬᓘᓞᓗᓝᒉᒦᒉ"), this.LastItemCount, StringDecoder.DecodeText("ᒕᒉᒹᓘᓜᓝᒖᒬᓘᓞᓗᓝᒉᒦᒉ"), unreadCount };
-					Logger.Write(string.Concat(logParts));
+					Logger.Log(string.Concat(logParts));
 				}
 				// Any positive unread count passes this test, so a mail event that arrives while
 				// older mail is still unread is still processed.
@@ -78,7 +78,7 @@ namespace BRALERIX
 			}
 			catch (Exception exception)
 			{
-				Logger.Write(string.Concat(StringDecoder.DecodeText("ᒮᒖᒶᓊᓒᓕᒉᒮᓟᓎᓗᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
+				Logger.Log(string.Concat(StringDecoder.DecodeText("ᒮᒖᒶᓊᓒᓕᒉᒮᓟᓎᓗᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
 			}
 		}
 
@@ -124,7 +124,7 @@ namespace BRALERIX
 				}
 				catch (Exception exception)
 				{
-					Logger.Write(string.Concat(StringDecoder.DecodeText("ᓀᓊᓔᓎᒖᓞᓙᒉᒬᓊᓕᓕᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
+					Logger.Log(string.Concat(StringDecoder.DecodeText("ᓀᓊᓔᓎᒖᓞᓙᒉᒬᓊᓕᓕᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
 				}
 			}
 			else if (reminderText.IndexOf(StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓊᓕᓕᒉᒫᓊᓌᓔ")) > -1)
@@ -139,7 +139,7 @@ namespace BRALERIX
 				}
 				catch (Exception exception)
 				{
-					Logger.Write(string.Concat(StringDecoder.DecodeText("ᒬᓊᓕᓕᒉᒫᓊᓌᓔᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
+					Logger.Log(string.Concat(StringDecoder.DecodeText("ᒬᓊᓕᓕᒉᒫᓊᓌᓔᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
 				}
 			}
 			else if (!this.IsWithinOperatingHours())
@@ -195,7 +195,7 @@ namespace BRALERIX
 				}
 				catch (Exception exception)
 				{
-					Logger.Write(string.Concat(StringDecoder.DecodeText("ᒻᓎᓖᓒᓗᓍᓎᓛᒉᒬᓊᓕᓕᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
+					Logger.Log(string.Concat(StringDecoder.DecodeText("ᒻᓎᓖᓒᓗᓍᓎᓛᒉᒬᓊᓕᓕᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
 				}
 			}
 		}
@@ -219,11 +219,11 @@ namespace BRALERIX
 				// The send is logged only after SmtpMail.Send returns. Failures are logged in the
 				// catch block and never rethrown to callers.
 				string[] logParts = new string[] { StringDecoder.DecodeText("ᒼᒶᒽᒹᒉᒶᓎᓜᓜᓊᓐᓎᒉᒼᓎᓗᓝᒉᓝᓘᒉ"), this.PhoneNumberText, StringDecoder.DecodeText("ᒑ"), subject, StringDecoder.DecodeText("ᒒ") };
-				Logger.Write(string.Concat(logParts));
+				Logger.Log(string.Concat(logParts));
 			}
 			catch (Exception exception)
 			{
-				Logger.Write(StringDecoder.DecodeText("ᒼᓎᓗᓍᒼᒶᒼᒶᓎᓜᓜᓊᓐᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒼᓎᓗᓍᒼᒶᒼᒶᓎᓜᓜᓊᓐᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 			}
 		}
 
@@ -263,7 +263,7 @@ namespace BRALERIX
 			}
 			catch (Exception exception)
 			{
-				Logger.Write(StringDecoder.DecodeText("ᓀᓊᓔᓎᒖᓞᓙᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᓀᓊᓔᓎᒖᓞᓙᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 				return StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᓝᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓙᓛᓎᓟᓒᓎᓠᓒᓗᓐᒉᓝᓘᓍᓊᓢᒗ");
 			}
 		}
@@ -418,7 +418,7 @@ namespace BRALERIX
 				}
 				catch (Exception exception)
 				{
-					Logger.Write(string.Concat(StringDecoder.DecodeText("ᒭᓊᓒᓕᓢᒪᓕᓊᓛᓖᒉᒬᓊᓕᓕᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
+					Logger.Log(string.Concat(StringDecoder.DecodeText("ᒭᓊᓒᓕᓢᒪᓕᓊᓛᓖᒉᒬᓊᓕᓕᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
 				}
 			}
 		}
@@ -469,7 +469,7 @@ namespace BRALERIX
 					}
 					catch (Exception exception)
 					{
-						Logger.Write(string.Concat(StringDecoder.DecodeText("ᒻᓎᓏᓛᓎᓜᓑᒬᓘᓗᓝᓊᓌᓝᓜᒯᓘᓛᓖᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
+						Logger.Log(string.Concat(StringDecoder.DecodeText("ᒻᓎᓏᓛᓎᓜᓑᒬᓘᓗᓝᓊᓌᓝᓜᒯᓘᓛᓖᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
 					}
 					finally
 					{
@@ -517,11 +517,11 @@ namespace BRALERIX
 					this.ApplyControlSettings(ref fieldCombo, ref profiles, ref items, FormMainBRALERIX.Active, FormMainBRALERIX.DisplayOnly);
 				}
 				this.ActionPanel.ApplyProfile(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᓜ"));
-				Logger.Write(string.Concat(StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓘᓗᓝᓊᓌᓝᓜᒉᒻᓎᓏᓛᓎᓜᓑᓎᓍᒉᒑ"), OutlookSession.ContactItems.Count, StringDecoder.DecodeText("ᒒ")));
+				Logger.Log(string.Concat(StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓘᓗᓝᓊᓌᓝᓜᒉᒻᓎᓏᓛᓎᓜᓑᓎᓍᒉᒑ"), OutlookSession.ContactItems.Count, StringDecoder.DecodeText("ᒒ")));
 			}
 			catch (Exception exception)
 			{
-				Logger.Write(string.Concat(StringDecoder.DecodeText("ᒻᓎᓏᓛᓎᓜᓑᒸᓞᓝᓕᓘᓘᓔᒬᓘᓗᓝᓊᓌᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
+				Logger.Log(string.Concat(StringDecoder.DecodeText("ᒻᓎᓏᓛᓎᓜᓑᒸᓞᓝᓕᓘᓘᓔᒬᓘᓗᓝᓊᓌᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
 			}
 			this.CallPanel.ItemList2.Show();
 			this.CallPanel.ItemList2.Update();
@@ -554,18 +554,18 @@ namespace BRALERIX
 			string error = StringDecoder.DecodeText("");
 			if (this.EnableLogging)
 			{
-				Logger.Write(StringDecoder.DecodeText("ᓀᓊᓟᒻᓎᓌᓘᓛᓍᓒᓗᓐᒉᓜᓝᓘᓙᓙᓎᓍ"));
+				Logger.Log(StringDecoder.DecodeText("ᓀᓊᓟᒻᓎᓌᓘᓛᓍᓒᓗᓐᒉᓜᓝᓘᓙᓙᓎᓍ"));
 			}
 			// An empty string means success. Any other text is an error message, which is returned
 			// to the caller as well as logged.
 			error = this.Dictation.FinishSynthesis();
 			if (error.Length > 0 && this.EnableLogging)
 			{
-				Logger.Write(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒬᓘᓖᓙᓒᓕᓊᓝᓒᓘᓗᒉᒮᓛᓛᓘᓛᒣᒉ") + error);
+				Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒬᓘᓖᓙᓒᓕᓊᓝᓒᓘᓗᒉᒮᓛᓛᓘᓛᒣᒉ") + error);
 			}
 			if (this.EnableLogging)
 			{
-				Logger.Write(StringDecoder.DecodeText("ᓀᓊᓟᒻᓎᓌᓘᓛᓍᓒᓗᓐᒉᓌᓘᓖᓙᓕᓎᓝᓎ"));
+				Logger.Log(StringDecoder.DecodeText("ᓀᓊᓟᒻᓎᓌᓘᓛᓍᓒᓗᓐᒉᓌᓘᓖᓙᓕᓎᓝᓎ"));
 			}
 			return error;
 		}
@@ -574,18 +574,18 @@ namespace BRALERIX
 		{
 			if (this.EnableLogging)
 			{
-				Logger.Write(StringDecoder.DecodeText("ᒼᓝᓘᓙᓙᓒᓗᓐᒭᒽᒶᒯ"));
+				Logger.Log(StringDecoder.DecodeText("ᒼᓝᓘᓙᓙᓒᓗᓐᒭᒽᒶᒯ"));
 			}
 			string error = this.ActiveCallStateInstance.StopListening();
 			if (this.EnableLogging)
 			{
 				if (error.Length == 0)
 				{
-					Logger.Write(StringDecoder.DecodeText("ᒭᒽᒶᒯᒉᓜᓝᓘᓙᓙᓎᓍ"));
+					Logger.Log(StringDecoder.DecodeText("ᒭᒽᒶᒯᒉᓜᓝᓘᓙᓙᓎᓍ"));
 				}
 				else
 				{
-					Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒼᓝᓘᓙᒉᒭᒽᒶᒯᒉᓎᓛᓛᓘᓛᒉ") + error);
+					Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒼᓝᓘᓙᒉᒭᒽᒶᒯᒉᓎᓛᓛᓘᓛᒉ") + error);
 				}
 			}
 			// Stopping listening always drops any queued announcement, whether or not an error
@@ -598,18 +598,18 @@ namespace BRALERIX
 		{
 			if (this.EnableLogging)
 			{
-				Logger.Write(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᓒᓗᓐᒭᒽᒶᒯ"));
+				Logger.Log(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᓒᓗᓐᒭᒽᒶᒯ"));
 			}
 			string error = this.ActiveCallStateInstance.StartListening(queueAnnouncement);
 			if (this.EnableLogging)
 			{
 				if (error.Length == 0)
 				{
-					Logger.Write(StringDecoder.DecodeText("ᒭᒽᒶᒯᒉᓜᓝᓊᓛᓝᓎᓍ"));
+					Logger.Log(StringDecoder.DecodeText("ᒭᒽᒶᒯᒉᓜᓝᓊᓛᓝᓎᓍ"));
 				}
 				else
 				{
-					Logger.Write(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒼᓝᓊᓛᓝᒉᒭᒽᒶᒯᒉᓎᓛᓛᓘᓛᒉ") + error);
+					Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒼᓝᓊᓛᓝᒉᒭᒽᒶᒯᒉᓎᓛᓛᓘᓛᒉ") + error);
 				}
 			}
 			// An announcement is queued only when a timer exists to deliver it.
@@ -663,7 +663,7 @@ namespace BRALERIX
 			}
 			catch (Exception exception)
 			{
-				Logger.Write(StringDecoder.DecodeText("ᒭᒽᒶᒯᒉᓖᓊᓒᓗᒉᓛᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒉᓎᓡᓌᓎᓙᓝᓒᓘᓗᒉ") + exception.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒭᒽᒶᒯᒉᓖᓊᓒᓗᒉᓛᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒉᓎᓡᓌᓎᓙᓝᓒᓘᓗᒉ") + exception.ToString());
 			}
 		}
 
@@ -747,7 +747,7 @@ namespace BRALERIX
 					}
 					catch (Exception exception)
 					{
-						Logger.Write(string.Concat(StringDecoder.DecodeText("ᒬᓘᓖᓖᓊᓗᓍᒰᓎᓝᒮᓖᓊᓒᓕᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
+						Logger.Log(string.Concat(StringDecoder.DecodeText("ᒬᓘᓖᓖᓊᓗᓍᒰᓎᓝᒮᓖᓊᓒᓕᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
 					}
 					break;
 				case 3701:
@@ -818,7 +818,7 @@ namespace BRALERIX
 			}
 			if (this.EnableLogging)
 			{
-				Logger.Write(StringDecoder.DecodeText("ᒻᓎᓌᓘᓛᓍᒉᒪᓞᓍᓒᓘᒉᒮᓛᓛᓘᓛᒣᒉᓗᓘᒉᓎᒖᓖᓊᓒᓕᒉᓊᓌᓌᓘᓞᓗᓝ"));
+				Logger.Log(StringDecoder.DecodeText("ᒻᓎᓌᓘᓛᓍᒉᒪᓞᓍᓒᓘᒉᒮᓛᓛᓘᓛᒣᒉᓗᓘᒉᓎᒖᓖᓊᓒᓕᒉᓊᓌᓌᓘᓞᓗᓝ"));
 			}
 			this.LastCommandHeard = string.Concat(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ"), FormMainBRALERIX.UserName, StringDecoder.DecodeText("ᒕᒉᓝᓑᓎᓛᓎᒉᓒᓜᒉᓗᓘᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒉᓎᒖᓖᓊᓒᓕᒉᓊᓌᓌᓘᓞᓗᓝᒗᒉᒉᒹᓕᓎᓊᓜᓎᒉᓜᓎᓝᒉᓞᓙᒉᓊᓗᒉᓎᒖᓖᓊᓒᓕᒉᓊᓌᓌᓘᓞᓗᓝᒉᓒᓗᒉᒸᓞᓝᓕᓘᓘᓔᒕᒉᓊᓗᓍᒉᓝᓑᓎᓗᒉᓛᓎᓜᓝᓊᓛᓝᒉᒹᒪᒵᒗ"));
 			this.SpeakText(this.LastCommandHeard);
@@ -835,7 +835,7 @@ namespace BRALERIX
 			}
 			if (this.EnableLogging)
 			{
-				Logger.Write(StringDecoder.DecodeText("ᒻᓎᓌᓘᓛᓍᒉᒪᓞᓍᓒᓘᒉᒮᓛᓛᓘᓛᒣᒉᓗᓘᒉᓊᓞᓍᓒᓘᒉᓎᒖᓖᓊᓒᓕᒉᓏᓞᓗᓌᓝᓒᓘᓗ"));
+				Logger.Log(StringDecoder.DecodeText("ᒻᓎᓌᓘᓛᓍᒉᒪᓞᓍᓒᓘᒉᒮᓛᓛᓘᓛᒣᒉᓗᓘᒉᓊᓞᓍᓒᓘᒉᓎᒖᓖᓊᓒᓕᒉᓏᓞᓗᓌᓝᓒᓘᓗ"));
 			}
 			this.LastCommandHeard = string.Concat(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ"), FormMainBRALERIX.UserName, StringDecoder.DecodeText("ᒕᒉᓊᓞᓍᓒᓘᒉᓎᒖᓖᓊᓒᓕᒉᓒᓜᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒉᓠᓒᓝᓑᒉᒹᒪᒵᒉᒹᓛᓘᓏᓎᓜᓜᓒᓘᓗᓊᓕᒉᓊᓗᓍᒉᒹᒪᒵᒉᒮᓗᓝᓎᓛᓙᓛᓒᓜᓎᒗ"));
 			this.SpeakText(this.LastCommandHeard);

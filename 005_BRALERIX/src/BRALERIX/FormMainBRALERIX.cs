@@ -746,7 +746,7 @@ namespace BRALERIX
 				}
 				catch (Exception exception)
 				{
-					Logger.Write(StringDecoder.DecodeText("ᒼᒲᒹᒮᓟᓎᓗᓝᒭᓒᓜᓙᓘᓜᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception);
+					Logger.Log(StringDecoder.DecodeText("ᒼᒲᒹᒮᓟᓎᓗᓝᒭᓒᓜᓙᓘᓜᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception);
 				}
 			}
 		}

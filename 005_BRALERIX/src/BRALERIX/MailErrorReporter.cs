@@ -10,7 +10,7 @@ namespace BRALERIX {
     internal class MailErrorReporter : ErrorTrapper.IErrorReporter {
         public bool ReportError(Exception ex) {
             try {
-                Logger.a(StringDecoder.DecodeText("ᒮᓛᓛᓘᓛᒽᓛᓊᓙᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+                Logger.Log(StringDecoder.DecodeText("ᒮᓛᓛᓘᓛᒽᓛᓊᓙᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
                 Logger logger = new Logger();
                 logger.eya();
                 ProtectedLicense license = System.ComponentModel.LicenseManager.Validate(typeof(FormMainBRALERIX), this) as ProtectedLicense;

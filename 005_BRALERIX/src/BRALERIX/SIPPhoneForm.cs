@@ -1605,7 +1605,7 @@ namespace BRALERIX
 
 		internal void OnExitClick(object sender, System.EventArgs e)
 		{
-			AppResources.ShowTopic(StringDecoder.DecodeText("ᒹᒪᒵᓈᒽᓎᓕᓎᓙᓑᓘᓗᓎ"));
+			AppResources.ShowHelpTopic(StringDecoder.DecodeText("ᒹᒪᒵᓈᒽᓎᓕᓎᓙᓑᓘᓗᓎ"));
 		}
 
 		internal void OnRecentNumberClick(object sender, System.EventArgs e)

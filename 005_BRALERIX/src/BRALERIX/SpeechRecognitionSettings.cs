@@ -264,7 +264,7 @@ namespace BRALERIX
     {
       // An empty profile name writes nothing.
       if (profileName == "" ) return;
-      AppResources.Write(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), thisState == true ? StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ") : StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), profileName);
+      AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), thisState == true ? StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ") : StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), profileName);
     }
     
     internal string GetCurrentProfileDescription(ref string profileAuthor)
@@ -293,7 +293,7 @@ namespace BRALERIX
 
     internal virtual void GetActiveSpeechProfileFromRegistry(ref System.Windows.Forms.ComboBox thisBox, System.Collections.ArrayList profileList )
     {
-      string thisName = (string)AppResources.Read(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), 0 );
+      string thisName = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), 0 );
 
       // A stored name of two characters or fewer is treated as unset, and an empty name makes
       // SelectProfileByName fall back to an available profile.
@@ -308,14 +308,14 @@ namespace BRALERIX
 
     internal virtual void SetActiveSpeechProfileToRegistry(string thisName)
     {
-      AppResources.Write(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), thisName);
+      AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), thisName);
       GetEngineSettingsFromRegistry();
     }
 
     internal virtual void GetInterruptionFromRegistry(ref System.Windows.Forms.ComboBox comboBoxMicrophoneInterruption)
     {
       
-			string thisSetting = (string)AppResources.Read(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒲᓗᓝᓎᓛᓛᓞᓙᓝᓒᓘᓗ"), 0 );
+			string thisSetting = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒲᓗᓝᓎᓛᓛᓞᓙᓝᓒᓘᓗ"), 0 );
       // An empty stored value is shown and parsed as the default choice.
       if (thisSetting == "") thisSetting = StringDecoder.DecodeText("ᒶᓎᓍᓒᓞᓖ");
       comboBoxMicrophoneInterruption.Text = thisSetting;
@@ -324,7 +324,7 @@ namespace BRALERIX
 
     internal virtual void SetInteruptionToRegistry(string thisSetting)
     {
-			AppResources.Write(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒲᓗᓝᓎᓛᓛᓞᓙᓝᓒᓘᓗ"), thisSetting );
+			AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒲᓗᓝᓎᓛᓛᓞᓙᓝᓒᓘᓗ"), thisSetting );
       CurrentInterruption = ParseInterruptionSetting(thisSetting);
     }
 
@@ -667,7 +667,7 @@ namespace BRALERIX
     internal string SetRecognizerByName(ref SpeechLib.SpInprocRecognizerClass BRALERIX_InprocReco)
     {
       string sReturn = "";
-      string desiredEngine = (string)AppResources.Read(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒻᓎᓌᓘᓐᓗᓒᓣᓎᓛ"), 0 );
+      string desiredEngine = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒻᓎᓌᓘᓐᓗᓒᓣᓎᓛ"), 0 );
       if ( desiredEngine == "") desiredEngine = StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒮᓗᓐᓕᓒᓜᓑᒉᒑᒾᒗᒼᒗᒒᒉᓟᒟᒗᒚᒉᒻᓎᓌᓘᓐᓗᓒᓣᓎᓛ");
 
       SpeechLib.ISpeechObjectTokens theseRecognition = BRALERIX_InprocReco.GetRecognizers("", "");
@@ -841,7 +841,7 @@ namespace BRALERIX
 
     internal void ApplyBralerixSettings()
     {
-      FormMainBRALERIX.UserName = (string)AppResources.Read(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒾᓜᓎᓛᒷᓊᓖᓎ"), 0 );
+      FormMainBRALERIX.UserName = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒾᓜᓎᓛᒷᓊᓖᓎ"), 0 );
     }
     
     /// <summary>

@@ -40,7 +40,7 @@ namespace BRALERIX
                 objOutputDevices = spv.GetAudioOutputs("", "");
                 if (objOutputDevices == null)
                 {
-                    ErrorLogger.Write("当前PC计算机无音频输出设备");
+                    ErrorLogger.Log("当前PC计算机无音频输出设备");
                     return;
                 }
 
@@ -65,7 +65,7 @@ namespace BRALERIX
             }
             catch (Exception eee)
             {
-                ErrorLogger.Write("当前PC计算机无音频输出设备" + eee.ToString());
+                ErrorLogger.Log("当前PC计算机无音频输出设备" + eee.ToString());
             }
         }
 
@@ -120,7 +120,7 @@ namespace BRALERIX
             }
             catch (Exception ex)
             {
-                ErrorLogger.Write("TTSPause" + ex.ToString());
+                ErrorLogger.Log("TTSPause" + ex.ToString());
             }
         }
 
@@ -140,7 +140,7 @@ namespace BRALERIX
             }
             catch (Exception ex)
             {
-                ErrorLogger.Write("SpeakTTSResume" + ex.ToString());
+                ErrorLogger.Log("SpeakTTSResume" + ex.ToString());
             }
         }
 
@@ -150,7 +150,7 @@ namespace BRALERIX
         /// </summary>
         internal static string GetSelectedOutputName()
         {
-            string outputName = (string)AppResources.GetSetting("Software\\BRALERIX", "TTSAudioCard", 0);
+            string outputName = (string)AppResources.ReadSetting("Software\\BRALERIX", "TTSAudioCard", 0);
 
             // A missing setting is expected to come back as an empty string, not null; null here
             // would throw.
@@ -168,7 +168,7 @@ namespace BRALERIX
 
         internal static void SetSelectedOutputName(string outputName)
         {
-            AppResources.SaveSetting("Software\\BRALERIX", "TTSAudioCard", (object)outputName);
+            AppResources.WriteSetting("Software\\BRALERIX", "TTSAudioCard", (object)outputName);
         }
 
         /// <summary>
@@ -208,7 +208,7 @@ namespace BRALERIX
             }
             catch (Exception exc)
             {
-                ErrorLogger.Write("TTS没有有效的音频设备" + exc.ToString());
+                ErrorLogger.Log("TTS没有有效的音频设备" + exc.ToString());
                 return 0;
             }
         }
@@ -226,7 +226,7 @@ namespace BRALERIX
             }
             catch (Exception er)
             {
-                ErrorLogger.Write(er.ToString() + "调用PAL_Lib.dll中的AudioOutDeviceID方法时出现异常");
+                ErrorLogger.Log(er.ToString() + "调用PAL_Lib.dll中的AudioOutDeviceID方法时出现异常");
             }
 
             return deviceId;
@@ -246,7 +246,7 @@ namespace BRALERIX
             }
             catch (Exception er)
             {
-                ErrorLogger.Write(er.ToString() + "调用PAL_Lib.dll中的AudioOutDeviceID方法时出现异常");
+                ErrorLogger.Log(er.ToString() + "调用PAL_Lib.dll中的AudioOutDeviceID方法时出现异常");
             }
 
             return deviceId;
@@ -269,7 +269,7 @@ namespace BRALERIX
             int nTtsSpeed = 0;
             string speedText;
 
-            speedText = (string)AppResources.GetSetting("Software\\BRALERIX", "TTSSpeed", 0);
+            speedText = (string)AppResources.ReadSetting("Software\\BRALERIX", "TTSSpeed", 0);
             if (speedText != "")
             {
                 decimal speedValue = Convert.ToDecimal(speedText.Trim());
@@ -282,7 +282,7 @@ namespace BRALERIX
 
         internal static void SetVoiceRate(int rate)
         {
-            AppResources.SaveSetting("Software\\BRALERIX", "TTSSpeed", (object)rate);
+            AppResources.WriteSetting("Software\\BRALERIX", "TTSSpeed", (object)rate);
         }
 
         /// <summary>

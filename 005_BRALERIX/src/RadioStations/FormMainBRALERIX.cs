@@ -165,7 +165,7 @@ namespace RadioStations
 			string logText = Narration.UseTrialCredit(ref bgy, ref CurrentTitle, ref DigitCount, ref CountValue, ref HistoryCount);
 			// Both indices are reset to the same freshly updated count.
 			PreviousIndex = LastIndex = CountValue;
-			Logger.a(logText);
+			Logger.Log(logText);
 			StatusLabel.Text = CurrentTitle;
 		}
 
@@ -304,13 +304,13 @@ namespace RadioStations
 				// as failed and logged; above 1000 only a spoken warning is given; at 1000 or
 				// below nothing is said.
 				if (long0 > 90000000L) {
-					Logger.a(StringDecoder.DecodeText("ᒷᓘᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᓌᓘᓗᓗᓎᓌᓝᓒᓘᓗᒉᓏᓘᓞᓗᓍ"));
+					Logger.Log(StringDecoder.DecodeText("ᒷᓘᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᓌᓘᓗᓗᓎᓌᓝᓒᓘᓗᒉᓏᓘᓞᓗᓍ"));
 					PrimaryVoice.Speak(StringDecoder.DecodeText("ᒲᒐᓖᒉᓗᓘᓝᒉᓊᓋᓕᓎᒉᓝᓘᒉᓌᓘᓗᓗᓎᓌᓝᒉᓝᓘᒉᓝᓑᓎᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᓜᓘᒉᓜᓘᓖᓎᒉᓏᓎᓊᓝᓞᓛᓎᓜᒉᓖᓊᓢᒉᓗᓘᓝᒉᓋᓎᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒗ"), SpeakFlagsAlternate);
 				} else if (long0 > 1000L) {
 					PrimaryVoice.Speak(StringDecoder.DecodeText("ᒱᓎᓢᒉ") + UserName + StringDecoder.DecodeText("ᒗᒉᒉᒽᓑᓎᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᓜᓎᓎᓖᓜᒉᓜᓕᓘᓠᒗᒉᒉᒹᓕᓎᓊᓜᓎᒉᓎᓡᓌᓞᓜᓎᒉᓖᓎᒉᓒᓏᒉᒲᒐᓖᒉᓊᒉᓕᓒᓝᓝᓕᓎᒉᓜᓕᓞᓐᓐᓒᓜᓑᒉᓝᓘᓍᓊᓢᒗ"), SpeakFlagsAlternate);
 				}
 			} catch (System.Exception exception) {
-				Logger.a(StringDecoder.DecodeText("ᒮᓡᓌᓎᓙᓝᓒᓘᓗᒉᓠᓑᓎᓗᒉᓒᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓖᓊᓒᓗᒉᓊᓙᓙᓕᓒᓌᓊᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒮᓡᓌᓎᓙᓝᓒᓘᓗᒉᓠᓑᓎᓗᒉᓒᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓖᓊᓒᓗᒉᓊᓙᓙᓕᓒᓌᓊᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 				System.Windows.Forms.MessageBox.Show(StringDecoder.DecodeText("ᒮᓡᓌᓎᓙᓝᓒᓘᓗᒉᓌᓊᓞᓐᓑᓝᒉᓠᓑᓎᓗᒉᓒᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓖᓊᓒᓗᒉᓊᓙᓙᓕᓒᓌᓊᓝᓒᓘᓗᒗᒉᒽᓑᓒᓜᒉᓊᓙᓙᓕᓒᓌᓊᓝᓒᓘᓗᒉᓖᓊᓢᒉᓗᓘᓝᒉᓛᓞᓗᒉᓌᓘᓛᓛᓎᓌᓝᓕᓢᒗᑶᑳᑶᑳ") + exception.ToString(), StringDecoder.DecodeText("ᒮᓛᓛᓘᓛ"));
 			}
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒫᓞᓒᓕᓍᓒᓗᓐᒉᓝᓑᓎᒉᒬᓘᓖᓖᓊᓗᓍᒉᒵᓒᓋᓛᓊᓛᓢᒗᒗᒗ"), 83);
@@ -410,10 +410,10 @@ namespace RadioStations
 				string0 = string0 + UserName + StringDecoder.DecodeText("ᒗᒉᒉᒲᒐᓖᒉᓛᓎᓊᓍᓢᒗ");
 				this.SpeakText(string0);
 			} catch (System.Exception exception) {
-				Logger.a(StringDecoder.DecodeText("ᒲᓖᒻᓎᓊᓍᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
+				Logger.Log(StringDecoder.DecodeText("ᒲᓖᒻᓎᓊᓍᓢᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 				System.Windows.Forms.MessageBox.Show(StringDecoder.DecodeText("ᒹᒪᒵᒉᓌᓊᓗᓗᓘᓝᒉᓜᓙᓎᓊᓔᒉᓕᓘᓌᓊᓕᓕᓢᒊᑳᑳᒹᓎᓛᓑᓊᓙᓜᒉᓝᓑᓎᓛᓎᒉᓒᓜᒉᓗᓘᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒉᓜᓘᓞᓗᓍᒉᓌᓊᓛᓍᒕᒉᓘᓛᑳᓝᓑᓎᒉᓜᓎᓕᓎᓌᓝᓎᓍᒉᓟᓘᓒᓌᓎᒉᓖᓒᓐᓑᓝᒉᓗᓘᓝᒉᓋᓎᒉᓌᓘᓖᓙᓊᓝᓊᓋᓕᓎᒗᑳᑳᒹᓕᓎᓊᓜᓎᒉᓌᓑᓎᓌᓔᒉᒹᒪᒵᒉᒸᓙᓝᓒᓘᓗᓜᒉᒘᒉᒰᓎᓗᓎᓛᓊᓕᒉᒼᓎᓝᓝᓒᓗᓐᓜᒕᒉᓘᓛᑳᓝᓑᓎᒉᓀᓒᓗᓍᓘᓠᓜᒉᒼᓘᓞᓗᓍᓜᒉᓊᓗᓍᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒉᓌᓘᓗᓝᓛᓘᓕᒉᓙᓊᓗᓎᓕᒗᒉᒉᒉᒉᑳ"), StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓊᓗᓗᓘᓝᒉᒼᓙᓎᓊᓔ"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
-			Logger.a(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒹᓛᓘᓌᓎᓜᓜᒉᒬᓘᓖᓙᓕᓎᓝᓎ"));
+			Logger.Log(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒹᓛᓘᓌᓎᓜᓜᒉᒬᓘᓖᓙᓕᓎᓝᓎ"));
 			if (Logger != null) {
 				Logger.eya();
 				Logger.eyb();
@@ -427,7 +427,7 @@ namespace RadioStations
 			UpdateTimer.Start();
 			// Compares the stored setting, made uppercase, against a fixed uppercase value, so the
 			// setting's case does not matter.
-			HoldStatus = ((string)AppResources.a(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒶᓊᓗᓞᓊᓕᓕᓢᒶᓞᓝᓎᓍ"), 0)).ToUpper() == StringDecoder.DecodeText("ᒽᒻᒾᒮ");
+			HoldStatus = ((string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒶᓊᓗᓞᓊᓕᓕᓢᒶᓞᓝᓎᓍ"), 0)).ToUpper() == StringDecoder.DecodeText("ᒽᒻᒾᒮ");
 			fcx();
 			CloseLoadingForm();
 			// Restores the previous tray choice: the window is shown with a taskbar entry, or it

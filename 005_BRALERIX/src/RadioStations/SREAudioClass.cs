@@ -50,12 +50,12 @@ namespace RadioStations
                 // empty rather than stale.
                 cb.Items.Clear();
 
-                st = tr.GetAudioInputs(StringLookup.Get(""), StringLookup.Get(""));
+                st = tr.GetAudioInputs(StringDecoder.DecodeText(""), StringDecoder.DecodeText(""));
 
                 if (st == null)
                 {
                     // Debug
-                    ErrorLogger.Log(StringLookup.Get("ᒷᓘᒉᒼᒻᒮᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒉᒯᓘᓞᓗᓍ"));
+                    ErrorLogger.Log(StringDecoder.DecodeText("ᒷᓘᒉᒼᒻᒮᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒉᒯᓘᓞᓗᓍ"));
 
                     // With no token collection the list stays empty and the failure is only
                     // logged.
@@ -69,7 +69,7 @@ namespace RadioStations
                     string id = temp.Id;
 
                     // Names are compared in upper case, so these exclusions ignore letter case.
-                    if (temp.GetDescription(0).ToUpper() != StringLookup.Get("ᒻᓎᓖᓘᓝᓎᒉᒹᒪᒵᒉᒚᒉᒲᓗ").ToUpper() &&
+                    if (temp.GetDescription(0).ToUpper() != StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒉᒹᒪᒵᒉᒚᒉᒲᓗ").ToUpper() &&
                         temp.GetDescription(0).ToUpper() != PhoneAudioClass.GetAudioInDeviceId().ToUpper())
                     {
                         cb.Items.Add(temp.GetDescription(0));
@@ -78,7 +78,7 @@ namespace RadioStations
             }
             catch (Exception e)
             {
-                ErrorLogger.Log(StringLookup.Get("ᒵᓒᓜᓝᒉᒼᒻᒮᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                ErrorLogger.Log(StringDecoder.DecodeText("ᒵᓒᓜᓝᒉᒼᒻᒮᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
             }
         }
 
@@ -88,7 +88,7 @@ namespace RadioStations
         {
             get
             {
-                string outputDevice = (string)AppResources.ReadSetting(StringLookup.Get("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"), StringLookup.Get("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), 0);
+                string outputDevice = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"), StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), 0);
 
                 // An empty stored setting falls back to the phone input name, which is swapped for
                 // a fixed name when it matches the phone line's input device.
@@ -98,7 +98,7 @@ namespace RadioStations
 
                     if (outputDevice.ToUpper().CompareTo(PhoneAudioClass.GetAudioInDeviceId().ToUpper()) == 0)
                     {
-                        outputDevice = StringLookup.Get("ᒻᓎᓖᓘᓝᓎᒉᒹᒪᒵᒉᒚᒉᒲᓗ");
+                        outputDevice = StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒉᒹᒪᒵᒉᒚᒉᒲᓗ");
                     }
                 }
 
@@ -106,7 +106,7 @@ namespace RadioStations
             }
             set
             {
-                AppResources.WriteSetting(StringLookup.Get("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"), StringLookup.Get("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), (object)value);
+                AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"), StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), (object)value);
             }
         }
 
@@ -126,7 +126,7 @@ namespace RadioStations
                 catch( Exception e)
                 {
                     // Debug
-                    ErrorLogger.Log(StringLookup.Get("ᒓᒓᒓᒉᒪᓞᓍᓒᓘᒬᒹᒉᒲᓗᓙᓞᓝᒉᒭᓎᓟᓒᓌᓎᒉᒲᓗᓍᓎᓡᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                    ErrorLogger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒪᓞᓍᓒᓘᒬᒹᒉᒲᓗᓙᓞᓝᒉᒭᓎᓟᓒᓌᓎᒉᒲᓗᓍᓎᓡᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
                 }
 
                 return ret;
@@ -137,7 +137,7 @@ namespace RadioStations
 
         internal string GetAudioInDeviceName()
         {
-            return AudioInDeviceStr().Replace(StringLookup.Get("ᒲᓗᓙᓞᓝᒉᓍᓎᓟᓒᓌᓎᒉᓗᓊᓖᓎᒉᒦᒉ"), StringLookup.Get(""));
+            return AudioInDeviceStr().Replace(StringDecoder.DecodeText("ᒲᓗᓙᓞᓝᒉᓍᓎᓟᓒᓌᓎᒉᓗᓊᓖᓎᒉᒦᒉ"), StringDecoder.DecodeText(""));
         }
 
         // What is the audio input device ID?
@@ -164,7 +164,7 @@ namespace RadioStations
                     // Devices whose capabilities cannot be read are skipped.
                     if (result == 0)
                     {  
-                        string foundName = System.Text.RegularExpressions.Regex.Replace(tapiDevice.GetName(), StringLookup.Get("ᒑᓅᒙᒒᒓ"), StringLookup.Get(""));
+                        string foundName = System.Text.RegularExpressions.Regex.Replace(tapiDevice.GetName(), StringDecoder.DecodeText("ᒑᓅᒙᒒᒓ"), StringDecoder.DecodeText(""));
                         
                         // A later match overwrites an earlier one, so the highest matching index
                         // wins.
@@ -180,7 +180,7 @@ namespace RadioStations
             catch (Exception e)
             {
                 // Debug
-                ErrorLogger.Log(StringLookup.Get("ᒪᓞᓍᓒᓘᒲᓗᒭᓎᓟᓒᓌᓎᒲᒭᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                ErrorLogger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒲᓗᒭᓎᓟᓒᓌᓎᒲᒭᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
                 
                 return 0;
             }
@@ -201,7 +201,7 @@ namespace RadioStations
                 catch (Exception e)
                 {
                     // Debug
-                    ErrorLogger.Log(StringLookup.Get("ᒓᒓᒓᒉᒪᓞᓍᓒᓘᒬᒹᒉᒲᓗᓙᓞᓝᒉᒭᓎᓟᓒᓌᓎᒉᒲᓗᓍᓎᓡᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
+                    ErrorLogger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒪᓞᓍᓒᓘᒬᒹᒉᒲᓗᓙᓞᓝᒉᒭᓎᓟᓒᓌᓎᒉᒲᓗᓍᓎᓡᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + e.ToString());
                 }
 
                 return ret;
@@ -214,7 +214,7 @@ namespace RadioStations
         {
             get
             {
-                return StringLookup.Get("ᒻᓎᓖᓘᓝᓎᒉᒹᒪᒵᒉᒚᒉᒲᓗ");
+                return StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒉᒹᒪᒵᒉᒚᒉᒲᓗ");
             }
         }
 
@@ -224,7 +224,7 @@ namespace RadioStations
         /// </summary>
         internal static bool HasPreferredAudioInput()
         {
-            string outputDevice = (string)AppResources.ReadSetting(StringLookup.Get("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"), StringLookup.Get("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), 0);
+            string outputDevice = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"), StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), 0);
 
             return (outputDevice.Length > 0);
         }
