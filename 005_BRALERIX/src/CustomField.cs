@@ -2,8 +2,6 @@ using System.Collections.Specialized;			// for NVC
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Microsoft.ApplicationBlocks.Updater;
-
 using Elrora.Licensing;
 
 /// <summary>

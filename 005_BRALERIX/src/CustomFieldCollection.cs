@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Specialized;			// for NVC
 using System.Windows.Forms;
 
-using Microsoft.ApplicationBlocks.Updater;
-
 using Elrora.Licensing;
 
 /// <summary>

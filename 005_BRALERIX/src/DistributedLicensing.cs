@@ -549,7 +549,7 @@ internal class WebLicense : LicenseLimit
     internal void RegisterStatusScript(object sender, EventArgs e)
     {
         System.Web.UI.Control c = sender as System.Web.UI.Control;
-        ProductInfo pd = AssemblyProductReader.Read(base.GetLicense().GetLicensedType());
+        ProductInfo pd = AssemblyProductReader.GetProductInfo(base.GetLicense().GetLicensedType());
 
         // Remaining grace time. Convert.ToInt32 rounds the total days to the nearest whole number,
         // so 2.6 days shows as 3. It can be negative once the period has passed.
@@ -584,7 +584,7 @@ internal class WebLicense : LicenseLimit
                 form,
                 base.GetLicense().GetValidationMessage() == null ? "" : (StringDecoder.DecodeText("ᒥᓙᒧ") + base.GetLicense().GetValidationMessage() + StringDecoder.DecodeText("ᒥᒘᓙᒧ")),
                 pd.HeaderStyle,
-                base.GetLicense().IsTestMode() ? StringDecoder.DecodeText("ᒥᓒᓖᓐᒉᓜᓛᓌᒦᒋᒋᒉᓠᓒᓍᓝᓑᒦᒚᒠᒟᒉᓑᓎᓒᓐᓑᓝᒦᒚᒉᒘᒧ") : StringDecoder.DecodeText("ᒥᓊᒉᓑᓛᓎᓏᒦᒋᓑᓝᓝᓙᒣᒘᒘᓠᓠᓠᒗᓡᓑᓎᓘᒗᓌᓘᓖᒘᓙᓛᓘᓍᓞᓌᓝᓜᒘᓕᓒᓌᓎᓗᓜᓒᓗᓐᒘᒋᒉᓝᓊᓛᓐᓎᓝᒦᒋᓈᓋᓕᓊᓗᓔᒋᒧᒥᒲᒶᒰᒉᓊᓕᓝᒦᒋᒹᓛᓘᓝᓎᓌᓝᓎᓍᒉᒫᓢᒉᓁᒱᒮᒸᓥᒵᓒᓌᓎᓗᓜᓒᓗᓐᒋᒉᓜᓛᓌᒦᒋᓑᓝᓝᓙᒣᒘᒘᓠᓠᓠᒗᓡᓑᓎᓘᒗᓌᓘᓖᒘᓒᓖᓊᓐᓎᓜᒘᓊᓌᓝᓒᓟᓊᓝᓒᓘᓗᓙᓋᒗᓐᓒᓏᒋᒉᓋᓘᓛᓍᓎᓛᒦᒋᒙᒋᒧᒥᒘᓊᒧ"),
+                base.GetLicense().IsDefaultInstance() ? StringDecoder.DecodeText("ᒥᓒᓖᓐᒉᓜᓛᓌᒦᒋᒋᒉᓠᓒᓍᓝᓑᒦᒚᒠᒟᒉᓑᓎᓒᓐᓑᓝᒦᒚᒉᒘᒧ") : StringDecoder.DecodeText("ᒥᓊᒉᓑᓛᓎᓏᒦᒋᓑᓝᓝᓙᒣᒘᒘᓠᓠᓠᒗᓡᓑᓎᓘᒗᓌᓘᓖᒘᓙᓛᓘᓍᓞᓌᓝᓜᒘᓕᓒᓌᓎᓗᓜᓒᓗᓐᒘᒋᒉᓝᓊᓛᓐᓎᓝᒦᒋᓈᓋᓕᓊᓗᓔᒋᒧᒥᒲᒶᒰᒉᓊᓕᓝᒦᒋᒹᓛᓘᓝᓎᓌᓝᓎᓍᒉᒫᓢᒉᓁᒱᒮᒸᓥᒵᓒᓌᓎᓗᓜᓒᓗᓐᒋᒉᓜᓛᓌᒦᒋᓑᓝᓝᓙᒣᒘᒘᓠᓠᓠᒗᓡᓑᓎᓘᒗᓌᓘᓖᒘᓒᓖᓊᓐᓎᓜᒘᓊᓌᓝᓒᓟᓊᓝᓒᓘᓗᓙᓋᒗᓐᓒᓏᒋᒉᓋᓘᓛᓍᓎᓛᒦᒋᒙᒋᒧᒥᒘᓊᒧ"),
                 pd.PublisherName,
                 LicenseEncoder.Encode(base.GetLicense()),
                 base.GetLicense().GetSerialNumber(),

@@ -250,7 +250,7 @@ internal class LicenseDocument
         this.InstalledComponents.LoadItems(root[StringDecoder.DecodeText("ᒵᓒᓖᓒᓝᓜ")]);
 
         this.InstalledSettings.Clear();
-        this.InstalledSettings.ReadXml(root[StringDecoder.DecodeText("ᒿᓊᓕᓞᓎᓜ")]);
+        this.InstalledSettings.LoadFromXml(root[StringDecoder.DecodeText("ᒿᓊᓕᓞᓎᓜ")]);
 
         // The combined path is remembered, not the name passed in, so FilePath already includes
         // the secondary directory.
@@ -387,7 +387,7 @@ internal class LicenseDocument
             // The document path is stored encrypted in the shared settings, which lets
             // FromLicenseData find this file again from the license alone.
             license.GetSharedSettings()[StringDecoder.DecodeText("ᒵᓒᓌᓎᓗᓜᓎᒽᓎᓖᓙᓕᓊᓝᓎ")] =
-                LicenseLimit.Encrypt(this.FilePath);
+                LicenseLimit.ProtectValue(this.FilePath);
         }
 
         return license;
@@ -401,7 +401,7 @@ internal class LicenseDocument
         // the file no longer exists under the secondary directory.
         if ((file == null) ||
             (file.Length == 0)) return null;
-        string relative_file = LicenseLimit.Decrypt(file);
+        string relative_file = LicenseLimit.UnprotectValue(file);
         if (relative_file == null ||
             File.Exists(Path.Combine(ProtectedLicense.GetSecondaryDirectory(), relative_file)) == false)
         {
@@ -418,7 +418,6 @@ internal class LicenseDocument
 /// unless it already has one.
 /// </summary>
 [Serializable]
-[DefaultMember("Item")]
 internal class LicenseItemCollection : ICollectionValidation
 {
     [NonSerialized] private ProtectedLicense _Context = null;

@@ -944,8 +944,8 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
         // The product name is appended to the window title.
         if (ProductType != null)
         {
-            ProductInfo productInfo = AssemblyProductReader.a(ProductType);
-            this.Text = string.Concat(this.Text, StringDecoder.DecodeText("ᒉᒖᒉ"), productInfo.e);
+            ProductInfo productInfo = AssemblyProductReader.GetProductInfo(ProductType);
+            this.Text = string.Concat(this.Text, StringDecoder.DecodeText("ᒉᒖᒉ"), productInfo.ProductName);
         }
     }
 
@@ -1171,7 +1171,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                     hasCandidates = true;
                     // A candidate matches only if the serial starts with its instance id and also
                     // passes the serial record's check. The first match wins.
-                    if ((SerialNumber.StartsWith(candidate.GetInstanceId()) && License.GetSerialRecord().a(candidate, SerialNumber)))
+                    if ((SerialNumber.StartsWith(candidate.GetInstanceId()) && License.GetSerialRecord().IsValidSerial(candidate, SerialNumber)))
                     {
                         newLicense = candidate;
                         break;
@@ -1249,7 +1249,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                 }
             }
         }
-        nm.Add(StringDecoder.DecodeText("ᒹᓛᓘᓏᓒᓕᓎᒱᓊᓜᓑ"), ClockSource.a().b());
+        nm.Add(StringDecoder.DecodeText("ᒹᓛᓘᓏᓒᓕᓎᒱᓊᓜᓑ"), ClockSource.GetCurrent().GetMachineId());
         if ((ProductType != null))
         {
             nm.Add(StringDecoder.DecodeText("ᒪᓜᓜᓎᓖᓋᓕᓢᒿᓎᓛᓜᓒᓘᓗ"), ProductType.Assembly.GetName().Version.ToString());
@@ -1349,7 +1349,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                                 retry = ProxyDialog.PromptForProxy(this, ex, serverUrl);
                                 if (!retry)
                                 {
-                                    errors.Append(LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᒻᓈᒬᓘᓞᓕᓍᒷᓘᓝᒻᓎᓐᓒᓜᓝᓎᓛ"), new object[] { serverUrl, ErrorFormatter.a(ex) }));
+                                    errors.Append(LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᒻᓈᒬᓘᓞᓕᓍᒷᓘᓝᒻᓎᓐᓒᓜᓝᓎᓛ"), new object[] { serverUrl, ErrorFormatter.Format(ex) }));
                                 }
                             }
                         } while (retry);
@@ -1374,13 +1374,13 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                                 throw new LicenseException(StringDecoder.DecodeText("ᒮᒻᓈᒲᓗᓟᓊᓕᓒᓍᒵᓒᓌᓎᓗᓜᓎᒯᓛᓘᓖᒼᓎᓛᓟᓎᓛ"));
                             }
                             FileDownloader downloader = new FileDownloader();
-                            downloader.C(licenseXml);
+                            downloader.Load(licenseXml);
                             if (LicenseFilePath == null || LicenseFilePath.Length == 0)
                             {
                                 // The default folder is the one holding the licence storage file,
                                 // falling back to the application base directory when there is no
                                 // storage path.
-                                string directory = License == null || License.GetLicenseStorage() == null || License.GetLicenseStorage().c() == null || License.GetLicenseStorage().c().Length == 0 ? AppDomain.CurrentDomain.BaseDirectory : Path.GetDirectoryName(License.GetLicenseStorage().c());
+                                string directory = License == null || License.GetLicenseStorage() == null || License.GetLicenseStorage().GetSavePath() == null || License.GetLicenseStorage().GetSavePath().Length == 0 ? AppDomain.CurrentDomain.BaseDirectory : Path.GetDirectoryName(License.GetLicenseStorage().GetSavePath());
                                 // A file name suggested by the server is used only if, once
                                 // combined with the folder, it still resolves inside that folder.
                                 // Anything else falls back to the serial number plus the licence
@@ -1409,7 +1409,7 @@ internal class LicenseActivationForm : System.Windows.Forms.Form
                                     LicenseFilePath = LicenseSaveDialog.FileName;
                                 }
                             }
-                            downloader.y(LicenseFilePath, true);
+                            downloader.SaveAs(LicenseFilePath, true);
                             // Marks that the licence now lives in the written file, so the
                             // stored-licence adoption further down is skipped.
                             SkipLicenseStore = true;

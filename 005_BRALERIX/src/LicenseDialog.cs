@@ -75,19 +75,19 @@ internal class LicenseDialog : Form
 		SupportLink.Text = product.SupportEmail;
 		// The cast truncates toward zero, e.g. 2.9 days left shows "2"; a negative span disables
 		// the trial option instead.
-		TimeSpan remaining = limit.ReleaseLicense() - DateTime.UtcNow;
+		TimeSpan remaining = limit.GracePeriodEnd - DateTime.UtcNow;
 		if(remaining.TotalDays >= 0) {
 			DaysLeftLabel.Text = ((int)remaining.TotalDays).ToString(CultureInfo.InvariantCulture);
 		} else {
 			DaysLeftLabel.Text = StringDecoder.DecodeText("ᒙ");
 			TrialOption.Enabled = false;
 		}
-		if(!limit.UseHardwareBinding()) {
+		if(!limit.UseHardwareBinding) {
 			KeyEntryOption.Enabled = false;
 		}
 		// With no server URL, online activation is disabled and the key option, if allowed,
 		// becomes the default.
-		if(limit.ServerUrl() == null || limit.ServerUrl().Length == 0) {
+		if(limit.ServerUrl == null || limit.ServerUrl.Length == 0) {
 			UrlActivationOption.Enabled = false;
 			OnlineActivationLink.Visible = false;
 			if(KeyEntryOption.Enabled) {
@@ -99,14 +99,14 @@ internal class LicenseDialog : Form
 			TrialOption.Checked = true;
 		}
 		SidebarPanel.BackgroundImage = null;
-		if(limit.ActivationPage() != null && limit.ActivationPage().Length > 0) {
-			SidebarPanel.BackgroundImage = (Image)LicenseLimit.LoadImage(limit.ActivationPage(), limit, null);
+		if(limit.ActivationPage != null && limit.ActivationPage.Length > 0) {
+			SidebarPanel.BackgroundImage = (Image)LicenseLimit.LoadImage(limit.ActivationPage, limit, null);
 		}
 		// Falls back to the embedded image when no page is configured or loading it returned null.
 		if(SidebarPanel.BackgroundImage == null) {
 			SidebarPanel.BackgroundImage = (Image)LicenseLimit.LoadImage(LicenseLimit.ResolveResourcePath(StringDecoder.DecodeText("ᓊᓌᓝᓒᓟᓊᓝᓒᓘᓗᒗᓓᓙᓐ"), typeof(ProtectedLicense)), null, new string[0]);
 		}
-		if(license.GetLastChecked()) {
+		if(license.IsDefaultInstance()) {
 			PurchaseLink.Visible = false;
 		}
 	}
@@ -530,14 +530,14 @@ internal class LicenseDialog : Form
 	{
 		// While an online activation runs, this button's text is switched to a cancel label, so a
 		// click here only cancels the running activation and does nothing else.
-		if(CurrentLimit.Activating()) {
+		if(CurrentLimit.Activating) {
 			CurrentLimit.Cancel();
 			return;
 		}
 		if(TrialOption.Checked) {
 			// An expired trial does not return here and, since the key option is unchecked, falls
 			// through to online activation.
-			if(CurrentLimit.ReleaseLicense() > DateTime.UtcNow) {
+			if(CurrentLimit.GracePeriodEnd > DateTime.UtcNow) {
 				base.DialogResult = DialogResult.OK;
 				Activated = true;
 				return;
@@ -551,9 +551,9 @@ internal class LicenseDialog : Form
 				// The clock stamp is read once to verify the key and again to store it, so both
 				// calls must yield the same value for the stored profile to match the key that was
 				// checked.
-				if(CurrentLicense.GetSerialRecord().Verify(ClockSource.Current().Stamp(CurrentLicense.GetLicenseVersion()), key)) {
-					CurrentLimit.ProfileKey(ClockSource.Current().Stamp(CurrentLicense.GetLicenseVersion()));
-					CurrentLimit.ComputeHash(key);
+				if(CurrentLicense.GetSerialRecord().CheckHash(ClockSource.GetCurrent().Stamp(CurrentLicense.GetLicenseVersion()), key)) {
+					CurrentLimit.ProfileKey = ClockSource.GetCurrent().Stamp(CurrentLicense.GetLicenseVersion());
+					CurrentLimit.ProfileHash = key;
 					CurrentLicense.SetParentLicense(CurrentLicense);
 					CurrentLicense.needsPersist = true;
 					base.DialogResult = DialogResult.OK;
@@ -591,7 +591,7 @@ internal class LicenseDialog : Form
 					ActivationProgress.Value = ActivationProgress.Maximum;
 					ProgressTimer.Enabled = false;
 					// No error box is shown when the failure came from the user cancelling.
-					if(CurrentLimit.Cancelled() == false) {
+					if(CurrentLimit.Cancelled == false) {
 						ErrorFormatter.ShowLicenseError(LicenseManager.CurrentContext, ((LicenseLimit)CurrentLimit).GetLicense().GetLicensedType(), null, CurrentLicense.GetValidationMessage());
 					}
 				}
@@ -674,7 +674,7 @@ internal class LicenseDialog : Form
 	internal void ShowOnlineActivation(object sender, LinkLabelLinkClickedEventArgs e)
 	{
 		// new Uri throws on a null or malformed URL; the link is hidden when the URL is empty.
-		using(ProxyDialog dialog = new ProxyDialog(new Uri(CurrentLimit.ServerUrl()))) {
+		using(ProxyDialog dialog = new ProxyDialog(new Uri(CurrentLimit.ServerUrl))) {
 			dialog.ShowDialog(this);
 		}
 	}

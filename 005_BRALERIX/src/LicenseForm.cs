@@ -64,14 +64,14 @@ internal class LicenseForm : System.Windows.Forms.Form
 		// assembly.
 		this.LicensePanel.BackgroundImage = (System.Drawing.Image)LicenseLimit.LoadImage(LicenseLimit.ResolveResourcePath(StringDecoder.DecodeText("ᓊᓌᓝᓒᓟᓊᓝᓒᓘᓗᒗᓓᓙᓐ"), typeof(ProtectedLicense)), null, new string[0]);
 		LocalizationManager.Instance.LocalizeControl(this);
-		ProductInfo productInfo = AssemblyProductReader.a(license.GetLicensedType());
-		this.WebsiteLink.Text = productInfo.b;
-		this.CopyrightLabel.Text = productInfo.c;
-		this.SupportEmailLink.Text = productInfo.d;
+		ProductInfo productInfo = AssemblyProductReader.GetProductInfo(license.GetLicensedType());
+		this.WebsiteLink.Text = productInfo.Website;
+		this.CopyrightLabel.Text = productInfo.Contact;
+		this.SupportEmailLink.Text = productInfo.SupportEmail;
 		this.License = license;
 		// When this flag is set, the help link text is replaced. The link area set in
 		// InitializeComponents still applies to the new text.
-		if (license.GetLastChecked())
+		if (license.IsDefaultInstance())
 		{
 			this.HelpLink.Text = StringDecoder.DecodeText("");
 		}
@@ -330,7 +330,7 @@ internal class LicenseForm : System.Windows.Forms.Form
 				}
 				else
 				{
-					string licenseDirectory = System.IO.Path.GetDirectoryName(this.License.GetLicenseStorage().c());
+					string licenseDirectory = System.IO.Path.GetDirectoryName(this.License.GetLicenseStorage().GetSavePath());
 					text = System.IO.Path.Combine(licenseDirectory, System.IO.Path.GetFileName(this.FilePathTextBox.Text));
 				}
 			}
@@ -347,7 +347,7 @@ internal class LicenseForm : System.Windows.Forms.Form
 			{
 				switch (System.Windows.Forms.MessageBox.Show(this, LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎ"), new object[]
 				{
-					this.SaveLicenseDialog.FileName
+					text
 				}), LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎᒽᓒᓝᓕᓎ")), System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question))
 				{
 				case System.Windows.Forms.DialogResult.Cancel:

@@ -474,7 +474,7 @@ internal abstract partial class LicenseLimit : MarshalByRefObject, IDisposable
 				{
 					// As a last resort, a limit provider from this assembly gets a chance to
 					// resolve the name before it is reported as unknown.
-					LimitProvider provider = LimitProvider.a(Assembly.GetExecutingAssembly());
+					LimitProvider provider = LimitProvider.GetForAssembly(Assembly.GetExecutingAssembly());
 					if (provider != null)
 					{
 						result = provider.GetLimitFromName(name);
@@ -753,6 +753,66 @@ internal abstract partial class LicenseLimit : MarshalByRefObject, IDisposable
 		}
 
 		return resourcePrefix + name + StringDecoder.DecodeText("ᒕ") + type.Assembly.FullName;
+	}
+
+	/// <summary>
+	/// The trial window of a type under this limit's licence: the start is recorded, protected, on
+	/// the first call and read back on later ones. A record that can't be read or was altered ends
+	/// the window now.
+	/// </summary>
+	protected bool f(Type type, TimeSpan length, object state, out DateTime startDate, out DateTime endDate)
+	{
+		bool created;
+		startDate = DateTime.UtcNow;
+		endDate = startDate;
+		RegistryKey key = OpenOrCreateRegistryKey(type.FullName + StringDecoder.DecodeText("ᒗ") + GetLicense().GetSerialNumber(), false, out created);
+		if (key == null) return true;
+		try
+		{
+			if (created)
+			{
+				key.SetValue("Start", ProtectValue(XmlConvert.ToString(startDate, XmlDateTimeSerializationMode.Utc)));
+			}
+			else
+			{
+				string stored = UnprotectValue(key.GetValue("Start") as string);
+				if (stored == null) return true;
+				startDate = XmlConvert.ToDateTime(stored, XmlDateTimeSerializationMode.Utc);
+			}
+			endDate = startDate + length;
+		}
+		catch (FormatException)
+		{
+		}
+		finally
+		{
+			key.Close();
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// Protects a stored value with the user's data protection key, so it can't be read or altered
+	/// unnoticed.
+	/// </summary>
+	internal static string ProtectValue(string value)
+	{
+		return Convert.ToBase64String(System.Security.Cryptography.ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, System.Security.Cryptography.DataProtectionScope.CurrentUser));
+	}
+
+	/// <summary>
+	/// Null when the value is missing, altered or was protected elsewhere.
+	/// </summary>
+	internal static string UnprotectValue(string value)
+	{
+		try
+		{
+			return Encoding.UTF8.GetString(System.Security.Cryptography.ProtectedData.Unprotect(Convert.FromBase64String(value), null, System.Security.Cryptography.DataProtectionScope.CurrentUser));
+		}
+		catch
+		{
+			return null;
+		}
 	}
 
 	[NonSerialized]

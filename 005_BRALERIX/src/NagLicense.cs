@@ -189,7 +189,7 @@ internal class NagLicense:LicenseLimit
          // Only a dialog closed with OK counts as acceptance; any other result falls through to
          // the validation message and returns false.
          PurchaseDialog dialog = new PurchaseDialog ( this );
-         info = AssemblyProductReader.Read ( type );
+         info = AssemblyProductReader.GetProductInfo ( type );
          dialog.Text = info.ProductName + StringDecoder.DecodeText("ᒉᒖᒉᒵᓒᓌᓎᓗᓜᓒᓗᓐ");
          dialog.SetLogo ( (Image)LicenseLimit.LoadImage ( this.LogoSource , this , new string[0] ) );
          if (dialog.ShowDialog () == DialogResult.OK)

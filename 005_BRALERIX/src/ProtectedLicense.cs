@@ -17,6 +17,8 @@ using Microsoft.Win32;
 using System.Runtime.Serialization;
 using Elrora.Licensing.ExternalLicenseServer;
 using System.Security;
+using DayCount = System.Int32;
+using ValidationState = System.Object;
 
 [Serializable()]
 [SuppressUnmanagedCodeSecurityAttribute()]
@@ -547,7 +549,7 @@ internal sealed partial class ProtectedLicense : License, ISerializable {
 		WebLicense webLicense = FindLicense(typeof(WebLicense)) as WebLicense;
 		if(webLicense == null)
 			return false;
-		return webLicense.GetBrowserCulture();
+		return !webLicense.IsActivated && webLicense.GracePeriodEnd < DateTime.UtcNow;
 	}
 
 	public bool HasModuleLicense() {
@@ -1294,8 +1296,8 @@ internal sealed partial class ProtectedLicense : License, ISerializable {
 	/// </summary>
 	internal void SaveLicenseFile () {
 		if(needsPersist) {
-			if(GetLicenseStorage().CanWriteToRoot) {
-				string id = Path.Combine (GetProgramDataPath(), Path.GetFileNameWithoutExtension(GetLicenseStorage().FileName));
+			if(GetLicenseStorage().IsShared()) {
+				string id = Path.Combine (GetProgramDataPath(), Path.GetFileNameWithoutExtension(GetLicenseStorage().GetSavePath()));
 				AssemblyName assemblyInfo = GetLicensedType().Assembly.GetName ();
 				id = id + StringDecoder.DecodeText ("ᒗ") + assemblyInfo.Name
 					+ StringDecoder.DecodeText ("ᒗ") + assemblyInfo.Version.Major.ToString ()
@@ -1378,6 +1380,47 @@ internal sealed partial class ProtectedLicense : License, ISerializable {
 		GetLicenseList().Clear();
 		GetLicenseList().LoadItems(node[StringDecoder.DecodeText ("ᒵᓒᓖᓒᓝᓜ")]);
 		return true;
+	}
+
+	/// <summary>
+	/// Appends the licence as an element in the form ReadXml reads.
+	/// </summary>
+	public XmlNode WriteXml(XmlNode parent) {
+		XmlDocument doc = parent.OwnerDocument;
+		XmlElement node = doc.CreateElement(StringDecoder.DecodeText ("ᒵᓒᓌᓎᓗᓜᓎ"));
+		node.SetAttribute(StringDecoder.DecodeText ("ᓜᓒᓐᓗᓊᓝᓞᓛᓎ"), GetCacheKey());
+		node.SetAttribute(StringDecoder.DecodeText ("ᓟᓎᓛᓜᓒᓘᓗ"), GetLicenseVersion().ToString());
+		if(GetLicenseVersion() >= Version11 && GetAssemblyFullName() != null)
+			node.SetAttribute(StringDecoder.DecodeText ("ᓊᓜᓜᓎᓖᓋᓕᓢᒷᓊᓖᓎ"), GetAssemblyFullName());
+		string[,] fields = new string[,] {
+			{ StringDecoder.DecodeText ("ᒼᓎᓛᓒᓊᓕᒷᓞᓖᓋᓎᓛ"), GetInstanceId() },
+			{ StringDecoder.DecodeText ("ᒾᓜᓎᓛ"), GetOwnerName() },
+			{ StringDecoder.DecodeText ("ᒸᓛᓐᓊᓗᓒᓣᓊᓝᓒᓘᓗ"), GetCustomerName() },
+			{ StringDecoder.DecodeText ("ᒮᓡᓙᓒᓛᓎᓜ"), XmlConvert.ToString(ExceptionMessages(), XmlDateTimeSerializationMode.RoundtripKind) },
+			{ StringDecoder.DecodeText ("ᒲᓜᓜᓞᓎᓛᒾᓛᓕ"), GetProductTitle() },
+			{ StringDecoder.DecodeText ("ᒽᓊᓐ"), GetContactInfo() },
+			{ StringDecoder.DecodeText ("ᒽᓢᓙᓎ"), GetRegistrationCode() } };
+		for(int i = 0; i < fields.GetLength(0); i++) {
+			if(fields[i, 1] != null)
+				node.AppendChild(doc.CreateElement(fields[i, 0])).InnerText = fields[i, 1];
+		}
+		foreach(string name in GetAssemblyNames())
+			node.AppendChild(doc.CreateElement(StringDecoder.DecodeText ("ᒬᓘᓖᓙᓘᓗᓎᓗᓝ"))).InnerText = name;
+		if(GetLicenseVersion() >= Version11) {
+			GetPrivateSettings().WriteXml(node);
+			GetSharedSettings().WriteXml(node.AppendChild(doc.CreateElement(StringDecoder.DecodeText ("ᒶᓎᓝᓊ"))));
+		}
+		if(GetLicenseVersion() >= Version20) {
+			XmlElement usage = doc.CreateElement(StringDecoder.DecodeText ("ᒾᓗᓕᓘᓌᓔᒫᓢᒼᓎᓛᓒᓊᓕ"));
+			usage.InnerText = XmlConvert.ToString(IsRegistryBacked());
+			usage.SetAttribute(StringDecoder.DecodeText ("ᓊᓌᓌᓎᓙᓝᓎᓍᒼᓒᓣᓎᓜ"), XmlConvert.ToString(GetExpirationDays()));
+			usage.SetAttribute(StringDecoder.DecodeText ("ᓖᓒᓗᓒᓖᓞᓖᒼᓎᓎᓍ"), XmlConvert.ToString(GetUsageCount()));
+			usage.SetAttribute(StringDecoder.DecodeText ("ᓖᓊᓡᓒᓖᓞᓖᒼᓎᓎᓍ"), XmlConvert.ToString(GetUsageLimit()));
+			node.AppendChild(usage);
+		}
+		GetLicenseList().SaveItems(node);
+		parent.AppendChild(node);
+		return node;
 	}
 
 	public void LoadXml(string xmlStr) {

@@ -57,13 +57,13 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
         if (System.Windows.Forms.Form.ActiveForm != null) {
             base.Icon = System.Windows.Forms.Form.ActiveForm.Icon;
         }
-        ProductInfo info = AssemblyProductReader.Read(originalLicense.GetLicensedType());
+        ProductInfo info = AssemblyProductReader.GetProductInfo(originalLicense.GetLicensedType());
         // The version label is filled only when the reported version differs from this fixed text.
         // Otherwise it keeps its designer text.
         if (info.Version != StringDecoder.DecodeText("ᓝᓑᓎᒉᓖᓊᓗᓞᓏᓊᓌᓝᓞᓛᓎᓛ")) {
             versionLabel.Text = string.Concat(StringDecoder.DecodeText("ᓋᓢᒉ"), info.Version);
         }
-        productLabel.Text = info.Product;
+        productLabel.Text = info.ProductName;
         // Every navigation goes through DownloadFile first. This must be hooked before the
         // Navigate calls below, or the first page would escape the check.
         browser.AddBeforeNavigate(new WebBrowserHost.BeforeNavigateHandler(this.DownloadFile));
@@ -292,7 +292,7 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
     }
     internal void BackButtonClick(object sender, System.EventArgs e) {
         try {
-            browser.GoForward();
+            browser.GoBack();
         } catch {
             // If the browser move throws, the button is disabled so the user cannot keep hitting a
             // failing action.
@@ -301,14 +301,14 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
     }
     internal void ForwardButtonClick(object sender, System.EventArgs e) {
         try {
-            browser.GoHome();
+            browser.GoForward();
         } catch {
             forwardButton.Enabled = false;
         }
     }
     internal void HomeButtonClick(object sender, System.EventArgs e) {
         try {
-            browser.GoBack();
+            browser.GoHome();
         } catch {
         }
     }
@@ -333,6 +333,16 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
         progressBar.Value = 0;
         progressBar.Visible = false;
     }
+    /// <summary>
+    /// The browser reports 1 when its forward history changes and 2 when its back history does.
+    /// </summary>
+    internal void OnCommandStateChanged(object sender, int command, bool enable) {
+        if (command == 1) {
+            forwardButton.Enabled = enable;
+        } else if (command == 2) {
+            backButton.Enabled = enable;
+        }
+    }
     internal void OnStatusTextChanged(object sender, string text) {
         statusTextPanel.Text = text;
         if (isDownloading) {
@@ -345,13 +355,14 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
     }
     /// <summary>
     /// Runs before every navigation. Only URLs starting with the special prefix are fetched here,
-    /// and only when no download is running. The method always returns true.
+    /// and only when no download is running. True, for a handled link, cancels the navigation.
     /// </summary>
     internal bool DownloadFile(object sender, string url, string targetFrame, byte[] postData, string headers) {
-        bool result = true;
+        bool result = false;
         // The prefix check ignores case. A second matching link that arrives while a download runs
         // falls straight through.
         if (url != null && !isDownloading && url.ToLower(System.Globalization.CultureInfo.InvariantCulture).StartsWith(StringDecoder.DecodeText("ᓍᓘᓠᓗᓕᓘᓊᓍᓕᓒᓌᓎᓗᓜᓎᒣ"))) {
+            result = true;
             // Skips the 16-character prefix and resolves the rest relative to the current page.
             // For example, a relative remainder becomes a path under browser.Url.
             System.Uri licenseUri = new System.Uri(browser.Url, url.Substring(16));
@@ -434,10 +445,10 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
                                 fileName = System.IO.Path.GetFileName(browser.Url.AbsolutePath);
                             }
                             // The file is placed beside the license currently in use.
-                            fileName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(license.GetLicenseStorage().GetFilePath()), fileName);
+                            fileName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(license.GetLicenseStorage().GetSavePath()), fileName);
                             fileName = fileName.Replace(StringDecoder.DecodeText("ᓒᓜᓘᓕᓊᓝᓎᓍᒣ"), StringDecoder.DecodeText(""));
                             if (System.IO.File.Exists(fileName)) {
-                                string existsMessage = LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎ"), new object[] { saveFileDialog.FileName });
+                                string existsMessage = LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎ"), new object[] { fileName });
                                 string existsTitle = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᓈᒵᓒᓌᓎᓗᓜᓎᒮᓡᓒᓜᓝᓜᒸᓟᓎᓛᓠᓛᓒᓝᓎᒽᓒᓝᓕᓎ"));
                                 // Yes overwrites the existing file. No asks for another path.
                                 // Cancel, or cancelling that dialog, leaves without saving, and
@@ -455,7 +466,7 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
                             }
                             // The license is pointed at the new file only after the save succeeds.
                             // A failed save skips both this step and the dialog result.
-                            downloader.Save(fileName, true);
+                            downloader.SaveAs(fileName, true);
                             license.SetLicensePath(fileName);
                             string backupMessage = LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒶᒫᓈᒼᓊᓟᓎᒫᓊᓌᓔᓞᓙ"), new object[] { fileName });
                             string backupTitle = LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒶᒫᓈᒼᓊᓟᓎᒫᓊᓌᓔᓞᓙᒽᓒᓝᓕᓎ"));

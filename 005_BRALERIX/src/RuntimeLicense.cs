@@ -5,8 +5,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 
-using Microsoft.ApplicationBlocks.Updater;
-
 using Elrora.Licensing;
 
 /// <summary>

@@ -53,6 +53,22 @@ internal partial class TrialInfoForm : Form
 	}
 
 	/// <summary>
+	/// Appends each detail after the caption its line shows. The trial line shows only while trial
+	/// time is left.
+	/// </summary>
+	internal void ApplyLicenseDetails(ProtectedLicense license, BRALERIX.FormMainBRALERIX.ConnectTrialStatus trialStatus, int trialTimeLeft, DateTime trialExpires)
+	{
+		this.InfoLine1.Text += Application.ProductVersion;
+		this.InfoLine2.Text += license.GetSerialNumber();
+		this.InfoLine3.Text += ClockSource.GetCurrent().GetMachineId();
+		this.InfoLine4.Text += license.GetSharedSettings()[StringDecoder.DecodeText("ᒹᒪᒵᒼᓎᓛᒷᓞᓖ")];
+		this.InfoLine5.Text += license.GetSharedSettings()[StringDecoder.DecodeText("ᒾᓜᓎᓛᒷᓊᓖᓎ")];
+		this.InfoLine6.Text += trialStatus;
+		this.InfoLine7.Text += trialTimeLeft + " s, " + trialExpires;
+		this.InfoLine7.Visible = trialTimeLeft > 0;
+	}
+
+	/// <summary>
 	/// OcxState has to be set between BeginInit and EndInit, or the ActiveX control will not
 	/// restore it.
 	/// </summary>

@@ -7,8 +7,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 
-using Microsoft.ApplicationBlocks.Updater;
-
 using Elrora.Licensing;
 
 /// <summary>
@@ -104,7 +102,7 @@ class TrialLicense : LicenseLimit
 			// When the license is read-only the shared list is locked before it is handed out.
 			if ((base.GetLicense() != null) && (base.GetLicense().IsReadOnly() == true))
 			{
-				CustomFieldList.Lock();
+				CustomFieldList.MakeReadOnly();
 			}
 
 			return CustomFieldList;
@@ -470,7 +468,7 @@ class TrialLicense : LicenseLimit
 		// A serial is required only while the license has no serial number, null or empty.
 		frmLocalCopy.SerialRequired = ((base.GetLicense().GetSerialNumber() == null) || (base.GetLicense().GetSerialNumber().Length == 0));
 		// Registration is applied when the form is already locked or when this rule forces it.
-		frmLocalCopy.ApplyRegistrationMode = frmLocalCopy.IsRegisterLocked | ForceRegistrationValue;
+		frmLocalCopy.ApplyRegistrationMode(frmLocalCopy.IsRegisterLocked | ForceRegistrationValue);
 		// end set us up
 
 		foreach (CustomField fldCur in CustomFieldList)

@@ -30,7 +30,7 @@ internal class XmlLicenseProvider : LicenseLimit
                 if (context.UsageMode == System.ComponentModel.LicenseUsageMode.Designtime) return true; 
 
                 // At run time a localized message is passed to the license before refusing.
-                this.GetLicense().U(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒭᓎᓜᓒᓐᓗᓝᓒᓖᓎᒸᓗᓕᓢ")));
+                this.GetLicense().AppendValidationMessage(LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText("ᒮᓈᒭᓎᓜᓒᓐᓗᓝᓒᓖᓎᒸᓗᓕᓢ")));
 
                 // Any usage mode other than design time fails.
                 return false;

@@ -18,7 +18,7 @@ namespace BRALERIX {
                 
                 // Match yields an empty string when the pattern finds nothing, so the body still
                 // builds.
-                string s = r.Match(ClockSource.a().b()).ToString();
+                string s = r.Match(ClockSource.GetCurrent().GetMachineId()).ToString();
                 
                 System.Web.Mail.MailMessage message = new System.Web.Mail.MailMessage();
                 message.BodyFormat = System.Web.Mail.MailFormat.Text;

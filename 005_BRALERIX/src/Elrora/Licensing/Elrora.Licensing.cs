@@ -23,4 +23,12 @@ namespace Elrora.Licensing
         Invalid = 4,
         NeedsUser = 8,
     }
+
+    /// <summary>
+    /// The culture header of the activation service's calls.
+    /// </summary>
+    public class LicenseCultureSoapHeader : System.Web.Services.Protocols.SoapHeader
+    {
+        public string CultureName;
+    }
 }

@@ -1,0 +1,6 @@
+internal class ExpiryLimit : UnheldLimit
+{
+	public ExpiryLimit() : base(StringDecoder.DecodeText("ᒲᒹ"))
+	{
+	}
+}

@@ -1,0 +1,6 @@
+internal class FeatureLimit : UnheldLimit
+{
+	public FeatureLimit() : base(StringDecoder.DecodeText("ᒿᓎᓛᓜᓒᓘᓗ"))
+	{
+	}
+}

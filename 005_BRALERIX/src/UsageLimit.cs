@@ -1,0 +1,6 @@
+internal class UsageLimit : UnheldLimit
+{
+	public UsageLimit() : base(StringDecoder.DecodeText("ᒫᓛᓊᓗᓍᓎᓍ"))
+	{
+	}
+}
