@@ -204,6 +204,7 @@ namespace AxValtaVio
             {
                 phone->Dispose();
                 Marshal.FreeHGlobal((IntPtr)phone);
+                mResipPhone = null;
             }
             // mFinishing is cleared before the final OnRunning(false), so the host does receive
             // OnNotifyConnected with connected = false.
@@ -360,7 +361,7 @@ namespace AxValtaVio
                                 break;
 
                         // Yes - more in conference
-                        if (i > 1 && i <= 3)
+                        if (i >= 1 && i <= 3)
                         {
                             StartAudioCall(i);
                         }
@@ -846,7 +847,7 @@ namespace AxValtaVio
                         break;
 
                 // Yes - more in conference
-                if (i > 1 && i <= AXX_USER_LINE_MAX)
+                if (i >= AXX_USER_LINE && i <= AXX_USER_LINE_MAX)
                 {
                     // A remaining established line gets focus back and takes over the call audio.
                     // Its ID is sent in the focus event below; otherwise the event carries -1.
@@ -1033,7 +1034,7 @@ namespace AxValtaVio
                 return;
 
             ICydetecSIPControlEvents_OnNotifyXTunnelsEvent e = new ICydetecSIPControlEvents_OnNotifyXTunnelsEvent();
-            e.xTunnels = (b == false) ? ValtaVio.EXTunnelsConnect.EXTunnelsDisconnect : ValtaVio.EXTunnelsConnect.EXTunnelsConnect;
+            e.xTunnels = (b == false) ? ValtaVio.EXTunnelsConnect.EXTunnelsNotEngaged : ValtaVio.EXTunnelsConnect.EXTunnelsConnected;
             if (OnNotifyXTunnels != null)
             {
                 OnNotifyXTunnels((object)this, e);
