@@ -166,6 +166,21 @@ namespace BRALERIX.Tests
 		}
 
 		[Fact]
+		public void DoNotDisturbTurnsCallsAwayAndAutoAnswerTakesThem()
+		{
+			using (Phone phone = new Phone())
+			{
+				phone.Control.RequestDND(true);
+				Assert.Equal(0, phone.Stack.Incoming("Grace"));
+				phone.Control.RequestDND(false);
+				phone.Control.RequestAutoAnswer(true);
+				Assert.Equal(3, phone.Stack.Incoming("Grace"));
+				Assert.Equal(SipStack.Line.Established, phone.Stack.State(3));
+				Assert.Contains("state 3 EEstablished", phone.Events);
+			}
+		}
+
+		[Fact]
 		public void TransferHangsTheLineUpOnlyWhenItSucceeds()
 		{
 			using (Phone phone = new Phone())

@@ -16,6 +16,10 @@ namespace AxValtaVio
         private int fragmentSize = kDefaultFragmentSize;
         private int msDuration = kDefaultMsDuration;
 
+        // Set by RequestDND and RequestAutoAnswer
+        private bool mDoNotDisturb;
+        private bool mAutoAnswer;
+
         // Pause after the last digit before the collected number is dialled
         private const int kDialTimeout = 3000;
 

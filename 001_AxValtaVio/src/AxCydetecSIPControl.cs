@@ -550,11 +550,13 @@ namespace AxValtaVio
         public void RequestDND(bool b)
         {
             WriteToLog("RequestDND() called");
+            mDoNotDisturb = b;
         }
 
         public void RequestAutoAnswer(bool b)
         {
             WriteToLog("RequestAutoAnswer() called");
+            mAutoAnswer = b;
         }
 
         /// <summary>
@@ -630,11 +632,11 @@ namespace AxValtaVio
         /// <summary>
         /// Called by the stack for an incoming call. The search runs from line 3 down to line 1 and
         /// takes the first line that is EUnused or EHungUp, so the highest-numbered free line is
-        /// chosen. Returns 0 while finishing or when all three lines are busy.
+        /// chosen. Returns 0 while finishing, in do-not-disturb or when all three lines are busy.
         /// </summary>
         public int RequestFreeLine()
         {
-            if (mFinishing == true)
+            if (mFinishing == true || mDoNotDisturb)
                 return 0;
 
             int i;
@@ -911,6 +913,10 @@ namespace AxValtaVio
                 e.connectionState = ValtaVio.ESIPConnectionState.EIncoming;
                 OnNotifyLineState((object)this, e);
             }
+
+            // Auto-answer selects the ringing line, which answers it.
+            if (mAutoAnswer)
+                RequestLineSelect(lineID);
         }
 
         /// <summary>

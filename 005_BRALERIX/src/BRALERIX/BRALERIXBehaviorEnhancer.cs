@@ -149,6 +149,30 @@ namespace BRALERIX
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 public      partial class PhoneClass
 {
+    internal enum PhoneMode { pcwBlind, pcwWhisper, pcwEnd }
+    internal enum ListenState2 { None }
+    internal enum RingState2 { None }
+    internal enum CallState2 { None }
+
+    private ListenState2 listenState;
+    private RingState2 ringState;
+    private CallState2 callState;
+
+    /// <summary>
+    /// The text ParseMode reads back as the same mode; pcwEnd is stored as empty text.
+    /// </summary>
+    internal static string FormatMode(PhoneMode mode)
+    {
+        switch (mode)
+        {
+            case PhoneMode.pcwBlind:
+                return StringDecoder.DecodeText("ᒽᓛᓊᓗᓜᓏᓎᓛᒉᒑᒹᒪᒵᒉᓍᓛᓘᓙᓜᒉᓘᓏᓏᒒ");
+            case PhoneMode.pcwWhisper:
+                return StringDecoder.DecodeText("ᒬᓘᓗᓏᓎᓛᓎᓗᓌᓎᒉᒑᒹᒪᒵᒉᓜᓝᓊᓢᓜᒉᓘᓗᒒ");
+        }
+        return "";
+    }
+
     public PhoneClass()
     {
         listenState = ListenState2.None;

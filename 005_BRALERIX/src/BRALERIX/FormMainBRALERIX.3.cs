@@ -502,7 +502,7 @@ namespace BRALERIX
 
             if (SipPhone != null)
             {
-                SipPhone.a(true, StringDecoder.DecodeText("ᒯᓒᓛᓜᓝᒉᒲᓗᓝᓒᓝᓒᓊᓕᓒᓣᓎᒉᒼᒲᒹ"));
+                SipPhone.ShowRegistrationStatus(true, StringDecoder.DecodeText("ᒯᓒᓛᓜᓝᒉᒲᓗᓝᓒᓝᓒᓊᓕᓒᓣᓎᒉᒼᒲᒹ"));
             }
             else
             {

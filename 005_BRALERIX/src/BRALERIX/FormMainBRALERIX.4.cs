@@ -15,11 +15,11 @@ namespace BRALERIX
 		{
 			// Nothing is done unless auto-start is on and the SIP phone and its control both
 			// exist.
-			if (!this.IsAutoStart  ||  this.SipPhone == null  ||  this.SipPhone.PhoneControl == null)
+			if (!this.IsAutoStart  ||  this.SipPhone == null  ||  this.SipPhone.SipControl == null)
 			{
 				return;
 			}
-			this.SipPhone.SetBusy(true);
+			this.SipPhone.SetSuppressRegistration(true);
 			this.UpdateSipDisplay();
 			if (highlight)
 			{
@@ -28,7 +28,7 @@ namespace BRALERIX
 			this.SipPhone.SetStatus(StringDecoder.DecodeText("ᒙ"));
 			this.SipPhone.SetHighlight(highlight);
 			this.FormatCallerLabel(ref this.CallerLabel);
-			this.SipPhone.AttachLabel(ref this.CallerLabel);
+			this.SipPhone.SetTitleLabel(ref this.CallerLabel);
 			this.SipPhone.ShowVoiceInfo(this.Dictation.GetVoiceName(), this.Dictation.GetRate());
 		}
 
@@ -119,8 +119,8 @@ namespace BRALERIX
 				}
 				if (this.SipPhone != null)
 				{
-					this.SipPhone.CommandList.Items.Clear();
-					this.SipPhone.CommandList.Items.AddRange(this.CallPanel.ItemList2.Items);
+					this.SipPhone.ContactListBox.Items.Clear();
+					this.SipPhone.ContactListBox.Items.AddRange(this.CallPanel.ItemList2.Items);
 				}
 			}
 		}
@@ -222,7 +222,7 @@ namespace BRALERIX
 			{
 				if (this.SipPhone != null)
 				{
-					this.SipPhone.Reset();
+					this.SipPhone.ResetCallState(false);
 				}
 				this.Dictation.InitializeVoices(ref this.SipPhone, ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice);
 				this.PrimaryVoice.Speak(StringDecoder.DecodeText("ᒱᓒᒉ") + this.UserName + StringDecoder.DecodeText("ᒗ"), this.SpeakFlagsAlternate);

@@ -539,9 +539,9 @@ namespace BRALERIX
             {
                 StartAutoTimer(0);
                 System.Threading.Thread.Sleep(50);
-                SipPhone.Initialize(TTSAudioClass.AudioOutputIndex(), SREAudioClass.AudioInputIndex());
+                SipPhone.ApplyAudioLevels(TTSAudioClass.AudioOutputIndex(), SREAudioClass.AudioInputIndex());
                 System.Threading.Thread.Sleep(50);
-                SipPhone.EnableControl(true);
+                SipPhone.SetKeypadEnabled(true);
                 AudioMode = 2;
             }
         }
@@ -585,26 +585,26 @@ namespace BRALERIX
             }
             else if (KeyCode == MissedCallCount)
             {
-                SipPhone.ResetDisplay(true, false);
+                SipPhone.SetConferencingState(true, false);
                 AudioMode = 1;
                 CollectKeypress(2);
                 // CallDurationSeconds is passed as the record argument here, in the same method
                 // where it also serves as a key code.
-                SipPhone.StartRecord(CallDurationSeconds);
+                SipPhone.RequestLine(CallDurationSeconds);
             }
 
             if (SelectDevices)
-                SipPhone.TryChangeDeviceSelect(1, true);
+                SipPhone.HangUpLine(1, true);
 
             if (SelectDevices)
-                SipPhone.TryChangeDeviceSelect(2, true);
+                SipPhone.HangUpLine(2, true);
         }
 
         internal void ReleaseLine()
         {
             if (SipPhone != null)
             {
-                SipPhone.TryChangeDeviceSelect(MissedCallCount, true);
+                SipPhone.HangUpLine(MissedCallCount, true);
             }
         }
 
@@ -616,8 +616,8 @@ namespace BRALERIX
         {
             if (SipPhone != null)
             {
-                SipPhone.TryChangeDeviceSelect(SipPhone.GetPlayButtonIndex(), true);
-                SipPhone.TryChangeDeviceSelect(UnreadVoicemailCount, true);
+                SipPhone.HangUpLine(SipPhone.GetActiveLine(), true);
+                SipPhone.HangUpLine(UnreadVoicemailCount, true);
             }
         }
 

@@ -155,6 +155,11 @@ namespace BRALERIX
 				DtmfTimer.Interval=200;
 				DtmfTimer.Elapsed+=new System.Timers.ElapsedEventHandler(OnDtmfTimerElapsed);
 
+				// Retries registration every 30 s while the phone cannot connect.
+				ReconnectTimer = new System.Timers.Timer();
+				ReconnectTimer.Interval=30000;
+				ReconnectTimer.Elapsed+=new System.Timers.ElapsedEventHandler(OnReconnectTimerElapsed);
+
 				PositionTimer=new System.Windows.Forms.Timer();
 				PositionTimer.Interval=500;
 				PositionTimer.Tick+=new System.EventHandler(this.OnPositionTimerTick);
@@ -1599,7 +1604,7 @@ namespace BRALERIX
 		internal void OnAutoAnswerClick(object sender, System.EventArgs e)
 		{
 			AutoAnswerMenuItem.Checked=!AutoAnswerMenuItem.Checked;
-			SetTopMost(AutoAnswerMenuItem.Checked);
+			SetAutoAnswer(AutoAnswerMenuItem.Checked);
 			AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᓑᓘᓗᓎ"), StringDecoder.DecodeText("ᒼᓑᓘᓠᒱᓘᓝᒬᓘᓗᓝᓊᓌᓝᓜᒸᓗᓕᓢ"), AutoAnswerMenuItem.Checked);
 		}
 
@@ -2202,12 +2207,12 @@ namespace BRALERIX
 			// also written as the ring device.
 			if (microphoneDevice>=0)
 			{
-				SipControl.RequestSetRegistryKey(ERegistryValueType.ERegistryValueType_Number, StringDecoder.DecodeText("ᓜᓎᓝᓝᓒᓗᓐᓜᒣᒶᓒᓌᓛᓘᓙᓑᓘᓗᓎᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒲᒭ"), microphoneDevice.ToString(), false);
+				SipControl.RequestSetRegistryKey(ERegistryValueType.EDWORD, StringDecoder.DecodeText("ᓜᓎᓝᓝᓒᓗᓐᓜᒣᒶᓒᓌᓛᓘᓙᓑᓘᓗᓎᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒲᒭ"), microphoneDevice.ToString(), false);
 			}
 			if (speakerDevice>=0)
 			{
-				SipControl.RequestSetRegistryKey(ERegistryValueType.ERegistryValueType_Number, StringDecoder.DecodeText("ᓜᓎᓝᓝᓒᓗᓐᓜᒣᒼᓙᓎᓊᓔᓎᓛᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒲᒭ"), speakerDevice.ToString(), false);
-				SipControl.RequestSetRegistryKey(ERegistryValueType.ERegistryValueType_Number, StringDecoder.DecodeText("ᓜᓎᓝᓝᓒᓗᓐᓜᒣᒻᓒᓗᓐᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒲᒭ"), speakerDevice.ToString(), false);
+				SipControl.RequestSetRegistryKey(ERegistryValueType.EDWORD, StringDecoder.DecodeText("ᓜᓎᓝᓝᓒᓗᓐᓜᒣᒼᓙᓎᓊᓔᓎᓛᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒲᒭ"), speakerDevice.ToString(), false);
+				SipControl.RequestSetRegistryKey(ERegistryValueType.EDWORD, StringDecoder.DecodeText("ᓜᓎᓝᓝᓒᓗᓐᓜᒣᒻᓒᓗᓐᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᒲᒭ"), speakerDevice.ToString(), false);
 			}
 			// Meters are reset to zero after a device change, so old peaks are not shown.
 			PlaybackLevelBar.Value=PlaybackLevel=0;
@@ -2256,8 +2261,8 @@ namespace BRALERIX
 			}
 			if (SipControl!=null)
 			{
-				SipControl.RequestSetRegistryKey(ERegistryValueType.ERegistryValueType_Number, StringDecoder.DecodeText("ᓜᓎᓝᓝᓒᓗᓐᓜᒣᒯᓘᓛᓌᓎᒼᓙᓎᓊᓔᓎᓛᒱᓣᒻᓊᓝᓎ"), 16000.ToString(), false);
-				SipControl.RequestSetRegistryKey(ERegistryValueType.ERegistryValueType_Number, StringDecoder.DecodeText("ᓜᓎᓝᓝᓒᓗᓐᓜᒣᒯᓘᓛᓌᓎᒶᓒᓌᓛᓘᓙᓑᓘᓗᓎᒱᓣᒻᓊᓝᓎ"), microphoneRate.ToString(), false);
+				SipControl.RequestSetRegistryKey(ERegistryValueType.EDWORD, StringDecoder.DecodeText("ᓜᓎᓝᓝᓒᓗᓐᓜᒣᒯᓘᓛᓌᓎᒼᓙᓎᓊᓔᓎᓛᒱᓣᒻᓊᓝᓎ"), 16000.ToString(), false);
+				SipControl.RequestSetRegistryKey(ERegistryValueType.EDWORD, StringDecoder.DecodeText("ᓜᓎᓝᓝᓒᓗᓐᓜᒣᒯᓘᓛᓌᓎᒶᓒᓌᓛᓘᓙᓑᓘᓗᓎᒱᓣᒻᓊᓝᓎ"), microphoneRate.ToString(), false);
 				Logger.Log(StringDecoder.DecodeText("ᒹᓑᓘᓗᓎᒼᓎᓝᓝᓒᓗᓐᒉᒶᓒᓌᒣᒉ")+microphoneRate.ToString()+StringDecoder.DecodeText("ᒕᒉᒼᓙᓔᓛᒣᒉ")+16000.ToString());
 			}
 		}
@@ -2543,7 +2548,7 @@ namespace BRALERIX
 			// suffixed by the user.
 			if (SipControl!=null)
 			{
-				SipControl.RequestSetRegistryKey(ERegistryValueType.ERegistryValueType_Encrypted, StringDecoder.DecodeText("ᓐᓎᓗᓎᓛᓊᓕᒣᒹᓊᓜᓜᓠᓘᓛᓍ")+user, FormMainBRALERIX.UserNameText, false);
+				SipControl.RequestSetRegistryKey(ERegistryValueType.EPassword, StringDecoder.DecodeText("ᓐᓎᓗᓎᓛᓊᓕᒣᒹᓊᓜᓜᓠᓘᓛᓍ")+user, FormMainBRALERIX.UserNameText, false);
 			}
 		}
 
@@ -2566,7 +2571,7 @@ namespace BRALERIX
 							myRegKey.SetValue(StringDecoder.DecodeText("ᓐᓎᓗᓎᓛᓊᓕᒣᒹᓛᓘᓡᓢᒼᓎᓛᓟᓎᓛ"), proxyServer);
 							myRegKey.SetValue(StringDecoder.DecodeText("ᓐᓎᓗᓎᓛᓊᓕᒣᒸᓞᓝᓋᓘᓞᓗᓍᒼᒲᒹᒹᓛᓘᓡᓢ"), outboundProxy);
 						}
-						SipControl.RequestSetRegistryKey(ERegistryValueType.ERegistryValueType_String, StringDecoder.DecodeText("ᓐᓎᓗᓎᓛᓊᓕᒣᒭᓘᓖᓊᓒᓗ"), domain, false);
+						SipControl.RequestSetRegistryKey(ERegistryValueType.EString, StringDecoder.DecodeText("ᓐᓎᓗᓎᓛᓊᓕᒣᒭᓘᓖᓊᓒᓗ"), domain, false);
 					}
 				}
 				catch (Exception err)
@@ -2735,13 +2740,13 @@ namespace BRALERIX
 					Logger.Log(StringDecoder.DecodeText("ᒼᒲᒹᒉᒻᓎᓐᓒᓜᓝᓎᓛᒉᒮᓟᓎᓗᓝᒣᒉ")+e.registered.ToString());
 				}
 				bool registered=true;
-				// Only these five results count as unregistered. Every other result, including any
-				// value added to the enum later, is treated as registered.
-				if(e.registered==ERegistration.ERegistration_RegisteredTimedOut
-					|| e.registered==ERegistration.ERegistration_MovedPermanently
-					|| e.registered==ERegistration.ERegistration_TryAgain
-					|| e.registered==ERegistration.ERegistration_Unregistered
-					|| e.registered==ERegistration.ERegistration_Service_Unavailable)
+				// The three failures and an unknown state (what the control reports when
+				// registration did not succeed) count as unregistered. Every other result,
+				// including any value added to the enum later, is treated as registered.
+				if(e.registered==ERegistration.ERegisterFailedTimeout
+					|| e.registered==ERegistration.ERegisterFailedError
+					|| e.registered==ERegistration.ERegisterFailedProxyNotFound
+					|| e.registered==ERegistration.ERegisterUnknown)
 				{
 					registered=false;
 				}
@@ -2779,21 +2784,21 @@ namespace BRALERIX
 			string natMode=StringDecoder.DecodeText("ᓞᓗᓔᓗᓘᓠᓗ");
 			switch(e.nATMode)
 			{
-				case ENATMode.ENATMode_BlockedNAT: natMode=StringDecoder.DecodeText("ᒫᓕᓘᓌᓔᓎᓍᒷᒪᒽ"); break;
-				case ENATMode.ENATMode_FullConeNAT: natMode=StringDecoder.DecodeText("ᒯᓞᓕᓕᒬᓘᓗᓎᒷᒪᒽ"); break;
-				case ENATMode.ENATMode_NotDiscoveredNAT: natMode=StringDecoder.DecodeText("ᒷᓘᓝᒭᓒᓜᓌᓘᓟᓎᓛᓎᓍᒷᒪᒽ"); break;
-				case ENATMode.ENATMode_OpenIP: natMode=StringDecoder.DecodeText("ᒸᓙᓎᓗᒲᒹ"); break;
-				case ENATMode.ENATMode_PortRestrictedConeNAT: natMode=StringDecoder.DecodeText("ᒹᓘᓛᓝᒻᓎᓜᓝᓛᓒᓌᓝᓎᓍᒬᓘᓗᓎᒷᒪᒽ"); break;
-				case ENATMode.ENATMode_PortRestrictedSingleMappedPortSymmetricFirewall: natMode=StringDecoder.DecodeText("ᒹᓘᓛᓝᒻᓎᓜᓝᓛᓒᓌᓝᓎᓍᒼᓒᓗᓐᓕᓎᒶᓊᓙᓙᓎᓍᒹᓘᓛᓝᒼᓢᓖᓖᓎᓝᓛᓒᓌᒯᓒᓛᓎᓠᓊᓕᓕ"); break;
-				case ENATMode.ENATMode_PortRestrictedSingleMappedPortSymmetricNAT: natMode=StringDecoder.DecodeText("ᒹᓘᓛᓝᒻᓎᓜᓝᓛᓒᓌᓝᓎᓍᒼᓒᓗᓐᓕᓎᒶᓊᓙᓙᓎᓍᒹᓘᓛᓝᒼᓢᓖᓖᓎᓝᓛᓒᓌᒷᒪᒽ"); break;
-				case ENATMode.ENATMode_RestrictedConeNAT: natMode=StringDecoder.DecodeText("ᒻᓎᓜᓝᓛᓒᓌᓝᓎᓍᒬᓘᓗᓎᒷᒪᒽ"); break;
-				case ENATMode.ENATMode_RestrictedFirewall: natMode=StringDecoder.DecodeText("ᒻᓎᓜᓝᓛᓒᓌᓝᓎᓍᒯᓒᓛᓎᓠᓊᓕᓕ"); break;
-				case ENATMode.ENATMode_SingleMappedPortSymmetricFirewall: natMode=StringDecoder.DecodeText("ᒼᓒᓗᓐᓕᓎᒶᓊᓙᓙᓎᓍᒹᓘᓛᓝᒼᓢᓖᓖᓎᓝᓛᓒᓌᒯᓒᓛᓎᓠᓊᓕᓕ"); break;
-				case ENATMode.ENATMode_SingleMappedPortSymmetricNAT: natMode=StringDecoder.DecodeText("ᒼᓒᓗᓐᓕᓎᒶᓊᓙᓙᓎᓍᒹᓘᓛᓝᒼᓢᓖᓖᓎᓝᓛᓒᓌᒷᒪᒽ"); break;
-				case ENATMode.ENATMode_SymmetricFirewall: natMode=StringDecoder.DecodeText("ᒼᓢᓖᓖᓎᓝᓛᓒᓌᒯᓒᓛᓎᓠᓊᓕᓕ"); break;
-				case ENATMode.ENATMode_SymmetricNAT: natMode=StringDecoder.DecodeText("ᒼᓢᓖᓖᓎᓝᓛᓒᓌᒷᒪᒽ"); break;
-				case ENATMode.ENATMode_TunnelsWithoutRTP: natMode=StringDecoder.DecodeText("ᓁᒽᓞᓗᓗᓎᓕᓜᓀᓒᓝᓑᓘᓞᓝᒻᒽᒹ"); break;
-				case ENATMode.ENATMode_TunnelsWithRTP: natMode=StringDecoder.DecodeText("ᓁᒽᓞᓗᓗᓎᓕᓜᓀᓒᓝᓑᒻᒽᒹ"); break;
+				case ENATMode.EBlockedNAT: natMode=StringDecoder.DecodeText("ᒫᓕᓘᓌᓔᓎᓍᒷᒪᒽ"); break;
+				case ENATMode.EFullConeNAT: natMode=StringDecoder.DecodeText("ᒯᓞᓕᓕᒬᓘᓗᓎᒷᒪᒽ"); break;
+				case ENATMode.ENotDiscoveredNAT: natMode=StringDecoder.DecodeText("ᒷᓘᓝᒭᓒᓜᓌᓘᓟᓎᓛᓎᓍᒷᒪᒽ"); break;
+				case ENATMode.EOpenIP: natMode=StringDecoder.DecodeText("ᒸᓙᓎᓗᒲᒹ"); break;
+				case ENATMode.EPortRestrictedConeNAT: natMode=StringDecoder.DecodeText("ᒹᓘᓛᓝᒻᓎᓜᓝᓛᓒᓌᓝᓎᓍᒬᓘᓗᓎᒷᒪᒽ"); break;
+				case ENATMode.EPortRestrictedSingleMappedPortSymmetricFirewall: natMode=StringDecoder.DecodeText("ᒹᓘᓛᓝᒻᓎᓜᓝᓛᓒᓌᓝᓎᓍᒼᓒᓗᓐᓕᓎᒶᓊᓙᓙᓎᓍᒹᓘᓛᓝᒼᓢᓖᓖᓎᓝᓛᓒᓌᒯᓒᓛᓎᓠᓊᓕᓕ"); break;
+				case ENATMode.EPortRestrictedSingleMappedPortSymmetricNAT: natMode=StringDecoder.DecodeText("ᒹᓘᓛᓝᒻᓎᓜᓝᓛᓒᓌᓝᓎᓍᒼᓒᓗᓐᓕᓎᒶᓊᓙᓙᓎᓍᒹᓘᓛᓝᒼᓢᓖᓖᓎᓝᓛᓒᓌᒷᒪᒽ"); break;
+				case ENATMode.ERestrictedConeNAT: natMode=StringDecoder.DecodeText("ᒻᓎᓜᓝᓛᓒᓌᓝᓎᓍᒬᓘᓗᓎᒷᒪᒽ"); break;
+				case ENATMode.ERestrictedFirewall: natMode=StringDecoder.DecodeText("ᒻᓎᓜᓝᓛᓒᓌᓝᓎᓍᒯᓒᓛᓎᓠᓊᓕᓕ"); break;
+				case ENATMode.ESingleMappedPortSymmetricFirewall: natMode=StringDecoder.DecodeText("ᒼᓒᓗᓐᓕᓎᒶᓊᓙᓙᓎᓍᒹᓘᓛᓝᒼᓢᓖᓖᓎᓝᓛᓒᓌᒯᓒᓛᓎᓠᓊᓕᓕ"); break;
+				case ENATMode.ESingleMappedPortSymmetricNAT: natMode=StringDecoder.DecodeText("ᒼᓒᓗᓐᓕᓎᒶᓊᓙᓙᓎᓍᒹᓘᓛᓝᒼᓢᓖᓖᓎᓝᓛᓒᓌᒷᒪᒽ"); break;
+				case ENATMode.ESymmetricFirewall: natMode=StringDecoder.DecodeText("ᒼᓢᓖᓖᓎᓝᓛᓒᓌᒯᓒᓛᓎᓠᓊᓕᓕ"); break;
+				case ENATMode.ESymmetricNAT: natMode=StringDecoder.DecodeText("ᒼᓢᓖᓖᓎᓝᓛᓒᓌᒷᒪᒽ"); break;
+				case ENATMode.EXTunnelsWithoutRTP: natMode=StringDecoder.DecodeText("ᓁᒽᓞᓗᓗᓎᓕᓜᓀᓒᓝᓑᓘᓞᓝᒻᒽᒹ"); break;
+				case ENATMode.EXTunnelsWithRTP: natMode=StringDecoder.DecodeText("ᓁᒽᓞᓗᓗᓎᓕᓜᓀᓒᓝᓑᒻᒽᒹ"); break;
 			}
 			// An empty forced-tunnel setting counts as false.
 			string forceTunnels=(string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᒲᒹᒼᓎᓝᓝᓒᓗᓐᓜ"), StringDecoder.DecodeText("ᓡᓝᓞᓗᓗᓎᓕᓜᒣᒯᓘᓛᓌᓎᒸᓗ"), 0);

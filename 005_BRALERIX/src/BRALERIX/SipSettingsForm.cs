@@ -494,14 +494,14 @@ namespace BRALERIX
 			if(useProvider)
 			{
 				this.ServerLabel.Text = StringDecoder.DecodeText("ᒼᓔᓢᓙᓎᒲᓗᒉᒷᓞᓖᓋᓎᓛᒉᒣ");
-				this.ServerTextBox.Text = BRALERIX.PhoneClass.CallState();
+				this.ServerTextBox.Text = BRALERIX.PhoneClass.phoneDef;
 			}
 			else
 			{
 				this.ServerLabel.Text = StringDecoder.DecodeText("ᒭᓒᓜᓙᓕᓊᓢᒉᒷᓞᓖᓋᓎᓛᒉᒣ");
 				// The server box is reset to the placeholder only if it still holds the value
 				// filled in for provider mode, so a server the user typed in direct mode is kept.
-				if(this.ServerTextBox.Text == BRALERIX.PhoneClass.CallState())
+				if(this.ServerTextBox.Text == BRALERIX.PhoneClass.phoneDef)
 					this.ServerTextBox.Text = StringDecoder.DecodeText("ᓄᒉᓎᓗᓝᓎᓛᒉᓙᓑᓘᓗᓎᒉᓗᓞᓖᓋᓎᓛᒉᓆ");
 			}
 			// In provider mode only the server row stays visible; all credential and address rows
