@@ -178,14 +178,17 @@ namespace SKYPE4COMLib
 		public TAttachmentStatus AttachmentStatus { get { return attachment; } }
 		public TConnectionStatus ConnectionStatus { get { return connection; } }
 
-		/// <summary>Attaches when the client runs: the client then reports itself online.</summary>
+		/// <summary>Attaches when the client runs: the client then reports itself online. Events tell only of changes.</summary>
 		public void Attach(int Protocol, bool Wait)
 		{
-			attachment = client.IsRunning ? TAttachmentStatus.apiAttachSuccess : TAttachmentStatus.apiAttachNotAvailable;
-			if (attachmentStatus != null)
+			TAttachmentStatus newAttachment = client.IsRunning ? TAttachmentStatus.apiAttachSuccess : TAttachmentStatus.apiAttachNotAvailable;
+			TConnectionStatus newConnection = newAttachment == TAttachmentStatus.apiAttachSuccess ? TConnectionStatus.conOnline : TConnectionStatus.conOffline;
+			bool attachmentChanged = newAttachment != attachment, connectionChanged = newConnection != connection;
+			attachment = newAttachment;
+			connection = newConnection;
+			if (attachmentChanged && attachmentStatus != null)
 				attachmentStatus(attachment);
-			connection = attachment == TAttachmentStatus.apiAttachSuccess ? TConnectionStatus.conOnline : TConnectionStatus.conOffline;
-			if (connectionStatus != null)
+			if (connectionChanged && connectionStatus != null)
 				connectionStatus(connection);
 		}
 

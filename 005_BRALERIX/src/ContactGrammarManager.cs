@@ -30,6 +30,55 @@ internal partial class ContactGrammarManager
   internal SkypeContactClass SkypeContacts = null;
   internal int selectedIndex;
   internal int activeIndex;
+  internal ContactMode contactMode;
+  internal ListMode listMode;
+
+  /// <summary>
+  /// Where a contact is dialled: through Skype, as an Outlook contact on the SIP phone, or on the smart phone.
+  /// </summary>
+  internal enum ContactMode
+  {
+    Skype,
+    Outlook,
+    SmartPhone
+  }
+
+  internal enum ListMode
+  {
+    All
+  }
+
+  /// <summary>
+  /// A contact field the grammar offers: its rule id, its number category and whether it names a group.
+  /// </summary>
+  internal struct GrammarRule
+  {
+    internal int RuleId;
+    internal int Category;
+    internal string Name;
+    internal bool IsGroup;
+  }
+
+  internal struct ModeChoice
+  {
+    internal string Key;
+    internal string Value;
+    internal int Id;
+  }
+
+  /// <summary>
+  /// A contact as its source lists it: Kind 1 for a Skype friend and 0 for an Outlook contact, Index its
+  /// position in that source, counted from 1.
+  /// </summary>
+  internal struct ResultStatus
+  {
+    internal int Kind;
+    internal string Name;
+    internal int Index;
+    internal int State;
+    internal string Text;
+    internal int Code;
+  }
   internal delegate void ContactsChangedHandler(object sender);
   internal event ContactsChangedHandler ContactsChanged;
 
@@ -879,6 +928,27 @@ internal partial class ContactGrammarManager
     }
 
     return sOutString;
+  }
+
+  /// <summary>
+  /// Reads back a mode stored by its name; anything else gives the default mode.
+  /// </summary>
+  internal ContactMode ParseContactMode(string modeName)
+  {
+    if (Enum.IsDefined(typeof(ContactMode), modeName))
+    {
+      return (ContactMode)Enum.Parse(typeof(ContactMode), modeName);
+    }
+    return DefaultMode;
+  }
+
+  /// <summary>
+  /// Returns the row of the rule with the given name (-1 when there is none) and sets the mode to iType.
+  /// </summary>
+  internal int FindRule(string strMapStr, int iType, ref ContactMode mode)
+  {
+    mode = (ContactMode)iType;
+    return GrammarRules.IndexOfKey(strMapStr);
   }
 
   /// <summary>

@@ -50,7 +50,7 @@ internal partial class ContactSpeechManager
     /// Resolved once per process, so every instance creates its Safe contact from the same COM
     /// type.
     /// </summary>
-    internal static System.Type safeContactType = System.Type.GetTypeFromProgID(StringDecoder.DecodeText("ᒪᓍᓘᓗᓍᓘᒼᓎᓌᓞᓛᓒᓝᓢᒗᒪᓍᓘᓗᓍᓘᒼᓊᓏᓎᒬᓘᓗᓝᓊᓌᓝᒲᓝᓎᓖ"));
+    internal static System.Type safeContactType = typeof(Redemption.SafeContactItem);
     internal Redemption.SafeContactItem safeContact = (Redemption.SafeContactItem)Activator.CreateInstance(safeContactType);
 
     internal ContactSpeechManager()
@@ -208,6 +208,18 @@ internal partial class ContactSpeechManager
             Logger.Log(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᓀᓑᓊᓝᒻᓞᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
             return false;
         }
+        return true;
+    }
+
+    /// <summary>
+    /// Adds the dial-out opening words; the contact grammar builder makes the same rule.
+    /// </summary>
+    internal bool AddNameTermRule(ref ISpeechRecoGrammar Grammar, int iLoadCount)
+    {
+        BRALERIX.ContactGrammarClass builder = new BRALERIX.ContactGrammarClass();
+        if (!builder.AddSelectionRule(ref Grammar, iLoadCount))
+            return false;
+        nameTermRule = builder.PrefixRule;
         return true;
     }
 
@@ -394,7 +406,7 @@ internal partial class ContactSpeechManager
         Items olkitms;
         try
         {
-            System.Type mapiTableType = System.Type.GetTypeFromProgID(StringDecoder.DecodeText("ᒪᓍᓘᓗᓍᓘᒼᓎᓌᓞᓛᓒᓝᓢᒗᒪᓍᓘᓗᓍᓘᒶᒪᒹᒲᒽᓊᓋᓕᓎ"));
+            System.Type mapiTableType = typeof(Redemption.MAPITable);
             oMAPITable = (Redemption.MAPITable)Activator.CreateInstance(mapiTableType);
 
             olkitms = OutlookSession.ContactItems;
@@ -761,7 +773,7 @@ internal partial class ContactSpeechManager
         {
             string[] saText = new string[5];
             saText[0] = StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᒲᒉᓍᓘᓗᒐᓝᒉᓑᓊᓟᓎᒉᓊᒉ");
-            saText[1] = categoryNames[iField].ToString();
+            saText[1] = "detail";
             saText[2] = StringDecoder.DecodeText("ᒉᓏᓘᓛᒉ");
             saText[3] = SanitizeText(GetDisplayName(GetContactItem(iContact), true), true);
             saText[4] = StringDecoder.DecodeText("ᒗ");
@@ -1123,13 +1135,13 @@ internal partial class ContactSpeechManager
             else if (oContact.OtherTelephoneNumber != null && oContact.OtherTelephoneNumber.ToString() != ""
                 && (!bOffice || oContact.BusinessTelephoneNumber == null || oContact.BusinessTelephoneNumber.ToString() == ""))
             {
-                iField = 46;
+                iField = 44;
                 sRetPhoneText = StringDecoder.DecodeText("ᒲᒐᓕᓕᒉᓝᓛᓢᒉᓝᓑᓎᒉᒐᓘᓝᓑᓎᓛᒐᒉᓝᓎᓕᓎᓙᓑᓘᓗᓎᒉᓗᓞᓖᓋᓎᓛᒗ");
             }
             // Office
             else if (bOffice && oContact.CompanyMainTelephoneNumber != null && oContact.CompanyMainTelephoneNumber.ToString() != "")
             {
-                iField = 23;
+                iField = 21;
                 sRetPhoneText = StringDecoder.DecodeText("ᒲᒐᓕᓕᒉᓝᓛᓢᒉᓝᓑᓎᒉᓌᓘᓖᓙᓊᓗᓢᒉᓝᓎᓕᓎᓙᓑᓘᓗᓎᒉᓗᓞᓖᓋᓎᓛᒗ");
             }
             // Assistant
@@ -1141,7 +1153,7 @@ internal partial class ContactSpeechManager
             // Car Telephone
             else if (oContact.CarTelephoneNumber != null && oContact.CarTelephoneNumber.ToString() != "")
             {
-                iField = 14;
+                iField = 12;
                 sRetPhoneText = StringDecoder.DecodeText("ᒲᒐᓕᓕᒉᓝᓛᓢᒉᓝᓑᓎᒉᓌᓊᓛᒉᓝᓎᓕᓎᓙᓑᓘᓗᓎᒉᓗᓞᓖᓋᓎᓛᒗ");
             }
         }
@@ -1265,6 +1277,27 @@ internal partial class ContactSpeechManager
     }
 
     #region Get Data Functions
+    /// <summary>
+    /// Reads a contact's business (kind 1) or home (kind 2) numbers. With two numbers both are told;
+    /// the first is the one to dial.
+    /// </summary>
+    internal string populateTextForPhones(ContactItem oContact, int kind, ref string sDialString)
+    {
+        string sFirst = kind == 1 ? oContact.BusinessTelephoneNumber : oContact.HomeTelephoneNumber;
+        string sSecond = kind == 1 ? oContact.Business2TelephoneNumber : oContact.Home2TelephoneNumber;
+        if (sFirst == null || sFirst == "")
+        {
+            sFirst = sSecond;
+            sSecond = "";
+        }
+        if (sFirst == null || sFirst == "")
+            return "";
+        sDialString = PhoneNumberFormatter.NormalizePhoneNumber(sFirst);
+        if (sSecond == null || sSecond == "")
+            return sFirst;
+        return sFirst + StringDecoder.DecodeText("ᒕᒉᓊᓗᓍᒉᓝᓑᓎᒉᓜᓎᓌᓘᓗᓍᒉᓒᓜᒉ") + sSecond;
+    }
+
     /// <summary>
     /// Builds the spoken name: nickname, else first name, else title, else company, followed by the
     /// surname after the same pattern used when building the grammar. bFormat is not used here.
@@ -1751,7 +1784,7 @@ internal partial class ContactSpeechManager
 
         long[] MAPIPropTags = { PR_DISPLAY_NAME_PREFIX, PR_GIVEN_NAME, PR_SURNAME, PR_NICKNAME, PR_COMPANY_NAME };
 
-        System.Type mapiTableType = System.Type.GetTypeFromProgID(StringDecoder.DecodeText("ᒪᓍᓘᓗᓍᓘᒼᓎᓌᓞᓛᓒᓝᓢᒗᒪᓍᓘᓗᓍᓘᒶᒪᒹᒲᒽᓊᓋᓕᓎ"));
+        System.Type mapiTableType = typeof(Redemption.MAPITable);
         Redemption.MAPITable oMAPITable = (Redemption.MAPITable)Activator.CreateInstance(mapiTableType);
 
         oMAPITable.Item = OutlookSession.ContactItems;
@@ -1772,7 +1805,7 @@ internal partial class ContactSpeechManager
 
         skippedRowCount = 0;
         string[] saMAPITableColumns = new string[5];
-        oEntry.Status = 0;
+        oEntry.Kind = 0;
         for (int i = 0; i < intMAPITableRowCount; i++)
         {
             object oRow = oMAPITable.GetRow();
@@ -1811,8 +1844,8 @@ internal partial class ContactSpeechManager
                 else
                 {
                     oEntry.Name = string.Concat(sLastSorting, sLastName);
-                    // ItemIndex is the one-based Outlook Items position, not a grammar index.
-                    oEntry.ItemIndex = i + 1;
+                    // Index is the one-based Outlook Items position, not a grammar index.
+                    oEntry.Index = i + 1;
                     slContacts.Add(oEntry.Name, oEntry);
                     if (oEntry.Name.Length > sLongestName.Length)
                         sLongestName = oEntry.Name;
@@ -1836,7 +1869,7 @@ internal partial class ContactSpeechManager
     internal void CheckMatchingContacts(ref System.Windows.Forms.CheckedListBox oCheckedListBox)
     {
         // Nothing is checked when there are no exported names or no list.
-        if ((ItemProcessor.ExportedNames == null) || (ItemProcessor.ExportedNames.Count < 1) || (oCheckedListBox == null))
+        if ((OutlookSession.ExportedNames == null) || (OutlookSession.ExportedNames.Count < 1) || (oCheckedListBox == null))
         {
             Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒷᓘᒉᓕᓒᓜᓝᒉᓘᓏᒉᓑᓘᓝᒉᓌᓘᓗᓝᓊᓌᓝᒉᓏᓛᓒᓎᓗᓍᓕᓢᒉᓗᓊᓖᓎᓜᒗ"));
             return;
@@ -1846,7 +1879,7 @@ internal partial class ContactSpeechManager
             for (int i = 0; i < oCheckedListBox.Items.Count; ++i)
             {
                 // Matching is exact and case-sensitive on the displayed text.
-                if (ItemProcessor.ExportedNames.Contains(oCheckedListBox.Items[i].ToString()))
+                if (OutlookSession.ExportedNames.Contains(oCheckedListBox.Items[i].ToString()))
                     oCheckedListBox.SetItemChecked(i, true);
             }
         }
@@ -1933,6 +1966,11 @@ internal partial class ContactSpeechManager
         {
             contactsChanged -= value;
         }
+    }
+
+    internal void AddContactsChangedHandler(ContactsChangedHandler handler)
+    {
+        ContactsChanged += handler;
     }
 
     internal virtual void OnOutlookContactsChanged()

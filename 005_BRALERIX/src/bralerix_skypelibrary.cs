@@ -33,6 +33,10 @@ using BRALERIX;
 
   internal delegate void ContactsChangedHandler(object sender);
 
+  internal delegate void CallStatusHandler(object sender, int thisStatus);
+
+  internal int lastSkypeStatus = 0;
+
   internal static Timer reconnectTimer = null;
 
   internal Color statusColor = Color.FromArgb(0x00, 0x75, 0x00);
@@ -76,6 +80,77 @@ using BRALERIX;
   internal SkypeController()
 
   {
+
+  }
+
+
+
+  /// <summary>
+  /// Starts the controller: the client object, the call lists and the reconnect timer are made, the
+  /// client's events hooked and the speech objects kept, then it attaches to the client. False when the
+  /// client can't be attached.
+  /// </summary>
+  internal bool TryConnect(ref RegistrySpeechSettings speechSettings, ref SpInprocRecognizerClass recognizer)
+
+  {
+
+   ttsSession = speechSettings;
+
+   speechRecognizer = recognizer;
+
+   readySkypeCalls = new SortedList();
+
+   activeCalls = new SortedList();
+
+   if(reconnectTimer == null)
+
+   {
+
+    reconnectTimer = new Timer();
+
+    reconnectTimer.Tick += new EventHandler(OnReconnectTimerTick);
+
+   }
+
+   if(skype == null)
+
+   {
+
+    skype = new SkypeClass();
+
+   }
+
+   _ISkypeEvents_Event skypeEvents = skype;
+
+   skypeEvents.ConnectionStatus += new _ISkypeEvents_ConnectionStatusEventHandler(OnConnectionStatusChanged);
+
+   skypeEvents.Error += new _ISkypeEvents_ErrorEventHandler(OnSkypeCommandError);
+
+   skypeEvents.GroupUsers += new _ISkypeEvents_GroupUsersEventHandler(OnSkypeGroupUpdated);
+
+   skypeEvents.CallDtmfReceived += new _ISkypeEvents_CallDtmfReceivedEventHandler(OnSkypeDtmfInput);
+
+   skypeEvents.CallStatus += new _ISkypeEvents_CallStatusEventHandler(OnSkypeCallStatus);
+
+   try
+
+   {
+
+    skype.Attach(5, false);
+
+   }
+
+   catch(Exception err)
+
+   {
+
+    Logger.Log("TryConnect() - Attach() raised an exception: " + err.ToString());
+
+    return false;
+
+   }
+
+   return UpdateAttachmentStatus();
 
   }
 
@@ -188,7 +263,7 @@ using BRALERIX;
 
    {
 
-    audioDevice = PhoneAudioClass.GetAudioInDeviceId();
+    audioDevice = PhoneAudioClass.LocalInDeviceString();
 
    }
 
@@ -324,7 +399,7 @@ using BRALERIX;
 
    {
 
-    audioDevice = PhoneAudioClass.GetAudioInDeviceId();
+    audioDevice = PhoneAudioClass.LocalOutDeviceString();
 
    }
 
@@ -1765,6 +1840,42 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    TGroupType i = pGroup.Type;
 
+   OnSkypeContactsChanged();
+
+  }
+
+
+
+  /// <summary>
+  /// A call that goes on is ready (it can be held and joined); a call that ends leaves both lists. The
+  /// status is then passed on as a number.
+  /// </summary>
+  internal void OnSkypeCallStatus(Call pCall, TCallStatus Status)
+
+  {
+
+   if(Status == TCallStatus.clsInProgress && !readySkypeCalls.ContainsKey(pCall.Id))
+
+   {
+
+    readySkypeCalls.Add(pCall.Id, pCall);
+
+   }
+
+   else if(Status == TCallStatus.clsFinished || Status == TCallStatus.clsFailed || Status == TCallStatus.clsRefused || Status == TCallStatus.clsBusy || Status == TCallStatus.clsCancelled || Status == TCallStatus.clsMissed)
+
+   {
+
+    readySkypeCalls.Remove(pCall.Id);
+
+    activeCalls.Remove(pCall.Id);
+
+   }
+
+   lastSkypeStatus = (int)Status;
+
+   OnSkypeCallStatusChanged();
+
   }
 
 
@@ -2226,6 +2337,33 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
   {
 
    return skype;
+
+  }
+
+
+
+  /// <summary>
+  /// True while a Skype user is signed in to an attached client.
+  /// </summary>
+  internal static bool GetCurrentUserHandle()
+
+  {
+
+   try
+
+   {
+
+    return skype != null && skype.AttachmentStatus == TAttachmentStatus.apiAttachSuccess && skype.CurrentUserHandle.Length > 0;
+
+   }
+
+   catch
+
+   {
+
+    return false;
+
+   }
 
   }
 

@@ -305,6 +305,83 @@ namespace BRALERIX
 		}
 
 		/// <summary>
+		/// The opening words of a dial-out phrase. Like the other rules it is created once and refilled.
+		/// </summary>
+		internal bool AddSelectionRule(ref ISpeechRecoGrammar grammar,int ruleId)
+		{
+			if(PrefixRule==null)
+			{
+				PrefixRule=grammar.Rules.Add(StringDecoder.DecodeText("ᒭᓒᓊᓕᒸᓞᓝᒭᓒᓊᓕ"),SpeechRuleAttributes.SRADynamic | SpeechRuleAttributes.SRADefaultToActive,ruleId);
+				if(PrefixRule==null)
+				{
+					Logger.Log("*** Null dial-out opening rule");
+					return false;
+				}
+			}
+			PrefixRule.Clear();
+			ISpeechGrammarRuleState initialState=PrefixRule.InitialState;
+			object propertyValue="";
+			try
+			{
+				foreach(string word in new string[] { "call ", "dial ", "phone ", "ring ", "please call " })
+				{
+					initialState.AddWordTransition(null,word,StringDecoder.DecodeText("ᒉ"),SpeechGrammarWordType.SGLexical,"",0,ref propertyValue,1f);
+				}
+				grammar.Rules.Commit();
+			}
+			catch(Exception ex)
+			{
+				Logger.Log("AddSelectionRule Exception: "+ex.ToString());
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The contact names, one rule in each of the three grammars: the look-up (FieldRule), the dial-out
+		/// (TailRule) and the message (EndRule) phrases end with one of them. A name's semantic value is 200
+		/// plus its position in the sorted list, so the same value means the same contact in all three.
+		/// </summary>
+		internal bool AddContactRules(ref ISpeechRecoGrammar commandGrammar,ref ISpeechRecoGrammar dialGrammar,ref ISpeechRecoGrammar messageGrammar,SortedList contacts,int ruleId)
+		{
+			if(FieldRule==null)
+			{
+				FieldRule=commandGrammar.Rules.Add(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᒷᓊᓖᓎᒭᓊᓝᓊ"),SpeechRuleAttributes.SRADynamic,ruleId+1);
+				TailRule=dialGrammar.Rules.Add(StringDecoder.DecodeText("ᒭᓒᓊᓕᒸᓞᓝᒷᓊᓖᓎᒭᓊᓝᓊ"),SpeechRuleAttributes.SRADynamic,ruleId+11);
+				EndRule=messageGrammar.Rules.Add(StringDecoder.DecodeText("ᒼᓎᓗᓍᒶᓜᓐᒷᓊᓖᓎᒭᓊᓝᓊ"),SpeechRuleAttributes.SRADynamic,ruleId+21);
+			}
+			if(FieldRule==null || TailRule==null || EndRule==null)
+			{
+				Logger.Log("*** Null contact name rule");
+				return false;
+			}
+			FieldRule.Clear();
+			TailRule.Clear();
+			EndRule.Clear();
+			object propertyValue="";
+			try
+			{
+				for(int num=0; num<contacts.Count; num++)
+				{
+					propertyValue=(num+200).ToString();
+					string name=(string)contacts.GetKey(num);
+					FieldRule.InitialState.AddWordTransition(null,name,StringDecoder.DecodeText("ᒉ"),SpeechGrammarWordType.SGLexical,"",0,ref propertyValue,1f);
+					TailRule.InitialState.AddWordTransition(null,name,StringDecoder.DecodeText("ᒉ"),SpeechGrammarWordType.SGLexical,"",0,ref propertyValue,1f);
+					EndRule.InitialState.AddWordTransition(null,name,StringDecoder.DecodeText("ᒉ"),SpeechGrammarWordType.SGLexical,"",0,ref propertyValue,1f);
+				}
+				commandGrammar.Rules.Commit();
+				dialGrammar.Rules.Commit();
+				messageGrammar.Rules.Commit();
+			}
+			catch(Exception ex)
+			{
+				Logger.Log("AddContactRules Exception: "+ex.ToString());
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
 		/// Needs every sub-rule already built by the Add methods. The referenced rules must exist
 		/// before the top-level rules can point to them, so a missing one fails the whole build up
 		/// front. OptionalRule, SuffixRule and CommandRule are created here and are not part of

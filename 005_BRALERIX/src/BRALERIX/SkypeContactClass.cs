@@ -119,6 +119,20 @@ namespace BRALERIX
 		}
 
 
+        /// <summary>
+        /// Subscribes to changes of the friends list, which the controller reports when a group of the
+        /// client changes.
+        /// </summary>
+        internal void AddContactsChangedHandler(ContactsChangedHandler handler)
+        {
+            SkypeContactsChanged += handler;
+            skypeInstance.ContactsChanged += new SkypeController.ContactsChangedHandler(HandleContactsChanged);
+            if (SkypeController.GetSkype() != null)
+            {
+                ((SKYPE4COMLib._ISkypeEvents_Event)SkypeController.GetSkype()).GroupUsers += skypeInstance.OnSkypeGroupUpdated;
+            }
+        }
+
         internal void HandleContactsChanged(Object sender)
         {
             OnSkypeContactsChanged();
