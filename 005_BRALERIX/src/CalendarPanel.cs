@@ -372,7 +372,7 @@ internal partial class CalendarPanel : UserControl
 				bool sessionReady = false;
 				if (this.MainForm.CallSessionInstance != null)
 				{
-					sessionReady = BRALERIX.FormMainBRALERIX.DisplayOnly && this.MainForm.CallSessionInstance.a();
+					sessionReady = BRALERIX.FormMainBRALERIX.DisplayOnly && this.MainForm.CallSessionInstance.IsConnected;
 				}
 				bool flag = false;
 				if (this.MainForm.SipPhone != null)

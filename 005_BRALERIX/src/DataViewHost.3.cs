@@ -81,13 +81,13 @@ internal partial class DataViewHost : UserControl
         EditMode = true;
         if (FormMainBRALERIX.DisplayOnly && MainForm.CallSessionInstance != null)
         {
-            if (!MainForm.CallSessionInstance.IsRegistered())
+            if (!MainForm.CallSessionInstance.IsConnected)
             {
                 MessageBox.Show(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒗᒉᓂᓘᓞᓛᒉᒼᓔᓢᓙᓎᒉᓜᓎᓛᓟᓒᓌᓎᒉᓒᓜᒉᓗᓘᓝᒉᓛᓎᓐᓒᓜᓝᓎᓛᓒᓗᓐᒗᑳᒉᓀᓑᓎᓗᒉᓒᓝᒉᓒᓜᒕᒉᓢᓘᓞᒉᓠᓒᓕᓕᒉᓜᓎᓎᒉᓢᓘᓞᓛᒉᒼᓔᓢᓙᓎᒉᓗᓞᓖᓋᓎᓛᒉᓍᓒᓜᓙᓕᓊᓢᓎᓍᒉᓒᓗᒉᓋᓕᓞᓎᒉᓊᓝᒉᓝᓑᓎᒉᓋᓘᓝᓝᓘᓖᒉᓘᓏᒉᒹᒪᒵᒐᓜᒉᓜᓌᓛᓎᓎᓗᒗᑳᒉᒾᓗᓝᓒᓕᒉᓒᓝᒉᓒᓜᒕᒉᓠᓎᒉᓌᓊᓗᒉᓗᓘᓝᒉᓍᓘᒉᓛᓎᓖᓘᓝᓎᒉᓜᓙᓎᓎᓌᓑᒉᓝᓛᓊᓒᓗᓒᓗᓐᒗ"),
                     StringDecoder.DecodeText("ᒼᓔᓢᓙᓎᒉᓗᓘᓝᒉᒻᓎᓊᓍᓢ"));
                 return;
             }
-            else if (MainForm.CallSessionInstance.IsRegistered())
+            else if (MainForm.CallSessionInstance.IsActiveCalls)
             {
                 MessageBox.Show(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒗᒉᓂᓘᓞᓛᒉᒼᓔᓢᓙᓎᒉᓜᓎᓛᓟᓒᓌᓎᒉᓒᓜᒉᓊᓕᓛᓎᓊᓍᓢᒉᓒᓗᓍᓒᓌᓊᓝᓒᓗᓐᒉᓊᓗᒉᓊᓌᓝᓒᓟᓎᒉᓌᓊᓕᓕᒗᑳᒹᓕᓎᓊᓜᓎᒉᓑᓊᓗᓐᒉᓞᓙᒉᓊᓕᓕᒉᓌᓊᓕᓕᓜᒉᓊᓗᓍᒉᓝᓛᓢᒉᓊᓐᓊᓒᓗᒗᑳᒾᓗᓝᓒᓕᒉᓝᓑᓎᓗᒕᒉᓠᓎᒉᓌᓊᓗᒉᓗᓘᓝᒉᓍᓘᒉᓛᓎᓖᓘᓝᓎᒉᓜᓙᓎᓎᓌᓑᒉᓝᓛᓊᓒᓗᓒᓗᓐᒗ"),
                     StringDecoder.DecodeText("ᒼᓔᓢᓙᓎᒉᓗᓘᓝᒉᒻᓎᓊᓍᓢ"));

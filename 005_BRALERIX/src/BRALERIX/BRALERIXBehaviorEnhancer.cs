@@ -11,7 +11,7 @@ using Microsoft.Win32;
 /// the same cleanup if it was never done explicitly.
 /// </summary>
 [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-internal class SoundAttachmentCleaner : ItemProcessor
+internal class SoundAttachmentCleaner : OutlookSession
 {
   internal System.Collections.ArrayList AttachmentFiles;
 

@@ -74,13 +74,14 @@ namespace BRALERIX
                 ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒪᓝᓝᓊᓌᓑᓒᓗᓐᒉᓝᓘᒉᒸᓞᓝᓕᓘᓘᓔᒉᒗᒗᒗ"), 45);
                 if (HighAccuracy)
                 {
-                    DialerState = new ExtendedHotkeySet();
+                    DialerState = new SoundAttachmentCleaner();
                 }
                 else
                 {
                     DialerState = new OutlookSession();
                 }
                 DialerState.Initialize();
+                DialerState.ReminderTimer.Elapsed += OnPollTick;
             }
 
 

@@ -241,6 +241,8 @@ namespace BRALERIX
                     Active = false;
                     return;
                 }
+                DialerState.NewMail += HandleNewMail;
+                DialerState.ReminderDue += HandleReminder;
 
                 if (ColorScheme != null) ColorScheme.a(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒮᒖᒶᓊᓒᓕᒗᒗᒗ"), 78);
                 // An empty string from this call means success. Any other value is treated as the
@@ -254,7 +256,7 @@ namespace BRALERIX
 
                     // This check only warns aloud. Setup continues whether the session is offline
                     // or not.
-                    if (((Outlook._NameSpace)DialerState.bug.Session).Offline)
+                    if (((Outlook._NameSpace)OutlookSession.Application.Session).Offline)
                     {
                         PrimaryVoice.Speak(
                    StringDecoder.DecodeText("ᒱᓎᓢᒉ") +

@@ -38,7 +38,7 @@ namespace BRALERIX
 			{
 				if (this.CallSessionInstance == null)
 				{
-					this.CallSessionInstance = new CallSession();
+					this.CallSessionInstance = new SkypeController();
 				}
 				this.MenuAutoAnswerItem.Enabled = true;
 				// The status handlers are attached only once, guarded by IsPhonebookLoaded, so
@@ -47,8 +47,8 @@ namespace BRALERIX
 				{
 					if (!this.IsPhonebookLoaded)
 					{
-						this.CallSessionInstance.GeneralStatusChanged += new CallSession.GeneralStatusHandler(this.SayMessage);
-						this.CallSessionInstance.CallStatusChanged += new CallSession.CallStatusHandler(this.ApplyPlaybackState);
+						this.CallSessionInstance.GeneralStatusChanged += new SkypeController.GeneralStatusHandler(this.ApplyPlaybackState);
+						this.CallSessionInstance.DtmfReceived += new SkypeController.DtmfReceivedHandler(this.OnRepeatDelay);
 						this.IsPhonebookLoaded = true;
 					}
 					return true;
@@ -89,7 +89,7 @@ namespace BRALERIX
 					this.DialerState.Pause();
 				}
 				this.CallPanel.ErrorLabel.Hide();
-				this.ContactSessionInstance.LoadControls(ref comboBox, ref listBox, ref commandList, resetItems, keepSelection);
+				this.ContactSessionInstance.LoadGrammarInto(ref comboBox, ref listBox, ref commandList, resetItems, keepSelection);
 				this.CallPanel.LoadTypeSelection();
 				// Resume is guarded against a null DialerState, while Pause above is not. Pause
 				// therefore assumes DialerState exists whenever Active is set.
@@ -97,10 +97,10 @@ namespace BRALERIX
 				{
 					this.DialerState.Resume();
 				}
-				this.ContactSessionInstance.FillCommandList(ref commandList, this.Active, this.DisplayOnly);
+				this.ContactSessionInstance.RemoveFromCheckedList(ref commandList, this.Active, this.DisplayOnly);
 				// The grammars are built first and then committed in pairs. A failed commit is
 				// logged and does not stop the remaining commits.
-				this.ContactSessionInstance.BuildGrammars(ref this.GrammarSlot04, ref this.GrammarSlot05, ref this.ConfirmGrammar, 3600);
+				this.ContactSessionInstance.BuildGrammar(ref this.GrammarSlot04, ref this.GrammarSlot05, ref this.ConfirmGrammar, 3600);
 				if (!this.TryCommitGrammar(ref this.GrammarSlot04, ref this.ControlGrammar))
 				{
 					ErrorLogger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓘᓗᓝᓊᓌᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));

@@ -360,7 +360,7 @@ namespace BRALERIX
         internal void ApplyPlaybackState(object sender, string e, bool IsLocal, bool AddToAddressBook)
         {
             if (DisplayOnly && !IsAutoStart)
-                CallerLabel.ForeColor = CallSessionInstance.HighlightColor;
+                CallerLabel.ForeColor = CallSessionInstance.statusColor;
 
             if (!AddToAddressBook)
             {
@@ -385,7 +385,7 @@ namespace BRALERIX
             if (KeypadModel != null && SpeechRecognitionSettings.ActiveHost == null)
                 SpeechRecognitionSettings.ActiveHost = CallSessionInstance;
 
-            return CallSessionInstance.FormatForDial(ref PrimaryVoice, PhoneNumber, false, strip, Handle.ToInt32());
+            return CallSessionInstance.RunCallSequence(ref PrimaryVoice, PhoneNumber, false, strip, Handle.ToInt32());
         }
 
         /// <summary>

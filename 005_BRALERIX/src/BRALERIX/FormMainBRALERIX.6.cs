@@ -213,8 +213,10 @@ namespace BRALERIX
 					Subject = subject,
 					Body = body
 				};
-				// SmtpMail.SmtpServer is a static setting, so it is set again before every send.
-				SmtpMail.SmtpServer = StringDecoder.DecodeText("ᓖᓊᓒᓕᒗᓊᓍᓘᓗᓍᓘᒗᓗᓎᓝ");
+				// SmtpMail.SmtpServer is a static setting, so it is set again before every send. The
+				// SmtpServer setting names another server, such as this machine for a run.
+				string server = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), "SmtpServer", 0);
+				SmtpMail.SmtpServer = server != "" ? server : StringDecoder.DecodeText("ᓖᓊᓒᓕᒗᓊᓍᓘᓗᓍᓘᒗᓗᓎᓝ");
 				SmtpMail.Send(mailMessage);
 				// The send is logged only after SmtpMail.Send returns. Failures are logged in the
 				// catch block and never rethrown to callers.

@@ -274,6 +274,7 @@ namespace RadioStations
 				AdvancedMode = DisplayOnly;
 				if (AdvancedMode) {
 					ContactSessionInstance = new ContactGrammarManager();
+					ContactSessionInstance.ContactsChanged += delegate { BeginInvoke(new MethodInvoker(RestartRecognition)); };
 				}
 				if (Active) {
 				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒗᒗᒗ"), 76);
@@ -339,7 +340,7 @@ namespace RadioStations
 				}
 				if (Active) {
 				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒗᒗᒗ"), 87);
-					DialerState.fkw(913609137);
+					DialerState.LoadAppointments(913609137);
 					SyncGrammarPrimary();
 					formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒶᓊᓒᓕᒗᒗᒗ"), 88);
 					SyncGrammarCallBack();
