@@ -235,14 +235,6 @@ namespace Microsoft.Office.Interop.Outlook
 		public object this[object index] { get { return List[Convert.ToInt32(index) - 1]; } }
 		public IEnumerator GetEnumerator() { return List.GetEnumerator(); }
 
-		public void Remove(int index)
-		{
-			List.RemoveAt(index - 1);
-			Store.Save();
-			if (ItemRemove != null)
-				ItemRemove();
-		}
-
 		internal void Changed(OutlookItem item, bool added)
 		{
 			if (added && ItemAdd != null)
@@ -262,7 +254,6 @@ namespace Microsoft.Office.Interop.Outlook
 		/// <summary>The stand-in is online whenever its data file is there.</summary>
 		public bool Offline { get { return Store.DataFile == null || !File.Exists(Store.DataFile); } }
 
-		public void Logon(object Profile, object Password, object ShowDialog, object NewSession) { Store.Load(); }
 		public void Logoff() { }
 
 		public MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType)
@@ -309,13 +300,6 @@ namespace Microsoft.Office.Interop.Outlook
 		public object CreateItem(OlItemType ItemType)
 		{
 			return Store.Create(ItemType == OlItemType.olContactItem ? "Contact" : ItemType == OlItemType.olAppointmentItem ? "Appointment" : "Mail");
-		}
-
-		public void Quit()
-		{
-			if (reminderClock != null)
-				reminderClock.Dispose();
-			reminderClock = null;
 		}
 
 		internal void RaiseDueReminders()

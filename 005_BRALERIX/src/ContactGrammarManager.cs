@@ -716,9 +716,13 @@ internal partial class ContactGrammarManager
   internal bool BuildGrammar(ref SpeechLib.ISpeechRecoGrammar sISpeechRecoGrammar,
     ref SpeechLib.ISpeechRecoGrammar sISpeechRecoGrammar2, ref SpeechLib.ISpeechRecoGrammar sISpeechRecoGrammar3, int RuleID)
   {
-    // A new ContactGrammarClass is created on every build. BuildGrammarFromSelection reuses it, so
-    // BuildGrammar has to run before that method.
-    ContactGrammar = new ContactGrammarClass();
+    // The ContactGrammarClass is created on the first build and kept: it refills the rules it made, as
+    // adding them to the grammars again would fail. BuildGrammarFromSelection reuses it, so BuildGrammar
+    // has to run before that method.
+    if (null == ContactGrammar)
+    {
+      ContactGrammar = new ContactGrammarClass();
+    }
 
     // Stops at the first rule that fails, so later rules are not added to a grammar left half
     // built.

@@ -1180,9 +1180,16 @@ internal partial class ContactSpeechManager
         {
             Items oItems = OutlookSession.ContactItems;
             int iRow = iIndex + skippedRowCount;
+            // Without this class's own contact rules the index is a position among the contact grammar's
+            // names, whose Outlook entries (Kind 0) keep their Items position.
+            if (sortedRowIndexes == null)
+            {
+                ContactGrammarManager.ResultStatus oEntry = (ContactGrammarManager.ResultStatus)ContactGrammarManager.ContactNames.GetByIndex(iIndex);
+                iRow = oEntry.Kind == 0 ? oEntry.Index : -1;
+            }
             // An index beyond sortedRowIndexes is used as it stands. The next check then treats it
             // as a raw Items position.
-            if (iRow > -1 && iRow < sortedRowIndexes.Count)
+            else if (iRow > -1 && iRow < sortedRowIndexes.Count)
                 iRow = (int)sortedRowIndexes[iRow] + 1;
 
             if (iRow > -1 && iRow <= oItems.Count)
