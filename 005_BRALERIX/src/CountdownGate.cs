@@ -3,9 +3,7 @@ using System.Threading;
 using System.Web;
 using System.Web.Services;
 using System.Windows.Forms;
-using Microsoft.ApplicationBlocks.Updater;
 using Microsoft.Win32;
-using RadioStations;
 using SpeechLib;
 
 /// <summary>

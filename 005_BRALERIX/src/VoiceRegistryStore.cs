@@ -92,11 +92,34 @@ class VoiceRegistryStore
         regRealSpeaker.Close();
 
         // FileSourceCombo has no null check, unlike SpeakerComboBox, so callers must pass a real
-        // combo. Only indexes 0..21 are saved.
+        // combo. It lists the rates -10..10 in order; the rate is kept where TTSAudioClass reads it.
         int iSourceComboIndex = FileSourceCombo.SelectedIndex;
         if (iSourceComboIndex >= 0 && iSourceComboIndex < 22)
         {
-            AppResources.WriteSetting("Software\\BRALERIX", "FileSource", (object)FileSourceCombo.SelectedItem.ToString());
+            AppResources.WriteSetting("Software\\BRALERIX", "TTSSpeed", (object)(iSourceComboIndex - 10));
+        }
+    }
+
+    /// <summary>
+    /// Selects the stored voice in SpeakerComboBox and the stored rate in FileSourceCombo.
+    /// </summary>
+    internal void RestoreSelections(ref ComboBox SpeakerComboBox, ref ComboBox FileSourceCombo)
+    {
+        RegistryKey regRealSpeaker = Registry.CurrentUser.CreateSubKey(SettingsKeyPath);
+        String speaker = Convert.ToString(regRealSpeaker.GetValue("TTSInitiType"));
+        regRealSpeaker.Close();
+        int index = VoiceKeyNames.IndexOf(speaker.Replace(VoicePathPrefix, ""));
+        if (index >= 0 && index < SpeakerComboBox.Items.Count)
+        {
+            SpeakerComboBox.SelectedIndex = index;
+            SelectedVoiceIndex = index;
+            SelectedVoiceName = VoiceKeyNames[index].ToString();
+        }
+        string rate = (string)AppResources.ReadSetting("Software\\BRALERIX", "TTSSpeed", 0);
+        int rateIndex = rate == "" ? 10 : Convert.ToInt32(rate) + 10;
+        if (rateIndex >= 0 && rateIndex < FileSourceCombo.Items.Count)
+        {
+            FileSourceCombo.SelectedIndex = rateIndex;
         }
     }
 
