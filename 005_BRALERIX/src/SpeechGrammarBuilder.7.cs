@@ -2,14 +2,8 @@ using System.Windows.Forms;
 using SpeechLib;
 using BRALERIX;
 
-[System.Runtime.InteropServices.ComVisibleAttribute(false)]
-internal class SpeechGrammarBuilder
+internal partial class SpeechGrammarBuilder
 {
-	internal string AltRuleName;
-	internal SpeechGrammarWordType WordType;
-	internal SpeechRuleAttributes DefaultRuleAttributes;
-	internal SpeechRuleAttributes RuleAttributes;
-	
 	/// <summary>
 	/// Builds a digit rule shared by every weather rule, then the weather-request and
 	/// location-change rules that chain it five times. A city rule is added only when the check at

@@ -283,8 +283,8 @@ internal partial class SpeechGrammarBuilder
         state7.AddRuleTransition(null, rule1, "", 0, ref oInitialValue, 1f);
         // Nothing added above takes effect until the rules are committed.
         grammar.Rules.Commit();
-        // Rule activation is set after the commit, because it refers to rules by name.
-        grammar.CmdSetRuleState("TelephoneNumberRule", SpeechRuleState.SGDSActive);
+        // Rule activation is set after the commit; the empty name activates every top-level rule.
+        grammar.CmdSetRuleState("", SpeechRuleState.SGDSActive);
         // The grammar is left disabled, so recognition does not start until its state is changed
         // elsewhere.
         grammar.State = SpeechGrammarState.SGSDisabled;

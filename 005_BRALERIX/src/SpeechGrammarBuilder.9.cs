@@ -122,8 +122,8 @@ internal partial class SpeechGrammarBuilder
         // Commit rule changes.
         oRecoGrammar.Rules.Commit();
 
-        // Activate the top-level rule.
-        oRecoGrammar.CmdSetRuleState("QueryNameTopLevelTask", SpeechRuleState.SGDSActive);
+        // Activate every top-level rule.
+        oRecoGrammar.CmdSetRuleState("", SpeechRuleState.SGDSActive);
 
         // The grammar is left disabled after building; recognition needs a later state change by
         // the caller.
@@ -252,7 +252,7 @@ internal partial class SpeechGrammarBuilder
             // Commit rule changes.
             oRecoGrammar.Rules.Commit();
 
-            // Activate the top-level rule.
+            // Activate every top-level rule.
             oRecoGrammar.CmdSetRuleState("", SpeechRuleState.SGDSActive);
 
             oRecoGrammar.State = SpeechGrammarState.SGSDisabled;
@@ -417,7 +417,7 @@ internal partial class SpeechGrammarBuilder
                 // Commit rule changes.
                 oRecoGrammar.Rules.Commit();
 
-                // Activate the top-level rule.
+                // Activate every top-level rule.
                 oRecoGrammar.CmdSetRuleState("", SpeechRuleState.SGDSActive);
 
                 oRecoGrammar.State = SpeechGrammarState.SGSDisabled;

@@ -122,27 +122,27 @@ namespace BRALERIX
             // One buffer is passed by ref through the loader calls below, so each call sees what
             // the previous one left in it.
             string grammarText = "";
-            ContactList.a(ref GrammarSlot02, 19800621, ref grammarText, 10, DisplayName, IsLineInFocus, PendingCommand);
+            ContactList.BuildNamedRuleGrammar(ref GrammarSlot02, 19800621, ref grammarText, 10, DisplayName, IsLineInFocus, PendingCommand);
             // Primary and secondary grammars are committed in pairs, for example slot 02 with slot
             // 36 and slot 30 with slot 64. Keep the pairing when adding a grammar.
             this.TryCommitGrammar(ref GrammarSlot02, ref GrammarSlot36);
-            ContactList.a(ref GrammarSlot30, 88402157, ref grammarText, DisplayName);
+            ContactList.BuildDirectionGrammar(ref GrammarSlot30, 88402157, ref grammarText, DisplayName);
 	        this.TryCommitGrammar(ref GrammarSlot30, ref GrammarSlot64);
-            ContactList.a(ref GrammarSlot32, 4621334, ref grammarText);
+            ContactList.BuildRecognitionGrammar(ref GrammarSlot32, 4621334, ref grammarText);
             this.TryCommitGrammar(ref GrammarSlot32, ref GrammarSlot66);
-            ContactList.a(ref GrammarSlot01, 19480626, ref grammarText, IsSipLoggedIn);
+            ContactList.BuildStartGrammar(ref GrammarSlot01, 19480626, ref grammarText, IsSipLoggedIn);
             this.TryCommitGrammar(ref GrammarSlot01, ref GrammarSlot35);
-            ContactList.a(ref GrammarSlot07, 6261948, ref grammarText, 30, DisplayName);
+            ContactList.TryAddNamedRule(ref GrammarSlot07, 6261948, ref grammarText, 30, DisplayName);
             this.TryCommitGrammar(ref GrammarSlot07, ref GrammarSlot41);
-            ContactList.ezm(ref GrammarSlot08, 6244976, ref grammarText, 40);
+            ContactList.AddCommandRules(ref GrammarSlot08, 6244976, ref grammarText, 40);
             this.TryCommitGrammar(ref GrammarSlot08, ref GrammarSlot42);
 
-			ContactList.ezw(ref GrammarSlot14, 6211980, ref grammarText, 2700, DisplayName);
+			ContactList.TryBuildPageGrammar(ref GrammarSlot14, 6211980, ref grammarText, 2700, DisplayName);
             this.TryCommitGrammar(ref GrammarSlot14, ref GrammarSlot48);
 			
 			CallPanel.fvp();
-            ContactList.a(ref GrammarSlot23);
-	        ContactList.a(ref GrammarSlot57);
+            ContactList.BuildMinimalGrammar(ref GrammarSlot23);
+	        ContactList.BuildMinimalGrammar(ref GrammarSlot57);
 
             // Stays empty when the checkbox is unchecked or the text is empty. Otherwise every
             // character is followed by the decoded separator, so a three-character entry gives
@@ -158,10 +158,10 @@ namespace BRALERIX
             }
             // The same digit data goes into one primary grammar (22) and one secondary grammar
             // (56), so both contexts accept the same input.
-            ContactList.a(ref GrammarSlot22, DialedDigits, PendingCommand, cheat);
-            ContactList.a(ref GrammarSlot56, DialedDigits, PendingCommand, cheat);
-            ContactList.a(ref GrammarSlot25, ref grammarText, 5400, DisplayName);
-            ContactList.a(ref GrammarSlot59, ref grammarText, 5400, DisplayName);
+            ContactList.AddPhraseRule(ref GrammarSlot22, DialedDigits, PendingCommand, cheat);
+            ContactList.AddPhraseRule(ref GrammarSlot56, DialedDigits, PendingCommand, cheat);
+            ContactList.TryBuildNavigationGrammar(ref GrammarSlot25, ref grammarText, 5400, DisplayName);
+            ContactList.TryBuildNavigationGrammar(ref GrammarSlot59, ref grammarText, 5400, DisplayName);
             // Any non-empty result stops initialisation. The form is disposed and the method
             // returns, so no code after this block runs on that path.
             string missingGrammars = GetGrammarIds();

@@ -171,16 +171,16 @@ namespace BRALERIX
 						pstrUserID = pstrUserID + text.Substring(i, 1) + StringDecoder.DecodeText("ᒉ");
 					}
 				}
-				this.ContactList.LoadDigitGrammar(ref this.GrammarSlot22, this.DialedDigits, pstrUserID, ref pstrID);
-				this.ContactList.LoadDigitGrammar(ref this.GrammarSlot56, this.DialedDigits, pstrUserID, ref pstrID);
+				this.ContactList.RebuildPhraseRule(ref this.GrammarSlot22, this.DialedDigits, pstrUserID, ref pstrID);
+				this.ContactList.RebuildPhraseRule(ref this.GrammarSlot56, this.DialedDigits, pstrUserID, ref pstrID);
 			}
 			this.SaveSettingsToRegistry();
 		}
 
 		internal void RefreshFilterLists()
 		{
-			this.ContactList.LoadFilterGrammar(ref this.CommandGrammar, this.CallPanel.FilteredLines);
-			this.ContactList.LoadFilterGrammar(ref this.GrammarSlot60, this.CallPanel.FilteredLines);
+			this.ContactList.UpdateMainRule(ref this.CommandGrammar, this.CallPanel.FilteredLines);
+			this.ContactList.UpdateMainRule(ref this.GrammarSlot60, this.CallPanel.FilteredLines);
 			this.SaveSettingsToRegistry();
 		}
 
@@ -193,9 +193,9 @@ namespace BRALERIX
 			}
 			this.DisplayName = this.CallPanel.NoteBox.Text.Trim();
 			string pstrID = "";
-			this.ContactList.LoadNameGrammars(ref this.GrammarSlot30, ref this.GrammarSlot07, this.DisplayName, ref pstrID);
-			this.ContactList.LoadNameGrammar(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
-			this.ContactList.LoadAliasGrammar(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
+			this.ContactList.ConfigureRulePair(ref this.GrammarSlot30, ref this.GrammarSlot07, this.DisplayName, ref pstrID);
+			this.ContactList.RebuildCommandRule(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
+			this.ContactList.RebuildAlternateRule(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
 			this.TryCommitGrammar(ref this.GrammarSlot30, ref this.GrammarSlot64);
 			this.TryCommitGrammar(ref this.GrammarSlot07, ref this.GrammarSlot41);
 			// With readFilter false, the stored IsLineInFocus and PendingCommand values are
@@ -206,7 +206,7 @@ namespace BRALERIX
 				this.PendingCommand = this.CallPanel.FilterBox.Text.Trim();
 			}
 			pstrID = "";
-			this.ContactList.LoadWildcardGrammar(ref this.GrammarSlot02, ref pstrID, this.DisplayName, this.IsLineInFocus, this.PendingCommand);
+			this.ContactList.AddResponseTransition(ref this.GrammarSlot02, ref pstrID, this.DisplayName, this.IsLineInFocus, this.PendingCommand);
 			this.TryCommitGrammar(ref this.GrammarSlot02, ref this.GrammarSlot36);
 			this.SaveSettingsToRegistry();
 		}
@@ -237,7 +237,7 @@ namespace BRALERIX
 		internal void AppendLogEntries(ArrayList entries)
 		{
 			string pstrID = "";
-			this.ContactList.LoadListGrammar(ref this.GrammarSlot03, 11194703, ref pstrID, 3300, entries);
+			this.ContactList.BuildWordListGrammar(ref this.GrammarSlot03, 11194703, ref pstrID, 3300, entries);
 			this.TryCommitGrammar(ref this.GrammarSlot03, ref this.GrammarSlot37);
 		}
 

@@ -50,13 +50,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.LoadPrimaryGrammar(ref GrammarSlot49, 6211980, ref strHiddenChar, 3400);
+                ContactList.BuildAppointmentGrammar(ref GrammarSlot49, 6211980, ref strHiddenChar, 3400);
                 if (!this.TryCommitGrammar(ref GrammarSlot49, ref GrammarSlot15))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.LoadPrimaryGrammar(ref GrammarSlot15, 6211980, ref strHiddenChar, 3400);
+                ContactList.BuildAppointmentGrammar(ref GrammarSlot15, 6211980, ref strHiddenChar, 3400);
                 if (!this.TryCommitGrammar(ref GrammarSlot15, ref GrammarSlot49))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -69,13 +69,13 @@ namespace BRALERIX
             // previous rules.
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.LoadGrammar(ref GrammarSlot61, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
+                ContactList.BuildReminderGrammar(ref GrammarSlot61, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
                 if (IsCallRinging && !this.TryCommitGrammar(ref GrammarSlot61, ref GrammarSlot27))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓕᒉᓋᓊᓌᓔᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.LoadGrammar(ref GrammarSlot27, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
+                ContactList.BuildReminderGrammar(ref GrammarSlot27, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
                 if (IsCallRinging && !this.TryCommitGrammar(ref GrammarSlot27, ref GrammarSlot61))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓕᒉᓋᓊᓌᓔᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -86,13 +86,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.LoadDigitsGrammar(ref GrammarSlot67, 47110328, ref strHiddenChar, 5270);
+                ContactList.BuildDigitsGrammar(ref GrammarSlot67, 47110328, ref strHiddenChar, 5270);
                 if (!this.TryCommitGrammar(ref GrammarSlot67, ref GrammarSlot33))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓛᓎᓌᓝᒉᓍᓒᓊᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.LoadDigitsGrammar(ref GrammarSlot33, 47110328, ref strHiddenChar, 5270);
+                ContactList.BuildDigitsGrammar(ref GrammarSlot33, 47110328, ref strHiddenChar, 5270);
                 if (!this.TryCommitGrammar(ref GrammarSlot33, ref GrammarSlot67))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓛᓎᓌᓝᒉᓍᓒᓊᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -102,13 +102,13 @@ namespace BRALERIX
         {
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.LoadGrammar(ref GrammarSlot51, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
+                ContactList.BuildGrammar(ref GrammarSlot51, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
                 if (!this.TryCommitGrammar(ref GrammarSlot51, ref GrammarSlot17))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.LoadGrammar(ref GrammarSlot17, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
+                ContactList.BuildGrammar(ref GrammarSlot17, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
                 if (!this.TryCommitGrammar(ref GrammarSlot17, ref GrammarSlot51))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -119,13 +119,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.LoadRecordingGrammar(ref GrammarSlot55, 26061948, ref strHiddenChar, 2900);
+                ContactList.BuildGrammar(ref GrammarSlot55, 26061948, ref strHiddenChar, 2900);
                 if (!this.TryCommitGrammar(ref GrammarSlot55, ref GrammarSlot21))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓞᓛᓛᓎᓗᓌᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.LoadRecordingGrammar(ref GrammarSlot21, 26061948, ref strHiddenChar, 2900);
+                ContactList.BuildGrammar(ref GrammarSlot21, 26061948, ref strHiddenChar, 2900);
                 if (!this.TryCommitGrammar(ref GrammarSlot21, ref GrammarSlot55))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓞᓛᓛᓎᓗᓌᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -136,13 +136,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.LoadPlaybackGrammar(ref GrammarSlot52, 26194806, ref strHiddenChar, 3100);
+                ContactList.BuildTimeGrammar(ref GrammarSlot52, 26194806, ref strHiddenChar, 3100);
                 if (!this.TryCommitGrammar(ref GrammarSlot52, ref GrammarSlot18))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓌᓝᓒᓘᓗᓊᓛᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.LoadPlaybackGrammar(ref GrammarSlot18, 26194806, ref strHiddenChar, 3100);
+                ContactList.BuildTimeGrammar(ref GrammarSlot18, 26194806, ref strHiddenChar, 3100);
                 if (!this.TryCommitGrammar(ref GrammarSlot18, ref GrammarSlot52))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓌᓝᓒᓘᓗᓊᓛᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -153,13 +153,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.LoadGrammarById(ref GrammarSlot63, 44802361, ref strHiddenChar, 2100);
+                ContactList.BuildNumberGrammar(ref GrammarSlot63, 44802361, ref strHiddenChar, 2100);
                 if (!this.TryCommitGrammar(ref GrammarSlot63, ref GrammarSlot29))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.LoadGrammarById(ref GrammarSlot29, 44802361, ref strHiddenChar, 2100);
+                ContactList.BuildNumberGrammar(ref GrammarSlot29, 44802361, ref strHiddenChar, 2100);
                 if (!this.TryCommitGrammar(ref GrammarSlot29, ref GrammarSlot63))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -170,13 +170,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.LoadHistoryGrammar(ref GrammarSlot68, 1102352, ref strHiddenChar, 50);
+                ContactList.BuildGrammar2(ref GrammarSlot68, 1102352, ref strHiddenChar, 50);
                 if (!this.TryCommitGrammar(ref GrammarSlot68, ref GrammarSlot34))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒭᒽᒶᒯᒉᒬᓘᓖᓖᓊᓗᓍᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.LoadHistoryGrammar(ref GrammarSlot34, 1102352, ref strHiddenChar, 50);
+                ContactList.BuildGrammar2(ref GrammarSlot34, 1102352, ref strHiddenChar, 50);
                 if (!this.TryCommitGrammar(ref GrammarSlot34, ref GrammarSlot68))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒭᒽᒶᒯᒉᒬᓘᓖᓖᓊᓗᓍᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -191,19 +191,19 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.LoadCallBackGrammar(ref GrammarSlot50, 19800621, ref strHiddenChar, 3700);
+                ContactList.AddPhraseRules(ref GrammarSlot50, 19800621, ref strHiddenChar, 3700);
                 if (!this.TryCommitGrammar(ref GrammarSlot50, ref GrammarSlot16))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒰᓎᓝᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
-                ContactList.LoadGrammarById(ref GrammarSlot65, 19800622, ref strHiddenChar, 3710, IsSipLoggedIn);
+                ContactList.AddCommandRules(ref GrammarSlot65, 19800622, ref strHiddenChar, 3710, IsSipLoggedIn);
                 if (!this.TryCommitGrammar(ref GrammarSlot65, ref GrammarSlot31))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒱᓊᓗᓍᓕᓎᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.LoadCallBackGrammar(ref GrammarSlot16, 19800621, ref strHiddenChar, 3700);
+                ContactList.AddPhraseRules(ref GrammarSlot16, 19800621, ref strHiddenChar, 3700);
                 if (!this.TryCommitGrammar(ref GrammarSlot16, ref GrammarSlot50))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒰᓎᓝᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
-                ContactList.LoadGrammarById(ref GrammarSlot31, 19800622, ref strHiddenChar, 3710, IsSipLoggedIn);
+                ContactList.AddCommandRules(ref GrammarSlot31, 19800622, ref strHiddenChar, 3710, IsSipLoggedIn);
                 if (!this.TryCommitGrammar(ref GrammarSlot31, ref GrammarSlot65))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒱᓊᓗᓍᓕᓎᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -218,19 +218,19 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.LoadTransferStartGrammar(ref GrammarSlot46, 6211980, ref strHiddenChar, 3500);
+                ContactList.AddSingleRule(ref GrammarSlot46, 6211980, ref strHiddenChar, 3500);
                 if (!this.TryCommitGrammar(ref GrammarSlot46, ref GrammarSlot12))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒼᓝᓊᓛᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
-                ContactList.LoadTransferContinueGrammar(ref GrammarSlot47, 6211980, ref strHiddenChar, 4800);
+                ContactList.AddChainRules(ref GrammarSlot47, 6211980, ref strHiddenChar, 4800);
                 if (!this.TryCommitGrammar(ref GrammarSlot47, ref GrammarSlot13))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒬᓘᓗᓝᓒᓗᓞᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.LoadTransferStartGrammar(ref GrammarSlot12, 6211980, ref strHiddenChar, 3500);
+                ContactList.AddSingleRule(ref GrammarSlot12, 6211980, ref strHiddenChar, 3500);
                 if (!this.TryCommitGrammar(ref GrammarSlot12, ref GrammarSlot46))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒼᓝᓊᓛᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
-                ContactList.LoadTransferContinueGrammar(ref GrammarSlot13, 6211980, ref strHiddenChar, 4800);
+                ContactList.AddChainRules(ref GrammarSlot13, 6211980, ref strHiddenChar, 4800);
                 if (!this.TryCommitGrammar(ref GrammarSlot13, ref GrammarSlot47))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒬᓘᓗᓝᓒᓗᓞᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -244,11 +244,11 @@ namespace BRALERIX
         internal void CheckPendingResults()
         {
             string strReturn = StringDecoder.DecodeText("");
-            strReturn = ContactList.LoadGrammar(ref CommandGrammar, CallPanel.GrammarFolder, 5600);
+            strReturn = ContactList.CreateMainRule(ref CommandGrammar, CallPanel.GrammarFolder, 5600);
             if (strReturn.Length > 0)
                 Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
 
-            strReturn = ContactList.LoadGrammar(ref GrammarSlot60, CallPanel.GrammarFolder, 5600);
+            strReturn = ContactList.CreateMainRule(ref GrammarSlot60, CallPanel.GrammarFolder, 5600);
             if (strReturn.Length > 0)
                 Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᒼᒲᒹᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
         }
@@ -258,13 +258,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.LoadRedialGrammar(ref GrammarSlot53, 19470311, ref strHiddenChar, 2800);
+                ContactList.BuildWeatherGrammar(ref GrammarSlot53, 19470311, ref strHiddenChar, 2800);
                 if (!this.TryCommitGrammar(ref GrammarSlot53, ref GrammarSlot19))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.LoadRedialGrammar(ref GrammarSlot19, 19470311, ref strHiddenChar, 2800);
+                ContactList.BuildWeatherGrammar(ref GrammarSlot19, 19470311, ref strHiddenChar, 2800);
                 if (!this.TryCommitGrammar(ref GrammarSlot19, ref GrammarSlot53))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -297,9 +297,9 @@ namespace BRALERIX
             ItemList = AudioSettings.GetGrammarRuleNames(RecoContext);
             if (ItemList.Count > 0)
             {
-                if (ContactList.AddRuleItems(ItemList, 900000, GrammarSlot10))
+                if (ContactList.BuildCommandRules(ItemList, 900000, GrammarSlot10))
                 {
-                    ContactList.AddRuleItems(ItemList, 900000, GrammarSlot44);
+                    ContactList.BuildCommandRules(ItemList, 900000, GrammarSlot44);
                 }
                 return StringDecoder.DecodeText("");
             }
