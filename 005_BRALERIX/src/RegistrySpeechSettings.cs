@@ -3,6 +3,7 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
+using BRALERIX;
 
 [ComVisible(false)]
 internal class RegistrySpeechSettings : SpeechRecognitionSettings
@@ -24,14 +25,14 @@ internal class RegistrySpeechSettings : SpeechRecognitionSettings
         }
         comboBoxTelephoneInterruption.Text = myInterruptionSetting;
         // The parsed setting is kept in step with what the combo box shows.
-        InterruptionSetting = ParseInterruptionSetting(myInterruptionSetting);
+        CurrentInterruption = ParseInterruptionSetting(myInterruptionSetting);
     }//GetInterruptionFromRegistry
 
     internal override void SetInteruptionToRegistry(string thisSetting)
     {
         AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒲᓗᓝᓎᓛᓛᓞᓙᓝᓒᓘᓗ"), thisSetting);
         // The stored value and the in-memory setting are updated together.
-        InterruptionSetting = ParseInterruptionSetting(thisSetting);
+        CurrentInterruption = ParseInterruptionSetting(thisSetting);
     }
 
     internal override void GetEngineSettingsFromRegistry()

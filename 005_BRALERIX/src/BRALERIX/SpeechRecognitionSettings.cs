@@ -28,6 +28,8 @@ namespace BRALERIX
     internal int[] BaseLevels = new int[3];
     internal int[] UpperBounds = new int[3];
     internal int[] ThresholdLevels = new int[3];
+    internal int InterruptionTrigger = 1;
+    internal InterruptionMode CurrentInterruption = InterruptionMode.Medium;
 
     internal static SkypeController ActiveHostInstance = null;
     
