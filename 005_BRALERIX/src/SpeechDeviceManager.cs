@@ -632,7 +632,7 @@ internal partial class SpeechDeviceManager
 	{//start of Method ConfigureSipAudio
 		if (sipForm != null)
 		{//start of if
-			sipForm.ApplyAudioLevels(BRALERIX.TTSAudioClass.a(), BRALERIX.SREAudioClass.AudioInputIndex());
+			sipForm.ApplyAudioLevels(BRALERIX.TTSAudioClass.GetSelectedOutputDeviceId(), BRALERIX.SREAudioClass.AudioInputIndex);
 		}//end of if
 		if (!ApplyAudioOutputs(ref firstVoice, ref secondVoice, ref thirdVoice, ref fourthVoice, true))
 		{//start of if
@@ -997,7 +997,7 @@ internal partial class SpeechDeviceManager
 		string returnvalue	=	"";
 		string microphoneTxt = "";
 		// The returned index is not used here.
-		BRALERIX.SREAudioClass.AudioInputIndex();
+		_ = BRALERIX.SREAudioClass.AudioInputIndex;
 
 		if (!manualSelection)
 		{//start of if auto detect microphone

@@ -435,7 +435,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    f.ApplyAudioLevels(TTSAudioClass.TTSDevice(), SREAudioClass.AudioInputIndex());
+    f.ApplyAudioLevels(TTSAudioClass.GetSelectedOutputDeviceId(), SREAudioClass.AudioInputIndex);
 
    }
 
@@ -505,7 +505,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    f.ApplyAudioLevels(TTSAudioClass.TTSDevice(), SREAudioClass.AudioInputIndex());
+    f.ApplyAudioLevels(TTSAudioClass.GetSelectedOutputDeviceId(), SREAudioClass.AudioInputIndex);
 
    }
 
@@ -561,7 +561,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    f.ApplyAudioLevels(TTSAudioClass.TTSDevice(), SREAudioClass.AudioInputIndex());
+    f.ApplyAudioLevels(TTSAudioClass.GetSelectedOutputDeviceId(), SREAudioClass.AudioInputIndex);
 
    }
 

@@ -539,7 +539,7 @@ namespace BRALERIX
             {
                 StartAutoTimer(0);
                 System.Threading.Thread.Sleep(50);
-                SipPhone.Initialize(TTSAudioClass.AudioOutputIndex(), SREAudioClass.AudioInputIndex());
+                SipPhone.Initialize(TTSAudioClass.GetSelectedOutputDeviceId(), SREAudioClass.AudioInputIndex);
                 System.Threading.Thread.Sleep(50);
                 SipPhone.EnableControl(true);
                 AudioMode = 2;

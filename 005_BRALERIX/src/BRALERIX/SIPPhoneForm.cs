@@ -2136,8 +2136,8 @@ namespace BRALERIX
 				// Captures the control's current gains on entering a call. On leaving the call
 				// they are restored doubled, because the gain scale appears to be half the 0..200
 				// level scale. For example, a saved gain of 50 is restored as level 100.
-				SavedSpeakerGain=SipControl.RequestCurrentSpeakerGain(TTSAudioClass.AudioOutputIndex());
-				SavedMicrophoneGain=SipControl.RequestCurrentMicrophoneGain(SREAudioClass.AudioInputIndex());
+				SavedSpeakerGain=SipControl.RequestCurrentSpeakerGain(TTSAudioClass.GetSelectedOutputDeviceId());
+				SavedMicrophoneGain=SipControl.RequestCurrentMicrophoneGain(SREAudioClass.AudioInputIndex);
 				SyncVolumeTracks(ref SpeakerVolumeTrack, ref MicrophoneVolumeTrack, true);
 				// IsVolumeOverridden guards the restore, so leaving a call twice does not reapply
 				// stale gains.

@@ -50,7 +50,7 @@ namespace BRALERIX
                     // Device descriptions are compared upper-cased, so a stored name matches
                     // regardless of case.
                     if (objOutputDevice.GetDescription(0).ToUpper().CompareTo("无".ToUpper()) != 0
-                        && objOutputDevice.GetDescription(0).ToUpper().CompareTo(PhoneAudioClass.GetAudioInDeviceId().ToUpper()) != 0)
+                        && objOutputDevice.GetDescription(0).ToUpper().CompareTo(PhoneAudioClass.LocalOutDeviceString().ToUpper()) != 0)
                     {
                         outputCombo.Items.Add(objOutputDevice.GetDescription(0));
 
@@ -67,6 +67,16 @@ namespace BRALERIX
             {
                 ErrorLogger.Log("当前PC计算机无音频输出设备" + eee.ToString());
             }
+        }
+
+        /// <summary>
+        /// Tells whether a voice is the one wanted; AllVoicesMatch asks it of each voice.
+        /// </summary>
+        internal delegate bool VoiceSelector(SpVoice voice);
+
+        internal static bool IsVoiceMatch(ref SpVoice voice, VoiceSelector selector)
+        {
+            return voice != null && selector(voice);
         }
 
         internal static bool AllVoicesMatch(ref SpVoice spInitialTTS, ref SpVoice spTTS, ref SpVoice spConference, ref SpVoice spAudio, VoiceSelector selector)
@@ -157,7 +167,7 @@ namespace BRALERIX
             if (outputName.Length < 1)
             {
                 outputName = GetFallbackOutputName();
-                if (outputName.ToUpper().CompareTo(PhoneAudioClass.GetAudioInDeviceId().ToUpper()) == 0)
+                if (outputName.ToUpper().CompareTo(PhoneAudioClass.LocalOutDeviceString().ToUpper()) == 0)
                 {
                     outputName = "无";
                 }

@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 using Microsoft.Win32;
 using SpeechLib;
 
-namespace RadioStations
+namespace BRALERIX
 {
     [ComVisibleAttribute(false)]
     public class SREAudioClass
@@ -70,7 +70,7 @@ namespace RadioStations
 
                     // Names are compared in upper case, so these exclusions ignore letter case.
                     if (temp.GetDescription(0).ToUpper() != StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒉᒹᒪᒵᒉᒚᒉᒲᓗ").ToUpper() &&
-                        temp.GetDescription(0).ToUpper() != PhoneAudioClass.GetAudioInDeviceId().ToUpper())
+                        temp.GetDescription(0).ToUpper() != PhoneAudioClass.LocalInDeviceString().ToUpper())
                     {
                         cb.Items.Add(temp.GetDescription(0));
                     }
@@ -96,7 +96,7 @@ namespace RadioStations
                 {
                     outputDevice = PhoneAudioInputName;
 
-                    if (outputDevice.ToUpper().CompareTo(PhoneAudioClass.GetAudioInDeviceId().ToUpper()) == 0)
+                    if (outputDevice.ToUpper().CompareTo(PhoneAudioClass.LocalInDeviceString().ToUpper()) == 0)
                     {
                         outputDevice = StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒉᒹᒪᒵᒉᒚᒉᒲᓗ");
                     }
