@@ -4,6 +4,8 @@ using System.Text.RegularExpressions;
 [System.Runtime.InteropServices.ComVisible(false)]
 internal partial class ReminderParser
 {
+    internal int state;
+
     internal ReminderParser()
     {
 
