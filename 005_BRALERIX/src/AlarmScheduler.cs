@@ -12,7 +12,7 @@ using BRALERIX;
 internal class AlarmScheduler
 {
 	#region Public Variables
-	internal System.Windows.Forms.Timer alarmTimer;
+	internal System.Windows.Forms.Timer alarmTimer = new System.Windows.Forms.Timer();
 	internal Scripts scripts = new Scripts();
 	internal System.Collections.ArrayList responses = new System.Collections.ArrayList();
 	internal int lastMinute  = -1;
