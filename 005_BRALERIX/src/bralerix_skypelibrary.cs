@@ -510,7 +510,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    f.ApplyAudioLevels(TTSAudioClass.TTSDevice(), SREAudioClass.AudioInputIndex());
+    f.ApplyAudioLevels(TTSAudioClass.GetSelectedOutputDeviceId(), SREAudioClass.AudioInputIndex);
 
    }
 
@@ -580,7 +580,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    f.ApplyAudioLevels(TTSAudioClass.TTSDevice(), SREAudioClass.AudioInputIndex());
+    f.ApplyAudioLevels(TTSAudioClass.GetSelectedOutputDeviceId(), SREAudioClass.AudioInputIndex);
 
    }
 
@@ -636,7 +636,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    f.ApplyAudioLevels(TTSAudioClass.TTSDevice(), SREAudioClass.AudioInputIndex());
+    f.ApplyAudioLevels(TTSAudioClass.GetSelectedOutputDeviceId(), SREAudioClass.AudioInputIndex);
 
    }
 
