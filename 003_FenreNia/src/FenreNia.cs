@@ -247,9 +247,36 @@ namespace FenreNia {
   /// the cleanup.
   /// </summary>
   public void Dispose() {
-    Finalize();
+    Release();
     System.GC.SuppressFinalize(this);
   }
+
+  ~_IAudioRecord3Events_EventProvider() {
+    Release();
+  }
+
+  /// <summary>
+  /// Detaches every sink still advised and lets go of the connection point.
+  /// </summary>
+  private void Release() {
+    lock(this) {
+      if (m_ConnectionPoint == null)           return;
+      foreach (_IAudioRecord3Events_SinkHelper eventSinkHelper in m_aEventSinkHelpers) {
+        m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
+      }
+      System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+      m_ConnectionPoint = null;
+      m_aEventSinkHelpers = null;
+    }
+  }
+
+  event _IAudioRecord3Events_AccuChangeEventHandler _IAudioRecord3Events_Event.AccuChange { add { add_AccuChange(value); } remove { remove_AccuChange(value); } }
+
+  event _IAudioRecord3Events_GainChangeEventHandler _IAudioRecord3Events_Event.GainChange { add { add_GainChange(value); } remove { remove_GainChange(value); } }
+
+  event _IAudioRecord3Events_TimerEventHandler _IAudioRecord3Events_Event.Timer { add { add_Timer(value); } remove { remove_Timer(value); } }
+
+  event _IAudioRecord3Events_EndArrayRecordEventHandler _IAudioRecord3Events_Event.EndArrayRecord { add { add_EndArrayRecord(value); } remove { remove_EndArrayRecord(value); } }
 
  }
  
@@ -343,6 +370,63 @@ namespace FenreNia {
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
   public virtual extern void Register([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string strUser, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string strPassword);
 
+  
+  /// <summary>
+  /// The input devices and the sources of the selected device, chosen by number.
+  /// </summary>
+  [System.Runtime.InteropServices.DispId(10)]
+  public virtual extern short devInputCount { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
+
+  
+  [System.Runtime.InteropServices.DispId(11)]
+  public virtual extern string devInputName { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get; }
+
+  
+  [System.Runtime.InteropServices.DispId(12)]
+  public virtual extern short devInputNum { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] set; }
+
+  
+  [System.Runtime.InteropServices.DispId(13)]
+  public virtual extern short srcInputNum { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] set; }
+
+  
+  public virtual extern event _IAudioRecord3Events_EndArrayRecordEventHandler EndArrayRecord;
+
+  
+  public virtual extern event _IAudioRecord3Events_TimerEventHandler Timer;
+
+  
+  public virtual extern event _IAudioRecord3Events_GainChangeEventHandler GainChange;
+
+  
+  public virtual extern event _IAudioRecord3Events_AccuChangeEventHandler AccuChange;
+
+ }
+ 
+ /// <summary>
+ /// The coclass interface: what `new AudioRecord3()` gives, the methods of IAudioRecord3 and the
+ /// events of _IAudioRecord3Events.
+ /// </summary>
+ [System.Runtime.InteropServices.Guid("835A91CE-B637-499E-932F-69F3B74BC77B")]
+ [System.Runtime.InteropServices.CoClass(typeof(AudioRecord3Class))]
+ [System.Runtime.InteropServices.ComImport()]
+ public interface AudioRecord3 : IAudioRecord3, _IAudioRecord3Events_Event {
+ }
+ 
+ /// <summary>
+ /// The events of the component as .NET events; the provider advises one sink per handler.
+ /// </summary>
+ [System.Runtime.InteropServices.ComEventInterface(typeof(_IAudioRecord3Events), typeof(_IAudioRecord3Events_EventProvider))]
+ [System.Runtime.InteropServices.ComVisible(false)]
+ public interface _IAudioRecord3Events_Event {
+  
+  event _IAudioRecord3Events_EndArrayRecordEventHandler EndArrayRecord;
+  
+  event _IAudioRecord3Events_TimerEventHandler Timer;
+  
+  event _IAudioRecord3Events_GainChangeEventHandler GainChange;
+  
+  event _IAudioRecord3Events_AccuChangeEventHandler AccuChange;
  }
  
  /// <summary>
@@ -415,6 +499,22 @@ namespace FenreNia {
   [System.Runtime.InteropServices.DispId(200)]
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
   void Register([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string strUser, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string strPassword);
+
+  
+  [System.Runtime.InteropServices.DispId(10)]
+  short devInputCount { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
+
+  
+  [System.Runtime.InteropServices.DispId(11)]
+  string devInputName { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get; }
+
+  
+  [System.Runtime.InteropServices.DispId(12)]
+  short devInputNum { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] set; }
+
+  
+  [System.Runtime.InteropServices.DispId(13)]
+  short srcInputNum { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] set; }
  }
  
  /// <summary>
@@ -454,19 +554,15 @@ namespace FenreNia {
  /// <summary>
  /// These delegates are not visible to COM; they exist only on the managed side of each sink.
  /// </summary>
- [System.Runtime.InteropServices.TypeLibType((short)16)]
  [System.Runtime.InteropServices.ComVisible(false)]
  public delegate void _IAudioRecord3Events_AccuChangeEventHandler([System.Runtime.InteropServices.In()] int State);
  
- [System.Runtime.InteropServices.TypeLibType((short)16)]
  [System.Runtime.InteropServices.ComVisible(false)]
  public delegate void _IAudioRecord3Events_EndArrayRecordEventHandler([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)][System.Runtime.InteropServices.In()] object nBlock);
  
- [System.Runtime.InteropServices.TypeLibType((short)16)]
  [System.Runtime.InteropServices.ComVisible(false)]
  public delegate void _IAudioRecord3Events_GainChangeEventHandler([System.Runtime.InteropServices.In()] int newVolume);
  
- [System.Runtime.InteropServices.TypeLibType((short)16)]
  [System.Runtime.InteropServices.ComVisible(false)]
  public delegate void _IAudioRecord3Events_TimerEventHandler([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)][System.Runtime.InteropServices.In()] object CurrentSamples, [System.Runtime.InteropServices.In()] ref System.Array LevelArray);
 }

@@ -84,5 +84,28 @@ namespace ValraVex
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(200)]
         public virtual extern void Register([In()] [MarshalAs(UnmanagedType.BStr)] string strUser, [In()] [MarshalAs(UnmanagedType.BStr)] string strPassword);
+        
+        /// <summary>
+        /// The output devices and the sources of the selected device, chosen by number.
+        /// </summary>
+        [DispId(10)]
+        public virtual extern short devOutputCount { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        
+        [DispId(11)]
+        public virtual extern string devOutputName { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        
+        [DispId(12)]
+        public virtual extern short devOutputNum { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        
+        [DispId(13)]
+        public virtual extern short srcOutputNum { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        
+        public virtual extern event _IAudioPlayer3Events_EndArrayPlayEventHandler EndArrayPlay;
+        
+        public virtual extern event _IAudioPlayer3Events_TimerEventHandler Timer;
+        
+        public virtual extern event _IAudioPlayer3Events_RequestOnLoadArrayEventHandler RequestOnLoadArray;
+        
+        public virtual extern event _IAudioPlayer3Events_EndPlayEventHandler EndPlay;
     }
 }

@@ -81,5 +81,17 @@ namespace ValraVex
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(200)]
         void Register([In()] [MarshalAs(UnmanagedType.BStr)] string strUser, [In()] [MarshalAs(UnmanagedType.BStr)] string strPassword);
+        
+        [DispId(10)]
+        short devOutputCount { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        
+        [DispId(11)]
+        string devOutputName { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        
+        [DispId(12)]
+        short devOutputNum { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        
+        [DispId(13)]
+        short srcOutputNum { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
     }
 }

@@ -6,7 +6,6 @@ namespace ValraVex
     /// <summary>
     /// Hidden delegate used to subscribe to the RequestOnLoadArray event.
     /// </summary>
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _IAudioPlayer3Events_RequestOnLoadArrayEventHandler();
 }

@@ -7,7 +7,6 @@ namespace ValraVex
     /// <summary>
     /// Signature must match the Timer event method, including the ref level array.
     /// </summary>
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _IAudioPlayer3Events_TimerEventHandler([In()] [MarshalAs(UnmanagedType.Struct)] object CurrentSamples, [In()] ref System.Array LevelArray);
 }

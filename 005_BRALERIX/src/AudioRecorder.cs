@@ -10,6 +10,18 @@ internal class AudioRecorder
     internal AudioRecord3Class Recorder;
     internal bool IsStopped;
     internal string OutputPath;
+
+    /// <summary>
+    /// Creates the recorder component and the output file; every block the recorder finishes is
+    /// written by OnAudioReceived.
+    /// </summary>
+    internal AudioRecorder()
+    {
+        this.Recorder = new AudioRecord3Class();
+        this.OutputFile = new AudioFile3Class();
+        this.Recorder.EndArrayRecord += new _IAudioRecord3Events_EndArrayRecordEventHandler(this.OnAudioReceived);
+    }
+
     internal bool FindInputDevice(string deviceName)
     {
         bool found = false;
@@ -41,7 +53,7 @@ internal class AudioRecorder
             return;
         }
         Array audio = null;
-        this.Recorder.ReceiveAudioArray(ref audio);
+        this.Recorder.ReceiveAudioArray(out audio);
         this.OutputFile.WriteFile(ref audio);
     }
 
@@ -71,6 +83,7 @@ internal class AudioRecorder
             this.OutputPath = outputPath;
             // ".mp3" is appended to the given path.
             this.OutputFile.CreateFile(this.OutputPath + ".mp3", 2);
+            this.Recorder.Start(highSampleRate ? 48000 : 16000, 1, 16);
         }
         catch (Exception error)
         {
@@ -94,6 +107,26 @@ internal class AudioRecorder
         {
             Logger.Log("gif" + error.ToString());
             message = "Unable to stop recording device " + error.ToString() + "please exit and start the records wizard";
+        }
+        return message;
+    }
+
+    /// <summary>
+    /// Starts the device again after StopRecording; the file is still open, so recording goes on
+    /// at its end.
+    /// </summary>
+    internal string ResumeRecording(bool highSampleRate)
+    {
+        string message = "";
+        try
+        {
+            this.IsStopped = false;
+            this.Recorder.Start(highSampleRate ? 48000 : 16000, 1, 16);
+        }
+        catch (Exception error)
+        {
+            Logger.Log("ResumeRecording " + error.ToString());
+            message = "Unable to restart recording device " + error.ToString() + "please exit and start the records wizard";
         }
         return message;
     }

@@ -1063,7 +1063,7 @@ internal partial class SpeechDeviceManager
 		string returnvalue	=	"";
 		try 
 		{//start of try
-            returnvalue = Synthesizer.a(manualSelection);
+            returnvalue = Synthesizer.ResumeRecording(manualSelection);
 		}//end of try
 		catch (Exception e)
 		{//start of catch

@@ -16,6 +16,47 @@ internal partial class WavePlayer
     internal bool IsPaused;
     internal event PlaybackEndedHandler EndedHandler;
 
+    /// <summary>
+    /// Creates the player component and the source file. The player asks for each next chunk and
+    /// reports the end of playback through its events.
+    /// </summary>
+    internal WavePlayer()
+    {
+        this.Player = new AudioPlayer3Class();
+        this.SourceFile = new AudioFile3Class();
+        this.Player.RequestOnLoadArray += new _IAudioPlayer3Events_RequestOnLoadArrayEventHandler(this.RequestChunk);
+        this.Player.EndPlay += new _IAudioPlayer3Events_EndPlayEventHandler(this.StopAndNotify);
+    }
+
+    /// <summary>
+    /// Opens the file and starts playing it on the named output, or on the selected one when the
+    /// name is empty. Returns an empty string on success, otherwise a message for the user.
+    /// </summary>
+    internal string StartPlayback(bool highSampleRate, string deviceName, string filePath)
+    {
+        try
+        {
+            if (this.IsActive)
+            {
+                this.StopPlayback(false);
+            }
+            if (deviceName != "")
+            {
+                this.FindOutputDevice(deviceName);
+            }
+            this.SourceFile.OpenFile(filePath);
+            this.IsActive = true;
+            this.IsPaused = true;
+            this.Resume(highSampleRate);
+        }
+        catch (Exception error)
+        {
+            Logger.Log("StartPlayback " + error.ToString());
+            return "Unable to play " + filePath + " " + error.ToString();
+        }
+        return "";
+    }
+
     internal bool FindOutputDevice(string deviceName)
     {
         bool found = false;
@@ -258,7 +299,7 @@ internal partial class WavePlayer
             target.SetFormatMP3(16000, 48, 1);
         }
         source.OpenFile(wavePath);
-        target.CreateFile(wavePath.Replace("\0", "mp3"), 2);
+        target.CreateFile(Path.ChangeExtension(wavePath, ".mp3"), 2);
         int chunkSize = ((IAudioInfo)source.AudioInfo).SampleRate * ((IAudioInfo)source.AudioInfo).Channels * ((IAudioInfo)source.AudioInfo).SampleSize / 8;
         chunkSize = (int)(chunkSize / ((IAudioInfo)source.AudioInfo).CompressRate);
         while (Convert.ToInt64(((IAudioInfo)source.AudioInfo).Position) < Convert.ToInt64(((IAudioInfo)source.AudioInfo).Size))

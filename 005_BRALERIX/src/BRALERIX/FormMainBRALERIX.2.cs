@@ -518,7 +518,7 @@ namespace BRALERIX
 
                     // The playback-ended handler is attached only once, because this branch runs
                     // only while CallRouter was null.
-                    CallRouter.AddPlaybackEnded(new WavePlayer.PlaybackEndedHandler(OnPlaybackEnded));
+                    CallRouter.EndedHandler += new WavePlayer.PlaybackEndedHandler(OnPlaybackEnded);
                 }
             }
 
