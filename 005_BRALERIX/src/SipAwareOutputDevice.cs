@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Web;
 using System.Web.Services;
 using System.Windows.Forms;
-using Microsoft.ApplicationBlocks.Updater;
 using Microsoft.Win32;
 using RadioStations;
 using SpeechLib;

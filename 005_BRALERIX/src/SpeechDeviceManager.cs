@@ -632,7 +632,7 @@ internal partial class SpeechDeviceManager
 	{//start of Method ConfigureSipAudio
 		if (sipForm != null)
 		{//start of if
-			sipForm.ApplyAudioLevels(BRALERIX.TTSAudioClass.a(), BRALERIX.SREAudioClass.AudioInputIndex());
+			sipForm.ApplyAudioLevels(BRALERIX.TTSAudioClass.GetSelectedOutputDeviceId(), BRALERIX.SREAudioClass.AudioInputIndex);
 		}//end of if
 		if (!ApplyAudioOutputs(ref firstVoice, ref secondVoice, ref thirdVoice, ref fourthVoice, true))
 		{//start of if
@@ -662,10 +662,10 @@ internal partial class SpeechDeviceManager
 		ref SpeechLib.SpVoice thirdVoice, ref SpeechLib.SpVoice fourthVoice, AudioRoute route)
 	{//start of Method RunAudioRoute
 		SkipAndWaitForVoices(ref firstVoice, ref secondVoice, ref thirdVoice, ref fourthVoice);
-		bool firstDone = a(ref firstVoice, route);
-		bool secondDone = a(ref secondVoice, route);
-		bool thirdDone = a(ref thirdVoice, route);
-		bool fourthDone = a(ref fourthVoice, route);
+		bool firstDone = SetVoiceMode(ref firstVoice, route);
+		bool secondDone = SetVoiceMode(ref secondVoice, route);
+		bool thirdDone = SetVoiceMode(ref thirdVoice, route);
+		bool fourthDone = SetVoiceMode(ref fourthVoice, route);
 		// Resumes all voices whether or not the routing succeeded.
 		ResumeVoices(ref firstVoice, ref secondVoice, ref thirdVoice, ref fourthVoice);
 		if (firstDone && secondDone && thirdDone && fourthDone)
@@ -997,7 +997,7 @@ internal partial class SpeechDeviceManager
 		string returnvalue	=	"";
 		string microphoneTxt = "";
 		// The returned index is not used here.
-		BRALERIX.SREAudioClass.AudioInputIndex();
+		_ = BRALERIX.SREAudioClass.AudioInputIndex;
 
 		if (!manualSelection)
 		{//start of if auto detect microphone
@@ -1106,4 +1106,121 @@ internal partial class SpeechDeviceManager
         return StringDecoder.DecodeText("");
     }
 
+	/// <summary>
+	/// Puts one voice on the phone line's output (Remote) or on the local speaker (Local). False when
+	/// the voice or that output is missing, or the output can't be set.
+	/// </summary>
+	internal bool SetVoiceMode(ref SpeechLib.SpVoice voice, AudioRoute route)
+	{//start of Method SetVoiceMode
+		SpeechLib.SpObjectToken output = GetOutputToken(route == AudioRoute.Remote);
+		if (voice == null || output == null)
+		{//start of if
+			return false;
+		}//end of if
+		try
+		{//start of try
+			// On the phone line the voice keeps its format, as in ApplyTtsOutput.
+			voice.AllowAudioOutputFormatChangesOnNextSet = (route == AudioRoute.Local);
+			voice.AudioOutput = output;
+			return true;
+		}//end of try
+		catch (Exception e)
+		{//start of catch
+			Logger.Log("SetVoiceMode " + route.ToString() + " Exception: " + e.ToString());
+			return false;
+		}//end of catch
+	}//end of Method SetVoiceMode
+
+	/// <summary>
+	/// True when the recognizer listens on the phone line's input (Remote) or on the local
+	/// microphone (Local), as ApplySreInput set them.
+	/// </summary>
+	internal bool CheckSreInput(ref SpeechLib.SpInprocRecognizerClass recognizer, AudioRoute route)
+	{//start of Method CheckSreInput
+		SpeechLib.SpObjectToken input = (route == AudioRoute.Remote) ? SreInputToken : FirstSreInputToken;
+		return recognizer != null && input != null && recognizer.AudioInput != null && recognizer.AudioInput.Id == input.Id;
+	}//end of Method CheckSreInput
+
+	/// <summary>
+	/// load: selects in the list the stored speaker, or the one FindTtsOutputToken falls back to.
+	/// save: makes the speaker selected in the list the local output, stores its name and moves the
+	/// voices onto it. Null voices are skipped.
+	/// </summary>
+	internal bool FillSpeechChannels(ref SpeechLib.SpVoice firstVoice, ref SpeechLib.SpVoice secondVoice, ref SpeechLib.SpVoice thirdVoice,
+		ref SpeechLib.SpVoice fourthVoice, ref System.Windows.Forms.ComboBox comboList, bool save, bool load)
+	{//start of Method FillSpeechChannels
+		try
+		{//start of try
+			if (load && FindTtsOutputToken(ref firstVoice) != null && comboList != null)
+			{//start of if load
+				comboList.SelectedIndex = comboList.FindStringExact(FirstTtsOutputToken.GetDescription(0));
+			}//end of if load
+			if (save && comboList != null && comboList.SelectedItem != null)
+			{//start of if save
+				SpeechLib.ISpeechObjectTokens audioOutputTokens = firstVoice.GetAudioOutputs();
+				for (int i = 0; i < audioOutputTokens.Count; i++)
+				{//start of for
+					if (audioOutputTokens.Item(i).GetDescription(0) == comboList.SelectedItem.ToString())
+					{
+						FirstTtsOutputToken = audioOutputTokens.Item(i);
+					}
+				}//end of for
+				TtsDeviceName = comboList.SelectedItem.ToString().ToUpper();
+				AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"), StringDecoder.DecodeText("ᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), comboList.SelectedItem.ToString());
+				return ApplyAudioOutputs(ref firstVoice, ref secondVoice, ref thirdVoice, ref fourthVoice, false);
+			}//end of if save
+			return true;
+		}//end of try
+		catch (Exception e)
+		{//start of catch
+			Logger.Log("FillSpeechChannels Exception: " + e.ToString());
+			return false;
+		}//end of catch
+	}//end of Method FillSpeechChannels
+
+	/// <summary>
+	/// The microphone counterpart of FillSpeechChannels: load selects the stored input in the list,
+	/// save makes the selected input the local one, stores its name and puts the recognizer on it.
+	/// </summary>
+	internal bool FillSpeechRecognitionRecognizer(ref SpeechLib.SpInprocRecognizerClass recognizer, ref System.Windows.Forms.ComboBox comboList, bool save, bool load)
+	{//start of Method FillSpeechRecognitionRecognizer
+		try
+		{//start of try
+			if (load && FindSreInputToken(ref recognizer) != null && comboList != null)
+			{//start of if load
+				comboList.SelectedIndex = comboList.FindStringExact(FirstSreInputToken.GetDescription(0));
+			}//end of if load
+			if (save && comboList != null && comboList.SelectedItem != null)
+			{//start of if save
+				SpeechLib.ISpeechObjectTokens audioInputTokens = recognizer.GetAudioInputs();
+				for (int i = 0; i < audioInputTokens.Count; i++)
+				{//start of for
+					if (audioInputTokens.Item(i).GetDescription(0) == comboList.SelectedItem.ToString())
+					{
+						FirstSreInputToken = audioInputTokens.Item(i);
+					}
+				}//end of for
+				SreDeviceName = comboList.SelectedItem.ToString().ToUpper();
+				AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ"), StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), comboList.SelectedItem.ToString());
+				return ApplySreInput(ref recognizer, false);
+			}//end of if save
+			return true;
+		}//end of try
+		catch (Exception e)
+		{//start of catch
+			Logger.Log("FillSpeechRecognitionRecognizer Exception: " + e.ToString());
+			return false;
+		}//end of catch
+	}//end of Method FillSpeechRecognitionRecognizer
+
 }//end of Class SpeechDeviceManager
+
+/// <summary>
+/// Where a voice speaks and a recognizer listens: the local speaker and microphone, or the phone
+/// line.
+/// </summary>
+internal enum AudioRoute
+{
+	Local = 1,
+	Remote = 2
+}

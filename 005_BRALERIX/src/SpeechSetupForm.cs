@@ -14,7 +14,6 @@ using SpeechLib;
 using ValraVex;
 using FenreNia;
 using NCTAudioFile3Lib;
-using NCTAudioDTMFSignals3Lib;
 using AxValtaVio;
 
 
@@ -329,10 +328,10 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		SpeechLib.SpVoice ed = null;
 		// One null variable fills all three unused voice slots. Because they are passed by ref,
 		// every slot aliases the same variable.
-		DeviceList.a(ref this.Voice, ref ed, ref ed, ref ed, ref this.VoiceCombo, false, true);
+		DeviceList.FillSpeechChannels(ref this.Voice, ref ed, ref ed, ref ed, ref this.VoiceCombo, false, true);
 		// These are the same calls as in PersistSpeechSettings, with the two boolean flags the
 		// other way round.
-		DeviceList.a(ref this.Recognizer, ref this.RecognizerCombo, false, true);
+		DeviceList.FillSpeechRecognitionRecognizer(ref this.Recognizer, ref this.RecognizerCombo, false, true);
 	}
 
 	// -------------------------------------------------------------------------
@@ -341,8 +340,8 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 	internal void PersistSpeechSettings()
 	{
 		SpeechLib.SpVoice ed = null;
-		DeviceList.a(ref Voice, ref ed, ref ed, ref ed, ref VoiceCombo, true, false);
-		DeviceList.a(ref Recognizer, ref RecognizerCombo, true, false);
+		DeviceList.FillSpeechChannels(ref Voice, ref ed, ref ed, ref ed, ref VoiceCombo, true, false);
+		DeviceList.FillSpeechRecognitionRecognizer(ref Recognizer, ref RecognizerCombo, true, false);
 	}
 
 	// -------------------------------------------------------------------------

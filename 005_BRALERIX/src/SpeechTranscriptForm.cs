@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Web;
 using System.Web.Services;
 using System.Drawing;
-using Microsoft.ApplicationBlocks.Updater;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Threading;

@@ -884,7 +884,7 @@ internal class TrainingForm : System.Windows.Forms.Form
             // Recognizer input is switched on for training here. The same call with false, near
             // the end, turns it off again on every path that does not throw.
             ProfileManager.ApplySreInput(ref Recognizer, true);
-            ProfileManager.SetVoiceMode(ref Voice, 2);
+            ProfileManager.SetVoiceMode(ref Voice, AudioRoute.Remote);
 
             // Set before the wizard runs, so code it reaches sees the startup state.
             FormMainBRALERIX.IsStartupComplete = startupComplete;

@@ -675,7 +675,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
             ComboBox cmbMacroName = null;
             ProfileManager.SelectProfileByName(strNewFolderName, ref cmbMacroName, false);
             PhoneHelper.ApplySreInput(ref SpeechRecognizer, false);
-            PhoneHelper.a(ref Voice, 1);
+            PhoneHelper.SetVoiceMode(ref Voice, AudioRoute.Local);
             blnExitCode = true;
             if (blnExitCode)
             {

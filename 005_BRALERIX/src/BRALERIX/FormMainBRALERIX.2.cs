@@ -358,7 +358,7 @@ namespace BRALERIX
             Dictation.PopulateSreInputs(PrimaryRecognizer, ref cmbVoiceSR);
             ////Speech Recognition Inprocc
             Dictation.ApplySreInput(ref SecondaryRecognizer, true);
-            Dictation.CheckSreInput(ref SecondaryRecognizer, 2);
+            Dictation.CheckSreInput(ref SecondaryRecognizer, AudioRoute.Remote);
             // The secondary recognizer is put into the inactive state, purging queued audio, so
             // only the primary recognizer listens after start-up.
             SecondaryRecognizer.State = SpeechRecognizerState.SRSInactiveWithPurge;
@@ -424,7 +424,7 @@ namespace BRALERIX
             }
             // Runs whatever the grammar retry did; a failed check only logs and speaks a hint and
             // does not stop start-up.
-            if (!Dictation.CheckSreInput(ref PrimaryRecognizer, 1))
+            if (!Dictation.CheckSreInput(ref PrimaryRecognizer, AudioRoute.Local))
             {
                 Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓑᓊᓗᓐᓒᓗᓐᒉᓝᓑᓎᒉᒼᒻᒮᒉᓊᓞᓍᓒᓘᒉᓏᓘᓛᓖᓊᓝᒗ"));
 

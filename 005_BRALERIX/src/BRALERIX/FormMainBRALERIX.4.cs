@@ -29,7 +29,7 @@ namespace BRALERIX
 			this.SipPhone.SetHighlight(highlight);
 			this.FormatCallerLabel(ref this.CallerLabel);
 			this.SipPhone.AttachLabel(ref this.CallerLabel);
-			this.SipPhone.ShowVoiceInfo(this.Dictation.GetVoiceName(), this.Dictation.GetRate());
+			this.SipPhone.ShowVoiceInfo(this.Dictation.GetTtsDeviceIndex(), this.Dictation.GetSreDeviceIndex());
 		}
 
 		internal bool PrepareRecognizer()
@@ -213,7 +213,7 @@ namespace BRALERIX
 
 		internal void SetVoiceState()
 		{
-			this.Dictation.SetVoiceMode(ref this.PrimaryVoice, 1);
+			this.Dictation.SetVoiceMode(ref this.PrimaryVoice, AudioRoute.Local);
 		}
 
 		internal void StartVoiceSession()
@@ -224,7 +224,7 @@ namespace BRALERIX
 				{
 					this.SipPhone.Reset();
 				}
-				this.Dictation.InitializeVoices(ref this.SipPhone, ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice);
+				this.Dictation.ConfigureSipAudio(ref this.SipPhone, ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice);
 				this.PrimaryVoice.Speak(StringDecoder.DecodeText("ᒱᓒᒉ") + this.UserName + StringDecoder.DecodeText("ᒗ"), this.SpeakFlagsAlternate);
 				this.Cursor = Cursors.Default;
 			}
@@ -628,7 +628,7 @@ namespace BRALERIX
 			{
 				if (stopVoices)
 				{
-					this.Dictation.StopVoices(ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice, false);
+					this.Dictation.ApplyAudioOutputs(ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice, false);
 				}
 			}
 			ErrorLogger.Log(StringDecoder.DecodeText("ᒾᓗᒶᓞᓝᓎᒽᓞᓛᓗᒸᓗᒉᒵᓘᓌᓊᓕᒮᓗᓐᓒᓗᓎ"));
