@@ -28,6 +28,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 	internal long lastKeyTicks;
 	internal SpeechLib.SpVoice speechSynthesizer;
 	internal SpeechLib.SpFileStream audioFileStream;
+	internal SpeechLib.SpInprocRecognizerClass fileRecognizer;
 	internal System.Windows.Forms.RichTextBox transcriptBox;
 	internal System.Windows.Forms.ProgressBar progressBar;
 	internal System.Windows.Forms.Label redIndicator;
@@ -710,27 +711,27 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 	}
 
 	/// <summary>
-	/// The four speech items share one routine: the flag enables or disables, and 16 or 48 selects
-	/// the mode.
+	/// The four audio items share one routine: the flag picks MP3 or wave, and 16 or 48 the rate in
+	/// kHz.
 	/// </summary>
 	internal void EnableSpeechRecognition(object sender, System.EventArgs e)
 	{
-		this.a(true, 16);
+		this.SpeakTranscriptToFile(true, 16);
 	}
 
 	internal void EnableDictation(object sender, System.EventArgs e)
 	{
-		this.a(true, 48);
+		this.SpeakTranscriptToFile(true, 48);
 	}
 
 	internal void DisableSpeechRecognition(object sender, System.EventArgs e)
 	{
-		this.a(false, 16);
+		this.SpeakTranscriptToFile(false, 16);
 	}
 
 	internal void DisableDictation(object sender, System.EventArgs e)
 	{
-		this.a(false, 48);
+		this.SpeakTranscriptToFile(false, 48);
 	}
 
 	internal void ImportSpeakFile(object sender, System.EventArgs e)
@@ -777,12 +778,102 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 			{
 				// The chosen file and the speak flag are both passed on. The two import menu items
 				// differ only in this flag.
-				this.gib(openDialog.FileName, speak);
+				this.TranscribeAudioFile(openDialog.FileName, speak);
 			}
 		}
 		catch (System.Exception ex)
 		{
 			Logger.Log(StringDecoder.DecodeText("ᒶᓎᓗᓞᒽᓛᓊᓗᓜᓌᓛᓒᓋᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
+		}
+	}
+
+	/// <summary>
+	/// Speaks the transcript into a time-stamped wave file of 16 or 48 kHz in the transcript
+	/// folder, and makes an MP3 file of it when asked.
+	/// </summary>
+	internal void SpeakTranscriptToFile(bool mp3, int sampleRateKhz)
+	{
+		try
+		{
+			var folder = FormMainBRALERIX.HelpFolder + StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᓅ");
+			if (!AppResources.eur(folder))
+			{
+				return;
+			}
+			var wavePath = folder + System.DateTime.Now.ToString(StringDecoder.DecodeText("ᓢᓢᓢᓢᒖᒶᒶᒖᓍᓍᓈᒱᒱᒗᓖᓖᒗᓜᓜ")) + ".wav";
+			this.audioFileStream = new SpeechLib.SpFileStream();
+			this.audioFileStream.Format.Type = (sampleRateKhz == 48) ? SpeechLib.SpeechAudioFormatType.SAFT48kHz16BitMono : SpeechLib.SpeechAudioFormatType.SAFT16kHz16BitMono;
+			this.audioFileStream.Open(wavePath, SpeechLib.SpeechStreamFileMode.SSFMCreateForWrite, false);
+			this.speechSynthesizer = new SpeechLib.SpVoiceClass();
+			this.speechSynthesizer.AudioOutputStream = this.audioFileStream;
+			// Spoken synchronously, so the file is complete when it is closed.
+			this.speechSynthesizer.Speak(this.transcriptBox.Text, SpeechLib.SpeechVoiceSpeakFlags.SVSFIsNotXML);
+			this.audioFileStream.Close();
+			if (mp3)
+			{
+				new WavePlayer().ConvertToMp3(wavePath, sampleRateKhz);
+			}
+		}
+		catch (System.Exception ex)
+		{
+			Logger.Log("SpeakTranscriptToFile Exception: " + ex.ToString());
+		}
+	}
+
+	/// <summary>
+	/// Recognises the speech in an audio file into the transcript: the file is first copied to the
+	/// wave file the recognizer reads, which then listens to it with the user's local or phone-line
+	/// profile. OnSpeechRecognized adds each phrase; OnSpeechPaused hands the text on at the end.
+	/// </summary>
+	internal void TranscribeAudioFile(string filePath, bool localProfile)
+	{
+		try
+		{
+			new WavePlayer().TranscodeFile(filePath);
+			this.recognizedText = "";
+			this.fileRecognizer = new SpeechLib.SpInprocRecognizerClass();
+			string profileName = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ"), localProfile ? StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ") : StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), 0);
+			SpeechLib.ISpeechObjectTokens profiles = this.fileRecognizer.GetProfiles("", "");
+			for (int index = 0; index < profiles.Count; index++)
+			{
+				if (profiles.Item(index).GetDescription(0) == profileName)
+				{
+					this.fileRecognizer.Profile = profiles.Item(index);
+				}
+			}
+			this.audioFileStream = new SpeechLib.SpFileStream();
+			this.audioFileStream.Open(FormMainBRALERIX.ExportFolder + "\\Calwavquest\\request.wav", SpeechLib.SpeechStreamFileMode.SSFMOpenForRead, false);
+			this.fileRecognizer.AudioInputStream = this.audioFileStream;
+			SpeechLib.SpInProcRecoContext context = this.fileRecognizer.CreateRecoContext();
+			context.Recognition += this.OnSpeechRecognized;
+			context.EndStream += this.OnSpeechPaused;
+			SpeechLib.ISpeechRecoGrammar dictation = context.CreateGrammar(0);
+			dictation.DictationLoad("", SpeechLib.SpeechLoadOption.SLOStatic);
+			dictation.DictationSetState(SpeechLib.SpeechRuleState.SGDSActive);
+		}
+		catch (System.Exception ex)
+		{
+			Logger.Log("TranscribeAudioFile Exception: " + ex.ToString());
+		}
+	}
+
+	/// <summary>
+	/// In debug mode the active engine's rule switches (its check box and three rule lists) are
+	/// shown under the transcript, in place of the other engine's.
+	/// </summary>
+	internal void ShowRuleControls(CheckBox enableCheck, CheckedListBox firstRules, CheckedListBox secondRules, CheckedListBox thirdRules)
+	{
+		for (int index = base.Controls.Count - 1; index >= 0; index--)
+		{
+			if (base.Controls[index] is CheckBox || base.Controls[index] is CheckedListBox)
+			{
+				base.Controls.RemoveAt(index);
+			}
+		}
+		foreach (Control ruleControl in new Control[] { thirdRules, secondRules, firstRules, enableCheck })
+		{
+			ruleControl.Dock = DockStyle.Bottom;
+			base.Controls.Add(ruleControl);
 		}
 	}
 

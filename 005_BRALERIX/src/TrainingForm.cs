@@ -911,7 +911,7 @@ internal class TrainingForm : System.Windows.Forms.Form
 
                 // The wizard reports failure as a message string; an empty string means success.
                 // The window handle is passed so the wizard has this form as its owner.
-                errorMsg = Store.RunTrainingWizard(2, profileName, true, this.Handle.ToInt32(), ProfileManager);
+                errorMsg = Store.RunTrainingWizard(SpeechRecognitionSettings.SearchMode.RemotePhone, profileName, true, this.Handle.ToInt32(), ProfileManager);
 
                 if (errorMsg.Length > 0)
                 {
@@ -967,7 +967,7 @@ internal class TrainingForm : System.Windows.Forms.Form
     {
         Logger.Log(StringDecoder.DecodeText("ᓀᓒᓣᓊᓛᓍᒬᓛᓎᓊᓝᓎᒉᒷᓎᓠᒉᒻᓎᓖᓘᓝᓎᒉᒹᓛᓘᓏᓒᓕᓎ"));
         string result = "";
-        result = Store.AddProfile(profileName, 2);
+        result = Store.CreateProfile(profileName, SpeechRecognitionSettings.SearchMode.RemotePhone);
         if (result.Length > 0)
         {
             System.Windows.Forms.MessageBox.Show(StringDecoder.DecodeText("ᑲᒼᓘᓛᓛᓢᒕᒉᓠᓎᒉᓠᓎᓛᓎᒉᓞᓗᓊᓋᓕᓎᒉᓝᓘᒉᓌᓛᓎᓊᓝᓎᒉᓊᒉᓗᓎᓠᒉᓙᓛᓘᓏᓒᓕᓎᒗᑳᒉᒽᓑᓎᒉᓎᓛᓛᓘᓛᒉᓠᓊᓜᒉ") + result, StringDecoder.DecodeText("ᒸᒴ"));

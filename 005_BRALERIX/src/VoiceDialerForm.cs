@@ -432,7 +432,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         ContactComboBox.Tag = StringDecoder.DecodeText("ᒶᓒᓌ");
         // ProfileList is replaced by the returned list. The Clear above only empties the previous
         // instance.
-        ProfileList = ProfileManager.a(ref ResultsListBox, ref ContactComboBox, true);
+        ProfileList = ProfileManager.LoadProfiles(ref ResultsListBox, ref ContactComboBox, true);
         ProfileManager.GetActiveSpeechProfileFromRegistry(ref ContactComboBox, ProfileList);
         // If no profiles exist, the only useful path is creating one. The change button is
         // disabled and focus goes to the create button.
@@ -679,7 +679,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
             blnExitCode = true;
             if (blnExitCode)
             {
-                String strAssignResult = ProfileManager.a(1, strNewFolderName, true, base.Handle.ToInt32(), PhoneHelper);
+                String strAssignResult = ProfileManager.RunTrainingWizard(SpeechRecognitionSettings.SearchMode.Local, strNewFolderName, true, base.Handle.ToInt32(), PhoneHelper);
                 // A non-empty result is shown to the user as is, and the method reports failure.
                 if (strAssignResult.Length > 0)
                 {
@@ -718,7 +718,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         string strErrMessageCreateNew = "";
         // An empty string means the profile was created. Any other text is the error that is shown
         // to the user.
-        strErrMessageCreateNew = ProfileManager.a(strNewFolderName, 1);
+        strErrMessageCreateNew = ProfileManager.CreateProfile(strNewFolderName, SpeechRecognitionSettings.SearchMode.Local);
         if (strErrMessageCreateNew.Length > 0)
         {
             MessageBox.Show(StringDecoder.DecodeText("ᑲᒼᓘᓛᓛᓢᒕᒉᓠᓎᒉᓠᓎᓛᓎᒉᓞᓗᓊᓋᓕᓎᒉᓝᓘᒉᓌᓛᓎᓊᓝᓎᒉᓊᒉᓗᓎᓠᒉᓙᓛᓘᓏᓒᓕᓎᒗᑳᒉᒽᓑᓎᒉᓎᓛᓛᓘᓛᒉᓠᓊᓜᒉ") + strErrMessageCreateNew, StringDecoder.DecodeText("ᒸᒴ"));

@@ -371,6 +371,15 @@ internal class VoiceSettingsForm : Form
 		{
 			voiceSelector.SaveVoiceSelection(ref VoiceComboBox, ref RateComboBox);
 			string phrase = VoiceComboBox.SelectedItem.ToString();
+			// The test speaks through a voice of its own set to the chosen one, on the output the
+			// assistant's voice uses; the assistant's voice is left as it is.
+			SpVoice testVoice = new SpVoiceClass();
+			testVoice.AudioOutput = voice.AudioOutput;
+			ISpeechObjectTokens voices = testVoice.GetVoices("", "");
+			for (int i = 0; i < voices.Count; i++)
+			{
+				if (voices.Item(i).GetDescription(0) == phrase) testVoice.Voice = voices.Item(i);
+			}
 			if (phrase != "")
 			{
 				if (BRALERIX.FormMainBRALERIX.IsRecognizerReady)
@@ -381,7 +390,7 @@ internal class VoiceSettingsForm : Form
 				{
 					phrase = StringDecoder.DecodeText("ᒋᒧᒱᓎᓕᓕᓘᒕᒉᓝᓑᓒᓜᒉᓒᓜᒉ") + phrase;
 				}
-				voice.Speak(string.Concat(StringDecoder.DecodeText("ᒥᓛᓊᓝᓎᒉᓜᓙᓎᓎᓍᒦᒋ"), RateComboBox.SelectedIndex - 10, phrase, StringDecoder.DecodeText("ᒗᒥᒘᓛᓊᓝᓎᒧ")), SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);
+				testVoice.Speak(string.Concat(StringDecoder.DecodeText("ᒥᓛᓊᓝᓎᒉᓜᓙᓎᓎᓍᒦᒋ"), RateComboBox.SelectedIndex - 10, phrase, StringDecoder.DecodeText("ᒗᒥᒘᓛᓊᓝᓎᒧ")), SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);
 			}
 			voiceSelector.SaveSelectedVoice();
 		}

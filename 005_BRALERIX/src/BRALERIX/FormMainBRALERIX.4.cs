@@ -332,7 +332,7 @@ namespace BRALERIX
 			// has already returned false.
 			if ((this.CallPanel.RuleTypeBox.SelectedIndex == 0  &&  this.StatusText())  ||  (this.CallPanel.RuleActiveBox.SelectedIndex == 0  &&  this.StatusText()))
 			{
-				this.Connector.ShowWarning(StringDecoder.DecodeText("ᒋᒪᓗᓢᒼᓘᓞᓗᓍᒋᒉᒲᓗᓝᓎᓛᓛᓞᓙᓝᑳ"));
+				this.Connector.AppendTranscriptText(StringDecoder.DecodeText("ᒋᒪᓗᓢᒼᓘᓞᓗᓍᒋᒉᒲᓗᓝᓎᓛᓛᓞᓙᓝᑳ"));
 				this.QueueAction(30, true, StringDecoder.DecodeText("ᒹᓑᓛᓊᓜᓎᒉᒼᓝᓊᓛᓝ"));
 			}
 		}
@@ -349,7 +349,7 @@ namespace BRALERIX
 				return;
 			}
 			this.VolumeTimer.Stop();
-			this.Connector.ShowWarning(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓋᓊᓛᓐᓎᒉᓒᓗᒗᑳ"));
+			this.Connector.AppendTranscriptText(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓋᓊᓛᓐᓎᒉᓒᓗᒗᑳ"));
 			this.QueueAction(30, true, StringDecoder.DecodeText("ᒫᓊᓛᓐᓎᒉᒲᓗ"));
 		}
 
@@ -528,7 +528,7 @@ namespace BRALERIX
 					// queued action are skipped when silent or when the current mode is locked.
 					if (!silent && factor < new decimal(8, 0, 0, false, 1) &&  !this.IsModeLocked(this.RecognitionMode))
 					{
-						this.Connector.ShowWarning(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓒᓗᓝᓎᓛᓛᓞᓙᓝᒗᑳ"));
+						this.Connector.AppendTranscriptText(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓒᓗᓝᓎᓛᓛᓞᓙᓝᒗᑳ"));
 						this.QueueAction(31, true, StringDecoder.DecodeText("ᒪᓞᓝᓘᒽᓞᓗᓎ"));
 					}
 					if (this.StatusText() && this.IsCallTransferring)
@@ -606,7 +606,7 @@ namespace BRALERIX
 					this.EnableRecognition(1);
 					this.Text = StringDecoder.DecodeText("ᒪᓍᓘᓗᓍᓘᒉᒖᒉᒹᓎᓛᓜᓘᓗᓊᓕᒉᒪᓞᓍᓒᓘᒉᒵᓒᓗᓔ");
 				}
-				this.Connector.UpdateState(this.StatusText(), this.CurrentCallId, this.IsAutoStart2);
+				this.Connector.SetStatusText(this.StatusText(), this.CurrentCallId, this.IsAutoStart2);
 				ErrorLogger.Log(StringDecoder.DecodeText("ᒶᓞᓝᓎᒉᒾᓗᒖᒶᓞᓝᓎᒉᓏᓛᓘᓖᒉ") + pstrCause + (unmute ? StringDecoder.DecodeText("ᒉᒑᒯᓘᓛᓌᓎᒉᒶᓞᓝᓎᒒ") : ""));
 			}
 		}
@@ -684,7 +684,7 @@ namespace BRALERIX
 				}
 				this.TertiaryVoice.Speak(text, this.SpeakFlagsDefault);
 				this.RestartTimer();
-				this.Connector.AppendText(text);
+				this.Connector.AppendSpokenText(text);
 				this.WaitAndResume();
 				this.WaitForSpeechToFinish(true);
 			}
@@ -727,8 +727,8 @@ namespace BRALERIX
 				{
 					this.ToggleIdleState();
 					this.TertiaryVoice.Speak(text, this.SpeakFlagsDefault);
-					int textLength = this.Connector.OutputBox.TextLength;
-					this.Connector.AppendText(text);
+					int textLength = this.Connector.transcriptBox.TextLength;
+					this.Connector.AppendSpokenText(text);
 				}
 				catch (Exception ex)
 				{
@@ -965,7 +965,7 @@ namespace BRALERIX
 		{
 			if (this.DebugMode)
 			{
-				this.Connector.ShowGrammarState(this.RecognitionMode, this.GrammarStage, this.LastRuleName);
+				this.Connector.SetOptionLabels(this.RecognitionMode, this.GrammarStage, this.LastRuleName);
 				if (this.StatusText())
 				{
 					CheckBox enableCheck = this.Loader.EnableCheck;

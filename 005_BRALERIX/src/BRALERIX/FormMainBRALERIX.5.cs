@@ -32,7 +32,7 @@ namespace BRALERIX
                 {
                     // The label is updated only in DebugMode. Otherwise it keeps showing the last
                     // count.
-                    Connector.BlinkCountLabel.Text = BlinkCount.ToString();
+                    Connector.hiddenTagLabel.Text = BlinkCount.ToString();
                 }
             }
         }
@@ -478,7 +478,7 @@ namespace BRALERIX
             StartAutoTimer(0);
             HandleStopRequest(true);
 
-            Connector.UpdateState(true, CurrentCallId, IsAutoStart2);
+            Connector.SetStatusText(true, CurrentCallId, IsAutoStart2);
         }
 
         /// <summary>
