@@ -349,14 +349,14 @@ internal partial class DataViewHost : UserControl
 		// Refilling the list can replace the box text, so the user's text is put back afterwards.
 		// The same holds for the other two browse buttons.
 		string previousText = ActionBox.Text;
-		MainForm.Dictation.PopulateList(MainForm.PrimaryRecognizer, ref ActionBox);
+		MainForm.Dictation.PopulateSreInputs(MainForm.PrimaryRecognizer, ref ActionBox);
 		ActionBox.Text = previousText;
 	}
 
 	internal void OnSecondBrowseClicked(object sender, EventArgs e)
 	{
 		string previousText = TargetBox.Text;
-		MainForm.Dictation.PopulateList(MainForm.PrimaryVoice, ref TargetBox);
+		MainForm.Dictation.PopulateTtsOutputs(MainForm.PrimaryVoice, ref TargetBox);
 		TargetBox.Text = previousText;
 	}
 
