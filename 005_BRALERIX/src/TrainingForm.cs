@@ -884,7 +884,7 @@ internal class TrainingForm : System.Windows.Forms.Form
             // Recognizer input is switched on for training here. The same call with false, near
             // the end, turns it off again on every path that does not throw.
             ProfileManager.ApplySreInput(ref Recognizer, true);
-            ProfileManager.SetVoiceMode(ref Voice, 2);
+            ProfileManager.SetVoiceMode(ref Voice, AudioRoute.Remote);
 
             // Set before the wizard runs, so code it reaches sees the startup state.
             FormMainBRALERIX.IsStartupComplete = startupComplete;
@@ -911,7 +911,7 @@ internal class TrainingForm : System.Windows.Forms.Form
 
                 // The wizard reports failure as a message string; an empty string means success.
                 // The window handle is passed so the wizard has this form as its owner.
-                errorMsg = Store.RunTrainingWizard(2, profileName, true, this.Handle.ToInt32(), ProfileManager);
+                errorMsg = Store.RunTrainingWizard(SpeechRecognitionSettings.SearchMode.RemotePhone, profileName, true, this.Handle.ToInt32(), ProfileManager);
 
                 if (errorMsg.Length > 0)
                 {
@@ -967,7 +967,7 @@ internal class TrainingForm : System.Windows.Forms.Form
     {
         Logger.Log(StringDecoder.DecodeText("ᓀᓒᓣᓊᓛᓍᒬᓛᓎᓊᓝᓎᒉᒷᓎᓠᒉᒻᓎᓖᓘᓝᓎᒉᒹᓛᓘᓏᓒᓕᓎ"));
         string result = "";
-        result = Store.AddProfile(profileName, 2);
+        result = Store.CreateProfile(profileName, SpeechRecognitionSettings.SearchMode.RemotePhone);
         if (result.Length > 0)
         {
             System.Windows.Forms.MessageBox.Show(StringDecoder.DecodeText("ᑲᒼᓘᓛᓛᓢᒕᒉᓠᓎᒉᓠᓎᓛᓎᒉᓞᓗᓊᓋᓕᓎᒉᓝᓘᒉᓌᓛᓎᓊᓝᓎᒉᓊᒉᓗᓎᓠᒉᓙᓛᓘᓏᓒᓕᓎᒗᑳᒉᒽᓑᓎᒉᓎᓛᓛᓘᓛᒉᓠᓊᓜᒉ") + result, StringDecoder.DecodeText("ᒸᒴ"));

@@ -82,11 +82,6 @@ namespace BRALERIX
 			NumberTextBox.ForeColor=highlight ? Color.Sienna : TextColor;
 		}
 
-		internal void ShowVoiceInfo(string voiceName, int rate)
-		{
-			Logger.Log("SIP phone voice: "+voiceName+", rate "+rate);
-		}
-
 		/// <summary>The first line whose indicator shows it in use, 0 when none is.</summary>
 		internal int GetActiveLine()
 		{
