@@ -204,6 +204,7 @@ namespace AxValtaVio
             {
                 phone->Dispose();
                 Marshal.FreeHGlobal((IntPtr)phone);
+                mResipPhone = null;
             }
             // mFinishing is cleared before the final OnRunning(false), so the host does receive
             // OnNotifyConnected with connected = false.
@@ -360,7 +361,7 @@ namespace AxValtaVio
                                 break;
 
                         // Yes - more in conference
-                        if (i > 1 && i <= 3)
+                        if (i >= 1 && i <= 3)
                         {
                             StartAudioCall(i);
                         }
@@ -549,11 +550,13 @@ namespace AxValtaVio
         public void RequestDND(bool b)
         {
             WriteToLog("RequestDND() called");
+            mDoNotDisturb = b;
         }
 
         public void RequestAutoAnswer(bool b)
         {
             WriteToLog("RequestAutoAnswer() called");
+            mAutoAnswer = b;
         }
 
         /// <summary>
@@ -629,11 +632,11 @@ namespace AxValtaVio
         /// <summary>
         /// Called by the stack for an incoming call. The search runs from line 3 down to line 1 and
         /// takes the first line that is EUnused or EHungUp, so the highest-numbered free line is
-        /// chosen. Returns 0 while finishing or when all three lines are busy.
+        /// chosen. Returns 0 while finishing, in do-not-disturb or when all three lines are busy.
         /// </summary>
         public int RequestFreeLine()
         {
-            if (mFinishing == true)
+            if (mFinishing == true || mDoNotDisturb)
                 return 0;
 
             int i;
@@ -846,7 +849,7 @@ namespace AxValtaVio
                         break;
 
                 // Yes - more in conference
-                if (i > 1 && i <= AXX_USER_LINE_MAX)
+                if (i >= AXX_USER_LINE && i <= AXX_USER_LINE_MAX)
                 {
                     // A remaining established line gets focus back and takes over the call audio.
                     // Its ID is sent in the focus event below; otherwise the event carries -1.
@@ -910,6 +913,10 @@ namespace AxValtaVio
                 e.connectionState = ValtaVio.ESIPConnectionState.EIncoming;
                 OnNotifyLineState((object)this, e);
             }
+
+            // Auto-answer selects the ringing line, which answers it.
+            if (mAutoAnswer)
+                RequestLineSelect(lineID);
         }
 
         /// <summary>
@@ -1033,7 +1040,7 @@ namespace AxValtaVio
                 return;
 
             ICydetecSIPControlEvents_OnNotifyXTunnelsEvent e = new ICydetecSIPControlEvents_OnNotifyXTunnelsEvent();
-            e.xTunnels = (b == false) ? ValtaVio.EXTunnelsConnect.EXTunnelsDisconnect : ValtaVio.EXTunnelsConnect.EXTunnelsConnect;
+            e.xTunnels = (b == false) ? ValtaVio.EXTunnelsConnect.EXTunnelsNotEngaged : ValtaVio.EXTunnelsConnect.EXTunnelsConnected;
             if (OnNotifyXTunnels != null)
             {
                 OnNotifyXTunnels((object)this, e);

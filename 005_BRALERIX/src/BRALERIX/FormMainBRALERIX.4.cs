@@ -15,11 +15,11 @@ namespace BRALERIX
 		{
 			// Nothing is done unless auto-start is on and the SIP phone and its control both
 			// exist.
-			if (!this.IsAutoStart  ||  this.SipPhone == null  ||  this.SipPhone.PhoneControl == null)
+			if (!this.IsAutoStart  ||  this.SipPhone == null  ||  this.SipPhone.SipControl == null)
 			{
 				return;
 			}
-			this.SipPhone.SetBusy(true);
+			this.SipPhone.SetSuppressRegistration(true);
 			this.UpdateSipDisplay();
 			if (highlight)
 			{
@@ -28,8 +28,8 @@ namespace BRALERIX
 			this.SipPhone.SetStatus(StringDecoder.DecodeText("ᒙ"));
 			this.SipPhone.SetHighlight(highlight);
 			this.FormatCallerLabel(ref this.CallerLabel);
-			this.SipPhone.AttachLabel(ref this.CallerLabel);
-			this.SipPhone.ShowVoiceInfo(this.Dictation.GetVoiceName(), this.Dictation.GetRate());
+			this.SipPhone.SetTitleLabel(ref this.CallerLabel);
+			this.SipPhone.ApplyAudioLevels(this.Dictation.GetTtsDeviceIndex(), this.Dictation.GetSreDeviceIndex());
 		}
 
 		internal bool PrepareRecognizer()
@@ -38,7 +38,7 @@ namespace BRALERIX
 			{
 				if (this.CallSessionInstance == null)
 				{
-					this.CallSessionInstance = new CallSession();
+					this.CallSessionInstance = new SkypeController();
 				}
 				this.MenuAutoAnswerItem.Enabled = true;
 				// The status handlers are attached only once, guarded by IsPhonebookLoaded, so
@@ -47,8 +47,8 @@ namespace BRALERIX
 				{
 					if (!this.IsPhonebookLoaded)
 					{
-						this.CallSessionInstance.GeneralStatusChanged += new CallSession.GeneralStatusHandler(this.SayMessage);
-						this.CallSessionInstance.CallStatusChanged += new CallSession.CallStatusHandler(this.ApplyPlaybackState);
+						this.CallSessionInstance.GeneralStatusChanged += new SkypeController.GeneralStatusHandler(this.ApplyPlaybackState);
+						this.CallSessionInstance.DtmfReceived += new SkypeController.DtmfReceivedHandler(this.OnRepeatDelay);
 						this.IsPhonebookLoaded = true;
 					}
 					return true;
@@ -89,7 +89,7 @@ namespace BRALERIX
 					this.DialerState.Pause();
 				}
 				this.CallPanel.ErrorLabel.Hide();
-				this.ContactSessionInstance.LoadControls(ref comboBox, ref listBox, ref commandList, resetItems, keepSelection);
+				this.ContactSessionInstance.LoadGrammarInto(ref comboBox, ref listBox, ref commandList, resetItems, keepSelection);
 				this.CallPanel.LoadTypeSelection();
 				// Resume is guarded against a null DialerState, while Pause above is not. Pause
 				// therefore assumes DialerState exists whenever Active is set.
@@ -97,10 +97,10 @@ namespace BRALERIX
 				{
 					this.DialerState.Resume();
 				}
-				this.ContactSessionInstance.FillCommandList(ref commandList, this.Active, this.DisplayOnly);
+				this.ContactSessionInstance.RemoveFromCheckedList(ref commandList, this.Active, this.DisplayOnly);
 				// The grammars are built first and then committed in pairs. A failed commit is
 				// logged and does not stop the remaining commits.
-				this.ContactSessionInstance.BuildGrammars(ref this.GrammarSlot04, ref this.GrammarSlot05, ref this.ConfirmGrammar, 3600);
+				this.ContactSessionInstance.BuildGrammar(ref this.GrammarSlot04, ref this.GrammarSlot05, ref this.ConfirmGrammar, 3600);
 				if (!this.TryCommitGrammar(ref this.GrammarSlot04, ref this.ControlGrammar))
 				{
 					ErrorLogger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓘᓗᓝᓊᓌᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
@@ -119,8 +119,8 @@ namespace BRALERIX
 				}
 				if (this.SipPhone != null)
 				{
-					this.SipPhone.CommandList.Items.Clear();
-					this.SipPhone.CommandList.Items.AddRange(this.CallPanel.ItemList2.Items);
+					this.SipPhone.ContactListBox.Items.Clear();
+					this.SipPhone.ContactListBox.Items.AddRange(this.CallPanel.ItemList2.Items);
 				}
 			}
 		}
@@ -171,16 +171,16 @@ namespace BRALERIX
 						pstrUserID = pstrUserID + text.Substring(i, 1) + StringDecoder.DecodeText("ᒉ");
 					}
 				}
-				this.ContactList.LoadDigitGrammar(ref this.GrammarSlot22, this.DialedDigits, pstrUserID, ref pstrID);
-				this.ContactList.LoadDigitGrammar(ref this.GrammarSlot56, this.DialedDigits, pstrUserID, ref pstrID);
+				this.ContactList.RebuildPhraseRule(ref this.GrammarSlot22, this.DialedDigits, pstrUserID, ref pstrID);
+				this.ContactList.RebuildPhraseRule(ref this.GrammarSlot56, this.DialedDigits, pstrUserID, ref pstrID);
 			}
 			this.SaveSettingsToRegistry();
 		}
 
 		internal void RefreshFilterLists()
 		{
-			this.ContactList.LoadFilterGrammar(ref this.CommandGrammar, this.CallPanel.FilteredLines);
-			this.ContactList.LoadFilterGrammar(ref this.GrammarSlot60, this.CallPanel.FilteredLines);
+			this.ContactList.UpdateMainRule(ref this.CommandGrammar, this.CallPanel.FilteredLines);
+			this.ContactList.UpdateMainRule(ref this.GrammarSlot60, this.CallPanel.FilteredLines);
 			this.SaveSettingsToRegistry();
 		}
 
@@ -193,9 +193,9 @@ namespace BRALERIX
 			}
 			this.DisplayName = this.CallPanel.NoteBox.Text.Trim();
 			string pstrID = "";
-			this.ContactList.LoadNameGrammars(ref this.GrammarSlot30, ref this.GrammarSlot07, this.DisplayName, ref pstrID);
-			this.ContactList.LoadNameGrammar(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
-			this.ContactList.LoadAliasGrammar(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
+			this.ContactList.ConfigureRulePair(ref this.GrammarSlot30, ref this.GrammarSlot07, this.DisplayName, ref pstrID);
+			this.ContactList.RebuildCommandRule(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
+			this.ContactList.RebuildAlternateRule(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
 			this.TryCommitGrammar(ref this.GrammarSlot30, ref this.GrammarSlot64);
 			this.TryCommitGrammar(ref this.GrammarSlot07, ref this.GrammarSlot41);
 			// With readFilter false, the stored IsLineInFocus and PendingCommand values are
@@ -206,14 +206,14 @@ namespace BRALERIX
 				this.PendingCommand = this.CallPanel.FilterBox.Text.Trim();
 			}
 			pstrID = "";
-			this.ContactList.LoadWildcardGrammar(ref this.GrammarSlot02, ref pstrID, this.DisplayName, this.IsLineInFocus, this.PendingCommand);
+			this.ContactList.AddResponseTransition(ref this.GrammarSlot02, ref pstrID, this.DisplayName, this.IsLineInFocus, this.PendingCommand);
 			this.TryCommitGrammar(ref this.GrammarSlot02, ref this.GrammarSlot36);
 			this.SaveSettingsToRegistry();
 		}
 
 		internal void SetVoiceState()
 		{
-			this.Dictation.SetVoiceMode(ref this.PrimaryVoice, 1);
+			this.Dictation.SetVoiceMode(ref this.PrimaryVoice, AudioRoute.Local);
 		}
 
 		internal void StartVoiceSession()
@@ -222,9 +222,9 @@ namespace BRALERIX
 			{
 				if (this.SipPhone != null)
 				{
-					this.SipPhone.Reset();
+					this.SipPhone.ResetCallState(false);
 				}
-				this.Dictation.InitializeVoices(ref this.SipPhone, ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice);
+				this.Dictation.ConfigureSipAudio(ref this.SipPhone, ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice);
 				this.PrimaryVoice.Speak(StringDecoder.DecodeText("ᒱᓒᒉ") + this.UserName + StringDecoder.DecodeText("ᒗ"), this.SpeakFlagsAlternate);
 				this.Cursor = Cursors.Default;
 			}
@@ -237,7 +237,7 @@ namespace BRALERIX
 		internal void AppendLogEntries(ArrayList entries)
 		{
 			string pstrID = "";
-			this.ContactList.LoadListGrammar(ref this.GrammarSlot03, 11194703, ref pstrID, 3300, entries);
+			this.ContactList.BuildWordListGrammar(ref this.GrammarSlot03, 11194703, ref pstrID, 3300, entries);
 			this.TryCommitGrammar(ref this.GrammarSlot03, ref this.GrammarSlot37);
 		}
 
@@ -332,7 +332,7 @@ namespace BRALERIX
 			// has already returned false.
 			if ((this.CallPanel.RuleTypeBox.SelectedIndex == 0  &&  this.StatusText())  ||  (this.CallPanel.RuleActiveBox.SelectedIndex == 0  &&  this.StatusText()))
 			{
-				this.Connector.ShowWarning(StringDecoder.DecodeText("ᒋᒪᓗᓢᒼᓘᓞᓗᓍᒋᒉᒲᓗᓝᓎᓛᓛᓞᓙᓝᑳ"));
+				this.Connector.AppendTranscriptText(StringDecoder.DecodeText("ᒋᒪᓗᓢᒼᓘᓞᓗᓍᒋᒉᒲᓗᓝᓎᓛᓛᓞᓙᓝᑳ"));
 				this.QueueAction(30, true, StringDecoder.DecodeText("ᒹᓑᓛᓊᓜᓎᒉᒼᓝᓊᓛᓝ"));
 			}
 		}
@@ -349,7 +349,7 @@ namespace BRALERIX
 				return;
 			}
 			this.VolumeTimer.Stop();
-			this.Connector.ShowWarning(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓋᓊᓛᓐᓎᒉᓒᓗᒗᑳ"));
+			this.Connector.AppendTranscriptText(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓋᓊᓛᓐᓎᒉᓒᓗᒗᑳ"));
 			this.QueueAction(30, true, StringDecoder.DecodeText("ᒫᓊᓛᓐᓎᒉᒲᓗ"));
 		}
 
@@ -528,7 +528,7 @@ namespace BRALERIX
 					// queued action are skipped when silent or when the current mode is locked.
 					if (!silent && factor < new decimal(8, 0, 0, false, 1) &&  !this.IsModeLocked(this.RecognitionMode))
 					{
-						this.Connector.ShowWarning(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓒᓗᓝᓎᓛᓛᓞᓙᓝᒗᑳ"));
+						this.Connector.AppendTranscriptText(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓒᓗᓝᓎᓛᓛᓞᓙᓝᒗᑳ"));
 						this.QueueAction(31, true, StringDecoder.DecodeText("ᒪᓞᓝᓘᒽᓞᓗᓎ"));
 					}
 					if (this.StatusText() && this.IsCallTransferring)
@@ -606,7 +606,7 @@ namespace BRALERIX
 					this.EnableRecognition(1);
 					this.Text = StringDecoder.DecodeText("ᒪᓍᓘᓗᓍᓘᒉᒖᒉᒹᓎᓛᓜᓘᓗᓊᓕᒉᒪᓞᓍᓒᓘᒉᒵᓒᓗᓔ");
 				}
-				this.Connector.UpdateState(this.StatusText(), this.CurrentCallId, this.IsAutoStart2);
+				this.Connector.SetStatusText(this.StatusText(), this.CurrentCallId, this.IsAutoStart2);
 				ErrorLogger.Log(StringDecoder.DecodeText("ᒶᓞᓝᓎᒉᒾᓗᒖᒶᓞᓝᓎᒉᓏᓛᓘᓖᒉ") + pstrCause + (unmute ? StringDecoder.DecodeText("ᒉᒑᒯᓘᓛᓌᓎᒉᒶᓞᓝᓎᒒ") : ""));
 			}
 		}
@@ -628,7 +628,7 @@ namespace BRALERIX
 			{
 				if (stopVoices)
 				{
-					this.Dictation.StopVoices(ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice, false);
+					this.Dictation.ApplyAudioOutputs(ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice, false);
 				}
 			}
 			ErrorLogger.Log(StringDecoder.DecodeText("ᒾᓗᒶᓞᓝᓎᒽᓞᓛᓗᒸᓗᒉᒵᓘᓌᓊᓕᒮᓗᓐᓒᓗᓎ"));
@@ -684,7 +684,7 @@ namespace BRALERIX
 				}
 				this.TertiaryVoice.Speak(text, this.SpeakFlagsDefault);
 				this.RestartTimer();
-				this.Connector.AppendText(text);
+				this.Connector.AppendSpokenText(text);
 				this.WaitAndResume();
 				this.WaitForSpeechToFinish(true);
 			}
@@ -727,8 +727,8 @@ namespace BRALERIX
 				{
 					this.ToggleIdleState();
 					this.TertiaryVoice.Speak(text, this.SpeakFlagsDefault);
-					int textLength = this.Connector.OutputBox.TextLength;
-					this.Connector.AppendText(text);
+					int textLength = this.Connector.transcriptBox.TextLength;
+					this.Connector.AppendSpokenText(text);
 				}
 				catch (Exception ex)
 				{
@@ -965,7 +965,7 @@ namespace BRALERIX
 		{
 			if (this.DebugMode)
 			{
-				this.Connector.ShowGrammarState(this.RecognitionMode, this.GrammarStage, this.LastRuleName);
+				this.Connector.SetOptionLabels(this.RecognitionMode, this.GrammarStage, this.LastRuleName);
 				if (this.StatusText())
 				{
 					CheckBox enableCheck = this.Loader.EnableCheck;
