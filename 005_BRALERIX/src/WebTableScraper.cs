@@ -111,7 +111,7 @@ class WebTableScraper
                         {
                             if (val.Column > 26)
                             {
-                                empty = System.Convert.ToChar(System.Convert.ToInt32((val.Column - 1) / 26) + System.Convert.ToInt32('A')) + "" + System.Convert.ToChar((val.Column - 1) % 26 + System.Convert.ToInt32('A') + 1);
+                                empty = System.Convert.ToChar(System.Convert.ToInt32((val.Column - 1) / 26) + System.Convert.ToInt32('A') - 1) + "" + System.Convert.ToChar((val.Column - 1) % 26 + System.Convert.ToInt32('A'));
                             }
                             else
                             {
@@ -170,8 +170,9 @@ class WebTableScraper
             while (flag2 && num4 < 20)
             {
                 // If the matching window is open, the message is sent every 250 ms until the
-                // window is gone, and then the call gives up with false.
-                IntPtr intPtr = Win32Native.FindWindow(StringDecoder.DecodeText("ᒌᒜᒛᒠᒠᒙ"), StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒮᓡᓌᓎᓕ"));
+                // window is gone, and then the call gives up with false. Only Windows has such
+                // windows (and user32); elsewhere there is none to close.
+                IntPtr intPtr = Environment.OSVersion.Platform != PlatformID.Win32NT ? IntPtr.Zero : Win32Native.FindWindow(StringDecoder.DecodeText("ᒌᒜᒛᒠᒠᒙ"), StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒮᓡᓌᓎᓕ"));
                 if (intPtr != IntPtr.Zero)
                 {
                     while (intPtr != IntPtr.Zero)
@@ -217,7 +218,7 @@ class WebTableScraper
             string text2;
             if (col > 26)
             {
-                text2 = System.Convert.ToChar(System.Convert.ToInt32((col - 1) / 26) + System.Convert.ToInt32('A')) + "" + System.Convert.ToChar((col - 1) % 26 + System.Convert.ToInt32('A') + 1);
+                text2 = System.Convert.ToChar(System.Convert.ToInt32((col - 1) / 26) + System.Convert.ToInt32('A') - 1) + "" + System.Convert.ToChar((col - 1) % 26 + System.Convert.ToInt32('A'));
             }
             else
             {
@@ -248,12 +249,12 @@ class WebTableScraper
         string str = "";
         try
         {
-            // Turns letters into a 1-based column number. For example, "C" gives ('C'-'A'+1) ×
-            // 26^0 = 3.
+            // Turns letters into a 1-based column number, the last letter counting 26^0. For
+            // example, "C" gives 3 and "AB" gives 1 × 26 + 2 = 28.
             num = text.Length - 1;
             while (num >= 0)
             {
-                num2 += (System.Convert.ToInt32(text[num]) - System.Convert.ToInt32('A') + ((num != 0) ? 0 : 1)) * System.Convert.ToInt32(Math.Pow(26.0, (double)num));
+                num2 += (System.Convert.ToInt32(text[num]) - System.Convert.ToInt32('A') + 1) * System.Convert.ToInt32(Math.Pow(26.0, (double)(text.Length - 1 - num)));
                 num--;
             }
             // A column beyond the snapshot yields an empty string. A last row beyond it is clamped

@@ -1,0 +1,92 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+namespace BRALERIX.Tests
+{
+	public class ToolWindowTests
+	{
+		/// <summary>Serves one page on 127.0.0.1 for each request, until disposed; Url is its address.</summary>
+		internal sealed class PageServer : IDisposable
+		{
+			readonly HttpListener listener = new HttpListener();
+			internal readonly string Url;
+			internal int Requests;
+
+			internal PageServer(string page)
+			{
+				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+				probe.Stop();
+				listener.Prefixes.Add(Url);
+				listener.Start();
+				new Thread(() =>
+				{
+					try
+					{
+						while (true)
+						{
+							HttpListenerContext context = listener.GetContext();
+							Requests++;
+							byte[] body = Encoding.UTF8.GetBytes(page);
+							context.Response.OutputStream.Write(body, 0, body.Length);
+							context.Response.Close();
+						}
+					}
+					catch (Exception) { }
+				}) { IsBackground = true }.Start();
+			}
+
+			public void Dispose()
+			{
+				listener.Close();
+			}
+		}
+
+		static string Table(int rows, int columns)
+		{
+			StringBuilder page = new StringBuilder("<html><body><p>Quotes</p><table>");
+			for (int r = 1; r <= rows; r++)
+			{
+				page.Append("<tr>");
+				for (int c = 1; c <= columns; c++)
+					page.Append(r == 1 ? "<th>" : "<td>").Append(new string((char)('a' + r), 5) + c).Append(r == 1 ? "</th>" : "</td>");
+				page.Append("</tr>");
+			}
+			return page.Append("</table></body></html>").ToString();
+		}
+
+		[Fact]
+		public void WebTableRangesPastColumnZAreReadFromTheirColumn()
+		{
+			using (PageServer server = new PageServer(Table(4, 28)))
+			{
+				WebTableScraper scraper = new WebTableScraper();
+				string text = scraper.ExtractTables(server.Url, "AB2:AB4");
+				Assert.Contains("ccccc28", text);
+				Assert.Contains("eeeee28", text);
+				Assert.DoesNotContain("ddddd27", text);
+				Assert.DoesNotContain("bbbbb28", text);
+			}
+		}
+	
+		[Fact]
+		public void WithoutRangesTheTextColumnOfThePageIsRead()
+		{
+			StringBuilder page = new StringBuilder("<table>");
+			for (int r = 0; r < 14; r++)
+				page.Append("<tr><td>" + r + "</td><td>Headline " + new string((char)('a' + r), 24) + "</td></tr>");
+			using (PageServer server = new PageServer(page.Append("</table>").ToString()))
+			{
+				string text = new WebTableScraper().ExtractTables(server.Url, "");
+				Assert.Contains("Headline aaaa", text);
+				Assert.Contains("Headline nnnn", text);
+				Assert.DoesNotContain("13", text);
+			}
+		}
+	}
+}
