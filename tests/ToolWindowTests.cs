@@ -88,5 +88,31 @@ namespace BRALERIX.Tests
 				Assert.DoesNotContain("13", text);
 			}
 		}
+	
+		[Fact]
+		public void TheBrowserNavigatesAndReportsItsHistoryAndCancellations()
+		{
+			using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+			{
+				WebBrowserHost browser = new WebBrowserHost();
+				form.Controls.Add(browser);
+				browser.Navigate("http://127.0.0.1:1/first");
+				System.Collections.Generic.List<string> states = new System.Collections.Generic.List<string>();
+				browser.AddCommandStateChanged((sender, command, enable) => states.Add(command + "=" + enable));
+				browser.AddBeforeNavigate((sender, url, frame, data, headers) => url.EndsWith("/licence.lic"));
+				form.Show();
+				Assert.Equal("http://127.0.0.1:1/first", browser.Url.ToString());
+
+				browser.Navigate("http://127.0.0.1:1/second");
+				Assert.Contains("2=True", states);
+				browser.Navigate("http://127.0.0.1:1/licence.lic");
+				Assert.Equal("http://127.0.0.1:1/second", browser.Url.ToString());
+
+				browser.GoForward();
+				Assert.Equal("http://127.0.0.1:1/first", browser.Url.ToString());
+				Assert.Equal("1=True", states[states.Count - 2]);
+				browser.ShowPrintDialog(false);
+			}
+		}
 	}
 }

@@ -65,6 +65,23 @@ internal partial class WebBrowserHost : AxHost, IBrowserEvents
 		if(PendingUrl != null) this.Navigate(PendingUrl);
 	}
 
+	/// <summary>
+	/// Where no ActiveX control can be hosted (not on Windows), the browser stand-in is attached in
+	/// its place, with this host listening to its events; the host then has no window of its own.
+	/// </summary>
+	protected override void CreateHandle()
+	{
+		if(Environment.OSVersion.Platform == PlatformID.Win32NT)
+		{
+			base.CreateHandle();
+			return;
+		}
+		if(OcxType != null) return;
+		OcxInstance = new SHDocVw.WebBrowser(this);
+		OcxType = OcxInstance.GetType();
+		if(PendingUrl != null) this.Navigate(PendingUrl);
+	}
+
 	protected override void DetachSink()
 	{
 		// This assumes CreateSink ran and set the cookie.
@@ -149,7 +166,7 @@ internal partial class WebBrowserHost : AxHost, IBrowserEvents
 		{
 			val = 2;
 		}
-		this.ExecuteCommand(prop, val);
+		this.NavigateTo((BrowserUrl)prop, (NavigateFlags)val);
 	}
 
 	public void Print()
@@ -157,6 +174,10 @@ internal partial class WebBrowserHost : AxHost, IBrowserEvents
 		this.ShowPrintDialog(false);
 	}
 
+	/// <summary>
+	/// Runs one of the control's commands (its numbers are those of OLECMDID, the options those of
+	/// OLECMDEXECOPT).
+	/// </summary>
 	public void NavigateTo( BrowserUrl nDialog, NavigateFlags nOptions )
 	{
 		object[] param = new object[] { nDialog, nOptions, Type.Missing, Type.Missing};
@@ -172,6 +193,8 @@ internal partial class WebBrowserHost : AxHost, IBrowserEvents
 	internal StatusTextHandler2 TitleChangeHandler;
 	internal StatusTextHandler2 PropertyChangeHandler;
 	internal BeforeNavigateHandler BeforeNavigateHandlerField;
+	internal CommandStateHandler CommandStateHandlerField;
+	internal SecureLockHandler SecureLockHandlerField;
 
 	/// <summary>
 	/// Synchronized locks on this instance, so all add and remove calls on one host are serialized
@@ -348,6 +371,10 @@ internal partial class WebBrowserHost : AxHost, IBrowserEvents
 	#region "delegates"
 	public delegate void StatusTextHandler2(object sender, string text);
 	public delegate void ProgressHandler2(object sender, int progress, int max);
+	public delegate void CommandStateHandler(object sender, int command, bool enable);
+	public delegate void SecureLockHandler(object sender, int secureLockIcon);
+	public enum BrowserUrl { }
+	public enum NavigateFlags { }
 	/// <summary>
 	/// Returning true from this handler cancels the navigation.
 	/// </summary>
