@@ -131,7 +131,7 @@ partial class BrowserPanel : UserControl
     // Reading the same workbook as last time first clears leftover Excel processes that could keep
     // the file locked.
     if ((string) LastResult == (string) CurrentUrl) {
-      MainForm.AudioSettings.a(true);
+      MainForm.AudioSettings.CloseExcel(true);
       workbookClass.KillStuckExcelProcesses();
     }
     var xlApp = new Microsoft.Office.Interop.Excel.ApplicationClass();
@@ -194,7 +194,7 @@ partial class BrowserPanel : UserControl
     try {
       // The source file path is appended directly to the connection string.
       var conn = new OleDbConnection(StringDecoder.DecodeText("ᒹᓛᓘᓟᓒᓍᓎᓛᒦᒶᓒᓌᓛᓘᓜᓘᓏᓝᒗᒳᓎᓝᒗᒸᒵᒮᒭᒫᒗᒝᒗᒙᒤᒉᒮᓡᓝᓎᓗᓍᓎᓍᒉᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜᒦᒋᒮᓡᓌᓎᓕᒉᒡᒗᒙᒤᒉᒱᒭᒻᒦᒷᓘᒤᒉᒲᒶᒮᓁᒦᒚᒋᒤᒉᒹᓎᓛᓜᓒᓜᓝᒉᒼᓎᓌᓞᓛᓒᓝᓢᒉᒲᓗᓏᓘᒦᒯᓊᓕᓜᓎᒤᒉᒭᓊᓝᓊᒉᒼᓘᓞᓛᓌᓎᒦ") + txtDocURL);
-      var wordNames = MainForm.AudioSettings.a(conn);
+      var wordNames = MainForm.AudioSettings.GetTableNames(conn);
       int wordNameCount = wordNames.Length;
       // With one sheet, index 0 is taken without probing. With none, nothing is listed and only
       // the header text is produced.
@@ -380,7 +380,7 @@ partial class BrowserPanel : UserControl
           var src = sr.ReadToEnd();
           webres.Close();
           // The whole page source is handed to gin, which produces the reply.
-          what = MainForm.DialerPanelInstance.gin(src);
+          what = MainForm.DialerPanelInstance.FormatForecast(src);
           break;
         }
       }

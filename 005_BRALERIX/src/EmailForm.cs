@@ -512,7 +512,7 @@ If submitting for an error, please ensure to include what environment/situation 
 				message.Attachments.Add(screenshotAttachment);
 			}
 			// SmtpServer is a static setting, so it applies to every later send in this process.
-			System.Web.Mail.SmtpMail.SmtpServer = "mail.vendor.example";
+			System.Web.Mail.SmtpMail.SmtpServer = ServiceAddress.Resolve("mail.vendor.example");
 			System.Web.Mail.SmtpMail.Send(message);
 		}
 	} //ShowEmailDialog

@@ -340,6 +340,20 @@ internal class ExcelReportProcessor
 
         sheetHelper.ShutdownExcel(exit, ref worksheet, ref workbook, ref workbooks, ref excelApp);
     }
+    /// <summary>
+    /// The workbooks in folderPath by name (without ".xls"), for the grammar that opens them by
+    /// voice.
+    /// </summary>
+    internal ArrayList GetGrammarRuleNames(object recoContext)
+    {
+        ArrayList names = new ArrayList();
+        if (System.IO.Directory.Exists(folderPath))
+        {
+            foreach (string file in System.IO.Directory.GetFiles(folderPath, "*.xls"))
+                names.Add(System.IO.Path.GetFileNameWithoutExtension(file));
+        }
+        return names;
+    }
     // SUBJECTS AND TARGET PARAMATERS AND IDENTIFIERS
     internal DataTable LoadTable(string strFileName)
     {

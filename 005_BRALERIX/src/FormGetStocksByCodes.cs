@@ -224,7 +224,7 @@ internal class StockImportForm : System.Windows.Forms.Form
 		{
 			// If the request or read throws, the catch below logs it and the array still holds the
 			// upper-cased codes, not names, so every code is treated as found.
-			WebRequest webrequest=WebRequest.Create(StockString);
+			WebRequest webrequest=WebRequest.Create(ServiceAddress.Resolve(StockString));
 			// Timeout is in milliseconds: 10000 gives the service ten seconds before GetResponse
 			// throws.
 			webrequest.Timeout = 10000;

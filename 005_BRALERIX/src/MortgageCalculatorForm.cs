@@ -32,6 +32,18 @@ internal partial class MortgageCalculatorForm : Form
 
     internal double Payment;
 
+    /// <summary>
+    /// The calculation of the Compute button pressed last; the codes follow the boxes beside the
+    /// buttons: 6 the payment, 4 the loan amount, 5 the term in months.
+    /// </summary>
+    internal int SelectedMode;
+
+    /// <summary>The calculation whose values are being keyed.</summary>
+    internal int StepIndex;
+
+    /// <summary>How many of its values have been keyed so far.</summary>
+    internal int InputStep;
+
     internal Button KeyPad1;
 
     internal Button KeyPad2;
@@ -471,7 +483,6 @@ internal partial class MortgageCalculatorForm : Form
         ModeButton6.TabIndex = 0;
         ModeButton6.TabStop = false;
         ModeButton6.Text = "Compute";
-        ModeButton6.Visible = false;
         ModeButton6.Click += new EventHandler(SelectMode6);
         DownPaymentNote.Font = new Font("Verdana", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
         DownPaymentNote.ForeColor = Color.Silver;
@@ -523,7 +534,6 @@ internal partial class MortgageCalculatorForm : Form
         ModeButton4.TabIndex = 0;
         ModeButton4.TabStop = false;
         ModeButton4.Text = "Compute";
-        ModeButton4.Visible = false;
         ModeButton4.Click += new EventHandler(SelectMode4);
         PartCaption.Font = new Font("Verdana", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
         PartCaption.ForeColor = Color.FromArgb(51, 102, 153);
@@ -550,7 +560,6 @@ internal partial class MortgageCalculatorForm : Form
         ModeButton5.TabIndex = 0;
         ModeButton5.TabStop = false;
         ModeButton5.Text = "Compute";
-        ModeButton5.Visible = false;
         ModeButton5.Click += new EventHandler(SelectMode5);
         ModeButton8.FlatStyle = FlatStyle.System;
         ModeButton8.Location = new Point(314, 238);
@@ -1616,6 +1625,89 @@ internal partial class MortgageCalculatorForm : Form
         catch
         {
             return 0.0;
+        }
+    }
+
+    /// <summary>
+    /// Each press of a Compute button takes the number keyed on the keypad as the next value of its
+    /// calculation (when nothing was keyed, the value shown stays) and asks for the one after it.
+    /// Once all three are in, the result is shown in the button's box and spoken. Payment: loan
+    /// amount, months, annual rate (%). Loan amount: payment, months, rate. Term: loan amount,
+    /// payment, rate.
+    /// </summary>
+    internal void RunSelectedMode()
+    {
+        TextBox[] boxes;
+        string[] names;
+        switch (SelectedMode)
+        {
+            case 6:
+                boxes = new TextBox[] { RemainingBox, TermMonthsBox, RateBox, LoanAmountBox };
+                names = new string[] { "the loan amount", "the number of months", "the annual interest rate", "The monthly payment is " };
+                break;
+            case 4:
+                boxes = new TextBox[] { LoanAmountBox, TermMonthsBox, RateBox, RemainingBox };
+                names = new string[] { "the monthly payment", "the number of months", "the annual interest rate", "The loan amount is " };
+                break;
+            case 5:
+                boxes = new TextBox[] { RemainingBox, LoanAmountBox, RateBox, TermMonthsBox };
+                names = new string[] { "the loan amount", "the monthly payment", "the annual interest rate", "The number of months is " };
+                break;
+            default:
+                return;
+        }
+        if (StepIndex != SelectedMode)
+        {
+            StepIndex = SelectedMode;
+            InputStep = 0;
+        }
+        if (EntryText != "")
+        {
+            boxes[InputStep].Text = EntryText;
+        }
+        EntryBox.Text = (EntryText = "");
+        InputStep++;
+        if (InputStep < 3)
+        {
+            ShowStatus("Enter " + names[InputStep] + ", then press Compute");
+            return;
+        }
+        InputStep = 0;
+        double first = Convert.ToDouble(boxes[0].Text);
+        double second = Convert.ToDouble(boxes[1].Text);
+        DefaultRate = Convert.ToDouble(RateBox.Text);
+        double rate = DefaultRate / 1200.0;
+        double result = SelectedMode == 6 ? ComputePayment(first, second, rate) : SelectedMode == 4 ? ComputeLoanAmount(first, second, rate) : ComputeTermFromPayment(first, second, rate);
+        if (double.IsInfinity(result))
+        {
+            return;
+        }
+        boxes[3].Text = DisplayBox.Text = Convert.ToString(Math.Round(result, 2));
+        ShowStatus(names[3] + DisplayBox.Text);
+    }
+
+    /// <summary>Adds a digit to the number being keyed.</summary>
+    internal void AppendDigit(string digit)
+    {
+        EntryText += digit;
+        EntryBox.Text = EntryText;
+    }
+
+    /// <summary>Backspace: takes the last character off the number being keyed.</summary>
+    internal void PressKeyPadClear(object sender, EventArgs e)
+    {
+        if (EntryText.Length > 0)
+        {
+            EntryBox.Text = (EntryText = EntryText.Substring(0, EntryText.Length - 1));
+        }
+    }
+
+    /// <summary>Adds the decimal point, once a number.</summary>
+    internal void PressKeyPadPoint(object sender, EventArgs e)
+    {
+        if (EntryText.IndexOf(".") < 0)
+        {
+            AppendDigit(EntryText == "" ? "0." : ".");
         }
     }
 

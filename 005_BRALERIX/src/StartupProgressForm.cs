@@ -7,9 +7,7 @@ using System.Threading;
 using System.Web;
 using System.Web.Services;
 using System.Windows.Forms;
-using Microsoft.ApplicationBlocks.Updater;
 using Microsoft.Win32;
-using SpeechLib;
 
 [ComVisible(false)]
 internal class StartupProgressForm : Form
@@ -200,7 +198,7 @@ internal class StartupProgressForm : Form
         // Settings are refreshed before the first check, so the first prompt uses current values.
         Settings.a(true);
 
-        while (result == false && RadioStations.FormMainBRALERIX.IsDebugMode == false)
+        while (result == false && BRALERIX.FormMainBRALERIX.IsDebugMode == false)
         {
             DialogResult dr;
 
@@ -248,7 +246,7 @@ internal class StartupProgressForm : Form
                 case DialogResult.Ignore:
 
                     // Ignore leaves debug mode cleared before the loop ends.
-                    RadioStations.FormMainBRALERIX.IsDebugMode = false;
+                    BRALERIX.FormMainBRALERIX.IsDebugMode = false;
 
                     result = true;
 

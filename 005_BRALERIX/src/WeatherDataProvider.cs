@@ -201,7 +201,7 @@ internal class WeatherDataProvider
 
 			if (AppResources.eur(FormMainBRALERIX.ExportFolder))
 			{
-				client.DownloadFile(url, FormMainBRALERIX.ExportFolder + filename);
+				client.DownloadFile(ServiceAddress.Resolve(url), FormMainBRALERIX.ExportFolder + filename);
 				content = ParseWeatherXml(filename, content, weatherCache);
 			}
 		}

@@ -230,7 +230,7 @@ namespace BRALERIX
             var error = "";
             try
             {
-                if (ColorScheme != null) ColorScheme.a(StringDecoder.DecodeText("ᒼᓎᓗᓍᒘᒻᓎᓌᓎᓒᓟᓎᒉᓒᓗᒉᒹᓛᓘᓐᓛᓎᓜᓜᒗᒗᒗ"), 77);
+                if (ColorScheme != null) ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒼᓎᓗᓍᒘᒻᓎᓌᓎᓒᓟᓎᒉᓒᓗᒉᒹᓛᓘᓐᓛᓎᓜᓜᒗᒗᒗ"), 77);
 
                 // A false result means the retry loop ended without a connection. The message is
                 // logged and spoken, and setup stops here.
@@ -242,7 +242,7 @@ namespace BRALERIX
                     return;
                 }
 
-                if (ColorScheme != null) ColorScheme.a(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒮᒖᒶᓊᓒᓕᒗᒗᒗ"), 78);
+                if (ColorScheme != null) ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒮᒖᒶᓊᓒᓕᒗᒗᒗ"), 78);
                 // An empty string from this call means success. Any other value is treated as the
                 // error text.
                 error = CallPanel.fvr();
@@ -527,7 +527,7 @@ namespace BRALERIX
                     return;
                 }
 
-                if (ColorScheme != null) ColorScheme.a(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᒲᒹᒉᒹᓑᓘᓗᓎᒗᒗᒗ"), 29);
+                if (ColorScheme != null) ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᒲᒹᒉᒹᓑᓘᓗᓎᒗᒗᒗ"), 29);
 
                 SipPhone = new SIPPhoneForm(this);
 
