@@ -114,5 +114,15 @@ namespace BRALERIX.Tests
 				browser.ShowPrintDialog(false);
 			}
 		}
+	
+		[Fact]
+		public void FeedEntriesSortNewestFirstAcrossTimeZones()
+		{
+			PageEntryList entries = new PageEntryList();
+			foreach (string date in new string[] { "Tue, 10 Jun 2003 09:00:00 +0200", "Tue, 10 Jun 2003 04:00:00 EST", "Tue, 10 Jun 2003 08:30:00 GMT" })
+				entries.AddEntry(new ProductInfo2 { Phone = date, Key = date.Substring(26) });
+			entries.SortEntries(new PageEntryComparer());
+			Assert.Equal(new[] { "EST", "GMT", "+0200" }, new[] { entries.GetItem(0).Key, entries.GetItem(1).Key, entries.GetItem(2).Key });
+		}
 	}
 }
