@@ -11,11 +11,10 @@ using Microsoft.Win32;
 
 #endregion
 
-internal class HotkeyControl : System.Windows.Forms.UserControl
+internal partial class HotkeyControl : System.Windows.Forms.UserControl
 {
 	
 	#region global variables
-    internal BRALERIX.FormMainBRALERIX MainForm;
     internal string RegistryName;
     internal int HotkeyId;
     internal bool Initializing;
@@ -165,7 +164,7 @@ internal class HotkeyControl : System.Windows.Forms.UserControl
 
 
     #region Constructor 
-	internal HotkeyControl(BRALERIX.FormMainBRALERIX parent, string regName)
+	internal HotkeyControl(string regName)
 	{
         this.RegistryName = "";
         this.HotkeyId = 0;
@@ -176,11 +175,7 @@ internal class HotkeyControl : System.Windows.Forms.UserControl
         this.Components = null;
 		InitializeComponent();
         this.PopulateKeyLetters();
-        this.MainForm = parent;
         this.RegistryName = regName;
-        // Window messages arrive on the hidden window, whose handle is used for RegisterHotKey, so
-        // hotkey presses reach HandleWindowMessage.
-        this.HotkeyWindow.WndDelegate = new Win32Native.WindowMessageHandler(this.HandleWindowMessage);
 	}
 	#endregion Constructor 
 
@@ -314,14 +309,14 @@ internal class HotkeyControl : System.Windows.Forms.UserControl
         byte no=0;
         // Keys.ToString gives a name such as "A" or "A, Shift, Control"; a single letter, or a
         // second character of ',', means the key name is one character long, so its first
-        // character is taken.
+        // character is taken. A digit key is named "D5" alone or "D5, Shift" with modifiers, so
+        // its second character is taken.
         if (ap_key.ToString().Length == 1 || (ap_key.ToString().Length > 2 && ap_key.ToString().ToCharArray()[1] == ','))
         {
             no = (byte)ap_key.ToString().ToCharArray()[0];
         }
-        else if (ap_key.ToString().Length > 3 
-            && ap_key.ToString().ToCharArray()[0] == 'D' 
-            && ap_key.ToString().ToCharArray()[2] == ',')
+        else if (ap_key.ToString().ToCharArray()[0] == 'D' 
+            && (ap_key.ToString().Length == 2 || ap_key.ToString().Length > 3 && ap_key.ToString().ToCharArray()[2] == ','))
         {
             no = (byte)ap_key.ToString().ToCharArray()[1];
         } 
@@ -491,49 +486,5 @@ internal class HotkeyControl : System.Windows.Forms.UserControl
         this.SaveSettings();
     }
 
-    // the wndproc to get the hotkey event
-    protected void HandleWindowMessage(object sender, ref Message m, ref bool Handled)
-    {
-
-        // get session end query
-        const int WM_QUERYENDSESSION = 0x0011;
-        // This only marks the main window as exiting; Handled is left untouched, so the message is
-        // not claimed as handled here.
-        if (m.Msg == WM_QUERYENDSESSION)
-        {
-            Logger.Log(StringDecoder.DecodeText("ᒮᓗᓍᒸᓏᒼᓎᓜᓜᓒᓘᓗᒉᓖᓎᓜᓜᓊᓐᓎᒉᓛᓎᓌᓎᓒᓟᓎᓍ"));
-            this.MainForm.IsExiting = true;
-        }
-
-        const int wmHotKey = 0x0312; // int of 786
-        // WParam carries the id given to RegisterHotKey, so only this control's own hotkey is
-        // acted on.
-        if (m.Msg == wmHotKey && m.WParam == (IntPtr)this.HotkeyId)
-        {
-            Handled = true;
-            if (this.RegistryName == StringDecoder.DecodeText("ᒶᓞᓝᓎᒾᓗᒶᓞᓝᓎᒱᓘᓝᒴᓎᓢ"))
-            {
-                this.MainForm.SetListeningState(false, StringDecoder.DecodeText("ᒶᓎᓜᓜᓊᓐᓎᒮᓟᓎᓗᓝ"));
-            }
-            else if (this.RegistryName == StringDecoder.DecodeText("ᒲᓗᓝᓎᓛᓛᓞᓙᓝᒱᓘᓝᒴᓎᓢ"))
-            {
-                // The same key behaves differently depending on whether the main window is idle.
-                if (this.MainForm.IsIdle)
-                {
-                    this.MainForm.SetListeningState(true, StringDecoder.DecodeText("ᒶᓎᓜᓜᓊᓐᓎᒮᓟᓎᓗᓝ"));
-                    this.MainForm.SwitchReadModeWindow(2600);
-                }
-                else
-                {
-                    this.MainForm.WindowsOpenOptions(30, true, StringDecoder.DecodeText("ᒱᓘᓝᒴᓎᓢ"));
-                }
-            }
-            // Listeners are raised after the main-window action, for every press of this hotkey.
-            if (this.Changed != null)
-            {
-                Changed(this, System.EventArgs.Empty);
-            }
-        }
-    }
 	#endregion
 } 

@@ -2,9 +2,7 @@ using System.Collections.Specialized;			// for NVC
 using System.Drawing;
 using System.Windows.Forms;
 
-using Microsoft.ApplicationBlocks.Updater;
 
-using Elrora.Licensing;
 
 class TwoToneBar : System.Windows.Forms.Control
 {

@@ -479,7 +479,8 @@ internal class Win32Native
         {
             System.Windows.Forms.CreateParams createParams = new System.Windows.Forms.CreateParams();
             // Default CreateParams carry no visible style and no parent, so the window exists only
-            // to receive messages.
+            // to receive messages. Mono's window creation needs a caption, even an empty one.
+            createParams.Caption = "";
             CreateHandle(createParams);
         }
         public  void Dispose()
