@@ -2503,7 +2503,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
 
 
-    return (hwndSkype != (IntPtr)0) && Win32Native.isWindowActive(hwndSkype);
+    return (hwndSkype != (IntPtr)0) && Win32Native.IsWindowVisible(hwndSkype);
 
    }
 

@@ -189,12 +189,12 @@ namespace BRALERIX
                 {
                     // One OutputDeviceInfo buffer is reused for every device; a nonzero result
                     // leaves that index unmatched.
-                    int result = Win32Native.waveOutGetDevCaps(deviceIndex, Win32Native.OutputDeviceInfo.GetData(deviceInfo), deviceInfo.GetSize());
+                    int result = Win32Native.waveOutGetDevCaps(deviceIndex, Win32Native.OutputDeviceInfo.GetData(deviceInfo), deviceInfo.Size);
                     if (result == 0)
                     {
                         // The pattern's parentheses are groups, so only the literal text ATI is
                         // removed, not "(ATI)".
-                        string productName = Regex.Replace(deviceInfo.GetName(), "((ATI))", "");
+                        string productName = Regex.Replace(deviceInfo.Name, "((ATI))", "");
 
                         // A later match overwrites an earlier one, so with several prefixes
                         // matching, the highest index wins.

@@ -159,12 +159,12 @@ namespace RadioStations
                 
                 for (uint count = 0; count < tapiLines; count++)
                 {
-                    int result = Win32Native.waveInGetDevCaps(count, Win32Native.InputDeviceInfo.GetData(tapiDevice), tapiDevice.GetSize());
+                    int result = Win32Native.waveInGetDevCaps(count, Win32Native.InputDeviceInfo.GetData(tapiDevice), tapiDevice.Size);
                     
                     // Devices whose capabilities cannot be read are skipped.
                     if (result == 0)
                     {  
-                        string foundName = System.Text.RegularExpressions.Regex.Replace(tapiDevice.GetName(), StringDecoder.DecodeText("ᒑᓅᒙᒒᒓ"), StringDecoder.DecodeText(""));
+                        string foundName = System.Text.RegularExpressions.Regex.Replace(tapiDevice.Name, StringDecoder.DecodeText("ᒑᓅᒙᒒᒓ"), StringDecoder.DecodeText(""));
                         
                         // A later match overwrites an earlier one, so the highest matching index
                         // wins.
