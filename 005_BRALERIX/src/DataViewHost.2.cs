@@ -349,21 +349,21 @@ internal partial class DataViewHost : UserControl
 		// Refilling the list can replace the box text, so the user's text is put back afterwards.
 		// The same holds for the other two browse buttons.
 		string previousText = ActionBox.Text;
-		MainForm.Dictation.PopulateList(MainForm.PrimaryRecognizer, ref ActionBox);
+		MainForm.Dictation.PopulateSreInputs(MainForm.PrimaryRecognizer, ref ActionBox);
 		ActionBox.Text = previousText;
 	}
 
 	internal void OnSecondBrowseClicked(object sender, EventArgs e)
 	{
 		string previousText = TargetBox.Text;
-		MainForm.Dictation.PopulateList(MainForm.PrimaryVoice, ref TargetBox);
+		MainForm.Dictation.PopulateTtsOutputs(MainForm.PrimaryVoice, ref TargetBox);
 		TargetBox.Text = previousText;
 	}
 
 	internal void OnThirdBrowseClicked(object sender, EventArgs e)
 	{
 		string previousText = DeviceBox.Text;
-		Session.FillDevices(ref DeviceBox);
+		Session.LoadVoiceList(ref DeviceBox);
 		DeviceBox.Text = previousText;
 	}
 
@@ -475,7 +475,7 @@ internal partial class DataViewHost : UserControl
 			// session restarts only after that.
 			LanguageBox.SelectedIndex = languageIndex;
 			GeneralTab.Update();
-			Session.SelectLanguage(ref DeviceBox, ref LanguageBox);
+			Session.SaveSelections(ref DeviceBox, ref LanguageBox);
 			MainForm.StartVoiceSession();
 			TrainButton.Focus();
 			// The wait cursor is reset only on this path. An exception in the steps above leaves
@@ -489,7 +489,7 @@ internal partial class DataViewHost : UserControl
 		if (LanguageBox.SelectedItem != null)
 		{
 			LanguageBox.Text = LanguageBox.SelectedItem.ToString();
-			Session.SelectLanguage(ref DeviceBox, ref LanguageBox);
+			Session.SaveSelections(ref DeviceBox, ref LanguageBox);
 			TrainButton.Focus();
 		}
 	}
@@ -512,7 +512,7 @@ internal partial class DataViewHost : UserControl
 		// nothing is spoken or prepared.
 		if (MainForm.PrimaryVoice != null && Session != null && DeviceBox.SelectedItem != null && LanguageBox.SelectedItem != null)
 		{
-			Session.PrepareSpeech(ref DeviceBox, ref LanguageBox);
+			Session.SaveVoiceSelection(ref DeviceBox, ref LanguageBox);
 			string deviceName = DeviceBox.SelectedItem.ToString();
 			if (deviceName != StringDecoder.DecodeText(""))
 			{
@@ -540,7 +540,7 @@ internal partial class DataViewHost : UserControl
 					Logger.Log(StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒼᓙᓎᓊᓔᒿᓘᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 				}
 			}
-			Session.FinishSpeech();
+			Session.SaveSelectedVoice();
 		}
 	}
 
@@ -548,9 +548,9 @@ internal partial class DataViewHost : UserControl
 	{
 		// The level is set only when it differs from the current level. An unchanged value does
 		// not reset the writer.
-		if (LevelUpDown.Value != (decimal)MainForm.LogWriter.Level)
+		if (LevelUpDown.Value != (decimal)MainForm.LogWriter.Precision)
 		{
-			MainForm.LogWriter.SetLevel(LevelUpDown);
+			MainForm.LogWriter.SavePrecision(LevelUpDown);
 		}
 	}
 

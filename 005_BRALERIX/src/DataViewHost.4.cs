@@ -5,7 +5,6 @@ using Microsoft.Win32;
 using System.Security.Cryptography;
 using System.Web.Services;
 using System.Web.Services.Protocols;
-using Shell32;
 using System.Runtime.Remoting;
 
 internal partial class DataViewHost : System.Windows.Forms.UserControl

@@ -1,6 +1,4 @@
-using Microsoft.ApplicationBlocks.Updater;
 using Microsoft.Win32;
-using Redemption;
 using SpeechLib;
 using System;
 using System.CodeDom.Compiler;

@@ -140,7 +140,7 @@ namespace BRALERIX
 			ContactList.ezw(ref GrammarSlot14, 6211980, ref grammarText, 2700, DisplayName);
             this.TryCommitGrammar(ref GrammarSlot14, ref GrammarSlot48);
 			
-			CallPanel.fvp();
+			CallPanel.LoadToggleState(); CallPanel.LoadDetailText();
             ContactList.a(ref GrammarSlot23);
 	        ContactList.a(ref GrammarSlot57);
 
@@ -148,9 +148,9 @@ namespace BRALERIX
             // character is followed by the decoded separator, so a three-character entry gives
             // three char-plus-separator pieces.
             string cheat = "";
-            if (CallPanel.dff.Checked)
+            if (CallPanel.EnableCheck.Checked)
             {
-                string num = CallPanel.dfe.Text;
+                string num = CallPanel.SourceBox.Text;
                 for (int count = 0; count < num.Length; count++)
                 {
                     cheat += num.Substring(count, 1) + StringDecoder.DecodeText("ᒉ");

@@ -244,11 +244,11 @@ namespace BRALERIX
         internal void CheckPendingResults()
         {
             string strReturn = StringDecoder.DecodeText("");
-            strReturn = ContactList.LoadGrammar(ref CommandGrammar, CallPanel.GrammarFolder, 5600);
+            strReturn = ContactList.LoadGrammar(ref CommandGrammar, CallPanel.FilteredLines, 5600);
             if (strReturn.Length > 0)
                 Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
 
-            strReturn = ContactList.LoadGrammar(ref GrammarSlot60, CallPanel.GrammarFolder, 5600);
+            strReturn = ContactList.LoadGrammar(ref GrammarSlot60, CallPanel.FilteredLines, 5600);
             if (strReturn.Length > 0)
                 Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᒼᒲᒹᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
         }
@@ -275,13 +275,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                CallPanel.LoadVoiceGrammar(ref GrammarSlot62, 33857742, ref strHiddenChar, 5700);
+                CallPanel.BuildGrammar(ref GrammarSlot62, 33857742, ref strHiddenChar, 5700);
                 if (!this.TryCommitGrammar(ref GrammarSlot62, ref GrammarSlot28))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                CallPanel.LoadVoiceGrammar(ref GrammarSlot28, 33857742, ref strHiddenChar, 5700);
+                CallPanel.BuildGrammar(ref GrammarSlot28, 33857742, ref strHiddenChar, 5700);
                 if (!this.TryCommitGrammar(ref GrammarSlot28, ref GrammarSlot62))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }

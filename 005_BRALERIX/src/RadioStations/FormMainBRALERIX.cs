@@ -262,9 +262,9 @@ namespace RadioStations
 				CallPanel.LevelUpDown.Value = (decimal)LogWriter.LoadPrecision();
 				string diretorioConfiguracao = HistoryPanel.gfr();
 				HistoryPanel.gfq();
-				CallPanel.fzp(false);
-				CallPanel.fvx();
-				CallPanel.a(true, true);
+				CallPanel.SetEditMode(false);
+				CallPanel.RefreshSpeechProfiles();
+				CallPanel.SetEditState(true, true);
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒹᒪᒵᒉᓀᓎᓋᒣ") + diretorioConfiguracao, 75);
 				if (AutoReadAloud) {
 					InitializeTimers();
