@@ -43,7 +43,7 @@ internal partial class CalendarPanel : UserControl
 	/// </summary>
 	internal void InitializeButtons()
 	{
-		this.NavigationButtons = new System.Windows.Forms.Button[] {this.ActionButton9, this.ActionButton8, this.ActionButton2, this.ActionButton4, this.ActionButton1, this.ActionButton5, this.ActionButton3, this.ActionButton11, this.dpi, this.ActionButton10, this.ActionButton16};
+		this.NavigationButtons = new System.Windows.Forms.Button[] {this.ActionButton9, this.ActionButton8, this.ActionButton2, this.ActionButton4, this.ActionButton1, this.ActionButton5, this.ActionButton3, this.ActionButton11, this.ActionButton15, this.ActionButton10, this.ActionButton16};
 		this.ToolbarButtons = new System.Windows.Forms.Button[] {this.ActionButton6, this.ActionButton18, this.ActionButton19, this.ActionButton20, this.ActionButton21};
 		Button[] navigationButtons = this.NavigationButtons;
 		for (int navigationIndex = 0; navigationIndex < navigationButtons.Length; navigationIndex++)
@@ -79,7 +79,7 @@ internal partial class CalendarPanel : UserControl
 			button.BackColor = Color.Transparent;
 			button.Cursor = Cursors.Hand;
 			button.Image = image;
-			button.Click += new System.EventHandler(this.gdp);
+			button.Click += new System.EventHandler(this.ToggleOptionButton);
 			button.MouseEnter += new System.EventHandler(this.MainForm.ToggleButtonImageOn);
 			button.MouseUp += new System.Windows.Forms.MouseEventHandler(this.MainForm.ShowButtonReleased);
 			button.MouseLeave += new System.EventHandler(this.MainForm.ToggleButtonImageOff);
@@ -443,7 +443,7 @@ internal partial class CalendarPanel : UserControl
 			{
 				button.Enabled = true;
 			}
-			this.gcn();
+			this.RestoreNavigationImages();
 			this.UpdateSaveState(false);
 			return;
 		}
@@ -702,5 +702,121 @@ internal partial class CalendarPanel : UserControl
 		{
 			this.ActionButton.Image = this.IconImage08;
 		}
+	}
+
+	internal void OnThirdButtonUp(object sender, System.Windows.Forms.MouseEventArgs e)
+	{
+		if (this.ActionButton.Image != this.HoverImage)
+		{
+			this.ActionButton.Image = this.DefaultImage;
+		}
+	}
+
+	/// <summary>
+	/// The navigation buttons show the base image again after SetAllEnabled disabled them.
+	/// </summary>
+	internal void RestoreNavigationImages()
+	{
+		foreach (Button button in this.NavigationButtons)
+		{
+			button.Image = AppResources.ala;
+		}
+	}
+
+	/// <summary>
+	/// A click switches an option button between its on and off images, in the image family it
+	/// belongs to (the main window reads the state back with GetButtonState).
+	/// </summary>
+	internal void ToggleOptionButton(object sender, System.EventArgs e)
+	{
+		Button button = (Button)sender;
+		bool secondFamily = button.Image == AppResources.alq || button.Image == AppResources.als || button.Image == AppResources.alt || button.Image == AppResources.alm || button.Image == AppResources.alo || button.Image == AppResources.alp;
+		if (this.MainForm.GetButtonState(button) == BRALERIX.FormMainBRALERIX.ButtonState.On)
+		{
+			button.Image = secondFamily ? AppResources.alm : AppResources.ala;
+		}
+		else
+		{
+			button.Image = secondFamily ? AppResources.alq : AppResources.ale;
+		}
+	}
+
+	internal void SaveSetting(string name, object value)
+	{
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒸᓞᓝᓕᓘᓘᓔ"), StringDecoder.DecodeText(name), value);
+	}
+
+	/// <summary>
+	/// Saves the chosen contact and shows the number to use for it, as LoadSettings does.
+	/// </summary>
+	internal void OnSelectedItemChanged(object sender, System.EventArgs e)
+	{
+		this.SaveSetting("ᒬᓊᓕᓕᒽᓑᓒᓜᒬᓘᓗᓝᓊᓌᓝ", this.FieldCombo6.Text);
+		if (BRALERIX.FormMainBRALERIX.AdvancedMode)
+		{
+			this.FieldCombo7.Text = this.MainForm.fhu(this.FieldCombo6.Text) + StringDecoder.DecodeText("ᒉᒹᓑᓘᓗᓎ");
+		}
+		else
+		{
+			this.FieldCombo7.Text = this.MainForm.a(this.FieldCombo6.SelectedIndex, -1, true, true) + StringDecoder.DecodeText("ᒉᒹᓑᓘᓗᓎ");
+		}
+	}
+
+	internal void OnStartComboChanged(object sender, System.EventArgs e)
+	{
+		this.SaveSetting("ᒬᓘᓗᓝᓊᓌᓝᒯᓒᓎᓕᓍ", this.FieldCombo4.Text);
+		this.UpdateSaveState(false);
+	}
+
+	internal void OnEndComboChanged(object sender, System.EventArgs e)
+	{
+		this.SaveSetting("ᒯᓘᓛᒽᓑᓒᓜᒬᓘᓗᓝᓊᓌᓝ", this.EndCombo.Text);
+	}
+
+	internal void OnValueCommitted(object sender, System.EventArgs e)
+	{
+		this.SaveSetting("ᒸᓗᒹᓑᓘᓗᓎᒽᓢᓙᓎ", this.FieldCombo7.Text);
+	}
+
+	internal void OnFormatComboChanged(object sender, System.EventArgs e)
+	{
+		this.SaveSetting("ᒮᓖᓊᓒᓕᒽᓑᓒᓜᒬᓘᓗᓝᓊᓌᓝ", this.DayCombo.Text);
+	}
+
+	internal void OnKindComboChanged(object sender, System.EventArgs e)
+	{
+		this.SaveSetting("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒭᓊᓢ", this.FieldCombo1.Text);
+	}
+
+	internal void OnRefreshRequested(object sender, System.EventArgs e)
+	{
+		this.SaveSetting("ᓀᓊᓔᓎᒾᓙᒽᓒᓖᓎ", this.CodeBox.Text);
+	}
+
+	/// <summary>
+	/// Enter in the time box checks and keeps the typed time at once.
+	/// </summary>
+	internal void HandleKeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+	{
+		if (e.KeyChar == '\r')
+		{
+			e.Handled = true;
+			this.ValidateCodeText(sender, new CancelEventArgs());
+		}
+	}
+
+	/// <summary>
+	/// A typed time must match the pattern NormalizeValue checks; otherwise focus stays in the box.
+	/// </summary>
+	internal void ValidateCodeText(object sender, CancelEventArgs e)
+	{
+		string value = this.NormalizeValue(this.CodeBox.Text);
+		if (value == "")
+		{
+			e.Cancel = true;
+			return;
+		}
+		this.CodeBox.Text = value;
+		this.SaveSetting("ᓀᓊᓔᓎᒾᓙᒽᓒᓖᓎ", value);
 	}
 }

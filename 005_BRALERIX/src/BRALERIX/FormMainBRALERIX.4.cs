@@ -115,7 +115,7 @@ namespace BRALERIX
 				}
 				if (this.Active && this.ContactsPanel != null)
 				{
-					this.ContactsPanel.SetItems(commandList.Items);
+					this.ContactsPanel.LoadSettings(commandList.Items);
 				}
 				if (this.SipPhone != null)
 				{
@@ -864,7 +864,7 @@ namespace BRALERIX
 			{
 				ispeechRecoGrammar2.State = SpeechGrammarState.SGSDisabled;
 			}
-			this.ContactsPanel.SetGrammarFlags(false, true);
+			this.ContactsPanel.UpdatePrimaryButton(false, true);
 		}
 
 		internal void EnableGrammars()

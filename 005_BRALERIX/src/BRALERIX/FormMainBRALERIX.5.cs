@@ -687,7 +687,7 @@ namespace BRALERIX
         {
             ListPresenter.SetEnabled(enabled);
             HistoryPanel.SetEnabled(enabled);
-            ContactsPanel.SetEnabled(enabled);
+            ContactsPanel.SetAllEnabled(enabled);
             CallPanel.StopButton.Enabled = enabled;
             CallPanel.StopButton.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;
         }
@@ -703,11 +703,11 @@ namespace BRALERIX
             ContactsPanel.PreviousButton.Enabled = enabled;
             ContactsPanel.NextButton.Image = enabled ? AppResources.ArrowActive : AppResources.ArrowInactive;
             ContactsPanel.NextButton.Enabled = enabled;
-            if (ContactsPanel.CallButton.Enabled
-                && Regex.IsMatch(ContactsPanel.NumberBox.Text, StringDecoder.DecodeText("ᒷᓞᓖᓋᓎᓛᓥᒹᓑᓘᓗᓎ"), RegexOptions.IgnoreCase))
+            if (ContactsPanel.ActionButton1.Enabled
+                && Regex.IsMatch(ContactsPanel.FieldCombo4.Text, StringDecoder.DecodeText("ᒷᓞᓖᓋᓎᓛᓥᒹᓑᓘᓗᓎ"), RegexOptions.IgnoreCase))
             {
-                ContactsPanel.DialButton.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;
-                ContactsPanel.DialButton.Enabled = enabled;
+                ContactsPanel.ActionButton6.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;
+                ContactsPanel.ActionButton6.Enabled = enabled;
             }
         }
 
