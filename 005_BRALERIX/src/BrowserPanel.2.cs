@@ -47,10 +47,10 @@ partial class BrowserPanel : UserControl
             // Kiosk mode reads through Excel automation; otherwise the workbook is read through
             // OLE DB without starting Excel.
             if (BRALERIX.FormMainBRALERIX.IsKioskMode) {
-              ReadExcelText(ref txtDoc, txtDocURL);//Read_Excel_Com()
+              ReadExcelText(ref txtDoc, CurrentUrl.ToString());//Read_Excel_Com()
               break;
             } else {
-              ReadOleDbText(ref txtDoc, txtDocURL); //Read_Excel_Fast()
+              ReadOleDbText(ref txtDoc, CurrentUrl.ToString()); //Read_Excel_Fast()
               break;
             }
           }
@@ -58,7 +58,7 @@ partial class BrowserPanel : UserControl
               txtDocURL.EndsWith(StringDecoder.DecodeText("ᒗᓛᓝᓏ")) || 
               txtDocURL.EndsWith(StringDecoder.DecodeText("ᒗᓍᓘᓌ")) || 
               txtDocURL.EndsWith(StringDecoder.DecodeText("ᒗᓍᓘᓌᓡ"))) {
-            var fsRTF = new FileStream(txtDocURL, FileMode.Open, FileAccess.Read);
+            var fsRTF = new FileStream(CurrentUrl.ToString(), FileMode.Open, FileAccess.Read);
             var streamReaderX = new StreamReader(fsRTF);
             txtDoc = streamReaderX.ReadToEnd();
             streamReaderX.Close();
@@ -201,12 +201,13 @@ partial class BrowserPanel : UserControl
       if (wordNameCount > 1) {
         for (var w = 0; w < wordNameCount; w++) {
           var da = new OleDbDataAdapter(StringDecoder.DecodeText("ᒼᒮᒵᒮᒬᒽᒉᒓᒉᒯᒻᒸᒶᒉᓄ") + wordNames[w] + StringDecoder.DecodeText("ᓆ"), conn);
+          dt = new DataTable();
           da.Fill(dt);
           xlRoww = dt.Rows.Count;
           xlColumnn = dt.Columns.Count;
           // A sheet with no rows throws here; the handler below logs it and txtDoc keeps its prior
           // value.
-          cellValue = (string) dt.Rows[0].ItemArray[0];
+          cellValue = Convert.ToString(dt.Rows[0].ItemArray[0]);
           if ((xlRoww > 1 && xlColumnn > 1) || cellValue.Length > 0) worksheetin.Add(w);
         }
       } else if (wordNameCount == 1) {
@@ -221,6 +222,7 @@ partial class BrowserPanel : UserControl
 
       foreach (int w in worksheetin) {
         var da = new OleDbDataAdapter(StringDecoder.DecodeText("ᒼᒮᒵᒮᒬᒽᒉᒓᒉᒯᒻᒸᒶᒉᓄ") + wordNames[w] + StringDecoder.DecodeText("ᓆ"), conn );
+        dt = new DataTable();
         da.Fill(dt);
         // Trailing rows are dropped from the bottom up until one has a value in its first column.
         // Blank rows inside the data are kept.
@@ -246,7 +248,7 @@ partial class BrowserPanel : UserControl
           for (var ixlC = 0; ixlC < xlColumnn; ixlC++) {
             // DBNull cells become empty strings and are skipped, so no separator is added for
             // them.
-            if (!dt.Rows[ixlR].IsNull(ixlC)) cellValue = (string) dt.Rows[ixlR].ItemArray[ixlC];
+            if (!dt.Rows[ixlR].IsNull(ixlC)) cellValue = Convert.ToString(dt.Rows[ixlR].ItemArray[ixlC]);
             else cellValue = "";
             if (cellValue.Length > 0) {
               txtDoc = txtDoc + cellValue + StringDecoder.DecodeText("ᒉᔔᔐᔤᒕᒉ");

@@ -62,6 +62,8 @@ partial class BrowserPanel : System.Windows.Forms.UserControl
 		try
 		{
 			viewer = new ViewerWindow(ref this.SizeCombo);
+			// The presets are read again when the window closes, after its changes are saved.
+			viewer.Closed += new System.EventHandler(this.ReloadPresets);
 			// A form cannot be disposing right after its constructor returns, and a constructor
 			// never returns null, so this check always passes; errors from Show itself are
 			// ignored.
@@ -79,11 +81,6 @@ partial class BrowserPanel : System.Windows.Forms.UserControl
 		catch (Exception ex)
 		{
 			Logger.Log(StringDecoder.DecodeText("ᒮᓍᓒᓝᓀᓎᓋᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
-		}
-		finally
-		{
-			this.MainForm.Presets.Clear();
-			this.MainForm.Presets.ReadXml(BRALERIX.FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
 		}
 	}
 	
@@ -158,8 +155,9 @@ partial class BrowserPanel : System.Windows.Forms.UserControl
 		}
 		finally
 		{
-			// Unlike the other edit methods, Presets is not cleared before this ReadXml, so the
-			// file's rows are merged into the rows already in memory.
+			// Cleared first, as in the other edit methods, so the file's rows replace the rows in
+			// memory instead of adding to them.
+			this.MainForm.Presets.Clear();
 			this.MainForm.Presets.ReadXml(BRALERIX.FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
 		}
 	}

@@ -686,7 +686,7 @@ namespace BRALERIX
         internal void SetControlsEnabled(bool enabled)
         {
             ListPresenter.SetEnabled(enabled);
-            HistoryPanel.SetEnabled(enabled);
+            HistoryPanel.SetButtonsState(enabled);
             ContactsPanel.SetAllEnabled(enabled);
             CallPanel.StopButton.Enabled = enabled;
             CallPanel.StopButton.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;

@@ -260,8 +260,8 @@ namespace RadioStations
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 72);
 				// The decimal cast is needed because NumericUpDown.Value is a decimal.
 				CallPanel.LevelUpDown.Value = (decimal)LogWriter.LoadPrecision();
-				string diretorioConfiguracao = HistoryPanel.gfr();
-				HistoryPanel.gfq();
+				string diretorioConfiguracao = HistoryPanel.LoadPresetLists();
+				HistoryPanel.ApplyItems();
 				CallPanel.SetEditMode(false);
 				CallPanel.RefreshSpeechProfiles();
 				CallPanel.SetEditState(true, true);
@@ -441,7 +441,7 @@ namespace RadioStations
 			}
 			IsBusy = false;
 			StartReadyTimer();
-			HistoryPanel.ger();
+			HistoryPanel.ApplyItems();
 		}
 	}
 }

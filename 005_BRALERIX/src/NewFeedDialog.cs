@@ -1,0 +1,64 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+/// <summary>
+/// Asks for a new preset: its name, its address and, for some kinds, one more field.
+/// </summary>
+internal class NewFeedDialog : Form
+{
+	internal TextBox NameBox;
+	internal TextBox UrlBox;
+	internal TextBox ExtraBox;
+	internal Button OkButton;
+
+	internal string FeedName
+	{
+		get { return NameBox.Text.Trim(); }
+	}
+
+	internal string FeedUrl
+	{
+		get { return UrlBox.Text.Trim(); }
+	}
+
+	internal NewFeedDialog(string kind) : this(kind, null)
+	{
+	}
+
+	internal NewFeedDialog(string kind, string extraField)
+	{
+		Text = "New " + kind;
+		FormBorderStyle = FormBorderStyle.FixedDialog;
+		ClientSize = new Size(400, 140);
+		NameBox = AddField("Name", 10);
+		UrlBox = AddField("Address", 40);
+		if (extraField != null)
+		{
+			ExtraBox = AddField(extraField, 70);
+		}
+		OkButton = new Button();
+		OkButton.Text = "OK";
+		OkButton.Location = new Point(230, 105);
+		OkButton.DialogResult = DialogResult.OK;
+		Button cancelButton = new Button();
+		cancelButton.Text = "Cancel";
+		cancelButton.Location = new Point(315, 105);
+		cancelButton.DialogResult = DialogResult.Cancel;
+		Controls.AddRange(new Control[] { OkButton, cancelButton });
+		AcceptButton = OkButton;
+		CancelButton = cancelButton;
+	}
+
+	internal TextBox AddField(string caption, int y)
+	{
+		Label label = new Label();
+		label.Text = caption;
+		label.Location = new Point(10, y + 3);
+		TextBox box = new TextBox();
+		box.Location = new Point(110, y);
+		box.Width = 280;
+		Controls.AddRange(new Control[] { label, box });
+		return box;
+	}
+}
