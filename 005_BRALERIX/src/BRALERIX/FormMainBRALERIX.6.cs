@@ -516,7 +516,7 @@ namespace BRALERIX
 					ComboBox fieldCombo = this.ContactsPanel.FieldCombo4;
 					this.ApplyControlSettings(ref fieldCombo, ref profiles, ref items, FormMainBRALERIX.Active, FormMainBRALERIX.DisplayOnly);
 				}
-				this.ActionPanel.ApplyProfile(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᓜ"));
+				this.ActionPanel.SetStatusText(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᓜ"));
 				Logger.Log(string.Concat(StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓘᓗᓝᓊᓌᓝᓜᒉᒻᓎᓏᓛᓎᓜᓑᓎᓍᒉᒑ"), OutlookSession.ContactItems.Count, StringDecoder.DecodeText("ᒒ")));
 			}
 			catch (Exception exception)
