@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -66,6 +67,33 @@ namespace BRALERIX.Tests
 			finally
 			{
 				DeleteOption(name);
+			}
+		}
+
+		[Fact]
+		public void AudioDeviceLookupsGiveZeroWithoutTheNativeLibrary()
+		{
+			SafeRunner runner = new SafeRunner();
+			Assert.Equal(0, runner.TryRunPrimary("Speakers"));
+			Assert.Equal(0, runner.TryRunSecondary("Microphone"));
+		}
+
+		[Fact]
+		public void TheBarPaintsTheDarkToneOverTheLightOne()
+		{
+			TwoToneBar bar = new TwoToneBar();
+			bar.Height = 4;
+			bar.PrimaryColor = Color.White;
+			bar.SecondaryColor = Color.Black;
+			using (Bitmap bitmap = new Bitmap(bar.Width, bar.Height))
+			{
+				bar.DrawToBitmap(bitmap, new Rectangle(0, 0, bar.Width, bar.Height));
+				Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(50, 1).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(50, 2).ToArgb());
+
+				bar.TwoTone = false;
+				bar.DrawToBitmap(bitmap, new Rectangle(0, 0, bar.Width, bar.Height));
+				Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(50, 1).ToArgb());
 			}
 		}
 	}
