@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using BRALERIX;
 
 /// <summary>
 /// Asks for a new preset: its name, its address and, for some kinds, one more field.
@@ -48,6 +49,25 @@ internal class NewFeedDialog : Form
 		Controls.AddRange(new Control[] { OkButton, cancelButton });
 		AcceptButton = OkButton;
 		CancelButton = cancelButton;
+	}
+
+	/// <summary>
+	/// Adds a preset to a table of the presets file and its name to the list it is picked from.
+	/// </summary>
+	internal void SavePreset(string table, ComboBox list, params object[] values)
+	{
+		string file = FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ");
+		BRALERIX.Data.Presets presets = new BRALERIX.Data.Presets();
+		if (AppResources.a(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ")))
+		{
+			presets.ReadXml(file);
+		}
+		presets.Tables[table].Rows.Add(values);
+		if (AppResources.eur(FormMainBRALERIX.SharedStringB))
+		{
+			presets.WriteXml(file);
+		}
+		list.Items.Add(FeedName);
 	}
 
 	internal TextBox AddField(string caption, int y)

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using BRALERIX;
 
 /// <summary>
 /// Adds web pages to the presets while it is open: a name, the page's address and the table
@@ -24,18 +23,7 @@ internal class ViewerWindow : NewFeedDialog
 		{
 			return;
 		}
-		string file = FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ");
-		BRALERIX.Data.Presets presets = new BRALERIX.Data.Presets();
-		if (AppResources.a(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ")))
-		{
-			presets.ReadXml(file);
-		}
-		presets.webpage.Rows.Add(new object[] { FeedName, FeedUrl, ExtraBox.Text.Trim(), StringDecoder.DecodeText("ᒙᒕᒙ") });
-		if (AppResources.eur(FormMainBRALERIX.SharedStringB))
-		{
-			presets.WriteXml(file);
-		}
-		WebPageList.Items.Add(FeedName);
+		SavePreset("webpage", WebPageList, FeedName, FeedUrl, ExtraBox.Text.Trim(), StringDecoder.DecodeText("ᒙᒕᒙ"));
 		NameBox.Text = UrlBox.Text = ExtraBox.Text = "";
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using BRALERIX;
 
 /// <summary>
 /// Adds a weather preset: the place's name, the address of its forecast and its zip code, kept in
@@ -22,17 +21,6 @@ internal class WeatherPickerForm : NewFeedDialog
 		{
 			return;
 		}
-		string file = FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ");
-		BRALERIX.Data.Presets presets = new BRALERIX.Data.Presets();
-		if (AppResources.a(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ")))
-		{
-			presets.ReadXml(file);
-		}
-		presets.weather.Rows.Add(new object[] { FeedName, FeedUrl, ExtraBox.Text.Trim(), StringDecoder.DecodeText("ᒛᒞᒕᒠᒡᒛ") });
-		if (AppResources.eur(FormMainBRALERIX.SharedStringB))
-		{
-			presets.WriteXml(file);
-		}
-		WeatherList.Items.Add(FeedName);
+		SavePreset("weather", WeatherList, FeedName, FeedUrl, ExtraBox.Text.Trim(), StringDecoder.DecodeText("ᒛᒞᒕᒠᒡᒛ"));
 	}
 }
