@@ -99,43 +99,43 @@ internal class AppResources
 		return File.Exists(file) ? Image.FromFile(file) : Blank();
 	}
 
-	internal static Image ala { get { return Blank(); } }
-	internal static Image alb { get { return Blank(); } }
-	internal static Image alc { get { return Blank(); } }
-	internal static Image ald { get { return Blank(); } }
-	internal static Image ale { get { return Blank(); } }
-	internal static Image alg { get { return Blank(); } }
-	internal static Image alh { get { return Blank(); } }
-	internal static Image ali { get { return Blank(); } }
-	internal static Image alk { get { return Blank(); } }
-	internal static Image all { get { return Blank(); } }
-	internal static Image alm { get { return Blank(); } }
-	internal static Image aln { get { return Blank(); } }
-	internal static Image alo { get { return Blank(); } }
-	internal static Image alp { get { return Blank(); } }
-	internal static Image alq { get { return Blank(); } }
-	internal static Image als { get { return Blank(); } }
-	internal static Image alt { get { return Blank(); } }
-	internal static Image alu { get { return Blank(); } }
-	internal static Image alw { get { return Blank(); } }
-	internal static Image alx { get { return Blank(); } }
-	internal static Image akx { get { return Blank(); } }
-	internal static Image akz { get { return Blank(); } }
-	internal static Image ActiveImage { get { return Blank(); } }
-	internal static Image ReadyImage { get { return Blank(); } }
-	internal static Image BusyImage { get { return Blank(); } }
-	internal static Image ArrowActive { get { return Blank(); } }
-	internal static Image ArrowInactive { get { return Blank(); } }
-	internal static Image StopActive { get { return Blank(); } }
-	internal static Image StopInactive { get { return Blank(); } }
-	internal static Image TabBackground { get { return Blank(); } }
-	internal static Image MainBackground { get { return Blank(); } }
-	internal static Image FormBackground { get { return Blank(); } }
-	internal static Image DialogBackground { get { return Blank(); } }
-	internal static Image BackgroundImage { get { return Blank(); } }
-	internal static Image BackgroundImageSmall { get { return Blank(); } }
-	internal static Image backImage { get { return Blank(); } }
-	internal static Image calenderback { get { return Blank(); } }
+	internal static readonly Image ala = Blank();
+	internal static readonly Image alb = Blank();
+	internal static readonly Image alc = Blank();
+	internal static readonly Image ald = Blank();
+	internal static readonly Image ale = Blank();
+	internal static readonly Image alg = Blank();
+	internal static readonly Image alh = Blank();
+	internal static readonly Image ali = Blank();
+	internal static readonly Image alk = Blank();
+	internal static readonly Image all = Blank();
+	internal static readonly Image alm = Blank();
+	internal static readonly Image aln = Blank();
+	internal static readonly Image alo = Blank();
+	internal static readonly Image alp = Blank();
+	internal static readonly Image alq = Blank();
+	internal static readonly Image als = Blank();
+	internal static readonly Image alt = Blank();
+	internal static readonly Image alu = Blank();
+	internal static readonly Image alw = Blank();
+	internal static readonly Image alx = Blank();
+	internal static readonly Image akx = Blank();
+	internal static readonly Image akz = Blank();
+	internal static readonly Image ActiveImage = Blank();
+	internal static readonly Image ReadyImage = Blank();
+	internal static readonly Image BusyImage = Blank();
+	internal static readonly Image ArrowActive = Blank();
+	internal static readonly Image ArrowInactive = Blank();
+	internal static readonly Image StopActive = Blank();
+	internal static readonly Image StopInactive = Blank();
+	internal static readonly Image TabBackground = Blank();
+	internal static readonly Image MainBackground = Blank();
+	internal static readonly Image FormBackground = Blank();
+	internal static readonly Image DialogBackground = Blank();
+	internal static readonly Image BackgroundImage = Blank();
+	internal static readonly Image BackgroundImageSmall = Blank();
+	internal static readonly Image backImage = Blank();
+	internal static readonly Image calenderback = Blank();
 
 	internal static Icon akw { get { return SystemIcons.Application; } }
 	internal static Icon AppIcon { get { return SystemIcons.Application; } }
