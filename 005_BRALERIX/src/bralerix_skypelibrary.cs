@@ -2641,7 +2641,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
 
 
-    return (hwndSkype != (IntPtr)0) && Win32Native.isWindowActive(hwndSkype);
+    return (hwndSkype != (IntPtr)0) && Win32Native.IsWindowVisible(hwndSkype);
 
    }
 
