@@ -3,8 +3,10 @@
 // transitions with their properties), the recognizer, context, grammar and rule states, and a voice with its audio
 // output and input tokens. A phrase handed to a recognition context (EmulateRecognition) is matched against the
 // words of its active top-level rules and raised as Recognition (or FalseRecognition) on the thread that made the
-// context. SpVoice.Speak writes what is spoken to standard output. PhraseInput, at the end, turns each line typed
-// on standard input into one spoken phrase; the program's start switches it on.
+// context. SpVoice.Speak writes what is spoken to standard output, or into the wave file of a file stream (through
+// NAudio.Core) set as its output. A file stream set as a recognizer's input is audio, which this text recognizer
+// can't hear: it is read to its end without a phrase. PhraseInput, at the end, turns each line typed on standard
+// input into one spoken phrase; the program's start switches it on.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,6 +14,7 @@ using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Microsoft.Win32;
+using NAudio.Wave;
 
 namespace SpeechLib
 {
@@ -30,13 +33,16 @@ namespace SpeechLib
 	public enum SpeechVoiceSpeakFlags { SVSFDefault = 0, SVSFlagsAsync = 1, SVSFPurgeBeforeSpeak = 2, SVSFIsFilename = 4, SVSFIsXML = 8, SVSFIsNotXML = 16, SVSFPersistXML = 32 }
 	public enum SpeechLoadOption { SLOStatic = 0, SLODynamic = 1 }
 	public enum SpeechRecognitionType { SRTStandard = 0, SRTAutopause = 1, SRTEmulated = 2 }
+	public enum SpeechAudioFormatType { SAFT16kHz16BitMono = 18, SAFT48kHz16BitMono = 38 }
+	public enum SpeechStreamFileMode { SSFMOpenForRead = 0, SSFMCreateForWrite = 3 }
 
 	public delegate void _ISpeechRecoContextEvents_RecognitionEventHandler(int StreamNumber, object StreamPosition, SpeechRecognitionType RecognitionType, ISpeechRecoResult Result);
 	public delegate void _ISpeechRecoContextEvents_FalseRecognitionEventHandler(int StreamNumber, object StreamPosition, ISpeechRecoResult Result);
+	public delegate void _ISpeechRecoContextEvents_EndStreamEventHandler(int StreamNumber, object StreamPosition, bool StreamReleased);
 	public delegate void _ISpeechVoiceEvents_StartStreamEventHandler(int StreamNumber, object StreamPosition);
 	public delegate void _ISpeechVoiceEvents_EndStreamEventHandler(int StreamNumber, object StreamPosition);
 
-	// ---- tokens: a recognizer, profiles (SAPI's registry keys), one audio input and one audio output ----
+	// ---- tokens: a recognizer, profiles and voices (SAPI's registry keys), one audio input and one audio output ----
 
 	public interface ISpeechObjectToken
 	{
@@ -79,6 +85,20 @@ namespace SpeechLib
 			if (profiles.Count == 0) profiles.Add(new SpObjectToken(@"HKEY_CURRENT_USER\" + ProfileKey + @"\Default", "Default Speech Profile"));
 			return profiles;
 		}
+
+		// Voices are the subkeys of SAPI's voice tokens key; with none there is one plain voice.
+		internal static ObjectTokens Voices()
+		{
+			const string voiceKey = @"SOFTWARE\Microsoft\Speech\Voices\Tokens";
+			ObjectTokens voices = new ObjectTokens();
+			using (RegistryKey key = Registry.LocalMachine.OpenSubKey(voiceKey))
+				if (key != null)
+					foreach (string name in key.GetSubKeyNames())
+						using (RegistryKey voice = key.OpenSubKey(name))
+							voices.Add(new SpObjectToken(@"HKEY_LOCAL_MACHINE\" + voiceKey + @"\" + name, Convert.ToString(voice.GetValue("")) ?? name));
+			if (voices.Count == 0) voices.Add(new SpObjectToken(@"SpeechLib\Voices\Text", "Text voice"));
+			return voices;
+		}
 	}
 
 	public interface ISpeechAudio
@@ -91,8 +111,50 @@ namespace SpeechLib
 		public int Volume { get; set; } = 10000;
 	}
 
-	public class SpFileStream
+	public class SpAudioFormat
 	{
+		public SpeechAudioFormatType Type { get; set; } = SpeechAudioFormatType.SAFT16kHz16BitMono;
+		internal WaveFormat WaveFormat { get { return new WaveFormat(Type == SpeechAudioFormatType.SAFT48kHz16BitMono ? 48000 : 16000, 16, 1); } }
+	}
+
+	// A wave file: written by a voice that speaks into it, or read by a recognizer that listens to it.
+	public class SpFileStream : ISpeechAudio
+	{
+		private WaveFileWriter writer;
+		private WaveFileReader reader;
+		public SpAudioFormat Format { get; } = new SpAudioFormat();
+		public int Volume { get; set; } = 10000;
+
+		public void Open(string FileName, SpeechStreamFileMode FileMode = SpeechStreamFileMode.SSFMOpenForRead, bool DoEvents = false)
+		{
+			Close();
+			if (FileMode == SpeechStreamFileMode.SSFMCreateForWrite) writer = new WaveFileWriter(FileName, Format.WaveFormat);
+			else reader = new WaveFileReader(FileName);
+		}
+
+		public void Close()
+		{
+			if (writer != null) writer.Dispose();
+			if (reader != null) reader.Dispose();
+			writer = null;
+			reader = null;
+		}
+
+		// There is no synthesizer: the words take their time as silence, about 15 characters a second.
+		internal void Write(string spoken)
+		{
+			if (writer == null) throw new COMException("The stream is not open for writing.");
+			int blocks = writer.WaveFormat.SampleRate * spoken.Length / 15;
+			writer.Write(new byte[blocks * writer.WaveFormat.BlockAlign], 0, blocks * writer.WaveFormat.BlockAlign);
+		}
+
+		// Reads the audio to its end and returns the position reached.
+		internal long ReadToEnd()
+		{
+			if (reader == null) return 0;
+			reader.Position = reader.Length;
+			return reader.Position;
+		}
 	}
 
 	// ---- grammars ----
@@ -132,6 +194,8 @@ namespace SpeechLib
 		void Reset(int NewLanguage = 0);
 		void CmdSetRuleState(string Name, SpeechRuleState State);
 		void CmdLoadFromMemory(object GrammarData, SpeechLoadOption LoadOption = SpeechLoadOption.SLOStatic);
+		void DictationLoad(string TopicName = "", SpeechLoadOption LoadOption = SpeechLoadOption.SLOStatic);
+		void DictationSetState(SpeechRuleState State);
 	}
 
 	// One transition: words (none = epsilon), a rule reference or a special one; Dest null ends the rule.
@@ -193,6 +257,8 @@ namespace SpeechLib
 	internal class Grammar : ISpeechRecoGrammar, ISpeechGrammarRules
 	{
 		internal List<Rule> List = new List<Rule>();
+		internal SpInProcRecoContext Context;
+		internal bool Dictation;
 		internal Grammar(object id) { Id = id; }
 		public object Id { get; private set; }
 		public ISpeechGrammarRules Rules { get { return this; } }
@@ -232,6 +298,14 @@ namespace SpeechLib
 		}
 
 		public void Reset(int NewLanguage = 0) { List.Clear(); }
+		public void DictationLoad(string TopicName = "", SpeechLoadOption LoadOption = SpeechLoadOption.SLOStatic) { Dictation = true; }
+
+		// Active dictation starts the recognizer listening, which for a file input means reading it.
+		public void DictationSetState(SpeechRuleState State)
+		{
+			if (!Dictation) throw new COMException("No dictation is loaded.");
+			if (State != SpeechRuleState.SGDSInactive) Context.ReadInputStream();
+		}
 
 		public void CmdSetRuleState(string Name, SpeechRuleState State)
 		{
@@ -420,7 +494,7 @@ namespace SpeechLib
 		public SpeechRecognizerState State { get; set; } = SpeechRecognizerState.SRSActive;
 		public SpObjectToken Recognizer { get; set; } = ObjectTokens.Engine;
 		public SpObjectToken AudioInput { get; set; }
-		public ISpeechAudio AudioInputStream { get; } = new AudioStream();
+		public ISpeechAudio AudioInputStream { get; set; } = new AudioStream();
 		public SpObjectToken Profile { get { return profile ?? (profile = ObjectTokens.Profiles().Item(0)); } set { profile = value; } }
 		public ISpeechObjectTokens GetRecognizers(string RequiredAttributes = "", string OptionalAttributes = "") { return new ObjectTokens(ObjectTokens.Engine); }
 		public ISpeechObjectTokens GetAudioInputs(string RequiredAttributes = "", string OptionalAttributes = "") { return new ObjectTokens(ObjectTokens.Input); }
@@ -451,10 +525,11 @@ namespace SpeechLib
 		public SpeechRecoContextState State { get; set; } = SpeechRecoContextState.SRCS_Enabled;
 		public event _ISpeechRecoContextEvents_RecognitionEventHandler Recognition;
 		public event _ISpeechRecoContextEvents_FalseRecognitionEventHandler FalseRecognition;
+		public event _ISpeechRecoContextEvents_EndStreamEventHandler EndStream;
 
 		public ISpeechRecoGrammar CreateGrammar(object GrammarId = null)
 		{
-			Grammar grammar = new Grammar(GrammarId ?? 0);
+			Grammar grammar = new Grammar(GrammarId ?? 0) { Context = this };
 			lock (grammars) grammars.Add(grammar);
 			return grammar;
 		}
@@ -484,6 +559,15 @@ namespace SpeechLib
 			}
 		}
 
+		// A wave file holds no phrase this recognizer can take: the stream is read to its end, which ends it.
+		internal void ReadInputStream()
+		{
+			SpFileStream input = Recognizer.AudioInputStream as SpFileStream;
+			if (input == null) return;
+			object position = (decimal)input.ReadToEnd();
+			Raise(() => { if (EndStream != null) EndStream(1, position, true); });
+		}
+
 		// Events reach the thread that made the context, as SAPI's do.
 		private void Raise(Action raise)
 		{
@@ -502,6 +586,7 @@ namespace SpeechLib
 	public class SpVoice : ISpeechVoiceStatus
 	{
 		private int streams;
+		private SpObjectToken voice;
 		public SpeechRunState RunningState { get; private set; } = SpeechRunState.SRSEDone;
 		public ISpeechVoiceStatus Status { get { return this; } }
 		public int Rate { get; set; }
@@ -509,19 +594,26 @@ namespace SpeechLib
 		public SpeechVoiceEvents EventInterests { get; set; } = SpeechVoiceEvents.SVEAllEvents;
 		public bool AllowAudioOutputFormatChangesOnNextSet { get; set; } = true;
 		public SpObjectToken AudioOutput { get; set; } = ObjectTokens.Output;
+		public SpFileStream AudioOutputStream { get; set; }
+		public SpObjectToken Voice { get { return voice ?? (voice = ObjectTokens.Voices().Item(0)); } set { voice = value; } }
+		public ISpeechObjectTokens GetVoices(string RequiredAttributes = "", string OptionalAttributes = "") { return ObjectTokens.Voices(); }
 		public event _ISpeechVoiceEvents_StartStreamEventHandler StartStream;
 		public event _ISpeechVoiceEvents_EndStreamEventHandler EndStream;
 		public ISpeechObjectTokens GetAudioOutputs(string RequiredAttributes = "", string OptionalAttributes = "") { return new ObjectTokens(ObjectTokens.Output); }
 
-		// Speaks to standard output (XML markup is not spoken), raising the stream events asked for.
+		// Speaks to standard output or into the output stream (XML markup is not spoken), raising the stream events asked for.
 		public int Speak(string Text, SpeechVoiceSpeakFlags Flags = SpeechVoiceSpeakFlags.SVSFDefault)
 		{
 			int stream = ++streams;
 			if (StartStream != null && (EventInterests & SpeechVoiceEvents.SVEStartInputStream) != 0) StartStream(stream, 0m);
 			RunningState = SpeechRunState.SRSEIsSpeaking;
 			string spoken = (Flags & SpeechVoiceSpeakFlags.SVSFIsNotXML) != 0 ? Text : Regex.Replace(Text ?? "", "<[^>]*>", "");
-			Console.Out.WriteLine(spoken);
-			Console.Out.Flush();
+			if (AudioOutputStream != null) AudioOutputStream.Write(spoken);
+			else
+			{
+				Console.Out.WriteLine(spoken);
+				Console.Out.Flush();
+			}
 			RunningState = SpeechRunState.SRSEDone;
 			if (EndStream != null && (EventInterests & SpeechVoiceEvents.SVEEndInputStream) != 0) EndStream(stream, (decimal)spoken.Length);
 			return stream;
@@ -552,7 +644,8 @@ namespace SpeechLib
 				{
 					SpInProcRecoContext[] contexts;
 					lock (SpInProcRecoContext.All) contexts = SpInProcRecoContext.All.ToArray();
-					if (line.Trim().Length > 0) foreach (SpInProcRecoContext context in contexts) context.EmulateRecognition(line);
+					// A recognizer listening to a file stream doesn't hear the typed phrases.
+					if (line.Trim().Length > 0) foreach (SpInProcRecoContext context in contexts) if (!(context.Recognizer.AudioInputStream is SpFileStream)) context.EmulateRecognition(line);
 				}
 			});
 			reader.IsBackground = true;
