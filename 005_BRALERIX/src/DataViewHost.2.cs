@@ -499,7 +499,7 @@ internal partial class DataViewHost : UserControl
 		// Listening is marked on while the window handle is passed to the loader. It is turned off
 		// again unless HoldStatus asks to keep it.
 		MainForm.SetListeningState(true, StringDecoder.DecodeText("ᒶᓒᓌᒉᒽᓞᓗᓒᓗᓐᒉᓀᓒᓣᓊᓛᓍ"));
-		MainForm.Loader.SetWindowHandle(base.Handle.ToInt32());
+		MainForm.Loader.ShowRecognizerUI(base.Handle.ToInt32());
 		if (!MainForm.HoldStatus)
 		{
 			MainForm.SetListeningState(false, StringDecoder.DecodeText("ᒶᓒᓌᒉᒽᓞᓗᓒᓗᓐᒉᓀᓒᓣᓊᓛᓍ"));

@@ -520,7 +520,7 @@ internal class TrainingForm : System.Windows.Forms.Form
             // it would be missed.
             ShowPhoneForm();
 
-            phoneForm.Commands(false, StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒉᒻᓎᓖᓘᓝᓎᒉᒽᓛᓊᓒᓗᓒᓗᓐ"));
+            phoneForm.ShowRegistrationStatus(false, StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒉᒻᓎᓖᓘᓝᓎᒉᒽᓛᓊᓒᓗᓒᓗᓐ"));
 
             // Gives the phone form a short head start before the first readiness check. Later
             // changes arrive through PhoneFormColorChanged.

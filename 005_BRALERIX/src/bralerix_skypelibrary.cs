@@ -780,7 +780,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
       {
 
-       returnStr = ttsSession.PerformSpeechInteraction(3, searchStr, interactDone, soundToPlayAfterWindowHasClosed, null);
+       returnStr = ttsSession.RunTrainingWizard(SpeechRecognitionSettings.SearchMode.RemoteCall, searchStr, interactDone, soundToPlayAfterWindowHasClosed, null);
 
        WaitBeforeRetry();
 

@@ -69,13 +69,21 @@ namespace BRALERIX
     /// <summary>
     /// Makes profileName the recognizer's profile, puts the recognizer on the input the mode
     /// trains (the microphone, or the phone line) and opens the engine's training dialog owned by
-    /// windowHandle. Returns "" when the dialog ran, otherwise a message for the user.
+    /// windowHandle. On a call (RemoteCall, from the Skype host) the host's own audio is switched
+    /// by InitializeSpeechHost once the dialog is up. Returns "" when the dialog ran, otherwise a
+    /// message for the user.
     /// </summary>
     internal string RunTrainingWizard(SearchMode mode, string profileName, bool saveToRegistry, int windowHandle, SpeechDeviceManager deviceManager)
     {
       System.Windows.Forms.ComboBox noCombo = null;
       SelectProfileByName(profileName, ref noCombo, saveToRegistry);
-      if (!deviceManager.ApplySreInput(ref Recognizer, mode != SearchMode.Local))
+      if (mode == SearchMode.RemoteCall)
+      {
+        System.Threading.Thread hostSwitch = new System.Threading.Thread(InitializeSpeechHost);
+        hostSwitch.IsBackground = true;
+        hostSwitch.Start();
+      }
+      else if (!deviceManager.ApplySreInput(ref Recognizer, mode != SearchMode.Local))
       {
         return "The recognizer could not be switched to the audio input to train.";
       }

@@ -82,6 +82,19 @@ namespace BRALERIX
       }
     }
 
+    /// <summary>
+    /// Sets the three confidence values to their base levels times factor, kept within their
+    /// bounds (1.0 gives the base levels back); apply hands them to the recognizer.
+    /// </summary>
+    internal void ApplyLevel(bool apply, float factor)
+    {
+      for (int i = 0; i < 3; i++)
+      {
+        PropertyValues[i] = Math.Min(UpperBounds[i], Math.Max(LowerBounds[i], (int)(BaseLevels[i] * factor)));
+      }
+      if (apply) ApplyRecognizerProperties(ref Recognizer);
+    }
+
     internal bool DeleteProfileFromRegistry( string thisProfile )
     {
       

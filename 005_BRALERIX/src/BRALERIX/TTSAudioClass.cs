@@ -108,6 +108,54 @@ namespace BRALERIX
             if (spAudio != null) spAudio.Rate = iRate;
         }
 
+        /// <summary>
+        /// Puts the voice on the chosen output (mode 1, local) or on the phone line's output (the
+        /// other modes; a Skype call passes 3). False when the voice or that output is missing, or
+        /// the output can't be set.
+        /// </summary>
+        internal static bool SetTTSSpVoice(ref SpVoice voice, int mode)
+        {
+            if (voice == null)
+            {
+                return false;
+            }
+
+            string outputName = (mode == 1) ? GetSelectedOutputName() : StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒉᒹᒪᒵᒉᒛᒉᒸᓞᓝ");
+            try
+            {
+                ISpeechObjectTokens outputs = voice.GetAudioOutputs("", "");
+                for (int i = 0; i < outputs.Count; i++)
+                {
+                    if (outputs.Item(i).GetDescription(0).ToUpper().CompareTo(outputName.ToUpper()) == 0)
+                    {
+                        // On the phone line the voice keeps its format.
+                        voice.AllowAudioOutputFormatChangesOnNextSet = (mode == 1);
+                        voice.AudioOutput = outputs.Item(i);
+                        return true;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Log("SetTTSSpVoice" + ex.ToString());
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// The same for the four voices; null voices are skipped, and every voice is tried even
+        /// after one fails.
+        /// </summary>
+        internal static bool SetTTSSpVoice(ref SpVoice spTTS, ref SpVoice spWaveIn, ref SpVoice spWaveOut, ref SpVoice spTapeOut, int mode)
+        {
+            bool done = spTTS == null || SetTTSSpVoice(ref spTTS, mode);
+            done &= spWaveIn == null || SetTTSSpVoice(ref spWaveIn, mode);
+            done &= spWaveOut == null || SetTTSSpVoice(ref spWaveOut, mode);
+            done &= spTapeOut == null || SetTTSSpVoice(ref spTapeOut, mode);
+            return done;
+        }
+
         internal static void WaitForSpeechDone(ref SpVoice voice)
         {
             if (voice == null)

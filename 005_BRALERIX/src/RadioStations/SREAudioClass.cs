@@ -82,6 +82,41 @@ namespace BRALERIX
             }
         }
 
+        /// <summary>
+        /// Puts the recognizer on the chosen input (mode 1, local) or on the phone line's input
+        /// (the other modes), stopped while its input changes. False when the recognizer or that
+        /// input is missing, or the input can't be set.
+        /// </summary>
+        internal static bool SetRecognitionListening(ref SpInprocRecognizerClass recognizer, int mode)
+        {
+            if (recognizer == null)
+            {
+                return false;
+            }
+
+            string inputName = (mode == 1) ? PreferredAudioInput : PhoneAudioInputName;
+            try
+            {
+                ISpeechObjectTokens inputs = recognizer.GetAudioInputs("", "");
+                for (int count = 0; count < inputs.Count; count++)
+                {
+                    if (inputs.Item(count).GetDescription(0).ToUpper() == inputName.ToUpper())
+                    {
+                        recognizer.State = SpeechRecognizerState.SRSInactiveWithPurge;
+                        recognizer.AudioInput = inputs.Item(count);
+                        recognizer.State = SpeechRecognizerState.SRSActive;
+                        return true;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                ErrorLogger.Log("SetRecognitionListening Exception: " + e.ToString());
+            }
+
+            return false;
+        }
+
         // What is audio will be used to listen on as set in the GUI
 
         internal static string PreferredAudioInput
