@@ -363,7 +363,7 @@ internal partial class DataViewHost : UserControl
 	internal void OnThirdBrowseClicked(object sender, EventArgs e)
 	{
 		string previousText = DeviceBox.Text;
-		Session.FillDevices(ref DeviceBox);
+		Session.LoadVoiceList(ref DeviceBox);
 		DeviceBox.Text = previousText;
 	}
 
@@ -475,7 +475,7 @@ internal partial class DataViewHost : UserControl
 			// session restarts only after that.
 			LanguageBox.SelectedIndex = languageIndex;
 			GeneralTab.Update();
-			Session.SelectLanguage(ref DeviceBox, ref LanguageBox);
+			Session.SaveSelections(ref DeviceBox, ref LanguageBox);
 			MainForm.StartVoiceSession();
 			TrainButton.Focus();
 			// The wait cursor is reset only on this path. An exception in the steps above leaves
@@ -489,7 +489,7 @@ internal partial class DataViewHost : UserControl
 		if (LanguageBox.SelectedItem != null)
 		{
 			LanguageBox.Text = LanguageBox.SelectedItem.ToString();
-			Session.SelectLanguage(ref DeviceBox, ref LanguageBox);
+			Session.SaveSelections(ref DeviceBox, ref LanguageBox);
 			TrainButton.Focus();
 		}
 	}
@@ -499,7 +499,7 @@ internal partial class DataViewHost : UserControl
 		// Listening is marked on while the window handle is passed to the loader. It is turned off
 		// again unless HoldStatus asks to keep it.
 		MainForm.SetListeningState(true, StringDecoder.DecodeText("ᒶᓒᓌᒉᒽᓞᓗᓒᓗᓐᒉᓀᓒᓣᓊᓛᓍ"));
-		MainForm.Loader.SetWindowHandle(base.Handle.ToInt32());
+		MainForm.Loader.ShowRecognizerUI(base.Handle.ToInt32());
 		if (!MainForm.HoldStatus)
 		{
 			MainForm.SetListeningState(false, StringDecoder.DecodeText("ᒶᓒᓌᒉᒽᓞᓗᓒᓗᓐᒉᓀᓒᓣᓊᓛᓍ"));
@@ -512,11 +512,11 @@ internal partial class DataViewHost : UserControl
 		// nothing is spoken or prepared.
 		if (MainForm.PrimaryVoice != null && Session != null && DeviceBox.SelectedItem != null && LanguageBox.SelectedItem != null)
 		{
-			Session.PrepareSpeech(ref DeviceBox, ref LanguageBox);
+			Session.SaveVoiceSelection(ref DeviceBox, ref LanguageBox);
 			string deviceName = DeviceBox.SelectedItem.ToString();
 			if (deviceName != StringDecoder.DecodeText(""))
 			{
-				MainForm.SetMusicOptions(true, false, true, false);
+				MainForm.SuspendActivity(true, false, true, false);
 				try
 				{
 					MainForm.PrimaryVoice.Resume();
@@ -540,7 +540,7 @@ internal partial class DataViewHost : UserControl
 					Logger.Log(StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒼᓙᓎᓊᓔᒿᓘᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 				}
 			}
-			Session.FinishSpeech();
+			Session.SaveSelectedVoice();
 		}
 	}
 
@@ -548,9 +548,9 @@ internal partial class DataViewHost : UserControl
 	{
 		// The level is set only when it differs from the current level. An unchanged value does
 		// not reset the writer.
-		if (LevelUpDown.Value != (decimal)MainForm.LogWriter.Level)
+		if (LevelUpDown.Value != (decimal)MainForm.LogWriter.Precision)
 		{
-			MainForm.LogWriter.SetLevel(LevelUpDown);
+			MainForm.LogWriter.SavePrecision(LevelUpDown);
 		}
 	}
 

@@ -780,7 +780,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
       {
 
-       returnStr = ttsSession.PerformSpeechInteraction(3, searchStr, interactDone, soundToPlayAfterWindowHasClosed, null);
+       returnStr = ttsSession.RunTrainingWizard(SpeechRecognitionSettings.SearchMode.RemoteCall, searchStr, interactDone, soundToPlayAfterWindowHasClosed, null);
 
        WaitBeforeRetry();
 
@@ -2641,7 +2641,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
 
 
-    return (hwndSkype != (IntPtr)0) && Win32Native.isWindowActive(hwndSkype);
+    return (hwndSkype != (IntPtr)0) && Win32Native.IsWindowVisible(hwndSkype);
 
    }
 

@@ -140,7 +140,7 @@ namespace BRALERIX
 			ContactList.TryBuildPageGrammar(ref GrammarSlot14, 6211980, ref grammarText, 2700, DisplayName);
             this.TryCommitGrammar(ref GrammarSlot14, ref GrammarSlot48);
 			
-			CallPanel.fvp();
+			CallPanel.LoadToggleState(); CallPanel.LoadDetailText();
             ContactList.BuildMinimalGrammar(ref GrammarSlot23);
 	        ContactList.BuildMinimalGrammar(ref GrammarSlot57);
 
@@ -148,9 +148,9 @@ namespace BRALERIX
             // character is followed by the decoded separator, so a three-character entry gives
             // three char-plus-separator pieces.
             string cheat = "";
-            if (CallPanel.dff.Checked)
+            if (CallPanel.EnableCheck.Checked)
             {
-                string num = CallPanel.dfe.Text;
+                string num = CallPanel.SourceBox.Text;
                 for (int count = 0; count < num.Length; count++)
                 {
                     cheat += num.Substring(count, 1) + StringDecoder.DecodeText("ᒉ");
@@ -230,7 +230,7 @@ namespace BRALERIX
             var error = "";
             try
             {
-                if (ColorScheme != null) ColorScheme.a(StringDecoder.DecodeText("ᒼᓎᓗᓍᒘᒻᓎᓌᓎᓒᓟᓎᒉᓒᓗᒉᒹᓛᓘᓐᓛᓎᓜᓜᒗᒗᒗ"), 77);
+                if (ColorScheme != null) ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒼᓎᓗᓍᒘᒻᓎᓌᓎᓒᓟᓎᒉᓒᓗᒉᒹᓛᓘᓐᓛᓎᓜᓜᒗᒗᒗ"), 77);
 
                 // A false result means the retry loop ended without a connection. The message is
                 // logged and spoken, and setup stops here.
@@ -244,7 +244,7 @@ namespace BRALERIX
                 DialerState.NewMail += HandleNewMail;
                 DialerState.ReminderDue += HandleReminder;
 
-                if (ColorScheme != null) ColorScheme.a(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒮᒖᒶᓊᓒᓕᒗᒗᒗ"), 78);
+                if (ColorScheme != null) ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒮᒖᒶᓊᓒᓕᒗᒗᒗ"), 78);
                 // An empty string from this call means success. Any other value is treated as the
                 // error text.
                 error = CallPanel.fvr();
@@ -529,7 +529,7 @@ namespace BRALERIX
                     return;
                 }
 
-                if (ColorScheme != null) ColorScheme.a(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᒲᒹᒉᒹᓑᓘᓗᓎᒗᒗᒗ"), 29);
+                if (ColorScheme != null) ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᒲᒹᒉᒹᓑᓘᓗᓎᒗᒗᒗ"), 29);
 
                 SipPhone = new SIPPhoneForm(this);
 

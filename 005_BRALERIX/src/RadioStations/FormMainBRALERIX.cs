@@ -260,11 +260,11 @@ namespace RadioStations
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 72);
 				// The decimal cast is needed because NumericUpDown.Value is a decimal.
 				CallPanel.LevelUpDown.Value = (decimal)LogWriter.LoadPrecision();
-				string diretorioConfiguracao = HistoryPanel.gfr();
-				HistoryPanel.gfq();
-				CallPanel.fzp(false);
-				CallPanel.fvx();
-				CallPanel.a(true, true);
+				string diretorioConfiguracao = HistoryPanel.LoadPresetLists();
+				HistoryPanel.ApplyItems();
+				CallPanel.SetEditMode(false);
+				CallPanel.RefreshSpeechProfiles();
+				CallPanel.SetEditState(true, true);
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒹᒪᒵᒉᓀᓎᓋᒣ") + diretorioConfiguracao, 75);
 				if (AutoReadAloud) {
 					InitializeTimers();
@@ -442,7 +442,7 @@ namespace RadioStations
 			}
 			IsBusy = false;
 			StartReadyTimer();
-			HistoryPanel.ger();
+			HistoryPanel.ApplyItems();
 		}
 	}
 }
