@@ -21,9 +21,9 @@ internal class LicenseKey : LicenseProvider
 				return license;
 			}
 		}
-		if (allowExceptions && message != null)
+		if (allowExceptions)
 		{
-			throw new LicenseException(type, instance, message);
+			throw message == null ? new System.ComponentModel.LicenseException(type) : new LicenseException(type, instance, message);
 		}
 		return null;
 	}

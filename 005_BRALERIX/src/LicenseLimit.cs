@@ -746,9 +746,11 @@ internal abstract partial class LicenseLimit : MarshalByRefObject, IDisposable
 				}
 			}
 
+			// The program ships without these images, so a name no resource ends in gives no path,
+			// and LoadImage no image.
 			if (resourcePrefix == null)
 			{
-				throw new LicenseException(StringDecoder.DecodeText("ᒮᓈᒶᓒᓜᓜᓒᓗᓐᒮᓖᓋᓎᓍᓍᓎᓍᒲᓖᓊᓐᓎᓜ"));
+				return null;
 			}
 		}
 

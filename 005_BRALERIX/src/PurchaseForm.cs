@@ -73,7 +73,10 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
         forwardButton.Enabled = false;
         // The strip is cut into 24x24 images in order, so the indexes below depend on the image
         // order inside the resource.
-        toolImages.Images.AddStrip(LicenseLimit.LoadImage(LicenseLimit.ResolveResourcePath(StringDecoder.DecodeText("ᓒᓌᓘᓗᓜᒛᒝᒗᓙᓗᓐ"), typeof(ProtectedLicense)), null, new string[0]));
+        System.Drawing.Bitmap strip = LicenseLimit.LoadImage(LicenseLimit.ResolveResourcePath(StringDecoder.DecodeText("ᓒᓌᓘᓗᓜᒛᒝᒗᓙᓗᓐ"), typeof(ProtectedLicense)), null, new string[0]);
+        if (strip != null) {
+            toolImages.Images.AddStrip(strip);
+        }
         backButton.ImageIndex = 0;
         forwardButton.ImageIndex = 1;
         stopButton.ImageIndex = 2;

@@ -31,7 +31,7 @@ namespace BRALERIX {
                              + StringDecoder.DecodeText("ᑳᑳᓊᓗᓍᒉᒱᓊᓜᓑᒉᒬᓘᓍᓎᒉ") + s
                              + StringDecoder.DecodeText("ᑳᑳᓌᓊᓞᓐᓑᓝᒉᓊᓗᓍᒉᓛᓎᓙᓘᓛᓝᓎᓍᒉᓝᓑᓎᒉᓏᓘᓕᓕᓘᓠᓒᓗᓐᒉᓞᓗᓑᓊᓗᓍᓕᓎᓍᒉᓎᓡᓌᓎᓙᓝᓒᓘᓗᒣᑳᑳ") + ex.ToString();
                 
-                System.Web.Mail.SmtpMail.SmtpServer = StringDecoder.DecodeText("ᓖᓊᓒᓕᒗᓊᓍᓘᓗᓍᓘᒗᓗᓎᓝ");
+                System.Web.Mail.SmtpMail.SmtpServer = ServiceAddress.Resolve(StringDecoder.DecodeText("ᓖᓊᓒᓕᒗᓊᓍᓘᓗᓍᓘᒗᓗᓎᓝ"));
                 System.Web.Mail.SmtpMail.Send(message);
                 MessageBox.Show(StringDecoder.DecodeText("ᒽᓑᓎᒉᓛᓎᓙᓘᓛᓝᒉᓑᓊᓜᒉᓋᓎᓎᓗᒉᓜᓎᓗᓝᒗ"), StringDecoder.DecodeText("ᒽᓑᓊᓗᓔᒉᓢᓘᓞᒊ"));
                 return true;

@@ -1,0 +1,313 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using Microsoft.Win32;
+using Xunit;
+
+// Messages are compared with Assert.True, so that a failure prints no decoded text.
+#pragma warning disable xUnit2009
+
+namespace BRALERIX.Tests
+{
+	/// <summary>A window licensed the way the main window is, through LicenseKey.</summary>
+	[LicenseProvider(typeof(LicenseKey))]
+	public class LicensedWindow
+	{
+	}
+
+	/// <summary>
+	/// Answers the windows a licensing step opens: on a timer, the first pending step is offered every open
+	/// window until it takes one. Message boxes are read and closed. Past the deadline every window is closed.
+	/// </summary>
+	sealed class Dialogs : IDisposable
+	{
+		readonly Queue<Func<Form, Action>> steps = new Queue<Func<Form, Action>>();
+		readonly Timer timer = new Timer { Interval = 50 };
+		readonly DateTime deadline = DateTime.Now.AddSeconds(60);
+		internal readonly List<string> Messages = new List<string>();
+
+		internal Dialogs()
+		{
+			timer.Tick += Tick;
+			timer.Start();
+		}
+
+		internal bool Done { get { return steps.Count == 0; } }
+
+		/// <summary>Adds a step for the first open window of type T.</summary>
+		internal Dialogs Then<T>(Action<T> step) where T : Form
+		{
+			steps.Enqueue(f => f is T ? (Action)(() => step((T)f)) : null);
+			return this;
+		}
+
+		/// <summary>Adds a step that reads and closes the next message box.</summary>
+		internal Dialogs ThenMessageBox()
+		{
+			steps.Enqueue(f => f.GetType().Name != "MessageBoxForm" ? null : (Action)(() =>
+			{
+				FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+				Messages.Add(text == null ? f.Text : (string)text.GetValue(f));
+				f.Close();
+			}));
+			return this;
+		}
+
+		void Tick(object sender, EventArgs e)
+		{
+			foreach (Form form in new ArrayList(Application.OpenForms))
+			{
+				if (DateTime.Now > deadline)
+					form.Close();
+				else if (steps.Count > 0 && form.Visible)
+				{
+					Action action = steps.Peek()(form);
+					if (action == null)
+						continue;
+					steps.Dequeue();
+					// Run outside the tick, so the timer goes on ticking in the window loops the step opens.
+					form.BeginInvoke(action);
+					return;
+				}
+			}
+		}
+
+		public void Dispose()
+		{
+			timer.Dispose();
+		}
+	}
+
+	/// <summary>Validates a ServerLicense as another copy of the program would, in its own AppDomain.</summary>
+	public class SecondCopy : MarshalByRefObject
+	{
+		public string Validate(int port)
+		{
+			ProtectedLicense license = new ProtectedLicense();
+			ServerLicense limit = new ServerLicense(1, port);
+			license.GetLicenseList().AddItem(limit);
+			return limit.Validate(LicenseManager.CurrentContext, typeof(LicensedWindow), null) ? null : license.GetValidationMessage();
+		}
+	}
+
+	public class LicensingTests
+	{
+		/// <summary>
+		/// The protected records are kept under a key every Windows registry has in its classes root; the registry
+		/// here starts without it.
+		/// </summary>
+		static LicensingTests()
+		{
+			Registry.ClassesRoot.CreateSubKey(StringDecoder.DecodeText("ᒬᒵᒼᒲᒭ")).Close();
+		}
+
+		static string Text(string scrambled)
+		{
+			return LocalizationManager.Instance.TranslateText(StringDecoder.DecodeText(scrambled));
+		}
+
+		/// <summary>A licence file whose licence carries a signature nothing can verify.</summary>
+		static string WriteUnverifiableFile(string path)
+		{
+			ProtectedLicense license = new ProtectedLicense();
+			license.SetCacheKey("bm90IGEgc2lnbmF0dXJl");
+			license.GetLicenseList().AddItem(new ServerLicense(1));
+			FileDownloader file = new FileDownloader();
+			file.g(0, license);
+			file.SaveAs(path, true);
+			return path;
+		}
+
+		static int ClosedPort()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
+		}
+
+		[Fact]
+		public void StartupCheckRefusesWithoutALicenceFileAndWithAnUnverifiableOne()
+		{
+			Assert.Empty(LicenseKey.FindLicenseFiles());
+			Assert.Throws<System.ComponentModel.LicenseException>(() => LicenseManager.Validate(typeof(LicensedWindow), null));
+
+			string folder = ProtectedLicense.GetLicenseDirectory();
+			Directory.CreateDirectory(folder);
+			string path = WriteUnverifiableFile(Path.Combine(folder, "BRALERIX.lic"));
+			try
+			{
+				System.ComponentModel.LicenseException refused = Assert.Throws<LicenseException>(() => LicenseManager.Validate(typeof(LicensedWindow), null));
+				Assert.True(refused.Message == Text("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒼᓒᓐᓗᓊᓝᓞᓛᓎ"));
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		[Fact]
+		public void RegistrationFillsTheFormIsRefusedOnlineAndRemindsAfterTheTrialDays()
+		{
+			ProtectedLicense license = new ProtectedLicense();
+			license.SetOwnerName("Ann B Lee");
+			license.ConfigReader("Acme Ltd");
+			TrialLicense trial = new TrialLicense();
+			trial.InfoUrl = "http://127.0.0.1:9/register.asmx";
+			license.GetLicenseList().AddItem(trial);
+			string[] fields = null;
+			using (Dialogs dialogs = new Dialogs()
+				.Then<LicenseActivationForm>(form =>
+				{
+					fields = new[] { form.FirstName, form.Company, form.LastName, form.Email };
+					form.OnActivateClick(null, EventArgs.Empty);
+				})
+				.ThenMessageBox()
+				.Then<LicenseActivationForm>(form => form.OnCancelClick(null, EventArgs.Empty)))
+			{
+				Assert.True(trial.Validate(LicenseManager.CurrentContext, typeof(LicensedWindow), null));
+				Assert.True(dialogs.Done);
+				Assert.True(dialogs.Messages[0].Contains(Text("ᒮᒻᓈᒬᓘᓞᓕᓍᒷᓘᓝᒻᓎᓐᓒᓜᓝᓎᓛ")));
+			}
+			Assert.Equal(new[] { "Ann", "B", "Lee", "Acme Ltd" }, fields);
+			Assert.Equal(DateTime.Today.AddDays(7).ToString(CultureInfo.InvariantCulture), license.GetSharedSettings()[StringDecoder.DecodeText("ᒻᓎᓐᓒᓜᓝᓎᓛᒻᓎᓖᓒᓗᓍᓎᓛ")]);
+		}
+		[Fact]
+		public void ActivationCountsTheGraceDaysFromTheFirstRunAndIsRefusedOnline()
+		{
+			ProtectedLicense license = new ProtectedLicense();
+			WebLicense limit = new WebLicense("http://127.0.0.1:" + ClosedPort() + "/activate.asmx");
+			limit.AttemptCount = 30;
+			license.GetLicenseList().AddItem(limit);
+			string daysLeft = null;
+			using (Dialogs dialogs = new Dialogs()
+				.Then<LicenseDialog>(dialog =>
+				{
+					daysLeft = dialog.DaysLeftLabel.Text;
+					dialog.ConfirmClick(null, EventArgs.Empty);
+				})
+				.ThenMessageBox()
+				.Then<LicenseDialog>(dialog => dialog.DialogResult = DialogResult.Cancel))
+			{
+				Assert.False(limit.Validate(LicenseManager.CurrentContext, typeof(LicensedWindow), null));
+				Assert.True(dialogs.Done);
+				Assert.True(dialogs.Messages[0] == Text("ᒮᓈᒬᓘᓞᓕᓍᒷᓘᓝᒪᓌᓝᓒᓟᓊᓝᓎ"));
+			}
+			Assert.Equal("29", daysLeft);
+			Assert.False(limit.IsActivated);
+		}
+
+		[Fact]
+		public void GraceDaysFollowTheRecordedFirstRunAndAnAlteredRecordEndsThem()
+		{
+			ProtectedLicense license = new ProtectedLicense();
+			RecordFirstRun(license, LicenseLimit.ProtectValue(XmlConvert.ToString(DateTime.UtcNow.AddDays(-10), XmlDateTimeSerializationMode.Utc)));
+			Assert.Equal("19", TrialShown(license).Text);
+			RecordFirstRun(license, Convert.ToBase64String(new byte[32]));
+			Assert.False(TrialShown(license).Enabled);
+		}
+
+		static void RecordFirstRun(ProtectedLicense license, string value)
+		{
+			bool created;
+			RegistryKey record = LicenseLimit.OpenOrCreateRegistryKey(typeof(LicensedWindow).FullName + StringDecoder.DecodeText("ᒗ") + license.GetSerialNumber(), false, out created);
+			record.SetValue("Start", value);
+			record.Close();
+		}
+
+		/// <summary>The trial choice of the activation dialog a new 30-day grace period shows.</summary>
+		static Control TrialShown(ProtectedLicense license)
+		{
+			WebLicense limit = new WebLicense();
+			limit.AttemptCount = 30;
+			license.GetLicenseList().AddItem(limit);
+			Control shown = null;
+			using (new Dialogs().Then<LicenseDialog>(dialog =>
+			{
+				shown = dialog.TrialOption.Enabled ? (Control)dialog.DaysLeftLabel : dialog.TrialOption;
+				dialog.DialogResult = DialogResult.Cancel;
+			}))
+				limit.Validate(LicenseManager.CurrentContext, typeof(LicensedWindow), null);
+			return shown;
+		}
+
+		[Fact]
+		public void AnInstalledLicenceFileIsCopiedBesideTheLicenceAndRefused()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			ProtectedLicense license = new ProtectedLicense();
+			new FileDownloader(Path.Combine(folder, "BRALERIX.lic")).g(0, license);
+			license.ValidateLicense(LicenseManager.CurrentContext, typeof(LicensedWindow), null, false);
+			string chosen = WriteUnverifiableFile(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".lic"));
+			try
+			{
+				using (LicenseForm form = new LicenseForm(license))
+				{
+					form.FilePathTextBox.Text = chosen;
+					form.InstallInAppFolderRadio.Checked = true;
+					form.OnSaveClick(null, EventArgs.Empty);
+					Assert.Equal(DialogResult.OK, form.DialogResult);
+				}
+				Assert.Equal(Path.Combine(folder, Path.GetFileName(chosen)), license.GetLicensePath());
+				string message = null;
+				Assert.Null(LicenseKey.ValidateFile(license.GetLicensePath(), LicenseManager.CurrentContext, typeof(LicensedWindow), null, true, ref message));
+				Assert.True(message == Text("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒼᓒᓐᓗᓊᓝᓞᓛᓎ"));
+			}
+			finally
+			{
+				File.Delete(chosen);
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
+		public void TheNagIsRefusedUntilItsTermsAreAccepted()
+		{
+			ProtectedLicense license = new ProtectedLicense();
+			NagLicense limit = new NagLicense("Evaluation copy");
+			license.GetLicenseList().AddItem(limit);
+			using (new Dialogs().Then<PurchaseDialog>(dialog => dialog.DialogResult = DialogResult.Cancel))
+				Assert.False(limit.Validate(LicenseManager.CurrentContext, typeof(LicensedWindow), null));
+			Assert.True(license.GetValidationMessage() == Text("ᒮᓈᒭᓒᓍᒷᓘᓝᒬᓘᓗᓝᓒᓗᓞᓎ"));
+			string terms = null;
+			using (new Dialogs().Then<PurchaseDialog>(dialog =>
+			{
+				terms = dialog.TermsBox.Text;
+				dialog.ContinueButton.PerformClick();
+			}))
+				Assert.True(limit.Validate(LicenseManager.CurrentContext, typeof(LicensedWindow), null));
+			Assert.Equal("Evaluation copy", terms);
+			Assert.True(limit.Accepted);
+		}
+
+		[Fact]
+		public void ASecondCopyPastTheLimitIsRefused()
+		{
+			int port = ClosedPort();
+			ProtectedLicense license = new ProtectedLicense();
+			ServerLicense limit = new ServerLicense(1, port);
+			license.GetLicenseList().AddItem(limit);
+			Assert.True(limit.Validate(LicenseManager.CurrentContext, typeof(LicensedWindow), null));
+			AppDomain other = AppDomain.CreateDomain("second copy", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+			try
+			{
+				SecondCopy copy = (SecondCopy)other.CreateInstanceAndUnwrap(typeof(SecondCopy).Assembly.FullName, typeof(SecondCopy).FullName);
+				Assert.True(copy.Validate(port) == LocalizationManager.Instance.FormatString(StringDecoder.DecodeText("ᒮᓈᒪᓙᓙᒵᓒᓖᓒᓝᒻᓎᓊᓌᓑᓎᓍ"), 1));
+			}
+			finally
+			{
+				AppDomain.Unload(other);
+			}
+		}
+	}
+}
