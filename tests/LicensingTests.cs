@@ -24,8 +24,8 @@ namespace BRALERIX.Tests
 	}
 
 	/// <summary>
-	/// Answers the windows a licensing step opens: on a timer, the first pending step is offered every open
-	/// window until it takes one. Message boxes are read and closed. Past the deadline every window is closed.
+	/// Answers the windows a licensing step opens: on a timer, the first pending step is offered every window
+	/// open on this thread until it takes one. Message boxes are read and closed. Past the deadline every window is closed.
 	/// </summary>
 	sealed class Dialogs : IDisposable
 	{
@@ -34,8 +34,17 @@ namespace BRALERIX.Tests
 		readonly DateTime deadline = DateTime.Now.AddSeconds(60);
 		internal readonly List<string> Messages = new List<string>();
 
+		readonly System.Threading.SynchronizationContext runner = System.Threading.SynchronizationContext.Current;
+
+		/// <summary>
+		/// Web calls made from the windows complete on the thread pool: Mono's windows synchronization context posts
+		/// to the thread of the process's first window, in a test run another test's thread, and the test runner's
+		/// context to threads that may all be busy.
+		/// </summary>
 		internal Dialogs()
 		{
+			WindowsFormsSynchronizationContext.AutoInstall = false;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(null);
 			timer.Tick += Tick;
 			timer.Start();
 		}
@@ -65,6 +74,8 @@ namespace BRALERIX.Tests
 		{
 			foreach (Form form in new ArrayList(Application.OpenForms))
 			{
+				if (form.InvokeRequired)
+					continue;
 				if (DateTime.Now > deadline)
 					form.Close();
 				else if (steps.Count > 0 && form.Visible)
@@ -83,6 +94,8 @@ namespace BRALERIX.Tests
 		public void Dispose()
 		{
 			timer.Dispose();
+			WindowsFormsSynchronizationContext.AutoInstall = true;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(runner);
 		}
 	}
 
@@ -98,6 +111,13 @@ namespace BRALERIX.Tests
 		}
 	}
 
+	/// <summary>The licensing windows' tests answer every open window, so they run alone.</summary>
+	[CollectionDefinition("Licensing windows", DisableParallelization = true)]
+	public class LicensingWindows
+	{
+	}
+
+	[Collection("Licensing windows")]
 	public class LicensingTests
 	{
 		/// <summary>
@@ -270,15 +290,50 @@ namespace BRALERIX.Tests
 			}
 		}
 
-		[Fact]
-		public void TheNagIsRefusedUntilItsTermsAreAccepted()
+		/// <summary>The store behind the purchase window, on this machine: every order is unpaid.</summary>
+		static HttpListener UnpaidStore(out string address)
 		{
+			address = "http://127.0.0.1:" + ClosedPort() + "/";
+			HttpListener store = new HttpListener();
+			store.Prefixes.Add(address);
+			store.Start();
+			store.BeginGetContext(Answer, store);
+			return store;
+		}
+
+		static void Answer(IAsyncResult call)
+		{
+			HttpListener store = (HttpListener)call.AsyncState;
+			HttpListenerContext context = store.EndGetContext(call);
+			context.Response.StatusCode = 402;
+			context.Response.Close();
+			store.BeginGetContext(Answer, store);
+		}
+
+		[Fact]
+		public void TheNagIsRefusedUntilItsTermsAreAcceptedAndThePurchaseStaysUnpaid()
+		{
+			string address;
+			HttpListener store = UnpaidStore(out address);
 			ProtectedLicense license = new ProtectedLicense();
-			NagLicense limit = new NagLicense("Evaluation copy");
+			NagLicense limit = new NagLicense("Evaluation copy", address + "order", true);
 			license.GetLicenseList().AddItem(limit);
-			using (new Dialogs().Then<PurchaseDialog>(dialog => dialog.DialogResult = DialogResult.Cancel))
+			license.ValidateLicense(LicenseManager.CurrentContext, typeof(LicensedWindow), null, false);
+			using (Dialogs dialogs = new Dialogs()
+				.Then<PurchaseDialog>(dialog => dialog.OnPurchaseLinkClicked(null, null))
+				.Then<PurchaseForm>(window => window.browser.Navigate(StringDecoder.DecodeText("ᓍᓘᓠᓗᓕᓘᓊᓍᓕᓒᓌᓎᓗᓜᓎᒣ") + "BRALERIX.lic"))
+				.ThenMessageBox()
+				.Then<PurchaseForm>(window => window.DialogResult = DialogResult.Cancel)
+				.Then<PurchaseDialog>(dialog => dialog.DialogResult = DialogResult.Cancel))
+			{
 				Assert.False(limit.Validate(LicenseManager.CurrentContext, typeof(LicensedWindow), null));
-			Assert.True(license.GetValidationMessage() == Text("ᒮᓈᒭᓒᓍᒷᓘᓝᒬᓘᓗᓝᓒᓗᓞᓎ"));
+				Assert.True(dialogs.Done);
+				Assert.True(dialogs.Messages[0] == Text("ᒮᒫᓈᒬᓘᓞᓕᓍᒷᓘᓝᒭᓘᓠᓗᓕᓘᓊᓍ"));
+			}
+			store.Stop();
+			Assert.Null(license.GetLicensePath());
+			Assert.True(license.GetValidationMessage().EndsWith(Text("ᒮᓈᒭᓒᓍᒷᓘᓝᒬᓘᓗᓝᓒᓗᓞᓎ")));
+			Assert.False(limit.Accepted);
 			string terms = null;
 			using (new Dialogs().Then<PurchaseDialog>(dialog =>
 			{
@@ -288,6 +343,23 @@ namespace BRALERIX.Tests
 				Assert.True(limit.Validate(LicenseManager.CurrentContext, typeof(LicensedWindow), null));
 			Assert.Equal("Evaluation copy", terms);
 			Assert.True(limit.Accepted);
+		}
+
+		[Fact]
+		public void AnExpiredLicenceShowsItsNoticeAndIsRefused()
+		{
+			ProtectedLicense license = new ProtectedLicense();
+			ExpiringLicense limit = new ExpiringLicense("http://127.0.0.1:9/update", DateTime.UtcNow.AddDays(-1));
+			license.GetLicenseList().AddItem(limit);
+			string notice = null;
+			using (new Dialogs().Then<ExpiryForm>(form =>
+			{
+				notice = form.MessageText.Text;
+				form.OkButton.PerformClick();
+			}))
+				Assert.False(limit.Validate(LicenseManager.CurrentContext, typeof(LicensedWindow), null));
+			Assert.Equal("http://127.0.0.1:9/update", notice);
+			Assert.True(license.GetValidationMessage() == Text("ᒮᓈᒫᓎᓝᓊᒮᓡᓙᓒᓛᓎᓍ"));
 		}
 
 		[Fact]

@@ -82,6 +82,23 @@ internal partial class WebBrowserHost : AxHost, IBrowserEvents
 		if(PendingUrl != null) this.Navigate(PendingUrl);
 	}
 
+	/// <summary>
+	/// Without a window of its own (not on Windows) the host is neither shown nor hidden.
+	/// </summary>
+	protected override void SetVisibleCore(bool value)
+	{
+		if(Environment.OSVersion.Platform == PlatformID.Win32NT) base.SetVisibleCore(value);
+	}
+
+	/// <summary>
+	/// Only an ActiveX control (on Windows) is sited in a containing control.
+	/// </summary>
+	public new ContainerControl ContainingControl
+	{
+		get { return Environment.OSVersion.Platform == PlatformID.Win32NT ? base.ContainingControl : null; }
+		set { if(Environment.OSVersion.Platform == PlatformID.Win32NT) base.ContainingControl = value; }
+	}
+
 	protected override void DetachSink()
 	{
 		// This assumes CreateSink ran and set the cookie.
