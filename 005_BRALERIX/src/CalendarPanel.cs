@@ -169,7 +169,7 @@ internal partial class CalendarPanel : UserControl
 					{
 						// Built from the selected index when nothing valid was saved.
 						// SelectedIndex is -1 if the list above was empty.
-						this.FieldCombo7.Text = this.MainForm.a(this.FieldCombo6.SelectedIndex, -1, true, true) + StringDecoder.DecodeText("ᒉᒹᓑᓘᓗᓎ");
+						this.FieldCombo7.Text = this.MainForm.GetNumberType(this.FieldCombo6.SelectedIndex, -1, true, true) + StringDecoder.DecodeText("ᒉᒹᓑᓘᓗᓎ");
 						settingsKey.SetValue(StringDecoder.DecodeText("ᒸᓗᒹᓑᓘᓗᓎᒽᓢᓙᓎ"), this.FieldCombo7.Text);
 					}
 				}

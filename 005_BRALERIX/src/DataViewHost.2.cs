@@ -516,7 +516,7 @@ internal partial class DataViewHost : UserControl
 			string deviceName = DeviceBox.SelectedItem.ToString();
 			if (deviceName != StringDecoder.DecodeText(""))
 			{
-				MainForm.SetMusicOptions(true, false, true, false);
+				MainForm.SuspendActivity(true, false, true, false);
 				try
 				{
 					MainForm.PrimaryVoice.Resume();

@@ -301,12 +301,12 @@ internal partial class DataViewHost : UserControl
     }
 
     /// <summary>
-    /// Training opens only when StatusText returns true. The flag set here is cleared again in the
+    /// Training opens only when IsPrimaryEngineActive returns true. The flag set here is cleared again in the
     /// finally block of ShowSpeechDialog.
     /// </summary>
     internal void HandleAddToQueueClick(object sender, EventArgs e)
     {
-        if (MainForm.StatusText())
+        if (MainForm.IsPrimaryEngineActive())
         {
             MainForm.IsMicrophoneActive = true;
             ShowSpeechDialog(MainForm.PrimaryRecognizer);
@@ -320,7 +320,7 @@ internal partial class DataViewHost : UserControl
 
     internal void HandleAddToPlaylistClick(object sender, EventArgs e)
     {
-        if (MainForm.StatusText())
+        if (MainForm.IsPrimaryEngineActive())
         {
             MainForm.IsKeypadLocked = true;
             ShowSpeechDialog(MainForm.SecondaryRecognizer);
@@ -365,7 +365,7 @@ internal partial class DataViewHost : UserControl
                 MainForm.SetRecognitionState(1);
             else
                 MainForm.SetRecognitionState(0);
-            MainForm.StartTimer();
+            MainForm.RestartTimer();
         }
     }
 

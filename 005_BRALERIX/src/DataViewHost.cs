@@ -11,7 +11,7 @@ internal partial class DataViewHost : UserControl
 	/// This is the owning main window, taken from the constructor argument. The panel does not
 	/// create it.
 	/// </summary>
-	internal RadioStations.FormMainBRALERIX MainForm;
+	internal BRALERIX.FormMainBRALERIX MainForm;
 	
 	internal ArrayList ItemList;
 	
@@ -448,7 +448,7 @@ internal partial class DataViewHost : UserControl
 	/// created first, then images, grids and hotkeys are applied, and tab drawing is taken over
 	/// last.
 	/// </summary>
-	internal DataViewHost(RadioStations.FormMainBRALERIX parent)
+	internal DataViewHost(BRALERIX.FormMainBRALERIX parent)
 	{
 		ItemList = new ArrayList();
 		IsRunning = false;

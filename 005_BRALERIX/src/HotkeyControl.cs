@@ -521,11 +521,11 @@ internal class HotkeyControl : System.Windows.Forms.UserControl
                 if (this.MainForm.IsIdle)
                 {
                     this.MainForm.SetListeningState(true, StringDecoder.DecodeText("ᒶᓎᓜᓜᓊᓐᓎᒮᓟᓎᓗᓝ"));
-                    this.MainForm.SwitchReadModeWindow(2600);
+                    this.MainForm.ExecuteCommand(2600, "", null, null);
                 }
                 else
                 {
-                    this.MainForm.WindowsOpenOptions(30, true, StringDecoder.DecodeText("ᒱᓘᓝᒴᓎᓢ"));
+                    this.MainForm.QueueAction(30, true, StringDecoder.DecodeText("ᒱᓘᓝᒴᓎᓢ"));
                 }
             }
             // Listeners are raised after the main-window action, for every press of this hotkey.

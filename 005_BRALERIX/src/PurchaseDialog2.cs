@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-using RadioStations;
+using BRALERIX;
 
 [ComVisible(false)]
 internal class PurchaseDialog2 : Form

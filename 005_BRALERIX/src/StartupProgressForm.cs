@@ -200,7 +200,7 @@ internal class StartupProgressForm : Form
         // Settings are refreshed before the first check, so the first prompt uses current values.
         Settings.a(true);
 
-        while (result == false && RadioStations.FormMainBRALERIX.IsDebugMode == false)
+        while (result == false && BRALERIX.FormMainBRALERIX.IsDebugMode == false)
         {
             DialogResult dr;
 
@@ -248,7 +248,7 @@ internal class StartupProgressForm : Form
                 case DialogResult.Ignore:
 
                     // Ignore leaves debug mode cleared before the loop ends.
-                    RadioStations.FormMainBRALERIX.IsDebugMode = false;
+                    BRALERIX.FormMainBRALERIX.IsDebugMode = false;
 
                     result = true;
 

@@ -5,20 +5,14 @@ using System.Web;
 using System.Threading;
 using Microsoft.Win32;
 using Microsoft.Win32.SafeHandles;
-using Microsoft.ApplicationBlocks.Updater;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Data.Odbc;
 using AxValtaVio;
-using SKYPE4COMLib;
 using SpeechLib;
 using FenreNia;
-using NCTAudioFile3Lib;
-using NCTAudioDTMFSignals3Lib;
 using ValraVex;
-using AxSHDocVw;
-using Shell32;
 
 
 
@@ -524,6 +518,170 @@ namespace BRALERIX
 
             return Result;
 
+        }
+
+        /// <summary>The registry key of the program's options (SaveSettingsToRegistry writes there).</summary>
+        internal static readonly string OptionsKey = StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ");
+
+        /// <summary>The registry key where the setup windows note that they have been through.</summary>
+        internal static readonly string SetupKey = StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ");
+
+        /// <summary>
+        /// Reads the options from where the program keeps them: the names and phrases
+        /// SaveSettingsToRegistry stores, and the switches set from the menus (or by hand), under
+        /// the field's name. The log then follows the logging switches and the export folder.
+        /// </summary>
+        internal void ReadControlFile()
+        {
+            DisplayName = (string)AppResources.ReadSetting(OptionsKey, StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), 0);
+            GreetingPrefix = (string)AppResources.ReadSetting(OptionsKey, StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᓃᓒᓙᒬᓘᓍᓎ"), 0);
+            IsCallActive = ReadOption(StringDecoder.DecodeText("ᒾᓜᓎᒬᓊᓕᓕᓒᓗᒼᓎᓌᓞᓛᓒᓝᓢ"), false);
+            DialedDigits = AppResources.euw((string)AppResources.ReadSetting(OptionsKey, StringDecoder.DecodeText("ᒬᓊᓕᓕᓒᓗᒼᓎᓌᓞᓛᓒᓝᓢᒹᓑᓛᓊᓜᓎ"), 0), false);
+            IsLineInFocus = ReadOption(StringDecoder.DecodeText("ᒾᓜᓎᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢ"), false);
+            PendingCommand = AppResources.euw((string)AppResources.ReadSetting(OptionsKey, StringDecoder.DecodeText("ᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢᒹᓑᓛᓊᓜᓎ"), 0), false);
+            IsLineHungUp = ReadOption(StringDecoder.DecodeText("ᒽᓘᓞᓌᓑᒽᓘᓗᓎᒵᓘᓌᓔ"), false);
+            Active = ReadOption("Active", false);
+            HighAccuracy = ReadOption("HighAccuracy", false);
+            DisplayOnly = ReadOption("DisplayOnly", false) && !IsAutoStart;
+            AutoReadAloud = ReadOption("AutoReadAloud", false);
+            IsSpeechEnabled = ReadOption("IsSpeechEnabled", true);
+            IsSpeakerActive = ReadOption("IsSpeakerActive", false);
+            IsSipLoggedIn = ReadOption("IsSipLoggedIn", false);
+            EnableLogging = ReadOption("EnableLogging", false);
+            IsLogEnabled = ReadOption("IsLogEnabled", false);
+            DebugMode = ReadOption("DebugMode", false);
+            VolumeLevel = Convert.ToDecimal(AppResources.ReadSetting(OptionsKey, "OutlookTimeout", 30000));
+            Logger.Folder = ExportFolder;
+            Logger.Enabled = EnableLogging || IsLogEnabled;
+            MenuLogItem.Checked = EnableLogging;
+        }
+
+        internal static bool ReadOption(string name, bool defaultValue)
+        {
+            string text = (string)AppResources.ReadSetting(OptionsKey, name, 0);
+            return text == "" ? defaultValue : text.ToUpper() == bool.TrueString.ToUpper();
+        }
+
+        internal static void WriteOption(string name, bool value)
+        {
+            AppResources.WriteSetting(OptionsKey, name, value.ToString());
+        }
+
+        /// <summary>
+        /// Takes the names and phrases typed into the settings panel; with save they are stored
+        /// as well, so a following ReadControlFile keeps them.
+        /// </summary>
+        internal void RefreshGuiFields(bool save)
+        {
+            DisplayName = CallPanel.NoteBox.Text.Trim();
+            DialedDigits = CallPanel.PreviewText.Text.Trim();
+            IsLineInFocus = CallPanel.WildcardCheck.Checked;
+            PendingCommand = CallPanel.FilterBox.Text.Trim();
+            if (save)
+            {
+                SaveSettingsToRegistry();
+            }
+        }
+
+        /// <summary>
+        /// Joins the recognition handler to both recognition contexts and the end-of-speech
+        /// handlers to the voices, and connects to Skype in display-only mode. Runs on the first
+        /// start only; a restart keeps the same objects.
+        /// </summary>
+        internal void fbr()
+        {
+            PrimaryRecoContext.Recognition += OnRecognition;
+            SecondaryRecoContext.Recognition += OnRecognition;
+            TertiaryVoice.EndStream += OnSpeechEnded;
+            PrimaryVoice.EndStream += OnPromptFinished;
+            IsSpeechEngineReady = true;
+            if (DisplayOnly)
+            {
+                PrepareRecognizer();
+            }
+        }
+
+        /// <summary>
+        /// On the first start the speech device and voice setup windows open, one after the other,
+        /// and startup waits for each: finishing it goes on, cancelling ends the program
+        /// (OnStartupCancelled).
+        /// </summary>
+        internal void fbo()
+        {
+            if ((string)AppResources.ReadSetting(SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), 0) == "")
+            {
+                SpeechSetupForm setup = new SpeechSetupForm();
+                setup.BindSpeechEngines(ref PrimaryRecognizer, ref PrimaryVoice, ref Dictation);
+                WaitWhileOpen(setup);
+            }
+            if (!IsDisposed && (string)AppResources.ReadSetting(SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒽᒽᒼᒿᓘᓒᓌᓎ"), 0) == "")
+            {
+                VoiceSettingsForm voice = new VoiceSettingsForm();
+                voice.AttachVoice(PrimaryVoice);
+                WaitWhileOpen(voice);
+            }
+        }
+
+        internal void WaitWhileOpen(Form form)
+        {
+            while (!form.IsDisposed && form.Visible && !IsDisposed)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>The Outlook assistant's periodic prompt is joined to its timer.</summary>
+        internal void fdz()
+        {
+            DialerState.ReminderTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnPollTick);
+        }
+
+        /// <summary>The last step of startup: the program counts as started and the idle count begins.</summary>
+        internal void fcx()
+        {
+            IsStartupComplete = true;
+            ResetTimestamp();
+            RetryTimer.Start();
+        }
+
+        /// <summary>A setup window finished: after startup its settings are taken up by starting speech again.</summary>
+        internal void OnStartupContinued()
+        {
+            if (IsStartupComplete && !IsDisposed)
+            {
+                RunStartup();
+            }
+        }
+
+        /// <summary>A setup window was cancelled: during startup the program ends.</summary>
+        internal void OnStartupCancelled()
+        {
+            if (!IsStartupComplete && !IsDisposed)
+            {
+                IsExiting = true;
+                ShutdownApplication(true);
+            }
+        }
+
+        /// <summary>The start options window closed: the window follows its tray choice.</summary>
+        internal void OnTrayHover(object sender, EventArgs e)
+        {
+            if (!ActionBarInstance.Visible)
+            {
+                ShowInTaskbar = !ActionBarInstance.PreviousTrayChecked;
+            }
+        }
+
+        /// <summary>A sound attachment finished playing: the next one waiting plays.</summary>
+        internal void OnPlaybackEnded()
+        {
+            if (PendingItems != null && PendingItems.Count > 0)
+            {
+                string path = PendingItems[0].ToString();
+                PendingItems.RemoveAt(0);
+                CallRouter.StartPlayback(false, "", path);
+            }
         }
     }
 }

@@ -11,17 +11,11 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
 using Microsoft.Win32;
-using Excel = Microsoft.Office.Interop.Excel;
 using Outlook = Microsoft.Office.Interop.Outlook;
-using Word = Microsoft.Office.Interop.Word;
 using SpeechLib;
-using SKYPE4COMLib;
 using AxValtaVio;
-using NCTAudioFile3Lib;
 using ValraVex;
-using NCTAudioDTMFSignals3Lib;
 using FenreNia;
-using AxSHDocVw;
 using System.Web;
 using System.Web.Services;
 using System.Web.Services.Description;
@@ -29,8 +23,6 @@ using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using Microsoft.Win32.SafeHandles;
 using System.Runtime.Remoting;
-using Microsoft.ApplicationBlocks.Updater;
-using Shell32;
 
 namespace BRALERIX
 {
@@ -187,9 +179,9 @@ namespace BRALERIX
             var list = new object[] { GrammarGroup1, GrammarGroup3, GrammarGroup2, GrammarGroup4 };
             string retVal = "";
             foreach (SpeechLib.ISpeechRecoGrammar[] oneList in list)
-                foreach (SpeechLib.ISpeechRecoGrammar grammar in oneList)
-                    if (grammar == null)
-                        retVal += grammar.Id + StringDecoder.DecodeText("ᒉ");
+                for (int index = 0; index < oneList.Length; index++)
+                    if (oneList[index] == null)
+                        retVal += index + StringDecoder.DecodeText("ᒉ");
 
             return retVal;
         }

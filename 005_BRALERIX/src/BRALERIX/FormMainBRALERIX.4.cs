@@ -15,7 +15,7 @@ namespace BRALERIX
 		{
 			// Nothing is done unless auto-start is on and the SIP phone and its control both
 			// exist.
-			if (!this.IsAutoStart  ||  this.SipPhone == null  ||  this.SipPhone.PhoneControl == null)
+			if (!IsAutoStart  ||  this.SipPhone == null  ||  this.SipPhone.PhoneControl == null)
 			{
 				return;
 			}
@@ -34,7 +34,7 @@ namespace BRALERIX
 
 		internal bool PrepareRecognizer()
 		{
-			if (this.DisplayOnly)
+			if (DisplayOnly)
 			{
 				if (this.CallSessionInstance == null)
 				{
@@ -47,8 +47,9 @@ namespace BRALERIX
 				{
 					if (!this.IsPhonebookLoaded)
 					{
-						this.CallSessionInstance.GeneralStatusChanged += new CallSession.GeneralStatusHandler(this.SayMessage);
-						this.CallSessionInstance.CallStatusChanged += new CallSession.CallStatusHandler(this.ApplyPlaybackState);
+						this.CallSessionInstance.GeneralStatusChanged += new CallSession.GeneralStatusHandler(this.ApplyPlaybackState);
+						this.CallSessionInstance.CallStatusChanged += new CallSession.CallStatusHandler(this.SayMessage);
+						this.CallSessionInstance.DtmfReceived += this.OnRepeatDelay;
 						this.IsPhonebookLoaded = true;
 					}
 					return true;
@@ -61,7 +62,7 @@ namespace BRALERIX
 		{
 			// The call state and announcement timer are created only once, in display-only mode.
 			// The export timer is created once in any mode.
-			if (this.DisplayOnly  &&  this.ActiveCallStateInstance == null)
+			if (DisplayOnly  &&  this.ActiveCallStateInstance == null)
 			{
 				this.ActiveCallStateInstance = new ActiveCallState();
 				this.ActiveCallStateInstance.Attach(ref this.Dictation);
@@ -82,9 +83,9 @@ namespace BRALERIX
 
 		internal void ApplyControlSettings(ref ComboBox comboBox, ref ListBox listBox, ref CheckedListBox commandList, bool resetItems, bool keepSelection)
 		{
-			if (this.AdvancedMode)
+			if (AdvancedMode)
 			{
-				if (this.Active)
+				if (Active)
 				{
 					this.DialerState.Pause();
 				}
@@ -93,11 +94,11 @@ namespace BRALERIX
 				this.CallPanel.LoadTypeSelection();
 				// Resume is guarded against a null DialerState, while Pause above is not. Pause
 				// therefore assumes DialerState exists whenever Active is set.
-				if (this.Active && this.DialerState != null)
+				if (Active && this.DialerState != null)
 				{
 					this.DialerState.Resume();
 				}
-				this.ContactSessionInstance.FillCommandList(ref commandList, this.Active, this.DisplayOnly);
+				this.ContactSessionInstance.FillCommandList(ref commandList, Active, DisplayOnly);
 				// The grammars are built first and then committed in pairs. A failed commit is
 				// logged and does not stop the remaining commits.
 				this.ContactSessionInstance.BuildGrammars(ref this.GrammarSlot04, ref this.GrammarSlot05, ref this.ConfirmGrammar, 3600);
@@ -113,7 +114,7 @@ namespace BRALERIX
 				{
 					ErrorLogger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓜᓎᓗᓍᒉᓖᓎᓜᓜᓊᓐᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
 				}
-				if (this.Active && this.ContactsPanel != null)
+				if (Active && this.ContactsPanel != null)
 				{
 					this.ContactsPanel.SetItems(commandList.Items);
 				}
@@ -133,7 +134,7 @@ namespace BRALERIX
 			if (registryKey != null)
 			{
 				registryKey.SetValue(StringDecoder.DecodeText("ᒷᓘᒻᓎᓜᓙᓘᓗᓜᓎᒽᓒᓖᓎᒸᓞᓝ"), this.CallPanel.TimeoutSeconds);
-				registryKey.SetValue(StringDecoder.DecodeText("ᒾᓜᓎᓛᒷᓊᓖᓎ"), this.UserName);
+				registryKey.SetValue(StringDecoder.DecodeText("ᒾᓜᓎᓛᒷᓊᓖᓎ"), UserName);
 				registryKey.SetValue(StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), this.DisplayName);
 				registryKey.SetValue(StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᓃᓒᓙᒬᓘᓍᓎ"), this.GreetingPrefix);
 				registryKey.SetValue(StringDecoder.DecodeText("ᒾᓜᓎᒬᓊᓕᓕᓒᓗᒼᓎᓌᓞᓛᓒᓝᓢ"), this.IsCallActive);
@@ -225,7 +226,7 @@ namespace BRALERIX
 					this.SipPhone.Reset();
 				}
 				this.Dictation.InitializeVoices(ref this.SipPhone, ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice);
-				this.PrimaryVoice.Speak(StringDecoder.DecodeText("ᒱᓒᒉ") + this.UserName + StringDecoder.DecodeText("ᒗ"), this.SpeakFlagsAlternate);
+				this.PrimaryVoice.Speak(StringDecoder.DecodeText("ᒱᓒᒉ") + UserName + StringDecoder.DecodeText("ᒗ"), this.SpeakFlagsAlternate);
 				this.Cursor = Cursors.Default;
 			}
 			catch (Exception ex)
@@ -319,7 +320,7 @@ namespace BRALERIX
 
 		internal void HandleIdleTimeout(int streamNumber, object streamPosition)
 		{
-			if (this.StatusText())
+			if (this.IsPrimaryEngineActive())
 			{
 				return;
 			}
@@ -328,9 +329,9 @@ namespace BRALERIX
 				return;
 			}
 			this.VolumeTimer.Stop();
-			// Only the first test checks RuleTypeBox and RuleActiveBox; by this point StatusText()
+			// Only the first test checks RuleTypeBox and RuleActiveBox; by this point IsPrimaryEngineActive()
 			// has already returned false.
-			if ((this.CallPanel.RuleTypeBox.SelectedIndex == 0  &&  this.StatusText())  ||  (this.CallPanel.RuleActiveBox.SelectedIndex == 0  &&  this.StatusText()))
+			if ((this.CallPanel.RuleTypeBox.SelectedIndex == 0  &&  this.IsPrimaryEngineActive())  ||  (this.CallPanel.RuleActiveBox.SelectedIndex == 0  &&  this.IsPrimaryEngineActive()))
 			{
 				this.Connector.ShowWarning(StringDecoder.DecodeText("ᒋᒪᓗᓢᒼᓘᓞᓗᓍᒋᒉᒲᓗᓝᓎᓛᓛᓞᓙᓝᑳ"));
 				this.QueueAction(30, true, StringDecoder.DecodeText("ᒹᓑᓛᓊᓜᓎᒉᒼᓝᓊᓛᓝ"));
@@ -446,7 +447,7 @@ namespace BRALERIX
 			catch (Exception ex)
 			{
 				ErrorLogger.Log(StringDecoder.DecodeText("ᒻᓎᓌᓘᒻᓎᓜᓞᓕᓝᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
-				this.SpeakText(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ") + this.UserName + StringDecoder.DecodeText("ᒕᒉᒲᒉᓌᓘᓞᓕᓍᒉᓗᓘᓝᒉᓏᓒᓐᓞᓛᓎᒉᓘᓞᓝᒉᓝᓑᓘᓜᓎᒉᓠᓘᓛᓍᓜᒗ"));
+				this.SpeakText(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ") + UserName + StringDecoder.DecodeText("ᒕᒉᒲᒉᓌᓘᓞᓕᓍᒉᓗᓘᓝᒉᓏᓒᓐᓞᓛᓎᒉᓘᓞᓝᒉᓝᓑᓘᓜᓎᒉᓠᓘᓛᓍᓜᒗ"));
 			}
 			return array;
 		}
@@ -465,7 +466,7 @@ namespace BRALERIX
 			catch (Exception ex)
 			{
 				ErrorLogger.Log(StringDecoder.DecodeText("ᒻᓎᓌᓘᒻᓎᓜᓞᓕᓝᒮᓕᓎᓖᓎᓗᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
-				this.SpeakText(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ") + this.UserName + StringDecoder.DecodeText("ᒕᒉᒲᒉᓌᓘᓞᓕᓍᓗᒐᓝᒉᓖᓊᓔᓎᒉᓝᓑᓊᓝᒉᓘᓞᓝᒗ"));
+				this.SpeakText(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ") + UserName + StringDecoder.DecodeText("ᒕᒉᒲᒉᓌᓘᓞᓕᓍᓗᒐᓝᒉᓖᓊᓔᓎᒉᓝᓑᓊᓝᒉᓘᓞᓝᒗ"));
 			}
 			return array;
 		}
@@ -531,7 +532,7 @@ namespace BRALERIX
 						this.Connector.ShowWarning(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓒᓗᓝᓎᓛᓛᓞᓙᓝᒗᑳ"));
 						this.QueueAction(31, true, StringDecoder.DecodeText("ᒪᓞᓝᓘᒽᓞᓗᓎ"));
 					}
-					if (this.StatusText() && this.IsCallTransferring)
+					if (this.IsPrimaryEngineActive() && this.IsCallTransferring)
 					{
 						try
 						{
@@ -539,7 +540,7 @@ namespace BRALERIX
 							// used in its place.
 							try
 							{
-								this.CurrentVolume = this.PrimaryRecognizer.AudioInputStream.Volume;
+								this.CurrentVolume = ((ISpeechAudio)this.PrimaryRecognizer.AudioInputStream).Volume;
 							}
 							catch
 							{
@@ -584,7 +585,7 @@ namespace BRALERIX
 			lock (this)
 			{
 				// Unmuting is forced when unmute is true or when the app is currently muted.
-				// Otherwise it mutes only when StatusText() is true, and in every other case it
+				// Otherwise it mutes only when IsPrimaryEngineActive() is true, and in every other case it
 				// only reports the state.
 				if (unmute || !this.IsAutoStart2)
 				{
@@ -596,7 +597,7 @@ namespace BRALERIX
 					this.StartAutoTimer(1);
 					this.Text = StringDecoder.DecodeText("ᒪᓍᓘᓗᓍᓘᒉᒖᒉᒹᓎᓛᓜᓘᓗᓊᓕᒉᒪᓞᓍᓒᓘᒉᒵᓒᓗᓔᒉᒑᒉᒓᒓᒓᒉᒶᒾᒽᒮᒭᒉᒓᒓᒓᒉᒒ");
 				}
-				else if (this.StatusText())
+				else if (this.IsPrimaryEngineActive())
 				{
 					this.RestartTimer();
 					this.ButtonCancel.Image = this.OfflineIcon;
@@ -606,7 +607,7 @@ namespace BRALERIX
 					this.EnableRecognition(1);
 					this.Text = StringDecoder.DecodeText("ᒪᓍᓘᓗᓍᓘᒉᒖᒉᒹᓎᓛᓜᓘᓗᓊᓕᒉᒪᓞᓍᓒᓘᒉᒵᓒᓗᓔ");
 				}
-				this.Connector.UpdateState(this.StatusText(), this.CurrentCallId, this.IsAutoStart2);
+				this.Connector.UpdateState(this.IsPrimaryEngineActive(), this.CurrentCallId, this.IsAutoStart2);
 				ErrorLogger.Log(StringDecoder.DecodeText("ᒶᓞᓝᓎᒉᒾᓗᒖᒶᓞᓝᓎᒉᓏᓛᓘᓖᒉ") + pstrCause + (unmute ? StringDecoder.DecodeText("ᒉᒑᒯᓘᓛᓌᓎᒉᒶᓞᓝᓎᒒ") : ""));
 			}
 		}
@@ -636,7 +637,7 @@ namespace BRALERIX
 
 		internal void ToggleIdleState()
 		{
-			if (this.StatusText())
+			if (this.IsPrimaryEngineActive())
 			{
 				this.StartAutoTimer(1);
 				return;
@@ -647,9 +648,9 @@ namespace BRALERIX
 		internal void WaitAndResume()
 		{
 			// The short pause gives the voice time to settle before recognition is re-enabled in
-			// the mode that matches StatusText().
+			// the mode that matches IsPrimaryEngineActive().
 			Thread.Sleep(100);
-			if (this.StatusText())
+			if (this.IsPrimaryEngineActive())
 			{
 				this.EnableRecognition(1);
 				return;
@@ -699,16 +700,16 @@ namespace BRALERIX
 			switch (this.Randomizer.Next(4))
 			{
 			case 0:
-				this.SpeakText(StringDecoder.DecodeText("ᒷᓘᒉᓙᓛᓘᓋᓕᓎᓖᒉ") + this.UserName);
+				this.SpeakText(StringDecoder.DecodeText("ᒷᓘᒉᓙᓛᓘᓋᓕᓎᓖᒉ") + UserName);
 				return;
 			case 1:
-				this.SpeakText(StringDecoder.DecodeText("ᒶᓢᒉᓙᓕᓎᓊᓜᓞᓛᓎᒉ") + this.UserName);
+				this.SpeakText(StringDecoder.DecodeText("ᒶᓢᒉᓙᓕᓎᓊᓜᓞᓛᓎᒉ") + UserName);
 				return;
 			case 2:
-				this.SpeakText(StringDecoder.DecodeText("ᒪᓗᓢᒉᓝᓒᓖᓎᒉ") + this.UserName);
+				this.SpeakText(StringDecoder.DecodeText("ᒪᓗᓢᒉᓝᓒᓖᓎᒉ") + UserName);
 				return;
 			case 3:
-				this.SpeakText(StringDecoder.DecodeText("ᓂᓘᓞᒐᓛᓎᒉᓠᓎᓕᓌᓘᓖᓎᒉ") + this.UserName);
+				this.SpeakText(StringDecoder.DecodeText("ᓂᓘᓞᒐᓛᓎᒉᓠᓎᓕᓌᓘᓖᓎᒉ") + UserName);
 				return;
 			default:
 				return;
@@ -733,7 +734,7 @@ namespace BRALERIX
 				catch (Exception ex)
 				{
 					ErrorLogger.Log(StringDecoder.DecodeText("ᒼᓙᓎᓊᓔᒬᓘᓖᓖᓎᓗᓝᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
-					if (!this.IsCollecting && this.StatusText())
+					if (!this.IsCollecting && this.IsPrimaryEngineActive())
 					{
 						this.WaitAndResume();
 					}
@@ -771,7 +772,7 @@ namespace BRALERIX
 				this.InterruptSpeech();
 			}
 			this.SpeakText(message);
-			this.UpdateIndicators(this.StatusText(), false, keepSpeaking, false);
+			this.UpdateIndicators(this.IsPrimaryEngineActive(), false, keepSpeaking, false);
 		}
 
 		internal void OnPromptFinished(int streamNumber, object streamPosition)
@@ -781,11 +782,11 @@ namespace BRALERIX
 
 		internal void OnSpeechEnded(int streamNumber, object streamPosition)
 		{
-			if (this.IsAutoStart2  &&  !this.HoldStatus  &&  this.StatusText())
+			if (this.IsAutoStart2  &&  !this.HoldStatus  &&  this.IsPrimaryEngineActive())
 			{
 				this.SetListeningState(false, StringDecoder.DecodeText("ᒬᓘᓗᓖᓖᓎᓗᓝᒉᒮᓗᓍ"));
 			}
-			else if (this.StatusText())
+			else if (this.IsPrimaryEngineActive())
 			{
 				this.WaitAndResume();
 			}
@@ -796,10 +797,10 @@ namespace BRALERIX
 		{
 			int num = 0;
 			Thread.Sleep(50);
-			// Polls every 50 ms for at most 200 rounds (about 10 s) while StatusText() holds.
+			// Polls every 50 ms for at most 200 rounds (about 10 s) while IsPrimaryEngineActive() holds.
 			// Events are pumped only when no call state exists or when it reports that it is not
 			// speaking.
-			while (this.StatusText()  &&  num < 200)
+			while (this.IsPrimaryEngineActive()  &&  num < 200)
 			{
 				num++;
 				Thread.Sleep(50);
@@ -869,9 +870,9 @@ namespace BRALERIX
 
 		internal void EnableGrammars()
 		{
-			// Only one of groups 1 and 2 is enabled, chosen by StatusText(), and its flag is set
+			// Only one of groups 1 and 2 is enabled, chosen by IsPrimaryEngineActive(), and its flag is set
 			// so that DisableGrammarSets can turn it off later.
-			if (this.StatusText())
+			if (this.IsPrimaryEngineActive())
 			{
 				foreach (ISpeechRecoGrammar ispeechRecoGrammar in this.GrammarGroup1)
 				{
@@ -921,7 +922,7 @@ namespace BRALERIX
 		internal void ActivateGrammarForState(ISpeechRecoGrammar primaryGrammar, ISpeechRecoGrammar secondaryGrammar)
 		{
 			this.GrammarStage = 1;
-			bool flag = this.StatusText();
+			bool flag = this.IsPrimaryEngineActive();
 			if (flag)
 			{
 				this.TryActivateGrammar(primaryGrammar, false, true);
@@ -935,7 +936,7 @@ namespace BRALERIX
 
 		internal void DeactivateGrammar(ISpeechRecoGrammar primaryGrammar, ISpeechRecoGrammar secondaryGrammar)
 		{
-			bool flag = this.StatusText();
+			bool flag = this.IsPrimaryEngineActive();
 			if (flag)
 			{
 				this.TryActivateGrammar(primaryGrammar, true, false);
@@ -949,7 +950,7 @@ namespace BRALERIX
 
 		internal void ReleaseGrammar(ISpeechRecoGrammar primaryGrammar, ISpeechRecoGrammar secondaryGrammar)
 		{
-			bool flag = this.StatusText();
+			bool flag = this.IsPrimaryEngineActive();
 			if (flag)
 			{
 				this.TryActivateGrammar(primaryGrammar, true, false);
@@ -966,7 +967,7 @@ namespace BRALERIX
 			if (this.DebugMode)
 			{
 				this.Connector.ShowGrammarState(this.RecognitionMode, this.GrammarStage, this.LastRuleName);
-				if (this.StatusText())
+				if (this.IsPrimaryEngineActive())
 				{
 					CheckBox enableCheck = this.Loader.EnableCheck;
 					CheckedListBox[] ruleLists = this.Loader.RuleLists;
@@ -977,6 +978,370 @@ namespace BRALERIX
 				CheckedListBox[] ruleLists2 = this.KeypadModel.RuleLists;
 				this.Connector.ShowRuleControls(enableCheck2, ruleLists2[0], ruleLists2[1], ruleLists2[2]);
 			}
+		}
+
+		/// <summary>
+		/// A recognition result copied out of the engine's result object: the rule it matched, the
+		/// words heard, and the phrase's elements and properties as ArrayLists of PhraseElement and
+		/// PhraseProperty.
+		/// </summary>
+		internal struct RecognitionResult
+		{
+			internal RecognizedRule Rule;
+			internal RecognizedPhrase Phrase;
+			internal RecognizedItems Elements;
+			internal RecognizedItems Properties;
+		}
+
+		internal struct RecognizedRule
+		{
+			internal int Id;
+		}
+
+		internal struct RecognizedPhrase
+		{
+			internal string Text;
+			internal string RawText;
+		}
+
+		internal struct RecognizedItems
+		{
+			internal int Count;
+			internal ArrayList Items;
+		}
+
+		internal struct PhraseElement
+		{
+			internal string Text;
+		}
+
+		internal struct PhraseProperty
+		{
+			internal int Id;
+			internal int FirstElement;
+			internal int ElementCount;
+			internal string Name;
+			internal object Value;
+		}
+
+		/// <summary>Which engine listens: 0 the local microphone's (primary), otherwise the phone line's (secondary).</summary>
+		internal int RecognitionMode;
+
+		internal int GrammarStage;
+
+		internal string LastRuleName = "";
+
+		internal int AudioMode;
+
+		/// <summary>
+		/// The recognition handler of both recognition contexts: the result is copied out and its
+		/// rule's command is run.
+		/// </summary>
+		internal void OnRecognition(int streamNumber, object streamPosition, SpeechRecognitionType recognitionType, ISpeechRecoResult recoResult)
+		{
+			try
+			{
+				FormMainBRALERIX.RecognitionResult result = this.ParseRecoResult(recoResult);
+				this.LastRuleName = recoResult.PhraseInfo.Rule.Name;
+				this.LastRecognitionTime = DateTime.Now;
+				this.ResetTimestamp();
+				int[] propertyIds = null;
+				string[] values = this.GetPropertyValues(result, ref propertyIds);
+				ErrorLogger.Log("Heard rule " + result.Rule.Id + " at " + this.GetRuleConfidence(recoResult.PhraseInfo.Rule) + "%: " + result.Phrase.Text);
+				this.ExecuteCommand(result.Rule.Id, this.GetPhraseText(result), values, propertyIds);
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log("Recognition Exception: " + ex.ToString());
+			}
+		}
+
+		/// <summary>
+		/// Runs the command of one rule. ruleId is the id the grammar builders gave the rule, text
+		/// the words heard, values and ids the phrase's property values (string[]) and ids (int[]),
+		/// null when a window runs the command. Rules with no command here are only shown.
+		/// </summary>
+		internal void ExecuteCommand(int ruleId, string text, object values, object ids)
+		{
+			string[] words = values as string[];
+			string item = (words != null && words.Length > 0) ? words[0] : text;
+			this.ShowStatus(text);
+			if (ruleId == 10 || ruleId == 2200 || ruleId == 2500)
+			{
+				// The assistant's name or wake-up phrase: it listens for commands.
+				this.SetListeningState(true, text);
+				this.SpeakRandomGreeting();
+			}
+			else if (ruleId == 3700 || ruleId == 3701 || ruleId == 4650)
+			{
+				this.HandleCommand(ruleId, values != null);
+			}
+			else if (ruleId == 5300)
+			{
+				// The call-in security phrase: the caller may give commands.
+				this.CommandActive = true;
+				this.SpeakRandomGreeting();
+			}
+			else if (ruleId == 5400)
+			{
+				this.NavigatePrevious();
+			}
+			else if (ruleId == 5401)
+			{
+				this.NavigateNext();
+			}
+			else if (ruleId == 5402)
+			{
+				this.NavigateBack();
+			}
+			else if (ruleId >= 2800 && ruleId <= 2802)
+			{
+				// Weather: for the spoken (or typed) place; a new place (2801) becomes the home place.
+				if (ruleId == 2801)
+				{
+					this.GreetingPrefix = item;
+					this.SaveSettingsToRegistry();
+				}
+				this.SpeakResponse(this.DialerPanelInstance.BuildWeatherReport("", item, false, 3111947));
+			}
+			else if (ruleId >= 3100 && ruleId <= 3102)
+			{
+				// A reminder: the time is read from the words and an appointment made for it.
+				bool success = false;
+				DateTime reminderTime = DateTime.Now;
+				ReminderParser parser = new ReminderParser();
+				string answer = parser.BuildTimeDescription(text, 3288517.0621198, ref success, ref reminderTime);
+				if (success)
+				{
+					parser.CreateAppointment(reminderTime, text);
+				}
+				this.SpeakResponse(answer);
+			}
+			else if (ruleId >= 5710 && ruleId <= 5790)
+			{
+				// The presets, one rule a kind in the order DataViewHost.BuildGrammar adds them.
+				string name = text;
+				int count = 0;
+				string answer;
+				switch (ruleId)
+				{
+				case 5710:
+					answer = this.HistoryPanel.LoadPodcastEpisodes(ref name, ref count);
+					break;
+				case 5720:
+					answer = this.HistoryPanel.SelectPlaylist(ref name);
+					break;
+				case 5730:
+					answer = this.HistoryPanel.SelectRadio(ref name);
+					break;
+				case 5740:
+					answer = this.HistoryPanel.SelectRssFeed(ref name);
+					break;
+				case 5750:
+					answer = this.HistoryPanel.SelectWebPage(ref name);
+					break;
+				case 5760:
+					answer = this.HistoryPanel.LoadDocument(ref name);
+					break;
+				case 5770:
+					answer = this.HistoryPanel.LookupTraffic(ref name);
+					break;
+				case 5780:
+					answer = this.HistoryPanel.FetchWeather(ref name);
+					break;
+				default:
+					answer = this.HistoryPanel.LookupStockQuote(ref name);
+					break;
+				}
+				this.SelectTab(this.ContactsTab);
+				this.SpeakResponse(answer);
+			}
+			else
+			{
+				ErrorLogger.Log("No command for rule " + ruleId + ": " + text);
+			}
+		}
+
+		/// <summary>True while the local microphone's engine (the primary one) is the one listening.</summary>
+		internal bool IsPrimaryEngineActive()
+		{
+			return this.RecognitionMode == 0;
+		}
+
+		/// <summary>The phone line's levels are not the user's to correct, so warnings are left out for them.</summary>
+		internal bool IsModeLocked(int mode)
+		{
+			return mode != 0;
+		}
+
+		/// <summary>Turns recognition back on for one engine: 1 the local microphone's, 2 the phone line's.</summary>
+		internal void EnableRecognition(int engine)
+		{
+			try
+			{
+				if (engine == 1)
+				{
+					this.PrimaryRecoContext.State = SpeechRecoContextState.SRCS_Enabled;
+				}
+				else
+				{
+					this.SecondaryRecoContext.State = SpeechRecoContextState.SRCS_Enabled;
+				}
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log("EnableRecognition Exception: " + ex.ToString());
+			}
+		}
+
+		/// <summary>
+		/// Stops what would act on speech while a window takes the user's input: recognition of
+		/// either engine, the no-response timer and the voices. SetRecognitionState turns it on again.
+		/// </summary>
+		internal void SuspendActivity(bool primary, bool secondary, bool timers, bool voices)
+		{
+			this.IsRecognitionPaused = true;
+			try
+			{
+				if (primary)
+				{
+					this.PrimaryRecoContext.State = SpeechRecoContextState.SRCS_Disabled;
+				}
+				if (secondary)
+				{
+					this.SecondaryRecoContext.State = SpeechRecoContextState.SRCS_Disabled;
+				}
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log("SuspendActivity Exception: " + ex.ToString());
+			}
+			if (timers)
+			{
+				this.StopTimer();
+			}
+			if (voices)
+			{
+				this.InterruptSpeech();
+			}
+		}
+
+		/// <summary>Chooses the engine that listens (see RecognitionMode) and turns its recognition on.</summary>
+		internal void SetRecognitionState(int mode)
+		{
+			this.RecognitionMode = mode;
+			this.IsRecognitionPaused = false;
+			this.EnableRecognition(mode == 0 ? 1 : 2);
+			this.ApplyGrammarRules();
+		}
+
+		internal void ReportGrammarState(bool primary, int stage)
+		{
+			this.GrammarStage = stage;
+			this.ApplyGrammarRules();
+		}
+
+		/// <summary>
+		/// Starts counting the seconds without a response again; after the time set in the
+		/// settings panel listening goes back to waiting for the name (OnBlinkTimerTick).
+		/// </summary>
+		internal void RestartTimer()
+		{
+			lock (this)
+			{
+				if (this.BlinkTimer == null)
+				{
+					return;
+				}
+				this.BlinkTimer.Stop();
+				this.BlinkCount = 0;
+				this.MaxBlinkCount = Convert.ToInt32(this.CallPanel.TimeoutSeconds);
+				this.IsBlinkEnabled = true;
+				this.BlinkTimer.Start();
+			}
+		}
+
+		/// <summary>Drops what the speaking voice has queued, so the next text is said at once.</summary>
+		internal void InterruptSpeech()
+		{
+			try
+			{
+				this.TertiaryVoice.Speak("", SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log("InterruptSpeech Exception: " + ex.ToString());
+			}
+		}
+
+		/// <summary>The status line's picture: busy while the assistant speaks or records, else ready.</summary>
+		internal void UpdateIndicators(bool primary, bool recording, bool speaking, bool playing)
+		{
+			this.SetStatusImage((recording || speaking || playing) ? AppResources.BusyImage : AppResources.ReadyImage);
+		}
+
+		/// <summary>
+		/// Says a longer answer at the rate and volume chosen in the settings panel, and shows it in
+		/// the transcript.
+		/// </summary>
+		internal void SpeakResponse(string text)
+		{
+			if (text == null || text == "")
+			{
+				return;
+			}
+			try
+			{
+				this.ToggleIdleState();
+				this.TertiaryVoice.Speak(this.BuildProsodyXml(this.NormalizeText(text)), this.SpeakFlagsDefault | SpeechVoiceSpeakFlags.SVSFIsXML);
+				this.Connector.AppendText(text);
+				this.RestartTimer();
+			}
+			catch (Exception ex)
+			{
+				ErrorLogger.Log("SpeakResponse Exception: " + ex.ToString());
+			}
+		}
+
+		/// <summary>
+		/// Shows a text in the transcript and says it: popUp brings the transcript window up, speak
+		/// false only shows it, notify shows it from the tray icon as well.
+		/// </summary>
+		internal void ShowAndSpeak(string text, bool popUp, bool speak, bool notify)
+		{
+			if (popUp)
+			{
+				this.Connector.Show();
+				this.ControlMenuItem.Checked = true;
+			}
+			if (speak)
+			{
+				this.SpeakText(text);
+			}
+			else
+			{
+				this.Connector.AppendText(text);
+			}
+			if (notify && text != "")
+			{
+				this.TrayIcon.ShowBalloonTip(10000, this.Text, text, ToolTipIcon.Info);
+			}
+		}
+
+		/// <summary>Takes the speech input chosen in the settings panel.</summary>
+		internal void ApplyRecognizerSelection()
+		{
+			ComboBox actionBox = this.CallPanel.ActionBox;
+			this.Dictation.FillSpeechRecognitionRecognizer(ref this.PrimaryRecognizer, ref actionBox, true, true);
+			this.CallPanel.ActionBox = actionBox;
+		}
+
+		/// <summary>Takes the voice output chosen in the settings panel for all four voices.</summary>
+		internal void ApplyVoiceSelection()
+		{
+			ComboBox targetBox = this.CallPanel.TargetBox;
+			this.Dictation.FillSpeechChannels(ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice, ref targetBox, true, true);
+			this.CallPanel.TargetBox = targetBox;
 		}
 	}
 }

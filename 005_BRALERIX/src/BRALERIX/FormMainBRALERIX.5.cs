@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using AxValtaVio;
+using ValtaVio;
 using SpeechLib;
 
 namespace BRALERIX
@@ -294,7 +295,7 @@ namespace BRALERIX
         /// </summary>
         internal string BuildGrammarStatus()
         {
-            ItemList = AudioSettings.GetGrammarRuleNames(RecoContext);
+            ItemList = AudioSettings.GetGrammarRuleNames(PrimaryRecoContext);
             if (ItemList.Count > 0)
             {
                 if (ContactList.AddRuleItems(ItemList, 900000, GrammarSlot10))
@@ -403,7 +404,7 @@ namespace BRALERIX
             if (this.InvokeRequired)
             {
                 CallerIdEventHandler d = new CallerIdEventHandler(this.HandleCallerIdEvent);
-                object[] args = new object[1] { e };
+                object[] args = new object[] { sender, e };
                 Invoke(d, args);
                 return;
             }
@@ -418,7 +419,7 @@ namespace BRALERIX
             if (this.InvokeRequired)
             {
                 LineStateEventHandler d = new LineStateEventHandler(this.HandleLineStateEvent);
-                object[] args = new object[1] { e };
+                object[] args = new object[] { sender, e };
                 Invoke(d, args);
                 return;
             }
@@ -433,7 +434,7 @@ namespace BRALERIX
             if (this.InvokeRequired)
             {
                 LineInFocusEventHandler d = new LineInFocusEventHandler(this.HandleLineInFocusEvent);
-                object[] args = new object[1] { e };
+                object[] args = new object[] { sender, e };
                 Invoke(d, args);
                 return;
             }
@@ -448,7 +449,7 @@ namespace BRALERIX
             if (this.InvokeRequired)
             {
                 LineHungUpEventHandler d = new LineHungUpEventHandler(this.HandleLineHungUpEvent);
-                object[] args = new object[1] { e };
+                object[] args = new object[] { sender, e };
                 Invoke(d, args);
                 return;
             }
@@ -508,7 +509,8 @@ namespace BRALERIX
 
         /// <summary>
         /// Both timer methods do nothing when StatusTimer is null, and both reset ReconnectAttempts
-        /// to 0.
+        /// to 0. StartAutoTimer gives true when a call is on the line: the caller's announcement
+        /// then waits, and fgm says it once the line is free.
         /// </summary>
         internal void StopAutoTimer()
         {
@@ -519,7 +521,7 @@ namespace BRALERIX
             }
         }
 
-        internal void StartAutoTimer(int Interval)
+        internal bool StartAutoTimer(int Interval)
         {
             if (StatusTimer != null)
             {
@@ -527,6 +529,7 @@ namespace BRALERIX
                 StatusTimer.Start();
                 ReconnectAttempts = 0;
             }
+            return StatusTimer != null && IsPhoneConnected;
         }
 
         /// <summary>
@@ -580,14 +583,14 @@ namespace BRALERIX
                 // already cleared.
                 AudioMode = 0;
                 ResetSession();
-                ShowStatusMessage(StringDecoder.DecodeText("ᒬᓘᓗᓏᓎᓛᓎᓗᓌᓎᒉᒱᓊᓗᓐᓞᓙ"));
-                SetCallState(0);
+                ShowStatus(StringDecoder.DecodeText("ᒬᓘᓗᓏᓎᓛᓎᓗᓌᓎᒉᒱᓊᓗᓐᓞᓙ"));
+                SetRecognitionState(0);
             }
             else if (KeyCode == MissedCallCount)
             {
                 SipPhone.ResetDisplay(true, false);
                 AudioMode = 1;
-                CollectKeypress(2);
+                SetRecognitionState(2);
                 // CallDurationSeconds is passed as the record argument here, in the same method
                 // where it also serves as a key code.
                 SipPhone.StartRecord(CallDurationSeconds);
@@ -733,6 +736,152 @@ namespace BRALERIX
                     return true;
             }
             return false;
+        }
+
+        internal delegate void CallerIdEventHandler(object sender, ICydetecSIPControlEvents_OnNotifyLineCallerIDEvent e);
+
+        internal delegate void LineStateEventHandler(object sender, ICydetecSIPControlEvents_OnNotifyLineStateEvent e);
+
+        internal delegate void LineInFocusEventHandler(object sender, ICydetecSIPControlEvents_OnNotifyLineInFocusEvent e);
+
+        internal delegate void LineHungUpEventHandler(object sender, ICydetecSIPControlEvents_OnNotifyLineHungUpEvent e);
+
+        /// <summary>
+        /// The line's state shows on the status line; a ringing line and an established call are
+        /// noted, and so is the time the call started.
+        /// </summary>
+        internal void UpdateLineState(ICydetecSIPControlEvents_OnNotifyLineStateEvent e)
+        {
+            LineStateText = e.connectionState.ToString();
+            IsCallRinging = e.connectionState == ESIPConnectionState.ERinging;
+            if (e.connectionState == ESIPConnectionState.EEstablished && !IsPhoneConnected)
+                LastCallStart = DateTime.Now;
+            IsPhoneConnected = e.connectionState == ESIPConnectionState.EEstablished;
+            ShowStatus(LineStateText);
+        }
+
+        internal void UpdateLineFocus(ICydetecSIPControlEvents_OnNotifyLineInFocusEvent e)
+        {
+            SelectedLineIndex = e.lineID;
+            IsLineSelected = true;
+        }
+
+        /// <summary>The line in use hung up: the call's number and flags are cleared.</summary>
+        internal void UpdateLineHungUp(ICydetecSIPControlEvents_OnNotifyLineHungUpEvent e)
+        {
+            if (e.lineID != SelectedLineIndex)
+                return;
+            IsLineSelected = false;
+            IsPhoneConnected = false;
+            ClearPhoneNumber();
+        }
+
+        /// <summary>The caller label shows the phone window's status text.</summary>
+        internal void UpdateSipDisplay()
+        {
+            CallerLabel.Text = SipPhone.StatusText;
+        }
+
+        internal void FormatCallerLabel(ref Label label)
+        {
+            label.TextAlign = ContentAlignment.MiddleCenter;
+            label.Update();
+        }
+
+        internal void ApplyCallerLabelStyle(ref Label label, bool strong)
+        {
+            label.Font = new Font(label.Font, strong ? FontStyle.Bold : FontStyle.Regular);
+        }
+
+        /// <summary>
+        /// The phone window placed a call: its start is noted, and the assistant stops speaking and
+        /// listening so the call is not taken for commands.
+        /// </summary>
+        internal void StartDialing()
+        {
+            LastCallStart = DateTime.Now;
+            HandleStopRequest(true);
+        }
+
+        /// <summary>
+        /// The first kind of number after afterKind that the Outlook contact at contactIndex has, or
+        /// Unknown. The two flags the callers pass do not change the answer.
+        /// </summary>
+        internal NumberType GetNumberType(int contactIndex, int afterKind, bool flagA, bool flagB)
+        {
+            if (DialerState != null && SipPhone != null && contactIndex >= 0)
+            {
+                for (NumberType kind = (NumberType)(afterKind + 1); kind <= NumberType.Pager; kind++)
+                {
+                    string number = "";
+                    string name = "";
+                    string label = "";
+                    DialerState.ReadEntry(SipPhone.MapModeToCode(kind), contactIndex, 0, ref number, ref name, ref label);
+                    if (number.Length > 0)
+                        return kind;
+                }
+            }
+            return NumberType.Unknown;
+        }
+
+        /// <summary>The kind of number of the contact of that name in the command list.</summary>
+        internal NumberType fhu(string contactName)
+        {
+            return GetNumberType(CallPanel.ItemList2.Items.IndexOf(contactName), -1, true, true);
+        }
+
+        internal bool ShowRegistrationDialog()
+        {
+            return Profile != null && Profile.ShowRegistrationDialog(null);
+        }
+
+        /// <summary>
+        /// Once a second while counting (RestartTimer): after the no-response time, listening goes
+        /// back to waiting for the assistant's name.
+        /// </summary>
+        internal void OnBlinkTimerTick(object sender, EventArgs e)
+        {
+            BlinkCount++;
+            IsBlinkOn = !IsBlinkOn;
+            if (DebugMode)
+                Connector.BlinkCountLabel.Text = BlinkCount.ToString();
+            if (MaxBlinkCount > 0 && BlinkCount >= MaxBlinkCount)
+            {
+                StopTimer();
+                DeactivateGrammar(GrammarSlot02, GrammarSlot36);
+            }
+        }
+
+        /// <summary>Once a second: the assistant counts as idle once nothing was heard for the no-response time.</summary>
+        internal void OnRetryTimerTick(object sender, EventArgs e)
+        {
+            IdleSeconds = (int)(DateTime.Now - LastActivityTime).TotalSeconds;
+            IsIdle = IdleSeconds >= Convert.ToInt32(CallPanel.TimeoutSeconds);
+        }
+
+        /// <summary>Polls until a long answer has been said; the status line then shows ready again.</summary>
+        internal void OnPollTimer2Tick(object sender, EventArgs e)
+        {
+            if (!IsBusy2())
+            {
+                PollTimer2.Stop();
+                UpdateIndicators(IsPrimaryEngineActive(), false, false, false);
+            }
+        }
+
+        /// <summary>
+        /// Status timer tick (phone mode): once no call is on the line, the mail and reminder
+        /// announcements that waited for it are said, and the phone's status shows again.
+        /// </summary>
+        internal void fgm(object sender, EventArgs e)
+        {
+            ReconnectAttempts++;
+            if (IsPhoneConnected)
+                return;
+            StatusTimer.Stop();
+            ShowAndSpeak(FirmwareVersion + PhoneModel, false, true, false);
+            FirmwareVersion = PhoneModel = "";
+            RefreshVoiceStatus(false);
         }
     }
 }

@@ -67,7 +67,7 @@ namespace BRALERIX
 						}
 						else if (!this.StartAutoTimer(3))
 						{
-							this.AnnounceText(string.Concat(StringDecoder.DecodeText("ᒮᓡᓌᓞᓜᓎᒉᓖᓎᒗᒉᒉ"), this.FirmwareVersion), false, true);
+							this.ShowAndSpeak(string.Concat(StringDecoder.DecodeText("ᒮᓡᓌᓞᓜᓎᒉᓖᓎᒗᒉᒉ"), this.FirmwareVersion), false, true, false);
 							this.FirmwareVersion = StringDecoder.DecodeText("");
 						}
 					}
@@ -400,7 +400,7 @@ namespace BRALERIX
 				{
 					string[] messageParts = new string[] { this.LastCommandHeard, StringDecoder.DecodeText("ᒉ"), FormMainBRALERIX.UserName, StringDecoder.DecodeText("ᒗᒉᒉ"), timeStamp, dictatedText };
 					this.LastCommandHeard = string.Concat(messageParts);
-					this.StartNamedTimer(30, false, StringDecoder.DecodeText("ᒽᓎᓗᒼᓎᓌᓘᓗᓍᒽᓒᓖᓎᓛ"));
+					this.QueueAction(30, false, StringDecoder.DecodeText("ᒽᓎᓗᒼᓎᓌᓘᓗᓍᒽᓒᓖᓎᓛ"));
 					this.ShowAndSpeak(this.LastCommandHeard, true, true, true);
 					return;
 				}
@@ -439,7 +439,7 @@ namespace BRALERIX
 		{
 			// The reminder timer is stopped while this handler runs, so ticks don't overlap.
 			this.DialerState.ReminderTimer.Stop();
-			if (!this.StatusText())
+			if (!this.IsPrimaryEngineActive())
 			{
 				this.DialerState.ReminderTimer.Start();
 				return;
@@ -502,7 +502,7 @@ namespace BRALERIX
 				this.ConfirmGrammar.Reset(0);
 				this.ControlGrammar.Reset(0);
 				this.DictationGrammar.Reset(0);
-				this.ConfirmGrammar.Reset(0);
+				this.GrammarSlot40.Reset(0);
 				if (!FormMainBRALERIX.AdvancedMode)
 				{
 					// In basic mode the default auto-timer slot restarts the flow. In advanced
@@ -629,8 +629,8 @@ namespace BRALERIX
 				if (this.CallPanel.MatchesDetailText(this.CommandKeys))
 				{
 					this.CommandActive = true;
-					this.SetCallMode(2);
-					this.StartCommand(5300, StringDecoder.DecodeText("ᒹᒲᒷ"));
+					this.SetRecognitionState(2);
+					this.ExecuteCommand(5300, StringDecoder.DecodeText("ᒹᒲᒷ"), null, null);
 					if (this.AutoReadAloud && this.IsKeypadLocked)
 					{
 						this.ReadClipboard();
@@ -652,7 +652,7 @@ namespace BRALERIX
 			try
 			{
 				this.IsNetworkAvailable = false;
-				this.RepeatCommand(command, true);
+				this.HandleKeyInput(command);
 				if (this.IsAnnouncementQueued)
 				{
 					// Stop then Start restarts the full interval, so the announcement is pushed
@@ -841,6 +841,39 @@ namespace BRALERIX
 			this.SpeakText(this.LastCommandHeard);
 			this.SetActivePage(1);
 			return true;
+		}
+
+		/// <summary>Shows a short notice from the tray for the given seconds, as a warning or as information.</summary>
+		internal void QueueAction(int seconds, bool warning, string text)
+		{
+			this.BalloonIcon.Icon = this.TrayIcon.Icon;
+			this.BalloonIcon.Visible = true;
+			this.BalloonIcon.ShowBalloonTip(seconds * 1000, this.Text, text, warning ? ToolTipIcon.Warning : ToolTipIcon.Info);
+		}
+
+		/// <summary>
+		/// The unread messages as GetNextMessage reads them: only the next one, or all of them with
+		/// allMessages; without sounds their sound attachments are not kept for playing.
+		/// </summary>
+		internal string BuildMailSummary(bool allMessages, bool sounds)
+		{
+			string summary = "";
+			int count = allMessages ? this.DialerState.GetUnreadCount() : 1;
+			for (int i = 0; i < count; i++)
+			{
+				summary = summary + this.GetNextMessage() + " ";
+			}
+			if (!sounds && this.PendingItems != null)
+			{
+				this.PendingItems.Clear();
+			}
+			return summary.Trim();
+		}
+
+		/// <summary>Shows a view of the web panel (the mail and schedule readings have their own).</summary>
+		internal void SetActivePage(int page)
+		{
+			this.HistoryPanel.ViewIndex = page;
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.Drawing;
 using System.Data.Common;
 using System.Collections.Specialized;
@@ -26,13 +27,21 @@ namespace BRALERIX
 
 		internal bool DebugMode;
 
-		internal static string SharedStringA;
+		internal static string SharedStringA = AppResources.DataFolder;
 
-		internal static string SharedStringB;
+		internal static string SharedStringB = AppResources.DataFolder;
 
-		internal static string ExportFolder;
+		internal static string ExportFolder = AppResources.DataFolder;
 
-		internal static string HelpFolder;
+		internal static string HelpFolder = AppResources.HelpFolder;
+
+		/// <summary>
+		/// The folder of the presets file, under the name the preset windows use.
+		/// </summary>
+		internal static string DataFilePath
+		{
+			get { return SharedStringB; }
+		}
 
 		internal string GreetingPrefix;
 
@@ -557,7 +566,7 @@ namespace BRALERIX
 
 		internal bool AutoReadAloud;
 
-		internal SpeechMonitor ActiveCallStateInstance;
+		internal ActiveCallState ActiveCallStateInstance;
 
 		internal string CommandKeys;
 
@@ -684,6 +693,359 @@ namespace BRALERIX
 		internal System.Windows.Forms.MenuItem MenuNetworkItem;
 
 		internal System.Windows.Forms.NotifyIcon BalloonIcon;
+
+		/// <summary>
+		/// Builds the window and the objects the rest of the class reads: the controls and their
+		/// artwork, one panel per tab, the timers, the options and the helper objects. Speech, the
+		/// panels' settings and the grammars are started later by InitializeServices and
+		/// StartApplication.
+		/// </summary>
+		internal FormMainBRALERIX()
+		{
+			InitializeComponent();
+			ApplyImages();
+			BuildTabPages();
+			CallHistory = new ArrayList();
+			Randomizer = new Random();
+			UpdateTimer = new System.Windows.Forms.Timer();
+			IdleTimer = new System.Windows.Forms.Timer();
+			VolumeTimer = new System.Windows.Forms.Timer();
+			VolumeTimer.Tick += new EventHandler(OnTimeoutTick);
+			ActionBarInstance = new StartupOptionsForm();
+			Narration = new BralerixLicenseClient();
+			Presets = new Data.Presets();
+			SpeakFlagsDefault = SpeechLib.SpeechVoiceSpeakFlags.SVSFlagsAsync;
+			SpeakFlagsAlternate = SpeechLib.SpeechVoiceSpeakFlags.SVSFlagsAsync | SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak;
+			ReadControlFile();
+			AppLifecycle.StartupContinued += new VoidCallback(OnStartupContinued);
+			AppLifecycle.StartupCancelled += new VoidCallback(OnStartupCancelled);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				AppLifecycle.StartupContinued -= new VoidCallback(OnStartupContinued);
+				AppLifecycle.StartupCancelled -= new VoidCallback(OnStartupCancelled);
+				if (ComponentContainer != null)
+					ComponentContainer.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		/// <summary>
+		/// The tray icon and its menu, the main menu, the tab control with its five pages and the
+		/// buttons under it. Texts the program sets later (title, mute item) start empty here.
+		/// </summary>
+		internal void InitializeComponent()
+		{
+			ComponentContainer = new System.ComponentModel.Container();
+			TrayIcon = new NotifyIcon(ComponentContainer);
+			BalloonIcon = new NotifyIcon(ComponentContainer);
+			MenuOpen = new MenuItem("&Open BRALERIX", new EventHandler(OnOpenClick));
+			MenuOpen.DefaultItem = true;
+			MainMenuItem = new MenuItem("&Main window", new EventHandler(OnMainWindowClick));
+			ControlMenuItem = new MenuItem("&Transcript window", new EventHandler(OnTranscriptWindowClick));
+			MenuAutoAnswerItem = new MenuItem("&Phone window", new EventHandler(OnPhoneWindowClick));
+			MenuAutoAnswerItem.Enabled = false;
+			MenuSeparator2 = new MenuItem("-");
+			MenuSettings = new MenuItem("", new EventHandler(OnListeningClick));
+			MenuMuteItem = new MenuItem("&Stop speaking", new EventHandler(OnStopSpeakingClick));
+			MenuExit = new MenuItem("E&xit", new EventHandler(OnExitClick));
+			TrayMenu = new ContextMenu(new MenuItem[] { MenuOpen, MainMenuItem, ControlMenuItem, MenuAutoAnswerItem, MenuSeparator2, MenuSettings, MenuMuteItem, MenuExit });
+			TrayIcon.ContextMenu = TrayMenu;
+			TrayIcon.Text = "BRALERIX";
+			TrayIcon.Visible = true;
+			TrayIcon.DoubleClick += new EventHandler(OnOpenClick);
+
+			MenuLog = new MenuItem("Open the &log", new EventHandler(OnOpenLogClick));
+			MenuLogItem = new MenuItem("&Logging", new EventHandler(OnLoggingClick));
+			MenuSeparator5 = new MenuItem("-");
+			MenuExitItem = new MenuItem("E&xit", new EventHandler(OnExitClick));
+			MenuFileItem = new MenuItem("&File", new MenuItem[] { MenuLog, MenuLogItem, MenuSeparator5, MenuExitItem });
+			MenuSettingsItem2 = new MenuItem("Speech &devices...", new EventHandler(OnSpeechDevicesClick));
+			MenuLanguageItem = new MenuItem("&Voice...", new EventHandler(OnVoiceClick));
+			MenuSettingsItem3 = new MenuItem("Speech &training...", new EventHandler(OnTrainingClick));
+			MenuNetworkItem = new MenuItem("&Phone settings...", new EventHandler(OnSettingsClick));
+			MenuSecurityItem = new MenuItem("&Licence...", new EventHandler(OnLicenceClick));
+			MenuEditItem = new MenuItem("&Settings", new MenuItem[] { MenuSettingsItem2, MenuLanguageItem, MenuSettingsItem3, MenuNetworkItem, MenuSecurityItem, new MenuItem("Start &options...", new EventHandler(OnStartOptionsClick)) });
+			MenuToolItem3 = new MenuItem("&Calculator", new EventHandler(ShowHelp));
+			MenuToolItem2 = new MenuItem("&Tools", new MenuItem[] { MenuToolItem3, new MenuItem("&E-mail...", new EventHandler(OnEmailClick)), new MenuItem("&Microphone training...", new EventHandler(OnMicrophoneTrainingClick)) });
+			MenuHelp = new MenuItem("&Help", new EventHandler(OnHelpClick));
+			MenuDisabled = new MenuItem("Version " + Application.ProductVersion);
+			MenuDisabled.Enabled = false;
+			MenuHelpItem = new MenuItem("&Help", new MenuItem[] { MenuHelp, new MenuItem("&Auto mute...", new EventHandler(OnAutoMuteHelpClick)), new MenuItem("&Trial...", new EventHandler(OnTrialClick)), new MenuItem("&About...", new EventHandler(OnAboutClick)), MenuDisabled });
+			Menu = new MainMenu(new MenuItem[] { MenuFileItem, MenuEditItem, MenuToolItem2, MenuHelpItem });
+
+			MainTabs = new TabControl();
+			DialTab = new TabPage("Commands");
+			HistoryTab = new TabPage("Settings");
+			ContactsTab = new TabPage("Web");
+			AdvancedTab = new TabPage("Outlook");
+			HelpTab = new TabPage("Data");
+			MainTabs.Controls.AddRange(new Control[] { DialTab, HistoryTab, ContactsTab, AdvancedTab, HelpTab });
+			MainTabs.DrawMode = TabDrawMode.OwnerDrawFixed;
+			MainTabs.DrawItem += new DrawItemEventHandler(DrawTabHeader);
+			MainTabs.Size = new Size(723, 506);
+			MainTabs.Dock = DockStyle.Fill;
+			MainPanel = new Panel();
+			MainPanel.Size = MainTabs.Size;
+			MainPanel.Controls.Add(MainTabs);
+
+			ButtonCancel = NewButton("Listen", 5, new EventHandler(OnListeningClick));
+			AnswerButton = NewButton("Phone", 65, new EventHandler(OnPhoneWindowClick));
+			ActionButton = NewButton("Transcript", 125, new EventHandler(OnTranscriptWindowClick));
+			ButtonHelp = NewButton("Help", 185, new EventHandler(OnHelpClick));
+			ButtonApply = NewButton("Apply", 245, new EventHandler(OnApplyClick));
+			ButtonSave = NewButton("Save", 305, new EventHandler(OnSaveClick));
+			StatusLabel = new Label();
+			StatusLabel.Location = new Point(0, 8);
+			StatusLabel.Size = new Size(200, 24);
+			CallerLabel = new Label();
+			CallerLabel.Location = new Point(200, 8);
+			CallerLabel.Size = new Size(150, 24);
+			AdvancedDivider = new Panel();
+			AdvancedDivider.Dock = DockStyle.Top;
+			AdvancedDivider.Height = 2;
+			BottomPanel = new Panel();
+			BottomPanel.Location = new Point(365, 506);
+			BottomPanel.Size = new Size(358, 40);
+			BottomPanel.Controls.AddRange(new Control[] { AdvancedDivider, StatusLabel, CallerLabel });
+
+			Text = "BRALERIX";
+			ClientSize = new Size(723, 546);
+			FormBorderStyle = FormBorderStyle.FixedSingle;
+			MaximizeBox = false;
+			Controls.AddRange(new Control[] { MainPanel, BottomPanel, ButtonCancel, AnswerButton, ActionButton, ButtonHelp, ButtonApply, ButtonSave });
+			Closing += new CancelEventHandler(OnClosingMainWindow);
+		}
+
+		internal Button NewButton(string text, int left, EventHandler click)
+		{
+			Button button = new Button();
+			button.Text = text;
+			button.Location = new Point(left, 510);
+			button.Size = new Size(55, 32);
+			button.Click += click;
+			return button;
+		}
+
+		/// <summary>
+		/// A plain close hides the window to the tray; only when Windows ends the session (see
+		/// WndProc) or the program exits does the window really close.
+		/// </summary>
+		internal void OnClosingMainWindow(object sender, CancelEventArgs e)
+		{
+			if (!IsExiting)
+			{
+				e.Cancel = true;
+				HideMainWindow(false);
+			}
+		}
+
+		internal void ShowMainWindow(bool activate)
+		{
+			Show();
+			WindowState = FormWindowState.Normal;
+			MainMenuItem.Checked = true;
+			if (activate)
+				Activate();
+		}
+
+		/// <summary>Hides the window to the tray; with notify the tray icon says so in a balloon.</summary>
+		internal void HideMainWindow(bool notify)
+		{
+			Hide();
+			MainMenuItem.Checked = false;
+			if (notify)
+				TrayIcon.ShowBalloonTip(3000, Text, "BRALERIX goes on running in the tray.", ToolTipIcon.Info);
+		}
+
+		/// <summary>Closes the startup splash; the next start makes a new one.</summary>
+		internal void CloseLoadingForm()
+		{
+			if (ColorScheme != null)
+			{
+				ColorScheme.Dispose();
+				ColorScheme = null;
+			}
+		}
+
+		internal void SelectTab(TabPage page)
+		{
+			if (MainTabs.TabPages.Contains(page))
+				MainTabs.SelectedTab = page;
+		}
+
+		/// <summary>Shows a page of the settings panel's own tabs, on the main window's settings tab.</summary>
+		internal void SelectListTab(TabPage page)
+		{
+			ShowMainWindow(true);
+			SelectTab(HistoryTab);
+			((TabControl)page.Parent).SelectedTab = page;
+		}
+
+		internal void ShowStatus(string text)
+		{
+			StatusLabel.Text = text;
+			StatusLabel.Update();
+		}
+
+		internal void SetStatusImage(Image image)
+		{
+			StatusLabel.Image = image;
+			StatusLabel.ImageAlign = ContentAlignment.MiddleLeft;
+		}
+
+		/// <summary>
+		/// Docks the phone and transcript windows beside the main window when it is shown. True
+		/// when it placed them, so the window that moved leaves its own placing alone.
+		/// </summary>
+		internal bool SnapPanels(bool transcript)
+		{
+			if (!Visible || WindowState == FormWindowState.Minimized)
+				return false;
+			if (transcript && Connector != null && Connector.Visible)
+				Connector.Location = new Point(Right, Top + 8);
+			else if (!transcript && SipPhone != null && SipPhone.Visible)
+				SipPhone.Location = new Point(Left - SipPhone.Width, Top + 8);
+			else
+				return false;
+			return true;
+		}
+
+		internal void OnOpenClick(object sender, EventArgs e)
+		{
+			ShowMainWindow(true);
+		}
+
+		internal void OnMainWindowClick(object sender, EventArgs e)
+		{
+			if (Visible)
+				HideMainWindow(false);
+			else
+				ShowMainWindow(true);
+		}
+
+		internal void OnTranscriptWindowClick(object sender, EventArgs e)
+		{
+			if (Connector == null)
+				return;
+			Connector.Visible = !Connector.Visible;
+			ControlMenuItem.Checked = Connector.Visible;
+		}
+
+		internal void OnPhoneWindowClick(object sender, EventArgs e)
+		{
+			if (SipPhone == null)
+				return;
+			SipPhone.Visible = !SipPhone.Visible;
+			MenuAutoAnswerItem.Checked = SipPhone.Visible;
+		}
+
+		internal void OnListeningClick(object sender, EventArgs e)
+		{
+			SetListeningState(!IsAutoStart2, "Menu");
+		}
+
+		internal void OnStopSpeakingClick(object sender, EventArgs e)
+		{
+			HandleStopRequest(true);
+		}
+
+		internal void OnExitClick(object sender, EventArgs e)
+		{
+			IsExiting = true;
+			ShutdownApplication(true);
+		}
+
+		internal void OnOpenLogClick(object sender, EventArgs e)
+		{
+			Logger.eya();
+			AppResources.ShowHelpTopic(new Uri(Logger.FilePath).AbsoluteUri);
+		}
+
+		internal void OnLoggingClick(object sender, EventArgs e)
+		{
+			EnableLogging = !EnableLogging;
+			WriteOption("EnableLogging", EnableLogging);
+			ReadControlFile();
+		}
+
+		internal void OnSpeechDevicesClick(object sender, EventArgs e)
+		{
+			new SpeechSetupForm().BindSpeechEngines(ref PrimaryRecognizer, ref PrimaryVoice, ref Dictation);
+		}
+
+		internal void OnVoiceClick(object sender, EventArgs e)
+		{
+			new VoiceSettingsForm().AttachVoice(PrimaryVoice);
+		}
+
+		internal void OnTrainingClick(object sender, EventArgs e)
+		{
+			new TrainingForm().StartSession(ref SecondaryRecognizer, ref PrimaryVoice, ref Dictation, ref SipPhone, ref Loader, ref KeypadModel);
+		}
+
+		internal void OnMicrophoneTrainingClick(object sender, EventArgs e)
+		{
+			new VoiceDialerForm().AttachSpeechServices(ref PrimaryRecognizer, ref PrimaryVoice, ref Dictation, ref SipPhone, ref Loader, ref KeypadModel);
+		}
+
+		/// <summary>The phone (SIP) settings; the phone window's settings option comes here too.</summary>
+		internal void OnSettingsClick(object sender, EventArgs e)
+		{
+			using (SipSettingsForm form = new SipSettingsForm(false))
+				form.ShowDialog(this);
+		}
+
+		internal void OnLicenceClick(object sender, EventArgs e)
+		{
+			using (PurchaseDialog2 form = new PurchaseDialog2(false))
+				form.ShowDialog(this);
+		}
+
+		internal void OnTrialClick(object sender, EventArgs e)
+		{
+			HistoryWindow = new TrialInfoForm(Profile, bgy, HistoryCount, Profile == null ? DateTime.Today : Profile.ExceptionMessages());
+			HistoryWindow.Show();
+		}
+
+		internal void OnStartOptionsClick(object sender, EventArgs e)
+		{
+			ActionBarInstance.Show();
+		}
+
+		internal void OnEmailClick(object sender, EventArgs e)
+		{
+			new EmailForm(true).Show();
+		}
+
+		internal void OnAutoMuteHelpClick(object sender, EventArgs e)
+		{
+			NetworkClient = new AboutForm(this);
+			NetworkClient.Show();
+		}
+
+		internal void OnAboutClick(object sender, EventArgs e)
+		{
+			new InfoDialog();
+		}
+
+		internal void OnHelpClick(object sender, EventArgs e)
+		{
+			AppResources.ShowHelpTopic("Index");
+		}
+
+		internal void OnApplyClick(object sender, EventArgs e)
+		{
+			RunStartup();
+		}
+
+		internal void OnSaveClick(object sender, EventArgs e)
+		{
+			SaveSettingsToRegistry();
+		}
 		
 		/// <summary>
 		/// Window procedure hook. It records that Windows is asking to end the session before the
@@ -705,7 +1067,7 @@ namespace BRALERIX
 		
 		/// <summary>
 		/// Escape stamps the current time onto the transcript form, if that form exists. Every key,
-		/// Escape included, then reports as not handled, so normal key processing carries on.
+		/// Escape included, then goes on to the normal key processing, so menu shortcuts still work.
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
@@ -713,7 +1075,7 @@ namespace BRALERIX
 				if (Connector != null)
 					Connector.lastKeyTicks = DateTime.Now.Ticks;
 			
-			return false;
+			return base.ProcessCmdKey(ref msg, keyData);
 		}
 		
 		/// <summary>

@@ -1380,7 +1380,7 @@ namespace BRALERIX
 
 		internal void OnBackClick(object sender, System.EventArgs e)
 		{
-			MainForm.ShowMainForm();
+			MainForm.ShowMainWindow(true);
 		}
 
 		internal void RequestLine(int line)
@@ -1559,7 +1559,7 @@ namespace BRALERIX
 
 		internal void OnSecondOptionClick(object sender, System.EventArgs e)
 		{
-			MainForm.ShowMainForm();
+			MainForm.ShowMainWindow(true);
 		}
 
 		internal void OnAlwaysOnTopClick(object sender, System.EventArgs e)

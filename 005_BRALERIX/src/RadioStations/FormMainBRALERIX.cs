@@ -11,10 +11,26 @@ using System.Threading;
 using System.Net.Sockets;
 using System.Data.SqlClient;
 
-namespace RadioStations
+namespace BRALERIX
 {
 	internal partial class FormMainBRALERIX : System.Windows.Forms.Form
 	{
+		/// <summary>What a two-state button shows: on, off, or waiting for the change to take.</summary>
+		internal enum ButtonState
+		{
+			On,
+			Off,
+			Waiting
+		}
+
+		/// <summary>How far the connect service trial has got, as the licence client reports it.</summary>
+		internal enum ConnectTrialStatus
+		{
+			ForTryOrPurchase
+		}
+
+		internal ConnectTrialStatus bgy;
+
 		/// <summary>
 		/// Hover-in handler: swaps each of six base images for its highlighted counterpart. The
 		/// test compares image references, not pixels, so it matches only when the button holds the
@@ -144,7 +160,7 @@ namespace RadioStations
 			}
 			AudioHelper.Show();
 			LastCommandHeard = StringDecoder.DecodeText("ᒻᓎᓊᓍᓢᒉᓠᓒᓝᓑᒉᒽᓘᓞᓌᓑᒽᓘᓗᓎᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒗᒉᒉᒹᓛᓎᓜᓜᒉᓝᓑᓎᒉᓜᓝᓊᓛᒉᓔᓎᓢᒉᓏᓘᓛᒉᓊᓞᓍᓒᓘᒉᓙᓛᓘᓖᓙᓝᓜᒗ");
-			this.a(LastCommandHeard, true, true, false);
+			this.ShowAndSpeak(LastCommandHeard, true, true, false);
 		}
 
 		internal void ClearPhoneNumber()
@@ -188,6 +204,7 @@ namespace RadioStations
 
 		internal void InitializeServices()
 		{
+			Logger = new Logger();
 			// Reuses the existing splash form if there is one, so InitializeServices and
 			// StartApplication share a single splash form.
 			StartupProgressForm formSplash = ColorScheme ?? (ColorScheme = new StartupProgressForm(EnableLogging));
@@ -200,9 +217,7 @@ namespace RadioStations
 			if (Dictation == null) {
 				Dictation = (HighAccuracy ? new SipAwareOutputDevice() : new SpeechDeviceManager());
 			}
-			Logger = new Logger();
-			// Logger is assigned on the line above, so the null-conditional never skips the call
-			// here.
+			// Logger is assigned at the start, so the null-conditional never skips the call here.
 			Logger?.eya();
 		}
 
@@ -227,7 +242,7 @@ namespace RadioStations
 					fbr();
 				}
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒾᓜᓎᓛᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 60);
-				fbz();
+				ReadControlFile();
 				if (Connector != null) {
 					Connector.StartSession(DisplayName);
 				}
@@ -316,6 +331,10 @@ namespace RadioStations
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒫᓞᓒᓕᓍᓒᓗᓐᒉᓝᓑᓎᒉᒬᓘᓖᓖᓊᓗᓍᒉᒵᓒᓋᓛᓊᓛᓢᒗᒗᒗ"), 83);
 			if (!IsInitializing) {
 				fbo();
+			}
+			// A cancelled setup window has ended the program.
+			if (IsDisposed) {
+				return;
 			}
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒿᓘᓒᓌᓎᓜᒉᒼᓎᓝᓞᓙᒉᒬᓘᓖᓙᓕᓎᓝᓎᒗᒗᒗ"), 85);
 			// If the grammar cannot be activated, the user is told twice, by voice and by message
@@ -418,11 +437,11 @@ namespace RadioStations
 				Logger.eya();
 				Logger.eyb();
 			}
-			// 1000 ms, so the timer ticks once per second. The fgi handler is attached only
+			// 1000 ms, so the timer ticks once per second. The HandleDictation handler is attached only
 			// outside initialisation; the timer starts either way.
 			UpdateTimer.Interval = 1000;
 			if (!IsInitializing) {
-				UpdateTimer.Tick += fgi;
+				UpdateTimer.Tick += HandleDictation;
 			}
 			UpdateTimer.Start();
 			// Compares the stored setting, made uppercase, against a fixed uppercase value, so the

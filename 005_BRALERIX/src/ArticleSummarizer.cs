@@ -1,0 +1,58 @@
+using System;
+using System.Net;
+using System.Text.RegularExpressions;
+
+/// <summary>
+/// Reads web pages aloud in short: the traffic presets' reports are fetched, their text taken out
+/// of the page and cut to a few sentences; names are put in the form they are spoken in.
+/// </summary>
+internal class ArticleSummarizer
+{
+	internal int MaxSentences = 3;
+
+	/// <summary>
+	/// The report for the named place: the first sentences of the page at url that name it, else
+	/// the page's first sentences. Any key other than the traffic readers' gives an empty text.
+	/// </summary>
+	internal string a(string name, object url, int key)
+	{
+		if (key != 9968261)
+			return "";
+		string page;
+		using (WebClient client = new WebClient())
+			page = client.DownloadString(url.ToString());
+		string text = Regex.Replace(page, "<(script|style)[^>]*>.*?</\\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+		text = WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]+>", " "));
+		text = Regex.Replace(text, "\\s+", " ").Trim();
+		string[] sentences = Regex.Split(text, "(?<=[.!?])\\s+");
+		string summary = "";
+		string place = fsw(name).ToLower();
+		for (int pass = 0; pass < 2 && summary == ""; pass++)
+		{
+			int taken = 0;
+			foreach (string sentence in sentences)
+			{
+				if (taken < MaxSentences && (pass == 1 || sentence.ToLower().Contains(place)))
+				{
+					summary += sentence + " ";
+					taken++;
+				}
+			}
+		}
+		return name + ": " + summary.Trim();
+	}
+
+	/// <summary>The text without its numbers.</summary>
+	internal string fsw(string text)
+	{
+		return Regex.Replace(Regex.Replace(text, "[0-9]+", " "), "\\s+", " ").Trim();
+	}
+
+	/// <summary>The spoken form of a name: letters and numbers apart, dashes and slashes as spaces.</summary>
+	internal string fsv(string name)
+	{
+		string spoken = Regex.Replace(name, "([A-Za-z])([0-9])", "$1 $2");
+		spoken = Regex.Replace(spoken, "([0-9])([A-Za-z])", "$1 $2");
+		return Regex.Replace(spoken.Replace('-', ' ').Replace('/', ' '), "\\s+", " ").Trim();
+	}
+}
