@@ -48,7 +48,9 @@ internal class ArticleSummarizer
 		return Regex.Replace(Regex.Replace(text, "[0-9]+", " "), "\\s+", " ").Trim();
 	}
 
-	/// <summary>The spoken form of a name: letters and numbers apart, dashes and slashes as spaces.</summary>
+	/// <summary>
+	/// The spoken form of a name: letters and numbers apart, dashes and slashes as spaces.
+	/// </summary>
 	internal string fsv(string name)
 	{
 		string spoken = Regex.Replace(name, "([A-Za-z])([0-9])", "$1 $2");

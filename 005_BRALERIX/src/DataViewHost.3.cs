@@ -301,8 +301,8 @@ internal partial class DataViewHost : UserControl
     }
 
     /// <summary>
-    /// Training opens only when IsPrimaryEngineActive returns true. The flag set here is cleared again in the
-    /// finally block of ShowSpeechDialog.
+    /// Training opens only when IsPrimaryEngineActive returns true. The flag set here is cleared
+    /// again in the finally block of ShowSpeechDialog.
     /// </summary>
     internal void HandleAddToQueueClick(object sender, EventArgs e)
     {

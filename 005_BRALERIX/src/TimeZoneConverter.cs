@@ -22,7 +22,9 @@ internal class TimeZoneConverter
 		return question + " It is " + now.ToShortTimeString() + ", " + zoneName + ".  ";
 	}
 
-	/// <summary>An RFC 822 date in local time. The day name is optional; a missing zone counts as GMT.</summary>
+	/// <summary>
+	/// An RFC 822 date in local time. The day name is optional; a missing zone counts as GMT.
+	/// </summary>
 	internal DateTime ParseRfcDate(string text)
 	{
 		string value = text.Trim();

@@ -521,10 +521,14 @@ namespace BRALERIX
 
         }
 
-        /// <summary>The registry key of the program's options (SaveSettingsToRegistry writes there).</summary>
+        /// <summary>
+        /// The registry key of the program's options (SaveSettingsToRegistry writes there).
+        /// </summary>
         internal static readonly string OptionsKey = StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ");
 
-        /// <summary>The registry key where the setup windows note that they have been through.</summary>
+        /// <summary>
+        /// The registry key where the setup windows note that they have been through.
+        /// </summary>
         internal static readonly string SetupKey = StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ");
 
         /// <summary>
@@ -632,21 +636,51 @@ namespace BRALERIX
             }
         }
 
-        /// <summary>With Outlook in use, its tab's panel takes the contact commands and its stored choices.</summary>
+        /// <summary>
+        /// With Outlook in use, its tab's panel takes the contact commands and its stored choices.
+        /// </summary>
         internal void fdz()
         {
             ContactsPanel.LoadSettings(CallPanel.ItemList2.Items);
         }
 
-        /// <summary>The last step of startup: the program counts as started and the idle count begins.</summary>
+        /// <summary>
+        /// The last step of startup: the alarm scheduler's tick is joined to the alarm handler
+        /// (once), the program counts as started and the idle count begins.
+        /// </summary>
         internal void fcx()
         {
+            if (!IsStartupComplete && CallPanel.Grammar != null)
+            {
+                CallPanel.Grammar.alarmTimer.Tick += new EventHandler(HandleDictation);
+            }
             IsStartupComplete = true;
             ResetTimestamp();
             RetryTimer.Start();
         }
 
-        /// <summary>A setup window finished: after startup its settings are taken up by starting speech again.</summary>
+        /// <summary>
+        /// Once a second: counts the seconds since startup, and the seconds of a connected call
+        /// for the connect trial; when the call is over they are spent once (RefreshTitle).
+        /// </summary>
+        internal void fgi(object sender, EventArgs e)
+        {
+            ElapsedSeconds++;
+            if (IsPhoneConnected)
+            {
+                CountValue++;
+            }
+            else if (CountValue > 0)
+            {
+                RefreshTitle();
+                CountValue = 0;
+            }
+        }
+
+        /// <summary>
+        /// A setup window finished: after startup its settings are taken up by starting speech
+        /// again.
+        /// </summary>
         internal void OnStartupContinued()
         {
             if (IsStartupComplete && !IsDisposed)

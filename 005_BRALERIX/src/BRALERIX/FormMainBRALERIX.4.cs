@@ -328,8 +328,8 @@ namespace BRALERIX
 				return;
 			}
 			this.VolumeTimer.Stop();
-			// Only the first test checks RuleTypeBox and RuleActiveBox; by this point IsPrimaryEngineActive()
-			// has already returned false.
+			// Only the first test checks RuleTypeBox and RuleActiveBox; by this point
+			// IsPrimaryEngineActive() has already returned false.
 			if ((this.CallPanel.RuleTypeBox.SelectedIndex == 0  &&  this.IsPrimaryEngineActive())  ||  (this.CallPanel.RuleActiveBox.SelectedIndex == 0  &&  this.IsPrimaryEngineActive()))
 			{
 				this.Connector.AppendTranscriptText(StringDecoder.DecodeText("ᒋᒪᓗᓢᒼᓘᓞᓗᓍᒋᒉᒲᓗᓝᓎᓛᓛᓞᓙᓝᑳ"));
@@ -1023,12 +1023,15 @@ namespace BRALERIX
 			internal object Value;
 		}
 
-		/// <summary>Which engine listens: 0 the local microphone's (primary), otherwise the phone line's (secondary).</summary>
+		/// <summary>
+		/// The three states the transcript window shows in debug mode (SetOptionLabels): the
+		/// recognition mode, the grammar stage and the call state, each an index into its list.
+		/// </summary>
 		internal int RecognitionMode;
 
 		internal int GrammarStage;
 
-		internal string LastRuleName = "";
+		internal int LastRuleName;
 
 		internal int AudioMode;
 
@@ -1041,7 +1044,6 @@ namespace BRALERIX
 			try
 			{
 				FormMainBRALERIX.RecognitionResult result = this.ParseRecoResult(recoResult);
-				this.LastRuleName = recoResult.PhraseInfo.Rule.Name;
 				this.LastRecognitionTime = DateTime.Now;
 				this.ResetTimestamp();
 				int[] propertyIds = null;
@@ -1069,6 +1071,7 @@ namespace BRALERIX
 			{
 				// The assistant's name or wake-up phrase: it listens for commands.
 				this.SetListeningState(true, text);
+				this.ActivateGrammarForState(this.GrammarSlot02, this.GrammarSlot36);
 				this.SpeakRandomGreeting();
 			}
 			else if (ruleId == 3700 || ruleId == 3701 || ruleId == 4650)
@@ -1161,19 +1164,26 @@ namespace BRALERIX
 			}
 		}
 
-		/// <summary>True while the local microphone's engine (the primary one) is the one listening.</summary>
+		/// <summary>
+		/// True while the local microphone's engine (the primary one) takes the commands; once a
+		/// caller has given the security phrase, the phone line's engine (the secondary one) does.
+		/// </summary>
 		internal bool IsPrimaryEngineActive()
 		{
-			return this.RecognitionMode == 0;
+			return !this.CommandActive;
 		}
 
-		/// <summary>The phone line's levels are not the user's to correct, so warnings are left out for them.</summary>
+		/// <summary>
+		/// Level warnings are given only in the first mode; in the others a command is under way.
+		/// </summary>
 		internal bool IsModeLocked(int mode)
 		{
 			return mode != 0;
 		}
 
-		/// <summary>Turns recognition back on for one engine: 1 the local microphone's, 2 the phone line's.</summary>
+		/// <summary>
+		/// Turns recognition back on for one engine: 1 the local microphone's, 2 the phone line's.
+		/// </summary>
 		internal void EnableRecognition(int engine)
 		{
 			try
@@ -1225,12 +1235,20 @@ namespace BRALERIX
 			}
 		}
 
-		/// <summary>Chooses the engine that listens (see RecognitionMode) and turns its recognition on.</summary>
+		/// <summary>
+		/// Sets the recognition mode and turns recognition on again after SuspendActivity.
+		/// </summary>
 		internal void SetRecognitionState(int mode)
 		{
 			this.RecognitionMode = mode;
 			this.IsRecognitionPaused = false;
-			this.EnableRecognition(mode == 0 ? 1 : 2);
+			this.EnableRecognition(this.IsPrimaryEngineActive() ? 1 : 2);
+			this.ApplyGrammarRules();
+		}
+
+		internal void SetCallState(int state)
+		{
+			this.LastRuleName = state;
 			this.ApplyGrammarRules();
 		}
 
@@ -1260,7 +1278,9 @@ namespace BRALERIX
 			}
 		}
 
-		/// <summary>Drops what the speaking voice has queued, so the next text is said at once.</summary>
+		/// <summary>
+		/// Drops what the speaking voice has queued, so the next text is said at once.
+		/// </summary>
 		internal void InterruptSpeech()
 		{
 			try
@@ -1273,7 +1293,9 @@ namespace BRALERIX
 			}
 		}
 
-		/// <summary>The status line's picture: busy while the assistant speaks or records, else ready.</summary>
+		/// <summary>
+		/// The status line's picture: busy while the assistant speaks or records, else ready.
+		/// </summary>
 		internal void UpdateIndicators(bool primary, bool recording, bool speaking, bool playing)
 		{
 			this.SetStatusImage((recording || speaking || playing) ? AppResources.BusyImage : AppResources.ReadyImage);
@@ -1293,7 +1315,7 @@ namespace BRALERIX
 			{
 				this.ToggleIdleState();
 				this.TertiaryVoice.Speak(this.BuildProsodyXml(this.NormalizeText(text)), this.SpeakFlagsDefault | SpeechVoiceSpeakFlags.SVSFIsXML);
-				this.Connector.AppendText(text);
+				this.Connector.AppendSpokenText(text);
 				this.RestartTimer();
 			}
 			catch (Exception ex)
@@ -1319,7 +1341,7 @@ namespace BRALERIX
 			}
 			else
 			{
-				this.Connector.AppendText(text);
+				this.Connector.AppendTranscriptText(text);
 			}
 			if (notify && text != "")
 			{

@@ -584,13 +584,13 @@ namespace BRALERIX
                 AudioMode = 0;
                 ResetSession();
                 ShowStatus(StringDecoder.DecodeText("ᒬᓘᓗᓏᓎᓛᓎᓗᓌᓎᒉᒱᓊᓗᓐᓞᓙ"));
-                SetRecognitionState(0);
+                SetCallState(0);
             }
             else if (KeyCode == MissedCallCount)
             {
                 SipPhone.SetConferencingState(true, false);
                 AudioMode = 1;
-                SetRecognitionState(2);
+                SetCallState(2);
                 // CallDurationSeconds is passed as the record argument here, in the same method
                 // where it also serves as a key code.
                 SipPhone.RequestLine(CallDurationSeconds);
@@ -773,6 +773,7 @@ namespace BRALERIX
                 return;
             IsLineSelected = false;
             IsPhoneConnected = false;
+            CommandActive = false;
             ClearPhoneNumber();
         }
 
@@ -844,7 +845,7 @@ namespace BRALERIX
             BlinkCount++;
             IsBlinkOn = !IsBlinkOn;
             if (DebugMode)
-                Connector.BlinkCountLabel.Text = BlinkCount.ToString();
+                Connector.hiddenTagLabel.Text = BlinkCount.ToString();
             if (MaxBlinkCount > 0 && BlinkCount >= MaxBlinkCount)
             {
                 StopTimer();
@@ -852,14 +853,19 @@ namespace BRALERIX
             }
         }
 
-        /// <summary>Once a second: the assistant counts as idle once nothing was heard for the no-response time.</summary>
+        /// <summary>
+        /// Once a second: the assistant counts as idle once nothing was heard for the no-response
+        /// time.
+        /// </summary>
         internal void OnRetryTimerTick(object sender, EventArgs e)
         {
             IdleSeconds = (int)(DateTime.Now - LastActivityTime).TotalSeconds;
             IsIdle = IdleSeconds >= Convert.ToInt32(CallPanel.TimeoutSeconds);
         }
 
-        /// <summary>Polls until a long answer has been said; the status line then shows ready again.</summary>
+        /// <summary>
+        /// Polls until a long answer has been said; the status line then shows ready again.
+        /// </summary>
         internal void OnPollTimer2Tick(object sender, EventArgs e)
         {
             if (!IsBusy2())

@@ -631,7 +631,7 @@ namespace BRALERIX
 				if (this.CallPanel.MatchesDetailText(this.CommandKeys))
 				{
 					this.CommandActive = true;
-					this.SetRecognitionState(2);
+					this.SetCallState(2);
 					this.ExecuteCommand(5300, StringDecoder.DecodeText("ᒹᒲᒷ"), null, null);
 					if (this.AutoReadAloud && this.IsKeypadLocked)
 					{
@@ -845,7 +845,10 @@ namespace BRALERIX
 			return true;
 		}
 
-		/// <summary>Shows a short notice from the tray for the given seconds, as a warning or as information.</summary>
+		/// <summary>
+		/// Shows a short notice from the tray for the given seconds, as a warning or as
+		/// information.
+		/// </summary>
 		internal void QueueAction(int seconds, bool warning, string text)
 		{
 			this.BalloonIcon.Icon = this.TrayIcon.Icon;
@@ -872,7 +875,9 @@ namespace BRALERIX
 			return summary.Trim();
 		}
 
-		/// <summary>Shows a view of the web panel (the mail and schedule readings have their own).</summary>
+		/// <summary>
+		/// Shows a view of the web panel (the mail and schedule readings have their own).
+		/// </summary>
 		internal void SetActivePage(int page)
 		{
 			this.HistoryPanel.ViewIndex = page;

@@ -704,7 +704,6 @@ namespace BRALERIX
 		{
 			InitializeComponent();
 			ApplyImages();
-			BuildTabPages();
 			CallHistory = new ArrayList();
 			Randomizer = new Random();
 			UpdateTimer = new System.Windows.Forms.Timer();
@@ -717,6 +716,7 @@ namespace BRALERIX
 			SpeakFlagsDefault = SpeechLib.SpeechVoiceSpeakFlags.SVSFlagsAsync;
 			SpeakFlagsAlternate = SpeechLib.SpeechVoiceSpeakFlags.SVSFlagsAsync | SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak;
 			ReadControlFile();
+			BuildTabPages();
 			AppLifecycle.StartupContinued += new VoidCallback(OnStartupContinued);
 			AppLifecycle.StartupCancelled += new VoidCallback(OnStartupCancelled);
 		}
@@ -774,7 +774,7 @@ namespace BRALERIX
 			MenuHelp = new MenuItem("&Help", new EventHandler(OnHelpClick));
 			MenuDisabled = new MenuItem("Version " + Application.ProductVersion);
 			MenuDisabled.Enabled = false;
-			MenuHelpItem = new MenuItem("&Help", new MenuItem[] { MenuHelp, new MenuItem("&Auto mute...", new EventHandler(OnAutoMuteHelpClick)), new MenuItem("&Trial...", new EventHandler(OnTrialClick)), new MenuItem("&About...", new EventHandler(OnAboutClick)), MenuDisabled });
+			MenuHelpItem = new MenuItem("&Help", new MenuItem[] { MenuHelp, new MenuItem("&About...", new EventHandler(OnAboutClick)), new MenuItem("&Info...", new EventHandler(OnInfoClick)), new MenuItem("&Trial...", new EventHandler(OnTrialClick)), MenuDisabled });
 			Menu = new MainMenu(new MenuItem[] { MenuFileItem, MenuEditItem, MenuToolItem2, MenuHelpItem });
 
 			MainTabs = new TabControl();
@@ -852,7 +852,9 @@ namespace BRALERIX
 				Activate();
 		}
 
-		/// <summary>Hides the window to the tray; with notify the tray icon says so in a balloon.</summary>
+		/// <summary>
+		/// Hides the window to the tray; with notify the tray icon says so in a balloon.
+		/// </summary>
 		internal void HideMainWindow(bool notify)
 		{
 			Hide();
@@ -877,7 +879,9 @@ namespace BRALERIX
 				MainTabs.SelectedTab = page;
 		}
 
-		/// <summary>Shows a page of the settings panel's own tabs, on the main window's settings tab.</summary>
+		/// <summary>
+		/// Shows a page of the settings panel's own tabs, on the main window's settings tab.
+		/// </summary>
 		internal void SelectListTab(TabPage page)
 		{
 			ShowMainWindow(true);
@@ -992,7 +996,9 @@ namespace BRALERIX
 			new VoiceDialerForm().AttachSpeechServices(ref PrimaryRecognizer, ref PrimaryVoice, ref Dictation, ref SipPhone, ref Loader, ref KeypadModel);
 		}
 
-		/// <summary>The phone (SIP) settings; the phone window's settings option comes here too.</summary>
+		/// <summary>
+		/// The phone (SIP) settings; the phone window's settings option comes here too.
+		/// </summary>
 		internal void OnSettingsClick(object sender, EventArgs e)
 		{
 			using (SipSettingsForm form = new SipSettingsForm(false))
@@ -1001,8 +1007,7 @@ namespace BRALERIX
 
 		internal void OnLicenceClick(object sender, EventArgs e)
 		{
-			using (PurchaseDialog2 form = new PurchaseDialog2(false))
-				form.ShowDialog(this);
+			new PurchaseDialog2(false);
 		}
 
 		internal void OnTrialClick(object sender, EventArgs e)
@@ -1021,13 +1026,13 @@ namespace BRALERIX
 			new EmailForm(true).Show();
 		}
 
-		internal void OnAutoMuteHelpClick(object sender, EventArgs e)
+		internal void OnAboutClick(object sender, EventArgs e)
 		{
 			NetworkClient = new AboutForm(this);
 			NetworkClient.Show();
 		}
 
-		internal void OnAboutClick(object sender, EventArgs e)
+		internal void OnInfoClick(object sender, EventArgs e)
 		{
 			new InfoDialog();
 		}

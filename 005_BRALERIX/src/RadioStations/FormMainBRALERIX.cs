@@ -15,7 +15,9 @@ namespace BRALERIX
 {
 	internal partial class FormMainBRALERIX : System.Windows.Forms.Form
 	{
-		/// <summary>What a two-state button shows: on, off, or waiting for the change to take.</summary>
+		/// <summary>
+		/// What a two-state button shows: on, off, or waiting for the change to take.
+		/// </summary>
 		internal enum ButtonState
 		{
 			On,
@@ -23,7 +25,9 @@ namespace BRALERIX
 			Waiting
 		}
 
-		/// <summary>How far the connect service trial has got, as the licence client reports it.</summary>
+		/// <summary>
+		/// How far the connect service trial has got, as the licence client reports it.
+		/// </summary>
 		internal enum ConnectTrialStatus
 		{
 			ForTryOrPurchase
@@ -438,11 +442,11 @@ namespace BRALERIX
 				Logger.eya();
 				Logger.eyb();
 			}
-			// 1000 ms, so the timer ticks once per second. The HandleDictation handler is attached only
+			// 1000 ms, so the timer ticks once per second. The fgi handler is attached only
 			// outside initialisation; the timer starts either way.
 			UpdateTimer.Interval = 1000;
 			if (!IsInitializing) {
-				UpdateTimer.Tick += HandleDictation;
+				UpdateTimer.Tick += fgi;
 			}
 			UpdateTimer.Start();
 			// Compares the stored setting, made uppercase, against a fixed uppercase value, so the
