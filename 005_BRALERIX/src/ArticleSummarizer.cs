@@ -21,20 +21,22 @@ internal class ArticleSummarizer
 		string page;
 		using (WebClient client = new WebClient())
 			page = client.DownloadString(url.ToString());
+		// Headings, paragraphs, list items and line breaks end a sentence as a full stop does.
 		string text = Regex.Replace(page, "<(script|style)[^>]*>.*?</\\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+		text = Regex.Replace(text, "</?(p|div|h[1-6]|li|tr|br)\\b[^>]*>", "\n", RegexOptions.IgnoreCase);
 		text = WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]+>", " "));
-		text = Regex.Replace(text, "\\s+", " ").Trim();
-		string[] sentences = Regex.Split(text, "(?<=[.!?])\\s+");
+		text = Regex.Replace(text, "[ \\t\\r]+", " ");
+		string[] sentences = Regex.Split(text, "(?<=[.!?])\\s+|\\s*\n\\s*");
 		string summary = "";
-		string place = fsw(name).ToLower();
+		string place = name.ToLower();
 		for (int pass = 0; pass < 2 && summary == ""; pass++)
 		{
 			int taken = 0;
 			foreach (string sentence in sentences)
 			{
-				if (taken < MaxSentences && (pass == 1 || sentence.ToLower().Contains(place)))
+				if (sentence.Trim() != "" && taken < MaxSentences && (pass == 1 || sentence.ToLower().Contains(place)))
 				{
-					summary += sentence + " ";
+					summary += sentence.Trim() + " ";
 					taken++;
 				}
 			}
