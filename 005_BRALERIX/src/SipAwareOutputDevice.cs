@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.Services;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using RadioStations;
 using SpeechLib;
 
 /// <summary>

@@ -23,9 +23,10 @@ namespace BRALERIX
 			ProtectedLicense license;
 			try
 			{
-				license = (ProtectedLicense)LicenseManager.Validate(typeof(FormMainBRALERIX), null);
+				// No window exists yet, so the type stands for the instance being licensed.
+				license = (ProtectedLicense)LicenseManager.Validate(typeof(FormMainBRALERIX), typeof(FormMainBRALERIX));
 			}
-			catch (LicenseException exception)
+			catch (System.ComponentModel.LicenseException exception)
 			{
 				ErrorFormatter.ShowLicenseError(LicenseManager.CurrentContext, typeof(FormMainBRALERIX), null, exception.Message);
 				return;
