@@ -910,7 +910,7 @@ namespace BRALERIX
 			if (!Visible || WindowState == FormWindowState.Minimized)
 				return false;
 			if (transcript && Connector != null && Connector.Visible)
-				Connector.Location = new Point(Right, Top + 8);
+				Connector.Location = new Point(Left + 720, Top + 8);
 			else if (!transcript && SipPhone != null && SipPhone.Visible)
 				SipPhone.Location = new Point(Left - SipPhone.Width, Top + 8);
 			else
