@@ -7,9 +7,7 @@ using System.Threading;
 using System.Web;
 using System.Web.Services;
 using System.Windows.Forms;
-using Microsoft.ApplicationBlocks.Updater;
 using Microsoft.Win32;
-using SpeechLib;
 
 [ComVisible(false)]
 internal class StartupProgressForm : Form

@@ -245,11 +245,11 @@ namespace BRALERIX
         internal void CheckPendingResults()
         {
             string strReturn = StringDecoder.DecodeText("");
-            strReturn = ContactList.CreateMainRule(ref CommandGrammar, CallPanel.GrammarFolder, 5600);
+            strReturn = ContactList.CreateMainRule(ref CommandGrammar, CallPanel.FilteredLines, 5600);
             if (strReturn.Length > 0)
                 Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
 
-            strReturn = ContactList.CreateMainRule(ref GrammarSlot60, CallPanel.GrammarFolder, 5600);
+            strReturn = ContactList.CreateMainRule(ref GrammarSlot60, CallPanel.FilteredLines, 5600);
             if (strReturn.Length > 0)
                 Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᒼᒲᒹᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
         }
@@ -276,13 +276,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                CallPanel.LoadVoiceGrammar(ref GrammarSlot62, 33857742, ref strHiddenChar, 5700);
+                CallPanel.BuildGrammar(ref GrammarSlot62, 33857742, ref strHiddenChar, 5700);
                 if (!this.TryCommitGrammar(ref GrammarSlot62, ref GrammarSlot28))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                CallPanel.LoadVoiceGrammar(ref GrammarSlot28, 33857742, ref strHiddenChar, 5700);
+                CallPanel.BuildGrammar(ref GrammarSlot28, 33857742, ref strHiddenChar, 5700);
                 if (!this.TryCommitGrammar(ref GrammarSlot28, ref GrammarSlot62))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -689,8 +689,8 @@ namespace BRALERIX
         internal void SetControlsEnabled(bool enabled)
         {
             ListPresenter.SetEnabled(enabled);
-            HistoryPanel.SetEnabled(enabled);
-            ContactsPanel.SetEnabled(enabled);
+            HistoryPanel.SetButtonsState(enabled);
+            ContactsPanel.SetAllEnabled(enabled);
             CallPanel.StopButton.Enabled = enabled;
             CallPanel.StopButton.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;
         }
@@ -706,11 +706,11 @@ namespace BRALERIX
             ContactsPanel.PreviousButton.Enabled = enabled;
             ContactsPanel.NextButton.Image = enabled ? AppResources.ArrowActive : AppResources.ArrowInactive;
             ContactsPanel.NextButton.Enabled = enabled;
-            if (ContactsPanel.CallButton.Enabled
-                && Regex.IsMatch(ContactsPanel.NumberBox.Text, StringDecoder.DecodeText("ᒷᓞᓖᓋᓎᓛᓥᒹᓑᓘᓗᓎ"), RegexOptions.IgnoreCase))
+            if (ContactsPanel.ActionButton1.Enabled
+                && Regex.IsMatch(ContactsPanel.FieldCombo4.Text, StringDecoder.DecodeText("ᒷᓞᓖᓋᓎᓛᓥᒹᓑᓘᓗᓎ"), RegexOptions.IgnoreCase))
             {
-                ContactsPanel.DialButton.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;
-                ContactsPanel.DialButton.Enabled = enabled;
+                ContactsPanel.ActionButton6.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;
+                ContactsPanel.ActionButton6.Enabled = enabled;
             }
         }
 

@@ -279,11 +279,11 @@ namespace BRALERIX
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 72);
 				// The decimal cast is needed because NumericUpDown.Value is a decimal.
 				CallPanel.LevelUpDown.Value = (decimal)LogWriter.LoadPrecision();
-				string diretorioConfiguracao = HistoryPanel.gfr();
-				HistoryPanel.gfq();
-				CallPanel.fzp(false);
-				CallPanel.fvx();
-				CallPanel.a(true, true);
+				string diretorioConfiguracao = HistoryPanel.LoadPresetLists();
+				HistoryPanel.ApplyItems();
+				CallPanel.SetEditMode(false);
+				CallPanel.RefreshSpeechProfiles();
+				CallPanel.SetEditState(true, true);
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒹᒪᒵᒉᓀᓎᓋᒣ") + diretorioConfiguracao, 75);
 				if (AutoReadAloud) {
 					InitializeTimers();
@@ -465,7 +465,7 @@ namespace BRALERIX
 			}
 			IsBusy = false;
 			StartReadyTimer();
-			HistoryPanel.ger();
+			HistoryPanel.ApplyItems();
 		}
 	}
 }

@@ -82,6 +82,41 @@ namespace BRALERIX
             }
         }
 
+        /// <summary>
+        /// Puts the recognizer on the chosen input (mode 1, local) or on the phone line's input
+        /// (the other modes), stopped while its input changes. False when the recognizer or that
+        /// input is missing, or the input can't be set.
+        /// </summary>
+        internal static bool SetRecognitionListening(ref SpInprocRecognizerClass recognizer, int mode)
+        {
+            if (recognizer == null)
+            {
+                return false;
+            }
+
+            string inputName = (mode == 1) ? PreferredAudioInput : PhoneAudioInputName;
+            try
+            {
+                ISpeechObjectTokens inputs = recognizer.GetAudioInputs("", "");
+                for (int count = 0; count < inputs.Count; count++)
+                {
+                    if (inputs.Item(count).GetDescription(0).ToUpper() == inputName.ToUpper())
+                    {
+                        recognizer.State = SpeechRecognizerState.SRSInactiveWithPurge;
+                        recognizer.AudioInput = inputs.Item(count);
+                        recognizer.State = SpeechRecognizerState.SRSActive;
+                        return true;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                ErrorLogger.Log("SetRecognitionListening Exception: " + e.ToString());
+            }
+
+            return false;
+        }
+
         // What is audio will be used to listen on as set in the GUI
 
         internal static string PreferredAudioInput
@@ -159,12 +194,12 @@ namespace BRALERIX
                 
                 for (uint count = 0; count < tapiLines; count++)
                 {
-                    int result = Win32Native.waveInGetDevCaps(count, Win32Native.InputDeviceInfo.GetData(tapiDevice), tapiDevice.GetSize());
+                    int result = Win32Native.waveInGetDevCaps(count, Win32Native.InputDeviceInfo.GetData(tapiDevice), tapiDevice.Size);
                     
                     // Devices whose capabilities cannot be read are skipped.
                     if (result == 0)
                     {  
-                        string foundName = System.Text.RegularExpressions.Regex.Replace(tapiDevice.GetName(), StringDecoder.DecodeText("ᒑᓅᒙᒒᒓ"), StringDecoder.DecodeText(""));
+                        string foundName = System.Text.RegularExpressions.Regex.Replace(tapiDevice.Name, StringDecoder.DecodeText("ᒑᓅᒙᒒᒓ"), StringDecoder.DecodeText(""));
                         
                         // A later match overwrites an earlier one, so the highest matching index
                         // wins.
