@@ -1385,7 +1385,7 @@ namespace BRALERIX
 
 		internal void OnBackClick(object sender, System.EventArgs e)
 		{
-			MainForm.ShowMainForm();
+			MainForm.ShowMainWindow(true);
 		}
 
 		internal void RequestLine(int line)
@@ -1564,7 +1564,7 @@ namespace BRALERIX
 
 		internal void OnSecondOptionClick(object sender, System.EventArgs e)
 		{
-			MainForm.ShowMainForm();
+			MainForm.ShowMainWindow(true);
 		}
 
 		internal void OnAlwaysOnTopClick(object sender, System.EventArgs e)
