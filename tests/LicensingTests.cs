@@ -146,7 +146,7 @@ namespace BRALERIX.Tests
 			return path;
 		}
 
-		static int ClosedPort()
+		static int FreePort()
 		{
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
@@ -201,11 +201,12 @@ namespace BRALERIX.Tests
 			Assert.Equal(new[] { "Ann", "B", "Lee", "Acme Ltd" }, fields);
 			Assert.Equal(DateTime.Today.AddDays(7).ToString(CultureInfo.InvariantCulture), license.GetSharedSettings()[StringDecoder.DecodeText("ᒻᓎᓐᓒᓜᓝᓎᓛᒻᓎᓖᓒᓗᓍᓎᓛ")]);
 		}
+
 		[Fact]
 		public void ActivationCountsTheGraceDaysFromTheFirstRunAndIsRefusedOnline()
 		{
 			ProtectedLicense license = new ProtectedLicense();
-			WebLicense limit = new WebLicense("http://127.0.0.1:" + ClosedPort() + "/activate.asmx");
+			WebLicense limit = new WebLicense("http://127.0.0.1:" + FreePort() + "/activate.asmx");
 			limit.AttemptCount = 30;
 			license.GetLicenseList().AddItem(limit);
 			string daysLeft = null;
@@ -267,6 +268,7 @@ namespace BRALERIX.Tests
 			Directory.CreateDirectory(folder);
 			ProtectedLicense license = new ProtectedLicense();
 			new FileDownloader(Path.Combine(folder, "BRALERIX.lic")).g(0, license);
+			// Refused like every licence here; the check records the type it was for.
 			license.ValidateLicense(LicenseManager.CurrentContext, typeof(LicensedWindow), null, false);
 			string chosen = WriteUnverifiableFile(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".lic"));
 			try
@@ -293,7 +295,7 @@ namespace BRALERIX.Tests
 		/// <summary>The store behind the purchase window, on this machine: every order is unpaid.</summary>
 		static HttpListener UnpaidStore(out string address)
 		{
-			address = "http://127.0.0.1:" + ClosedPort() + "/";
+			address = "http://127.0.0.1:" + FreePort() + "/";
 			HttpListener store = new HttpListener();
 			store.Prefixes.Add(address);
 			store.Start();
@@ -318,6 +320,7 @@ namespace BRALERIX.Tests
 			ProtectedLicense license = new ProtectedLicense();
 			NagLicense limit = new NagLicense("Evaluation copy", address + "order", true);
 			license.GetLicenseList().AddItem(limit);
+			// Refused like every licence here; the check records the type it was for.
 			license.ValidateLicense(LicenseManager.CurrentContext, typeof(LicensedWindow), null, false);
 			using (Dialogs dialogs = new Dialogs()
 				.Then<PurchaseDialog>(dialog => dialog.OnPurchaseLinkClicked(null, null))
@@ -365,7 +368,7 @@ namespace BRALERIX.Tests
 		[Fact]
 		public void ASecondCopyPastTheLimitIsRefused()
 		{
-			int port = ClosedPort();
+			int port = FreePort();
 			ProtectedLicense license = new ProtectedLicense();
 			ServerLicense limit = new ServerLicense(1, port);
 			license.GetLicenseList().AddItem(limit);
