@@ -28,6 +28,18 @@ partial class BrowserPanel : UserControl
 	internal ComboBox ChannelComboBox;
 	internal ComboBox FilterCombo;
 	internal ComboBox[] PresetCombos;
+
+	/// <summary>
+	/// The kind of preset the main window shows before it reads presets aloud: that list is filled
+	/// again from the presets (a kind outside 0 to 8 fills all nine).
+	/// </summary>
+	internal int ViewIndex
+	{
+		get { return viewIndex; }
+		set { viewIndex = value; ShowItem(value); }
+	}
+
+	internal int viewIndex;
 	internal Button[] ControlButtons;
 	/// <summary>The kind of preset the last read button stood for; -1 for none.</summary>
 	internal int SourceKind = -1;

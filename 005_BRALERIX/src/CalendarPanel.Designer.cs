@@ -92,6 +92,10 @@ internal partial class CalendarPanel : UserControl
     internal Button ActionButton14;
     internal Button ActionButton15;
     internal Button ActionButton16;
+    internal Button PreviousButton;
+    internal Button NextButton;
+    /// <summary>The page of options the main window last turned to (the mail or the schedule reading).</summary>
+    internal int PageIndex;
     internal Button ActionButton17;
     internal Button ActionButton18;
     internal Button ActionButton19;
@@ -137,6 +141,9 @@ internal partial class CalendarPanel : UserControl
         ActionButton = buttons[12]; ActionButton14 = buttons[13]; ActionButton15 = buttons[14]; ActionButton16 = buttons[15];
         ActionButton17 = buttons[16]; ActionButton18 = buttons[17]; ActionButton19 = buttons[18]; ActionButton20 = buttons[19];
         ActionButton21 = buttons[20];
+        PreviousButton = Put(new Button(), 10, 130 + 240);
+        NextButton = Put(new Button(), 50, 130 + 240);
+        PreviousButton.Size = NextButton.Size = new Size(32, 32);
         ActionButton12.MouseEnter += OnFirstButtonEnter;
         ActionButton12.MouseLeave += OnFirstButtonLeave;
         ActionButton12.MouseDown += OnFirstButtonDown;

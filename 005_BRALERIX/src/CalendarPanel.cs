@@ -377,7 +377,7 @@ internal partial class CalendarPanel : UserControl
 				bool flag = false;
 				if (this.MainForm.SipPhone != null)
 				{
-					flag = BRALERIX.FormMainBRALERIX.IsAutoStart && this.MainForm.SipPhone.cgo;
+					flag = BRALERIX.FormMainBRALERIX.IsAutoStart && this.MainForm.SipPhone.IsConnecting;
 				}
 				if (flag || sessionReady)
 				{

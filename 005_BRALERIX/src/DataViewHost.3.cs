@@ -94,7 +94,7 @@ internal partial class DataViewHost : UserControl
                 return;
             }
         }
-        else if (MainForm.SipPhone == null || !MainForm.SipPhone.IsRegistered)
+        else if (MainForm.SipPhone == null || !MainForm.SipPhone.IsConnecting)
         {
             MessageBox.Show(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒗᒉᒹᒪᒵᒬᓘᓗᓗᓎᓌᓝᒉᓜᓎᓛᓟᓒᓌᓎᒉᓒᓜᒉᓗᓘᓝᒉᓛᓎᓐᓒᓜᓝᓎᓛᓒᓗᓐᒗᑳᒉᓀᓑᓎᓗᒉᓒᓝᒉᓒᓜᒕᒉᓢᓘᓞᒉᓠᓒᓕᓕᒉᓜᓎᓎᒉᓢᓘᓞᓛᒉᒹᒪᒵᒬᓘᓗᓗᓎᓌᓝᒉᓗᓞᓖᓋᓎᓛᒉᓍᓒᓜᓙᓕᓊᓢᓎᓍᒉᓒᓗᒉᓋᓕᓞᓎᒉᓊᓝᒉᓝᓑᓎᒉᓋᓘᓝᓝᓘᓖᒉᓘᓏᒉᒹᒪᒵᒐᓜᒉᓜᓌᓛᓎᓎᓗᒗᑳᒉᒾᓗᓝᓒᓕᒉᓒᓝᒉᓒᓜᒕᒉᓠᓎᒉᓌᓊᓗᒉᓗᓘᓝᒉᓍᓘᒉᓛᓎᓖᓘᓝᓎᒉᓜᓙᓎᓎᓌᓑᒉᓝᓛᓊᓒᓗᓒᓗᓐᒗ"),
                 StringDecoder.DecodeText("ᒹᒪᒵᒬᓘᓗᓗᓎᓌᓝᒉᓗᓘᓝᒉᒻᓎᓊᓍᓢ"));

@@ -267,6 +267,19 @@ internal partial class DataViewHost : UserControl
 		}
 	}
 
+	/// <summary>
+	/// The mail settings handed to the Outlook reader once it is connected: "" when its mail folder
+	/// can be read, else the reason.
+	/// </summary>
+	internal string fvr()
+	{
+		OutlookSession reader = MainForm.DialerState;
+		ComboBox noBox = null;
+		bool[] noFields = null;
+		Microsoft.Office.Interop.Outlook.NameSpace session = reader.Session;
+		return reader.InitialEmailInitialize(reader.MailFolder, ref noBox, ref noFields, ref noBox, ref noBox, ref noBox, ref noBox, ref session);
+	}
+
 	internal void RefreshSpeechProfiles()
 	{
 		ArrayList names = MainForm.Loader.LoadProfiles(ref EntryList, ref ListFilterBox, true);

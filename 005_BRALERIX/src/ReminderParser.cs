@@ -13,6 +13,21 @@ internal partial class ReminderParser
     }
 
     /// <summary>
+    /// Applies the two numbers of the call profile (the stored ones, or the texts of the two boxes)
+    /// to its switches: each flag tells whether its number is given.
+    /// </summary>
+    internal void Apply(string number, string secondNumber, ref System.Windows.Forms.ComboBox mode, ref bool hasNumber, ref bool hasSecondNumber, ref System.Windows.Forms.ComboBox voice, ref System.Windows.Forms.ComboBox culture, ref int nightBegin, ref int nightEnd)
+    {
+        hasNumber = !string.IsNullOrEmpty(number);
+        hasSecondNumber = !string.IsNullOrEmpty(secondNumber);
+    }
+
+    internal void Apply(ref System.Windows.Forms.TextBox number, ref System.Windows.Forms.TextBox secondNumber, ref System.Windows.Forms.ComboBox mode, ref bool hasNumber, ref bool hasSecondNumber, ref System.Windows.Forms.ComboBox voice, ref System.Windows.Forms.ComboBox culture, ref int nightBegin, ref int nightEnd)
+    {
+        Apply(number.Text, secondNumber.Text, ref mode, ref hasNumber, ref hasSecondNumber, ref voice, ref culture, ref nightBegin, ref nightEnd);
+    }
+
+    /// <summary>
     /// Hands back the value unchanged only when it exactly equals the fixed constant, and returns
     /// -1 otherwise. The comparison is exact double equality, so the caller must pass the identical
     /// constant.

@@ -870,7 +870,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    if(MessageBox.Show(StringDecoder.DecodeText("ᒉᒉᒾᓜᓒᓗᓐᒉᓊᓗᓢᒉᓝᓎᓕᓎᓙᓑᓘᓗᓎᒉᓘᓛᒉᓌᓎᓕᓕᒉᓙᓑᓘᓗᓎᒕᒉᒉᒉᒉᒉᒉᒉᒉᒉᑳᒉᒉᓙᓕᓎᓊᓜᓎᒉᓍᓒᓊᓕᒉᓢᓘᓞᓛᒉᒼᓔᓢᓙᓎᒉᒬᓘᓗᓗᓎᓌᓝᓒᓘᓗᒉᓗᓘᓠᒣᑳᑳᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉ") + PhoneClass.CallState() + StringDecoder.DecodeText("ᑳᑳᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒼᒽᒪᓂᒉᒸᒷᒉᒽᒱᒮᒉᒵᒲᒷᒮᑳᑳᒉᒉᒪᓏᓝᓎᓛᒉᓊᒉᓏᓎᓠᒉᓖᓘᓞᓜᓎᒉᓌᓕᓒᓌᓔᓜᒉᓢᓘᓞᒉᓠᓒᓕᓕᒉᓜᓝᓊᓛᓝᑳᒉᒉᓝᓛᓊᓒᓗᓒᓗᓐᒉᒹᒪᒵᒉᓝᓘᒉᓛᓎᓌᓘᓐᓗᓒᓣᓎᒉᓢᓘᓞᓛᒉᓟᓘᓒᓌᓎᑳᒉᒉᓘᓟᓎᓛᒉᓊᒉᓝᓎᓕᓎᓙᓑᓘᓗᓎᒉᓌᓘᓗᓗᓎᓌᓝᓒᓘᓗᒗᑳᑳᒉᒉᒉᒬᓕᓒᓌᓔᒉᒐᒸᒴᒐᒉᓠᓑᓎᓗᒉᒹᒪᒵᒉᓊᓗᓜᓠᓎᓛᓜᒕᒉᓊᓗᓍᑳᒉᒉᓝᓑᓎᓗᒉᓏᓘᓕᓕᓘᓠᒉᓝᓑᓎᒉᓠᓛᓒᓝᓝᓎᓗᒉᓒᓗᓜᓝᓛᓞᓌᓝᓒᓘᓗᓜᒗᑳ"), StringDecoder.DecodeText("ᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒬᓊᓕᓕᒉᒹᒪᒵᒉᒷᓘᓠ"), MessageBoxButtons.OKCancel) == DialogResult.OK)
+    if(MessageBox.Show(StringDecoder.DecodeText("ᒉᒉᒾᓜᓒᓗᓐᒉᓊᓗᓢᒉᓝᓎᓕᓎᓙᓑᓘᓗᓎᒉᓘᓛᒉᓌᓎᓕᓕᒉᓙᓑᓘᓗᓎᒕᒉᒉᒉᒉᒉᒉᒉᒉᒉᑳᒉᒉᓙᓕᓎᓊᓜᓎᒉᓍᓒᓊᓕᒉᓢᓘᓞᓛᒉᒼᓔᓢᓙᓎᒉᒬᓘᓗᓗᓎᓌᓝᓒᓘᓗᒉᓗᓘᓠᒣᑳᑳᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉ") + PhoneClass.phoneDef + StringDecoder.DecodeText("ᑳᑳᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒼᒽᒪᓂᒉᒸᒷᒉᒽᒱᒮᒉᒵᒲᒷᒮᑳᑳᒉᒉᒪᓏᓝᓎᓛᒉᓊᒉᓏᓎᓠᒉᓖᓘᓞᓜᓎᒉᓌᓕᓒᓌᓔᓜᒉᓢᓘᓞᒉᓠᓒᓕᓕᒉᓜᓝᓊᓛᓝᑳᒉᒉᓝᓛᓊᓒᓗᓒᓗᓐᒉᒹᒪᒵᒉᓝᓘᒉᓛᓎᓌᓘᓐᓗᓒᓣᓎᒉᓢᓘᓞᓛᒉᓟᓘᓒᓌᓎᑳᒉᒉᓘᓟᓎᓛᒉᓊᒉᓝᓎᓕᓎᓙᓑᓘᓗᓎᒉᓌᓘᓗᓗᓎᓌᓝᓒᓘᓗᒗᑳᑳᒉᒉᒉᒬᓕᓒᓌᓔᒉᒐᒸᒴᒐᒉᓠᓑᓎᓗᒉᒹᒪᒵᒉᓊᓗᓜᓠᓎᓛᓜᒕᒉᓊᓗᓍᑳᒉᒉᓝᓑᓎᓗᒉᓏᓘᓕᓕᓘᓠᒉᓝᓑᓎᒉᓠᓛᓒᓝᓝᓎᓗᒉᓒᓗᓜᓝᓛᓞᓌᓝᓒᓘᓗᓜᒗᑳ"), StringDecoder.DecodeText("ᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒬᓊᓕᓕᒉᒹᒪᒵᒉᒷᓘᓠ"), MessageBoxButtons.OKCancel) == DialogResult.OK)
 
     {
 

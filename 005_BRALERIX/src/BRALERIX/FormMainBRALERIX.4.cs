@@ -250,7 +250,7 @@ namespace BRALERIX
 		{
 			this.CallPanel.RemoveInvalidEntries();
 			this.CallPanel.SetEditState(false, true);
-			this.HistoryPanel.ShowItem(ComboBoxBinding.DefaultIndex);
+			this.HistoryPanel.ShowItem(-1);
 			this.HistoryPanel.ApplyItems();
 			this.ActionPanel.SetStatusText(StringDecoder.DecodeText("ᒹᒪᒵᒉᓀᓎᓋ"));
 			this.SyncGrammarVoice();

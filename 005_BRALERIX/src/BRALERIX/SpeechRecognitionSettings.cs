@@ -26,6 +26,9 @@ namespace BRALERIX
     internal int[] PropertyValues = new int[3];
     internal int[] LowerBounds = new int[3];
     internal int[] BaseLevels = new int[3];
+    // The debug view's switches of this engine (a check box and three rule lists), docked under the transcript.
+    internal System.Windows.Forms.CheckBox EnableCheck = new System.Windows.Forms.CheckBox();
+    internal System.Windows.Forms.CheckedListBox[] RuleLists = { new System.Windows.Forms.CheckedListBox(), new System.Windows.Forms.CheckedListBox(), new System.Windows.Forms.CheckedListBox() };
     internal int[] UpperBounds = new int[3];
     internal int[] ThresholdLevels = new int[3];
     internal int InterruptionTrigger = 1;

@@ -399,7 +399,7 @@ namespace BRALERIX
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᓌᓛᓒᓙᓝᓜᒉᓊᓗᓍᒉᒪᓕᓊᓛᓖᓜᒗᒗᒗ"), 100);
 			CallPanel.StartMonitoring();
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓘᓞᓌᓑᒽᓘᓗᓎᒉᒴᓎᓢᓜᒗᒗᒗ"), 105);
-			ActionPanel.PopulateComboBoxes();
+			ActionPanel.RefreshStatus();
 			if (Active && !IsInitializing) {
 				fdz();
 			} else if (!Active) {
