@@ -18,6 +18,13 @@ namespace BRALERIX.Tests
 			AppResources.WriteSetting(FormMainBRALERIX.SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), "True");
 			AppResources.WriteSetting(FormMainBRALERIX.SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒽᒽᒼᒿᓘᓒᓌᓎ"), "True");
 			FormMainBRALERIX form = new FormMainBRALERIX();
+			// The answering ends with the window, so later tests meet their own message boxes.
+			form.Disposed += (sender, e) =>
+			{
+				if (dismisser != null)
+					dismisser.Dispose();
+				dismisser = null;
+			};
 			form.InitializeServices();
 			form.StartApplication();
 			Application.DoEvents();

@@ -1,9 +1,19 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
+using SpeechLib;
 using Xunit;
+
+// Texts are compared with Assert.True, so that a failure prints no decoded text.
+#pragma warning disable xUnit2009
 
 namespace BRALERIX.Tests
 {
@@ -31,6 +41,43 @@ namespace BRALERIX.Tests
 			return url;
 		}
 
+		/// <summary>Lets the window's timers and events run for a while.</summary>
+		static void Pump(int milliseconds)
+		{
+			DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+			while (DateTime.Now < end)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+		}
+
+		/// <summary>
+		/// Runs a test on the main window started with the assistant's name and the user's name set; what the
+		/// voices say is collected in spoken (the voice stand-in speaks to standard output).
+		/// </summary>
+		static void Run(Action<FormMainBRALERIX, StringWriter> test)
+		{
+			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), "Zorby");
+			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, StringDecoder.DecodeText("ᒾᓜᓎᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢ"), "False");
+			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, StringDecoder.DecodeText("ᒾᓜᓎᓛᒷᓊᓖᓎ"), "Tess");
+			TextWriter standard = Console.Out;
+			StringWriter spoken = new StringWriter();
+			Console.SetOut(spoken);
+			FormMainBRALERIX form = null;
+			try
+			{
+				form = MainWindowHarness.Start();
+				test(form, spoken);
+			}
+			finally
+			{
+				Console.SetOut(standard);
+				if (form != null)
+					form.Dispose();
+			}
+		}
+
 		[Fact]
 		public void TrafficReportKeepsTheSentencesNamingThePlace()
 		{
@@ -42,6 +89,246 @@ namespace BRALERIX.Tests
 			Assert.Equal("", summarizer.a("M25", url, 1));
 			Assert.Equal("I 95 N", summarizer.fsv("I95-N"));
 			Assert.Equal("Route north", summarizer.fsw("Route 66 north"));
+		}
+
+		[Fact]
+		public void WithoutALicenceTheStartShowsTheRefusalAndOpensNoWindow()
+		{
+			string expected = null;
+			try
+			{
+				LicenseManager.Validate(typeof(FormMainBRALERIX), typeof(FormMainBRALERIX));
+			}
+			catch (System.ComponentModel.LicenseException refused)
+			{
+				expected = refused.Message;
+			}
+			List<string> shown = new List<string>();
+			List<string> windows = new List<string>();
+			EventHandler answer = (sender, e) =>
+			{
+				foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
+				{
+					windows.Add(open.GetType().Name);
+					if (open.GetType().Name == "MessageBoxForm")
+					{
+						shown.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(open));
+						open.Close();
+					}
+				}
+			};
+			Application.Idle += answer;
+			try
+			{
+				Program.Main();
+			}
+			finally
+			{
+				Application.Idle -= answer;
+			}
+
+			Assert.NotNull(expected);
+			Assert.True(shown.Count == 1 && shown[0] == expected);
+			Assert.DoesNotContain(nameof(FormMainBRALERIX), windows);
+			Assert.DoesNotContain(nameof(StartupProgressForm), windows);
+		}
+
+		[Fact]
+		public void StartupBuildsTheGrammarsListensForTheNameAndGreets()
+		{
+			Run((form, spoken) =>
+			{
+				Assert.Equal("", form.GetGrammarIds());
+				Assert.NotNull(form.GrammarSlot02.Rules.FindRule(10));
+				Assert.Equal(SpeechGrammarState.SGSEnabled, form.GrammarSlot02.State);
+				Assert.Equal(SpeechGrammarState.SGSDisabled, form.GrammarSlot25.State);
+				Assert.Equal(SpeechRecoContextState.SRCS_Enabled, form.PrimaryRecoContext.State);
+				Assert.True(spoken.ToString().Contains("Tess" + StringDecoder.DecodeText("ᒗᒉᒉᒲᒐᓖᒉᓛᓎᓊᓍᓢᒗ")));
+				Assert.True(form.Visible);
+			});
+		}
+
+		[Fact]
+		public void TheNameWakesTheCommandsAndSilenceSendsThemBackToSleep()
+		{
+			Run((form, spoken) =>
+			{
+				form.CallPanel.TimeoutSeconds = 1;
+				int said = spoken.ToString().Length;
+				form.PrimaryRecoContext.EmulateRecognition("Zorby");
+				Application.DoEvents();
+
+				Assert.True(spoken.ToString().Substring(said).Contains("Tess"));
+				Assert.Equal(SpeechGrammarState.SGSEnabled, form.GrammarSlot30.State);
+				Assert.False(form.IsAutoStart2);
+				Assert.True(form.BlinkTimer.Enabled);
+
+				Pump(1600);
+				Assert.Equal(SpeechGrammarState.SGSDisabled, form.GrammarSlot30.State);
+				Assert.Equal(SpeechGrammarState.SGSEnabled, form.GrammarSlot02.State);
+				Assert.Equal(0, form.GrammarStage);
+				Assert.False(form.BlinkTimer.Enabled);
+			});
+		}
+
+		[Fact]
+		public void ASpokenPresetIsReadFromItsPage()
+		{
+			Run((form, spoken) =>
+			{
+				form.Presets.webpage.Rows.Add("Zorbnews", ServeOnce("<html><body><p>Quiet day in Zorbtown.</p></body></html>"), "", "0,0");
+				form.HistoryPanel.RefreshMainForm(null, EventArgs.Empty);
+				form.PrimaryRecoContext.EmulateRecognition("Zorby");
+				form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᒻᓎᓊᓍ") + " Zorbnews");
+				Application.DoEvents();
+
+				Assert.True(spoken.ToString().Contains("Zorbtown"));
+				Assert.Same(form.ContactsTab, form.MainTabs.SelectedTab);
+			});
+		}
+
+		[Fact]
+		public void WithoutOutlookTheMailCommandSaysThereIsNoAccount()
+		{
+			Run((form, spoken) =>
+			{
+				form.ExecuteCommand(3700, "", null, null);
+
+				Assert.Null(form.DialerState);
+				Assert.True(form.LastCommandHeard.StartsWith(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ") + "Tess"));
+				Assert.True(spoken.ToString().Contains(form.LastCommandHeard));
+				Assert.Equal(1, form.HistoryPanel.ViewIndex);
+			});
+		}
+
+		[Fact]
+		public void TheRightKeyCodeHandsTheCommandsToTheCallerAndAWrongOneAsksAgain()
+		{
+			Run((form, spoken) =>
+			{
+				form.CallPanel.WriteStoredText("47");
+				form.HandleKeyInput(4);
+				form.HandleKeyInput(7);
+				form.HandleKeyInput(11);
+				Assert.False(form.IsPrimaryEngineActive());
+				Assert.Equal("", form.CommandKeys);
+				form.Dictation.ApplySreInput(ref form.SecondaryRecognizer, true);
+				form.SecondaryRecoContext.EmulateRecognition("Zorby");
+				Assert.Equal("Zorby", form.StatusLabel.Text);
+
+				int said = spoken.ToString().Length;
+				form.HandleKeyInput(5);
+				form.HandleKeyInput(11);
+				Assert.True(spoken.ToString().Substring(said).Contains(StringDecoder.DecodeText("ᒹᓕᓎᓊᓜᓎᒉᓝᓛᓢᒉᓊᓐᓊᓒᓗᒗ")));
+				Assert.Equal("", form.CommandKeys);
+			});
+		}
+
+		[Fact]
+		public void ListeningIsSwitchedOffAndOnFromTheMenuAndOnlyTheLocalEngineSwitchesItOn()
+		{
+			Run((form, spoken) =>
+			{
+				form.MenuSettings.PerformClick();
+				Assert.True(form.IsAutoStart2);
+				Assert.Same(form.OnlineIcon, form.ButtonCancel.Image);
+				Assert.False(form.BlinkTimer.Enabled);
+
+				form.MenuSettings.PerformClick();
+				Assert.False(form.IsAutoStart2);
+				Assert.Same(form.OfflineIcon, form.ButtonCancel.Image);
+				Assert.True(form.BlinkTimer.Enabled);
+
+				form.SetListeningState(true, "Test");
+				form.CommandActive = true;
+				form.SetListeningState(false, "Test");
+				Assert.True(form.IsAutoStart2);
+			});
+		}
+
+		/// <summary>
+		/// The setup wizard (Speech devices) and the trial window wait for their resources (issues 6 and 4).
+		/// </summary>
+		[Fact]
+		public void EachMenuItemOpensItsWindowAndTheButtonsShowTheirs()
+		{
+			Run((form, spoken) =>
+			{
+				Dictionary<MenuItem, Type> windows = new Dictionary<MenuItem, Type>
+				{
+					{ form.MenuToolItem3, typeof(MortgageCalculatorForm) },
+					{ form.MenuToolItem2.MenuItems[1], typeof(EmailForm) },
+					{ form.MenuToolItem2.MenuItems[2], typeof(VoiceDialerForm) },
+					{ form.MenuLanguageItem, typeof(VoiceSettingsForm) },
+					{ form.MenuSettingsItem3, typeof(TrainingForm) },
+					{ form.MenuNetworkItem, typeof(SipSettingsForm) },
+					{ form.MenuSecurityItem, typeof(PurchaseDialog2) },
+					{ form.MenuEditItem.MenuItems[5], typeof(StartupOptionsForm) },
+					{ form.MenuHelpItem.MenuItems[1], typeof(AboutForm) },
+					{ form.MenuHelpItem.MenuItems[2], typeof(InfoDialog) },
+				};
+				List<Type> opened = new List<Type>();
+				System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 100 };
+				answer.Tick += (sender, e) =>
+				{
+					foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+						if (open.Visible && !opened.Contains(open.GetType()))
+						{
+							opened.Add(open.GetType());
+							if (open.Modal)
+								open.DialogResult = DialogResult.Cancel;
+						}
+				};
+				answer.Start();
+				try
+				{
+					foreach (KeyValuePair<MenuItem, Type> item in windows)
+					{
+						item.Key.PerformClick();
+						Pump(200);
+						Assert.True(opened.Contains(item.Value), item.Value.Name);
+					}
+				}
+				finally
+				{
+					answer.Dispose();
+					foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+						if (windows.ContainsValue(open.GetType()))
+							open.Dispose();
+				}
+
+				bool transcript = form.Connector.Visible;
+				form.ActionButton.PerformClick();
+				Assert.NotEqual(transcript, form.Connector.Visible);
+				form.ControlMenuItem.PerformClick();
+				Assert.Equal(transcript, form.Connector.Visible);
+				form.MainMenuItem.PerformClick();
+				Assert.False(form.Visible);
+				form.MenuOpen.PerformClick();
+				Assert.True(form.Visible);
+				Assert.False(form.AnswerButton.Visible);
+			});
+		}
+
+		[Fact]
+		public void ExitEndsTheProgramAndACancelledSetupDoesOnlyWhileItStarts()
+		{
+			Run((form, spoken) =>
+			{
+				AppLifecycle.glq();
+				Assert.False(form.IsDisposed);
+				form.MenuExit.PerformClick();
+				Application.DoEvents();
+				Assert.True(form.IsDisposed);
+
+				FormMainBRALERIX.IsStartupComplete = false;
+				FormMainBRALERIX starting = new FormMainBRALERIX();
+				starting.InitializeServices();
+				AppLifecycle.gls();
+				AppLifecycle.glq();
+				Application.DoEvents();
+				Assert.True(starting.IsDisposed);
+			});
 		}
 	}
 }

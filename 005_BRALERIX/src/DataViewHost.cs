@@ -467,6 +467,7 @@ internal partial class DataViewHost : UserControl
 		};
 		// Decimal is the type that NumericUpDown.Value takes.
 		TimeoutSeconds = Convert.ToDecimal(60);
+		FilteredLines = new string[0];
 		IsRecognizing = false;
 		IsPaused = false;
 		DefaultWidth = 22;

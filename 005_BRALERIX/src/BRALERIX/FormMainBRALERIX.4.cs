@@ -1080,8 +1080,11 @@ namespace BRALERIX
 			}
 			else if (ruleId == 5300)
 			{
-				// The call-in security phrase: the caller may give commands.
+				// The call-in security phrase: the caller may give commands, heard on the phone
+				// line's engine.
 				this.CommandActive = true;
+				this.EnableRecognition(2);
+				this.ActivateGrammarForState(this.GrammarSlot02, this.GrammarSlot36);
 				this.SpeakRandomGreeting();
 			}
 			else if (ruleId == 5400)
@@ -1121,8 +1124,16 @@ namespace BRALERIX
 			}
 			else if (ruleId >= 5710 && ruleId <= 5790)
 			{
-				// The presets, one rule a kind in the order DataViewHost.BuildGrammar adds them.
+				// The presets, one rule a kind in the order DataViewHost.BuildGrammar adds them (the
+				// order of the Presets tables); the preset is the one whose name was said.
 				string name = text;
+				foreach (System.Data.DataRow row in this.Presets.Tables[(ruleId - 5710) / 10].Rows)
+				{
+					if (row.RowState != System.Data.DataRowState.Deleted && !row.IsNull(StringDecoder.DecodeText("ᓗᓊᓖᓎ")) && this.NormalizeText(text).Contains(this.NormalizeText(row[StringDecoder.DecodeText("ᓗᓊᓖᓎ")].ToString())))
+					{
+						name = row[StringDecoder.DecodeText("ᓗᓊᓖᓎ")].ToString();
+					}
+				}
 				int count = 0;
 				string answer;
 				switch (ruleId)

@@ -838,7 +838,7 @@ namespace BRALERIX
 
         /// <summary>
         /// Once a second while counting (RestartTimer): after the no-response time, listening goes
-        /// back to waiting for the assistant's name.
+        /// back to waiting for the assistant's name (the grammar stage asleep, as at startup).
         /// </summary>
         internal void OnBlinkTimerTick(object sender, EventArgs e)
         {
@@ -849,7 +849,8 @@ namespace BRALERIX
             if (MaxBlinkCount > 0 && BlinkCount >= MaxBlinkCount)
             {
                 StopTimer();
-                DeactivateGrammar(GrammarSlot02, GrammarSlot36);
+                TryActivateGrammar(IsPrimaryEngineActive() ? GrammarSlot02 : GrammarSlot36, true, false);
+                ReportGrammarState(IsPrimaryEngineActive(), 0);
             }
         }
 

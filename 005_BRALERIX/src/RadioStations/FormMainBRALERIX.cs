@@ -180,11 +180,11 @@ namespace BRALERIX
 
 		internal void RefreshTitle()
 		{
-			// UseTrialCredit updates all five fields by reference. Read CountValue only after this
-			// call.
+			// UseTrialCredit updates all five fields by reference: the pending seconds (CountValue)
+			// are spent and HistoryCount becomes the seconds left.
 			string logText = Narration.UseTrialCredit(ref bgy, ref CurrentTitle, ref DigitCount, ref CountValue, ref HistoryCount);
-			// Both indices are reset to the same freshly updated count.
-			PreviousIndex = LastIndex = CountValue;
+			// Both indices are reset to the freshly updated seconds left.
+			PreviousIndex = LastIndex = HistoryCount;
 			Logger.Log(logText);
 			StatusLabel.Text = CurrentTitle;
 		}
