@@ -172,7 +172,7 @@ namespace BRALERIX.Tests
 		}
 
 		[Fact]
-		public void ASpokenPresetIsReadFromItsPage()
+		public void ASpokenPresetIsReadFromItsPageRepeatedOnRequestAndGoodbyeEndsTheCommands()
 		{
 			Run((form, spoken) =>
 			{
@@ -181,9 +181,16 @@ namespace BRALERIX.Tests
 				form.PrimaryRecoContext.EmulateRecognition("Zorby");
 				form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᒻᓎᓊᓍ") + " Zorbnews");
 				Application.DoEvents();
-
 				Assert.True(spoken.ToString().Contains("Zorbtown"));
 				Assert.Same(form.ContactsTab, form.MainTabs.SelectedTab);
+
+				int said = spoken.ToString().Length;
+				form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᒻᓎᓙᓎᓊᓝ"));
+				Assert.True(spoken.ToString().Substring(said).Contains("Zorbtown"));
+
+				form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᒰᓘᓘᓍᓋᓢᓎ"));
+				Assert.Equal(SpeechGrammarState.SGSDisabled, form.GrammarSlot30.State);
+				Assert.Equal(0, form.GrammarStage);
 			});
 		}
 
@@ -225,7 +232,7 @@ namespace BRALERIX.Tests
 		}
 
 		[Fact]
-		public void ListeningIsSwitchedOffAndOnFromTheMenuAndOnlyTheLocalEngineSwitchesItOn()
+		public void ListeningIsSwitchedOffAndOnFromTheMenuAndByTheInterruptAndOnlyTheLocalEngineSwitchesItOn()
 		{
 			Run((form, spoken) =>
 			{
@@ -238,6 +245,12 @@ namespace BRALERIX.Tests
 				Assert.False(form.IsAutoStart2);
 				Assert.Same(form.OfflineIcon, form.ButtonCancel.Image);
 				Assert.True(form.BlinkTimer.Enabled);
+
+				form.MenuSettings.PerformClick();
+				form.QueueAction(30, true, "Interrupt key");
+				Assert.True(form.IsAutoStart2);
+				Application.DoEvents();
+				Assert.False(form.IsAutoStart2);
 
 				form.SetListeningState(true, "Test");
 				form.CommandActive = true;

@@ -1074,6 +1074,26 @@ namespace BRALERIX
 				this.ActivateGrammarForState(this.GrammarSlot02, this.GrammarSlot36);
 				this.SpeakRandomGreeting();
 			}
+			else if (ruleId == 30)
+			{
+				// The interrupt ("stop", "quiet" …): the assistant stops talking and listens.
+				this.HandleStopRequest(true);
+			}
+			else if (ruleId == 2300)
+			{
+				// Goodbye: back to waiting for the name.
+				this.ListenForName();
+			}
+			else if (ruleId == 2400)
+			{
+				// Say that again: the last answer is repeated.
+				this.SpeakResponse(this.LastCommandHeard);
+			}
+			else if (ruleId == 2600)
+			{
+				// Continue: a voice that was stopped goes on.
+				this.ResumeVoice();
+			}
 			else if (ruleId == 3700 || ruleId == 3701 || ruleId == 4650)
 			{
 				this.HandleCommand(ruleId, values != null);
@@ -1167,7 +1187,7 @@ namespace BRALERIX
 					break;
 				}
 				this.SelectTab(this.ContactsTab);
-				this.SpeakResponse(answer);
+				this.SpeakResponse(this.LastCommandHeard = answer);
 			}
 			else
 			{

@@ -838,7 +838,7 @@ namespace BRALERIX
 
         /// <summary>
         /// Once a second while counting (RestartTimer): after the no-response time, listening goes
-        /// back to waiting for the assistant's name (the grammar stage asleep, as at startup).
+        /// back to waiting for the assistant's name.
         /// </summary>
         internal void OnBlinkTimerTick(object sender, EventArgs e)
         {
@@ -847,11 +847,18 @@ namespace BRALERIX
             if (DebugMode)
                 Connector.hiddenTagLabel.Text = BlinkCount.ToString();
             if (MaxBlinkCount > 0 && BlinkCount >= MaxBlinkCount)
-            {
-                StopTimer();
-                TryActivateGrammar(IsPrimaryEngineActive() ? GrammarSlot02 : GrammarSlot36, true, false);
-                ReportGrammarState(IsPrimaryEngineActive(), 0);
-            }
+                ListenForName();
+        }
+
+        /// <summary>
+        /// Listening goes back to waiting for the assistant's name: the grammar stage asleep, as at
+        /// startup.
+        /// </summary>
+        internal void ListenForName()
+        {
+            StopTimer();
+            TryActivateGrammar(IsPrimaryEngineActive() ? GrammarSlot02 : GrammarSlot36, true, false);
+            ReportGrammarState(IsPrimaryEngineActive(), 0);
         }
 
         /// <summary>

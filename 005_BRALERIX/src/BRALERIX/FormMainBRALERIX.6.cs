@@ -846,14 +846,22 @@ namespace BRALERIX
 		}
 
 		/// <summary>
-		/// Shows a short notice from the tray for the given seconds, as a warning or as
-		/// information.
+		/// Runs the command of a rule as if it had been heard, queued for the window's thread or at
+		/// once; cause says what asked for it. The callers ask for the interrupt (rule 30) when the
+		/// user speaks or stays silent while the assistant talks, presses the interrupt key, and
+		/// before a due message is said.
 		/// </summary>
-		internal void QueueAction(int seconds, bool warning, string text)
+		internal void QueueAction(int ruleId, bool queue, string cause)
 		{
-			this.BalloonIcon.Icon = this.TrayIcon.Icon;
-			this.BalloonIcon.Visible = true;
-			this.BalloonIcon.ShowBalloonTip(seconds * 1000, this.Text, text, warning ? ToolTipIcon.Warning : ToolTipIcon.Info);
+			ErrorLogger.Log("Command " + ruleId + " from " + cause);
+			if (queue)
+			{
+				this.BeginInvoke(new MethodInvoker(delegate { this.ExecuteCommand(ruleId, cause, null, null); }));
+			}
+			else
+			{
+				this.ExecuteCommand(ruleId, cause, null, null);
+			}
 		}
 
 		/// <summary>
