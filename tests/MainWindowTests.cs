@@ -259,6 +259,28 @@ namespace BRALERIX.Tests
 			});
 		}
 
+		[Fact]
+		public void StartingInTheTrayIsChosenInTheStartOptionsAndTakenWhenSpeechStartsAgain()
+		{
+			Run((form, spoken) =>
+			{
+				form.MenuEditItem.MenuItems[5].PerformClick();
+				form.ActionBarInstance.TrayCheck.Checked = true;
+				try
+				{
+					form.ActionBarInstance.OkButton.PerformClick();
+					Assert.False(form.ActionBarInstance.Visible);
+					form.ButtonApply.PerformClick();
+					Assert.False(form.Visible);
+					Assert.False(form.ShowInTaskbar);
+				}
+				finally
+				{
+					FormMainBRALERIX.WriteOption("StartInTray", false);
+				}
+			});
+		}
+
 		/// <summary>
 		/// The setup wizard (Speech devices) and the trial window wait for their resources (issues 6 and 4).
 		/// </summary>
