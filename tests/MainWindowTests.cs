@@ -232,7 +232,7 @@ namespace BRALERIX.Tests
 		}
 
 		[Fact]
-		public void ListeningIsSwitchedOffAndOnFromTheMenuAndByTheInterruptAndOnlyTheLocalEngineSwitchesItOn()
+		public void ListeningIsSwitchedOffAndOnFromTheMenuTheInterruptAndStopAndOnlyTheLocalEngineSwitchesItOn()
 		{
 			Run((form, spoken) =>
 			{
@@ -251,6 +251,9 @@ namespace BRALERIX.Tests
 				Assert.True(form.IsAutoStart2);
 				Application.DoEvents();
 				Assert.False(form.IsAutoStart2);
+				form.ButtonCancel.PerformClick();
+				form.ButtonSave.PerformClick();
+				Assert.False(form.IsAutoStart2);
 
 				form.SetListeningState(true, "Test");
 				form.CommandActive = true;
@@ -260,7 +263,7 @@ namespace BRALERIX.Tests
 		}
 
 		[Fact]
-		public void StartingInTheTrayIsChosenInTheStartOptionsAndTakenWhenSpeechStartsAgain()
+		public void StartingInTheTrayIsChosenInTheStartOptionsAndTakenWhenASetupWindowRestartsSpeech()
 		{
 			Run((form, spoken) =>
 			{
@@ -270,7 +273,7 @@ namespace BRALERIX.Tests
 				{
 					form.ActionBarInstance.OkButton.PerformClick();
 					Assert.False(form.ActionBarInstance.Visible);
-					form.ButtonApply.PerformClick();
+					AppLifecycle.ContinueStartup();
 					Assert.False(form.Visible);
 					Assert.False(form.ShowInTaskbar);
 				}

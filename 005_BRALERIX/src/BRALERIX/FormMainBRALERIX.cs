@@ -795,9 +795,8 @@ namespace BRALERIX
 			ButtonCancel = NewButton("Listen", 5, new EventHandler(OnListeningClick));
 			AnswerButton = NewButton("Phone", 65, new EventHandler(OnPhoneWindowClick));
 			ActionButton = NewButton("Transcript", 125, new EventHandler(OnTranscriptWindowClick));
-			ButtonHelp = NewButton("Help", 185, new EventHandler(OnHelpClick));
-			ButtonApply = NewButton("Apply", 245, new EventHandler(OnApplyClick));
-			ButtonSave = NewButton("Save", 305, new EventHandler(OnSaveClick));
+			ButtonSave = NewButton("Stop", 185, new EventHandler(OnStopSpeakingClick));
+			ButtonApply = NewButton("Help", 245, new EventHandler(OnHelpClick));
 			StatusLabel = new Label();
 			StatusLabel.Location = new Point(0, 8);
 			StatusLabel.Size = new Size(200, 24);
@@ -816,7 +815,7 @@ namespace BRALERIX
 			ClientSize = new Size(723, 546);
 			FormBorderStyle = FormBorderStyle.FixedSingle;
 			MaximizeBox = false;
-			Controls.AddRange(new Control[] { MainPanel, BottomPanel, ButtonCancel, AnswerButton, ActionButton, ButtonHelp, ButtonApply, ButtonSave });
+			Controls.AddRange(new Control[] { MainPanel, BottomPanel, ButtonCancel, AnswerButton, ActionButton, ButtonSave, ButtonApply });
 			Closing += new CancelEventHandler(OnClosingMainWindow);
 		}
 
@@ -1042,15 +1041,6 @@ namespace BRALERIX
 			AppResources.ShowHelpTopic("Index");
 		}
 
-		internal void OnApplyClick(object sender, EventArgs e)
-		{
-			RunStartup();
-		}
-
-		internal void OnSaveClick(object sender, EventArgs e)
-		{
-			SaveSettingsToRegistry();
-		}
 		
 		/// <summary>
 		/// Window procedure hook. It records that Windows is asking to end the session before the
