@@ -158,7 +158,7 @@ namespace BRALERIX.Tests
 				form.PrimaryRecoContext.EmulateRecognition("Zorby");
 				Application.DoEvents();
 
-				Assert.True(spoken.ToString().Substring(said).Contains("Tess"));
+				Assert.True(spoken.ToString().Substring(said).Contains(form.StatusText.Trim()));
 				Assert.Equal(SpeechGrammarState.SGSEnabled, form.GrammarSlot30.State);
 				Assert.False(form.IsAutoStart2);
 				Assert.True(form.BlinkTimer.Enabled);

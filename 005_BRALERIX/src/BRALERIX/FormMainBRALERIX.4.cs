@@ -1069,10 +1069,18 @@ namespace BRALERIX
 			this.ShowStatus(text);
 			if (ruleId == 10 || ruleId == 2200 || ruleId == 2500)
 			{
-				// The assistant's name or wake-up phrase: it listens for commands.
+				// The assistant's name, a hello or a thanks: it listens for commands and answers with
+				// its greeting, or a thanks with a welcome.
 				this.SetListeningState(true, text);
 				this.ActivateGrammarForState(this.GrammarSlot02, this.GrammarSlot36);
-				this.SpeakRandomGreeting();
+				if (ruleId == 2500)
+				{
+					this.SpeakRandomGreeting();
+				}
+				else
+				{
+					this.SpeakText(this.StatusText);
+				}
 			}
 			else if (ruleId == 30)
 			{
@@ -1105,7 +1113,7 @@ namespace BRALERIX
 				this.CommandActive = true;
 				this.EnableRecognition(2);
 				this.ActivateGrammarForState(this.GrammarSlot02, this.GrammarSlot36);
-				this.SpeakRandomGreeting();
+				this.SpeakText(this.StatusText);
 			}
 			else if (ruleId == 5400)
 			{
