@@ -1,0 +1,243 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using NAudio.Wave;
+using SpeechLib;
+using Xunit;
+
+namespace BRALERIX.Tests
+{
+	/// <summary>The speech windows as the main window opens them, driven through their buttons and menus.</summary>
+	public class SpeechWindowTests : IDisposable
+	{
+		/// <summary>The harness's answering of message boxes ends with each test, as other tests wait for theirs.</summary>
+		public void Dispose()
+		{
+			if (MainWindowHarness.dismisser != null) MainWindowHarness.dismisser.Stop();
+			MainWindowHarness.dismisser = null;
+		}
+
+		static readonly string AudioKey = StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ");
+		static readonly string TtsDevice = StringDecoder.DecodeText("ᒽᒽᒼᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), SreDevice = StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ");
+		static readonly string DevicesDone = StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), VoiceDone = StringDecoder.DecodeText("ᒭᓒᓍᒽᒽᒼᒿᓘᓒᓌᓎ");
+		static readonly string ProfileKey = StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒮᓗᓐᓒᓗᓎ");
+
+		static T Open<T>() where T : Form
+		{
+			foreach (Form open in Application.OpenForms)
+				if (open is T && !open.IsDisposed) return (T)open;
+			return null;
+		}
+
+		/// <summary>
+		/// The first start with one setup step not done yet: fbo opens its window and waits for it while
+		/// a timer, as the user, works the window once it is ready.
+		/// </summary>
+		static T FirstStart<T>(FormMainBRALERIX form, string step, Func<T, bool> ready, Action<T> user) where T : Form
+		{
+			AppResources.WriteSetting(FormMainBRALERIX.SetupKey, step, "");
+			T shown = null;
+			Timer clock = new Timer { Interval = 50 };
+			clock.Tick += (sender, e) =>
+			{
+				T window = Open<T>();
+				if (window == null || !ready(window)) return;
+				clock.Stop();
+				user(shown = window);
+			};
+			clock.Start();
+			// As on the first start, where the setup windows open before startup is complete.
+			FormMainBRALERIX.IsStartupComplete = false;
+			form.fbo();
+			FormMainBRALERIX.IsStartupComplete = true;
+			return shown;
+		}
+
+		static SpeechSetupForm DeviceWizard(FormMainBRALERIX form, Func<SpeechSetupForm, Button> button)
+		{
+			return FirstStart<SpeechSetupForm>(form, DevicesDone, wizard => wizard.DeviceList != null, wizard =>
+			{
+				wizard.VoiceCombo.SelectedIndex = wizard.RecognizerCombo.SelectedIndex = 0;
+				button(wizard).PerformClick();
+			});
+		}
+
+		[Fact]
+		public void FirstStartDeviceWizardListsTheDevicesAndNextStoresBothAndGoesOn()
+		{
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			try
+			{
+				AppResources.WriteSetting(AudioKey, TtsDevice, "");
+				AppResources.WriteSetting(AudioKey, SreDevice, "");
+				int continued = 0;
+				VoidCallback count = () => continued++;
+				AppLifecycle.StartupContinued += count;
+				SpeechSetupForm wizard = DeviceWizard(form, shown => shown.CancelButton);
+				AppLifecycle.StartupContinued -= count;
+
+				Assert.Single(wizard.VoiceCombo.Items);
+				Assert.Single(wizard.RecognizerCombo.Items);
+				Assert.Equal(1, continued);
+				Assert.False(form.IsDisposed);
+				Assert.Equal(form.PrimaryVoice.AudioOutput.GetDescription(0), AppResources.ReadSetting(AudioKey, TtsDevice, 0));
+				Assert.Equal(form.PrimaryRecognizer.AudioInput.GetDescription(0), AppResources.ReadSetting(AudioKey, SreDevice, 0));
+				Assert.NotEqual("", AppResources.ReadSetting(FormMainBRALERIX.SetupKey, DevicesDone, 0));
+			}
+			finally
+			{
+				form.Dispose();
+			}
+		}
+
+		[Fact]
+		public void BackOnTheDeviceWizardCancelsStartup()
+		{
+			SpInprocRecognizerClass recognizer = new SpInprocRecognizerClass();
+			SpVoice voice = new SpVoiceClass();
+			SpeechDeviceManager devices = new SpeechDeviceManager();
+			int cancelled = 0, continued = 0;
+			VoidCallback cancel = () => cancelled++, next = () => continued++;
+			AppLifecycle.StartupCancelled += cancel;
+			AppLifecycle.StartupContinued += next;
+			SpeechSetupForm wizard = new SpeechSetupForm();
+			wizard.BindSpeechEngines(ref recognizer, ref voice, ref devices);
+			wizard.ConfirmButton.PerformClick();
+			AppLifecycle.StartupCancelled -= cancel;
+			AppLifecycle.StartupContinued -= next;
+
+			Assert.True(wizard.IsDisposed);
+			Assert.Equal(1, cancelled);
+			Assert.Equal(0, continued);
+			Assert.Equal(StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"), AppResources.ReadSetting(FormMainBRALERIX.SetupKey, DevicesDone, 0));
+		}
+
+		[Fact]
+		public void VoiceWindowSpeaksTheChosenVoiceAndStoresNameVoiceAndRate()
+		{
+			const string voicesKey = @"SOFTWARE\Microsoft\Speech\Voices\Tokens\";
+			Registry.LocalMachine.CreateSubKey(voicesKey + "testvoicea").SetValue("", "Test voice A");
+			Registry.LocalMachine.CreateSubKey(voicesKey + "testvoiceb").SetValue("", "Test voice B");
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			TextWriter console = Console.Out;
+			StringWriter spoken = new StringWriter();
+			try
+			{
+				FirstStart<VoiceSettingsForm>(form, VoiceDone, window => window.voiceSelector != null, window =>
+				{
+					window.VoiceComboBox.SelectedIndex = window.VoiceComboBox.FindStringExact("Test voice B");
+					Console.SetOut(spoken);
+					window.TestButton.PerformClick();
+					Console.SetOut(console);
+					window.NameTextBox.Text = "Jarvis";
+					window.RateComboBox.SelectedIndex = 15;
+					window.OkButton.PerformClick();
+				});
+
+				Assert.Contains("Test voice B", spoken.ToString());
+				Assert.Equal("Jarvis", AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), 0));
+				VoiceRegistryStore stored = new VoiceRegistryStore();
+				Assert.Equal(stored.VoicePathPrefix + "testvoiceb", Registry.CurrentUser.OpenSubKey(stored.SettingsKeyPath).GetValue("TTSInitiType"));
+				Assert.Equal("5", AppResources.ReadSetting("Software\\BRALERIX", "TTSSpeed", 0));
+				Assert.NotEqual("", AppResources.ReadSetting(FormMainBRALERIX.SetupKey, VoiceDone, 0));
+				Assert.Null(Open<VoiceSettingsForm>());
+			}
+			finally
+			{
+				Console.SetOut(console);
+				Registry.LocalMachine.DeleteSubKeyTree(voicesKey + "testvoicea");
+				Registry.LocalMachine.DeleteSubKeyTree(voicesKey + "testvoiceb");
+				form.Dispose();
+			}
+		}
+
+		[Fact]
+		public void ProfileMadeForTrainingIsListedAndPickedOnBothTrainingWindows()
+		{
+			string profile = "Profile " + Guid.NewGuid().ToString("N");
+			SpInprocRecognizerClass recognizer = new SpInprocRecognizerClass();
+			SpInProcRecoContext context = recognizer.CreateRecoContext();
+			SpeechRecognitionSettings store = new SpeechRecognitionSettings();
+			store.SetRecognizer(ref context, ref recognizer);
+			RegistrySpeechSettings active = new RegistrySpeechSettings();
+			active.SetRecognizer(ref context, ref recognizer);
+			SpVoice voice = new SpVoiceClass();
+			SpeechDeviceManager devices = new SpeechDeviceManager();
+			SIPPhoneForm noPhone = null;
+			Assert.Equal("", store.CreateProfile(profile, SpeechRecognitionSettings.SearchMode.Local));
+			int continued = 0;
+			VoidCallback count = () => continued++;
+			AppLifecycle.StartupContinued += count;
+
+			TrainingForm phone = new TrainingForm();
+			phone.StartSession(ref recognizer, ref voice, ref devices, ref noPhone, ref store, ref active);
+			// Profiles are picked once the phone line is up: the phone window shows it in this colour.
+			phone.StatusIndicatorLabel.ForeColor = phone.ActiveColor;
+			phone.RefreshReadyState();
+			phone.ChooseButton.PerformClick();
+			phone.ProfileComboBox.SelectedItem = profile;
+			phone.ConfirmButton.PerformClick();
+			Assert.True(phone.IsDisposed);
+			Assert.Equal(profile, AppResources.ReadSetting(ProfileKey, StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), 0));
+
+			VoiceDialerForm microphone = new VoiceDialerForm();
+			microphone.AttachSpeechServices(ref recognizer, ref voice, ref devices, ref noPhone, ref store, ref active);
+			microphone.ShowContactsButton.PerformClick();
+			microphone.ContactComboBox.SelectedItem = profile;
+			microphone.ConfirmSelectionButton.PerformClick();
+			Assert.True(microphone.IsDisposed);
+			Assert.Equal(profile, AppResources.ReadSetting(ProfileKey, StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), 0));
+			AppLifecycle.StartupContinued -= count;
+			Assert.Equal(2, continued);
+		}
+
+		[Fact]
+		public void TranscriptShowsSpokenTextWithItsReplacementsAndTheMuteState()
+		{
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			try
+			{
+				SpeechTranscriptForm transcript = form.Connector;
+				if (!transcript.timestampItem.Checked) transcript.timestampItem.PerformClick();
+				form.SpeakText("Say " + StringDecoder.DecodeText("ᒸᓗᒖᒶᓞᓝᓎ") + " now");
+				Assert.Contains("Say " + StringDecoder.DecodeText("ᒾᓗᒶᓞᓝᓎ") + " now", transcript.transcriptBox.Text);
+
+				form.MenuSettings.PerformClick();
+				Assert.Equal(StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᒉᒵᒸᒬᒪᒵᒉᒑᒉᓖᓞᓝᓎᓍᒉᒒ"), transcript.Text);
+				form.MenuSettings.PerformClick();
+				Assert.Equal(StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᒉᒵᒸᒬᒪᒵᒉᒑᒉᓖᓒᓌᓛᓘᓙᓑᓘᓗᓎᒉᒒ"), transcript.Text);
+			}
+			finally
+			{
+				form.Dispose();
+			}
+		}
+
+		[Fact]
+		public void TranscriptMenuSpeaksItIntoAWaveFileAtTheChosenRate()
+		{
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			string prefix = FormMainBRALERIX.HelpFolder + StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᓅ");
+			string folder = Path.GetDirectoryName(prefix + "x"), pattern = Path.GetFileName(prefix + "*.wav");
+			try
+			{
+				foreach (MenuItem item in new[] { form.Connector.disableSpeechItem, form.Connector.disableDictationItem })
+				{
+					foreach (string old in Directory.Exists(folder) ? Directory.GetFiles(folder, pattern) : new string[0]) File.Delete(old);
+					item.PerformClick();
+					string written = Assert.Single(Directory.GetFiles(folder, pattern));
+					using (WaveFileReader wave = new WaveFileReader(written))
+					{
+						Assert.Equal(item == form.Connector.disableSpeechItem ? 16000 : 48000, wave.WaveFormat.SampleRate);
+						Assert.True(wave.Length > 0);
+					}
+				}
+			}
+			finally
+			{
+				form.Dispose();
+			}
+		}
+	}
+}
