@@ -8,6 +8,31 @@ using Xunit;
 
 namespace BRALERIX.Tests
 {
+	/// <summary>The speech parts the main window hands its speech windows, made as InitSpeechRecognition makes them.</summary>
+	class Engine
+	{
+		internal SpInprocRecognizerClass Recognizer = new SpInprocRecognizerClass();
+		internal SpVoice Voice = new SpVoiceClass();
+		internal SpeechDeviceManager Devices = new SpeechDeviceManager();
+		internal SpeechRecognitionSettings Store = new SpeechRecognitionSettings();
+		internal RegistrySpeechSettings Active = new RegistrySpeechSettings();
+		internal SIPPhoneForm Phone;
+
+		internal Engine()
+		{
+			SpInProcRecoContext context = Recognizer.CreateRecoContext();
+			Store.SetRecognizer(ref context, ref Recognizer);
+			Active.SetRecognizer(ref context, ref Recognizer);
+		}
+
+		internal VoiceDialerForm Microphone()
+		{
+			VoiceDialerForm microphone = new VoiceDialerForm();
+			microphone.AttachSpeechServices(ref Recognizer, ref Voice, ref Devices, ref Phone, ref Store, ref Active);
+			return microphone;
+		}
+	}
+
 	/// <summary>The speech windows as the main window opens them, driven through their buttons and menus.</summary>
 	public class SpeechWindowTests : IDisposable
 	{
@@ -94,15 +119,13 @@ namespace BRALERIX.Tests
 		[Fact]
 		public void BackOnTheDeviceWizardCancelsStartup()
 		{
-			SpInprocRecognizerClass recognizer = new SpInprocRecognizerClass();
-			SpVoice voice = new SpVoiceClass();
-			SpeechDeviceManager devices = new SpeechDeviceManager();
+			Engine engine = new Engine();
 			int cancelled = 0, continued = 0;
 			VoidCallback cancel = () => cancelled++, next = () => continued++;
 			AppLifecycle.StartupCancelled += cancel;
 			AppLifecycle.StartupContinued += next;
 			SpeechSetupForm wizard = new SpeechSetupForm();
-			wizard.BindSpeechEngines(ref recognizer, ref voice, ref devices);
+			wizard.BindSpeechEngines(ref engine.Recognizer, ref engine.Voice, ref engine.Devices);
 			wizard.ConfirmButton.PerformClick();
 			AppLifecycle.StartupCancelled -= cancel;
 			AppLifecycle.StartupContinued -= next;
@@ -156,22 +179,14 @@ namespace BRALERIX.Tests
 		public void ProfileMadeForTrainingIsListedAndPickedOnBothTrainingWindows()
 		{
 			string profile = "Profile " + Guid.NewGuid().ToString("N");
-			SpInprocRecognizerClass recognizer = new SpInprocRecognizerClass();
-			SpInProcRecoContext context = recognizer.CreateRecoContext();
-			SpeechRecognitionSettings store = new SpeechRecognitionSettings();
-			store.SetRecognizer(ref context, ref recognizer);
-			RegistrySpeechSettings active = new RegistrySpeechSettings();
-			active.SetRecognizer(ref context, ref recognizer);
-			SpVoice voice = new SpVoiceClass();
-			SpeechDeviceManager devices = new SpeechDeviceManager();
-			SIPPhoneForm noPhone = null;
-			Assert.Equal("", store.CreateProfile(profile, SpeechRecognitionSettings.SearchMode.Local));
+			Engine engine = new Engine();
+			Assert.Equal("", engine.Store.CreateProfile(profile, SpeechRecognitionSettings.SearchMode.Local));
 			int continued = 0;
 			VoidCallback count = () => continued++;
 			AppLifecycle.StartupContinued += count;
 
 			TrainingForm phone = new TrainingForm();
-			phone.StartSession(ref recognizer, ref voice, ref devices, ref noPhone, ref store, ref active);
+			phone.StartSession(ref engine.Recognizer, ref engine.Voice, ref engine.Devices, ref engine.Phone, ref engine.Store, ref engine.Active);
 			// Profiles are picked once the phone line is up: the phone window shows it in this colour.
 			phone.StatusIndicatorLabel.ForeColor = phone.ActiveColor;
 			phone.RefreshReadyState();
@@ -181,8 +196,7 @@ namespace BRALERIX.Tests
 			Assert.True(phone.IsDisposed);
 			Assert.Equal(profile, AppResources.ReadSetting(ProfileKey, StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), 0));
 
-			VoiceDialerForm microphone = new VoiceDialerForm();
-			microphone.AttachSpeechServices(ref recognizer, ref voice, ref devices, ref noPhone, ref store, ref active);
+			VoiceDialerForm microphone = engine.Microphone();
 			microphone.ShowContactsButton.PerformClick();
 			microphone.ContactComboBox.SelectedItem = profile;
 			microphone.ConfirmSelectionButton.PerformClick();
@@ -190,6 +204,26 @@ namespace BRALERIX.Tests
 			Assert.Equal(profile, AppResources.ReadSetting(ProfileKey, StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎ"), 0));
 			AppLifecycle.StartupContinued -= count;
 			Assert.Equal(2, continued);
+		}
+
+		[Fact]
+		public void ANewProfileNamedLikeOneThereIsInAnyCaseIsRefused()
+		{
+			string profile = "Profile " + Guid.NewGuid().ToString("N");
+			Engine engine = new Engine();
+			engine.Store.CreateProfile(profile, SpeechRecognitionSettings.SearchMode.Local);
+			VoiceDialerForm microphone = engine.Microphone();
+			MainWindowHarness.DismissMessageBoxes();
+
+			microphone.ShowNewEntryPanel();
+			microphone.NewEntryTextBox.Text = profile.ToUpper();
+			microphone.SaveEntryButton.PerformClick();
+			ListBox noList = null;
+			ComboBox noCombo = null;
+
+			Assert.Single(engine.Store.LoadProfiles(ref noList, ref noCombo, true).ToArray(), name => string.Equals((string)name, profile, StringComparison.OrdinalIgnoreCase));
+			Assert.False(microphone.IsDisposed);
+			microphone.Dispose();
 		}
 
 		[Fact]
