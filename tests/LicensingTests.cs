@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -45,6 +46,8 @@ namespace BRALERIX.Tests
 		{
 			WindowsFormsSynchronizationContext.AutoInstall = false;
 			System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+			// The main-window harness closes message boxes unread; it waits while these steps read them.
+			MainWindowHarness.dismisser?.Stop();
 			timer.Tick += Tick;
 			timer.Start();
 		}
@@ -94,6 +97,7 @@ namespace BRALERIX.Tests
 		public void Dispose()
 		{
 			timer.Dispose();
+			MainWindowHarness.dismisser?.Start();
 			WindowsFormsSynchronizationContext.AutoInstall = true;
 			System.Threading.SynchronizationContext.SetSynchronizationContext(runner);
 		}
@@ -155,19 +159,31 @@ namespace BRALERIX.Tests
 			return port;
 		}
 
+		/// <summary>Starts the program as its Main does; gives the licence error it shows.</summary>
+		static string StartRefusal()
+		{
+			using (Dialogs dialogs = new Dialogs().ThenMessageBox())
+			{
+				Program.Main();
+				FormMainBRALERIX.SingleInstanceMutex.ReleaseMutex();
+				FormMainBRALERIX.SingleInstanceMutex.Close();
+				Assert.True(dialogs.Done);
+				return dialogs.Messages[0];
+			}
+		}
+
 		[Fact]
-		public void StartupCheckRefusesWithoutALicenceFileAndWithAnUnverifiableOne()
+		public void TheStartIsRefusedWithTheCodesOwnMessageWithoutALicenceFileAndWithAnUnverifiableOne()
 		{
 			Assert.Empty(LicenseKey.FindLicenseFiles());
-			Assert.Throws<System.ComponentModel.LicenseException>(() => LicenseManager.Validate(typeof(LicensedWindow), null));
+			Assert.Equal("No licence file was found for " + typeof(FormMainBRALERIX).FullName + ".", StartRefusal());
 
 			string folder = ProtectedLicense.GetLicenseDirectory();
 			Directory.CreateDirectory(folder);
 			string path = WriteUnverifiableFile(Path.Combine(folder, "BRALERIX.lic"));
 			try
 			{
-				System.ComponentModel.LicenseException refused = Assert.Throws<LicenseException>(() => LicenseManager.Validate(typeof(LicensedWindow), null));
-				Assert.True(refused.Message == Text("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒼᓒᓐᓗᓊᓝᓞᓛᓎ"));
+				Assert.True(StartRefusal() == Text("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒼᓒᓐᓗᓊᓝᓞᓛᓎ"));
 			}
 			finally
 			{
@@ -383,6 +399,105 @@ namespace BRALERIX.Tests
 			{
 				AppDomain.Unload(other);
 			}
+		}
+
+		[Fact]
+		public void TheTryOrBuyChoiceSavesItsFlagsAndItsRefusedCheckReportsTheError()
+		{
+			string refusal = Assert.ThrowsAny<System.ComponentModel.LicenseException>(() => LicenseManager.Validate(typeof(FormMainBRALERIX), null)).Message;
+			// Opened as the main window's licence menu item opens it.
+			PurchaseDialog2 dialog = new PurchaseDialog2(false);
+			using (Dialogs dialogs = new Dialogs().ThenMessageBox())
+			{
+				dialog.ContinueButton.PerformClick();
+				Assert.True(dialogs.Messages.Single() == "XLicense exception: " + refusal);
+			}
+			Assert.True(dialog.IsDisposed);
+			using (RegistryKey setup = Registry.CurrentUser.OpenSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ")))
+			{
+				Assert.True((string)setup.GetValue(StringDecoder.DecodeText("ᒭᓘᒼᒲᒹᒹᓛᓘᓡᓢ")) == StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
+				Assert.True((string)setup.GetValue(StringDecoder.DecodeText("ᒭᓘᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ")) == StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
+				Assert.True((string)setup.GetValue(StringDecoder.DecodeText("ᒭᓒᓍᒼᒲᒹᒼᓎᓛᓟᓒᓌᓎᓜ")) == StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
+			}
+			Assert.Equal("FreeTrialChoice", BralerixLicenseClient.LicenseKey);
+			Assert.ThrowsAny<System.ComponentModel.LicenseException>(() => LicenseManager.Validate(typeof(FormMainBRALERIX), null));
+		}
+
+		/// <summary>A licence made here, as the start would hand the main window one that passed.</summary>
+		static ProtectedLicense Profile(string userName)
+		{
+			ProtectedLicense license = new ProtectedLicense();
+			license.SetSerialNumber("BX-2041");
+			license.GetSharedSettings()[StringDecoder.DecodeText("ᒾᓜᓎᓛᒷᓊᓖᓎ")] = userName;
+			return license;
+		}
+
+		[Fact]
+		public void TheTrialWindowShowsTheLicencesDetails()
+		{
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			try
+			{
+				form.Profile = Profile("ann.lee");
+				form.HistoryCount = 0;
+				form.MenuHelpItem.MenuItems[3].PerformClick();
+				TrialInfoForm window = form.HistoryWindow;
+				Assert.True(window.Visible);
+				Assert.EndsWith("BX-2041", window.InfoLine2.Text);
+				Assert.EndsWith(ClockSource.GetCurrent().GetMachineId(), window.InfoLine3.Text);
+				Assert.EndsWith("ann.lee", window.InfoLine5.Text);
+				Assert.EndsWith(form.bgy.ToString(), window.InfoLine6.Text);
+				Assert.False(window.InfoLine7.Visible);
+				window.Dispose();
+			}
+			finally
+			{
+				form.Dispose();
+			}
+		}
+
+		[Fact]
+		public void ConnectTrialTimeAndTheScheduledRefreshAreRefusedAndGainNothing()
+		{
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			string userName = FormMainBRALERIX.UserName;
+			try
+			{
+				string cache = FormMainBRALERIX.SharedStringA + StringDecoder.DecodeText("ᒹᒪᒵᒬᓘᓗᓗᓎᓌᓝᒗᓕᓒᓌ");
+				string title = form.StatusLabel.Text;
+				form.HistoryCount = 120;
+				form.CountValue = 30;
+				// A call of 30 seconds has ended: the next second's tick spends them.
+				form.fgi(null, EventArgs.Empty);
+				Assert.Equal(120, form.HistoryCount);
+				Assert.Equal(title, form.StatusLabel.Text);
+				Assert.False(File.Exists(cache));
+
+				// The refresh runs once at the hour, minute and second the user name gives; it can't fall in a minute 59.
+				while (DateTime.Now.Minute == 59 || DateTime.Now.Second < 1 || DateTime.Now.Second > 57)
+					System.Threading.Thread.Sleep(500);
+				DateTime now = DateTime.Now;
+				FormMainBRALERIX.UserName = new string(new[] { (char)now.Hour, (char)(now.Minute * 2), (char)0 });
+				// The program never marks itself online (IsDebugMode) on its own; the refresh asks the server only then.
+				FormMainBRALERIX.IsDebugMode = true;
+				form.Profile = Profile("ann.lee");
+				form.Narration.RunScheduledCheck(form.Profile);
+				Assert.True(form.Narration.validationDone);
+				Assert.False(form.Narration.serverReachable);
+				Assert.False(File.Exists(cache));
+			}
+			finally
+			{
+				FormMainBRALERIX.IsDebugMode = false;
+				FormMainBRALERIX.UserName = userName;
+				form.Dispose();
+			}
+		}
+
+		[Fact]
+		public void TheErrorReporterTheConfigNamesSendsNothingWithoutALicence()
+		{
+			Assert.False(new MailErrorReporter().ReportError(new InvalidOperationException("disk full")));
 		}
 	}
 }

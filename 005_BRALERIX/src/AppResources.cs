@@ -48,10 +48,9 @@ internal class AppResources
 	internal static void WriteSetting(string key, string name, object value)
 	{
 		NoteKey(key);
-		using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(key))
-		{
-			registryKey.SetValue(name, value);
-		}
+		// Not through a key opened and closed here: under Mono the open keys of one path share a handle, and
+		// closing one would close the key a caller holds open on that path.
+		Registry.SetValue(Registry.CurrentUser.Name + "\\" + key, name, value);
 	}
 
 	internal static void NoteKey(string key)

@@ -23,7 +23,7 @@ internal class LicenseKey : LicenseProvider
 		}
 		if (allowExceptions)
 		{
-			throw message == null ? new System.ComponentModel.LicenseException(type) : new LicenseException(type, instance, message);
+			throw new LicenseException(type, instance, message ?? "No licence file was found for " + type.FullName + ".");
 		}
 		return null;
 	}
