@@ -405,6 +405,9 @@ namespace BRALERIX.Tests
 		public void TheTryOrBuyChoiceSavesItsFlagsAndItsRefusedCheckReportsTheError()
 		{
 			string refusal = Assert.ThrowsAny<System.ComponentModel.LicenseException>(() => LicenseManager.Validate(typeof(FormMainBRALERIX), null)).Message;
+			// The choice is stored with the Connect account, which later windows read: it is put back.
+			string setupKey = StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), choice = StringDecoder.DecodeText("ᒿᓘᒲᒹᒼᓎᓛᓟᓒᓌᓎ");
+			object account = AppResources.ReadSetting(setupKey, choice, 0);
 			// Opened as the main window's licence menu item opens it.
 			PurchaseDialog2 dialog = new PurchaseDialog2(false);
 			using (Dialogs dialogs = new Dialogs().ThenMessageBox())
@@ -412,14 +415,15 @@ namespace BRALERIX.Tests
 				dialog.ContinueButton.PerformClick();
 				Assert.True(dialogs.Messages.Single() == "XLicense exception: " + refusal);
 			}
+			Assert.Equal("FreeTrialChoice", BralerixLicenseClient.LicenseKey);
+			AppResources.WriteSetting(setupKey, choice, account);
 			Assert.True(dialog.IsDisposed);
-			using (RegistryKey setup = Registry.CurrentUser.OpenSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ")))
+			using (RegistryKey setup = Registry.CurrentUser.OpenSubKey(setupKey))
 			{
 				Assert.True((string)setup.GetValue(StringDecoder.DecodeText("ᒭᓘᒼᒲᒹᒹᓛᓘᓡᓢ")) == StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
 				Assert.True((string)setup.GetValue(StringDecoder.DecodeText("ᒭᓘᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ")) == StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
 				Assert.True((string)setup.GetValue(StringDecoder.DecodeText("ᒭᓒᓍᒼᒲᒹᒼᓎᓛᓟᓒᓌᓎᓜ")) == StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
 			}
-			Assert.Equal("FreeTrialChoice", BralerixLicenseClient.LicenseKey);
 			Assert.ThrowsAny<System.ComponentModel.LicenseException>(() => LicenseManager.Validate(typeof(FormMainBRALERIX), null));
 		}
 
