@@ -184,6 +184,8 @@ namespace BRALERIX.Tests
 			try
 			{
 				Assert.True(StartRefusal() == Text("ᒮᓈᒲᓗᓟᓊᓕᓒᓍᒼᓒᓐᓗᓊᓝᓞᓛᓎ"));
+				File.WriteAllText(path, "<licences>");
+				Assert.Equal(ErrorFormatter.Format(Record.Exception(() => new FileDownloader(path))), StartRefusal());
 			}
 			finally
 			{
