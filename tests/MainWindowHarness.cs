@@ -18,6 +18,7 @@ namespace BRALERIX.Tests
 			AppResources.WriteSetting(FormMainBRALERIX.SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), "True");
 			AppResources.WriteSetting(FormMainBRALERIX.SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒽᒽᒼᒿᓘᓒᓌᓎ"), "True");
 			FormMainBRALERIX form = new FormMainBRALERIX();
+			form.Disposed += (sender, e) => StopDismissing();
 			form.InitializeServices();
 			form.StartApplication();
 			Application.DoEvents();
@@ -40,6 +41,13 @@ namespace BRALERIX.Tests
 						open.Close();
 			};
 			dismisser.Start();
+		}
+
+		internal static void StopDismissing()
+		{
+			if (dismisser != null)
+				dismisser.Stop();
+			dismisser = null;
 		}
 
 		internal static Timer dismisser;

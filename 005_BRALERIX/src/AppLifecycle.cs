@@ -23,13 +23,13 @@ internal static class AppLifecycle
 	}
 
 	/// <summary>A dialog finished: startup goes on.</summary>
-	internal static void ContinueStartup()
+	internal static void glq()
 	{
 		Closed(StartupContinued);
 	}
 
 	/// <summary>A dialog was cancelled: startup ends.</summary>
-	internal static void glq()
+	internal static void glr()
 	{
 		Closed(StartupCancelled);
 	}

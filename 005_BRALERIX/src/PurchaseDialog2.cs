@@ -437,7 +437,7 @@ internal class PurchaseDialog2 : Form
         // than Continue.
         SaveSettings();
         AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒼᒲᒹᒼᓎᓛᓟᓒᓌᓎᓜ"), StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
-        AppLifecycle.ContinueStartup();
+        AppLifecycle.glq();
         Dispose();
     }
 
@@ -458,7 +458,7 @@ internal class PurchaseDialog2 : Form
         }
 
         AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒼᒲᒹᒼᓎᓛᓟᓒᓌᓎᓜ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-        AppLifecycle.ContinueStartup();
+        AppLifecycle.glq();
         Dispose();
     }
 

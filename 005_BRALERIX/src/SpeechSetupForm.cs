@@ -356,7 +356,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 
 		// This must run before base.Dispose, because the form and its combos are gone afterwards.
 		AppResources.WriteSetting( StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), (object)StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
-		AppLifecycle.glq();
+		AppLifecycle.glr();
 		// Dispose closes the form, so no member of this form may be used after this line.
 		base.Dispose();
 	}
@@ -369,7 +369,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		PersistSpeechSettings();
 
 		AppResources.WriteSetting( StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), (object)StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-		AppLifecycle.ContinueStartup();
+		AppLifecycle.glq();
 		// As with confirm, disposing must come last.
 		base.Dispose();
 	}

@@ -577,7 +577,7 @@ internal class TrainingForm : System.Windows.Forms.Form
     {
         // Startup is cancelled before the form is disposed, so the lifecycle sees the decision
         // first.
-        AppLifecycle.glq();
+        AppLifecycle.glr();
         ReadyLabel.Hide();
         Dispose();
     }
@@ -592,7 +592,7 @@ internal class TrainingForm : System.Windows.Forms.Form
     internal void FinishButtonClick(object sender, System.EventArgs e)
     {
         // Continues with whatever profile is already active; no training flag is written here.
-        AppLifecycle.ContinueStartup();
+        AppLifecycle.glq();
         Dispose();
     }
 
@@ -653,7 +653,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // continues, and the form is disposed only after that.
         Store.StoreRecognitionFlag(ProfileComboBox.SelectedItem.ToString(), true);
         AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-        AppLifecycle.ContinueStartup();
+        AppLifecycle.glq();
         Dispose();
     }
 
@@ -939,7 +939,7 @@ internal class TrainingForm : System.Windows.Forms.Form
                     // the call still in progress.
                     PhoneForm.SetDoNotDisturb(doNotDisturb);
                     AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-                    AppLifecycle.ContinueStartup();
+                    AppLifecycle.glq();
 
                     Dispose();
                 }

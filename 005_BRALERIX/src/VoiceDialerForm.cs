@@ -452,14 +452,14 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
 
     internal void OnCloseClick(object sender, System.EventArgs e)
     {
-        AppLifecycle.glq();
+        AppLifecycle.glr();
         // Ensure all objects in this module are correctly released
         //
         this.Dispose();
     }
     internal void OnExitClick(object sender, System.EventArgs e)
     {
-        AppLifecycle.ContinueStartup();
+        AppLifecycle.glq();
         // Ensure all objects in this module are correctly released
         //
         this.Dispose();
@@ -498,7 +498,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // before the form closes.
         ProfileManager.StoreRecognitionFlag(ContactComboBox.SelectedItem.ToString(), false);
         AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒵᓘᓌᓊᓕᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-        AppLifecycle.ContinueStartup();
+        AppLifecycle.glq();
         // Ensure all objects in this module are correctly released
         //
         this.Dispose();
@@ -689,7 +689,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
                 else
                 {
                     AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒵᓘᓌᓊᓕᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-                    AppLifecycle.ContinueStartup();
+                    AppLifecycle.glq();
                     // Ensure all objects in this module are correctly released
                     //
                     this.Dispose();
