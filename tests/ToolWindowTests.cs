@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -9,12 +10,17 @@ namespace BRALERIX.Tests
 {
 	public class ToolWindowTests
 	{
-		/// <summary>Serves one page on 127.0.0.1 for each request, until disposed; Url is its address.</summary>
+		/// <summary>
+		/// Serves one page on 127.0.0.1 for each request (a null page answers 500), until disposed; Url is its
+		/// address, Host its host and port, Asked the addresses requested.
+		/// </summary>
 		internal sealed class PageServer : IDisposable
 		{
 			readonly HttpListener listener = new HttpListener();
 			internal readonly string Url;
 			internal int Requests;
+			internal readonly System.Collections.Generic.List<string> Asked = new System.Collections.Generic.List<string>();
+			internal string Host { get { return Url.Substring(7).TrimEnd('/'); } }
 
 			internal PageServer(string page)
 			{
@@ -32,7 +38,10 @@ namespace BRALERIX.Tests
 						{
 							HttpListenerContext context = listener.GetContext();
 							Requests++;
-							byte[] body = Encoding.UTF8.GetBytes(page);
+							Asked.Add(context.Request.RawUrl);
+							if (page == null)
+								context.Response.StatusCode = 500;
+							byte[] body = Encoding.UTF8.GetBytes(page ?? "");
 							context.Response.OutputStream.Write(body, 0, body.Length);
 							context.Response.Close();
 						}
@@ -123,6 +132,181 @@ namespace BRALERIX.Tests
 				entries.AddEntry(new ProductInfo2 { Phone = date, Key = date.Substring(26) });
 			entries.SortEntries(new PageEntryComparer());
 			Assert.Equal(new[] { "EST", "GMT", "+0200" }, new[] { entries.GetItem(0).Key, entries.GetItem(1).Key, entries.GetItem(2).Key });
+		}
+
+		/// <summary>What the voices say while the action runs (the SAPI stand-in speaks to standard output).</summary>
+		static string Spoken(Action action)
+		{
+			System.IO.TextWriter console = Console.Out;
+			System.IO.StringWriter spoken = new System.IO.StringWriter();
+			Console.SetOut(spoken);
+			try { action(); }
+			finally { Console.SetOut(console); }
+			return spoken.ToString();
+		}
+
+		/// <summary>Keys a number on the calculator's keypad (nothing for ""), then presses a Compute button.</summary>
+		static void Key(MortgageCalculatorForm calculator, string number, System.Windows.Forms.Button compute)
+		{
+			System.Windows.Forms.Button[] keys = { calculator.KeyPad0, calculator.KeyPad1, calculator.KeyPad2, calculator.KeyPad3, calculator.KeyPad4,
+				calculator.KeyPad5, calculator.KeyPad6, calculator.KeyPad7, calculator.KeyPad8, calculator.KeyPad9 };
+			foreach (char digit in number)
+				(digit == '.' ? calculator.KeyPadPoint : keys[digit - '0']).PerformClick();
+			if (compute != null)
+				compute.PerformClick();
+		}
+
+		[Fact]
+		public void TheCalculatorKeyedFromTheMenuSpeaksPaymentLoanAndTerm()
+		{
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			try
+			{
+				form.MenuToolItem3.PerformClick();
+				MortgageCalculatorForm c = form.AudioHelper;
+				string said = Spoken(() => { Key(c, "100000", c.ModeButton6); Key(c, "360", c.ModeButton6); Key(c, "6", c.ModeButton6); });
+				Assert.Equal("599.55", c.LoanAmountBox.Text);
+				Assert.Contains("The monthly payment is 599.55", said);
+
+				// Values not keyed again stay as shown: the payment, months and rate give the loan amount back.
+				said = Spoken(() => { Key(c, "", c.ModeButton4); Key(c, "", c.ModeButton4); Key(c, "", c.ModeButton4); });
+				Assert.Contains("The loan amount is 99999.91", said);
+
+				said = Spoken(() => { Key(c, "100000", c.ModeButton5); Key(c, "700", c.ModeButton5); Key(c, "", c.ModeButton5); });
+				Assert.Equal("251.18", c.TermMonthsBox.Text);
+				Assert.Contains("The number of months is 251.18", said);
+			}
+			finally
+			{
+				form.Dispose();
+			}
+		}
+
+		[Fact]
+		public void ATermThePaymentNeverReachesIsRefusedAndThreeZerosReset()
+		{
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			try
+			{
+				form.MenuToolItem3.PerformClick();
+				MortgageCalculatorForm c = form.AudioHelper;
+				// 400 a month does not cover the 500 interest on 100000 at 6%: no term, the months stay.
+				Key(c, "100000", c.ModeButton5);
+				Key(c, "400", c.ModeButton5);
+				Key(c, "", c.ModeButton5);
+				Assert.Equal("360", c.TermMonthsBox.Text);
+				Assert.StartsWith("Cannot solve n", c.StatusBox.Text);
+
+				// A 0 keyed alone is taken back and arms the reset; the next 0 zeroes the amounts.
+				Key(c, "00", null);
+				Assert.Equal("100000", c.RemainingBox.Text);
+				Key(c, "0", null);
+				Assert.Equal("0", c.RemainingBox.Text);
+				Assert.Equal("", c.EntryBox.Text);
+			}
+			finally
+			{
+				form.Dispose();
+			}
+		}
+
+		/// <summary>Runs the action on the window of type T once the code has shown it (as a modal dialog is).</summary>
+		static void WhenShown<T>(Action<T> action) where T : System.Windows.Forms.Form
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += (sender, e) =>
+			{
+				foreach (System.Windows.Forms.Form open in System.Windows.Forms.Application.OpenForms)
+					if (open is T && open.Visible)
+					{
+						timer.Dispose();
+						action((T)open);
+						return;
+					}
+			};
+			timer.Start();
+		}
+
+		[Fact]
+		public void StockCodesImportedFromThePresetsPanelAreKeptWhenTheQuoteServiceFails()
+		{
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			string host = ServiceAddress.Host;
+			using (PageServer server = new PageServer(null))
+			{
+				try
+				{
+					ServiceAddress.Host = server.Host;
+					BrowserPanel panel = form.HistoryPanel;
+					panel.ShowItem(8);
+					panel.FilterCombo.SelectedIndex = 0;
+					WhenShown<StockImportForm>(dialog =>
+					{
+						dialog.InputTextBox.Text = "ibm msft";
+						dialog.ConfirmButton.PerformClick();
+					});
+					panel.OnPresetChosen(panel.FilterCombo, EventArgs.Empty);
+
+					// One request asks for every code; with no answer each code is kept under its own name.
+					Assert.Equal(1, server.Requests);
+					Assert.Contains("IBM", server.Asked[0]);
+					Assert.Contains("MSFT", server.Asked[0]);
+					Assert.Equal(2, form.Presets.stocks.Count);
+					Assert.Equal("MSFT", form.Presets.stocks[1].symbol);
+					Assert.EndsWith("MSFT", form.Presets.stocks[1].url);
+					Assert.Contains("IBM", panel.FilterCombo.Items.Cast<object>());
+				}
+				finally
+				{
+					ServiceAddress.Host = host;
+					form.Dispose();
+				}
+			}
+		}
+
+		/// <summary>An element of a name the code scrambles, around a text.</summary>
+		static string Element(string scrambledName, string text)
+		{
+			string name = StringDecoder.DecodeText(scrambledName);
+			return "<" + name + ">" + text + "</" + name + ">";
+		}
+
+		[Fact]
+		public void TheSpokenWeatherIsFetchedForTheZipCodeOnceAnHour()
+		{
+			foreach (string cached in System.IO.Directory.GetFiles(FormMainBRALERIX.ExportFolder, "12345_*"))
+				System.IO.File.Delete(cached);
+			string item = Element("ᓝᓒᓝᓕᓎ", "Monday") + Element("ᓍᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ", "Sunny and mild");
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			string host = ServiceAddress.Host;
+			using (PageServer server = new PageServer("<rss><channel>" + Element("ᓒᓝᓎᓖ", item) + "</channel></rss>"))
+			{
+				try
+				{
+					ServiceAddress.Host = server.Host;
+					string said = Spoken(() => form.ExecuteCommand(2800, "", new string[] { "12345" }, null));
+					Assert.Contains("Monday", said);
+					Assert.Contains("Sunny and mild", said);
+					Assert.Contains("12345", server.Asked[0]);
+
+					// Within the hour the forecast comes from the cache.
+					Assert.Contains("Sunny and mild", Spoken(() => form.ExecuteCommand(2800, "", new string[] { "12345" }, null)));
+					Assert.Equal(1, server.Requests);
+
+					// A forecast cached over an hour ago is deleted and fetched again.
+					string cache = System.IO.Directory.GetFiles(FormMainBRALERIX.ExportFolder, "12345_*")[0];
+					string old = FormMainBRALERIX.ExportFolder + "12345_" + DateTime.Now.AddHours(-2).Ticks + cache.Substring(cache.LastIndexOf('_'));
+					System.IO.File.Move(cache, old);
+					Spoken(() => form.ExecuteCommand(2800, "", new string[] { "12345" }, null));
+					Assert.Equal(2, server.Requests);
+					Assert.False(System.IO.File.Exists(old));
+				}
+				finally
+				{
+					ServiceAddress.Host = host;
+					form.Dispose();
+				}
+			}
 		}
 	}
 }
