@@ -308,5 +308,45 @@ namespace BRALERIX.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void TickedStationsBecomeTheRadioPresets()
+		{
+			BRALERIX.Data.AvailableStations stations = new BRALERIX.Data.AvailableStations();
+			stations.station.AddstationRow(false, "Springfield", "KAAA", "Jazz", "", "http://127.0.0.1:1/kaaa");
+			stations.WriteXml(FormMainBRALERIX.DataFilePath + StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᒗᓡᓖᓕ"));
+			BRALERIX.Data.Presets presets = new BRALERIX.Data.Presets();
+			presets.radio.Rows.Add("Old", "KBBB", "http://127.0.0.1:1/kbbb", "80", "0,0");
+			presets.WriteXml(FormMainBRALERIX.DataFilePath + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			try
+			{
+				BrowserPanel panel = form.HistoryPanel;
+				panel.ShowItem(2);
+				panel.PodcastComboBox.SelectedIndex = 0;
+				int rows = 0;
+				WhenShown<StationSelectionForm>(dialog =>
+				{
+					// The listed station and the preset of an unlisted one, ticked; tick the first, untick the second.
+					rows = dialog.stationView.Count;
+					dialog.stationGrid[0, 0] = true;
+					dialog.stationGrid[0, 4] = "Jazz One";
+					dialog.stationGrid[1, 0] = false;
+					dialog.okButton.PerformClick();
+				});
+				panel.OnPresetChosen(panel.PodcastComboBox, EventArgs.Empty);
+
+				Assert.Equal(2, rows);
+				Assert.Equal(1, form.Presets.radio.Count);
+				Assert.Equal("Jazz One", form.Presets.radio[0].name);
+				Assert.Equal("KAAA", form.Presets.radio[0].call);
+				Assert.Contains("Jazz One", panel.PodcastComboBox.Items.Cast<object>());
+				Assert.DoesNotContain("Old", panel.PodcastComboBox.Items.Cast<object>());
+			}
+			finally
+			{
+				form.Dispose();
+			}
+		}
 	}
 }
