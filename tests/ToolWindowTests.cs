@@ -348,5 +348,89 @@ namespace BRALERIX.Tests
 				form.Dispose();
 			}
 		}
+
+		/// <summary>Takes one mail on 127.0.0.1 as an SMTP server would; Host is its host and port, Text what the client sent.</summary>
+		internal sealed class MailServer
+		{
+			readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			readonly StringBuilder text = new StringBuilder();
+			readonly Thread thread;
+			internal string Host { get { return "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+			internal MailServer()
+			{
+				listener.Start();
+				thread = new Thread(() =>
+				{
+					using (TcpClient client = listener.AcceptTcpClient())
+					using (System.IO.StreamReader reader = new System.IO.StreamReader(client.GetStream()))
+					using (System.IO.StreamWriter writer = new System.IO.StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+					{
+						writer.WriteLine("220 ready");
+						for (string line = reader.ReadLine(); line != null; line = reader.ReadLine())
+						{
+							text.AppendLine(line);
+							string command = line.ToUpperInvariant();
+							if (command == "DATA")
+							{
+								writer.WriteLine("354 go on");
+								for (line = reader.ReadLine(); line != null && line != "."; line = reader.ReadLine())
+									text.AppendLine(line);
+							}
+							writer.WriteLine(command == "DATA" ? "250 taken" : command == "QUIT" ? "221 bye" : "250 ok");
+							if (command == "QUIT")
+								break;
+						}
+					}
+					listener.Stop();
+				}) { IsBackground = true };
+				thread.Start();
+			}
+
+			internal string Text { get { thread.Join(5000); return text.ToString(); } }
+		}
+
+		[Fact]
+		public void TheSupportRequestFromTheMenuIsMailedWithTheLog()
+		{
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			string host = ServiceAddress.Host;
+			MailServer server = new MailServer();
+			try
+			{
+				ServiceAddress.Host = server.Host;
+				WhenShown<EmailForm>(dialog =>
+				{
+					dialog.EmailTextBox.Text = "user@example.test";
+					dialog.BodyTextBox.Text = "The test request";
+					dialog.ValidateChildren();
+					dialog.SendButton.PerformClick();
+				});
+				form.MenuToolItem2.MenuItems[1].PerformClick();
+				string mail = server.Text;
+				Assert.Contains("user@example.test", mail);
+				Assert.Contains("The test request", mail);
+				Assert.Contains("Log.txt", mail);
+				Assert.DoesNotContain("Manual.txt", mail);
+			}
+			finally
+			{
+				ServiceAddress.Host = host;
+				form.Dispose();
+			}
+		}
+
+		[Fact]
+		public void AnAddressTheLicenceServerDoesNotVerifyIsHeldBack()
+		{
+			using (EmailForm form = new EmailForm(true))
+			{
+				form.Show();
+				form.EmailTextBox.Text = "user@example.test";
+				Assert.True(form.SendButton.Enabled);
+				Assert.False(form.ValidateChildren());
+				Assert.NotEqual("", form.ValidationErrors.GetError(form.EmailTextBox));
+			}
+		}
 	}
 }

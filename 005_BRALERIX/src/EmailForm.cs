@@ -461,6 +461,9 @@ If submitting for an error, please ensure to include what environment/situation 
 		// Writes the configuration and log files before the dialog opens, so the links and
 		// attachments point to files that exist.
 		resources.a(ConfigFilePath, LogFilePath, license);
+		// A file that is not there (no manual installed, no screenshot taken) starts unticked.
+		AttachManualCheckBox.Checked = System.IO.File.Exists(ManualFilePath);
+		AttachScreenshotCheckBox.Checked = System.IO.File.Exists(ScreenshotPath);
 
 		this.Text = "  Your E-Mail Address for Support Request";
 		this.BackgroundImage = AppResources.GetImage("support_small.bmp");
@@ -512,7 +515,11 @@ If submitting for an error, please ensure to include what environment/situation 
 				message.Attachments.Add(screenshotAttachment);
 			}
 			// SmtpServer is a static setting, so it applies to every later send in this process.
-			System.Web.Mail.SmtpMail.SmtpServer = ServiceAddress.Resolve("mail.vendor.example");
+			// A port in the server setting ("host:port") goes to the message as its server port.
+			string[] server = ServiceAddress.Resolve("mail.vendor.example").Split(':');
+			System.Web.Mail.SmtpMail.SmtpServer = server[0];
+			if (server.Length > 1)
+				message.Fields["http://schemas.microsoft.com/cdo/configuration/smtpserverport"] = server[1];
 			System.Web.Mail.SmtpMail.Send(message);
 		}
 	} //ShowEmailDialog

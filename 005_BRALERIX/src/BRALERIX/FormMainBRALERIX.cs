@@ -1023,7 +1023,10 @@ namespace BRALERIX
 
 		internal void OnEmailClick(object sender, EventArgs e)
 		{
-			new EmailForm(true).Show();
+			// The support request attaches a screenshot taken now, where the platform can take one.
+			string screenshot = ExportFolder + "Screenshot.jpg";
+			try { new Win32Native().SaveScreenshot(screenshot); } catch (Exception ex) { ErrorLogger.Log("Screenshot: " + ex.Message); }
+			new EmailForm(true).ShowEmailDialog(screenshot, Profile);
 		}
 
 		internal void OnAboutClick(object sender, EventArgs e)
