@@ -432,5 +432,64 @@ namespace BRALERIX.Tests
 				Assert.NotEqual("", form.ValidationErrors.GetError(form.EmailTextBox));
 			}
 		}
+
+		[Fact]
+		public void AProxyAskedForAfterAProxyFailureServesTheNextCall()
+		{
+			const string url = "http://licence.example/server.asmx";
+			try
+			{
+				WhenShown<ProxyDialog>(dialog =>
+				{
+					dialog.AddressBox.Text = "http://127.0.0.1:3128/";
+					dialog.UserNameBox.Text = "OFFICE\\ann";
+					dialog.PasswordBox.Text = "secret";
+					dialog.OkButton.PerformClick();
+				});
+				Assert.True(ProxyDialog.PromptForProxy(null, new WebException("(407) Proxy Authentication Required."), url));
+				WebProxy proxy = (WebProxy)ProtectedLicense.GetWebProxy();
+				Assert.Equal(new Uri("http://127.0.0.1:3128/"), proxy.Address);
+				NetworkCredential user = proxy.Credentials.GetCredential(new Uri(url), null);
+				Assert.Equal("OFFICE", user.Domain);
+				Assert.Equal("ann", user.UserName);
+
+				// The next time the dialog shows the stored proxy; emptied, no proxy is used.
+				string shown = null;
+				WhenShown<ProxyDialog>(dialog =>
+				{
+					shown = dialog.AddressBox.Text + " " + dialog.UserNameBox.Text;
+					dialog.AddressBox.Text = dialog.UserNameBox.Text = "";
+					dialog.OkButton.PerformClick();
+				});
+				Assert.True(ProxyDialog.PromptForProxy(null, new WebException("Proxy refused"), url));
+				Assert.Equal("http://127.0.0.1:3128/ OFFICE\\ann", shown);
+				Assert.Equal(new Uri(url), ProtectedLicense.GetWebProxy().GetProxy(new Uri(url)));
+
+				// Other failures ask nothing.
+				Assert.False(ProxyDialog.PromptForProxy(null, new WebException("The licence server refused the request."), url));
+			}
+			finally
+			{
+				ProtectedLicense.SetWebProxy(null);
+			}
+		}
+
+		[Fact]
+		public void SheetRulesRewriteWhatIsSpokenInOrderUpToTheFirstBlankRow()
+		{
+			ExcelReportProcessor rules = new ExcelReportProcessor();
+			Assert.Equal("colour red", rules.ApplyReplacements("colour red"));
+
+			// As LoadReplacementTable reads the process sheet: a header row, then pattern and replacement pairs.
+			rules.replacementTable = new string[,] { { "red", "green" }, { "colour", "color" }, { "color (\\w+)", "$1 LOAD" }, { "", "" }, { "red", "blue" } };
+			rules.rowCount = 5;
+			rules.columnCount = 2;
+			Assert.Equal("red Load", rules.ApplyReplacements("colour red"));
+
+			// A sheet whose first pair is blank leaves the words as they were.
+			rules.replacementTable = new string[,] { { "red", "green" }, { "", "" }, { "red", "blue" } };
+			rules.rowCount = 3;
+			Assert.Equal("colour red", rules.ApplyReplacements("colour red"));
+		}
 	}
 }

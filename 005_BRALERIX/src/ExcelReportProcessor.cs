@@ -869,7 +869,7 @@ internal class ExcelReportProcessor
     internal string ApplyReplacements(string strCommand1)
     {
         string strCommand = strCommand1;
-        string output = "";
+        string output = strCommand;
         if (replacementTable != null)
         {
             try
