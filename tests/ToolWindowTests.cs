@@ -8,8 +8,16 @@ using Xunit;
 
 namespace BRALERIX.Tests
 {
-	public class ToolWindowTests
+	public class ToolWindowTests : IDisposable
 	{
+		/// <summary>The main window's message boxes are answered only during the test that started it.</summary>
+		public void Dispose()
+		{
+			if (MainWindowHarness.dismisser != null)
+				MainWindowHarness.dismisser.Dispose();
+			MainWindowHarness.dismisser = null;
+		}
+
 		/// <summary>
 		/// Serves one page on 127.0.0.1 for each request (a null page answers 500), until disposed; Url is its
 		/// address, Host its host and port, Asked the addresses requested.
@@ -312,6 +320,7 @@ namespace BRALERIX.Tests
 		[Fact]
 		public void TickedStationsBecomeTheRadioPresets()
 		{
+			System.IO.Directory.CreateDirectory(FormMainBRALERIX.DataFilePath);
 			BRALERIX.Data.AvailableStations stations = new BRALERIX.Data.AvailableStations();
 			stations.station.AddstationRow(false, "Springfield", "KAAA", "Jazz", "", "http://127.0.0.1:1/kaaa");
 			stations.WriteXml(FormMainBRALERIX.DataFilePath + StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᒗᓡᓖᓕ"));
@@ -490,6 +499,42 @@ namespace BRALERIX.Tests
 			rules.replacementTable = new string[,] { { "red", "green" }, { "", "" }, { "red", "blue" } };
 			rules.rowCount = 3;
 			Assert.Equal("colour red", rules.ApplyReplacements("colour red"));
+		}
+
+		[Fact]
+		public void TheSplashLogsEachStartupStepAndAboutsButtonsOpenTheirSettings()
+		{
+			FormMainBRALERIX.WriteOption("EnableLogging", true);
+			long logged = System.IO.File.Exists(Logger.FilePath) ? new System.IO.FileInfo(Logger.FilePath).Length : 0;
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			try
+			{
+				form.Logger.eya();
+				string log;
+				using (System.IO.FileStream file = new System.IO.FileStream(Logger.FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
+				{
+					file.Seek(logged, System.IO.SeekOrigin.Begin);
+					log = new System.IO.StreamReader(file).ReadToEnd();
+				}
+				// The first step and the last (past 100: the bar holds it); the splash is closed after it.
+				Assert.Contains(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓎᓡᓝᒖᓝᓘᒖᒼᓙᓎᓎᓌᓑᒉᒮᓗᓐᓒᓗᓎᓜᒗᒗᒗ"), log);
+				Assert.Contains(StringDecoder.DecodeText("ᒪᓕᓕᒉᒯᓒᓗᓒᓜᓑᓎᓍ"), log);
+				Assert.Null(FormMainBRALERIX.ColorScheme);
+
+				form.MenuHelpItem.MenuItems[1].PerformClick();
+				form.NetworkClient.FirstButton.PerformClick();
+				Assert.Same(form.HistoryTab, form.MainTabs.SelectedTab);
+				Assert.Same(form.CallPanel.OptionsTab, ((System.Windows.Forms.TabControl)form.CallPanel.OptionsTab.Parent).SelectedTab);
+				form.NetworkClient.SecondButton.PerformClick();
+				Assert.Same(form.CallPanel.AdvancedTab, ((System.Windows.Forms.TabControl)form.CallPanel.AdvancedTab.Parent).SelectedTab);
+			}
+			finally
+			{
+				form.Dispose();
+				FormMainBRALERIX.WriteOption("EnableLogging", false);
+				Logger.Enabled = false;
+				form.Logger.eyb();
+			}
 		}
 	}
 }

@@ -265,11 +265,9 @@ internal class AppResources
 			writer.WriteEndElement();
 		}
 		new Logger().eya();
-		if (Path.GetFullPath(logPath) == Path.GetFullPath(Logger.FilePath))
-			return;
-		if (File.Exists(Logger.FilePath))
+		if (Path.GetFullPath(logPath) != Path.GetFullPath(Logger.FilePath) && File.Exists(Logger.FilePath))
 			File.Copy(Logger.FilePath, logPath, true);
-		else
+		else if (!File.Exists(logPath))
 			File.WriteAllText(logPath, "");
 	}
 }
