@@ -159,7 +159,7 @@ namespace BRALERIX.Tests
 			System.Windows.Forms.Button[] keys = { calculator.KeyPad0, calculator.KeyPad1, calculator.KeyPad2, calculator.KeyPad3, calculator.KeyPad4,
 				calculator.KeyPad5, calculator.KeyPad6, calculator.KeyPad7, calculator.KeyPad8, calculator.KeyPad9 };
 			foreach (char digit in number)
-				(digit == '.' ? calculator.KeyPadPoint : keys[digit - '0']).PerformClick();
+				keys[digit - '0'].PerformClick();
 			if (compute != null)
 				compute.PerformClick();
 		}
@@ -236,7 +236,7 @@ namespace BRALERIX.Tests
 		}
 
 		[Fact]
-		public void StockCodesImportedFromThePresetsPanelAreKeptWhenTheQuoteServiceFails()
+		public void ImportedStockCodesAreKeptUnlessTheQuoteServiceKnowsThemNot()
 		{
 			FormMainBRALERIX form = MainWindowHarness.Start();
 			string host = ServiceAddress.Host;
@@ -263,6 +263,22 @@ namespace BRALERIX.Tests
 					Assert.Equal("MSFT", form.Presets.stocks[1].symbol);
 					Assert.EndsWith("MSFT", form.Presets.stocks[1].url);
 					Assert.Contains("IBM", panel.FilterCombo.Items.Cast<object>());
+
+					// A service that answers without a code drops it (the box naming it is answered), and a
+					// new import replaces the stocks kept before.
+					using (PageServer quotes = new PageServer("<html><body>No such symbol</body></html>"))
+					{
+						ServiceAddress.Host = quotes.Host;
+						panel.FilterCombo.SelectedIndex = 0;
+						WhenShown<StockImportForm>(dialog =>
+						{
+							dialog.InputTextBox.Text = "zzzz";
+							dialog.ConfirmButton.PerformClick();
+						});
+						panel.OnPresetChosen(panel.FilterCombo, EventArgs.Empty);
+						Assert.Contains("ZZZZ", quotes.Asked[0]);
+						Assert.Equal(0, form.Presets.stocks.Count);
+					}
 				}
 				finally
 				{
