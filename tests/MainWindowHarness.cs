@@ -18,13 +18,7 @@ namespace BRALERIX.Tests
 			AppResources.WriteSetting(FormMainBRALERIX.SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), "True");
 			AppResources.WriteSetting(FormMainBRALERIX.SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒽᒽᒼᒿᓘᓒᓌᓎ"), "True");
 			FormMainBRALERIX form = new FormMainBRALERIX();
-			// The answering ends with the window, so later tests meet their own message boxes.
-			form.Disposed += (sender, e) =>
-			{
-				if (dismisser != null)
-					dismisser.Dispose();
-				dismisser = null;
-			};
+			form.Disposed += (sender, e) => StopDismissing();
 			form.InitializeServices();
 			form.StartApplication();
 			Application.DoEvents();
@@ -47,6 +41,13 @@ namespace BRALERIX.Tests
 						open.Close();
 			};
 			dismisser.Start();
+		}
+
+		internal static void StopDismissing()
+		{
+			if (dismisser != null)
+				dismisser.Stop();
+			dismisser = null;
 		}
 
 		internal static Timer dismisser;

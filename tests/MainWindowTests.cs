@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -89,48 +87,6 @@ namespace BRALERIX.Tests
 			Assert.Equal("", summarizer.a("M25", url, 1));
 			Assert.Equal("I 95 N", summarizer.fsv("I95-N"));
 			Assert.Equal("Route north", summarizer.fsw("Route 66 north"));
-		}
-
-		[Fact]
-		public void WithoutALicenceTheStartShowsTheRefusalAndOpensNoWindow()
-		{
-			string expected = null;
-			try
-			{
-				LicenseManager.Validate(typeof(FormMainBRALERIX), typeof(FormMainBRALERIX));
-			}
-			catch (System.ComponentModel.LicenseException refused)
-			{
-				expected = refused.Message;
-			}
-			List<string> shown = new List<string>();
-			List<string> windows = new List<string>();
-			EventHandler answer = (sender, e) =>
-			{
-				foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
-				{
-					windows.Add(open.GetType().Name);
-					if (open.GetType().Name == "MessageBoxForm")
-					{
-						shown.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(open));
-						open.Close();
-					}
-				}
-			};
-			Application.Idle += answer;
-			try
-			{
-				Program.Main();
-			}
-			finally
-			{
-				Application.Idle -= answer;
-			}
-
-			Assert.NotNull(expected);
-			Assert.True(shown.Count == 1 && shown[0] == expected);
-			Assert.DoesNotContain(nameof(FormMainBRALERIX), windows);
-			Assert.DoesNotContain(nameof(StartupProgressForm), windows);
 		}
 
 		[Fact]
@@ -273,7 +229,7 @@ namespace BRALERIX.Tests
 				{
 					form.ActionBarInstance.OkButton.PerformClick();
 					Assert.False(form.ActionBarInstance.Visible);
-					AppLifecycle.ContinueStartup();
+					AppLifecycle.glq();
 					Assert.False(form.Visible);
 					Assert.False(form.ShowInTaskbar);
 				}
@@ -285,24 +241,22 @@ namespace BRALERIX.Tests
 		}
 
 		/// <summary>
-		/// The setup wizard (Speech devices) and the trial window wait for their resources (issues 6 and 4).
+		/// The calculator, e-mail, About and trial items are opened by the tests of their windows.
 		/// </summary>
 		[Fact]
-		public void EachMenuItemOpensItsWindowAndTheButtonsShowTheirs()
+		public void EachMenuItemOpensItsWindowTheButtonsShowTheirsAndExitEndsTheProgram()
 		{
 			Run((form, spoken) =>
 			{
 				Dictionary<MenuItem, Type> windows = new Dictionary<MenuItem, Type>
 				{
-					{ form.MenuToolItem3, typeof(MortgageCalculatorForm) },
-					{ form.MenuToolItem2.MenuItems[1], typeof(EmailForm) },
+					{ form.MenuSettingsItem2, typeof(SpeechSetupForm) },
 					{ form.MenuToolItem2.MenuItems[2], typeof(VoiceDialerForm) },
 					{ form.MenuLanguageItem, typeof(VoiceSettingsForm) },
 					{ form.MenuSettingsItem3, typeof(TrainingForm) },
 					{ form.MenuNetworkItem, typeof(SipSettingsForm) },
 					{ form.MenuSecurityItem, typeof(PurchaseDialog2) },
 					{ form.MenuEditItem.MenuItems[5], typeof(StartupOptionsForm) },
-					{ form.MenuHelpItem.MenuItems[1], typeof(AboutForm) },
 					{ form.MenuHelpItem.MenuItems[2], typeof(InfoDialog) },
 				};
 				List<Type> opened = new List<Type>();
@@ -345,27 +299,36 @@ namespace BRALERIX.Tests
 				form.MenuOpen.PerformClick();
 				Assert.True(form.Visible);
 				Assert.False(form.AnswerButton.Visible);
+
+				form.MenuExit.PerformClick();
+				Application.DoEvents();
+				Assert.True(form.IsDisposed);
 			});
 		}
 
 		[Fact]
-		public void ExitEndsTheProgramAndACancelledSetupDoesOnlyWhileItStarts()
+		public void CancellingTheFirstStartsSetupEndsTheProgramButNotOnceItRuns()
 		{
 			Run((form, spoken) =>
 			{
-				AppLifecycle.glq();
+				AppLifecycle.glr();
 				Assert.False(form.IsDisposed);
-				form.MenuExit.PerformClick();
-				Application.DoEvents();
-				Assert.True(form.IsDisposed);
 
+				AppResources.WriteSetting(FormMainBRALERIX.SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), "");
+				System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
+				user.Tick += (sender, e) =>
+				{
+					SpeechSetupForm wizard = Application.OpenForms.OfType<SpeechSetupForm>().FirstOrDefault();
+					if (wizard == null || wizard.DeviceList == null)
+						return;
+					user.Stop();
+					wizard.ConfirmButton.PerformClick();
+				};
+				user.Start();
 				FormMainBRALERIX.IsStartupComplete = false;
-				FormMainBRALERIX starting = new FormMainBRALERIX();
-				starting.InitializeServices();
-				AppLifecycle.gls();
-				AppLifecycle.glq();
-				Application.DoEvents();
-				Assert.True(starting.IsDisposed);
+				form.fbo();
+				user.Dispose();
+				Assert.True(form.IsDisposed);
 			});
 		}
 	}

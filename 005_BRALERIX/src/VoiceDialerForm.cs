@@ -452,7 +452,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
 
     internal void OnCloseClick(object sender, System.EventArgs e)
     {
-        AppLifecycle.ContinueStartup();
+        AppLifecycle.glr();
         // Ensure all objects in this module are correctly released
         //
         this.Dispose();
