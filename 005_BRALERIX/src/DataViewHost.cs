@@ -19,7 +19,7 @@ internal partial class DataViewHost : UserControl
 	
 	internal bool[] EnabledFlags;
 	
-	internal string[] FilteredLines;
+	internal string[] FilteredLines = new string[0];
 	
 	internal decimal TimeoutSeconds;
 	
@@ -467,7 +467,6 @@ internal partial class DataViewHost : UserControl
 		};
 		// Decimal is the type that NumericUpDown.Value takes.
 		TimeoutSeconds = Convert.ToDecimal(60);
-		FilteredLines = new string[0];
 		IsRecognizing = false;
 		IsPaused = false;
 		DefaultWidth = 22;

@@ -1137,7 +1137,7 @@ namespace BRALERIX
 				}
 				this.SpeakResponse(this.DialerPanelInstance.BuildWeatherReport("", item, false, 3111947));
 			}
-			else if (ruleId >= 3100 && ruleId <= 3102)
+			else if (ruleId == 5250)
 			{
 				// A reminder: the time is read from the words and an appointment made for it.
 				bool success = false;
