@@ -1,4 +1,8 @@
+using System;
+using System.IO;
 using System.Windows.Forms;
+using BRALERIX;
+using SpeechLib;
 using Xunit;
 
 namespace BRALERIX.Tests
@@ -56,6 +60,156 @@ namespace BRALERIX.Tests
 			Assert.Equal("VoiceB", next.SelectedVoiceName);
 			Assert.Equal(13, rates2.SelectedIndex);
 			Assert.Equal("3", AppResources.ReadSetting("Software\\BRALERIX", "TTSSpeed", 0));
+		}
+
+		[Fact]
+		public void TheAssistantsNameInTheGrammarBuiltAtStartWakesIt()
+		{
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			try
+			{
+				int heard = 0;
+				form.PrimaryRecoContext.Recognition += (stream, position, type, result) => heard = result.PhraseInfo.Rule.Id;
+				form.GrammarStage = 0;
+				string name = form.DisplayName != "" ? form.DisplayName : StringDecoder.DecodeText("ᒹᒪᒵ");
+				form.PrimaryRecoContext.EmulateRecognition(name);
+				Application.DoEvents();
+				Assert.Equal(10, heard);
+				// Woken up, it listens for commands.
+				Assert.Equal(1, form.GrammarStage);
+			}
+			finally
+			{
+				form.Dispose();
+			}
+		}
+
+		[Fact]
+		public void BuildersRefuseAWrongKeyAndAddNoRule()
+		{
+			SpInProcRecoContext context = new SpInprocRecognizerClass().CreateRecoContext();
+			ISpeechRecoGrammar grammar = context.CreateGrammar(0);
+			SpeechGrammarBuilder builder = new SpeechGrammarBuilder();
+			string error = "";
+			Assert.False(builder.BuildNamedRuleGrammar(ref grammar, 19800620, ref error, 10, "Tessa", false, ""));
+			Assert.False(builder.BuildGrammar(ref grammar, "0", 3000));
+			Assert.False(builder.BuildStartGrammar(ref grammar, 19480625, ref error, false));
+			Assert.Equal(0, grammar.Rules.Count);
+			Assert.True(builder.BuildNamedRuleGrammar(ref grammar, 19800621, ref error, 10, "Tessa", false, ""));
+			Assert.Equal(10, grammar.Rules.Item(0).Id);
+		}
+
+		[Fact]
+		public void SpokenReminderGetsItsTimeOnlyWithTheRightToken()
+		{
+			ReminderParser parser = new ReminderParser();
+			bool success = false;
+			DateTime due = DateTime.MinValue;
+			string phrase = "90 " + StringDecoder.DecodeText("ᒶᒲᒷᒾᒽᒮᒼ");
+			Assert.Equal(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉᓢᓘᓞᒉᓊᓛᓎᒉᓗᓘᓝᒉᓊᓞᓝᓑᓘᓛᓒᓣᓎᓍᒉᓝᓘᒉᓞᓜᓎᒉᓝᓑᓒᓜᒉᓏᓎᓊᓝᓞᓛᓎ"), parser.BuildTimeDescription(phrase, 3288517.06, ref success, ref due));
+			Assert.False(success);
+			Assert.Equal(DateTime.MinValue, due);
+
+			DateTime before = DateTime.Now;
+			string answer = parser.BuildTimeDescription(phrase, 3288517.0621198, ref success, ref due);
+			Assert.True(success);
+			Assert.InRange(due, before.AddMinutes(90), DateTime.Now.AddMinutes(90));
+			Assert.EndsWith(StringDecoder.DecodeText("ᒗᒉᒲᓜᒉᓝᓑᓊᓝᒉᓛᓒᓐᓑᓝᒨ"), answer);
+		}
+
+		[Fact]
+		public void AlarmInTheDataFileFiresFromTheSchedulersTimer()
+		{
+			string file = FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᒼᓌᓛᓒᓙᓝᓜᒗᓡᓖᓕ");
+			Scripts scripts = new Scripts();
+			// This minute and the next, so the check falls due whenever the minute turns.
+			foreach (DateTime at in new DateTime[] { DateTime.Now, DateTime.Now.AddMinutes(1) })
+				scripts.dailyAlarms.Rows.Add(StringDecoder.DecodeText("ᒸᒷ"), at.ToString("H:mm"), StringDecoder.DecodeText("ᓍᓊᓒᓕᓢ"), "-", "Water the plants");
+			Directory.CreateDirectory(FormMainBRALERIX.SharedStringB);
+			scripts.WriteXml(file);
+			// The scheduler's tick is joined on the first start in a process, as this one is.
+			FormMainBRALERIX.IsStartupComplete = false;
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			try
+			{
+				Assert.Equal(2, form.CallPanel.Grammar.scripts.dailyAlarms.Count);
+				form.CallPanel.Grammar.alarmTimer.Interval = 100;
+				for (DateTime end = DateTime.Now.AddSeconds(5); !(form.LastCommandHeard ?? "").Contains("Water the plants") && DateTime.Now < end; )
+					Application.DoEvents();
+				Assert.Contains("Water the plants", form.LastCommandHeard);
+			}
+			finally
+			{
+				form.Dispose();
+				File.Delete(file);
+			}
+		}
+
+		[Fact]
+		public void InterruptionSettingsOfMicrophoneAndPhoneComeBackApart()
+		{
+			string high = StringDecoder.DecodeText("ᒱᓊᓛᓍᓎᓛ"), veryLow = StringDecoder.DecodeText("ᒮᓊᓜᓒᓎᓜᓝ");
+			new SpeechRecognitionSettings().SetInteruptionToRegistry(veryLow);
+			RegistrySpeechSettings phone = new RegistrySpeechSettings();
+			phone.SetInteruptionToRegistry(high);
+			Assert.Equal(InterruptionMode.High, phone.CurrentInterruption);
+
+			ComboBox phoneBox = new ComboBox(), micBox = new ComboBox();
+			RegistrySpeechSettings phoneAgain = new RegistrySpeechSettings();
+			SpeechRecognitionSettings micAgain = new SpeechRecognitionSettings();
+			phoneAgain.GetInterruptionFromRegistry(ref phoneBox);
+			micAgain.GetInterruptionFromRegistry(ref micBox);
+			Assert.Equal(InterruptionMode.High, phoneAgain.CurrentInterruption);
+			Assert.Equal(high, phoneBox.Text);
+			Assert.Equal(InterruptionMode.VeryLow, micAgain.CurrentInterruption);
+			Assert.Equal(InterruptionMode.Medium, micAgain.ParseInterruptionSetting("louder"));
+		}
+
+		[Fact]
+		public void LevelFactorScalesTheBaseLevelsWithinTheirBounds()
+		{
+			SpeechRecognitionSettings settings = new SpeechRecognitionSettings();
+			settings.BaseLevels = new int[] { 70, 40, 10 };
+			settings.ComputeLevelBounds();
+			settings.ApplyLevel(false, 1f);
+			Assert.Equal(new int[] { 70, 40, 10 }, settings.PropertyValues);
+			settings.ApplyLevel(false, 5f);
+			Assert.Equal(new int[] { 90, 60, 30 }, settings.PropertyValues);
+			settings.ApplyLevel(false, 0.1f);
+			Assert.Equal(new int[] { 50, 20, 1 }, settings.PropertyValues);
+		}
+
+		[Fact]
+		public void VoiceAndRecognizerTakeTheChosenDevicesButFindNoPhoneLine()
+		{
+			SpVoice voice = new SpVoiceClass();
+			SpInprocRecognizerClass recognizer = new SpInprocRecognizerClass();
+			TTSAudioClass.SetSelectedOutputName(voice.GetAudioOutputs().Item(0).GetDescription());
+			SREAudioClass.PreferredAudioInput = recognizer.GetAudioInputs().Item(0).GetDescription();
+			Assert.True(TTSAudioClass.SetTTSSpVoice(ref voice, 1));
+			Assert.True(SREAudioClass.SetRecognitionListening(ref recognizer, 1));
+			Assert.Equal(recognizer.GetAudioInputs().Item(0).Id, recognizer.AudioInput.Id);
+
+			Assert.False(TTSAudioClass.SetTTSSpVoice(ref voice, 3));
+			Assert.False(SREAudioClass.SetRecognitionListening(ref recognizer, 2));
+			Assert.Equal(SpeechRecognizerState.SRSActive, recognizer.State);
+		}
+
+		[Fact]
+		public void SavedRateReachesEveryVoiceAtStart()
+		{
+			TTSAudioClass.SetVoiceRate(2);
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			try
+			{
+				Assert.Equal(2, form.PrimaryVoice.Rate);
+				Assert.Equal(2, form.QuaternaryVoice.Rate);
+			}
+			finally
+			{
+				form.Dispose();
+				TTSAudioClass.SetVoiceRate(0);
+			}
 		}
 
 		static ComboBox Combo(int items)

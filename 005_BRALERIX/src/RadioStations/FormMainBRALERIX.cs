@@ -341,6 +341,8 @@ namespace BRALERIX
 			if (IsDisposed) {
 				return;
 			}
+			// The rate chosen in the voice settings goes to every voice, on each start.
+			TTSAudioClass.SetVoicesRate(ref PrimaryVoice, ref SecondaryVoice, ref TertiaryVoice, ref QuaternaryVoice, true);
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒿᓘᓒᓌᓎᓜᒉᒼᓎᓝᓞᓙᒉᒬᓘᓖᓙᓕᓎᓝᓎᒗᒗᒗ"), 85);
 			// If the grammar cannot be activated, the user is told twice, by voice and by message
 			// box, before the app closes. An active instance uses ShutdownApplication; otherwise
