@@ -6,7 +6,7 @@
 // context. SpVoice.Speak writes what is spoken to standard output, or into the wave file of a file stream (through
 // NAudio.Core) set as its output. A file stream set as a recognizer's input is audio, which this text recognizer
 // can't hear: it is read to its end without a phrase. PhraseInput, at the end, turns each line typed on standard
-// input into one spoken phrase; the program's start switches it on.
+// input into one spoken phrase; the first recognition context made switches it on.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -508,6 +508,7 @@ namespace SpeechLib
 		{
 			SpInProcRecoContext context = new SpInProcRecoContext(this);
 			lock (SpInProcRecoContext.All) SpInProcRecoContext.All.Add(context);
+			PhraseInput.Open();
 			return context;
 		}
 	}
@@ -634,6 +635,11 @@ namespace SpeechLib
 	// Each line read is one spoken phrase, handed to every recognition context (those not listening ignore it).
 	public static class PhraseInput
 	{
+		private static int opened;
+
+		// The first recognition context made starts listening to the microphone, standard input here.
+		internal static void Open() { if (Interlocked.Exchange(ref opened, 1) == 0) Start(); }
+
 		public static void Start() { Start(Console.In); }
 
 		public static void Start(TextReader input)

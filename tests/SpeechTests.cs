@@ -80,7 +80,7 @@ namespace BRALERIX.Tests
 			}
 			finally
 			{
-				form.Dispose();
+				Close(form);
 			}
 		}
 
@@ -140,7 +140,7 @@ namespace BRALERIX.Tests
 			}
 			finally
 			{
-				form.Dispose();
+				Close(form);
 				File.Delete(file);
 			}
 		}
@@ -207,9 +207,22 @@ namespace BRALERIX.Tests
 			}
 			finally
 			{
-				form.Dispose();
+				Close(form);
 				TTSAudioClass.SetVoiceRate(0);
 			}
+		}
+
+		/// <summary>
+		/// Ends a window the harness started, and what it left running for the next tests: the
+		/// message-box answering and the open log file.
+		/// </summary>
+		static void Close(FormMainBRALERIX form)
+		{
+			form.Dispose();
+			MainWindowHarness.dismisser.Dispose();
+			MainWindowHarness.dismisser = null;
+			Logger.Enabled = false;
+			new Logger().eyb();
 		}
 
 		static ComboBox Combo(int items)
