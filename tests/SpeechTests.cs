@@ -85,6 +85,31 @@ namespace BRALERIX.Tests
 		}
 
 		[Fact]
+		public void ANewNameTypedInTheSettingsIsHeardInPlaceOfTheOld()
+		{
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			string old = form.CallPanel.NoteBox.Text;
+			try
+			{
+				int heard = 0;
+				form.PrimaryRecoContext.Recognition += (stream, position, type, result) => heard = result.PhraseInfo.Rule.Id;
+				form.PrimaryRecoContext.FalseRecognition += (stream, position, result) => heard = -1;
+				form.CallPanel.NoteBox.Text = "Orla Quinn";
+				form.CallPanel.HidePrimaryPanel(form.CallPanel.NoteBox, EventArgs.Empty);
+				form.PrimaryRecoContext.EmulateRecognition("Orla Quinn");
+				Assert.Equal(10, heard);
+				form.PrimaryRecoContext.EmulateRecognition(old != "" ? old : StringDecoder.DecodeText("ᒹᒪᒵ"));
+				Assert.Equal(-1, heard);
+			}
+			finally
+			{
+				form.CallPanel.NoteBox.Text = old;
+				form.CallPanel.HidePrimaryPanel(form.CallPanel.NoteBox, EventArgs.Empty);
+				Close(form);
+			}
+		}
+
+		[Fact]
 		public void BuildersRefuseAWrongKeyAndAddNoRule()
 		{
 			SpInProcRecoContext context = new SpInprocRecognizerClass().CreateRecoContext();
