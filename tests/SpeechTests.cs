@@ -117,7 +117,7 @@ namespace BRALERIX.Tests
 			SpeechGrammarBuilder builder = new SpeechGrammarBuilder();
 			string error = "";
 			Assert.False(builder.BuildNamedRuleGrammar(ref grammar, 19800620, ref error, 10, "Tessa", false, ""));
-			Assert.False(builder.BuildGrammar(ref grammar, "0", 3000));
+			Assert.False(builder.BuildGrammar(ref grammar, "a wrong key", 3000));
 			Assert.False(builder.BuildStartGrammar(ref grammar, 19480625, ref error, false));
 			Assert.Equal(0, grammar.Rules.Count);
 			Assert.True(builder.BuildNamedRuleGrammar(ref grammar, 19800621, ref error, 10, "Tessa", false, ""));
@@ -149,7 +149,7 @@ namespace BRALERIX.Tests
 			Scripts scripts = new Scripts();
 			// This minute and the next, so the check falls due whenever the minute turns.
 			foreach (DateTime at in new DateTime[] { DateTime.Now, DateTime.Now.AddMinutes(1) })
-				scripts.dailyAlarms.Rows.Add(StringDecoder.DecodeText("ᒸᒷ"), at.ToString("H:mm"), StringDecoder.DecodeText("ᓍᓊᓒᓕᓢ"), "-", "Water the plants");
+				scripts.dailyAlarms.Rows.Add(StringDecoder.DecodeText("ᒸᒷ"), at.ToString("H:mm"), StringDecoder.DecodeText("ᓍᓊᓒᓕᓢ"), "no call", "Water the plants");
 			Directory.CreateDirectory(FormMainBRALERIX.SharedStringB);
 			scripts.WriteXml(file);
 			// The scheduler's tick is joined on the first start in a process, as this one is.
