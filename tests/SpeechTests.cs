@@ -244,8 +244,7 @@ namespace BRALERIX.Tests
 		static void Close(FormMainBRALERIX form)
 		{
 			form.Dispose();
-			MainWindowHarness.dismisser.Dispose();
-			MainWindowHarness.dismisser = null;
+			MainWindowHarness.StopDismissing();
 			Logger.Enabled = false;
 			new Logger().eyb();
 		}
