@@ -203,7 +203,7 @@ namespace BRALERIX.Tests
 				Assert.True(form.BlinkTimer.Enabled);
 
 				form.MenuSettings.PerformClick();
-				form.QueueAction(30, true, "Interrupt key");
+				form.QueueAction(30, true, "Test");
 				Assert.True(form.IsAutoStart2);
 				Application.DoEvents();
 				Assert.False(form.IsAutoStart2);
