@@ -1115,18 +1115,6 @@ namespace BRALERIX
 				this.ActivateGrammarForState(this.GrammarSlot02, this.GrammarSlot36);
 				this.SpeakText(this.StatusText);
 			}
-			else if (ruleId == 5400)
-			{
-				this.NavigatePrevious();
-			}
-			else if (ruleId == 5401)
-			{
-				this.NavigateNext();
-			}
-			else if (ruleId == 5402)
-			{
-				this.NavigateBack();
-			}
 			else if (ruleId >= 2800 && ruleId <= 2802)
 			{
 				// Weather: for the spoken (or typed) place; a new place (2801) becomes the home place.
