@@ -43,11 +43,14 @@ namespace BRALERIX.Tests
 			dismisser.Start();
 		}
 
+		/// <summary>Message boxes are answered only while the harness's window is up; its logging ends with it.</summary>
 		internal static void StopDismissing()
 		{
 			if (dismisser != null)
 				dismisser.Stop();
 			dismisser = null;
+			Logger.Enabled = false;
+			new Logger().eyb();
 		}
 
 		internal static Timer dismisser;

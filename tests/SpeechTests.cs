@@ -244,10 +244,6 @@ namespace BRALERIX.Tests
 		static void Close(FormMainBRALERIX form)
 		{
 			form.Dispose();
-			MainWindowHarness.dismisser.Dispose();
-			MainWindowHarness.dismisser = null;
-			Logger.Enabled = false;
-			new Logger().eyb();
 		}
 
 		static ComboBox Combo(int items)

@@ -39,8 +39,7 @@ namespace BRALERIX.Tests
 		/// <summary>The harness's answering of message boxes ends with each test, as other tests wait for theirs.</summary>
 		public void Dispose()
 		{
-			if (MainWindowHarness.dismisser != null) MainWindowHarness.dismisser.Stop();
-			MainWindowHarness.dismisser = null;
+			MainWindowHarness.StopDismissing();
 		}
 
 		static readonly string AudioKey = StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒪᓞᓍᓒᓘ");

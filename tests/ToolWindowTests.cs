@@ -13,9 +13,7 @@ namespace BRALERIX.Tests
 		/// <summary>The main window's message boxes are answered only during the test that started it.</summary>
 		public void Dispose()
 		{
-			if (MainWindowHarness.dismisser != null)
-				MainWindowHarness.dismisser.Dispose();
-			MainWindowHarness.dismisser = null;
+			MainWindowHarness.StopDismissing();
 		}
 
 		/// <summary>
