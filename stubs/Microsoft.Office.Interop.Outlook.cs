@@ -274,15 +274,20 @@ namespace Microsoft.Office.Interop.Outlook
 	{
 		static readonly NameSpace session = new NameSpace();
 		System.Threading.Timer reminderClock;
+		System.Threading.SynchronizationContext subscriber;
 		readonly List<AppointmentItem> reminded = new List<AppointmentItem>();
 		ApplicationEvents_11_ReminderEventHandler reminder;
 
-		/// <summary>Raised for each appointment whose reminder time has come; checked every few seconds while subscribed.</summary>
+		/// <summary>
+		/// Raised for each appointment whose reminder time has come; checked every few seconds while subscribed.
+		/// As Outlook's events do, it reaches the thread that subscribed.
+		/// </summary>
 		public event ApplicationEvents_11_ReminderEventHandler Reminder
 		{
 			add
 			{
 				reminder += value;
+				subscriber = System.Threading.SynchronizationContext.Current;
 				if (reminderClock == null)
 					reminderClock = new System.Threading.Timer(delegate { RaiseDueReminders(); }, null, 0, 5000);
 			}
@@ -315,8 +320,18 @@ namespace Microsoft.Office.Interop.Outlook
 					}
 			}
 			foreach (AppointmentItem item in due)
-				if (reminder != null)
-					reminder(item);
+			{
+				if (subscriber != null)
+					subscriber.Post(Raise, item);
+				else
+					Raise(item);
+			}
+		}
+
+		void Raise(object item)
+		{
+			if (reminder != null)
+				reminder(item);
 		}
 	}
 

@@ -3,7 +3,8 @@
 // the SET AUDIOIN / SET AUDIOOUT commands. The friends come from a small text file whose path the setting
 // HKCU\Software\BRALERIX\Stand-ins\Skype names: one friend a line, "Friend" then Property=Value pairs
 // (Handle, FullName, DisplayName, OnlineStatus), separated by tabs. The client counts as running while
-// that file is there. A call to an online friend is answered at once; any other call fails.
+// that file is there. A call to an online friend is answered at once; any other call fails. Tests play the
+// far end: a changed friends file (FriendsChanged) and a tone keyed by the other party (Call.KeyTone).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -106,6 +107,9 @@ namespace SKYPE4COMLib
 				Client.OnCallStatus(this);
 			}
 		}
+
+		/// <summary>The far end: the other party keys a tone, which the client reports with CallDtmfReceived.</summary>
+		public void KeyTone(string code) { Client.OnDtmf(this, code); }
 
 		public void Hold() { Status = TCallStatus.clsLocalHold; }
 		public void Resume() { Status = TCallStatus.clsInProgress; }
@@ -261,6 +265,19 @@ namespace SKYPE4COMLib
 			else
 				call.Status = TCallStatus.clsFailed;
 			return call;
+		}
+
+		/// <summary>The far end: the friends file was changed, and the client tells of its all-friends group.</summary>
+		public void FriendsChanged()
+		{
+			if (groupUsers != null)
+				groupUsers(new Group { Type = TGroupType.grpAllFriends }, Friends);
+		}
+
+		internal void OnDtmf(Call call, string code)
+		{
+			if (callDtmfReceived != null)
+				callDtmfReceived(call, code);
 		}
 
 		internal void OnCallStatus(Call call)

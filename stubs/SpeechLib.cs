@@ -465,11 +465,13 @@ namespace SpeechLib
 			return string.Join(" ", this.Elements.GetRange(StartElement, Elements < 0 ? this.Elements.Count - StartElement : Elements).ToArray());
 		}
 
-		// A transition that names a property, gives it an id or a value yields one over the elements it took.
+		// A transition that names a property, gives it an id or a value yields one over the elements it took;
+		// an empty value is kept as none, as SAPI keeps no empty string value.
 		internal void Insert(int index, Transition t, int first, int count)
 		{
-			if (!string.IsNullOrEmpty(t.PropertyName) || t.PropertyId != 0 || (t.PropertyValue != null && !"".Equals(t.PropertyValue)))
-				Properties.Insert(index, new PhraseProperty { Name = t.PropertyName ?? "", Id = t.PropertyId, Value = t.PropertyValue, FirstElement = first, NumberOfElements = count });
+			bool hasValue = t.PropertyValue != null && !"".Equals(t.PropertyValue);
+			if (!string.IsNullOrEmpty(t.PropertyName) || t.PropertyId != 0 || hasValue)
+				Properties.Insert(index, new PhraseProperty { Name = t.PropertyName ?? "", Id = t.PropertyId, Value = hasValue ? t.PropertyValue : null, FirstElement = first, NumberOfElements = count });
 		}
 
 		internal void Undo(int elements, int properties)

@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Win32;
 using Xunit;
@@ -114,6 +118,127 @@ namespace BRALERIX.Tests
 			Assert.Equal("Ada Lovelace", name);
 			session.ReadEntry(15, 1, 0, ref number, ref name, ref text);
 			Assert.Equal("", number);
+		}
+	}
+
+	/// <summary>The mail and calendar assistant of the main window, with Outlook in use (Active).</summary>
+	public class OutlookAssistantTests : IDisposable
+	{
+		public OutlookAssistantTests()
+		{
+			// No quiet hours, so announcements are made whatever the time.
+			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, "NightBegin", 0);
+			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, "NightEnd", 0);
+		}
+
+		public void Dispose()
+		{
+			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, "NightBegin", 22);
+			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, "NightEnd", 7);
+		}
+
+		static string At(DateTime time) { return time.ToString("yyyy-MM-dd HH:mm:ss"); }
+
+		static void NewMail(string sender, string subject, string body)
+		{
+			MailItem mail = (MailItem)OutlookSession.Application.CreateItem(OlItemType.olMailItem);
+			mail.SenderName = sender;
+			mail.Subject = subject;
+			mail.Body = body;
+			mail.ReceivedTime = DateTime.Now;
+			mail.Save();
+		}
+
+		[Fact]
+		public void NewMailIsAnnouncedWhileTheInboxIsWatchedAndReadOnRequest()
+		{
+			using (AssistantWindow window = new AssistantWindow(new string[0], new string[0], "Active", "IsSpeakerActive"))
+			{
+				NewMail("Dee", "Lunch", "Noon at the cafe.");
+				Assert.True(window.Until(() => window.Spoken.Contains("Dee about Lunch")));
+				Assert.DoesNotContain("Noon at the cafe.", window.Spoken);
+
+				window.Form.ExecuteCommand(3700, "", null, null);
+				Assert.Contains("Noon at the cafe.", window.Spoken);
+				Assert.Equal(0, window.Form.DialerState.GetUnreadCount());
+			}
+		}
+
+		[Fact]
+		public void AMailAlertGoesToTheMailServerOnThisMachineWhenTheDestinationIsAnAddress()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 25);
+			listener.Start();
+			StringBuilder received = new StringBuilder();
+			Thread server = new Thread(() =>
+			{
+				using (TcpClient client = listener.AcceptTcpClient())
+				using (StreamReader reader = new StreamReader(client.GetStream()))
+				using (StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+				{
+					writer.WriteLine("220 ready");
+					for (string line = reader.ReadLine(); line != null && line != "QUIT"; line = reader.ReadLine())
+					{
+						received.AppendLine(line);
+						if (line == "DATA")
+						{
+							writer.WriteLine("354 go on");
+							for (line = reader.ReadLine(); line != null && line != "."; line = reader.ReadLine())
+								received.AppendLine(line);
+						}
+						writer.WriteLine("250 ok");
+					}
+					writer.WriteLine("221 bye");
+				}
+			});
+			server.Start();
+			try
+			{
+				using (AssistantWindow window = new AssistantWindow(new string[0], new string[0], "Active", "IsSpeakerActive"))
+				{
+					window.Form.PhoneNumberText = "ada@example.test";
+					NewMail("Dee", "Lunch", "Noon at the cafe.");
+					Assert.True(server.Join(10000));
+					Assert.Contains("<ada@example.test>", received.ToString());
+					Assert.Contains("Dee about Lunch", received.ToString());
+					Assert.Contains("Noon at the cafe.", received.ToString());
+					Assert.DoesNotContain("Dee about Lunch", window.Spoken);
+				}
+			}
+			finally
+			{
+				listener.Stop();
+			}
+		}
+
+		[Fact]
+		public void DueRemindersAreSpokenAndTheWakeUpCallIsDismissed()
+		{
+			string wakeUp = StringDecoder.DecodeText("ᒹᒪᒵᒉᓀᓊᓔᓎᒉᒾᓙᒉᒬᓊᓕᓕ");
+			DateTime soon = DateTime.Now.AddMinutes(5);
+			string[] calendar = {
+				"Appointment\tSubject=" + wakeUp + "\tStart=" + At(soon) + "\tReminderSet=True\tReminderMinutesBeforeStart=15",
+				"Appointment\tSubject=Dentist\tStart=" + At(soon.AddMinutes(1)) + "\tReminderSet=True\tReminderMinutesBeforeStart=15" };
+			using (AssistantWindow window = new AssistantWindow(calendar, new string[0], "Active"))
+			{
+				Assert.True(window.Until(() => window.Spoken.Contains("Dentist")));
+				Assert.Contains("Subject=" + wakeUp + "\tStart=" + At(soon) + "\tReminderSet=False", File.ReadAllText(window.OutlookFile));
+				Assert.Contains("Subject=Dentist\tStart=" + At(soon.AddMinutes(1)) + "\tReminderSet=True", File.ReadAllText(window.OutlookFile));
+			}
+		}
+
+		[Fact]
+		public void TheDailyBriefingTellsTheNextAppointmentAndTheNewMail()
+		{
+			string[] store = {
+				"Appointment\tSubject=Review\tStart=" + At(DateTime.Now.AddHours(3)),
+				"Mail\tSenderName=Bob\tSubject=Budget\tBody=See the sheet.\tReceivedTime=" + At(DateTime.Now.AddHours(-1)) };
+			using (AssistantWindow window = new AssistantWindow(store, new string[0], "Active"))
+			{
+				window.Form.ExecuteCommand(4650, "", null, null);
+				Assert.Contains("Review", window.Spoken);
+				Assert.Contains("See the sheet.", window.Spoken);
+			}
 		}
 	}
 }

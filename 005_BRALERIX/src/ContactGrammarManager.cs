@@ -716,13 +716,9 @@ internal partial class ContactGrammarManager
   internal bool BuildGrammar(ref SpeechLib.ISpeechRecoGrammar sISpeechRecoGrammar,
     ref SpeechLib.ISpeechRecoGrammar sISpeechRecoGrammar2, ref SpeechLib.ISpeechRecoGrammar sISpeechRecoGrammar3, int RuleID)
   {
-    // The ContactGrammarClass is created on the first build and kept: it refills the rules it made, as
-    // adding them to the grammars again would fail. BuildGrammarFromSelection reuses it, so BuildGrammar
-    // has to run before that method.
-    if (null == ContactGrammar)
-    {
-      ContactGrammar = new ContactGrammarClass();
-    }
+    // A new ContactGrammarClass is created on every build. BuildGrammarFromSelection reuses it, so
+    // BuildGrammar has to run before that method.
+    ContactGrammar = new ContactGrammarClass();
 
     // Stops at the first rule that fails, so later rules are not added to a grammar left half
     // built.
@@ -953,6 +949,26 @@ internal partial class ContactGrammarManager
   {
     mode = (ContactMode)iType;
     return GrammarRules.IndexOfKey(strMapStr);
+  }
+
+  /// <summary>
+  /// The contact a recognised phrase names: among its values, the one of 200 and up is the contact's
+  /// place in ContactNames. Mode becomes the way to reach it: Skype for a Skype friend, Outlook for an
+  /// Outlook contact.
+  /// </summary>
+  internal bool FindContact(string[] values, ref ResultStatus contact)
+  {
+    foreach (string value in values)
+    {
+      int number;
+      if (int.TryParse(value, out number) && number >= 200 && number - 200 < ContactNames.Count)
+      {
+        contact = (ResultStatus)ContactNames.GetByIndex(number - 200);
+        Mode = contact.Kind == 1 ? ContactMode.Skype : ContactMode.Outlook;
+        return true;
+      }
+    }
+    return false;
   }
 
   /// <summary>

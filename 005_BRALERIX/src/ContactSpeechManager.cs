@@ -1819,9 +1819,8 @@ internal partial class ContactSpeechManager
             object[] saColumns = (object[])oRow;
             for (int k = 0; k < 5; k++)
             {
-                // Unlike PopulateContactRules, a null column here throws. The exception is outside
-                // the inner try and reaches the caller.
-                saMAPITableColumns[k] = saColumns[k].ToString().Trim();
+                // A contact without the property gives a null column, read as empty.
+                saMAPITableColumns[k] = saColumns[k] == null ? "" : saColumns[k].ToString().Trim();
                 if (saMAPITableColumns[k] == StringDecoder.DecodeText("ᒖᒛᒚᒝᒠᒛᒛᒚᒛᒜᒜ") || saMAPITableColumns[k] == null)
                 {
                     saMAPITableColumns[k] = "";

@@ -19,7 +19,7 @@ internal partial class DataViewHost : UserControl
 	
 	internal bool[] EnabledFlags;
 	
-	internal string[] FilteredLines;
+	internal string[] FilteredLines = new string[0];
 	
 	internal decimal TimeoutSeconds;
 	

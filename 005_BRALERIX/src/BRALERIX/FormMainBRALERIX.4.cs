@@ -1078,6 +1078,10 @@ namespace BRALERIX
 			{
 				this.HandleCommand(ruleId, values != null);
 			}
+			else if (ruleId == 3610 || ruleId == 3620)
+			{
+				this.RunContactCommand(ruleId, words, ids as int[]);
+			}
 			else if (ruleId == 5300)
 			{
 				// The call-in security phrase: the caller may give commands.

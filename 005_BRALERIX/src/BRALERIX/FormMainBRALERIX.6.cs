@@ -213,10 +213,8 @@ namespace BRALERIX
 					Subject = subject,
 					Body = body
 				};
-				// SmtpMail.SmtpServer is a static setting, so it is set again before every send. The
-				// SmtpServer setting names another server, such as this machine for a run.
-				string server = (string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), "SmtpServer", 0);
-				SmtpMail.SmtpServer = server != "" ? server : StringDecoder.DecodeText("ᓖᓊᓒᓕᒗᓊᓍᓘᓗᓍᓘᒗᓗᓎᓝ");
+				// SmtpMail.SmtpServer is a static setting, so it is set again before every send.
+				SmtpMail.SmtpServer = ServiceAddress.Resolve(StringDecoder.DecodeText("ᓖᓊᓒᓕᒗᓊᓍᓘᓗᓍᓘᒗᓗᓎᓝ"));
 				SmtpMail.Send(mailMessage);
 				// The send is logged only after SmtpMail.Send returns. Failures are logged in the
 				// catch block and never rethrown to callers.
@@ -774,6 +772,47 @@ namespace BRALERIX
 			}
 			// Every handled command, and any unknown command number, ends on the advanced tab.
 			this.SelectTab(this.AdvancedTab);
+		}
+
+		/// <summary>
+		/// A phrase of the contact grammars: the dial-out phrase (3610) calls the contact named, a Skype
+		/// friend through Skype, an Outlook contact's number on the SIP phone (through Skype when there is
+		/// none); the message phrase (3620) tells the contact's e-mail address. The answer is said.
+		/// </summary>
+		internal void RunContactCommand(int ruleId, string[] values, int[] ids)
+		{
+			ContactGrammarManager.ResultStatus contact = default(ContactGrammarManager.ResultStatus);
+			if (!this.ContactSessionInstance.FindContact(values, ref contact))
+			{
+				return;
+			}
+			string dialString = contact.Kind == 1 ? SkypeContactClass.Friends[contact.Index].Handle : "";
+			string emailAddresses = "";
+			string spokenEmail = "";
+			string answer = "";
+			ContactSpeechManager outlook = this.ContactSessionInstance.LocalContacts;
+			if (ruleId == 3620 && contact.Kind == 0)
+			{
+				answer = outlook.BuildFullNameResponse(this.ConfigPath, values, ids, 9303921, ref dialString, ref emailAddresses);
+			}
+			else if (ruleId == 3610 && contact.Kind == 0)
+			{
+				answer = outlook.BuildContactResponse(this.ConfigPath, ref values, ids, 9302921, ref dialString, ref emailAddresses, ref spokenEmail);
+			}
+			this.SpeakResponse(answer);
+			if (ruleId != 3610 || dialString == "")
+			{
+				return;
+			}
+			string error = "";
+			if (this.ContactSessionInstance.Mode == ContactGrammarManager.ContactMode.Outlook && this.SipPhone != null)
+			{
+				this.SipPhone.BeginDial(dialString, ref error, true);
+			}
+			else if (this.CallSessionInstance != null)
+			{
+				this.CallSessionInstance.PlaceCall(dialString, false);
+			}
 		}
 
 		internal string GetNextMessage()

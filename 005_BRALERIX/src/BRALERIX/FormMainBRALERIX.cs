@@ -47,7 +47,7 @@ namespace BRALERIX
 
 		internal string CurrentStatus;
 
-		internal string PhoneNumberText;
+		internal string PhoneNumberText = "";
 
 		internal string CallerIdText;
 
