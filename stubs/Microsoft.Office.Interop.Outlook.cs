@@ -1,5 +1,5 @@
 // Stand-in for Microsoft Outlook and its COM interop (Microsoft.Office.Interop.Outlook): one mail store of
-// contacts, appointments and mail, read from a small text file whose path the setting
+// contacts, appointments and mail, read at logon from a small text file whose path the setting
 // HKCU\Software\BRALERIX\Stand-ins\Outlook names. Each line is one item: its kind (Contact, Appointment
 // or Mail), then Property=Value pairs, all separated by tabs; lines starting with # are skipped.
 // Saving an item writes the file back. Only the members the program calls are here.
@@ -41,7 +41,7 @@ namespace Microsoft.Office.Interop.Outlook
 			}
 		}
 
-		/// <summary>Reads the data file again whenever the setting names another one.</summary>
+		/// <summary>Reads the data file at logon (GetNamespace) whenever the setting names another one.</summary>
 		internal static void Load()
 		{
 			lock (Inbox)
@@ -84,7 +84,7 @@ namespace Microsoft.Office.Interop.Outlook
 
 		internal static void Save()
 		{
-			string path = DataFile;
+			string path = loadedPath;
 			if (path == null)
 				return;
 			StringBuilder text = new StringBuilder();
@@ -101,7 +101,6 @@ namespace Microsoft.Office.Interop.Outlook
 
 		internal static object Find(string entryId)
 		{
-			Load();
 			foreach (MAPIFolder folder in new MAPIFolder[] { Inbox, Calendar, Contacts })
 				foreach (OutlookItem item in folder.Items.List)
 					if (item.EntryID == entryId)
@@ -142,7 +141,6 @@ namespace Microsoft.Office.Interop.Outlook
 		/// <summary>Keeps the item in its folder and writes the store back to the file.</summary>
 		public void Save()
 		{
-			Store.Load();
 			Items items = Folder.Items;
 			bool added = !items.List.Contains(this);
 			if (added)
@@ -221,7 +219,7 @@ namespace Microsoft.Office.Interop.Outlook
 		readonly Items items;
 		internal MAPIFolder(string name) { Name = name; items = new Items(); }
 		public string Name { get; private set; }
-		public Items Items { get { Store.Load(); return items; } }
+		public Items Items { get { return items; } }
 	}
 
 	/// <summary>A folder's items, numbered from 1 as in Outlook.</summary>

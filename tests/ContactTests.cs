@@ -77,6 +77,9 @@ namespace BRALERIX.Tests
 				SkypeController.reconnectTimer.Stop();
 			SkypeController.skype = null;
 			Form.Dispose();
+			// The log follows the shared logging option; the next test opens its own.
+			Logger.Enabled = false;
+			new Logger().eyb();
 			Console.SetOut(console);
 			foreach (string name in options)
 				FormMainBRALERIX.WriteOption(name, false);
@@ -87,7 +90,7 @@ namespace BRALERIX.Tests
 
 	public class ContactTests
 	{
-		static readonly string[] Outlook = { "Contact\tFirstName=Ada\tLastName=Lovelace\tMobileTelephoneNumber=+44 20 7946 0001\tHomeTelephoneNumber=+44 20 7946 0002\tEmail1Address=ada@example.test" };
+		static readonly string[] Outlook = { "Contact\tFirstName=Ada\tLastName=Lovelace\tMobileTelephoneNumber=+44 20 7946 0001\tHome2TelephoneNumber=+44 20 7946 0002\tEmail1Address=ada@example.test" };
 		static readonly string[] Friends = { "Friend\tHandle=bob.smith\tDisplayName=Bob Smith\tOnlineStatus=olsOnline", "Friend\tHandle=cy.young\tFullName=Cy Young\tOnlineStatus=olsOnline", "Friend\tHandle=dee.day\tDisplayName=Dee Day" };
 
 		/// <summary>The grammar's own words, given scrambled as the code has them.</summary>
@@ -119,6 +122,15 @@ namespace BRALERIX.Tests
 				Assert.Contains(ContactValue("Ada Lovelace").ToString(), window.Hear("call Ada Lovelace"));
 				Assert.Equal(rules, dial.Rules.Count);
 				Assert.Equal(3610, dial.Rules.FindRule(StringDecoder.DecodeText("ᒭᓒᓊᓕᒸᓞᓝᒻᓞᓕᓎ")).Id);
+
+				// A new Outlook contact: the refresh is offered, and taken when the prompt is left open.
+				window.Form.DialerState.ReminderTimer.Interval = 300;
+				Microsoft.Office.Interop.Outlook.ContactItem eve = (Microsoft.Office.Interop.Outlook.ContactItem)OutlookSession.Application.CreateItem(Microsoft.Office.Interop.Outlook.OlItemType.olContactItem);
+				eve.FirstName = "Eve";
+				eve.LastName = "Ng";
+				eve.Save();
+				Assert.True(window.Until(() => ContactGrammarManager.ContactNames.ContainsKey("Eve Ng")));
+				Assert.Contains(ContactValue("Eve Ng").ToString(), window.Hear("call Eve Ng"));
 			}
 		}
 
@@ -137,14 +149,19 @@ namespace BRALERIX.Tests
 				Assert.Equal("442079460001", skype.currentCall.PartnerHandle);
 				Assert.Contains(StringDecoder.DecodeText("ᒲᒐᓕᓕᒉᓝᓛᓢᒉᓝᓑᓎᒉᓌᓎᓕᓕᒉᓙᓑᓘᓗᓎᒗ"), window.Spoken);
 
-				// "call Ada Lovelace at her home phone"
+				// A number kind named after her name: her only number of that kind is the second one.
 				window.Hear("call Ada Lovelace " + Words("ᓊᓝ", "ᓑᓎᓛ", "ᓑᓘᓖᓎ", "ᓙᓑᓘᓗᓎ"));
 				Assert.Equal("442079460002", skype.currentCall.PartnerHandle);
 
-				// "send an email to Ada Lovelace": her address is told, nobody is called.
+				// A number field named before her name, whose row in the grammar differs from the reader's number.
+				window.Hear("call " + Words("ᓝᓑᓎ", "ᒶᓘᓋᓒᓕᓎᒉᒽᓎᓕᓎᓙᓑᓘᓗᓎᒉᒷᓞᓖᓋᓎᓛ", "ᓘᓏ") + " Ada Lovelace");
+				Assert.Equal("442079460001", skype.currentCall.PartnerHandle);
+
+				// The message phrase: her address is told, nobody is called.
+				Call last = skype.currentCall;
 				window.Hear(Words("ᒼᓎᓗᓍ", "ᓊᓗᒉᓎᓖᓊᓒᓕᒉᓝᓘ") + " Ada Lovelace");
 				Assert.Contains("example.test", window.Spoken);
-				Assert.Equal("442079460002", skype.currentCall.PartnerHandle);
+				Assert.Same(last, skype.currentCall);
 			}
 		}
 

@@ -972,6 +972,26 @@ internal partial class ContactGrammarManager
   }
 
   /// <summary>
+  /// Turns the field values of a recognised phrase into the Outlook contact reader's field numbers: the
+  /// contact grammars give a field 100 plus its row in GrammarRules, the reader 100 plus its own number,
+  /// which for the phone kinds (Category 1 to 8) are those of the assistant's, car, mobile, company,
+  /// home, other, pager and business numbers. A field that is no number gives 0.
+  /// </summary>
+  internal static void ToOutlookFields(string[] values)
+  {
+    int[] phoneFields = { 3, 12, 15, 21, 28, 44, 47, 55 };
+    for (int i = 0; i < values.Length; i++)
+    {
+      int number;
+      if (int.TryParse(values[i], out number) && number >= 100 && number - 100 < GrammarRules.Count)
+      {
+        int category = ((GrammarRule)GrammarRules.GetByIndex(number - 100)).Category;
+        values[i] = (category >= 1 && category <= 8 ? 100 + phoneFields[category - 1] : 0).ToString();
+      }
+    }
+  }
+
+  /// <summary>
   /// Returns the name and rule id of the rule at the given row
   /// </summary>
   /// <param name="itemDataOfCell"></param>

@@ -797,6 +797,7 @@ namespace BRALERIX
 			}
 			else if (ruleId == 3610 && contact.Kind == 0)
 			{
+				ContactGrammarManager.ToOutlookFields(values);
 				answer = outlook.BuildContactResponse(this.ConfigPath, ref values, ids, 9302921, ref dialString, ref emailAddresses, ref spokenEmail);
 			}
 			this.SpeakResponse(answer);
@@ -807,7 +808,7 @@ namespace BRALERIX
 			string error = "";
 			if (this.ContactSessionInstance.Mode == ContactGrammarManager.ContactMode.Outlook && this.SipPhone != null)
 			{
-				this.SipPhone.BeginDial(dialString, ref error, true);
+				this.SipPhone.BeginDial(dialString, ref error, false);
 			}
 			else if (this.CallSessionInstance != null)
 			{
