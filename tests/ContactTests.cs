@@ -168,8 +168,11 @@ namespace BRALERIX.Tests
 		[Fact]
 		public void SkypeCallsToOnlineFriendsAreHeldJoinedAndFinishedAndTheirTonesReachTheKeypadCode()
 		{
-			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, StringDecoder.DecodeText("ᒹᓊᓜᓜᓠᓘᓛᓍᒽᓘᓗᓎᓜ"), AppResources.EncodeValue("42", false));
+			string code = StringDecoder.DecodeText("ᒹᓊᓜᓜᓠᓘᓛᓍᒽᓘᓗᓎᓜ");
+			string before = (string)AppResources.ReadSetting(FormMainBRALERIX.OptionsKey, code, 0);
+			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, code, AppResources.EncodeValue("42", false));
 			using (AssistantWindow window = new AssistantWindow(new string[0], Friends, "DisplayOnly"))
+			try
 			{
 				SkypeController skype = window.Form.CallSessionInstance;
 				Assert.True(skype.IsConnected);
@@ -192,6 +195,10 @@ namespace BRALERIX.Tests
 				first.Finish();
 				Assert.Equal(0, skype.readySkypeCalls.Count);
 				Assert.False(skype.IsActiveCalls);
+			}
+			finally
+			{
+				AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, code, before);
 			}
 		}
 	}
