@@ -57,7 +57,7 @@ namespace BRALERIX.Tests
 		static void Run(Action<FormMainBRALERIX, StringWriter> test)
 		{
 			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), "Zorby");
-			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, StringDecoder.DecodeText("ᒾᓜᓎᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢ"), "False");
+			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, StringDecoder.DecodeText("ᒾᓜᓎᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢ"), bool.FalseString);
 			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, StringDecoder.DecodeText("ᒾᓜᓎᓛᒷᓊᓖᓎ"), "Tess");
 			TextWriter standard = Console.Out;
 			StringWriter spoken = new StringWriter();

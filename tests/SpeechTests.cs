@@ -244,9 +244,6 @@ namespace BRALERIX.Tests
 		static void Close(FormMainBRALERIX form)
 		{
 			form.Dispose();
-			MainWindowHarness.StopDismissing();
-			Logger.Enabled = false;
-			new Logger().eyb();
 		}
 
 		static ComboBox Combo(int items)
