@@ -144,11 +144,12 @@ partial class BrowserPanel : UserControl
 	}
 
 	/// <summary>
-	/// Fills every list from Presets and gives the folder the presets are kept in.
+	/// Loads the presets file through the main window, which fills every list from it, and gives
+	/// the folder the presets are kept in.
 	/// </summary>
 	internal string LoadPresetLists()
 	{
-		ShowItem(-1);
+		MainForm.ConfigureDefaultCommands(true);
 		return FormMainBRALERIX.SharedStringB;
 	}
 

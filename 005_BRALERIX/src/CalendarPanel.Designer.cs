@@ -8,6 +8,8 @@ internal partial class CalendarPanel : UserControl
     internal FormMainBRALERIX MainForm;
     internal OptionPromptForm Options;
     internal bool IsLoaded;
+    /// <summary>True while LoadSettings restores the choices, which the change handlers then don't save.</summary>
+    internal bool IsRestoring;
     internal Image IconImage01;
     internal Image IconImage02;
     internal Image IconImage03;

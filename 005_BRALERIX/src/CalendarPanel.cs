@@ -100,6 +100,7 @@ internal partial class CalendarPanel : UserControl
 		// CreateSubKey opens the key or creates it, so a first run gets defaults written below
 		// instead of failing.
 		RegistryKey settingsKey = Registry.CurrentUser.CreateSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒸᓞᓝᓕᓘᓘᓔ"));
+		this.IsRestoring = true;
 		try
 		{
 			// Clearing first keeps repeated loads from stacking duplicate entries.
@@ -297,8 +298,8 @@ internal partial class CalendarPanel : UserControl
 				}
 			}
 			// Handlers are attached only once, even though this method can run again, so each
-			// change fires a single handler. They are attached after all values are restored, so
-			// restoring does not trigger the change handlers.
+			// change fires a single handler. They are attached after all values are restored, and
+			// on a later run they save nothing while it restores (IsRestoring).
 			if (!this.IsLoaded)
 			{
 				this.FieldCombo4.SelectedIndexChanged += new System.EventHandler(this.OnStartComboChanged);
@@ -321,6 +322,7 @@ internal partial class CalendarPanel : UserControl
 		finally
 		{
 			// The key is closed on every path, including after an exception.
+			this.IsRestoring = false;
 			if (settingsKey != null)
 			{
 				settingsKey.Close();
@@ -743,6 +745,10 @@ internal partial class CalendarPanel : UserControl
 
 	internal void SaveSetting(string name, object value)
 	{
+		if (this.IsRestoring)
+		{
+			return;
+		}
 		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒸᓞᓝᓕᓘᓘᓔ"), StringDecoder.DecodeText(name), value);
 	}
 

@@ -17,25 +17,22 @@ internal partial class DataViewHost : UserControl
 
 	internal ComboBox PresetTypeBox;
 
-	internal NumericUpDown NightBeginBox;
-
-	internal NumericUpDown NightEndBox;
-
 	internal bool IsLoaded;
 
 	internal const string OptionsKey = "ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ";
 
 	/// <summary>
-	/// Night hours, whole hours from 0 to 23, read by the main window's operating-hours check.
+	/// Night hours, whole hours from 0 to 23, read by the main window's operating-hours check:
+	/// the hours the profile takes from its two hour lists (VoiceBox, CultureBox).
 	/// </summary>
 	internal int NightBeginTime
 	{
-		get { return (int)NightBeginBox.Value; }
+		get { return DefaultWidth; }
 	}
 
 	internal int NightEndTime
 	{
-		get { return (int)NightEndBox.Value; }
+		get { return Spacing; }
 	}
 
 	internal void InitializeComponent()
@@ -124,14 +121,22 @@ internal partial class DataViewHost : UserControl
 		ItemList2 = (CheckedListBox)Place(AdvancedTab, new CheckedListBox(), 220, 130, 200);
 		ModeBox = (ComboBox)Place(AdvancedTab, new ComboBox(), 440, 130, 150);
 		ModeBox.SelectedIndexChanged += OnFirstComboSelected;
+		// The night hours, 0 to 23, so an index is the hour.
 		VoiceBox = (ComboBox)Place(AdvancedTab, new ComboBox(), 440, 160, 150);
-		VoiceBox.SelectedIndexChanged += OnSecondComboSelected;
 		CultureBox = (ComboBox)Place(AdvancedTab, new ComboBox(), 440, 190, 150);
+		VoiceBox.DropDownStyle = CultureBox.DropDownStyle = ComboBoxStyle.DropDownList;
+		for (int hour = 0; hour < 24; hour++)
+		{
+			VoiceBox.Items.Add(hour.ToString());
+			CultureBox.Items.Add(hour.ToString());
+		}
+		VoiceBox.SelectedIndexChanged += OnSecondComboSelected;
 		CultureBox.SelectedIndexChanged += OnThirdComboSelected;
+		VoiceBox.SelectedIndexChanged += OnNightHoursChanged;
+		CultureBox.SelectedIndexChanged += OnNightHoursChanged;
 		ErrorLabel = (Label)Place(AdvancedTab, new Label(), 10, 300, 400);
 
-		// The options tab: the digit and wildcard phrases, the stored code, the hotkeys and the
-		// night hours.
+		// The options tab: the digit and wildcard phrases, the stored code and the hotkeys.
 		CaseCheck = (CheckBox)Place(OptionsTab, new CheckBox(), 10, 10, 20);
 		CaseLabel = (Label)Place(OptionsTab, new Label(), 30, 12, 100);
 		PreviewText = EditBox(OptionsTab, 10, OnSecondFieldKeyPressEscapeUndo, ShowSecondFieldPanel, null, HideSecondFieldPanel, out PreviewIcon);
@@ -141,11 +146,6 @@ internal partial class DataViewHost : UserControl
 		EnableCheck = (CheckBox)Place(OptionsTab, new CheckBox(), 10, 70, 20);
 		EnableCheck.CheckedChanged += OnToggleCheckedChanged;
 		SourceBox = EditBox(OptionsTab, 70, OnToggleKeyPressEscapeUndo, ShowToggleDetailPanel, ValidateToggleDetailText, CommitToggleDetailText, out SourceIcon);
-		NightBeginBox = (NumericUpDown)Place(OptionsTab, new NumericUpDown(), 10, 110, 50);
-		NightEndBox = (NumericUpDown)Place(OptionsTab, new NumericUpDown(), 70, 110, 50);
-		NightBeginBox.Maximum = NightEndBox.Maximum = 23;
-		NightBeginBox.ValueChanged += OnNightHoursChanged;
-		NightEndBox.ValueChanged += OnNightHoursChanged;
 
 		// The scripts, alarms and presets grids.
 		PhraseTable = (ItemsGrid)Place(PhrasesTab, new ItemsGrid(), 0, 0, 700);
@@ -164,7 +164,8 @@ internal partial class DataViewHost : UserControl
 			link.Text = index + 1 < helpTopics.Length ? "Help " + (index + 1) : "Website";
 			link.LinkClicked += helpTopics[index];
 		}
-		Load += OnFormShown;
+		// The microphone set-up opens when asked for.
+		AddButton(GeneralTab, "Mic set-up", 440, 230, OnFormShown).Width = 90;
 	}
 
 	internal Control Place(Control parent, Control control, int x, int y, int width)
@@ -370,15 +371,13 @@ internal partial class DataViewHost : UserControl
 		FilterBox.Text = MainForm.PendingCommand;
 		CaseCheck.Checked = PreviewText.Enabled = CaseLabel.Enabled = MainForm.IsCallActive;
 		WildcardCheck.Checked = FilterBox.Enabled = WildcardLabel.Enabled = MainForm.IsLineInFocus;
+		// The lines are in place before the timeout box, whose change saves them with the rest.
+		string[] lines = AppResources.ReadSetting(key, StringDecoder.DecodeText("ᒹᓎᓛᓜᓘᓗᓊᓕᓒᓣᓎᓍᒬᓕᓘᓜᓒᓗᓐ"), 1) as string[];
+		FilteredLines = lines ?? FilteredLines ?? new string[0];
 		TimeoutSeconds = Convert.ToDecimal(AppResources.ReadSetting(key, StringDecoder.DecodeText("ᒷᓘᒻᓎᓜᓙᓘᓗᓜᓎᒽᓒᓖᓎᒸᓞᓝ"), 60));
 		RepeatUpDown.Value = Math.Min(TimeoutSeconds, RepeatUpDown.Maximum);
-		string[] lines = AppResources.ReadSetting(key, StringDecoder.DecodeText("ᒹᓎᓛᓜᓘᓗᓊᓕᓒᓣᓎᓍᒬᓕᓘᓜᓒᓗᓐ"), 1) as string[];
-		if (lines != null)
-		{
-			FilteredLines = lines;
-		}
-		NightBeginBox.Value = Convert.ToDecimal(AppResources.ReadSetting(key, "NightBegin", 22));
-		NightEndBox.Value = Convert.ToDecimal(AppResources.ReadSetting(key, "NightEnd", 7));
+		VoiceBox.SelectedIndex = Convert.ToInt32(AppResources.ReadSetting(key, "NightBegin", NightBeginTime));
+		CultureBox.SelectedIndex = Convert.ToInt32(AppResources.ReadSetting(key, "NightEnd", NightEndTime));
 		OnFirstBrowseClicked(this, EventArgs.Empty);
 		OnSecondBrowseClicked(this, EventArgs.Empty);
 		Session.LoadVoiceList(ref DeviceBox);

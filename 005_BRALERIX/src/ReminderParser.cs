@@ -14,17 +14,22 @@ internal partial class ReminderParser
 
     /// <summary>
     /// Applies the two numbers of the call profile (the stored ones, or the texts of the two boxes)
-    /// to its switches: each flag tells whether its number is given.
+    /// to its switches: each flag tells whether its number is given. The night hours are the hours
+    /// chosen in the two hour lists (an index is the hour); with none chosen they stay as they are.
     /// </summary>
-    internal void Apply(string number, string secondNumber, ref System.Windows.Forms.ComboBox mode, ref bool hasNumber, ref bool hasSecondNumber, ref System.Windows.Forms.ComboBox voice, ref System.Windows.Forms.ComboBox culture, ref int nightBegin, ref int nightEnd)
+    internal void Apply(string number, string secondNumber, ref System.Windows.Forms.ComboBox mode, ref bool hasNumber, ref bool hasSecondNumber, ref System.Windows.Forms.ComboBox beginHours, ref System.Windows.Forms.ComboBox endHours, ref int nightBegin, ref int nightEnd)
     {
         hasNumber = !string.IsNullOrEmpty(number);
         hasSecondNumber = !string.IsNullOrEmpty(secondNumber);
+        if (beginHours.SelectedIndex >= 0)
+            nightBegin = beginHours.SelectedIndex;
+        if (endHours.SelectedIndex >= 0)
+            nightEnd = endHours.SelectedIndex;
     }
 
-    internal void Apply(ref System.Windows.Forms.TextBox number, ref System.Windows.Forms.TextBox secondNumber, ref System.Windows.Forms.ComboBox mode, ref bool hasNumber, ref bool hasSecondNumber, ref System.Windows.Forms.ComboBox voice, ref System.Windows.Forms.ComboBox culture, ref int nightBegin, ref int nightEnd)
+    internal void Apply(ref System.Windows.Forms.TextBox number, ref System.Windows.Forms.TextBox secondNumber, ref System.Windows.Forms.ComboBox mode, ref bool hasNumber, ref bool hasSecondNumber, ref System.Windows.Forms.ComboBox beginHours, ref System.Windows.Forms.ComboBox endHours, ref int nightBegin, ref int nightEnd)
     {
-        Apply(number.Text, secondNumber.Text, ref mode, ref hasNumber, ref hasSecondNumber, ref voice, ref culture, ref nightBegin, ref nightEnd);
+        Apply(number.Text, secondNumber.Text, ref mode, ref hasNumber, ref hasSecondNumber, ref beginHours, ref endHours, ref nightBegin, ref nightEnd);
     }
 
     /// <summary>
