@@ -374,5 +374,66 @@ namespace BRALERIX.Tests
 			Press(hotkey, hotkey.HotkeyId + 1);
 			Assert.Equal(listening, main.IsAutoStart2);
 		}
+
+		/// <summary>Fills the next window of type T to open, as a user would, once it shows.</summary>
+		static void WhenShown<T>(Action<T> fill) where T : Form
+		{
+			System.Windows.Forms.Timer wait = new System.Windows.Forms.Timer { Interval = 50 };
+			wait.Tick += (sender, e) =>
+			{
+				T shown = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+				if (shown == null)
+					return;
+				wait.Dispose();
+				fill(shown);
+			};
+			wait.Start();
+		}
+
+		[Fact]
+		public void NewPresetsAreAddedFromTheEditorEntryOfTheirList()
+		{
+			BrowserPanel panel = Restart().HistoryPanel;
+			// An RSS feed and a weather place, each from the first entry of its list.
+			WhenShown<NewFeedDialog>(dialog =>
+			{
+				dialog.NameBox.Text = "Quokka Bulletin";
+				dialog.UrlBox.Text = "http://127.0.0.1:9/feed";
+				dialog.OkButton.PerformClick();
+			});
+			panel.LanguageCombo.SelectedIndex = 0;
+			panel.OnPresetChosen(panel.LanguageCombo, EventArgs.Empty);
+			WhenShown<WeatherPickerForm>(dialog =>
+			{
+				dialog.NameBox.Text = "Wombat Flats";
+				dialog.UrlBox.Text = "http://127.0.0.1:9/forecast";
+				dialog.ExtraBox.Text = "12345";
+				dialog.OkButton.PerformClick();
+			});
+			panel.ChannelComboBox.SelectedIndex = 0;
+			panel.OnPresetChosen(panel.ChannelComboBox, EventArgs.Empty);
+
+			Assert.Equal("Quokka Bulletin", panel.LanguageCombo.Items[1]);
+			Assert.Equal("Wombat Flats", panel.ChannelComboBox.Items[1]);
+			Assert.True(panel.ControlButtons[7].Enabled);
+			Assert.Equal("12345", form.Presets.weather[0].zipcode);
+			// The presets file holds both, and the web page window adds pages to it while it is open.
+			BRALERIX.Data.Presets saved = new BRALERIX.Data.Presets();
+			saved.ReadXml(folder + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
+			Assert.Equal(1, saved.rssfeed.Rows.Count);
+			Assert.Equal(1, saved.weather.Rows.Count);
+			panel.SizeCombo.SelectedIndex = 0;
+			panel.OnPresetChosen(panel.SizeCombo, EventArgs.Empty);
+			ViewerWindow pages = Application.OpenForms.OfType<ViewerWindow>().Single();
+			pages.NameBox.Text = "Numbat Page";
+			pages.UrlBox.Text = "http://127.0.0.1:9/page";
+			pages.ExtraBox.Text = "1";
+			pages.OkButton.PerformClick();
+			Assert.Equal("", pages.NameBox.Text);
+			pages.Close();
+			Application.DoEvents();
+			Assert.Equal("Numbat Page", form.Presets.webpage[0].name);
+			Assert.Equal("Numbat Page", panel.SizeCombo.Items[1]);
+		}
 	}
 }
