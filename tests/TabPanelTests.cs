@@ -159,6 +159,12 @@ namespace BRALERIX.Tests
 			Assert.True(panel.ControlButtons[3].Enabled);
 			Assert.False(panel.ControlButtons[0].Enabled);
 
+			// The names are words of the voice grammar: reading a feed by its name is its rule.
+			int heard = 0;
+			form.PrimaryRecoContext.Recognition += (stream, position, type, result) => heard = result.PhraseInfo.Rule.Id;
+			form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᒻᓎᓊᓍ") + " " + form.NormalizeText("Quokka Silence"));
+			Assert.Equal(5740, heard);
+
 			// An RSS feed: each item is said, and kept as a page in the export folder.
 			Click(panel.ControlButtons[3]);
 			Said("Quokka sighted downtown. Wire Quokka sighted downtown Wombat wins chess cup.");
