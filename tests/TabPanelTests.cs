@@ -413,7 +413,7 @@ namespace BRALERIX.Tests
 			{
 				dialog.NameBox.Text = "Wombat Flats";
 				dialog.UrlBox.Text = "http://127.0.0.1:9/forecast";
-				dialog.ExtraBox.Text = "12345";
+				dialog.ExtraBox.Text = "40404";
 				dialog.OkButton.PerformClick();
 			});
 			panel.ChannelComboBox.SelectedIndex = 0;
@@ -422,7 +422,7 @@ namespace BRALERIX.Tests
 			Assert.Equal("Quokka Bulletin", panel.LanguageCombo.Items[1]);
 			Assert.Equal("Wombat Flats", panel.ChannelComboBox.Items[1]);
 			Assert.True(panel.ControlButtons[7].Enabled);
-			Assert.Equal("12345", form.Presets.weather[0].zipcode);
+			Assert.Equal("40404", form.Presets.weather[0].zipcode);
 			// The presets file holds both, and the web page window adds pages to it while it is open.
 			BRALERIX.Data.Presets saved = new BRALERIX.Data.Presets();
 			saved.ReadXml(folder + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
@@ -433,7 +433,7 @@ namespace BRALERIX.Tests
 			ViewerWindow pages = Application.OpenForms.OfType<ViewerWindow>().Single();
 			pages.NameBox.Text = "Numbat Page";
 			pages.UrlBox.Text = "http://127.0.0.1:9/page";
-			pages.ExtraBox.Text = "1";
+			pages.ExtraBox.Text = "quokka";
 			pages.OkButton.PerformClick();
 			Assert.Equal("", pages.NameBox.Text);
 			pages.Close();
