@@ -413,7 +413,6 @@ namespace AxValtaVio
                     break;
 
                 case ValtaVio.ESIPConnectionState.EConnecting:
-                case ValtaVio.ESIPConnectionState.EHungUp:
                     break;
 
                 // An established line may be on hold on the stack side. Releasing it resumes the
@@ -424,8 +423,8 @@ namespace AxValtaVio
                     mLineStates[lineID] = ValtaVio.ESIPConnectionState.EEstablished;
                     break;
 
-                // Any other state, including EUnused and EOnHold, is treated as going off hook on
-                // that line: it gets dial tone.
+                // Any other state, including EUnused, EHungUp and EOnHold, is treated as going off
+                // hook on that line: it gets dial tone.
                 default:
                     mLineStates[lineID] = ValtaVio.ESIPConnectionState.EDialTone;
                     StartAudioDialtone();

@@ -1002,7 +1002,10 @@ namespace BRALERIX
 		internal void OnSettingsClick(object sender, EventArgs e)
 		{
 			using (SipSettingsForm form = new SipSettingsForm(false))
+			{
+				form.AttachPhoneForm(SipPhone);
 				form.ShowDialog(this);
+			}
 		}
 
 		internal void OnLicenceClick(object sender, EventArgs e)
