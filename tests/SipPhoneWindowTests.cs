@@ -59,7 +59,7 @@ namespace BRALERIX.Tests
 			return Phone.KeypadPanel.Controls.OfType<Button>().First(b => digit.ToString().Equals(b.Tag));
 		}
 
-		/// <summary>A call comes in on the line the control gives it and is answered there, as the main window's StartRecord does.</summary>
+		/// <summary>A call comes in on the line the control gives it and is answered there, as the main window's HandleKeyAction does.</summary>
 		internal int Answer(string from)
 		{
 			int line = Stack.Incoming(from);
