@@ -80,9 +80,6 @@ namespace BRALERIX.Tests
 			}
 			Phone.Hide();
 			Main.Dispose();
-			// The harness's message-box dismisser would also close the boxes other tests read.
-			MainWindowHarness.dismisser.Dispose();
-			MainWindowHarness.dismisser = null;
 			BralerixLicenseClient.ServiceAccount = "";
 			Registry.CurrentUser.DeleteSubKeyTree(AccountKey, false);
 			Registry.CurrentUser.DeleteSubKeyTree(OptionsKey, false);
