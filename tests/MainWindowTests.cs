@@ -132,6 +132,7 @@ namespace BRALERIX.Tests
 		{
 			Run((form, spoken) =>
 			{
+				form.Presets.webpage.Clear();
 				form.Presets.webpage.Rows.Add("Zorbnews", ServeOnce("<html><body><p>Quiet day in Zorbtown.</p></body></html>"), "", "0,0");
 				form.HistoryPanel.RefreshMainForm(null, EventArgs.Empty);
 				form.PrimaryRecoContext.EmulateRecognition("Zorby");
