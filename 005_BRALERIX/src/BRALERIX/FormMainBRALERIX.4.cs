@@ -451,6 +451,45 @@ namespace BRALERIX
 			return array;
 		}
 
+		/// <summary>
+		/// Works out the words of a spoken sum (rule 3000) with the spoken number parser: they are split at
+		/// the first operation word of NumberWords, each side read as a whole number (from its first digit,
+		/// past the opening words) and the fraction after the decimal keyword, and the result is given
+		/// rounded to the precision the Settings page stores, or ApplyOperation's message.
+		/// </summary>
+		internal string CalculateSpokenText(string text)
+		{
+			SpokenNumberParser parser = this.LogWriter;
+			int position = 0;
+			int operation = 0;
+			string message = "";
+			if (!parser.FindFirstNumberWord(text, ref position, ref operation))
+			{
+				return message;
+			}
+			string[] parts = new string[] { text.Substring(0, position), text.Substring(position + parser.NumberWords[operation].Length) };
+			double[] numbers = new double[2];
+			for (int i = 0; i < 2; i++)
+			{
+				string whole = "";
+				string fraction = "";
+				parser.SplitAtKeyword(parts[i], ref whole, ref fraction);
+				int start = 0;
+				while (start < whole.Length && !parser.ContainsSymbol(whole.Substring(start, 1)))
+				{
+					start++;
+				}
+				numbers[i] = parser.ParseLargeNumber(whole.Substring(start)) + parser.ParseFraction(fraction);
+			}
+			double result = parser.ApplyOperation(numbers[0], numbers[1], operation, ref message);
+			if (message != "")
+			{
+				return message;
+			}
+			parser.Accumulator = result;
+			return parser.ExpandShorthand(Math.Round(result, parser.LoadPrecision()).ToString());
+		}
+
 		internal string[] GetElementTexts(FormMainBRALERIX.RecognitionResult result)
 		{
 			int count = result.Elements.Count;
@@ -1188,6 +1227,11 @@ namespace BRALERIX
 				}
 				this.SelectTab(this.ContactsTab);
 				this.SpeakResponse(this.LastCommandHeard = answer);
+			}
+			else if (ruleId == 3000)
+			{
+				// Spoken arithmetic: a number, an operation word and another number, worked out.
+				this.SpeakResponse(this.LastCommandHeard = this.CalculateSpokenText(text));
 			}
 			else
 			{

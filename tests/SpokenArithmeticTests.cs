@@ -1,0 +1,48 @@
+using Xunit;
+
+// Texts are compared with Assert.True, so that a failure prints no decoded text.
+#pragma warning disable xUnit2009
+
+namespace BRALERIX.Tests
+{
+	public class SpokenArithmeticTests
+	{
+		/// <summary>A spoken sum as rule 3000 of the grammar takes it: an opening word of the rule, then the words.</summary>
+		static string Sum(params string[] words)
+		{
+			return StringDecoder.DecodeText("ᒬᓊᓕᓌᓞᓕᓊᓝᓎ") + " " + string.Join(" ", words);
+		}
+
+		[Fact]
+		public void ASpokenDecimalAndALargeProductAreAnsweredAtTheStoredPrecision()
+		{
+			MainWindowTests.Run((form, spoken) =>
+			{
+				string[] operations = form.LogWriter.NumberWords;
+				form.CallPanel.LevelUpDown.Value = 1;
+				form.PrimaryRecoContext.EmulateRecognition("Zorby");
+
+				form.PrimaryRecoContext.EmulateRecognition(Sum("7", StringDecoder.DecodeText("ᓙᓘᓒᓗᓝ"), "5", operations[7], "4"));
+				Assert.True(form.LastCommandHeard == (1.9).ToString());
+				Assert.True(spoken.ToString().Contains(form.LastCommandHeard));
+
+				form.PrimaryRecoContext.EmulateRecognition(Sum("3", StringDecoder.DecodeText("ᓝᓛᓒᓕᓕᓒᓘᓗ"), operations[0], "200", StringDecoder.DecodeText("ᓝᓑᓘᓞᓜᓊᓗᓍ")));
+				Assert.True(form.LastCommandHeard == "6 E " + StringDecoder.DecodeText("ᓙᓕᓞᓜᒉ") + "1 7 ");
+				Assert.True(spoken.ToString().Contains(form.LastCommandHeard.Trim()));
+			});
+		}
+
+		[Fact]
+		public void ADivisionByZeroSaysTheParsersMessage()
+		{
+			MainWindowTests.Run((form, spoken) =>
+			{
+				form.PrimaryRecoContext.EmulateRecognition("Zorby");
+				form.PrimaryRecoContext.EmulateRecognition(Sum("5", form.LogWriter.NumberWords[7], "0"));
+
+				Assert.True(form.LastCommandHeard == StringDecoder.DecodeText("ᓜᓘᓛᓛᓢᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓍᓒᓟᓒᓍᓎᒉᓋᓢᒉᓣᓎᓛᓘ"));
+				Assert.True(spoken.ToString().Contains(form.LastCommandHeard));
+			});
+		}
+	}
+}
