@@ -1,13 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using AxValtaVio;
+using Microsoft.Win32;
 using SpeechLib;
+using ValtaVio;
 using Xunit;
 
 // Texts are compared with Assert.True, so that a failure prints no decoded text.
@@ -331,6 +336,33 @@ namespace BRALERIX.Tests
 				user.Dispose();
 				Assert.True(form.IsDisposed);
 			});
+		}
+
+		[Fact]
+		public void AReminderSpokenWhileALineRingsSaysItsTimeAndIsSavedInOutlook()
+		{
+			string calendar = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+			File.WriteAllText(calendar, "");
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\BRALERIX\\Stand-ins"))
+				key.SetValue("Outlook", calendar);
+			Run((form, spoken) =>
+			{
+				// Nothing rings yet: the reminder is not listened for.
+				Assert.Null(form.GrammarSlot27.Rules.FindRule(5250));
+				// Two lines ring one after the other, so the grammar is made twice.
+				for (int line = 1; line <= 2; line++)
+					form.HandleLineStateEvent(null, new ICydetecSIPControlEvents_OnNotifyLineStateEvent { lineID = line, connectionState = ESIPConnectionState.ERinging });
+				form.PrimaryRecoContext.EmulateRecognition("Zorby");
+				form.PrimaryRecoContext.EmulateRecognition("remind me to call back in 90 " + StringDecoder.DecodeText("ᒶᒲᒷᒾᒽᒮᒼ"));
+				Application.DoEvents();
+
+				string saved = File.ReadAllText(calendar);
+				Assert.True(saved.StartsWith("Appointment\t"));
+				DateTime start = DateTime.Parse(Regex.Match(saved, "\tStart=([^\t]*)").Groups[1].Value, CultureInfo.InvariantCulture);
+				Assert.InRange(start, DateTime.Now.AddMinutes(88), DateTime.Now.AddMinutes(90));
+				Assert.True(spoken.ToString().Contains(start.ToString(StringDecoder.DecodeText("ᓑᓑᒣᓖᓖ"))));
+			});
+			File.Delete(calendar);
 		}
 	}
 }

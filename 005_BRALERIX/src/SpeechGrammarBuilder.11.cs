@@ -33,7 +33,7 @@ internal partial class SpeechGrammarBuilder
 
 	/// <summary>
 	/// Builds the reminder rule: a lead phrase and the spoken time, which ReminderParser reads.
-	/// While a call rings, calling back can be the reminder.
+	/// While a call rings, calling back can be the reminder. The grammar is made afresh each time.
 	/// </summary>
 	internal bool BuildReminderGrammar(ref ISpeechRecoGrammar grammar, string grammarKey, int ruleId, bool callRinging)
 	{
@@ -41,6 +41,7 @@ internal partial class SpeechGrammarBuilder
 		{
 			return false;
 		}
+		ResetGrammar(grammar);
 		string[] leads = callRinging ? new string[] { "remind me", "set a reminder", "remind me to call back" } : new string[] { "remind me", "set a reminder" };
 		return AddDictationRule(grammar, "Reminder", ruleId, leads) && CommitDisabled(grammar);
 	}

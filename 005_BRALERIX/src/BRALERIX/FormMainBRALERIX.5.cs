@@ -748,12 +748,15 @@ namespace BRALERIX
 
         /// <summary>
         /// The line's state shows on the status line; a ringing line and an established call are
-        /// noted, and so is the time the call started.
+        /// noted, and so is the time the call started. A line that rings makes the reminder
+        /// grammar, with its call-back words, for the engine that listens.
         /// </summary>
         internal void UpdateLineState(ICydetecSIPControlEvents_OnNotifyLineStateEvent e)
         {
             LineStateText = e.connectionState.ToString();
             IsCallRinging = e.connectionState == ESIPConnectionState.ERinging;
+            if (IsCallRinging)
+                SyncGrammarSecondary();
             if (e.connectionState == ESIPConnectionState.EEstablished && !IsPhoneConnected)
                 LastCallStart = DateTime.Now;
             IsPhoneConnected = e.connectionState == ESIPConnectionState.EEstablished;
