@@ -86,17 +86,19 @@ namespace SpeechLib
 			return profiles;
 		}
 
-		// Voices are the subkeys of SAPI's voice tokens key; with none there is one plain voice.
+		// Voices are the subkeys of SAPI's voice tokens key; with none there, SAPI's own plain voice is registered
+		// in it, a token like the others.
 		internal static ObjectTokens Voices()
 		{
 			const string voiceKey = @"SOFTWARE\Microsoft\Speech\Voices\Tokens";
 			ObjectTokens voices = new ObjectTokens();
-			using (RegistryKey key = Registry.LocalMachine.OpenSubKey(voiceKey))
-				if (key != null)
-					foreach (string name in key.GetSubKeyNames())
-						using (RegistryKey voice = key.OpenSubKey(name))
-							voices.Add(new SpObjectToken(@"HKEY_LOCAL_MACHINE\" + voiceKey + @"\" + name, Convert.ToString(voice.GetValue("")) ?? name));
-			if (voices.Count == 0) voices.Add(new SpObjectToken(@"SpeechLib\Voices\Text", "Text voice"));
+			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(voiceKey))
+			{
+				if (key.SubKeyCount == 0) using (RegistryKey own = key.CreateSubKey("SpeechLibText")) own.SetValue("", "Text voice");
+				foreach (string name in key.GetSubKeyNames())
+					using (RegistryKey voice = key.OpenSubKey(name))
+						voices.Add(new SpObjectToken(@"HKEY_LOCAL_MACHINE\" + voiceKey + @"\" + name, Convert.ToString(voice.GetValue("")) ?? name));
+			}
 			return voices;
 		}
 	}
@@ -589,7 +591,8 @@ namespace SpeechLib
 	public class SpVoice : ISpeechVoiceStatus
 	{
 		private int streams;
-		private SpObjectToken voice;
+		// A voice made finds SAPI's voices registered (its own among them when there are no others) and takes the first.
+		private SpObjectToken voice = ObjectTokens.Voices().Item(0);
 		public SpeechRunState RunningState { get; private set; } = SpeechRunState.SRSEDone;
 		public ISpeechVoiceStatus Status { get { return this; } }
 		public int Rate { get; set; }

@@ -272,5 +272,81 @@ namespace BRALERIX.Tests
 				form.Dispose();
 			}
 		}
+
+		static readonly string NameValue = StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ");
+
+		/// <summary>The voice window, as the user, picks the first voice, types the new name and presses OK.</summary>
+		static void Rename(VoiceSettingsForm window)
+		{
+			window.VoiceComboBox.SelectedIndex = 0;
+			window.NameTextBox.Text = "Quibble";
+			window.OkButton.PerformClick();
+		}
+
+		/// <summary>What the main window says when the phrase is heard (the voice stand-in speaks to standard output).</summary>
+		static string Hear(FormMainBRALERIX form, string phrase)
+		{
+			TextWriter console = Console.Out;
+			StringWriter spoken = new StringWriter();
+			Console.SetOut(spoken);
+			try
+			{
+				form.PrimaryRecoContext.EmulateRecognition(phrase);
+				Application.DoEvents();
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			return spoken.ToString();
+		}
+
+		[Fact]
+		public void FirstStartThroughBothWindowsWithANewNameIsWokenByItInTheSameRun()
+		{
+			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, NameValue, "Zorby");
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			try
+			{
+				AppResources.WriteSetting(FormMainBRALERIX.SetupKey, VoiceDone, "");
+				Timer user = new Timer { Interval = 50 };
+				user.Tick += (sender, e) =>
+				{
+					VoiceSettingsForm window = Open<VoiceSettingsForm>();
+					if (window == null || window.voiceSelector == null) return;
+					user.Stop();
+					Rename(window);
+				};
+				user.Start();
+				DeviceWizard(form, wizard => wizard.CancelButton);
+
+				Assert.Equal("Quibble", AppResources.ReadSetting(FormMainBRALERIX.OptionsKey, NameValue, 0));
+				Assert.True(Hear(form, "Quibble").Contains(form.StatusText.Trim()));
+			}
+			finally
+			{
+				form.Dispose();
+			}
+		}
+
+		[Fact]
+		public void TheVoiceMenusNewNameReplacesTheOldOneAndWakesTheAssistant()
+		{
+			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, NameValue, "Zorby");
+			FormMainBRALERIX form = MainWindowHarness.Start();
+			try
+			{
+				form.MenuLanguageItem.PerformClick();
+				Rename(Open<VoiceSettingsForm>());
+
+				Assert.Equal("Quibble", AppResources.ReadSetting(FormMainBRALERIX.OptionsKey, NameValue, 0));
+				Assert.Equal("Quibble", form.CallPanel.NoteBox.Text);
+				Assert.True(Hear(form, "Quibble").Contains(form.StatusText.Trim()));
+			}
+			finally
+			{
+				form.Dispose();
+			}
+		}
 	}
 }

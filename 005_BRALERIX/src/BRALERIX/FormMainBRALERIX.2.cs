@@ -678,14 +678,24 @@ namespace BRALERIX
         }
 
         /// <summary>
-        /// A setup window finished: after startup its settings are taken up by starting speech
-        /// again.
+        /// A setup window finished: the name the voice window stored goes to the settings page,
+        /// which the settings are refreshed from; after startup its settings are taken up by
+        /// starting speech again, during startup the name rules are built again.
         /// </summary>
         internal void OnStartupContinued()
         {
-            if (IsStartupComplete && !IsDisposed)
+            if (IsDisposed)
+            {
+                return;
+            }
+            CallPanel.NoteBox.Text = (string)AppResources.ReadSetting(OptionsKey, StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), 0);
+            if (IsStartupComplete)
             {
                 RunStartup();
+            }
+            else
+            {
+                ApplyCommandSettings(false);
             }
         }
 
