@@ -332,5 +332,44 @@ namespace BRALERIX.Tests
 				Assert.True(form.IsDisposed);
 			});
 		}
+
+		[Fact]
+		public void TheBottomButtonsLieInsideTheClientArea()
+		{
+			Run((form, spoken) =>
+			{
+				foreach (Button button in new Button[] { form.ButtonCancel, form.ActionButton, form.ButtonSave, form.ButtonApply })
+					Assert.True(button.Bottom <= form.ClientSize.Height, button.Text);
+			});
+		}
+
+		[Fact]
+		public void SayThatAgainRepeatsTheWeatherAnswer()
+		{
+			Run((form, spoken) =>
+			{
+				form.PrimaryRecoContext.EmulateRecognition("Zorby");
+				int said = spoken.ToString().Length;
+				form.ExecuteCommand(2800, "", new string[] { "54321" }, null);
+				string answer = spoken.ToString().Substring(said);
+				said = spoken.ToString().Length;
+				form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᒻᓎᓙᓎᓊᓝ"));
+				Assert.True(answer.Length > 0 && spoken.ToString().Substring(said) == answer);
+			});
+		}
+
+		/// <summary>The program builds the navigation grammar but never switches it on; the test does.</summary>
+		[Fact]
+		public void NavigationPhrasesSetTheOutlookPanelsItemButton()
+		{
+			Run((form, spoken) =>
+			{
+				form.GrammarSlot08.State = SpeechGrammarState.SGSEnabled;
+				form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᒷᓎᓡᓝ"));
+				Assert.Equal(System.Drawing.Color.Maroon, form.ContactsPanel.FieldLabel13.ForeColor);
+				form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᒰᓘᒉᓋᓊᓌᓔ"));
+				Assert.Equal(System.Drawing.Color.FromArgb(200, 160, 160), form.ContactsPanel.FieldLabel13.ForeColor);
+			});
+		}
 	}
 }

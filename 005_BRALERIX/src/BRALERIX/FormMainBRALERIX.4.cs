@@ -699,16 +699,16 @@ namespace BRALERIX
 			switch (this.Randomizer.Next(4))
 			{
 			case 0:
-				this.SpeakText(StringDecoder.DecodeText("ᒷᓘᒉᓙᓛᓘᓋᓕᓎᓖᒉ") + UserName);
+				this.SpeakText(this.LastCommandHeard = StringDecoder.DecodeText("ᒷᓘᒉᓙᓛᓘᓋᓕᓎᓖᒉ") + UserName);
 				return;
 			case 1:
-				this.SpeakText(StringDecoder.DecodeText("ᒶᓢᒉᓙᓕᓎᓊᓜᓞᓛᓎᒉ") + UserName);
+				this.SpeakText(this.LastCommandHeard = StringDecoder.DecodeText("ᒶᓢᒉᓙᓕᓎᓊᓜᓞᓛᓎᒉ") + UserName);
 				return;
 			case 2:
-				this.SpeakText(StringDecoder.DecodeText("ᒪᓗᓢᒉᓝᓒᓖᓎᒉ") + UserName);
+				this.SpeakText(this.LastCommandHeard = StringDecoder.DecodeText("ᒪᓗᓢᒉᓝᓒᓖᓎᒉ") + UserName);
 				return;
 			case 3:
-				this.SpeakText(StringDecoder.DecodeText("ᓂᓘᓞᒐᓛᓎᒉᓠᓎᓕᓌᓘᓖᓎᒉ") + UserName);
+				this.SpeakText(this.LastCommandHeard = StringDecoder.DecodeText("ᓂᓘᓞᒐᓛᓎᒉᓠᓎᓕᓌᓘᓖᓎᒉ") + UserName);
 				return;
 			default:
 				return;
@@ -1079,13 +1079,30 @@ namespace BRALERIX
 				}
 				else
 				{
-					this.SpeakText(this.StatusText);
+					this.SpeakText(this.LastCommandHeard = this.StatusText);
 				}
 			}
 			else if (ruleId == 30)
 			{
 				// The interrupt ("stop", "quiet" …): the assistant stops talking and listens.
 				this.HandleStopRequest(true);
+			}
+			else if (ruleId >= 40 && ruleId <= 43)
+			{
+				// Navigation: a move forward (40) or to the following item (42), a move backward (41),
+				// the item before (43).
+				if (ruleId == 41)
+				{
+					this.NavigateBack();
+				}
+				else if (ruleId == 43)
+				{
+					this.NavigatePrevious();
+				}
+				else
+				{
+					this.NavigateNext();
+				}
 			}
 			else if (ruleId == 2300)
 			{
@@ -1127,7 +1144,7 @@ namespace BRALERIX
 					this.GreetingPrefix = item;
 					this.SaveSettingsToRegistry();
 				}
-				this.SpeakResponse(this.DialerPanelInstance.BuildWeatherReport("", item, false, 3111947));
+				this.SpeakResponse(this.LastCommandHeard = this.DialerPanelInstance.BuildWeatherReport("", item, false, 3111947));
 			}
 			else if (ruleId == 5250)
 			{
@@ -1140,7 +1157,7 @@ namespace BRALERIX
 				{
 					parser.CreateAppointment(reminderTime, text);
 				}
-				this.SpeakResponse(answer);
+				this.SpeakResponse(this.LastCommandHeard = answer);
 			}
 			else if (ruleId >= 5710 && ruleId <= 5790)
 			{

@@ -812,9 +812,9 @@ namespace BRALERIX
 			BottomPanel.Controls.AddRange(new Control[] { AdvancedDivider, StatusLabel, CallerLabel });
 
 			Text = "BRALERIX";
-			ClientSize = new Size(723, 546);
 			FormBorderStyle = FormBorderStyle.FixedSingle;
 			MaximizeBox = false;
+			ClientSize = new Size(723, 546);
 			Controls.AddRange(new Control[] { MainPanel, BottomPanel, ButtonCancel, AnswerButton, ActionButton, ButtonSave, ButtonApply });
 			Closing += new CancelEventHandler(OnClosingMainWindow);
 		}
