@@ -54,7 +54,7 @@ namespace BRALERIX.Tests
 		/// Runs a test on the main window started with the assistant's name and the user's name set; what the
 		/// voices say is collected in spoken (the voice stand-in speaks to standard output).
 		/// </summary>
-		static void Run(Action<FormMainBRALERIX, StringWriter> test)
+		internal static void Run(Action<FormMainBRALERIX, StringWriter> test)
 		{
 			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), "Zorby");
 			AppResources.WriteSetting(FormMainBRALERIX.OptionsKey, StringDecoder.DecodeText("ᒾᓜᓎᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢ"), bool.FalseString);

@@ -264,10 +264,10 @@ internal class ExcelReportProcessor
         ReplacementPatterns[104, 0] = "([a-za-z0-9_]+)_(clarifier_1|clarifier_2|clarifier_null)";
         ReplacementPatterns[104, 1] = "CLARIFIER_1_2_Null";
 
-        // folderPath is built once here. OpenWorkbook and LoadTable add the file name and the
-        // ".xls" extension to it.
+        // folderPath is built once here, with this system's path separator. OpenWorkbook and
+        // LoadTable add the file name and the ".xls" extension to it.
         sheetHelper = new WorkbookCleaner();
-        folderPath = BRALERIX.FormMainBRALERIX.SharedStringA + StringDecoder.DecodeText("ᒼᓑᓎᓎᓝᓜᓅ");
+        folderPath = BRALERIX.FormMainBRALERIX.SharedStringA + StringDecoder.DecodeText("ᒼᓑᓎᓎᓝᓜᓅ").Replace('\\', System.IO.Path.DirectorySeparatorChar);
     }
     // OPENING EXCEL FILES
     internal void EnsureExcel()
@@ -563,9 +563,9 @@ internal class ExcelReportProcessor
     }
 
     /// <summary>
-    /// Opens the workbook through Excel interop and reads labels from column A and header texts
-    /// across row A4 onward. On the short-sheet path and the error path it closes Excel before
-    /// returning false.
+    /// Opens the workbook through Excel interop and reads the row labels of column A from row 4 on
+    /// and the header texts of row 1 from column B on, the sheet ReadColumnHeaders reads through
+    /// OLE DB. On the short-sheet path and the error path it closes Excel before returning false.
     /// </summary>
     internal bool ReadColumnHeadersFromExcel(string strFileArea, ref ArrayList alSubjAreaText, ref ArrayList alTargArea, ref ArrayList alTargAreaRow, ref ArrayList alSubjAreaRow)
     {
@@ -592,19 +592,19 @@ internal class ExcelReportProcessor
             {
 
                 // Get Break Out of Content for column containing the next active target area
-                Range Range_Start = worksheet.get_Range("A4", Type.Missing);
+                Range Range_Start = worksheet.get_Range("A65536", Type.Missing);
                 Range Range_Rows, Range_Cols;
-                // get_End(xlUp) from A4 finds the edge of the filled block above A4. The rows
-                // range spans from A4 to that cell.
+                // get_End(xlUp) from the sheet's last row finds the last filled cell of column A.
+                // The rows range spans from A1 to that cell, so array row j is sheet row j.
                 string Range_Addr = Range_Start.get_End(XlDirection.xlUp).get_Address(Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing);
-                Range_Rows = worksheet.get_Range("A4", Range_Addr);
+                Range_Rows = worksheet.get_Range("A1", Range_Addr);
 
                 // Get Break Out of Content for column containing the next active subject area
-                Range_Start = worksheet.get_Range("A4", Type.Missing);
-                // get_End(xlToLeft) from A4 finds the left edge of the filled block, and the
-                // columns range spans from A4 to that cell.
+                Range_Start = worksheet.get_Range("IV1", Type.Missing);
+                // get_End(xlToLeft) from the sheet's last column finds the last filled cell of row
+                // 1, and the columns range spans from A1 to that cell.
                 string Range_Col_Addr = Range_Start.get_End(XlDirection.xlToLeft).get_Address(Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing);
-                Range_Cols = worksheet.get_Range("A4", Range_Col_Addr);
+                Range_Cols = worksheet.get_Range("A1", Range_Col_Addr);
 
 
                 // Copy Rows

@@ -555,6 +555,7 @@ namespace BRALERIX
             EnableLogging = ReadOption("EnableLogging", false);
             IsLogEnabled = ReadOption("IsLogEnabled", false);
             DebugMode = ReadOption("DebugMode", false);
+            IsKioskMode = ReadOption("IsKioskMode", false);
             VolumeLevel = Convert.ToDecimal(AppResources.ReadSetting(OptionsKey, "OutlookTimeout", 30000));
             Logger.Folder = ExportFolder;
             Logger.Enabled = EnableLogging || IsLogEnabled;

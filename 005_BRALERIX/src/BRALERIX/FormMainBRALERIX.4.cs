@@ -1106,6 +1106,12 @@ namespace BRALERIX
 			{
 				this.HandleCommand(ruleId, values != null);
 			}
+			else if (ruleId >= 900000 && ruleId < 1000000)
+			{
+				// A data sheet's name (900000 + its place in ItemList, BuildGrammarStatus) or a word
+				// of the open sheet (from SheetRuleId on).
+				this.RunSheetCommand(ruleId);
+			}
 			else if (ruleId == 3610 || ruleId == 3620)
 			{
 				this.RunContactCommand(ruleId, words, ids as int[]);

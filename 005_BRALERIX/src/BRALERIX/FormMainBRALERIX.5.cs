@@ -308,6 +308,44 @@ namespace BRALERIX
         }
 
         /// <summary>
+        /// The first rule id of the open data sheet's words (its row labels, then its column
+        /// headers), on GrammarSlot20 and GrammarSlot54, which nothing else builds: clear of the
+        /// sheets' own rules (900000 + their place in ItemList) and of every other rule built, all
+        /// below 500000.
+        /// </summary>
+        internal const int SheetRuleId = 950000;
+
+        /// <summary>
+        /// A data-sheet rule: a sheet's name opens it, and its row labels and column headers become
+        /// the rules from SheetRuleId on; a row label chooses the row, and a column header then says
+        /// that row's cell (GetCellText).
+        /// </summary>
+        internal void RunSheetCommand(int ruleId)
+        {
+            if (ruleId < SheetRuleId)
+            {
+                SheetRow = null;
+                if (AudioSettings.ReadColumnHeaders((string)ItemList[ruleId - 900000], ref SheetColumns, ref SheetRows, ref SheetColumnIndexes, ref SheetRowIndexes, "ASSIGNS"))
+                {
+                    System.Collections.ArrayList words = new System.Collections.ArrayList(SheetRows);
+                    words.AddRange(SheetColumns);
+                    if (ContactList.BuildWordRules(words, SheetRuleId, GrammarSlot20))
+                    {
+                        ContactList.BuildWordRules(words, SheetRuleId, GrammarSlot54);
+                    }
+                }
+            }
+            else if (ruleId - SheetRuleId < SheetRows.Count)
+            {
+                SheetRow = SheetRowIndexes[ruleId - SheetRuleId];
+            }
+            else if (SheetRow != null)
+            {
+                SpeakResponse(LastCommandHeard = AudioSettings.GetCellText(Convert.ToInt32(SheetRow), Convert.ToInt32(SheetColumnIndexes[ruleId - SheetRuleId - SheetRows.Count]), "234567890"));
+            }
+        }
+
+        /// <summary>
         /// Compiles the rules of grammarToLoad and loads the result into grammarToUnload, so both
         /// grammars of a pair end up with the same rules. It returns false, without throwing, when
         /// either grammar is null, when the commit yields nothing, or when any step throws.

@@ -167,6 +167,15 @@ namespace BRALERIX
 
 		internal ArrayList ItemList;
 
+		/// <summary>
+		/// The open data sheet (RunSheetCommand): its row labels and column headers with their
+		/// indexes, as ReadColumnHeaders gives them, and the index of the row last heard (null
+		/// until one is).
+		/// </summary>
+		internal ArrayList SheetRows = new ArrayList(), SheetRowIndexes = new ArrayList(), SheetColumns = new ArrayList(), SheetColumnIndexes = new ArrayList();
+
+		internal object SheetRow;
+
 		internal ArrayList CallHistory;
 
 		internal bool IsCallTransferring;
