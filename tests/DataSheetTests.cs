@@ -59,7 +59,7 @@ namespace BRALERIX.Tests
 					form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᒵᓘᓊᓍ") + " Zorbsheet");
 					form.PrimaryRecoContext.EmulateRecognition("Zorbrowtwo");
 					form.PrimaryRecoContext.EmulateRecognition("Zorbcolone");
-					Assert.Equal("23 for Zorbrowtwo", form.LastCommandHeard);
+					Assert.True(form.LastCommandHeard == "23 for Zorbrowtwo");
 					Assert.True(spoken.ToString().Contains(form.LastCommandHeard));
 
 					form.PrimaryRecoContext.EmulateRecognition("Zorbrowone");
