@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -59,11 +60,17 @@ namespace BRALERIX.Tests
 			return Phone.KeypadPanel.Controls.OfType<Button>().First(b => digit.ToString().Equals(b.Tag));
 		}
 
-		/// <summary>A call comes in on the line the control gives it and is answered there, as the main window's HandleKeyAction does.</summary>
+		/// <summary>A click on a label, as the user's mouse gives it.</summary>
+		internal void Click(Control label)
+		{
+			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(label, new object[] { EventArgs.Empty });
+		}
+
+		/// <summary>A call comes in on the line the control gives it and is answered there by a click on that line's caption.</summary>
 		internal int Answer(string from)
 		{
 			int line = Stack.Incoming(from);
-			Phone.RequestLine(line);
+			Click(new[] { Phone.Line1Caption, Phone.Line2Caption, Phone.Line3Caption }[line - 1]);
 			Until(() => Stack.State(line) == SipStack.Line.Established && Phone.SpeakerVolumeTrack.Enabled);
 			return line;
 		}
@@ -179,7 +186,7 @@ namespace BRALERIX.Tests
 				Assert.Equal(2, w.Answer("Alan"));
 				Assert.Equal(SipStack.Line.Held, w.Stack.State(3));
 
-				w.Phone.RequestLine(3);
+				w.Click(w.Phone.Line3Caption);
 				Assert.Equal(SipStack.Line.Established, w.Stack.State(3));
 				Assert.Equal(SipStack.Line.Held, w.Stack.State(2));
 
@@ -190,6 +197,27 @@ namespace BRALERIX.Tests
 				w.Phone.AltActionButton.PerformClick();
 				Assert.Equal(SipStack.Line.Idle, w.Stack.State(3));
 				w.Until(() => !w.Phone.SpeakerVolumeTrack.Enabled);
+			}
+		}
+
+		[Fact]
+		public void ARingingLineIsAnsweredAndHungUpByTheStartGrammarsPhonePhrases()
+		{
+			FormMainBRALERIX.WriteOption("IsSipLoggedIn", true);
+			using (PhoneWindow w = new PhoneWindow())
+			{
+				FormMainBRALERIX.WriteOption("IsSipLoggedIn", false);
+				int gone = w.Stack.Incoming("Alan");
+				w.Stack.RemoteHangUp(gone);
+				w.Main.PrimaryRecoContext.EmulateRecognition("answer the phone");
+				Assert.False(w.Phone.IsLineBusy());
+
+				int line = w.Stack.Incoming("Grace");
+				w.Main.PrimaryRecoContext.EmulateRecognition("answer the phone");
+				Assert.Equal(SipStack.Line.Established, w.Stack.State(line));
+				w.Main.PrimaryRecoContext.EmulateRecognition("hang up");
+				Assert.Equal(SipStack.Line.Idle, w.Stack.State(line));
+				Assert.False(w.Phone.IsLineBusy());
 			}
 		}
 

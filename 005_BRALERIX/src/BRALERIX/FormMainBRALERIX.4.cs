@@ -1119,6 +1119,16 @@ namespace BRALERIX
 				this.ActivateGrammarForState(this.GrammarSlot02, this.GrammarSlot36);
 				this.SpeakText(this.StatusText);
 			}
+			else if (ruleId == 1000 && item == "answer the phone" && this.SipPhone != null)
+			{
+				// The start grammar's phone phrases: the ringing line is answered, or the line in
+				// use hung up.
+				this.SipPhone.RequestLine(this.SipPhone.RingingLine);
+			}
+			else if (ruleId == 1000 && item == "hang up")
+			{
+				this.ResetLineButtons();
+			}
 			else if (ruleId >= 2800 && ruleId <= 2802)
 			{
 				// Weather: for the spoken (or typed) place; a new place (2801) becomes the home place.

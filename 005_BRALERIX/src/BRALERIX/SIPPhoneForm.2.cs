@@ -221,8 +221,12 @@ namespace BRALERIX
 			HandleLineState(e);
 		}
 
+		/// <summary>The line that rings until it is answered or hung up, 0 when none does.</summary>
+		internal int RingingLine;
+
 		internal void HandleLineState(ICydetecSIPControlEvents_OnNotifyLineStateEvent e)
 		{
+			RingingLine=e.connectionState==ESIPConnectionState.EIncoming ? e.lineID : e.lineID==RingingLine ? 0 : RingingLine;
 			if (e.connectionState==ESIPConnectionState.EUnused || e.connectionState==ESIPConnectionState.EHungUp)
 			{
 				HangUpLine(e.lineID, false);

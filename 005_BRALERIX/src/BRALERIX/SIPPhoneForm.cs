@@ -448,6 +448,7 @@ namespace BRALERIX
 			this.Line1Caption.Size = new Size(32, 12);
 			this.Line1Caption.TabIndex = 20;
 			this.Line1Caption.Text = StringDecoder.DecodeText("ᒵᓒᓗᓎᒉᒚ");
+			this.Line1Caption.Click += new EventHandler(this.OnLineCaptionClick);
 			// 
 			// Line2Caption
 			// 
@@ -458,6 +459,7 @@ namespace BRALERIX
 			this.Line2Caption.Size = new Size(32, 12);
 			this.Line2Caption.TabIndex = 22;
 			this.Line2Caption.Text = StringDecoder.DecodeText("ᒵᓒᓗᓎᒉᒛ");
+			this.Line2Caption.Click += new EventHandler(this.OnLineCaptionClick);
 			// 
 			// Line3Caption
 			// 
@@ -468,6 +470,7 @@ namespace BRALERIX
 			this.Line3Caption.Size = new Size(32, 12);
 			this.Line3Caption.TabIndex = 24;
 			this.Line3Caption.Text = StringDecoder.DecodeText("ᒵᓒᓗᓎᒉᒜ");
+			this.Line3Caption.Click += new EventHandler(this.OnLineCaptionClick);
 			// 
 			// LeftArrow
 			// 
@@ -1421,6 +1424,15 @@ namespace BRALERIX
 			}
 			MuteBanner.Show();
 			SetMute(true);
+		}
+
+		/// <summary>
+		/// A line's caption selects that line: a ringing line is answered, a call on hold is taken
+		/// back, and the call in use waits on hold.
+		/// </summary>
+		internal void OnLineCaptionClick(object sender, System.EventArgs e)
+		{
+			RequestLine(Array.IndexOf(new Label[] { Line1Caption, Line2Caption, Line3Caption }, sender)+1);
 		}
 
 		internal void OnPlaceholderClick(object sender, System.EventArgs e)
