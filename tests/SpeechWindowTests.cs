@@ -286,19 +286,11 @@ namespace BRALERIX.Tests
 		/// <summary>What the main window says when the phrase is heard (the voice stand-in speaks to standard output).</summary>
 		static string Hear(FormMainBRALERIX form, string phrase)
 		{
-			TextWriter console = Console.Out;
-			StringWriter spoken = new StringWriter();
-			Console.SetOut(spoken);
-			try
+			return ToolWindowTests.Spoken(() =>
 			{
 				form.PrimaryRecoContext.EmulateRecognition(phrase);
 				Application.DoEvents();
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
-			return spoken.ToString();
+			});
 		}
 
 		[Fact]

@@ -141,7 +141,7 @@ namespace BRALERIX.Tests
 		}
 
 		/// <summary>What the voices say while the action runs (the SAPI stand-in speaks to standard output).</summary>
-		static string Spoken(Action action)
+		internal static string Spoken(Action action)
 		{
 			System.IO.TextWriter console = Console.Out;
 			System.IO.StringWriter spoken = new System.IO.StringWriter();
