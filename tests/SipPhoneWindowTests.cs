@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -23,11 +24,11 @@ namespace BRALERIX.Tests
 		internal readonly FormMainBRALERIX Main;
 		internal readonly SIPPhoneForm Phone;
 
-		internal PhoneWindow(bool account = true, string connectAccount = "")
+		internal PhoneWindow(bool account = true, string connectAccount = "", FormMainBRALERIX main = null)
 		{
 			Registry.CurrentUser.DeleteSubKeyTree(AccountKey, false);
 			Registry.CurrentUser.DeleteSubKeyTree(OptionsKey, false);
-			Main = MainWindowHarness.Start();
+			Main = main ?? MainWindowHarness.Start();
 			// The phone's own licence is asked for only with a Connect account.
 			BralerixLicenseClient.ServiceAccount = connectAccount;
 			Main.SipPhone = Phone = new SIPPhoneForm(Main);
@@ -36,6 +37,11 @@ namespace BRALERIX.Tests
 			if (Phone.SipControl == null)
 				return;
 			Assert.Equal("", Phone.foz(AccountKey));
+			// The main window follows the calls as EnsureSipPhone has it do.
+			Phone.SipControl.OnNotifyLineInFocus += Main.HandleLineInFocusEvent;
+			Phone.SipControl.OnNotifyLineHungUp += Main.HandleLineHungUpEvent;
+			Phone.SipControl.OnNotifyLineState += Main.HandleLineStateEvent;
+			Phone.SipControl.OnNotifyLineCallerID += Main.HandleCallerIdEvent;
 			Main.MenuAutoAnswerItem.PerformClick();
 			if (account)
 				Until(() => Phone.KeypadPanel.Enabled);
@@ -176,10 +182,17 @@ namespace BRALERIX.Tests
 			File.Delete(data);
 		}
 
+		/// <summary>
+		/// Calls answered on the line captions; an Outlook contact called by voice during a call asks the
+		/// transfer question, whose answers (the grammar's own words) call nobody, transfer the call in use
+		/// or call the contact into a conference.
+		/// </summary>
 		[Fact]
-		public void IncomingCallsAreAnsweredHeldResumedTransferredAndHungUp()
+		public void IncomingCallsAreAnsweredHeldResumedTransferredConferencedAndHungUp()
 		{
-			using (PhoneWindow w = new PhoneWindow())
+			string[] ada = { "Contact\tFirstName=Ada\tLastName=Lovelace\tMobileTelephoneNumber=212 555 0303" };
+			using (AssistantWindow a = new AssistantWindow(ada, new string[0], "Active", "DisplayOnly"))
+			using (PhoneWindow w = new PhoneWindow(main: a.Form))
 			{
 				Assert.Equal(3, w.Answer("Grace"));
 				Assert.Equal(Color.Chartreuse, w.Phone.Line3Indicator.BackColor);
@@ -190,12 +203,27 @@ namespace BRALERIX.Tests
 				Assert.Equal(SipStack.Line.Established, w.Stack.State(3));
 				Assert.Equal(SipStack.Line.Held, w.Stack.State(2));
 
-				Assert.True(w.Phone.TransferCall("2125550303", 2));
-				Assert.Equal(SipStack.Line.Idle, w.Stack.State(2));
-				w.Until(() => w.Phone.GetActiveLine() == 3);
+				a.Hear("call Ada Lovelace");
+				a.Hear(StringDecoder.DecodeText("ᒬᓊᓗᓌᓎᓕ"));
+				Assert.Equal(SipStack.Line.Idle, w.Stack.State(1));
+				Assert.Equal(SipStack.Line.Established, w.Stack.State(3));
+
+				a.Hear("call Ada Lovelace");
+				a.Hear(StringDecoder.DecodeText("ᒽᓛᓊᓗᓜᓏᓎᓛ"));
+				Assert.Equal(SipStack.Line.Idle, w.Stack.State(3));
+				Assert.Equal(SipStack.Line.Idle, w.Stack.State(1));
+
+				List<int> joined = new List<int>();
+				w.Phone.SipControl.OnNotifyEnableConferencingForLine += (sender, e) => joined.Add(e.lineID);
+				w.Click(w.Phone.Line2Caption);
+				a.Hear("call Ada Lovelace");
+				a.Hear(StringDecoder.DecodeText("ᒬᓘᓗᓏᓎᓛᓎᓗᓌᓎ"));
+				w.Until(() => joined.Count == 2);
+				Assert.Equal("sip:2125550303@example.test", w.Stack.Remote(1));
+				Assert.Equal(new[] { 1, 2 }, joined);
 
 				w.Phone.AltActionButton.PerformClick();
-				Assert.Equal(SipStack.Line.Idle, w.Stack.State(3));
+				Assert.Equal(SipStack.Line.Idle, w.Stack.State(2));
 				w.Until(() => !w.Phone.SpeakerVolumeTrack.Enabled);
 			}
 		}

@@ -1191,6 +1191,28 @@ namespace BRALERIX
 			{
 				this.ResetLineButtons();
 			}
+			else if (ruleId >= 5400 && ruleId <= 5402 && this.SipPhone != null)
+			{
+				// The transfer question's answers: the call on the line in focus goes to the number
+				// (5400), the number is called and joins the call once it answers (5401), or nobody
+				// is called.
+				string error = "";
+				if (ruleId == 5400)
+				{
+					this.SipPhone.TransferCall(this.LastMessage, this.SelectedLineIndex);
+				}
+				else if (ruleId == 5401)
+				{
+					// The line is taken first and the number sent after, so the flag is set before the
+					// call can answer.
+					this.SipPhone.IsConferencePending = this.SipPhone.BeginDial(this.LastMessage, ref error, true);
+					if (this.SipPhone.IsConferencePending)
+					{
+						this.SipPhone.ContinueDial();
+					}
+				}
+				this.ActivateGrammarForState(this.GrammarSlot02, this.GrammarSlot36);
+			}
 			else if (ruleId >= 2800 && ruleId <= 2802)
 			{
 				// Weather: for the spoken (or typed) place; a new place (2801) becomes the home place.

@@ -224,11 +224,15 @@ namespace BRALERIX
 		/// <summary>The line that rings until it is answered or hung up, 0 when none does.</summary>
 		internal int RingingLine;
 
+		/// <summary>Set while a call placed for a conference rings: once it answers, the lines in a call are joined.</summary>
+		internal bool IsConferencePending;
+
 		internal void HandleLineState(ICydetecSIPControlEvents_OnNotifyLineStateEvent e)
 		{
 			RingingLine=e.connectionState==ESIPConnectionState.EIncoming ? e.lineID : e.lineID==RingingLine ? 0 : RingingLine;
 			if (e.connectionState==ESIPConnectionState.EUnused || e.connectionState==ESIPConnectionState.EHungUp)
 			{
+				IsConferencePending=false;
 				HangUpLine(e.lineID, false);
 				return;
 			}
@@ -236,6 +240,11 @@ namespace BRALERIX
 			if (e.connectionState==ESIPConnectionState.EEstablished)
 			{
 				SetCallVolumeMode(true);
+				if (IsConferencePending)
+				{
+					IsConferencePending=false;
+					SetConferencingState(true, true);
+				}
 			}
 		}
 
