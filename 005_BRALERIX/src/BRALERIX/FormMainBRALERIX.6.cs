@@ -806,17 +806,20 @@ namespace BRALERIX
 				return;
 			}
 			string error = "";
-			if (this.ContactSessionInstance.Mode == ContactGrammarManager.ContactMode.Outlook && this.SipPhone != null && this.SipPhone.IsLineBusy())
+			if (this.ContactSessionInstance.Mode == ContactGrammarManager.ContactMode.Outlook && this.SipPhone != null)
 			{
-				// A call is in progress: the transfer question (rules 5400-5402) asks what the
-				// number, kept in LastMessage, is for.
-				this.LastMessage = dialString;
-				this.ActivateGrammarForState(this.GrammarSlot25, this.GrammarSlot59);
-				this.SpeakResponse(this.LastCommandHeard = "A call is in progress. Transfer it, or a conference?");
-			}
-			else if (this.ContactSessionInstance.Mode == ContactGrammarManager.ContactMode.Outlook && this.SipPhone != null)
-			{
-				this.SipPhone.BeginDial(dialString, ref error, false);
+				if (this.SipPhone.IsLineBusy())
+				{
+					// A call is in progress: the transfer question (rules 5400-5402) asks what the
+					// number, kept in LastMessage, is for.
+					this.LastMessage = dialString;
+					this.ActivateGrammarForState(this.GrammarSlot25, this.GrammarSlot59);
+					this.SpeakResponse(this.LastCommandHeard = "A call is in progress. Transfer it, or a conference?");
+				}
+				else
+				{
+					this.SipPhone.BeginDial(dialString, ref error, false);
+				}
 			}
 			else if (this.CallSessionInstance != null)
 			{
