@@ -452,39 +452,83 @@ namespace BRALERIX
 		}
 
 		/// <summary>
-		/// Works out the words of a spoken sum (rule 3000) with the spoken number parser: they are split at
-		/// the first operation word of NumberWords, each side read as a whole number (from its first digit,
-		/// past the opening words) and the fraction after the decimal keyword, and the result is given
-		/// rounded to the precision the Settings page stores, or ApplyOperation's message.
+		/// Works out the words of a spoken sum (rule 3000) with the spoken number parser, in the order the
+		/// grammar builds them: the phrase is cut at each operation word of NumberWords, and each operation
+		/// is applied in turn to the running result. An item is read as a whole number from its first digit,
+		/// with the linking word dropped, plus the fraction after the decimal keyword; a sign term before it
+		/// makes it negative, a term that names the last answer reads Accumulator, the number term reads pi,
+		/// and the root term takes the number after it. The result is given rounded to the precision the
+		/// Settings page stores, or ApplyOperation's message.
 		/// </summary>
 		internal string CalculateSpokenText(string text)
 		{
 			SpokenNumberParser parser = this.LogWriter;
+			string[] answerTerms = new string[] { StringDecoder.DecodeText("ᓝᓑᓊᓝᒉᓗᓞᓖᓋᓎᓛ"), StringDecoder.DecodeText("ᓝᓑᓊᓝᒉᓊᓗᓜᓠᓎᓛ"), StringDecoder.DecodeText("ᓝᓑᓊᓝᒉᓛᓎᓜᓞᓕᓝ"), StringDecoder.DecodeText("ᓝᓑᓊᓝᒉᓟᓊᓕᓞᓎ"), StringDecoder.DecodeText("ᓝᓑᓎᒉᓕᓊᓜᓝᒉᓛᓎᓜᓞᓕᓝ") };
+			string linkingWord = " " + StringDecoder.DecodeText("ᓊᓗᓍ") + " ";
 			int position = 0;
 			int operation = 0;
+			int pending = -1;
+			bool root = false;
+			bool found = true;
+			double result = 0;
 			string message = "";
+			string rest = text;
 			if (!parser.FindFirstNumberWord(text, ref position, ref operation))
 			{
 				return message;
 			}
-			string[] parts = new string[] { text.Substring(0, position), text.Substring(position + parser.NumberWords[operation].Length) };
-			double[] numbers = new double[2];
-			for (int i = 0; i < 2; i++)
+			while (found)
 			{
+				found = parser.FindFirstNumberWord(rest, ref position, ref operation);
 				string whole = "";
 				string fraction = "";
-				parser.SplitAtKeyword(parts[i], ref whole, ref fraction);
+				parser.SplitAtKeyword((" " + (found ? rest.Substring(0, position) : rest) + " ").Replace(linkingWord, " "), ref whole, ref fraction);
 				int start = 0;
 				while (start < whole.Length && !parser.ContainsSymbol(whole.Substring(start, 1)))
 				{
 					start++;
 				}
-				numbers[i] = parser.ParseLargeNumber(whole.Substring(start)) + parser.ParseFraction(fraction);
-			}
-			double result = parser.ApplyOperation(numbers[0], numbers[1], operation, ref message);
-			if (message != "")
-			{
-				return message;
+				string words = whole.Substring(0, start);
+				bool answer = Array.Exists(answerTerms, term => words.Contains(term));
+				bool pi = words.Contains(StringDecoder.DecodeText("ᓝᓑᓎᒉᓗᓞᓖᓋᓎᓛᒉᓙᓒᓎ"));
+				// Words with no number and no term (the opening words, or nothing between two
+				// operation words) leave the running result and the operation waiting.
+				if (answer || pi || start < whole.Length || fraction != "")
+				{
+					double number = answer ? parser.Accumulator : (pi ? Math.PI : parser.ParseLargeNumber(whole.Substring(start)) + parser.ParseFraction(fraction));
+					if (words.Contains(StringDecoder.DecodeText("ᓗᓎᓐᓊᓝᓒᓟᓎ")))
+					{
+						number = -number;
+					}
+					if (root)
+					{
+						number = parser.ApplyOperation(number, 0, 11, ref message);
+					}
+					if (pending > -1 && message == "")
+					{
+						number = parser.ApplyOperation(result, number, pending, ref message);
+					}
+					if (message != "")
+					{
+						return message;
+					}
+					result = number;
+					pending = -1;
+					root = false;
+				}
+				if (found)
+				{
+					rest = rest.Substring(position);
+					parser.TryConsumeNumberWord(ref rest, ref operation);
+					if (operation == 11)
+					{
+						root = true;
+					}
+					else
+					{
+						pending = operation;
+					}
+				}
 			}
 			parser.Accumulator = result;
 			return parser.ExpandShorthand(Math.Round(result, parser.LoadPrecision()).ToString());
@@ -1285,7 +1329,7 @@ namespace BRALERIX
 			}
 			else if (ruleId == 3000)
 			{
-				// Spoken arithmetic: a number, an operation word and another number, worked out.
+				// Spoken arithmetic: numbers and terms joined by operation words, worked out in turn.
 				this.SpeakResponse(this.LastCommandHeard = this.CalculateSpokenText(text));
 			}
 			else
