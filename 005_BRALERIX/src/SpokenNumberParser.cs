@@ -49,7 +49,7 @@ internal class SpokenNumberParser
 		}
 		// The cast truncates any fractional part of the control value.
 		this.Precision = (int)A_1.Value;
-		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), (object)(int)A_1.Value);
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), (object)this.Precision);
 	}
 
 	internal double ValidateSentinel(double A_1)

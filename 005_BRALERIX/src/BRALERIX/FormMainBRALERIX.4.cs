@@ -469,17 +469,16 @@ namespace BRALERIX
 			int operation = 0;
 			int pending = -1;
 			bool root = false;
-			bool found = true;
 			double result = 0;
 			string message = "";
 			string rest = text;
-			if (!parser.FindFirstNumberWord(text, ref position, ref operation))
+			bool found = parser.FindFirstNumberWord(rest, ref position, ref operation);
+			if (!found)
 			{
 				return message;
 			}
-			while (found)
+			while (true)
 			{
-				found = parser.FindFirstNumberWord(rest, ref position, ref operation);
 				string whole = "";
 				string fraction = "";
 				parser.SplitAtKeyword((" " + (found ? rest.Substring(0, position) : rest) + " ").Replace(linkingWord, " "), ref whole, ref fraction);
@@ -516,19 +515,21 @@ namespace BRALERIX
 					pending = -1;
 					root = false;
 				}
-				if (found)
+				if (!found)
 				{
-					rest = rest.Substring(position);
-					parser.TryConsumeNumberWord(ref rest, ref operation);
-					if (operation == 11)
-					{
-						root = true;
-					}
-					else
-					{
-						pending = operation;
-					}
+					break;
 				}
+				rest = rest.Substring(position);
+				parser.TryConsumeNumberWord(ref rest, ref operation);
+				if (operation == 11)
+				{
+					root = true;
+				}
+				else
+				{
+					pending = operation;
+				}
+				found = parser.FindFirstNumberWord(rest, ref position, ref operation);
 			}
 			parser.Accumulator = result;
 			return parser.ExpandShorthand(Math.Round(result, parser.LoadPrecision()).ToString());
