@@ -317,19 +317,20 @@ namespace Microsoft.Office.Interop.Outlook
 						due.Add(item);
 					}
 			}
-			foreach (AppointmentItem item in due)
-			{
-				if (subscriber != null)
-					subscriber.Post(Raise, item);
-				else
-					Raise(item);
-			}
+			// One at a time and in order, as Outlook raises them on the subscriber's thread.
+			if (due.Count == 0)
+				return;
+			if (subscriber != null)
+				subscriber.Post(Raise, due);
+			else
+				Raise(due);
 		}
 
-		void Raise(object item)
+		void Raise(object due)
 		{
-			if (reminder != null)
-				reminder(item);
+			foreach (AppointmentItem item in (List<AppointmentItem>)due)
+				if (reminder != null)
+					reminder(item);
 		}
 	}
 
