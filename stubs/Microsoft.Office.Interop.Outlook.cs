@@ -289,7 +289,16 @@ namespace Microsoft.Office.Interop.Outlook
 				if (reminderClock == null)
 					reminderClock = new System.Threading.Timer(delegate { RaiseDueReminders(); }, null, 0, 5000);
 			}
-			remove { reminder -= value; }
+			remove
+			{
+				reminder -= value;
+				// With nobody subscribed the checks stop, so they don't read the store while another logon reloads it.
+				if (reminder == null && reminderClock != null)
+				{
+					reminderClock.Dispose();
+					reminderClock = null;
+				}
+			}
 		}
 
 		public NameSpace Session { get { return session; } }
