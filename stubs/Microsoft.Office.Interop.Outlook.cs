@@ -271,28 +271,29 @@ namespace Microsoft.Office.Interop.Outlook
 	public class Application
 	{
 		static readonly NameSpace session = new NameSpace();
-		System.Threading.Timer reminderClock;
-		System.Threading.SynchronizationContext subscriber;
+		System.Windows.Forms.Timer reminderClock;
 		readonly List<AppointmentItem> reminded = new List<AppointmentItem>();
 		ApplicationEvents_11_ReminderEventHandler reminder;
 
 		/// <summary>
-		/// Raised for each appointment whose reminder time has come; checked every few seconds while subscribed.
-		/// As Outlook's events do, it reaches the thread that subscribed.
+		/// Raised for each appointment whose reminder time has come; checked every second while subscribed.
+		/// As Outlook's events do, it reaches the thread that subscribed, through that thread's message loop.
 		/// </summary>
 		public event ApplicationEvents_11_ReminderEventHandler Reminder
 		{
 			add
 			{
 				reminder += value;
-				subscriber = System.Threading.SynchronizationContext.Current;
 				if (reminderClock == null)
-					reminderClock = new System.Threading.Timer(delegate { RaiseDueReminders(); }, null, 0, 5000);
+				{
+					reminderClock = new System.Windows.Forms.Timer { Interval = 1000 };
+					reminderClock.Tick += delegate { RaiseDueReminders(); };
+					reminderClock.Start();
+				}
 			}
 			remove
 			{
 				reminder -= value;
-				// With nobody subscribed the checks stop, so they don't read the store while another logon reloads it.
 				if (reminder == null && reminderClock != null)
 				{
 					reminderClock.Dispose();
@@ -317,27 +318,14 @@ namespace Microsoft.Office.Interop.Outlook
 		internal void RaiseDueReminders()
 		{
 			List<AppointmentItem> due = new List<AppointmentItem>();
-			lock (reminded)
-			{
-				foreach (AppointmentItem item in Store.Calendar.Items)
-					if (item.ReminderSet && !reminded.Contains(item) && item.Start.AddMinutes(-item.ReminderMinutesBeforeStart) <= DateTime.Now)
-					{
-						reminded.Add(item);
-						due.Add(item);
-					}
-			}
-			// One at a time and in order, as Outlook raises them on the subscriber's thread.
-			if (due.Count == 0)
-				return;
-			if (subscriber != null)
-				subscriber.Post(Raise, due);
-			else
-				Raise(due);
-		}
-
-		void Raise(object due)
-		{
-			foreach (AppointmentItem item in (List<AppointmentItem>)due)
+			foreach (AppointmentItem item in Store.Calendar.Items)
+				if (item.ReminderSet && !reminded.Contains(item) && item.Start.AddMinutes(-item.ReminderMinutesBeforeStart) <= DateTime.Now)
+				{
+					reminded.Add(item);
+					due.Add(item);
+				}
+			// One at a time and in order: the first reminder's handler may dismiss it before the next is read.
+			foreach (AppointmentItem item in due)
 				if (reminder != null)
 					reminder(item);
 		}
