@@ -21,8 +21,13 @@ namespace ErrorTrapper
 		{
 			// Determine if we should show UI
 			ErrorTrapperSettings settings = ErrorTrapperSettings.GetSettings();
-			// GetSettings returns null when no handler type is configured, so this line throws in
-			// that case.
+			// GetSettings returns null when no handler type is configured, so the exception is
+			// shown directly in that case.
+			if (settings == null)
+			{
+				MessageBox.Show(exception.ToString());
+				return;
+			}
 			if (settings.ShowUi == true)
 			{
 				// Instantiate UI
