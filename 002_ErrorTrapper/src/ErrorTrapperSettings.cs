@@ -94,10 +94,16 @@ namespace ErrorTrapper
 			string label = string.Empty;
 			string intro = string.Empty;
 
-			// A missing "ErrorTrapper" section makes config null and the next line throws; a
+			// A missing "ErrorTrapper" section makes config null and no settings are returned; a
 			// different section handler type makes the cast throw.
 			NameValueCollection config =
 				(NameValueCollection)ConfigurationSettings.GetConfig("ErrorTrapper");
+			if (config == null)
+			{
+				// No section... quit
+				return null;
+			}
+
 			// When a key appears several times, only the first value is used.
 			if (config.GetValues("exceptionHandlerType") == null ||
 				config.GetValues("exceptionHandlerType").Length < 1)
