@@ -110,6 +110,7 @@ namespace FenreNia {
   
   public void remove_AccuChange(_IAudioRecord3Events_AccuChangeEventHandler  handler) {
     lock(this) {
+      if (m_aEventSinkHelpers == null) return;
       int aCount = m_aEventSinkHelpers.Count;
       // Each pass matches only the first sink whose delegate equals the handler, so a handler
       // added twice has to be removed twice.
@@ -149,6 +150,7 @@ namespace FenreNia {
   
   public void remove_GainChange(_IAudioRecord3Events_GainChangeEventHandler  handler) {
     lock(this) {
+      if (m_aEventSinkHelpers == null) return;
       int aCount = m_aEventSinkHelpers.Count;
       for (int index1 = 0; index1 < aCount; index1 ++) {
         _IAudioRecord3Events_SinkHelper eventSinkHelper = (_IAudioRecord3Events_SinkHelper) m_aEventSinkHelpers[index1];
@@ -182,6 +184,7 @@ namespace FenreNia {
   
   public void remove_Timer(_IAudioRecord3Events_TimerEventHandler  handler) {
     lock(this) {
+      if (m_aEventSinkHelpers == null) return;
       int aCount = m_aEventSinkHelpers.Count;
       for (int index1 = 0; index1 < aCount; index1 ++) {
         _IAudioRecord3Events_SinkHelper eventSinkHelper = (_IAudioRecord3Events_SinkHelper) m_aEventSinkHelpers[index1];
@@ -215,6 +218,7 @@ namespace FenreNia {
   
   public void remove_EndArrayRecord(_IAudioRecord3Events_EndArrayRecordEventHandler  handler) {
     lock(this) {
+      if (m_aEventSinkHelpers == null) return;
       int aCount = m_aEventSinkHelpers.Count;
       for (int index1 = 0; index1 < aCount; index1 ++) {
         _IAudioRecord3Events_SinkHelper eventSinkHelper = (_IAudioRecord3Events_SinkHelper) m_aEventSinkHelpers[index1];
