@@ -261,9 +261,10 @@ namespace BRALERIX
                 Logger.Log(StringDecoder.DecodeText("ᒻᓎᓌᓘᓐᓗᓒᓣᓎᓛᒉᒲᓗᓒᓝᓒᓊᓕᓒᓣᓊᓝᓒᓘᓗᒉᒮᓛᓛᓘᓛᒉᓒᓗᒉᒰᓎᓝᒉᒻᓎᓌᓘᓐᓗᓒᓣᓎᓛᓜᒉᒦᒉ") + ex.ToString());
                 MessageBox.Show(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓙᓎᓎᓌᓑᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒉᓒᓜᒉᓗᓘᓝᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒗᒉᒉᒉᑳᒽᓑᓒᓜᒉᓖᓊᓢᒉᓋᓎᒉᓌᓊᓞᓜᓎᓍᒉᓋᓢᒉᓊᓗᒉᓒᓗᓌᓘᓖᓙᓕᓎᓝᓎᒉᓒᓗᓜᓝᓊᓕᓕᓊᓝᓒᓘᓗᒉᒉᒉᑳᓘᓏᒉᓝᓑᓎᒉᒼᓙᓎᓎᓌᓑᒉᒪᓍᓍᒖᒲᓗᒉᓏᓘᓛᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᒮᓡᓙᓕᓘᓛᓎᓛᒕᒉᓘᓛᒉᒉᒉᑳᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒸᓏᓏᓒᓌᓎᒉᒛᒙᒙᒜᒗᒉᑳᑳᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓙᓎᓎᓌᓑᒉᓖᓞᓜᓝᒉᓋᓎᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒉᓝᓘᒉᓛᓞᓗᒉᒹᒪᒵᒗᒉᒉᑳᓀᓎᒉᓊᓙᓘᓕᓘᓐᓒᓣᓎᒉᓏᓘᓛᒉᓝᓑᓒᓜᒉᓒᓗᓌᓘᓗᓟᓎᓗᓒᓎᓗᓌᓎᒗᑳ"), StringDecoder.DecodeText("ᒷᓘᒉᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓙᓎᓎᓌᓑᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗ"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 base.Dispose();
+                return;
             }
-            // This runs even when the try above failed and the form was disposed; in that case
-            // PrimaryRecoContext may still be null when it is passed on.
+            // This runs only when the try above succeeded; a failure disposes the form and
+            // returns before this point.
             Loader.SetRecognizer(ref PrimaryRecoContext, ref PrimaryRecognizer);
 
             SecondaryRecognizer = new SpInprocRecognizerClass();

@@ -34,7 +34,8 @@ namespace BRALERIX
 			FormMainBRALERIX form = new FormMainBRALERIX();
 			form.Profile = license;
 			form.InitializeServices();
-			form.StartApplication();
+			if (!form.IsDisposed)
+				form.StartApplication();
 			if (!form.IsDisposed)
 				Application.Run(form);
 		}

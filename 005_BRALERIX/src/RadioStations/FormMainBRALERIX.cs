@@ -214,6 +214,10 @@ namespace BRALERIX
 			StartupProgressForm formSplash = ColorScheme ?? (ColorScheme = new StartupProgressForm(EnableLogging));
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓎᓡᓝᒖᓝᓘᒖᒼᓙᓎᓎᓌᓑᒉᒮᓗᓐᓒᓗᓎᓜᒗᒗᒗ"), 20);
 			InitSpeechRecognition();
+			// A recognizer that can't be created has disposed the window.
+			if (IsDisposed) {
+				return;
+			}
 			Loader.ApplyBralerixSettings();
 		    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒗᒗᒗ"), 25);
 			// An output device set earlier is kept. HighAccuracy only decides which type is
