@@ -1128,9 +1128,12 @@ internal partial class ContactGrammarManager
       {
         if (null != saAddress[ct])
         {
-          // Convert.ToInt32 throws on text that is not a number, so the first such entry ends the
-          // scan with false even if a later entry would match.
-          int val = System.Convert.ToInt32(saAddress[ct]);
+          // Entries that are not a number are skipped, so a later entry can still match.
+          int val;
+          if (false == int.TryParse(saAddress[ct], out val))
+          {
+            continue;
+          }
 
           // True for any value from 100 to 999 inclusive; the val > 0 test is already covered by
           // val >= 100.
