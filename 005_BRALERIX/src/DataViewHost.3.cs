@@ -30,11 +30,11 @@ internal partial class DataViewHost : UserControl
                 pathParts[0] = StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒻᓎᓌᓘᒹᓛᓘᓏᓒᓕᓎᓜᓅᒽᓘᓔᓎᓗᓜᓅ");
                 pathParts[1] = profileName;
                 pathParts[2] = StringDecoder.DecodeText("ᓅ");
-                pathParts[3] = subKeyNames[0];
+                pathParts[3] = subKeyNames.Length > 0 ? subKeyNames[0] : null;
                 pathParts[4] = StringDecoder.DecodeText("ᓅᒯᓒᓕᓎᓜ");
                 // The path is built from the same root as the profile key, then the profile name,
                 // then the first child key name, so it points inside that profile.
-                filesKey = currentUser.OpenSubKey(string.Concat(pathParts), true);
+                filesKey = subKeyNames.Length > 0 ? currentUser.OpenSubKey(string.Concat(pathParts), true) : null;
                 if (filesKey == null || filesKey.ValueCount < 2)
                 {
                     incomplete = true;
