@@ -19,10 +19,12 @@ internal partial class DataViewHost : System.Windows.Forms.UserControl
             {
                 return;
             }
-            // Clears first because ReadXml merges into existing rows; without it a second load
+            // Clears before merging because Merge adds to existing rows; without it a second load
             // would duplicate every entry.
+            System.Data.DataSet loaded = MainForm.Presets.Clone();
+            loaded.ReadXml(BRALERIX.FormMainBRALERIX.DataFilePath + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
             MainForm.Presets.Clear();
-            MainForm.Presets.ReadXml(BRALERIX.FormMainBRALERIX.DataFilePath + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
+            MainForm.Presets.Merge(loaded);
             PhrasesView = MainForm.Presets.podcast.DefaultView;
             PhrasesView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
             PlaylistView = MainForm.Presets.playlist.DefaultView;
