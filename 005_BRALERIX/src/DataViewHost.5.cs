@@ -45,8 +45,8 @@ using System.Xml.Serialization;
             // The grammar stays disabled while its rules are rebuilt and is only re-enabled at the
             // end. Every early return below leaves it disabled.
             grammar.State = SpeechGrammarState.SGSDisabled;
-            // A category with no rows is skipped entirely. A rule left from an earlier build is
-            // then neither cleared nor committed, so its old words stay in the grammar.
+            // A category with no rows is skipped here. A rule left from an earlier build is cleared
+            // after the last category below, so its old words are no longer recognised.
             if (this.MainForm.Presets.podcast.Rows.Count > 0)
             {
                 // Lookup uses a fixed id, but a new rule gets ruleIdBase + 10. The two agree only
@@ -495,6 +495,16 @@ using System.Xml.Serialization;
             }
             try
             {
+                System.Data.DataTable[] categories = { this.MainForm.Presets.podcast, this.MainForm.Presets.playlist, this.MainForm.Presets.radio, this.MainForm.Presets.rssfeed, this.MainForm.Presets.webpage, this.MainForm.Presets.document, this.MainForm.Presets.traffic, this.MainForm.Presets.weather, this.MainForm.Presets.stocks };
+                for (int i = 0; i < categories.Length; i++)
+                {
+                    ISpeechGrammarRule oldRule = grammar.Rules.FindRule(5710 + (10 * i));
+                    if ((categories[i].Rows.Count == 0) && (oldRule != null))
+                    {
+                        oldRule.Clear();
+                    }
+                }
+                grammar.Rules.Commit();
                 // grammar cannot be null here because of the earlier check. This test never skips
                 // activation.
                 if (grammar != null)
