@@ -344,7 +344,7 @@ internal abstract partial class LicenseLimit : MarshalByRefObject, IDisposable
 						culture = ApplyUICulture(culture);
 						// This is a reference comparison; it detects whether ApplyUICulture
 						// replaced the thread culture rather than leaving it as it was.
-						if (System.Globalization.CultureInfo.CurrentUICulture != original) return culture;
+						if (System.Globalization.CultureInfo.CurrentUICulture != original) return System.Globalization.CultureInfo.CurrentUICulture;
 					}
 					catch (ArgumentException)
 					{
@@ -585,7 +585,7 @@ internal abstract partial class LicenseLimit : MarshalByRefObject, IDisposable
 									if (System.IO.File.GetLastWriteTimeUtc(cachePath).AddDays(1) > DateTime.UtcNow)
 									{
 										stream = new System.IO.FileStream(cachePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
-										image = Image.FromStream(stream);
+										using (Image loaded = Image.FromStream(stream)) image = new Bitmap(loaded);
 										stream.Close(); stream = null;
 										// A copy is returned because an image read from a stream
 										// depends on that stream, which is closed here. The
@@ -611,7 +611,12 @@ internal abstract partial class LicenseLimit : MarshalByRefObject, IDisposable
 									stream = response.GetResponseStream();
 									if (stream != null)
 									{
-										image = Image.FromStream(stream);
+										System.Drawing.Imaging.ImageFormat format;
+										using (Image loaded = Image.FromStream(stream))
+										{
+											format = loaded.RawFormat;
+											image = new Bitmap(loaded);
+										}
 										stream.Close(); stream = null;
 
 										try
@@ -621,7 +626,7 @@ internal abstract partial class LicenseLimit : MarshalByRefObject, IDisposable
 											string cachePath = Path.Combine(Path.GetTempPath(), fileName);
 											// A failure to write the cache is ignored, so the
 											// image downloaded for this call is still returned.
-											image.Save(cachePath, image.RawFormat);
+											image.Save(cachePath, format);
 										}
 										catch
 										{
@@ -656,7 +661,7 @@ internal abstract partial class LicenseLimit : MarshalByRefObject, IDisposable
 							stream = assembly.GetManifestResourceStream(resourceName);
 							if (stream != null)
 							{
-								image = Image.FromStream(stream);
+								using (Image loaded = Image.FromStream(stream)) image = new Bitmap(loaded);
 								stream.Close();
 								stream = null;
 							}
