@@ -209,6 +209,12 @@ namespace BRALERIX.Tests
 				Key(c, "0", null);
 				Assert.Equal("0", c.RemainingBox.Text);
 				Assert.Equal("", c.EntryBox.Text);
+
+				// A lone decimal point left in the total is no number: the total is taken as it was.
+				int fields = c.FieldOrder.Count;
+				c.TotalAmountBox.Text = ".";
+				c.RecalculateFromTotal(c.TotalAmountBox, EventArgs.Empty);
+				Assert.Equal(fields, c.FieldOrder.Count);
 			}
 			finally
 			{

@@ -1232,9 +1232,10 @@ internal partial class MortgageCalculatorForm : Form
     /// </summary>
     internal void ConvertMonthsToYears(object sender, EventArgs e)
     {
-        if (TermMonthsBox.Text != "")
+        double parsedMonths;
+        if (TermMonthsBox.Text != "" && double.TryParse(TermMonthsBox.Text, out parsedMonths))
         {
-            TermYears = Math.Round(Convert.ToDouble(TermMonthsBox.Text) / 12.0, 2);
+            TermYears = Math.Round(parsedMonths / 12.0, 2);
             TermYearsBox.Text = TermYears.ToString();
         }
     }
@@ -1245,9 +1246,10 @@ internal partial class MortgageCalculatorForm : Form
     /// </summary>
     internal void ConvertYearsToMonths(object sender, EventArgs e)
     {
-        if (TermYearsBox.Text != "")
+        double parsedYears;
+        if (TermYearsBox.Text != "" && double.TryParse(TermYearsBox.Text, out parsedYears))
         {
-            TermMonths = 12.0 * Convert.ToDouble(TermYearsBox.Text);
+            TermMonths = 12.0 * parsedYears;
             TermMonthsBox.Text = Convert.ToString(Math.Round(TermMonths, 2));
         }
     }
@@ -1260,12 +1262,15 @@ internal partial class MortgageCalculatorForm : Form
     /// </summary>
     internal void RecalculateFromTotal(object sender, EventArgs e)
     {
-        if (TotalAmountBox.Text != "")
+        // A lone or doubled decimal point, which the key filter lets through, is not a number and
+        // leaves everything as it was.
+        double parsedTotal;
+        if (TotalAmountBox.Text != "" && double.TryParse(TotalAmountBox.Text, out parsedTotal))
         {
             // The total must be removed before the switch is read. If it stayed, the last tag
             // could be "Salvage", which has no case here, and nothing would be derived.
             FieldOrder.Remove("Salvage");
-            TotalAmount = Convert.ToDouble(TotalAmountBox.Text);
+            TotalAmount = parsedTotal;
             // FieldOrder always holds all four tags on entry, because every handler removes one
             // tag and adds it back. After the Remove there are three, so indexing Count - 1 is
             // valid.
@@ -1292,10 +1297,11 @@ internal partial class MortgageCalculatorForm : Form
     /// </summary>
     internal void RecalculateFromRemaining(object sender, EventArgs e)
     {
-        if (RemainingBox.Text != "")
+        double parsedRemaining;
+        if (RemainingBox.Text != "" && double.TryParse(RemainingBox.Text, out parsedRemaining))
         {
             FieldOrder.Remove("Deprec");
-            RemainingAmount = Convert.ToDouble(RemainingBox.Text);
+            RemainingAmount = parsedRemaining;
             switch (FieldOrder[FieldOrder.Count - 1].ToString())
             {
                 case "Salvage":
@@ -1322,10 +1328,11 @@ internal partial class MortgageCalculatorForm : Form
     /// </summary>
     internal void RecalculateFromPercent(object sender, EventArgs e)
     {
-        if (PartPercentBox.Text != "")
+        double parsedPercent;
+        if (PartPercentBox.Text != "" && double.TryParse(PartPercentBox.Text, out parsedPercent))
         {
             FieldOrder.Remove("Prin");
-            PartPercent = Convert.ToDouble(PartPercentBox.Text);
+            PartPercent = parsedPercent;
             switch (FieldOrder[FieldOrder.Count - 1].ToString())
             {
                 case "Salvage":
@@ -1359,10 +1366,11 @@ internal partial class MortgageCalculatorForm : Form
     /// </summary>
     internal void RecalculateFromPart(object sender, EventArgs e)
     {
-        if (PartAmountBox.Text != "")
+        double parsedPart;
+        if (PartAmountBox.Text != "" && double.TryParse(PartAmountBox.Text, out parsedPart))
         {
             FieldOrder.Remove("Int");
-            PartAmount = Convert.ToDouble(PartAmountBox.Text);
+            PartAmount = parsedPart;
             switch (FieldOrder[FieldOrder.Count - 1].ToString())
             {
                 case "Salvage":
