@@ -358,6 +358,7 @@ namespace BRALERIX
 					ShutdownApplication(true);
 				} else {
 					Dispose();
+					return;
 				}
 			}
 			// The grammar syncs run in this order, each preceded by its own splash step. Some run
