@@ -140,6 +140,11 @@ namespace BRALERIX.Tests
 			Assert.True(success);
 			Assert.InRange(due, before.AddMinutes(90), DateTime.Now.AddMinutes(90));
 			Assert.EndsWith(StringDecoder.DecodeText("ᒗᒉᒲᓜᒉᓝᓑᓊᓝᒉᓛᓒᓐᓑᓝᒨ"), answer);
+
+			// A time of the afternoon for tomorrow, said on the 24-hour clock, stays in the afternoon.
+			Assert.True(parser.BuildTimeDescription(StringDecoder.DecodeText("ᒽᒸᒶᒸᒻᒻᒸᓀ") + " 14:30", 3288517.0621198, ref success, ref due).Length > 0);
+			Assert.True(success);
+			Assert.Equal(DateTime.Today.AddDays(1).AddHours(14.5), due);
 		}
 
 		[Fact]

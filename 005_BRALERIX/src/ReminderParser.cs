@@ -217,6 +217,7 @@ internal partial class ReminderParser
                 {
                     reminderTime = reminderTime.Subtract(TimeSpan.FromHours(1));
                 }
+                bool isAfternoon = reminderTime.Hour > 11;
                 // Folds the parsed hour into 0..11 so the branches below can choose the half of
                 // the day themselves. For example, 14:30 becomes 02:30, and an evening request
                 // adds the 12 hours back.
@@ -256,10 +257,10 @@ internal partial class ReminderParser
                     }
                     else
                     {
-                        reminderTime = reminderTime.Add(TimeSpan.FromHours(24));
+                        reminderTime = reminderTime.Add(TimeSpan.FromHours(isAfternoon ? 36 : 24));
                     }
                 }
-                else if (isMorning && DateTime.Now.TimeOfDay.Hours > 11)
+                else if (isMorning && (DateTime.Now.TimeOfDay.Hours > 11 || reminderTime < DateTime.Now))
                 {
                     reminderTime = reminderTime.Add(TimeSpan.FromHours(24));
                     dayPrefix = StringDecoder.DecodeText("ᒽᓘᓖᓘᓛᓛᓘᓠᒉ");
@@ -268,6 +269,21 @@ internal partial class ReminderParser
                 {
                     reminderTime = reminderTime.Add(TimeSpan.FromHours(36));
                     dayPrefix = StringDecoder.DecodeText("ᒽᓘᓖᓘᓛᓛᓘᓠᒉ");
+                }
+                else if (isEvening)
+                {
+                    reminderTime = reminderTime.Add(TimeSpan.FromHours(12));
+                }
+                else if (isAfternoon)
+                {
+                    // An hour after noon said on the 24-hour clock keeps its half of the day:
+                    // today, or tomorrow once it has passed.
+                    reminderTime = reminderTime.Add(TimeSpan.FromHours(12));
+                    if (reminderTime < DateTime.Now)
+                    {
+                        reminderTime = reminderTime.Add(TimeSpan.FromHours(24));
+                        dayPrefix = StringDecoder.DecodeText("ᒽᓘᓖᓘᓛᓛᓘᓠᒉ");
+                    }
                 }
                 else if (reminderTime < DateTime.Now)
                 {
@@ -434,9 +450,9 @@ internal partial class ReminderParser
                 minutesText = StringDecoder.DecodeText("ᒙ");
             }
 
-            float days = float.Parse(daysText);
-            float hours = float.Parse(hoursText);
-            float minutes = float.Parse(minutesText);
+            float days = float.Parse(daysText, System.Globalization.CultureInfo.InvariantCulture);
+            float hours = float.Parse(hoursText, System.Globalization.CultureInfo.InvariantCulture);
+            float minutes = float.Parse(minutesText, System.Globalization.CultureInfo.InvariantCulture);
             // Everything is folded into minutes. For example, 1 day, 2 hours and 5 minutes give 5
             // + 120 + 1440 = 1565 minutes. This is float arithmetic, so fractional inputs are
             // kept.
