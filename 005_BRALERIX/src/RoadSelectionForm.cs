@@ -241,20 +241,9 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
 			// would throw here and abort the rest of the load.
 			foreach (BRALERIX.Data.AvailableRoads.roadRow row in roads.road)
 			{
-				string directions = row.directions;
-				string[] findit = directions.Split(new char[] { ',' });
-				
-				string od = findit[0].Trim();
-				
-				// When the list starts with a comma, the first piece is empty and the second piece
-				// is used instead; a row with only an empty value keeps an empty direction.
-				if (od.Length < 1 && findit.Length > 1)
-				{
-					od = findit[1].Trim();
-				}
-				// Each row keeps a single direction after loading, so later saves write back only
-				// that one.
-				row.directions = od;
+				// Each row keeps its full list of directions after loading, so OK makes presets for
+				// all of them and later saves write back all of them.
+				row.directions = row.directions.Trim();
 			}
             {
 				BRALERIX.Data.Presets presets = new BRALERIX.Data.Presets();
