@@ -378,7 +378,7 @@ internal partial class SpeechDeviceManager
             {//start of try
                 if (defaultAudioOutRegistryKey != null)//load the stored speaker suitable for transfers (win 7)
                 {//start of if
-                    string activeOutput = defaultAudioOutRegistryKey.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᓍ")).ToString();
+                    string activeOutput = Convert.ToString(defaultAudioOutRegistryKey.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᓍ")));
                     // Removing the fixed prefix from the stored token id leaves only its trailing
                     // part, which becomes the returned name.
                     registryDefault = activeOutput.Replace(StringDecoder.DecodeText("ᒱᒴᒮᓂᓈᒵᒸᒬᒪᒵᓈᒶᒪᒬᒱᒲᒷᒮᓅᒼᒸᒯᒽᓀᒪᒻᒮᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒪᓞᓍᓒᓘᒸᓞᓝᓙᓞᓝᓅᒽᓘᓔᓎᓗᒮᓗᓞᓖᓜᓅᒶᒶᒪᓞᓍᓒᓘᒸᓞᓝᓅ"), "");
@@ -424,7 +424,7 @@ internal partial class SpeechDeviceManager
             {//start of try
                 if (defaultAudioOutRegistryKey != null)
                 {//start of if
-                    string activeOutput = defaultAudioOutRegistryKey.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᓍ")).ToString();
+                    string activeOutput = Convert.ToString(defaultAudioOutRegistryKey.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᓍ")));
                     // Upper-cased to match the comparison below. The comparison upper-cases both
                     // sides again anyway.
                     TtsDeviceName = activeOutput.Replace(StringDecoder.DecodeText("ᒱᒴᒮᓂᓈᒵᒸᒬᒪᒵᓈᒶᒪᒬᒱᒲᒷᒮᓅᒼᒸᒯᒽᓀᒪᒻᒮᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒪᓞᓍᓒᓘᒸᓞᓝᓙᓞᓝᓅᒽᓘᓔᓎᓗᒮᓗᓞᓖᓜᓅᒶᒶᒪᓞᓍᓒᓘᒸᓞᓝᓅ"), "").ToUpper();
@@ -435,6 +435,7 @@ internal partial class SpeechDeviceManager
                 defaultAudioOutRegistryKey.Close();
             }//end of finally
         }
+        currentuser_key.Close();
 
 		int		i	=	0;
         int lDefaultSpeakerDeviceIndex = -1;
@@ -792,7 +793,7 @@ internal partial class SpeechDeviceManager
 			{//start of try
 				if (lCurrentuser_key != null)//load the stored microphone suitable for transfers (win 7)
 				{//start of if
-					string activeInput = lCurrentuser_key.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᓍ")).ToString();
+					string activeInput = Convert.ToString(lCurrentuser_key.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᓍ")));
 					// Removing the fixed prefix from the system default input id leaves only its
 					// trailing part as the name.
 					registryDefault = activeInput.Replace(StringDecoder.DecodeText("ᒱᒴᒮᓂᓈᒵᒸᒬᒪᒵᓈᒶᒪᒬᒱᒲᒷᒮᓅᒼᒸᒯᒽᓀᒪᒻᒮᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒪᓞᓍᓒᓘᒲᓗᓙᓞᓝᓅᒽᓘᓔᓎᓗᒮᓗᓞᓖᓜᓅᒶᒶᒪᓞᓍᓒᓘᒲᓗᓅ"),"");
@@ -835,7 +836,7 @@ internal partial class SpeechDeviceManager
             {//start of try
                 if (defaultAudioInRegistryKey != null)
                 {//start of if
-                    string activeInput = defaultAudioInRegistryKey.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᓍ")).ToString();
+                    string activeInput = Convert.ToString(defaultAudioInRegistryKey.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᓍ")));
                     SreDeviceName = activeInput.Replace(StringDecoder.DecodeText("ᒱᒴᒮᓂᓈᒵᒸᒬᒪᒵᓈᒶᒪᒬᒱᒲᒷᒮᓅᒼᒸᒯᒽᓀᒪᒻᒮᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒪᓞᓍᓒᓘᒲᓗᓙᓞᓝᓅᒽᓘᓔᓎᓗᒮᓗᓞᓖᓜᓅᒶᒶᒪᓞᓍᓒᓘᒲᓗᓅ"), "").ToUpper(); ;
                 }			
             }//end of try
@@ -844,6 +845,7 @@ internal partial class SpeechDeviceManager
                 defaultAudioInRegistryKey.Close();
             }//end of finally
 		}//end of if
+        currentuser_key.Close();
 
 		int		i	=	0;
 		bool	bFoundDefault = false;
