@@ -67,6 +67,7 @@ partial class SpeechGrammarBuilder
             // its full exception text.
             Logger.Log(StringDecoder.DecodeText("ᒶᓊᓔᓎᒲᓗᓝᓎᓛᓛᓞᓙᓝᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex1.ToString());
             @if = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᓝᓑᓎᒉᓒᓗᓝᓎᓛᓛᓞᓙᓝᒉᓐᓛᓊᓖᓖᓊᓛᒗ");
+            return false;
         }
 
         // возвращаем значение
@@ -164,6 +165,7 @@ partial class SpeechGrammarBuilder
         {
             Logger.Log(StringDecoder.DecodeText("ᒶᓊᓔᓎᒷᓊᓟᓒᓐᓊᓝᓎᒰᓛᓊᓖᓖᓊᓛᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex1.ToString());
             @if = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᒉᓙᓛᓘᓋᓕᓎᓖᒉᓠᓒᓝᓑᒉᓝᓑᓎᒉᓗᓊᓟᓒᓐᓊᓝᓎᒉᓐᓛᓊᓖᓖᓊᓛᒗ");
+            return false;
         }
 
         // возвращаем значение
