@@ -376,6 +376,19 @@ namespace BRALERIX.Tests
 		}
 
 		[Fact]
+		public void TheWeatherIsToldForAZipCodeSaidRightAfterThePhrase()
+		{
+			Run((form, spoken) =>
+			{
+				form.PrimaryRecoContext.EmulateRecognition("Zorby");
+				form.LastCommandHeard = null;
+				string digits = string.Join(" ", StringDecoder.DecodeText("ᒝ"), StringDecoder.DecodeText("ᒜ"), StringDecoder.DecodeText("ᒛ"), StringDecoder.DecodeText("ᒚ"), StringDecoder.DecodeText("ᒙ"));
+				form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᓀᓑᓊᓝᒉᓒᓜᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛ") + " " + digits);
+				Assert.NotNull(form.LastCommandHeard);
+			});
+		}
+
+		[Fact]
 		public void SayThatAgainRepeatsTheWeatherAnswer()
 		{
 			Run((form, spoken) =>

@@ -106,8 +106,9 @@ internal partial class SpeechGrammarBuilder
 		
 		debout.AddWordTransition(fin0, StringDecoder.DecodeText("ᓏᓘᓛᒉᓣᓒᓙᓌᓘᓍᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref pv, 1.0F);
 		debout.AddWordTransition(fin0, StringDecoder.DecodeText("ᓒᓗᒉᓣᓒᓙᓌᓘᓍᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref pv, 1.0F);
-		// the trailing null:
-		debout.AddWordTransition(null, StringDecoder.DecodeText(""), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref pv, 1.0F);
+		// An empty word from debout to fin0 makes the words on the two lines above optional, so
+		// the digits may follow the phrase directly.
+		debout.AddWordTransition(fin0, StringDecoder.DecodeText(""), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref pv, 1.0F);
 		
 		// Each link reuses the same digit rule. Changing that rule changes every position in every
 		// chain that references it.
