@@ -322,7 +322,7 @@ internal partial class PurchaseForm : System.Windows.Forms.Form {
         isDownloading = false;
     }
     internal void SaveButtonClick(object sender, System.EventArgs e) {
-        browser.ShowPrintDialog(false);
+        browser.ShowPrintDialog(true);
     }
     internal void OnProgressChanged(object sender, int progress, int maximum) {
         // A progress of -1 or a non-positive maximum means no measurable progress, so the bar is

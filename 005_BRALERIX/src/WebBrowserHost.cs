@@ -171,11 +171,11 @@ internal partial class WebBrowserHost : AxHost, IBrowserEvents
 
 	public void ShowPrintDialog(bool visible)
 	{
-		// The visible flag maps to value 2 when true and 1 when false for command 6. Print uses
+		// The visible flag maps to value 1 when true and 2 when false for command 6. Print uses
 		// false.
 		int prop = 6;
 		int val;
-		if(! visible )
+		if( visible )
 		{
 			val = 1;
 		}
