@@ -36,7 +36,11 @@ class WorkbookCleaner
                 // Sheets and query tables are 1-based collections.
                 for (int i = num; i >= 1; i--)
                 {
-                    sheet = (Worksheet)workbook.Sheets[i];
+                    sheet = workbook.Sheets[i] as Worksheet;
+                    if (sheet == null)
+                    {
+                        continue;
+                    }
                     num2 = sheet.QueryTables.Count;
                     for (int j = 1; j <= num2; j++)
                     {
