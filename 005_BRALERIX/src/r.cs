@@ -1308,9 +1308,14 @@ class XmlConfigSection {
                 string fullName = PrefixEnabledStore ? ConfigReader.BuildConfigKey(name, SectionNameStore) : name;
                 XmlNode currNode = OpenConfigNode();
  
-                // SelectNodes returns the matches as a snapshot list, so removing children while
+                // The matches are copied into a separate list first, so removing children while
                 // looping does not skip any of them.
+                ArrayList matches = new ArrayList();
                 foreach (XmlNode node in currNode.SelectNodes(String.Format(StringDecoder.DecodeText("ᓊᓍᓍᓄᒉᒩᓔᓎᓢᒉᒦᒉᒐᓤᒙᓦᒐᒉᓆ"), fullName)))
+                { 
+                        matches.Add(node); 
+                }
+                foreach (XmlNode node in matches)
                 { 
                         currNode.RemoveChild(node); 
                 }
