@@ -273,12 +273,12 @@ internal class AlarmScheduler
 	{
 		try 
 		{
-			if (!AppResources.a(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒼᓌᓛᓒᓙᓝᓜᒗᓡᓖᓕ"), StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ"))) return;
+			if (!AppResources.EnsureDataFile(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒼᓌᓛᓒᓙᓝᓜᒗᓡᓖᓕ"), StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ"))) return;
 
 			// Clears the old rows so a reload does not append to them.
 			scripts.Clear();
 
-			if (AppResources.a(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒼᓌᓛᓒᓙᓝᓜᒗᓡᓖᓕ")))
+			if (AppResources.DataFileExists(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒼᓌᓛᓒᓙᓝᓜᒗᓡᓖᓕ")))
 				scripts.ReadXml(FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᒼᓌᓛᓒᓙᓝᓜᒗᓡᓖᓕ"));
             
 			// Invalid rows are removed right after reading, so the grids and the alarm check only
@@ -308,7 +308,7 @@ internal class AlarmScheduler
 		{                 
 			// Write failures are logged and not rethrown, so a failed save does not stop the timer
 			// from being restarted.
-			if (scripts != null && AppResources.eur(FormMainBRALERIX.SharedStringB))
+			if (scripts != null && AppResources.EnsureFolder(FormMainBRALERIX.SharedStringB))
 				scripts.WriteXml(FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᒼᓌᓛᓒᓙᓝᓜᒗᓡᓖᓕ"));
 		} 
 		catch (System.Exception exc) 

@@ -16,20 +16,20 @@ internal static class AppLifecycle
 	internal static event VoidCallback StartupCancelled;
 
 	/// <summary>A dialog has opened: it is counted, and painted before its caller goes on.</summary>
-	internal static void gls()
+	internal static void NotifyDialogOpened()
 	{
 		OpenDialogs++;
 		Application.DoEvents();
 	}
 
 	/// <summary>A dialog finished: startup goes on.</summary>
-	internal static void glq()
+	internal static void NotifyDialogFinished()
 	{
 		Closed(StartupContinued);
 	}
 
 	/// <summary>A dialog was cancelled: startup ends.</summary>
-	internal static void glr()
+	internal static void NotifyDialogCancelled()
 	{
 		Closed(StartupCancelled);
 	}

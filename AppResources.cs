@@ -146,7 +146,7 @@ internal class AppResources
 	internal static Icon Stocks { get { return SystemIcons.Application; } }
 
 	/// <summary>The folder can be written to: it is created when missing.</summary>
-	internal static bool eur(string folder)
+	internal static bool EnsureFolder(string folder)
 	{
 		if (string.IsNullOrEmpty(folder))
 			return false;
@@ -162,7 +162,7 @@ internal class AppResources
 		}
 	}
 
-	internal static bool a(string folder, string file)
+	internal static bool DataFileExists(string folder, string file)
 	{
 		return !string.IsNullOrEmpty(folder) && File.Exists(folder + file);
 	}
@@ -171,14 +171,14 @@ internal class AppResources
 	/// The data file is in the folder: when missing, it is written from the program's embedded file of
 	/// that name (kept under the resource folder named). False when it is neither there nor shipped.
 	/// </summary>
-	internal static bool a(string folder, string file, string resourceFolder)
+	internal static bool EnsureDataFile(string folder, string file, string resourceFolder)
 	{
-		if (a(folder, file))
+		if (DataFileExists(folder, file))
 			return true;
 		Assembly assembly = typeof(AppResources).Assembly;
 		foreach (string resource in assembly.GetManifestResourceNames())
 		{
-			if (!resource.EndsWith("." + file, StringComparison.OrdinalIgnoreCase) || !eur(folder))
+			if (!resource.EndsWith("." + file, StringComparison.OrdinalIgnoreCase) || !EnsureFolder(folder))
 				continue;
 			using (Stream input = assembly.GetManifestResourceStream(resource))
 			using (Stream output = File.Create(folder + file))
@@ -212,7 +212,7 @@ internal class AppResources
 	/// Round trip to the network-check host in ms (appSettings key NetworkCheckHost); over 90000000
 	/// when it can't be reached. With ping false, only whether any network is up is checked.
 	/// </summary>
-	internal long a(bool ping)
+	internal long MeasureNetworkDelay(bool ping)
 	{
 		const long unreachable = 99999999L;
 		try
@@ -233,7 +233,7 @@ internal class AppResources
 	}
 
 	/// <summary>Writes the settings export (the program's stored settings and licence key) and a copy of the log, for a support mail.</summary>
-	internal void a(string configPath, string logPath, System.ComponentModel.License license)
+	internal void WriteSupportExport(string configPath, string logPath, System.ComponentModel.License license)
 	{
 		using (XmlTextWriter writer = new XmlTextWriter(configPath, Encoding.UTF8))
 		{
@@ -263,7 +263,7 @@ internal class AppResources
 			}
 			writer.WriteEndElement();
 		}
-		new Logger().eya();
+		new Logger().Flush();
 		if (Path.GetFullPath(logPath) != Path.GetFullPath(Logger.FilePath) && File.Exists(Logger.FilePath))
 			File.Copy(Logger.FilePath, logPath, true);
 		else if (!File.Exists(logPath))

@@ -14,7 +14,7 @@ internal class ArticleSummarizer
 	/// The report for the named place: the first sentences of the page at url that name it, else
 	/// the page's first sentences. Any key other than the traffic readers' gives an empty text.
 	/// </summary>
-	internal string a(string name, object url, int key)
+	internal string BuildReport(string name, object url, int key)
 	{
 		if (key != 9968261)
 			return "";
@@ -45,7 +45,7 @@ internal class ArticleSummarizer
 	}
 
 	/// <summary>The text without its numbers.</summary>
-	internal string fsw(string text)
+	internal string RemoveNumbers(string text)
 	{
 		return Regex.Replace(Regex.Replace(text, "[0-9]+", " "), "\\s+", " ").Trim();
 	}
@@ -53,7 +53,7 @@ internal class ArticleSummarizer
 	/// <summary>
 	/// The spoken form of a name: letters and numbers apart, dashes and slashes as spaces.
 	/// </summary>
-	internal string fsv(string name)
+	internal string SpokenName(string name)
 	{
 		string spoken = Regex.Replace(name, "([A-Za-z])([0-9])", "$1 $2");
 		spoken = Regex.Replace(spoken, "([0-9])([A-Za-z])", "$1 $2");

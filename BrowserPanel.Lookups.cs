@@ -71,13 +71,13 @@ partial class BrowserPanel : UserControl
             
             // FileMode.Truncate throws if the file does not exist, so an empty file is created
             // first when missing.
-            if (!AppResources.a(BRALERIX.FormMainBRALERIX.ExportFolder, StringDecoder.DecodeText("ᓝᓎᓖᓙᒗᓝᓡᓝ"))) {
+            if (!AppResources.DataFileExists(BRALERIX.FormMainBRALERIX.ExportFolder, StringDecoder.DecodeText("ᓝᓎᓖᓙᒗᓝᓡᓝ"))) {
               var fsWR = new FileStream(txtDocURL, FileMode.OpenOrCreate, FileAccess.Write);
               fsWR.Close();
             }
             
             // Truncate clears earlier content so a shorter document leaves no leftover lines.
-            if (AppResources.a(BRALERIX.FormMainBRALERIX.ExportFolder, StringDecoder.DecodeText("ᓝᓎᓖᓙᒗᓝᓡᓝ"))) {
+            if (AppResources.DataFileExists(BRALERIX.FormMainBRALERIX.ExportFolder, StringDecoder.DecodeText("ᓝᓎᓖᓙᒗᓝᓡᓝ"))) {
               var fsWR = new FileStream(txtDocURL, FileMode.Truncate, FileAccess.Write);
               var fsSW = new StreamWriter(fsWR);
               for (var j = 0; j < txtDocLine.Length; j++) {
@@ -280,7 +280,7 @@ partial class BrowserPanel : UserControl
           CurrentUrl = MainForm.Presets.traffic[i].url;
           ParseSizeFields(MainForm.Presets.traffic[i].navxy);
           // The first result becomes the reply; if no preset matches, the fallback apology stays.
-          what = MainForm.RecognitionState.a(@do, CurrentUrl, 9968261);
+          what = MainForm.RecognitionState.BuildReport(@do, CurrentUrl, 9968261);
           break;
         }
       }
@@ -293,7 +293,7 @@ partial class BrowserPanel : UserControl
           if (trgtname2 == what2) {
             what2 = MainForm.Presets.traffic[i].name;
             var trgurl = MainForm.Presets.traffic[i].url;
-            var otherWay = MainForm.RecognitionState.a(what2, (object) trgurl, 9968261);
+            var otherWay = MainForm.RecognitionState.BuildReport(what2, (object) trgurl, 9968261);
             // The second result is appended only when it has visible text.
             if (otherWay.Trim().Length > 0) { what = what + StringDecoder.DecodeText("ᒉᒉᒰᓘᓒᓗᓐᒉᓝᓑᓎᒉᓘᓝᓑᓎᓛᒉᓠᓊᓢᒣᒉ") + otherWay; }
             break;
@@ -319,8 +319,8 @@ partial class BrowserPanel : UserControl
     if (src.StartsWith(StringDecoder.DecodeText("ᓒᓗᓝᓎᓛᓜᓝᓊᓝᓎᒉ"))) {
       what = Regex.Replace(what, StringDecoder.DecodeText("ᒲᓗᓝᓎᓛᓜᓝᓊᓝᓎᒉᒉᒨᒑᒗᒓᒒ"), StringDecoder.DecodeText("ᒲᒖᒍᒚ"), RegexOptions.IgnoreCase);
     }
-    // Only with stripNum set does the recognizer's fsw pass run on the name.
-    if (stripNum) what = MainForm.RecognitionState.fsw(what);
+    // Only with stripNum set does the recognizer's RemoveNumbers pass run on the name.
+    if (stripNum) what = MainForm.RecognitionState.RemoveNumbers(what);
     // The result is always lowercased and trimmed, whichever branches ran.
     return what.ToLower().Trim();
   }

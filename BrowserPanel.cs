@@ -40,7 +40,7 @@ partial class BrowserPanel : System.Windows.Forms.UserControl
 				// The combo box item and the table row are added before the write; if the save
 				// folder is missing, the new feed stays only in memory.
 				this.MainForm.Presets.rssfeed.Rows.Add(new string[]{fm.FeedName, fm.FeedUrl, StringDecoder.DecodeText("ᒙᒕᒙ")});
-				if (this.MainForm.Presets != null && AppResources.eur(BRALERIX.FormMainBRALERIX.SharedStringB))
+				if (this.MainForm.Presets != null && AppResources.EnsureFolder(BRALERIX.FormMainBRALERIX.SharedStringB))
 				{
 					this.MainForm.Presets.WriteXml(BRALERIX.FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
 				}
@@ -92,7 +92,7 @@ partial class BrowserPanel : System.Windows.Forms.UserControl
 			if (PromptForMediaFile(ref url,ref name, StringDecoder.DecodeText("ᒭᓘᓌᓞᓖᓎᓗᓝ"))) {
 				this.MainForm.HistoryPanel.DocumentComboBox.Items.Add(name);
 				this.MainForm.Presets.document.Rows.Add(new string[]{name, url, StringDecoder.DecodeText("ᒙᒕᒙ")});	
-				if (this.MainForm.Presets != null && AppResources.eur(BRALERIX.FormMainBRALERIX.SharedStringB))
+				if (this.MainForm.Presets != null && AppResources.EnsureFolder(BRALERIX.FormMainBRALERIX.SharedStringB))
 				{
 					this.MainForm.Presets.WriteXml(BRALERIX.FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
 				}
@@ -462,7 +462,7 @@ partial class BrowserPanel : System.Windows.Forms.UserControl
 					this.ParseSizeFields(this.MainForm.Presets.rssfeed[b].navxy);
 					// Without the export folder, the lookup stops and the initial error text is
 					// returned.
-					if (!AppResources.eur(BRALERIX.FormMainBRALERIX.ExportFolder)) {
+					if (!AppResources.EnsureFolder(BRALERIX.FormMainBRALERIX.ExportFolder)) {
 						break;
 					}
 					text = this.BuildReportText((string)this.CurrentUrl);

@@ -15,7 +15,7 @@ internal partial class DataViewHost : System.Windows.Forms.UserControl
         {
             // Stops before touching Presets when the data file can't be ensured, so the views keep
             // whatever they held before.
-            if (!AppResources.a(BRALERIX.FormMainBRALERIX.DataFilePath, StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"), StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ")))
+            if (!AppResources.EnsureDataFile(BRALERIX.FormMainBRALERIX.DataFilePath, StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"), StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ")))
             {
                 return;
             }
@@ -65,7 +65,7 @@ internal partial class DataViewHost : System.Windows.Forms.UserControl
             }
             // A read-only data folder skips the write silently, so edits made this session are
             // lost without a log entry.
-            if (AppResources.eur(BRALERIX.FormMainBRALERIX.DataFilePath))
+            if (AppResources.EnsureFolder(BRALERIX.FormMainBRALERIX.DataFilePath))
             {
                 MainForm.Presets.WriteXml(BRALERIX.FormMainBRALERIX.DataFilePath + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
             }

@@ -272,7 +272,7 @@ internal partial class DataViewHost : UserControl
 	/// The mail settings handed to the Outlook reader once it is connected: "" when its mail folder
 	/// can be read, else the reason.
 	/// </summary>
-	internal string fvr()
+	internal string CheckMailFolder()
 	{
 		OutlookSession reader = MainForm.DialerState;
 		ComboBox noBox = null;

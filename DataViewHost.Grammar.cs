@@ -353,9 +353,9 @@ using System.Xml.Serialization;
                             // This transition goes to suffixState, not to the end, so it picks up
                             // the optional trailing word.
                             nameState.AddWordTransition(suffixState, trafficName, StringDecoder.DecodeText(""), this.WordType, StringDecoder.DecodeText(""), 0, ref emptyValue, 1f);
-                            // fsv gives a second, spoken form of the name. It is added only when
+                            // SpokenName gives a second, spoken form of the name. It is added only when
                             // it differs, so the same phrase is never added twice to this state.
-                            string spokenName = this.MainForm.RecognitionState.fsv(trafficName);
+                            string spokenName = this.MainForm.RecognitionState.SpokenName(trafficName);
                             if (spokenName != trafficName)
                             {
                                 nameState.AddWordTransition(suffixState, spokenName, StringDecoder.DecodeText(""), this.WordType, StringDecoder.DecodeText(""), 0, ref emptyValue, 1f);

@@ -460,7 +460,7 @@ If submitting for an error, please ensure to include what environment/situation 
 		AppResources resources = new AppResources();
 		// Writes the configuration and log files before the dialog opens, so the links and
 		// attachments point to files that exist.
-		resources.a(ConfigFilePath, LogFilePath, license);
+		resources.WriteSupportExport(ConfigFilePath, LogFilePath, license);
 		// A file that is not there (no manual installed, no screenshot taken) starts unticked.
 		AttachManualCheckBox.Checked = System.IO.File.Exists(ManualFilePath);
 		AttachScreenshotCheckBox.Checked = System.IO.File.Exists(ScreenshotPath);

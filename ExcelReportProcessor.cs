@@ -358,7 +358,7 @@ internal class ExcelReportProcessor
     internal DataTable LoadTable(string strFileName)
     {
         DataTable tableToReturn = new DataTable();
-        if (AppResources.a(folderPath, strFileName + ".xls"))
+        if (AppResources.DataFileExists(folderPath, strFileName + ".xls"))
         {
             try
             {
@@ -824,7 +824,7 @@ internal class ExcelReportProcessor
     /// </summary>
     internal bool LoadReplacementTable()
     {
-        if (AppResources.a(BRALERIX.FormMainBRALERIX.SharedStringB, "BRALERIX_Process.xls", ""))
+        if (AppResources.EnsureDataFile(BRALERIX.FormMainBRALERIX.SharedStringB, "BRALERIX_Process.xls", ""))
         {
             try
             {

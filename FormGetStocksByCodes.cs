@@ -149,7 +149,7 @@ internal class StockImportForm : System.Windows.Forms.Form
 	{
 		try
 		{
-			if(AppResources.a(FormMainBRALERIX.SharedStringB,StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"),StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ")))
+			if(AppResources.EnsureDataFile(FormMainBRALERIX.SharedStringB,StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"),StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ")))
 			{
 				BRALERIX.Data.Presets PresetDataTable=new BRALERIX.Data.Presets();
 				PresetDataTable.ReadXml(FormMainBRALERIX.SharedStringB+StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
@@ -188,7 +188,7 @@ internal class StockImportForm : System.Windows.Forms.Form
 				// reach the combo box but not the file.
 				if(PresetDataTable!=null)
 				{
-					if(AppResources.eur(FormMainBRALERIX.SharedStringB))
+					if(AppResources.EnsureFolder(FormMainBRALERIX.SharedStringB))
 					{
 						PresetDataTable.WriteXml(FormMainBRALERIX.SharedStringB+StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
 					}

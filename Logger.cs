@@ -3,8 +3,8 @@ using System.IO;
 
 /// <summary>
 /// The program's log: one time-stamped line a call, written to Log.txt in Folder while logging is on
-/// (the main window sets Enabled from its logging options). Lines are buffered; eya flushes them and
-/// eyb closes the file, which the next line opens again.
+/// (the main window sets Enabled from its logging options). Lines are buffered; Flush writes them out and
+/// Close closes the file, which the next line opens again.
 /// </summary>
 internal class Logger
 {
@@ -49,7 +49,7 @@ internal class Logger
 	}
 
 	/// <summary>Writes the buffered lines to the file.</summary>
-	internal void eya()
+	internal void Flush()
 	{
 		lock (Sync)
 		{
@@ -59,7 +59,7 @@ internal class Logger
 	}
 
 	/// <summary>Closes the file; the next line opens it again.</summary>
-	internal void eyb()
+	internal void Close()
 	{
 		lock (Sync)
 		{

@@ -58,12 +58,12 @@ internal class NewFeedDialog : Form
 	{
 		string file = FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ");
 		BRALERIX.Data.Presets presets = new BRALERIX.Data.Presets();
-		if (AppResources.a(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ")))
+		if (AppResources.DataFileExists(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ")))
 		{
 			presets.ReadXml(file);
 		}
 		presets.Tables[table].Rows.Add(values);
-		if (AppResources.eur(FormMainBRALERIX.SharedStringB))
+		if (AppResources.EnsureFolder(FormMainBRALERIX.SharedStringB))
 		{
 			presets.WriteXml(file);
 		}

@@ -49,7 +49,7 @@ internal class OutlookSession
 	/// Connects to Outlook and opens the inbox, the calendar and the contacts. On failure error tells
 	/// why and the result is false, so the caller can offer to try again.
 	/// </summary>
-	internal bool a(ref string error)
+	internal bool Connect(ref string error)
 	{
 		error = "";
 		try
@@ -101,7 +101,7 @@ internal class OutlookSession
 	}
 
 	/// <summary>Starts watching the inbox: each new mail raises NewMail.</summary>
-	internal void fkp()
+	internal void StartWatchingInbox()
 	{
 		if (inboxItems == null && MailFolder != null)
 		{
@@ -111,7 +111,7 @@ internal class OutlookSession
 	}
 
 	/// <summary>Stops watching and lets go of Outlook.</summary>
-	internal void fjy()
+	internal void Disconnect()
 	{
 		if (ReminderTimer != null)
 		{

@@ -43,7 +43,7 @@ internal class PurchaseDialog2 : Form
         this.Show();
         this.Update();
         this.BringToFront();
-        AppLifecycle.gls();
+        AppLifecycle.NotifyDialogOpened();
         // The designer starts Continue disabled. Checking Buy here fires OnOptionChanged, which
         // enables it.
         BuyOption.Checked = true;
@@ -437,7 +437,7 @@ internal class PurchaseDialog2 : Form
         // than Continue.
         SaveSettings();
         AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒼᒲᒹᒼᓎᓛᓟᓒᓌᓎᓜ"), StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
-        AppLifecycle.glq();
+        AppLifecycle.NotifyDialogFinished();
         Dispose();
     }
 
@@ -458,7 +458,7 @@ internal class PurchaseDialog2 : Form
         }
 
         AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒼᒲᒹᒼᓎᓛᓟᓒᓌᓎᓜ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-        AppLifecycle.glq();
+        AppLifecycle.NotifyDialogFinished();
         Dispose();
     }
 

@@ -231,7 +231,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
 		try
 		{
 			// If this check fails, the grid is still bound but shows an empty table.
-			if (!AppResources.a(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText(""), StringDecoder.DecodeText("")))
+			if (!AppResources.EnsureDataFile(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText(""), StringDecoder.DecodeText("")))
             {
                 return;
             }
@@ -285,7 +285,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
                 return;
 			// Data is written only when this check on the data folder passes; otherwise the
 			// changes are dropped without a log entry.
-			if (AppResources.eur(FormMainBRALERIX.SharedStringB))
+			if (AppResources.EnsureFolder(FormMainBRALERIX.SharedStringB))
             {
                 roads.WriteXml(FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText(""));
             }
@@ -332,7 +332,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
 	#endregion
 	internal void GeneratePresets()
 	{
-        if (!AppResources.a(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText(""), StringDecoder.DecodeText("")))
+        if (!AppResources.EnsureDataFile(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText(""), StringDecoder.DecodeText("")))
         {
             return;
         }
@@ -428,7 +428,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
 		
 
 
-		if (presets != null && AppResources.eur(FormMainBRALERIX.SharedStringB))
+		if (presets != null && AppResources.EnsureFolder(FormMainBRALERIX.SharedStringB))
         {
             presets.WriteXml(FormMainBRALERIX.SharedStringB + StringDecoder.DecodeText(""));
         }

@@ -1022,7 +1022,7 @@ internal partial class SpeechDeviceManager
         // so a failed check leaves it set.
         LastOutputPath = BRALERIX.FormMainBRALERIX.ExportFolder + StringDecoder.DecodeText("ᓅ") + System.DateTime.Now.ToString(StringDecoder.DecodeText("ᓢᓢᓢᓢᒖᒶᒶᒖᓍᓍᓈᒱᒱᒖᓖᓖᒖᓜᓜ"));
 
-		if (!AppResources.eur(BRALERIX.FormMainBRALERIX.ExportFolder))
+		if (!AppResources.EnsureFolder(BRALERIX.FormMainBRALERIX.ExportFolder))
 		{//start of if
 			return StringDecoder.DecodeText("ᒷᓘᒉᒽᓎᓖᓙᒉᓍᓒᓛᓎᓌᓝᓘᓛᓢᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒗ");
 		}//end of if

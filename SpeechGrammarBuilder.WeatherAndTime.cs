@@ -158,7 +158,7 @@ internal partial class SpeechGrammarBuilder
 		
 		// The city rule is built only when this check passes. Without it the grammar holds just
 		// the two rules above, and startRuleId + 2 stays unused.
-		if (AppResources.a(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᓀᓎᓊᓝᓑᓎᓛᒗᓡᓖᓕ"), StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ"))) {
+		if (AppResources.EnsureDataFile(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᓀᓎᓊᓝᓑᓎᓛᒗᓡᓖᓕ"), StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ"))) {
 		topLevelRule = grammar.Rules.Add(StringDecoder.DecodeText("ᒬᓑᓊᓗᓐᓎᒉᒬᓒᓝᓢ"), RuleAttributes, startRuleId + 2);
 		
 		topState = topLevelRule.InitialState;

@@ -67,7 +67,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		this.Show();
 		this.Update();
 		this.BringToFront();
-		AppLifecycle.gls();
+		AppLifecycle.NotifyDialogOpened();
 	}
 
 	// -------------------------------------------------------------------------
@@ -356,7 +356,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 
 		// This must run before base.Dispose, because the form and its combos are gone afterwards.
 		AppResources.WriteSetting( StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), (object)StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
-		AppLifecycle.glr();
+		AppLifecycle.NotifyDialogCancelled();
 		// Dispose closes the form, so no member of this form may be used after this line.
 		base.Dispose();
 	}
@@ -369,7 +369,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		PersistSpeechSettings();
 
 		AppResources.WriteSetting( StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), (object)StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-		AppLifecycle.glq();
+		AppLifecycle.NotifyDialogFinished();
 		// As with confirm, disposing must come last.
 		base.Dispose();
 	}

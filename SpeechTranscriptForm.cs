@@ -796,7 +796,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 		try
 		{
 			var folder = FormMainBRALERIX.HelpFolder + StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᓅ");
-			if (!AppResources.eur(folder))
+			if (!AppResources.EnsureFolder(folder))
 			{
 				return;
 			}
@@ -1073,7 +1073,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 		try
 		{
 			var folder = FormMainBRALERIX.HelpFolder + StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᓅ");
-			if (!AppResources.eur(folder))
+			if (!AppResources.EnsureFolder(folder))
 			{
 				return false;
 			}

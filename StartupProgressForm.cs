@@ -196,7 +196,7 @@ internal class StartupProgressForm : Form
         bool result = false;
         
         // Settings are refreshed before the first check, so the first prompt uses current values.
-        Settings.a(true);
+        Settings.MeasureNetworkDelay(true);
 
         while (result == false && BRALERIX.FormMainBRALERIX.IsDebugMode == false)
         {
@@ -237,7 +237,7 @@ internal class StartupProgressForm : Form
                 // Retry refreshes the settings and loops back to prompt again.
                 case DialogResult.Retry:
 
-                    Settings.a(true);
+                    Settings.MeasureNetworkDelay(true);
 
                     result = false;
 

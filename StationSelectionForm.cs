@@ -201,7 +201,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 		try
 		{
 			// If the helper call returns false, the grid keeps whatever rows it already has.
-			if(!AppResources.a(FormMainBRALERIX.DataFilePath,StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᒗᓡᓖᓕ"),StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ"))) return;
+			if(!AppResources.EnsureDataFile(FormMainBRALERIX.DataFilePath,StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᒗᓡᓖᓕ"),StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ"))) return;
 			availableStations.Clear();
 			availableStations.ReadXml(FormMainBRALERIX.DataFilePath+StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᒗᓡᓖᓕ"));
 			Presets presets = new BRALERIX.Data.Presets();
@@ -240,7 +240,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 		{
 			// Only the station list is written here; presets are written in CommitSelection.
 			if(availableStations == null) return;
-			if(AppResources.eur(FormMainBRALERIX.DataFilePath)) availableStations.WriteXml(FormMainBRALERIX.DataFilePath+StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᒗᓡᓖᓕ"));
+			if(AppResources.EnsureFolder(FormMainBRALERIX.DataFilePath)) availableStations.WriteXml(FormMainBRALERIX.DataFilePath+StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᒗᓡᓖᓕ"));
 		}
 		catch(Exception e){Logger.Log(StringDecoder.DecodeText("ᓀᓛᓒᓝᓎᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜᓁᒶᒵᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+e.ToString());return;}
 	}
@@ -271,7 +271,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 	/// </summary>
 	internal void CommitSelection()
 	{
-		if(!AppResources.a(FormMainBRALERIX.DataFilePath,StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"),StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ"))) return;
+		if(!AppResources.EnsureDataFile(FormMainBRALERIX.DataFilePath,StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"),StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ"))) return;
 		Presets presets = new BRALERIX.Data.Presets();
 		presets.ReadXml(FormMainBRALERIX.DataFilePath+StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
 		// Earlier preset rows are cleared after reading the file, so whatever the file holds
@@ -322,7 +322,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 			catch(Exception e)
 			{Logger.Log(StringDecoder.DecodeText("ᒼᓊᓟᓎᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᒬᓑᓊᓗᓐᓎᓜᓄ")+i+StringDecoder.DecodeText("ᓆᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ")+e.ToString());}
 		}
-		if((presets != null)&&(AppResources.eur(FormMainBRALERIX.DataFilePath)))
+		if((presets != null)&&(AppResources.EnsureFolder(FormMainBRALERIX.DataFilePath)))
 		{
 			presets.WriteXml(FormMainBRALERIX.DataFilePath+StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
 		}

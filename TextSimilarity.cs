@@ -10,7 +10,7 @@ internal class TextSimilarity
 	/// True when the texts differ in less than the given share of the longer one's characters: at
 	/// 0.3, "Total 1200" and "Total 1250" are similar, "" and any text are not.
 	/// </summary>
-	internal bool a(string first, string second, double threshold)
+	internal bool AreSimilar(string first, string second, double threshold)
 	{
 		int longer = Math.Max(first.Length, second.Length);
 		if (longer == 0)

@@ -81,7 +81,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         this.Show();
         this.Update();
         this.BringToFront();
-        AppLifecycle.gls();
+        AppLifecycle.NotifyDialogOpened();
     }
 
 
@@ -577,7 +577,7 @@ internal class TrainingForm : System.Windows.Forms.Form
     {
         // Startup is cancelled before the form is disposed, so the lifecycle sees the decision
         // first.
-        AppLifecycle.glr();
+        AppLifecycle.NotifyDialogCancelled();
         ReadyLabel.Hide();
         Dispose();
     }
@@ -592,7 +592,7 @@ internal class TrainingForm : System.Windows.Forms.Form
     internal void FinishButtonClick(object sender, System.EventArgs e)
     {
         // Continues with whatever profile is already active; no training flag is written here.
-        AppLifecycle.glq();
+        AppLifecycle.NotifyDialogFinished();
         Dispose();
     }
 
@@ -653,7 +653,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // continues, and the form is disposed only after that.
         Store.StoreRecognitionFlag(ProfileComboBox.SelectedItem.ToString(), true);
         AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-        AppLifecycle.glq();
+        AppLifecycle.NotifyDialogFinished();
         Dispose();
     }
 
@@ -939,7 +939,7 @@ internal class TrainingForm : System.Windows.Forms.Form
                     // the call still in progress.
                     PhoneForm.SetDoNotDisturb(doNotDisturb);
                     AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒻᓎᓖᓘᓝᓎᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-                    AppLifecycle.glq();
+                    AppLifecycle.NotifyDialogFinished();
 
                     Dispose();
                 }

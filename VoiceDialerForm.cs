@@ -67,7 +67,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // window is visible rather than blank while that call works.
         this.Update();
         this.BringToFront();
-        AppLifecycle.gls();
+        AppLifecycle.NotifyDialogOpened();
     }
     /// <summary>
     /// Clean up any resources being used.
@@ -452,14 +452,14 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
 
     internal void OnCloseClick(object sender, System.EventArgs e)
     {
-        AppLifecycle.glr();
+        AppLifecycle.NotifyDialogCancelled();
         // Ensure all objects in this module are correctly released
         //
         this.Dispose();
     }
     internal void OnExitClick(object sender, System.EventArgs e)
     {
-        AppLifecycle.glq();
+        AppLifecycle.NotifyDialogFinished();
         // Ensure all objects in this module are correctly released
         //
         this.Dispose();
@@ -498,7 +498,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // before the form closes.
         ProfileManager.StoreRecognitionFlag(ContactComboBox.SelectedItem.ToString(), false);
         AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒵᓘᓌᓊᓕᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-        AppLifecycle.glq();
+        AppLifecycle.NotifyDialogFinished();
         // Ensure all objects in this module are correctly released
         //
         this.Dispose();
@@ -689,7 +689,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
                 else
                 {
                     AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒵᓘᓌᓊᓕᒽᓛᓊᓒᓗᓒᓗᓐ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-                    AppLifecycle.glq();
+                    AppLifecycle.NotifyDialogFinished();
                     // Ensure all objects in this module are correctly released
                     //
                     this.Dispose();

@@ -340,7 +340,7 @@ internal class VoiceSettingsForm : Form
 	{
 		SaveName();
 		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒽᒽᒼᒿᓘᓒᓌᓎ"), StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
-		AppLifecycle.glq();
+		AppLifecycle.NotifyDialogFinished();
 		Dispose();
 	}
 
@@ -361,7 +361,7 @@ internal class VoiceSettingsForm : Form
 			return;
 		}
 		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒽᒽᒼᒿᓘᓒᓌᓎ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-		AppLifecycle.glq();
+		AppLifecycle.NotifyDialogFinished();
 		Dispose();
 	}
 

@@ -165,7 +165,7 @@ internal partial class WavePlayer
         // Seconds 0 to 59 give a file number from 2 to 7, e.g. second 37 gives 37 / 10 + 2 = 5.
         int fileNumber = DateTime.Now.Second / 10 + 2;
         fileName = "calwavquest" + fileNumber + ".wav";
-        if (!AppResources.a(BRALERIX.FormMainBRALERIX.ExportFolder + "\\Calwavquest\\", fileName, "Calwavquest"))
+        if (!AppResources.EnsureDataFile(BRALERIX.FormMainBRALERIX.ExportFolder + "\\Calwavquest\\", fileName, "Calwavquest"))
         {
             return;
         }

@@ -57,7 +57,7 @@ internal class WeatherDataProvider
         zip = StringDecoder.DecodeText("ᒙᒙᒙᒙᒙ");
         try
         {
-            if (!AppResources.a(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᓀᓎᓊᓝᓑᓎᓛᒗᓡᓖᓕ"), StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ")))
+            if (!AppResources.EnsureDataFile(FormMainBRALERIX.SharedStringB, StringDecoder.DecodeText("ᒪᓟᓊᓒᓕᓊᓋᓕᓎᓀᓎᓊᓝᓑᓎᓛᒗᓡᓖᓕ"), StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒘ")))
             {
                 return zipDefault;
             }
@@ -109,7 +109,7 @@ internal class WeatherDataProvider
 
 			// The cache scan and the download both need the export folder, so a missing folder
 			// ends the call here with a message and nothing is downloaded.
-			if (AppResources.eur(FormMainBRALERIX.ExportFolder) == false)
+			if (AppResources.EnsureFolder(FormMainBRALERIX.ExportFolder) == false)
 			{
 				return StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᓝᓑᓎᒉᒹᒪᒵᒉᒽᓎᓖᓙᒉᓏᓘᓕᓍᓎᓛᒉᓒᓜᒉᓗᓘᓝᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒗ");
 
@@ -199,7 +199,7 @@ internal class WeatherDataProvider
 			// BuildWeatherReport reads that same layout back, so both sides must change together.
 			string filename = zip + StringDecoder.DecodeText("ᓈ") + System.DateTime.Now.Ticks.ToString() + StringDecoder.DecodeText("ᓈᓠᓎᓊᓝᓑᓎᓛᒗᓛᓜᓜ");
 
-			if (AppResources.eur(FormMainBRALERIX.ExportFolder))
+			if (AppResources.EnsureFolder(FormMainBRALERIX.ExportFolder))
 			{
 				client.DownloadFile(ServiceAddress.Resolve(url), FormMainBRALERIX.ExportFolder + filename);
 				content = ParseWeatherXml(filename, content, weatherCache);
@@ -226,7 +226,7 @@ internal class WeatherDataProvider
 		int j = 0;
 		bool lead = false;
 		StringBuilder sb = new StringBuilder();
-		if (AppResources.eur(FormMainBRALERIX.ExportFolder) == false)
+		if (AppResources.EnsureFolder(FormMainBRALERIX.ExportFolder) == false)
 		{
 			return StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᓝᓑᓎᒉᒹᒪᒵᒉᒽᓎᓖᓙᒉᓏᓘᓕᓍᓎᓛᒉᓒᓜᒉᓗᓘᓝᒉᓊᓟᓊᓒᓕᓊᓋᓕᓎᒗ");
 		}

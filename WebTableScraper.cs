@@ -275,7 +275,7 @@ class WebTableScraper
                 if (objectValue != null)
                 {
                     text2 = objectValue.ToString();
-                    if (text2.Length > 0 && !Matcher.a(text3, text2, 0.3))
+                    if (text2.Length > 0 && !Matcher.AreSimilar(text3, text2, 0.3))
                     {
                         str = str + text2 + StringDecoder.DecodeText("ᔔᔐᔤ");
                         text3 = text2;

@@ -44,7 +44,7 @@ internal class SoundAttachmentCleaner : OutlookSession
   internal void DeleteSoundFiles(System.Collections.ArrayList filesToBeDeleted)
   {
       // With no export folder there is nothing to delete, and the list is left as it was.
-      if (!AppResources.eur(BRALERIX.FormMainBRALERIX.ExportFolder))
+      if (!AppResources.EnsureFolder(BRALERIX.FormMainBRALERIX.ExportFolder))
       {
           return;
       }

@@ -548,7 +548,7 @@ namespace BRALERIX
         /// <summary>
         /// Both timer methods do nothing when StatusTimer is null, and both reset ReconnectAttempts
         /// to 0. StartAutoTimer gives true when a call is on the line: the caller's announcement
-        /// then waits, and fgm says it once the line is free.
+        /// then waits, and OnStatusTimerTick says it once the line is free.
         /// </summary>
         internal void StopAutoTimer()
         {
@@ -928,7 +928,7 @@ namespace BRALERIX
         /// Status timer tick (phone mode): once no call is on the line, the mail and reminder
         /// announcements that waited for it are said, and the phone's status shows again.
         /// </summary>
-        internal void fgm(object sender, EventArgs e)
+        internal void OnStatusTimerTick(object sender, EventArgs e)
         {
             ReconnectAttempts++;
             if (IsPhoneConnected)

@@ -239,7 +239,7 @@ namespace BRALERIX
                 if (ColorScheme != null) ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒮᒖᒶᓊᓒᓕᒗᒗᒗ"), 78);
                 // An empty string from this call means success. Any other value is treated as the
                 // error text.
-                error = CallPanel.fvr();
+                error = CallPanel.CheckMailFolder();
 
                 if (error == "")
                 {
@@ -264,7 +264,7 @@ namespace BRALERIX
 
                 // Runs only when both the speaker flag and the export flag are set. The export
                 // flag is set above only on the success path.
-                if (IsSpeakerActive && IsExportEnabled) DialerState.fkp();
+                if (IsSpeakerActive && IsExportEnabled) DialerState.StartWatchingInbox();
             }
             catch (Exception ex)
             {
@@ -311,7 +311,7 @@ namespace BRALERIX
                 // The timer runs only during each attempt, so the tick prompt appears only if an
                 // attempt takes longer than the interval.
                 IdleTimer.Start();
-                if (DialerState.a(ref error))
+                if (DialerState.Connect(ref error))
                 {
                     IdleTimer.Stop();
                     IdleTimer.Dispose();
@@ -398,7 +398,7 @@ namespace BRALERIX
                     {
                         if (shutDown)
                         {
-                            DialerState.fjy();
+                            DialerState.Disconnect();
 
                             try
                             {
@@ -531,7 +531,7 @@ namespace BRALERIX
                 {
                     // A non-empty result aborts with a log entry and speech. On that path the
                     // status timer below is not created.
-                    if (SipPhone.foz(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᒲᒹᒼᓎᓝᓝᓒᓗᓐᓜ")).Length > 0)
+                    if (SipPhone.StartPhone(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᒲᒹᒼᓎᓝᓝᓒᓗᓐᓜ")).Length > 0)
                     {
                         Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓒᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓝᓑᓎᒉᒼᒲᒹᒉᒹᓑᓘᓗᓎ"));
                         PrimaryVoice.Speak(StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓒᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓝᓑᓎᒉᒼᒲᒹᒉᒹᓑᓘᓗᓎᒗ"), SpeakFlagsAlternate);
@@ -562,7 +562,7 @@ namespace BRALERIX
             if (StatusTimer == null)
             {
                 StatusTimer = new System.Windows.Forms.Timer();
-                StatusTimer.Tick += fgm;
+                StatusTimer.Tick += OnStatusTimerTick;
             }
         }
 

@@ -595,7 +595,7 @@ namespace BRALERIX
         /// handlers to the voices, and connects to Skype in display-only mode. Runs on the first
         /// start only; a restart keeps the same objects.
         /// </summary>
-        internal void fbr()
+        internal void AttachSpeechEvents()
         {
             PrimaryRecoContext.Recognition += OnRecognition;
             SecondaryRecoContext.Recognition += OnRecognition;
@@ -613,7 +613,7 @@ namespace BRALERIX
         /// and startup waits for each: finishing it goes on, cancelling ends the program
         /// (OnStartupCancelled).
         /// </summary>
-        internal void fbo()
+        internal void RunFirstStartSetup()
         {
             if ((string)AppResources.ReadSetting(SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), 0) == "")
             {
@@ -641,7 +641,7 @@ namespace BRALERIX
         /// <summary>
         /// With Outlook in use, its tab's panel takes the contact commands and its stored choices.
         /// </summary>
-        internal void fdz()
+        internal void LoadOutlookPanelSettings()
         {
             ContactsPanel.LoadSettings(CallPanel.ItemList2.Items);
         }
@@ -650,7 +650,7 @@ namespace BRALERIX
         /// The last step of startup: the alarm scheduler's tick is joined to the alarm handler
         /// (once), the program counts as started and the idle count begins.
         /// </summary>
-        internal void fcx()
+        internal void FinishStartup()
         {
             if (!IsStartupComplete && CallPanel.Grammar != null)
             {

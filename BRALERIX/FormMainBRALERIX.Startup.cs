@@ -226,7 +226,7 @@ namespace BRALERIX
 				Dictation = (HighAccuracy ? new SipAwareOutputDevice() : new SpeechDeviceManager());
 			}
 			// Logger is assigned at the start, so the null-conditional never skips the call here.
-			Logger?.eya();
+			Logger?.Flush();
 		}
 
 		/// <summary>
@@ -247,7 +247,7 @@ namespace BRALERIX
 				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒿᓊᓛᓒᓊᓋᓕᓎᓜᒗᒗᒗ"), 31);
 					SetUpPanels();
 				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᓙᓎᓎᓌᓑᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒗᒗᒗ"), 57);
-					fbr();
+					AttachSpeechEvents();
 				}
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒾᓜᓎᓛᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 60);
 				ReadControlFile();
@@ -323,7 +323,7 @@ namespace BRALERIX
 				CallPanel.ConfigureTabs();
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᒬᓘᓗᓗᓎᓌᓝᓒᓘᓗᒗᒗᒗ"), 82);
 				AppResources appResources = new AppResources();
-				long long0 = appResources.a(true);
+				long long0 = appResources.MeasureNetworkDelay(true);
 				// Two thresholds on the returned value: above 90000000 the connection is treated
 				// as failed and logged; above 1000 only a spoken warning is given; at 1000 or
 				// below nothing is said.
@@ -339,7 +339,7 @@ namespace BRALERIX
 			}
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒫᓞᓒᓕᓍᓒᓗᓐᒉᓝᓑᓎᒉᒬᓘᓖᓖᓊᓗᓍᒉᒵᓒᓋᓛᓊᓛᓢᒗᒗᒗ"), 83);
 			if (!IsInitializing) {
-				fbo();
+				RunFirstStartSetup();
 			}
 			// A cancelled setup window has ended the program.
 			if (IsDisposed) {
@@ -408,7 +408,7 @@ namespace BRALERIX
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓘᓞᓌᓑᒽᓘᓗᓎᒉᒴᓎᓢᓜᒗᒗᒗ"), 105);
 			ActionPanel.RefreshStatus();
 			if (Active && !IsInitializing) {
-				fdz();
+				LoadOutlookPanelSettings();
 			} else if (!Active) {
 				// Without Active, the advanced tab is removed, the dial tab is selected, and the
 				// remaining tab labels are rewritten with padding to fill the width.
@@ -446,8 +446,8 @@ namespace BRALERIX
 			}
 			Logger.Log(StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒹᓛᓘᓌᓎᓜᓜᒉᒬᓘᓖᓙᓕᓎᓝᓎ"));
 			if (Logger != null) {
-				Logger.eya();
-				Logger.eyb();
+				Logger.Flush();
+				Logger.Close();
 			}
 			// 1000 ms, so the timer ticks once per second. The fgi handler is attached only
 			// outside initialisation; the timer starts either way.
@@ -459,7 +459,7 @@ namespace BRALERIX
 			// Compares the stored setting, made uppercase, against a fixed uppercase value, so the
 			// setting's case does not matter.
 			HoldStatus = ((string)AppResources.ReadSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"), StringDecoder.DecodeText("ᒶᓊᓗᓞᓊᓕᓕᓢᒶᓞᓝᓎᓍ"), 0)).ToUpper() == StringDecoder.DecodeText("ᒽᒻᒾᒮ");
-			fcx();
+			FinishStartup();
 			CloseLoadingForm();
 			// Restores the previous tray choice: the window is shown with a taskbar entry, or it
 			// stays hidden and leaves the taskbar.

@@ -973,7 +973,7 @@ namespace BRALERIX
 
 		internal void OnOpenLogClick(object sender, EventArgs e)
 		{
-			Logger.eya();
+			Logger.Flush();
 			AppResources.ShowHelpTopic(new Uri(Logger.FilePath).AbsoluteUri);
 		}
 

@@ -12,7 +12,7 @@ namespace BRALERIX {
             try {
                 Logger.Log(StringDecoder.DecodeText("ᒮᓛᓛᓘᓛᒽᓛᓊᓙᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + ex.ToString());
                 Logger logger = new Logger();
-                logger.eya();
+                logger.Flush();
                 ProtectedLicense license = System.ComponentModel.LicenseManager.Validate(typeof(FormMainBRALERIX), this) as ProtectedLicense;
                 System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(StringDecoder.DecodeText("ᓅᓍᒔᓅᒗᓅᓍᒔᒖᓅᓠᒔᒖᓅᓠᒔᒖᓅᓠᒔ"));
                 

@@ -12,7 +12,7 @@ namespace BRALERIX
 		/// Starts the SIP stack with the account stored under registryLocation, after loading the
 		/// window's options and audio format. Returns an error text, empty when the phone started.
 		/// </summary>
-		internal string foz(string registryLocation)
+		internal string StartPhone(string registryLocation)
 		{
 			try
 			{

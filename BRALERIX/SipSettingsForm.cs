@@ -97,7 +97,7 @@ namespace BRALERIX
 			}
 
 			// Counted as open whichever way it is shown.
-			AppLifecycle.gls();
+			AppLifecycle.NotifyDialogOpened();
 		}
 		protected override void Dispose(bool disposing)
 		{
@@ -653,7 +653,7 @@ namespace BRALERIX
 				// In wizard mode the same setting is written as in OnOkClick but with the opposite
 				// value, and the wizard is told it was cancelled.
 				AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒼᒲᒹᒹᓛᓘᓡᓢ"), StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
-				AppLifecycle.glr();
+				AppLifecycle.NotifyDialogCancelled();
 			}
 			// Disposing closes the form in both modes; after this the form must not be used.
 			this.Dispose();
@@ -667,7 +667,7 @@ namespace BRALERIX
 			if(this.FromWizard)
 			{
 				AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒼᒲᒹᒹᓛᓘᓡᓢ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
-				AppLifecycle.glq();
+				AppLifecycle.NotifyDialogFinished();
 			}
 			this.Dispose();
 		}

@@ -71,7 +71,7 @@ namespace BRALERIX.Tests
 		public void Dispose()
 		{
 			if (Form.DialerState != null)
-				Form.DialerState.fjy();
+				Form.DialerState.Disconnect();
 			// The next window attaches to a client of its own, as a new run of the program does.
 			if (SkypeController.reconnectTimer != null)
 				SkypeController.reconnectTimer.Stop();
@@ -79,7 +79,7 @@ namespace BRALERIX.Tests
 			Form.Dispose();
 			// The log follows the shared logging option; the next test opens its own.
 			Logger.Enabled = false;
-			new Logger().eyb();
+			new Logger().Close();
 			Console.SetOut(console);
 			foreach (string name in options)
 				FormMainBRALERIX.WriteOption(name, false);

@@ -38,7 +38,7 @@ namespace BRALERIX.Tests
 				Logger.Enabled = true;
 				Logger.Log("recognizer started");
 				ErrorLogger.Log("no audio device");
-				new Logger().eyb();
+				new Logger().Close();
 
 				string log = File.ReadAllText(folder + "Log.txt");
 				Assert.Contains("recognizer started", log);
@@ -62,10 +62,10 @@ namespace BRALERIX.Tests
 		public void MissingDataFilesAreWrittenOnlyWhenShipped()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-			Assert.False(AppResources.a(folder, "NotShipped.xml", "Data"));
-			Assert.True(AppResources.eur(folder));
+			Assert.False(AppResources.EnsureDataFile(folder, "NotShipped.xml", "Data"));
+			Assert.True(AppResources.EnsureFolder(folder));
 			File.WriteAllText(folder + "Presets.xml", "<Presets />");
-			Assert.True(AppResources.a(folder, "Presets.xml", "Data"));
+			Assert.True(AppResources.EnsureDataFile(folder, "Presets.xml", "Data"));
 		}
 	}
 }

@@ -50,7 +50,7 @@ namespace BRALERIX.Tests
 				dismisser.Stop();
 			dismisser = null;
 			Logger.Enabled = false;
-			new Logger().eyb();
+			new Logger().Close();
 		}
 
 		internal static Timer dismisser;

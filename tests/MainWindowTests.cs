@@ -88,10 +88,10 @@ namespace BRALERIX.Tests
 				+ "<p>Heavy delays on the M25 near exit 10. Main Street is clear.</p><p>The M25 reopens at noon &amp; later.</p></body></html>");
 			ArticleSummarizer summarizer = new ArticleSummarizer();
 
-			Assert.Equal("M25: Heavy delays on the M25 near exit 10. The M25 reopens at noon & later.", summarizer.a("M25", url, 9968261));
-			Assert.Equal("", summarizer.a("M25", url, 1));
-			Assert.Equal("I 95 N", summarizer.fsv("I95-N"));
-			Assert.Equal("Route north", summarizer.fsw("Route 66 north"));
+			Assert.Equal("M25: Heavy delays on the M25 near exit 10. The M25 reopens at noon & later.", summarizer.BuildReport("M25", url, 9968261));
+			Assert.Equal("", summarizer.BuildReport("M25", url, 1));
+			Assert.Equal("I 95 N", summarizer.SpokenName("I95-N"));
+			Assert.Equal("Route north", summarizer.RemoveNumbers("Route 66 north"));
 		}
 
 		[Fact]
@@ -235,7 +235,7 @@ namespace BRALERIX.Tests
 				{
 					form.ActionBarInstance.OkButton.PerformClick();
 					Assert.False(form.ActionBarInstance.Visible);
-					AppLifecycle.glq();
+					AppLifecycle.NotifyDialogFinished();
 					Assert.False(form.Visible);
 					Assert.False(form.ShowInTaskbar);
 				}
@@ -317,7 +317,7 @@ namespace BRALERIX.Tests
 		{
 			Run((form, spoken) =>
 			{
-				AppLifecycle.glr();
+				AppLifecycle.NotifyDialogCancelled();
 				Assert.False(form.IsDisposed);
 
 				AppResources.WriteSetting(FormMainBRALERIX.SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), "");
@@ -332,7 +332,7 @@ namespace BRALERIX.Tests
 				};
 				user.Start();
 				FormMainBRALERIX.IsStartupComplete = false;
-				form.fbo();
+				form.RunFirstStartSetup();
 				user.Dispose();
 				Assert.True(form.IsDisposed);
 			});

@@ -24,13 +24,13 @@ namespace BRALERIX.Tests
 				key.SetValue("Outlook", dataFile);
 			session.Initialize();
 			string error = "";
-			Assert.True(session.a(ref error), error);
+			Assert.True(session.Connect(ref error), error);
 			return session;
 		}
 
 		public void Dispose()
 		{
-			session.fjy();
+			session.Disconnect();
 			File.Delete(dataFile);
 		}
 
@@ -53,7 +53,7 @@ namespace BRALERIX.Tests
 
 			List<object> arrived = new List<object>();
 			session.NewMail += arrived.Add;
-			session.fkp();
+			session.StartWatchingInbox();
 			MailItem mail = (MailItem)OutlookSession.Application.CreateItem(OlItemType.olMailItem);
 			mail.SenderName = "Dee";
 			mail.Subject = "Hello";

@@ -14,7 +14,7 @@ namespace BRALERIX.Tests
 {
 	/// <summary>
 	/// The phone window as the main window creates it in EnsureSipPhone: on the running main window,
-	/// started with foz on the account key, shown from the tray menu. The program gets there only when
+	/// started with StartPhone on the account key, shown from the tray menu. The program gets there only when
 	/// the licence client allows the phone, which a refused licence never does, so the test creates it.
 	/// </summary>
 	sealed class PhoneWindow : IDisposable
@@ -36,7 +36,7 @@ namespace BRALERIX.Tests
 				SaveAccount("ada", "example.test");
 			if (Phone.SipControl == null)
 				return;
-			Assert.Equal("", Phone.foz(AccountKey));
+			Assert.Equal("", Phone.StartPhone(AccountKey));
 			// The main window follows the calls as EnsureSipPhone has it do.
 			Phone.SipControl.OnNotifyLineInFocus += Main.HandleLineInFocusEvent;
 			Phone.SipControl.OnNotifyLineHungUp += Main.HandleLineHungUpEvent;
@@ -125,7 +125,7 @@ namespace BRALERIX.Tests
 			using (PhoneWindow w = new PhoneWindow(true, "ada"))
 			{
 				Assert.Null(w.Phone.SipControl);
-				Assert.NotEqual("", w.Phone.foz(PhoneWindow.AccountKey));
+				Assert.NotEqual("", w.Phone.StartPhone(PhoneWindow.AccountKey));
 			}
 		}
 
@@ -166,7 +166,7 @@ namespace BRALERIX.Tests
 				string error = "";
 				w.Main.DialerState = new OutlookSession();
 				w.Main.DialerState.Initialize();
-				Assert.True(w.Main.DialerState.a(ref error), error);
+				Assert.True(w.Main.DialerState.Connect(ref error), error);
 				w.Phone.ContactListBox.Items.Add("Grace Hopper");
 
 				w.Phone.ContactListBox.SelectedIndex = 0;
@@ -177,7 +177,7 @@ namespace BRALERIX.Tests
 				w.Phone.CallButton.PerformClick();
 				w.Until(() => w.Stack.State(1) == SipStack.Line.Established);
 				Assert.Equal("sip:12125550202@example.test", w.Stack.Remote(1));
-				w.Main.DialerState.fjy();
+				w.Main.DialerState.Disconnect();
 			}
 			File.Delete(data);
 		}

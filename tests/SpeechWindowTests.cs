@@ -55,7 +55,7 @@ namespace BRALERIX.Tests
 		}
 
 		/// <summary>
-		/// The first start with one setup step not done yet: fbo opens its window and waits for it while
+		/// The first start with one setup step not done yet: RunFirstStartSetup opens its window and waits for it while
 		/// a timer, as the user, works the window once it is ready.
 		/// </summary>
 		static T FirstStart<T>(FormMainBRALERIX form, string step, Func<T, bool> ready, Action<T> user) where T : Form
@@ -73,7 +73,7 @@ namespace BRALERIX.Tests
 			clock.Start();
 			// As on the first start, where the setup windows open before startup is complete.
 			FormMainBRALERIX.IsStartupComplete = false;
-			form.fbo();
+			form.RunFirstStartSetup();
 			FormMainBRALERIX.IsStartupComplete = true;
 			return shown;
 		}

@@ -322,7 +322,7 @@ namespace BRALERIX.Tests
 			FormMainBRALERIX main = Restart();
 			main.CallPanel.ItemList2.Items.AddRange(new object[] { "Quokka Jones", "Wombat Smith" });
 			CalendarPanel panel = main.ContactsPanel;
-			main.fdz();
+			main.LoadOutlookPanelSettings();
 			Assert.Equal(new object[] { "Quokka Jones", "Wombat Smith" }, panel.FieldCombo6.Items.Cast<object>());
 			panel.FieldCombo6.SelectedIndex = 1;
 			panel.DayCombo.SelectedIndex = 1;
@@ -335,7 +335,7 @@ namespace BRALERIX.Tests
 			panel.ValidateCodeText(panel.CodeBox, check);
 			Assert.True(check.Cancel);
 
-			main.fdz();
+			main.LoadOutlookPanelSettings();
 			Assert.Equal("Wombat Smith", panel.FieldCombo6.Text);
 			Assert.Equal("Wombat Smith", panel.DayCombo.Text);
 			Assert.Equal("Quokka Jones", panel.EndCombo.Text);

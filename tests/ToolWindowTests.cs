@@ -529,7 +529,7 @@ namespace BRALERIX.Tests
 			FormMainBRALERIX form = MainWindowHarness.Start();
 			try
 			{
-				form.Logger.eya();
+				form.Logger.Flush();
 				string log;
 				using (System.IO.FileStream file = new System.IO.FileStream(Logger.FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
 				{
@@ -553,7 +553,7 @@ namespace BRALERIX.Tests
 				form.Dispose();
 				FormMainBRALERIX.WriteOption("EnableLogging", false);
 				Logger.Enabled = false;
-				form.Logger.eyb();
+				form.Logger.Close();
 			}
 		}
 	}
