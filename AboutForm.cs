@@ -147,11 +147,11 @@ internal class AboutForm : System.Windows.Forms.Form
     internal void OnFirstButtonClick(object sender, System.EventArgs e)
     {
         // Switches the parent's list to its options tab; this dialog stays open.
-        MainBralerix.SelectListTab(MainBralerix.CallPanel.OptionsTab);
+        MainBralerix.SelectListTab(MainBralerix.DataViewHostInstance.OptionsTab);
     }
     internal void OnSecondButtonClick(object sender, System.EventArgs e)
     {
-        MainBralerix.SelectListTab(MainBralerix.CallPanel.AdvancedTab);
+        MainBralerix.SelectListTab(MainBralerix.DataViewHostInstance.AdvancedTab);
     }
     #endregion
     #endregion

@@ -131,7 +131,7 @@ partial class BrowserPanel : UserControl
     // Reading the same workbook as last time first clears leftover Excel processes that could keep
     // the file locked.
     if ((string) LastResult == (string) CurrentUrl) {
-      MainForm.AudioSettings.CloseExcel(true);
+      MainForm.ExcelReportProcessorInstance.CloseExcel(true);
       workbookClass.KillStuckExcelProcesses();
     }
     var xlApp = new Microsoft.Office.Interop.Excel.ApplicationClass();
@@ -194,7 +194,7 @@ partial class BrowserPanel : UserControl
     try {
       // The source file path is appended directly to the connection string.
       var conn = new OleDbConnection(StringDecoder.DecodeText("ᒹᓛᓘᓟᓒᓍᓎᓛᒦᒶᓒᓌᓛᓘᓜᓘᓏᓝᒗᒳᓎᓝᒗᒸᒵᒮᒭᒫᒗᒝᒗᒙᒤᒉᒮᓡᓝᓎᓗᓍᓎᓍᒉᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜᒦᒋᒮᓡᓌᓎᓕᒉᒡᒗᒙᒤᒉᒱᒭᒻᒦᒷᓘᒤᒉᒲᒶᒮᓁᒦᒚᒋᒤᒉᒹᓎᓛᓜᓒᓜᓝᒉᒼᓎᓌᓞᓛᓒᓝᓢᒉᒲᓗᓏᓘᒦᒯᓊᓕᓜᓎᒤᒉᒭᓊᓝᓊᒉᒼᓘᓞᓛᓌᓎᒦ") + txtDocURL);
-      var wordNames = MainForm.AudioSettings.GetTableNames(conn);
+      var wordNames = MainForm.ExcelReportProcessorInstance.GetTableNames(conn);
       int wordNameCount = wordNames.Length;
       // With one sheet, index 0 is taken without probing. With none, nothing is listed and only
       // the header text is produced.
@@ -267,7 +267,7 @@ partial class BrowserPanel : UserControl
  
     // Without the recognizer no lookup can run, so a fixed apology is returned before the try
     // block.
-    if (MainForm.RecognitionState == null) { return StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓐᓎᓝᒉᓝᓑᓎᒉᓝᓛᓊᓏᓏᓒᓌᒗ"); } 
+    if (MainForm.ArticleSummarizerInstance == null) { return StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓐᓎᓝᒉᓝᓑᓎᒉᓝᓛᓊᓏᓏᓒᓌᒗ"); } 
     try {
       // The spoken phrase is normalized with numbers stripped; preset names are normalized without
       // stripping.
@@ -280,7 +280,7 @@ partial class BrowserPanel : UserControl
           CurrentUrl = MainForm.Presets.traffic[i].url;
           ParseSizeFields(MainForm.Presets.traffic[i].navxy);
           // The first result becomes the reply; if no preset matches, the fallback apology stays.
-          what = MainForm.RecognitionState.BuildReport(@do, CurrentUrl, 9968261);
+          what = MainForm.ArticleSummarizerInstance.BuildReport(@do, CurrentUrl, 9968261);
           break;
         }
       }
@@ -293,7 +293,7 @@ partial class BrowserPanel : UserControl
           if (trgtname2 == what2) {
             what2 = MainForm.Presets.traffic[i].name;
             var trgurl = MainForm.Presets.traffic[i].url;
-            var otherWay = MainForm.RecognitionState.BuildReport(what2, (object) trgurl, 9968261);
+            var otherWay = MainForm.ArticleSummarizerInstance.BuildReport(what2, (object) trgurl, 9968261);
             // The second result is appended only when it has visible text.
             if (otherWay.Trim().Length > 0) { what = what + StringDecoder.DecodeText("ᒉᒉᒰᓘᓒᓗᓐᒉᓝᓑᓎᒉᓘᓝᓑᓎᓛᒉᓠᓊᓢᒣᒉ") + otherWay; }
             break;
@@ -320,7 +320,7 @@ partial class BrowserPanel : UserControl
       what = Regex.Replace(what, StringDecoder.DecodeText("ᒲᓗᓝᓎᓛᓜᓝᓊᓝᓎᒉᒉᒨᒑᒗᒓᒒ"), StringDecoder.DecodeText("ᒲᒖᒍᒚ"), RegexOptions.IgnoreCase);
     }
     // Only with stripNum set does the recognizer's RemoveNumbers pass run on the name.
-    if (stripNum) what = MainForm.RecognitionState.RemoveNumbers(what);
+    if (stripNum) what = MainForm.ArticleSummarizerInstance.RemoveNumbers(what);
     // The result is always lowercased and trimmed, whichever branches ran.
     return what.ToLower().Trim();
   }
@@ -365,7 +365,7 @@ partial class BrowserPanel : UserControl
     string what = StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᒲᒉᓑᓊᓍᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓝᓛᓢᓒᓗᓐᒉᓝᓘᒉᓐᓎᓝᒉᓀᓎᓊᓝᓑᓎᓛᒗ");
    
     // Without the dialer panel the page cannot be parsed, so a fixed apology is returned at once.
-    if (MainForm.DialerPanelInstance == null) { return StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓐᓎᓝᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒗ"); }
+    if (MainForm.WeatherDataProviderInstance == null) { return StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓐᓎᓝᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒗ"); }
     try {
       for (var i = 0; i < MainForm.Presets.weather.Rows.Count; i++) {
         if (MainForm.NormalizeText(MainForm.Presets.weather[i].name) == MainForm.NormalizeText(@do)) {
@@ -382,7 +382,7 @@ partial class BrowserPanel : UserControl
           var src = sr.ReadToEnd();
           webres.Close();
           // The whole page source is handed to gin, which produces the reply.
-          what = MainForm.DialerPanelInstance.FormatForecast(src);
+          what = MainForm.WeatherDataProviderInstance.FormatForecast(src);
           break;
         }
       }

@@ -36,7 +36,7 @@ partial class BrowserPanel : System.Windows.Forms.UserControl
 		{
 			if (fm.ShowDialog() == DialogResult.OK)
 			{
-				this.MainForm.HistoryPanel.LanguageCombo.Items.Add(fm.FeedName);
+				this.MainForm.BrowserPanelInstance.LanguageCombo.Items.Add(fm.FeedName);
 				// The combo box item and the table row are added before the write; if the save
 				// folder is missing, the new feed stays only in memory.
 				this.MainForm.Presets.rssfeed.Rows.Add(new string[]{fm.FeedName, fm.FeedUrl, StringDecoder.DecodeText("ᒙᒕᒙ")});
@@ -90,7 +90,7 @@ partial class BrowserPanel : System.Windows.Forms.UserControl
 			string url = StringDecoder.DecodeText("");
 			string name = StringDecoder.DecodeText("");
 			if (PromptForMediaFile(ref url,ref name, StringDecoder.DecodeText("ᒭᓘᓌᓞᓖᓎᓗᓝ"))) {
-				this.MainForm.HistoryPanel.DocumentComboBox.Items.Add(name);
+				this.MainForm.BrowserPanelInstance.DocumentComboBox.Items.Add(name);
 				this.MainForm.Presets.document.Rows.Add(new string[]{name, url, StringDecoder.DecodeText("ᒙᒕᒙ")});	
 				if (this.MainForm.Presets != null && AppResources.EnsureFolder(BRALERIX.FormMainBRALERIX.SharedStringB))
 				{

@@ -372,9 +372,9 @@ internal partial class CalendarPanel : UserControl
 				// In the first branch the button is enabled only when a ready call session or the
 				// SIP flag allows it. Otherwise its state is left as it was.
 				bool sessionReady = false;
-				if (this.MainForm.CallSessionInstance != null)
+				if (this.MainForm.SkypeControllerInstance != null)
 				{
-					sessionReady = BRALERIX.FormMainBRALERIX.DisplayOnly && this.MainForm.CallSessionInstance.IsConnected;
+					sessionReady = BRALERIX.FormMainBRALERIX.DisplayOnly && this.MainForm.SkypeControllerInstance.IsConnected;
 				}
 				bool flag = false;
 				if (this.MainForm.SipPhone != null)

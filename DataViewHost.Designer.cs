@@ -274,7 +274,7 @@ internal partial class DataViewHost : UserControl
 	/// </summary>
 	internal string CheckMailFolder()
 	{
-		OutlookSession reader = MainForm.DialerState;
+		OutlookSession reader = MainForm.OutlookSessionInstance;
 		ComboBox noBox = null;
 		bool[] noFields = null;
 		Microsoft.Office.Interop.Outlook.NameSpace session = reader.Session;
@@ -285,8 +285,8 @@ internal partial class DataViewHost : UserControl
 	{
 		ArrayList names = MainForm.Loader.LoadProfiles(ref EntryList, ref ListFilterBox, true);
 		MainForm.Loader.GetActiveSpeechProfileFromRegistry(ref ListFilterBox, names);
-		names = MainForm.KeypadModel.LoadProfiles(ref EntryList, ref AlarmNameBox, true);
-		MainForm.KeypadModel.GetActiveSpeechProfileFromRegistry(ref AlarmNameBox, names);
+		names = MainForm.RegistrySpeechSettingsInstance.LoadProfiles(ref EntryList, ref AlarmNameBox, true);
+		MainForm.RegistrySpeechSettingsInstance.GetActiveSpeechProfileFromRegistry(ref AlarmNameBox, names);
 	}
 
 	/// <summary>
@@ -323,7 +323,7 @@ internal partial class DataViewHost : UserControl
 
 	internal void OnRemoteProfileChosen(object sender, EventArgs e)
 	{
-		MainForm.KeypadModel.SelectProfileByName(AlarmNameBox.Text, ref AlarmNameBox, true);
+		MainForm.RegistrySpeechSettingsInstance.SelectProfileByName(AlarmNameBox.Text, ref AlarmNameBox, true);
 	}
 
 	internal void OnInterruptionChosen(object sender, EventArgs e)
@@ -331,7 +331,7 @@ internal partial class DataViewHost : UserControl
 		if (sender == RuleTypeBox)
 			MainForm.Loader.SetInteruptionToRegistry(RuleTypeBox.Text);
 		else
-			MainForm.KeypadModel.SetInteruptionToRegistry(RuleActiveBox.Text);
+			MainForm.RegistrySpeechSettingsInstance.SetInteruptionToRegistry(RuleActiveBox.Text);
 	}
 
 	internal void OnNightHoursChanged(object sender, EventArgs e)
@@ -383,7 +383,7 @@ internal partial class DataViewHost : UserControl
 		Session.LoadVoiceList(ref DeviceBox);
 		Session.RestoreSelections(ref DeviceBox, ref LanguageBox);
 		MainForm.Loader.GetInterruptionFromRegistry(ref RuleTypeBox);
-		MainForm.KeypadModel.GetInterruptionFromRegistry(ref RuleActiveBox);
+		MainForm.RegistrySpeechSettingsInstance.GetInterruptionFromRegistry(ref RuleActiveBox);
 		if (!IsLoaded)
 		{
 			CaseCheck.CheckedChanged += OnFirstCheckChanged;
@@ -410,7 +410,7 @@ internal partial class DataViewHost : UserControl
 	/// </summary>
 	internal void ConfigureTabs()
 	{
-		AlarmNameBox.Enabled = FormMainBRALERIX.DisplayOnly ? MainForm.CallSessionInstance != null : MainForm.SipPhone != null;
+		AlarmNameBox.Enabled = FormMainBRALERIX.DisplayOnly ? MainForm.SkypeControllerInstance != null : MainForm.SipPhone != null;
 		ContentTabs.SelectedTab = GeneralTab;
 	}
 

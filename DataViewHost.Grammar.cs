@@ -355,7 +355,7 @@ using System.Xml.Serialization;
                             nameState.AddWordTransition(suffixState, trafficName, StringDecoder.DecodeText(""), this.WordType, StringDecoder.DecodeText(""), 0, ref emptyValue, 1f);
                             // SpokenName gives a second, spoken form of the name. It is added only when
                             // it differs, so the same phrase is never added twice to this state.
-                            string spokenName = this.MainForm.RecognitionState.SpokenName(trafficName);
+                            string spokenName = this.MainForm.ArticleSummarizerInstance.SpokenName(trafficName);
                             if (spokenName != trafficName)
                             {
                                 nameState.AddWordTransition(suffixState, spokenName, StringDecoder.DecodeText(""), this.WordType, StringDecoder.DecodeText(""), 0, ref emptyValue, 1f);

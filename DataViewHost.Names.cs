@@ -79,15 +79,15 @@ internal partial class DataViewHost : UserControl
         MainForm.SuspendActivity(true, true, true, false);
         HasMatch = true;
         EditMode = true;
-        if (FormMainBRALERIX.DisplayOnly && MainForm.CallSessionInstance != null)
+        if (FormMainBRALERIX.DisplayOnly && MainForm.SkypeControllerInstance != null)
         {
-            if (!MainForm.CallSessionInstance.IsConnected)
+            if (!MainForm.SkypeControllerInstance.IsConnected)
             {
                 MessageBox.Show(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒗᒉᓂᓘᓞᓛᒉᒼᓔᓢᓙᓎᒉᓜᓎᓛᓟᓒᓌᓎᒉᓒᓜᒉᓗᓘᓝᒉᓛᓎᓐᓒᓜᓝᓎᓛᓒᓗᓐᒗᑳᒉᓀᓑᓎᓗᒉᓒᓝᒉᓒᓜᒕᒉᓢᓘᓞᒉᓠᓒᓕᓕᒉᓜᓎᓎᒉᓢᓘᓞᓛᒉᒼᓔᓢᓙᓎᒉᓗᓞᓖᓋᓎᓛᒉᓍᓒᓜᓙᓕᓊᓢᓎᓍᒉᓒᓗᒉᓋᓕᓞᓎᒉᓊᓝᒉᓝᓑᓎᒉᓋᓘᓝᓝᓘᓖᒉᓘᓏᒉᒹᒪᒵᒐᓜᒉᓜᓌᓛᓎᓎᓗᒗᑳᒉᒾᓗᓝᓒᓕᒉᓒᓝᒉᓒᓜᒕᒉᓠᓎᒉᓌᓊᓗᒉᓗᓘᓝᒉᓍᓘᒉᓛᓎᓖᓘᓝᓎᒉᓜᓙᓎᓎᓌᓑᒉᓝᓛᓊᓒᓗᓒᓗᓐᒗ"),
                     StringDecoder.DecodeText("ᒼᓔᓢᓙᓎᒉᓗᓘᓝᒉᒻᓎᓊᓍᓢ"));
                 return;
             }
-            else if (MainForm.CallSessionInstance.IsActiveCalls)
+            else if (MainForm.SkypeControllerInstance.IsActiveCalls)
             {
                 MessageBox.Show(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒗᒉᓂᓘᓞᓛᒉᒼᓔᓢᓙᓎᒉᓜᓎᓛᓟᓒᓌᓎᒉᓒᓜᒉᓊᓕᓛᓎᓊᓍᓢᒉᓒᓗᓍᓒᓌᓊᓝᓒᓗᓐᒉᓊᓗᒉᓊᓌᓝᓒᓟᓎᒉᓌᓊᓕᓕᒗᑳᒹᓕᓎᓊᓜᓎᒉᓑᓊᓗᓐᒉᓞᓙᒉᓊᓕᓕᒉᓌᓊᓕᓕᓜᒉᓊᓗᓍᒉᓝᓛᓢᒉᓊᓐᓊᓒᓗᒗᑳᒾᓗᓝᓒᓕᒉᓝᓑᓎᓗᒕᒉᓠᓎᒉᓌᓊᓗᒉᓗᓘᓝᒉᓍᓘᒉᓛᓎᓖᓘᓝᓎᒉᓜᓙᓎᓎᓌᓑᒉᓝᓛᓊᓒᓗᓒᓗᓐᒗ"),
                     StringDecoder.DecodeText("ᒼᓔᓢᓙᓎᒉᓗᓘᓝᒉᒻᓎᓊᓍᓢ"));
@@ -163,7 +163,7 @@ internal partial class DataViewHost : UserControl
                     // box it is selected in.
                     RefreshSpeechProfiles();
                     if (EditMode)
-                        MainForm.KeypadModel.SelectProfileByName(profileName, ref AlarmNameBox, true);
+                        MainForm.RegistrySpeechSettingsInstance.SelectProfileByName(profileName, ref AlarmNameBox, true);
                     else
                         MainForm.Loader.SelectProfileByName(profileName, ref ListFilterBox, true);
                     AddProfile(profileName, mode, HasMatch);
@@ -221,7 +221,7 @@ internal partial class DataViewHost : UserControl
                     }
                     AlarmNameBox.SelectedIndex = AlarmNameBox.SelectedIndex + 1;
                 }
-                MainForm.KeypadModel.SelectProfileByName(AlarmNameBox.Text, ref AlarmNameBox, true);
+                MainForm.RegistrySpeechSettingsInstance.SelectProfileByName(AlarmNameBox.Text, ref AlarmNameBox, true);
             }
             // If the registry delete fails, the original profile is selected again so the
             // selection matches what still exists.
@@ -240,7 +240,7 @@ internal partial class DataViewHost : UserControl
 
     /// <summary>
     /// Mirrors HandlePrimaryNavigation with the two boxes swapped. The profile in AlarmNameBox is
-    /// deleted through KeypadModel.
+    /// deleted through RegistrySpeechSettingsInstance.
     /// </summary>
     internal void HandleSecondaryNavigation(object sender, EventArgs e)
     {
@@ -259,7 +259,7 @@ internal partial class DataViewHost : UserControl
                 }
                 AlarmNameBox.SelectedIndex = AlarmNameBox.SelectedIndex + 1;
             }
-            MainForm.KeypadModel.SelectProfileByName(AlarmNameBox.Text, ref AlarmNameBox, true);
+            MainForm.RegistrySpeechSettingsInstance.SelectProfileByName(AlarmNameBox.Text, ref AlarmNameBox, true);
             if (ListFilterBox.Text == previousName)
             {
                 ListFilterBox.SelectedIndex = 0;
@@ -275,10 +275,10 @@ internal partial class DataViewHost : UserControl
                 }
                 MainForm.Loader.SelectProfileByName(ListFilterBox.Text, ref ListFilterBox, true);
             }
-            if (!MainForm.KeypadModel.DeleteProfileFromRegistry(previousName))
+            if (!MainForm.RegistrySpeechSettingsInstance.DeleteProfileFromRegistry(previousName))
             {
                 AlarmNameBox.SelectedIndex = previousIndex;
-                MainForm.KeypadModel.SelectProfileByName(AlarmNameBox.Text, ref AlarmNameBox, true);
+                MainForm.RegistrySpeechSettingsInstance.SelectProfileByName(AlarmNameBox.Text, ref AlarmNameBox, true);
             }
             RefreshSpeechProfiles();
         }

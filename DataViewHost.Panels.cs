@@ -349,14 +349,14 @@ internal partial class DataViewHost : UserControl
 		// Refilling the list can replace the box text, so the user's text is put back afterwards.
 		// The same holds for the other two browse buttons.
 		string previousText = ActionBox.Text;
-		MainForm.Dictation.PopulateSreInputs(MainForm.PrimaryRecognizer, ref ActionBox);
+		MainForm.SpeechDeviceManagerInstance.PopulateSreInputs(MainForm.PrimaryRecognizer, ref ActionBox);
 		ActionBox.Text = previousText;
 	}
 
 	internal void OnSecondBrowseClicked(object sender, EventArgs e)
 	{
 		string previousText = TargetBox.Text;
-		MainForm.Dictation.PopulateTtsOutputs(MainForm.PrimaryVoice, ref TargetBox);
+		MainForm.SpeechDeviceManagerInstance.PopulateTtsOutputs(MainForm.PrimaryVoice, ref TargetBox);
 		TargetBox.Text = previousText;
 	}
 
@@ -548,9 +548,9 @@ internal partial class DataViewHost : UserControl
 	{
 		// The level is set only when it differs from the current level. An unchanged value does
 		// not reset the writer.
-		if (LevelUpDown.Value != (decimal)MainForm.LogWriter.Precision)
+		if (LevelUpDown.Value != (decimal)MainForm.SpokenNumberParserInstance.Precision)
 		{
-			MainForm.LogWriter.SavePrecision(LevelUpDown);
+			MainForm.SpokenNumberParserInstance.SavePrecision(LevelUpDown);
 		}
 	}
 

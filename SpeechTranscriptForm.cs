@@ -1320,6 +1320,6 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 		// Ticks are 100 ns units, so 50,000,000 ticks puts the stored time 5 seconds in the
 		// future.
 		lastKeyTicks = System.DateTime.Now.Ticks + 50000000L;
-		this.recognizedText = this.mainForm.AudioSettings.ApplyReplacements(this.recognizedText);
+		this.recognizedText = this.mainForm.ExcelReportProcessorInstance.ApplyReplacements(this.recognizedText);
 	}
 }

@@ -236,7 +236,7 @@ internal     static string phoneDef
         }
     }
 
-    internal CallState2 CallState
+    internal CallState2 TimeZoneConverterInstance
     {
         get
         {

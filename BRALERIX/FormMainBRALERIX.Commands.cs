@@ -29,26 +29,26 @@ namespace BRALERIX
 			this.SipPhone.SetHighlight(highlight);
 			this.FormatCallerLabel(ref this.CallerLabel);
 			this.SipPhone.SetTitleLabel(ref this.CallerLabel);
-			this.SipPhone.ApplyAudioLevels(this.Dictation.GetTtsDeviceIndex(), this.Dictation.GetSreDeviceIndex());
+			this.SipPhone.ApplyAudioLevels(this.SpeechDeviceManagerInstance.GetTtsDeviceIndex(), this.SpeechDeviceManagerInstance.GetSreDeviceIndex());
 		}
 
 		internal bool PrepareRecognizer()
 		{
 			if (DisplayOnly)
 			{
-				if (this.CallSessionInstance == null)
+				if (this.SkypeControllerInstance == null)
 				{
-					this.CallSessionInstance = new SkypeController();
+					this.SkypeControllerInstance = new SkypeController();
 				}
 				this.MenuAutoAnswerItem.Enabled = true;
 				// The status handlers are attached only once, guarded by IsPhonebookLoaded, so
 				// reconnecting does not subscribe them twice.
-				if (this.CallSessionInstance.TryConnect(ref this.KeypadModel, ref this.SecondaryRecognizer))
+				if (this.SkypeControllerInstance.TryConnect(ref this.RegistrySpeechSettingsInstance, ref this.SecondaryRecognizer))
 				{
 					if (!this.IsPhonebookLoaded)
 					{
-						this.CallSessionInstance.GeneralStatusChanged += new SkypeController.GeneralStatusHandler(this.ApplyPlaybackState);
-						this.CallSessionInstance.DtmfReceived += new SkypeController.DtmfReceivedHandler(this.OnRepeatDelay);
+						this.SkypeControllerInstance.GeneralStatusChanged += new SkypeController.GeneralStatusHandler(this.ApplyPlaybackState);
+						this.SkypeControllerInstance.DtmfReceived += new SkypeController.DtmfReceivedHandler(this.OnRepeatDelay);
 						this.IsPhonebookLoaded = true;
 					}
 					return true;
@@ -64,14 +64,14 @@ namespace BRALERIX
 			if (DisplayOnly  &&  this.ActiveCallStateInstance == null)
 			{
 				this.ActiveCallStateInstance = new ActiveCallState();
-				this.ActiveCallStateInstance.Attach(ref this.Dictation);
+				this.ActiveCallStateInstance.Attach(ref this.SpeechDeviceManagerInstance);
 				this.ActiveCallStateInstance.SetActivityHandler(new ActiveCallState.ActivityHandler(this.HandleIdleTimeout));
 				this.AnnouncementTimer = new System.Windows.Forms.Timer();
 				this.AnnouncementTimer.Interval = 100;
 				this.AnnouncementTimer.Tick += this.OnRepeatTimerTick;
 			}
-			this.CallPanel.LoadToggleState();
-			this.CallPanel.LoadDetailText();
+			this.DataViewHostInstance.LoadToggleState();
+			this.DataViewHostInstance.LoadDetailText();
 			if (this.ExportTimer == null)
 			{
 				this.ExportTimer = new System.Windows.Forms.Timer();
@@ -86,21 +86,21 @@ namespace BRALERIX
 			{
 				if (Active)
 				{
-					this.DialerState.Pause();
+					this.OutlookSessionInstance.Pause();
 				}
-				this.CallPanel.ErrorLabel.Hide();
-				this.ContactSessionInstance.LoadGrammarInto(ref comboBox, ref listBox, ref commandList, resetItems, keepSelection);
-				this.CallPanel.LoadTypeSelection();
-				// Resume is guarded against a null DialerState, while Pause above is not. Pause
-				// therefore assumes DialerState exists whenever Active is set.
-				if (Active && this.DialerState != null)
+				this.DataViewHostInstance.ErrorLabel.Hide();
+				this.ContactGrammarManagerInstance.LoadGrammarInto(ref comboBox, ref listBox, ref commandList, resetItems, keepSelection);
+				this.DataViewHostInstance.LoadTypeSelection();
+				// Resume is guarded against a null OutlookSessionInstance, while Pause above is not. Pause
+				// therefore assumes OutlookSessionInstance exists whenever Active is set.
+				if (Active && this.OutlookSessionInstance != null)
 				{
-					this.DialerState.Resume();
+					this.OutlookSessionInstance.Resume();
 				}
-				this.ContactSessionInstance.RemoveFromCheckedList(ref commandList, Active, DisplayOnly);
+				this.ContactGrammarManagerInstance.RemoveFromCheckedList(ref commandList, Active, DisplayOnly);
 				// The grammars are built first and then committed in pairs. A failed commit is
 				// logged and does not stop the remaining commits.
-				this.ContactSessionInstance.BuildGrammar(ref this.GrammarSlot04, ref this.GrammarSlot05, ref this.ConfirmGrammar, 3600);
+				this.ContactGrammarManagerInstance.BuildGrammar(ref this.GrammarSlot04, ref this.GrammarSlot05, ref this.ConfirmGrammar, 3600);
 				if (!this.TryCommitGrammar(ref this.GrammarSlot04, ref this.ControlGrammar))
 				{
 					ErrorLogger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓘᓗᓝᓊᓌᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
@@ -113,14 +113,14 @@ namespace BRALERIX
 				{
 					ErrorLogger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓜᓎᓗᓍᒉᓖᓎᓜᓜᓊᓐᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
 				}
-				if (Active && this.ContactsPanel != null)
+				if (Active && this.CalendarPanelInstance != null)
 				{
-					this.ContactsPanel.LoadSettings(commandList.Items);
+					this.CalendarPanelInstance.LoadSettings(commandList.Items);
 				}
 				if (this.SipPhone != null)
 				{
 					this.SipPhone.ContactListBox.Items.Clear();
-					this.SipPhone.ContactListBox.Items.AddRange(this.CallPanel.ItemList2.Items);
+					this.SipPhone.ContactListBox.Items.AddRange(this.DataViewHostInstance.ItemList2.Items);
 				}
 			}
 		}
@@ -132,7 +132,7 @@ namespace BRALERIX
 			RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"));
 			if (registryKey != null)
 			{
-				registryKey.SetValue(StringDecoder.DecodeText("ᒷᓘᒻᓎᓜᓙᓘᓗᓜᓎᒽᓒᓖᓎᒸᓞᓝ"), this.CallPanel.TimeoutSeconds);
+				registryKey.SetValue(StringDecoder.DecodeText("ᒷᓘᒻᓎᓜᓙᓘᓗᓜᓎᒽᓒᓖᓎᒸᓞᓝ"), this.DataViewHostInstance.TimeoutSeconds);
 				registryKey.SetValue(StringDecoder.DecodeText("ᒾᓜᓎᓛᒷᓊᓖᓎ"), UserName);
 				registryKey.SetValue(StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), this.DisplayName);
 				registryKey.SetValue(StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᓃᓒᓙᒬᓘᓍᓎ"), this.GreetingPrefix);
@@ -141,14 +141,14 @@ namespace BRALERIX
 				registryKey.SetValue(StringDecoder.DecodeText("ᒾᓜᓎᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢ"), this.IsLineInFocus);
 				registryKey.SetValue(StringDecoder.DecodeText("ᓀᓊᓔᓎᓞᓙᒼᓎᓌᓞᓛᓒᓝᓢᒹᓑᓛᓊᓜᓎ"), AppResources.EncodeValue(this.PendingCommand, false));
 				registryKey.SetValue(StringDecoder.DecodeText("ᒽᓘᓞᓌᓑᒽᓘᓗᓎᒵᓘᓌᓔ"), this.IsLineHungUp);
-				// CallPanel is dereferenced unconditionally above, so this null check does not
+				// DataViewHostInstance is dereferenced unconditionally above, so this null check does not
 				// protect the earlier writes.
-				if (this.CallPanel != null)
+				if (this.DataViewHostInstance != null)
 				{
-					registryKey.SetValue(StringDecoder.DecodeText("ᒹᓎᓛᓜᓘᓗᓊᓕᓒᓣᓎᓍᒬᓕᓘᓜᓒᓗᓐ"), this.CallPanel.FilteredLines);
+					registryKey.SetValue(StringDecoder.DecodeText("ᒹᓎᓛᓜᓘᓗᓊᓕᓒᓣᓎᓍᒬᓕᓘᓜᓒᓗᓐ"), this.DataViewHostInstance.FilteredLines);
 				}
 				registryKey.Close();
-				this.ActionPanel.RefreshStatus();
+				this.SettingsPanelInstance.RefreshStatus();
 			}
 		}
 
@@ -156,14 +156,14 @@ namespace BRALERIX
 		{
 			// The digit grammars are reloaded only when the trimmed preview text has changed. The
 			// settings are saved either way.
-			if (this.DialedDigits != this.CallPanel.PreviewText.Text.Trim())
+			if (this.DialedDigits != this.DataViewHostInstance.PreviewText.Text.Trim())
 			{
-				this.DialedDigits = this.CallPanel.PreviewText.Text.Trim();
+				this.DialedDigits = this.DataViewHostInstance.PreviewText.Text.Trim();
 				string pstrID = "";
 				string pstrUserID = "";
-				if (this.CallPanel.EnableCheck.Checked)
+				if (this.DataViewHostInstance.EnableCheck.Checked)
 				{
-					string text = this.CallPanel.SourceBox.Text;
+					string text = this.DataViewHostInstance.SourceBox.Text;
 					// Each character of the source text is followed by a separator, so every
 					// character is treated as a separate token.
 					for (int i = 0; i < text.Length; i++)
@@ -171,16 +171,16 @@ namespace BRALERIX
 						pstrUserID = pstrUserID + text.Substring(i, 1) + StringDecoder.DecodeText("ᒉ");
 					}
 				}
-				this.ContactList.RebuildPhraseRule(ref this.GrammarSlot22, this.DialedDigits, pstrUserID, ref pstrID);
-				this.ContactList.RebuildPhraseRule(ref this.GrammarSlot56, this.DialedDigits, pstrUserID, ref pstrID);
+				this.SpeechGrammarBuilderInstance.RebuildPhraseRule(ref this.GrammarSlot22, this.DialedDigits, pstrUserID, ref pstrID);
+				this.SpeechGrammarBuilderInstance.RebuildPhraseRule(ref this.GrammarSlot56, this.DialedDigits, pstrUserID, ref pstrID);
 			}
 			this.SaveSettingsToRegistry();
 		}
 
 		internal void RefreshFilterLists()
 		{
-			this.ContactList.UpdateMainRule(ref this.CommandGrammar, this.CallPanel.FilteredLines);
-			this.ContactList.UpdateMainRule(ref this.GrammarSlot60, this.CallPanel.FilteredLines);
+			this.SpeechGrammarBuilderInstance.UpdateMainRule(ref this.CommandGrammar, this.DataViewHostInstance.FilteredLines);
+			this.SpeechGrammarBuilderInstance.UpdateMainRule(ref this.GrammarSlot60, this.DataViewHostInstance.FilteredLines);
 			this.SaveSettingsToRegistry();
 		}
 
@@ -191,29 +191,29 @@ namespace BRALERIX
 			{
 				return;
 			}
-			this.DisplayName = this.CallPanel.NoteBox.Text.Trim();
+			this.DisplayName = this.DataViewHostInstance.NoteBox.Text.Trim();
 			string pstrID = "";
-			this.ContactList.ConfigureRulePair(ref this.GrammarSlot30, ref this.GrammarSlot07, this.DisplayName, ref pstrID);
-			this.ContactList.RebuildCommandRule(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
-			this.ContactList.RebuildAlternateRule(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
+			this.SpeechGrammarBuilderInstance.ConfigureRulePair(ref this.GrammarSlot30, ref this.GrammarSlot07, this.DisplayName, ref pstrID);
+			this.SpeechGrammarBuilderInstance.RebuildCommandRule(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
+			this.SpeechGrammarBuilderInstance.RebuildAlternateRule(ref this.GrammarSlot30, this.DisplayName, ref pstrID);
 			this.TryCommitGrammar(ref this.GrammarSlot30, ref this.GrammarSlot64);
 			this.TryCommitGrammar(ref this.GrammarSlot07, ref this.GrammarSlot41);
 			// With readFilter false, the stored IsLineInFocus and PendingCommand values are
 			// reused.
 			if (readFilter)
 			{
-				this.IsLineInFocus = this.CallPanel.WildcardCheck.Checked;
-				this.PendingCommand = this.CallPanel.FilterBox.Text.Trim();
+				this.IsLineInFocus = this.DataViewHostInstance.WildcardCheck.Checked;
+				this.PendingCommand = this.DataViewHostInstance.FilterBox.Text.Trim();
 			}
 			pstrID = "";
-			this.ContactList.AddResponseTransition(ref this.GrammarSlot02, ref pstrID, this.DisplayName, this.IsLineInFocus, this.PendingCommand);
+			this.SpeechGrammarBuilderInstance.AddResponseTransition(ref this.GrammarSlot02, ref pstrID, this.DisplayName, this.IsLineInFocus, this.PendingCommand);
 			this.TryCommitGrammar(ref this.GrammarSlot02, ref this.GrammarSlot36);
 			this.SaveSettingsToRegistry();
 		}
 
 		internal void SetVoiceState()
 		{
-			this.Dictation.SetVoiceMode(ref this.PrimaryVoice, AudioRoute.Local);
+			this.SpeechDeviceManagerInstance.SetVoiceMode(ref this.PrimaryVoice, AudioRoute.Local);
 		}
 
 		internal void StartVoiceSession()
@@ -224,7 +224,7 @@ namespace BRALERIX
 				{
 					this.SipPhone.ResetCallState(false);
 				}
-				this.Dictation.ConfigureSipAudio(ref this.SipPhone, ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice);
+				this.SpeechDeviceManagerInstance.ConfigureSipAudio(ref this.SipPhone, ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice);
 				this.PrimaryVoice.Speak(StringDecoder.DecodeText("ᒱᓒᒉ") + UserName + StringDecoder.DecodeText("ᒗ"), this.SpeakFlagsAlternate);
 				this.Cursor = Cursors.Default;
 			}
@@ -237,47 +237,47 @@ namespace BRALERIX
 		internal void AppendLogEntries(ArrayList entries)
 		{
 			string pstrID = "";
-			this.ContactList.BuildWordListGrammar(ref this.GrammarSlot03, 11194703, ref pstrID, 3300, entries);
+			this.SpeechGrammarBuilderInstance.BuildWordListGrammar(ref this.GrammarSlot03, 11194703, ref pstrID, 3300, entries);
 			this.TryCommitGrammar(ref this.GrammarSlot03, ref this.GrammarSlot37);
 		}
 
 		internal void DisplayText(string typeName)
 		{
-			this.CallPanel.SelectTypeByName(typeName);
+			this.DataViewHostInstance.SelectTypeByName(typeName);
 		}
 
 		internal void ResetRecognitionState()
 		{
-			this.CallPanel.RemoveInvalidEntries();
-			this.CallPanel.SetEditState(false, true);
-			this.HistoryPanel.ShowItem(-1);
-			this.HistoryPanel.ApplyItems();
-			this.ActionPanel.SetStatusText(StringDecoder.DecodeText("ᒹᒪᒵᒉᓀᓎᓋ"));
+			this.DataViewHostInstance.RemoveInvalidEntries();
+			this.DataViewHostInstance.SetEditState(false, true);
+			this.BrowserPanelInstance.ShowItem(-1);
+			this.BrowserPanelInstance.ApplyItems();
+			this.SettingsPanelInstance.SetStatusText(StringDecoder.DecodeText("ᒹᒪᒵᒉᓀᓎᓋ"));
 			this.SyncGrammarVoice();
-			this.CallPanel.BindGrid();
+			this.DataViewHostInstance.BindGrid();
 		}
 
 		internal void ConfigureDefaultCommands(bool showAll)
 		{
 			try
 			{
-				this.CallPanel.LoadData();
-				this.CallPanel.RemoveInvalidEntries();
+				this.DataViewHostInstance.LoadData();
+				this.DataViewHostInstance.RemoveInvalidEntries();
 				if (showAll)
 				{
-					this.CallPanel.SetEditState(false, true);
-					this.HistoryPanel.ShowItem(0);
-					this.HistoryPanel.ShowItem(1);
-					this.HistoryPanel.ShowItem(2);
-					this.HistoryPanel.ShowItem(3);
-					this.HistoryPanel.ShowItem(4);
-					this.HistoryPanel.ShowItem(5);
-					this.HistoryPanel.ShowItem(6);
-					this.HistoryPanel.ShowItem(7);
-					this.HistoryPanel.ShowItem(8);
-					this.HistoryPanel.ApplyItems();
+					this.DataViewHostInstance.SetEditState(false, true);
+					this.BrowserPanelInstance.ShowItem(0);
+					this.BrowserPanelInstance.ShowItem(1);
+					this.BrowserPanelInstance.ShowItem(2);
+					this.BrowserPanelInstance.ShowItem(3);
+					this.BrowserPanelInstance.ShowItem(4);
+					this.BrowserPanelInstance.ShowItem(5);
+					this.BrowserPanelInstance.ShowItem(6);
+					this.BrowserPanelInstance.ShowItem(7);
+					this.BrowserPanelInstance.ShowItem(8);
+					this.BrowserPanelInstance.ApplyItems();
 					this.SyncGrammarVoice();
-					this.CallPanel.BindGrid();
+					this.DataViewHostInstance.BindGrid();
 				}
 			}
 			catch (Exception ex)
@@ -330,16 +330,16 @@ namespace BRALERIX
 			this.VolumeTimer.Stop();
 			// Only the first test checks RuleTypeBox and RuleActiveBox; by this point
 			// IsPrimaryEngineActive() has already returned false.
-			if ((this.CallPanel.RuleTypeBox.SelectedIndex == 0  &&  this.IsPrimaryEngineActive())  ||  (this.CallPanel.RuleActiveBox.SelectedIndex == 0  &&  this.IsPrimaryEngineActive()))
+			if ((this.DataViewHostInstance.RuleTypeBox.SelectedIndex == 0  &&  this.IsPrimaryEngineActive())  ||  (this.DataViewHostInstance.RuleActiveBox.SelectedIndex == 0  &&  this.IsPrimaryEngineActive()))
 			{
-				this.Connector.AppendTranscriptText(StringDecoder.DecodeText("ᒋᒪᓗᓢᒼᓘᓞᓗᓍᒋᒉᒲᓗᓝᓎᓛᓛᓞᓙᓝᑳ"));
+				this.SpeechTranscriptFormInstance.AppendTranscriptText(StringDecoder.DecodeText("ᒋᒪᓗᓢᒼᓘᓞᓗᓍᒋᒉᒲᓗᓝᓎᓛᓛᓞᓙᓝᑳ"));
 				this.QueueAction(30, true, StringDecoder.DecodeText("ᒹᓑᓛᓊᓜᓎᒉᒼᓝᓊᓛᓝ"));
 			}
 		}
 
 		internal bool IsBusy2()
 		{
-			return (this.HighAccuracy  &&  this.CallRouter != null  &&  this.CallRouter.IsActive)  ||  (this.PrimaryVoice.Status.RunningState == SpeechRunState.SRSEIsSpeaking  &&  this.LastCommandHeard.Length > 100);
+			return (this.HighAccuracy  &&  this.WavePlayerInstance != null  &&  this.WavePlayerInstance.IsActive)  ||  (this.PrimaryVoice.Status.RunningState == SpeechRunState.SRSEIsSpeaking  &&  this.LastCommandHeard.Length > 100);
 		}
 
 		internal void OnTimeoutTick(object sender, EventArgs e)
@@ -349,7 +349,7 @@ namespace BRALERIX
 				return;
 			}
 			this.VolumeTimer.Stop();
-			this.Connector.AppendTranscriptText(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓋᓊᓛᓐᓎᒉᓒᓗᒗᑳ"));
+			this.SpeechTranscriptFormInstance.AppendTranscriptText(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓋᓊᓛᓐᓎᒉᓒᓗᒗᑳ"));
 			this.QueueAction(30, true, StringDecoder.DecodeText("ᒫᓊᓛᓐᓎᒉᒲᓗ"));
 		}
 
@@ -462,7 +462,7 @@ namespace BRALERIX
 		/// </summary>
 		internal string CalculateSpokenText(string text)
 		{
-			SpokenNumberParser parser = this.LogWriter;
+			SpokenNumberParser parser = this.SpokenNumberParserInstance;
 			string[] answerTerms = new string[] { StringDecoder.DecodeText("ᓝᓑᓊᓝᒉᓗᓞᓖᓋᓎᓛ"), StringDecoder.DecodeText("ᓝᓑᓊᓝᒉᓊᓗᓜᓠᓎᓛ"), StringDecoder.DecodeText("ᓝᓑᓊᓝᒉᓛᓎᓜᓞᓕᓝ"), StringDecoder.DecodeText("ᓝᓑᓊᓝᒉᓟᓊᓕᓞᓎ"), StringDecoder.DecodeText("ᓝᓑᓎᒉᓕᓊᓜᓝᒉᓛᓎᓜᓞᓕᓝ") };
 			string linkingWord = " " + StringDecoder.DecodeText("ᓊᓗᓍ") + " ";
 			int position = 0;
@@ -612,7 +612,7 @@ namespace BRALERIX
 					// queued action are skipped when silent or when the current mode is locked.
 					if (!silent && factor < new decimal(8, 0, 0, false, 1) &&  !this.IsModeLocked(this.RecognitionMode))
 					{
-						this.Connector.AppendTranscriptText(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓒᓗᓝᓎᓛᓛᓞᓙᓝᒗᑳ"));
+						this.SpeechTranscriptFormInstance.AppendTranscriptText(StringDecoder.DecodeText("ᒷᓘᒉᒻᓎᓌᓘᓐᓗᓒᓝᓒᓘᓗᒣᒉᓒᓗᓝᓎᓛᓛᓞᓙᓝᒗᑳ"));
 						this.QueueAction(31, true, StringDecoder.DecodeText("ᒪᓞᓝᓘᒽᓞᓗᓎ"));
 					}
 					if (this.IsPrimaryEngineActive() && this.IsCallTransferring)
@@ -690,7 +690,7 @@ namespace BRALERIX
 					this.EnableRecognition(1);
 					this.Text = StringDecoder.DecodeText("ᒪᓍᓘᓗᓍᓘᒉᒖᒉᒹᓎᓛᓜᓘᓗᓊᓕᒉᒪᓞᓍᓒᓘᒉᒵᓒᓗᓔ");
 				}
-				this.Connector.SetStatusText(this.IsPrimaryEngineActive(), this.CurrentCallId, this.IsAutoStart2);
+				this.SpeechTranscriptFormInstance.SetStatusText(this.IsPrimaryEngineActive(), this.CurrentCallId, this.IsAutoStart2);
 				ErrorLogger.Log(StringDecoder.DecodeText("ᒶᓞᓝᓎᒉᒾᓗᒖᒶᓞᓝᓎᒉᓏᓛᓘᓖᒉ") + pstrCause + (unmute ? StringDecoder.DecodeText("ᒉᒑᒯᓘᓛᓌᓎᒉᒶᓞᓝᓎᒒ") : ""));
 			}
 		}
@@ -712,7 +712,7 @@ namespace BRALERIX
 			{
 				if (stopVoices)
 				{
-					this.Dictation.ApplyAudioOutputs(ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice, false);
+					this.SpeechDeviceManagerInstance.ApplyAudioOutputs(ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice, false);
 				}
 			}
 			ErrorLogger.Log(StringDecoder.DecodeText("ᒾᓗᒶᓞᓝᓎᒽᓞᓛᓗᒸᓗᒉᒵᓘᓌᓊᓕᒮᓗᓐᓒᓗᓎ"));
@@ -746,7 +746,7 @@ namespace BRALERIX
 			// The rate and volume both come from the selected index. Index 0 gives a volume of
 			// 10^(62/21) rounded, ≈ 895, and a rate of 52-62 = -10. Each step down the list lowers
 			// the volume exponent by 1/21 and raises the rate by 1.
-			double num = 62.0 - (double)this.CallPanel.LanguageBox.SelectedIndex;
+			double num = 62.0 - (double)this.DataViewHostInstance.LanguageBox.SelectedIndex;
 			double num2 = Math.Round(Math.Pow(10.0, num / 21.0), 0);
 			string text = num2.ToString();
 			int num3 = (int)(52.0 - Convert.ToDouble(num));
@@ -768,7 +768,7 @@ namespace BRALERIX
 				}
 				this.TertiaryVoice.Speak(text, this.SpeakFlagsDefault);
 				this.RestartTimer();
-				this.Connector.AppendSpokenText(text);
+				this.SpeechTranscriptFormInstance.AppendSpokenText(text);
 				this.WaitAndResume();
 				this.WaitForSpeechToFinish(true);
 			}
@@ -811,8 +811,8 @@ namespace BRALERIX
 				{
 					this.ToggleIdleState();
 					this.TertiaryVoice.Speak(text, this.SpeakFlagsDefault);
-					int textLength = this.Connector.transcriptBox.TextLength;
-					this.Connector.AppendSpokenText(text);
+					int textLength = this.SpeechTranscriptFormInstance.transcriptBox.TextLength;
+					this.SpeechTranscriptFormInstance.AppendSpokenText(text);
 				}
 				catch (Exception ex)
 				{
@@ -948,7 +948,7 @@ namespace BRALERIX
 			{
 				ispeechRecoGrammar2.State = SpeechGrammarState.SGSDisabled;
 			}
-			this.ContactsPanel.UpdatePrimaryButton(false, true);
+			this.CalendarPanelInstance.UpdatePrimaryButton(false, true);
 		}
 
 		internal void EnableGrammars()
@@ -1049,17 +1049,17 @@ namespace BRALERIX
 		{
 			if (this.DebugMode)
 			{
-				this.Connector.SetOptionLabels(this.RecognitionMode, this.GrammarStage, this.LastRuleName);
+				this.SpeechTranscriptFormInstance.SetOptionLabels(this.RecognitionMode, this.GrammarStage, this.LastRuleName);
 				if (this.IsPrimaryEngineActive())
 				{
 					CheckBox enableCheck = this.Loader.EnableCheck;
 					CheckedListBox[] ruleLists = this.Loader.RuleLists;
-					this.Connector.ShowRuleControls(enableCheck, ruleLists[0], ruleLists[1], ruleLists[2]);
+					this.SpeechTranscriptFormInstance.ShowRuleControls(enableCheck, ruleLists[0], ruleLists[1], ruleLists[2]);
 					return;
 				}
-				CheckBox enableCheck2 = this.KeypadModel.EnableCheck;
-				CheckedListBox[] ruleLists2 = this.KeypadModel.RuleLists;
-				this.Connector.ShowRuleControls(enableCheck2, ruleLists2[0], ruleLists2[1], ruleLists2[2]);
+				CheckBox enableCheck2 = this.RegistrySpeechSettingsInstance.EnableCheck;
+				CheckedListBox[] ruleLists2 = this.RegistrySpeechSettingsInstance.RuleLists;
+				this.SpeechTranscriptFormInstance.ShowRuleControls(enableCheck2, ruleLists2[0], ruleLists2[1], ruleLists2[2]);
 			}
 		}
 
@@ -1266,7 +1266,7 @@ namespace BRALERIX
 					this.GreetingPrefix = item;
 					this.SaveSettingsToRegistry();
 				}
-				this.SpeakResponse(this.LastCommandHeard = this.DialerPanelInstance.BuildWeatherReport("", item, false, 3111947));
+				this.SpeakResponse(this.LastCommandHeard = this.WeatherDataProviderInstance.BuildWeatherReport("", item, false, 3111947));
 			}
 			else if (ruleId == 5250)
 			{
@@ -1298,31 +1298,31 @@ namespace BRALERIX
 				switch (ruleId)
 				{
 				case 5710:
-					answer = this.HistoryPanel.LoadPodcastEpisodes(ref name, ref count);
+					answer = this.BrowserPanelInstance.LoadPodcastEpisodes(ref name, ref count);
 					break;
 				case 5720:
-					answer = this.HistoryPanel.SelectPlaylist(ref name);
+					answer = this.BrowserPanelInstance.SelectPlaylist(ref name);
 					break;
 				case 5730:
-					answer = this.HistoryPanel.SelectRadio(ref name);
+					answer = this.BrowserPanelInstance.SelectRadio(ref name);
 					break;
 				case 5740:
-					answer = this.HistoryPanel.SelectRssFeed(ref name);
+					answer = this.BrowserPanelInstance.SelectRssFeed(ref name);
 					break;
 				case 5750:
-					answer = this.HistoryPanel.SelectWebPage(ref name);
+					answer = this.BrowserPanelInstance.SelectWebPage(ref name);
 					break;
 				case 5760:
-					answer = this.HistoryPanel.LoadDocument(ref name);
+					answer = this.BrowserPanelInstance.LoadDocument(ref name);
 					break;
 				case 5770:
-					answer = this.HistoryPanel.LookupTraffic(ref name);
+					answer = this.BrowserPanelInstance.LookupTraffic(ref name);
 					break;
 				case 5780:
-					answer = this.HistoryPanel.FetchWeather(ref name);
+					answer = this.BrowserPanelInstance.FetchWeather(ref name);
 					break;
 				default:
-					answer = this.HistoryPanel.LookupStockQuote(ref name);
+					answer = this.BrowserPanelInstance.LookupStockQuote(ref name);
 					break;
 				}
 				this.SelectTab(this.ContactsTab);
@@ -1447,7 +1447,7 @@ namespace BRALERIX
 				}
 				this.BlinkTimer.Stop();
 				this.BlinkCount = 0;
-				this.MaxBlinkCount = Convert.ToInt32(this.CallPanel.TimeoutSeconds);
+				this.MaxBlinkCount = Convert.ToInt32(this.DataViewHostInstance.TimeoutSeconds);
 				this.IsBlinkEnabled = true;
 				this.BlinkTimer.Start();
 			}
@@ -1490,7 +1490,7 @@ namespace BRALERIX
 			{
 				this.ToggleIdleState();
 				this.TertiaryVoice.Speak(this.BuildProsodyXml(this.NormalizeText(text)), this.SpeakFlagsDefault | SpeechVoiceSpeakFlags.SVSFIsXML);
-				this.Connector.AppendSpokenText(text);
+				this.SpeechTranscriptFormInstance.AppendSpokenText(text);
 				this.RestartTimer();
 			}
 			catch (Exception ex)
@@ -1507,7 +1507,7 @@ namespace BRALERIX
 		{
 			if (popUp)
 			{
-				this.Connector.Show();
+				this.SpeechTranscriptFormInstance.Show();
 				this.ControlMenuItem.Checked = true;
 			}
 			if (speak)
@@ -1516,7 +1516,7 @@ namespace BRALERIX
 			}
 			else
 			{
-				this.Connector.AppendTranscriptText(text);
+				this.SpeechTranscriptFormInstance.AppendTranscriptText(text);
 			}
 			if (notify && text != "")
 			{
@@ -1527,17 +1527,17 @@ namespace BRALERIX
 		/// <summary>Takes the speech input chosen in the settings panel.</summary>
 		internal void ApplyRecognizerSelection()
 		{
-			ComboBox actionBox = this.CallPanel.ActionBox;
-			this.Dictation.FillSpeechRecognitionRecognizer(ref this.PrimaryRecognizer, ref actionBox, true, true);
-			this.CallPanel.ActionBox = actionBox;
+			ComboBox actionBox = this.DataViewHostInstance.ActionBox;
+			this.SpeechDeviceManagerInstance.FillSpeechRecognitionRecognizer(ref this.PrimaryRecognizer, ref actionBox, true, true);
+			this.DataViewHostInstance.ActionBox = actionBox;
 		}
 
 		/// <summary>Takes the voice output chosen in the settings panel for all four voices.</summary>
 		internal void ApplyVoiceSelection()
 		{
-			ComboBox targetBox = this.CallPanel.TargetBox;
-			this.Dictation.FillSpeechChannels(ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice, ref targetBox, true, true);
-			this.CallPanel.TargetBox = targetBox;
+			ComboBox targetBox = this.DataViewHostInstance.TargetBox;
+			this.SpeechDeviceManagerInstance.FillSpeechChannels(ref this.PrimaryVoice, ref this.SecondaryVoice, ref this.TertiaryVoice, ref this.QuaternaryVoice, ref targetBox, true, true);
+			this.DataViewHostInstance.TargetBox = targetBox;
 		}
 	}
 }

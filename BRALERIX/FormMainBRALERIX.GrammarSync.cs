@@ -33,7 +33,7 @@ namespace BRALERIX
                 {
                     // The label is updated only in DebugMode. Otherwise it keeps showing the last
                     // count.
-                    Connector.hiddenTagLabel.Text = BlinkCount.ToString();
+                    SpeechTranscriptFormInstance.hiddenTagLabel.Text = BlinkCount.ToString();
                 }
             }
         }
@@ -51,13 +51,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.BuildAppointmentGrammar(ref GrammarSlot49, 6211980, ref strHiddenChar, 3400);
+                SpeechGrammarBuilderInstance.BuildAppointmentGrammar(ref GrammarSlot49, 6211980, ref strHiddenChar, 3400);
                 if (!this.TryCommitGrammar(ref GrammarSlot49, ref GrammarSlot15))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.BuildAppointmentGrammar(ref GrammarSlot15, 6211980, ref strHiddenChar, 3400);
+                SpeechGrammarBuilderInstance.BuildAppointmentGrammar(ref GrammarSlot15, 6211980, ref strHiddenChar, 3400);
                 if (!this.TryCommitGrammar(ref GrammarSlot15, ref GrammarSlot49))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -70,13 +70,13 @@ namespace BRALERIX
             // previous rules.
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.BuildReminderGrammar(ref GrammarSlot61, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
+                SpeechGrammarBuilderInstance.BuildReminderGrammar(ref GrammarSlot61, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
                 if (IsCallRinging && !this.TryCommitGrammar(ref GrammarSlot61, ref GrammarSlot27))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓕᒉᓋᓊᓌᓔᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.BuildReminderGrammar(ref GrammarSlot27, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
+                SpeechGrammarBuilderInstance.BuildReminderGrammar(ref GrammarSlot27, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
                 if (IsCallRinging && !this.TryCommitGrammar(ref GrammarSlot27, ref GrammarSlot61))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓕᒉᓋᓊᓌᓔᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -87,13 +87,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.BuildDigitsGrammar(ref GrammarSlot67, 47110328, ref strHiddenChar, 5270);
+                SpeechGrammarBuilderInstance.BuildDigitsGrammar(ref GrammarSlot67, 47110328, ref strHiddenChar, 5270);
                 if (!this.TryCommitGrammar(ref GrammarSlot67, ref GrammarSlot33))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓛᓎᓌᓝᒉᓍᓒᓊᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.BuildDigitsGrammar(ref GrammarSlot33, 47110328, ref strHiddenChar, 5270);
+                SpeechGrammarBuilderInstance.BuildDigitsGrammar(ref GrammarSlot33, 47110328, ref strHiddenChar, 5270);
                 if (!this.TryCommitGrammar(ref GrammarSlot33, ref GrammarSlot67))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓛᓎᓌᓝᒉᓍᓒᓊᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -103,13 +103,13 @@ namespace BRALERIX
         {
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.BuildGrammar(ref GrammarSlot51, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
+                SpeechGrammarBuilderInstance.BuildGrammar(ref GrammarSlot51, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
                 if (!this.TryCommitGrammar(ref GrammarSlot51, ref GrammarSlot17))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.BuildGrammar(ref GrammarSlot17, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
+                SpeechGrammarBuilderInstance.BuildGrammar(ref GrammarSlot17, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
                 if (!this.TryCommitGrammar(ref GrammarSlot17, ref GrammarSlot51))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -120,13 +120,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.BuildGrammar(ref GrammarSlot55, 26061948, ref strHiddenChar, 2900);
+                SpeechGrammarBuilderInstance.BuildGrammar(ref GrammarSlot55, 26061948, ref strHiddenChar, 2900);
                 if (!this.TryCommitGrammar(ref GrammarSlot55, ref GrammarSlot21))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓞᓛᓛᓎᓗᓌᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.BuildGrammar(ref GrammarSlot21, 26061948, ref strHiddenChar, 2900);
+                SpeechGrammarBuilderInstance.BuildGrammar(ref GrammarSlot21, 26061948, ref strHiddenChar, 2900);
                 if (!this.TryCommitGrammar(ref GrammarSlot21, ref GrammarSlot55))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓞᓛᓛᓎᓗᓌᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -137,13 +137,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.BuildTimeGrammar(ref GrammarSlot52, 26194806, ref strHiddenChar, 3100);
+                SpeechGrammarBuilderInstance.BuildTimeGrammar(ref GrammarSlot52, 26194806, ref strHiddenChar, 3100);
                 if (!this.TryCommitGrammar(ref GrammarSlot52, ref GrammarSlot18))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓌᓝᓒᓘᓗᓊᓛᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.BuildTimeGrammar(ref GrammarSlot18, 26194806, ref strHiddenChar, 3100);
+                SpeechGrammarBuilderInstance.BuildTimeGrammar(ref GrammarSlot18, 26194806, ref strHiddenChar, 3100);
                 if (!this.TryCommitGrammar(ref GrammarSlot18, ref GrammarSlot52))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓌᓝᓒᓘᓗᓊᓛᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -154,13 +154,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.BuildNumberGrammar(ref GrammarSlot63, 44802361, ref strHiddenChar, 2100);
+                SpeechGrammarBuilderInstance.BuildNumberGrammar(ref GrammarSlot63, 44802361, ref strHiddenChar, 2100);
                 if (!this.TryCommitGrammar(ref GrammarSlot63, ref GrammarSlot29))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.BuildNumberGrammar(ref GrammarSlot29, 44802361, ref strHiddenChar, 2100);
+                SpeechGrammarBuilderInstance.BuildNumberGrammar(ref GrammarSlot29, 44802361, ref strHiddenChar, 2100);
                 if (!this.TryCommitGrammar(ref GrammarSlot29, ref GrammarSlot63))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -171,13 +171,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.BuildGrammar2(ref GrammarSlot68, 1102352, ref strHiddenChar, 50);
+                SpeechGrammarBuilderInstance.BuildGrammar2(ref GrammarSlot68, 1102352, ref strHiddenChar, 50);
                 if (!this.TryCommitGrammar(ref GrammarSlot68, ref GrammarSlot34))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒭᒽᒶᒯᒉᒬᓘᓖᓖᓊᓗᓍᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.BuildGrammar2(ref GrammarSlot34, 1102352, ref strHiddenChar, 50);
+                SpeechGrammarBuilderInstance.BuildGrammar2(ref GrammarSlot34, 1102352, ref strHiddenChar, 50);
                 if (!this.TryCommitGrammar(ref GrammarSlot34, ref GrammarSlot68))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒭᒽᒶᒯᒉᒬᓘᓖᓖᓊᓗᓍᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -192,19 +192,19 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.AddPhraseRules(ref GrammarSlot50, 19800621, ref strHiddenChar, 3700);
+                SpeechGrammarBuilderInstance.AddPhraseRules(ref GrammarSlot50, 19800621, ref strHiddenChar, 3700);
                 if (!this.TryCommitGrammar(ref GrammarSlot50, ref GrammarSlot16))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒰᓎᓝᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
-                ContactList.AddCommandRules(ref GrammarSlot65, 19800622, ref strHiddenChar, 3710, IsSipLoggedIn);
+                SpeechGrammarBuilderInstance.AddCommandRules(ref GrammarSlot65, 19800622, ref strHiddenChar, 3710, IsSipLoggedIn);
                 if (!this.TryCommitGrammar(ref GrammarSlot65, ref GrammarSlot31))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒱᓊᓗᓍᓕᓎᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.AddPhraseRules(ref GrammarSlot16, 19800621, ref strHiddenChar, 3700);
+                SpeechGrammarBuilderInstance.AddPhraseRules(ref GrammarSlot16, 19800621, ref strHiddenChar, 3700);
                 if (!this.TryCommitGrammar(ref GrammarSlot16, ref GrammarSlot50))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒰᓎᓝᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
-                ContactList.AddCommandRules(ref GrammarSlot31, 19800622, ref strHiddenChar, 3710, IsSipLoggedIn);
+                SpeechGrammarBuilderInstance.AddCommandRules(ref GrammarSlot31, 19800622, ref strHiddenChar, 3710, IsSipLoggedIn);
                 if (!this.TryCommitGrammar(ref GrammarSlot31, ref GrammarSlot65))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒱᓊᓗᓍᓕᓎᒉᒮᒖᓖᓊᓒᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -219,19 +219,19 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.AddSingleRule(ref GrammarSlot46, 6211980, ref strHiddenChar, 3500);
+                SpeechGrammarBuilderInstance.AddSingleRule(ref GrammarSlot46, 6211980, ref strHiddenChar, 3500);
                 if (!this.TryCommitGrammar(ref GrammarSlot46, ref GrammarSlot12))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒼᓝᓊᓛᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
-                ContactList.AddChainRules(ref GrammarSlot47, 6211980, ref strHiddenChar, 4800);
+                SpeechGrammarBuilderInstance.AddChainRules(ref GrammarSlot47, 6211980, ref strHiddenChar, 4800);
                 if (!this.TryCommitGrammar(ref GrammarSlot47, ref GrammarSlot13))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒬᓘᓗᓝᓒᓗᓞᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.AddSingleRule(ref GrammarSlot12, 6211980, ref strHiddenChar, 3500);
+                SpeechGrammarBuilderInstance.AddSingleRule(ref GrammarSlot12, 6211980, ref strHiddenChar, 3500);
                 if (!this.TryCommitGrammar(ref GrammarSlot12, ref GrammarSlot46))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒼᓝᓊᓛᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
-                ContactList.AddChainRules(ref GrammarSlot13, 6211980, ref strHiddenChar, 4800);
+                SpeechGrammarBuilderInstance.AddChainRules(ref GrammarSlot13, 6211980, ref strHiddenChar, 4800);
                 if (!this.TryCommitGrammar(ref GrammarSlot13, ref GrammarSlot47))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒷᓘᓝᓎᓜᒉᒬᓘᓗᓝᓒᓗᓞᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -245,11 +245,11 @@ namespace BRALERIX
         internal void CheckPendingResults()
         {
             string strReturn = StringDecoder.DecodeText("");
-            strReturn = ContactList.CreateMainRule(ref CommandGrammar, CallPanel.FilteredLines, 5600);
+            strReturn = SpeechGrammarBuilderInstance.CreateMainRule(ref CommandGrammar, DataViewHostInstance.FilteredLines, 5600);
             if (strReturn.Length > 0)
                 Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
 
-            strReturn = ContactList.CreateMainRule(ref GrammarSlot60, CallPanel.FilteredLines, 5600);
+            strReturn = SpeechGrammarBuilderInstance.CreateMainRule(ref GrammarSlot60, DataViewHostInstance.FilteredLines, 5600);
             if (strReturn.Length > 0)
                 Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᒼᒲᒹᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
         }
@@ -259,13 +259,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                ContactList.BuildWeatherGrammar(ref GrammarSlot53, 19470311, ref strHiddenChar, 2800);
+                SpeechGrammarBuilderInstance.BuildWeatherGrammar(ref GrammarSlot53, 19470311, ref strHiddenChar, 2800);
                 if (!this.TryCommitGrammar(ref GrammarSlot53, ref GrammarSlot19))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                ContactList.BuildWeatherGrammar(ref GrammarSlot19, 19470311, ref strHiddenChar, 2800);
+                SpeechGrammarBuilderInstance.BuildWeatherGrammar(ref GrammarSlot19, 19470311, ref strHiddenChar, 2800);
                 if (!this.TryCommitGrammar(ref GrammarSlot19, ref GrammarSlot53))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -276,13 +276,13 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                CallPanel.BuildGrammar(ref GrammarSlot62, 33857742, ref strHiddenChar, 5700);
+                DataViewHostInstance.BuildGrammar(ref GrammarSlot62, 33857742, ref strHiddenChar, 5700);
                 if (!this.TryCommitGrammar(ref GrammarSlot62, ref GrammarSlot28))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                CallPanel.BuildGrammar(ref GrammarSlot28, 33857742, ref strHiddenChar, 5700);
+                DataViewHostInstance.BuildGrammar(ref GrammarSlot28, 33857742, ref strHiddenChar, 5700);
                 if (!this.TryCommitGrammar(ref GrammarSlot28, ref GrammarSlot62))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
@@ -295,12 +295,12 @@ namespace BRALERIX
         /// </summary>
         internal string BuildGrammarStatus()
         {
-            ItemList = AudioSettings.GetGrammarRuleNames(PrimaryRecoContext);
+            ItemList = ExcelReportProcessorInstance.GetGrammarRuleNames(PrimaryRecoContext);
             if (ItemList.Count > 0)
             {
-                if (ContactList.BuildCommandRules(ItemList, 900000, GrammarSlot10))
+                if (SpeechGrammarBuilderInstance.BuildCommandRules(ItemList, 900000, GrammarSlot10))
                 {
-                    ContactList.BuildCommandRules(ItemList, 900000, GrammarSlot44);
+                    SpeechGrammarBuilderInstance.BuildCommandRules(ItemList, 900000, GrammarSlot44);
                 }
                 return StringDecoder.DecodeText("");
             }
@@ -325,13 +325,13 @@ namespace BRALERIX
             if (ruleId < SheetRuleId)
             {
                 SheetRow = null;
-                if (AudioSettings.ReadColumnHeaders((string)ItemList[ruleId - 900000], ref SheetColumns, ref SheetRows, ref SheetColumnIndexes, ref SheetRowIndexes, "ASSIGNS"))
+                if (ExcelReportProcessorInstance.ReadColumnHeaders((string)ItemList[ruleId - 900000], ref SheetColumns, ref SheetRows, ref SheetColumnIndexes, ref SheetRowIndexes, "ASSIGNS"))
                 {
                     System.Collections.ArrayList words = new System.Collections.ArrayList(SheetRows);
                     words.AddRange(SheetColumns);
-                    if (ContactList.BuildWordRules(words, SheetRuleId, GrammarSlot20))
+                    if (SpeechGrammarBuilderInstance.BuildWordRules(words, SheetRuleId, GrammarSlot20))
                     {
-                        ContactList.BuildWordRules(words, SheetRuleId, GrammarSlot54);
+                        SpeechGrammarBuilderInstance.BuildWordRules(words, SheetRuleId, GrammarSlot54);
                     }
                 }
             }
@@ -341,7 +341,7 @@ namespace BRALERIX
             }
             else if (SheetRow != null)
             {
-                SpeakResponse(LastCommandHeard = AudioSettings.GetCellText(Convert.ToInt32(SheetRow), Convert.ToInt32(SheetColumnIndexes[ruleId - SheetRuleId - SheetRows.Count]), "234567890"));
+                SpeakResponse(LastCommandHeard = ExcelReportProcessorInstance.GetCellText(Convert.ToInt32(SheetRow), Convert.ToInt32(SheetColumnIndexes[ruleId - SheetRuleId - SheetRows.Count]), "234567890"));
             }
         }
 
@@ -399,7 +399,7 @@ namespace BRALERIX
         internal void ApplyPlaybackState(object sender, string e, bool IsLocal, bool AddToAddressBook)
         {
             if (DisplayOnly && !IsAutoStart)
-                CallerLabel.ForeColor = CallSessionInstance.statusColor;
+                CallerLabel.ForeColor = SkypeControllerInstance.statusColor;
 
             if (!AddToAddressBook)
             {
@@ -416,15 +416,15 @@ namespace BRALERIX
         }
 
         /// <summary>
-        /// ActiveHost is assigned only when it is still null and KeypadModel exists, so an existing
+        /// ActiveHost is assigned only when it is still null and RegistrySpeechSettingsInstance exists, so an existing
         /// host is never replaced. The window handle is passed as an Int32.
         /// </summary>
         internal string ProcessDialString(string PhoneNumber, bool strip)
         {
-            if (KeypadModel != null && SpeechRecognitionSettings.ActiveHost == null)
-                SpeechRecognitionSettings.ActiveHost = CallSessionInstance;
+            if (RegistrySpeechSettingsInstance != null && SpeechRecognitionSettings.ActiveHost == null)
+                SpeechRecognitionSettings.ActiveHost = SkypeControllerInstance;
 
-            return CallSessionInstance.RunCallSequence(ref PrimaryVoice, PhoneNumber, false, strip, Handle.ToInt32());
+            return SkypeControllerInstance.RunCallSequence(ref PrimaryVoice, PhoneNumber, false, strip, Handle.ToInt32());
         }
 
         /// <summary>
@@ -497,12 +497,12 @@ namespace BRALERIX
 
         internal void UpdateCallerId(ICydetecSIPControlEvents_OnNotifyLineCallerIDEvent e)
         {
-            IsReconnecting = CallPanel.IsKnownCaller(e.callerIDName);
+            IsReconnecting = DataViewHostInstance.IsKnownCaller(e.callerIDName);
         }
 
         /// <summary>
         /// The reset order is: clear the flags, restore the loader level to 1.0, reload the
-        /// grammars, restart the timer, stop playback, and then report the state. Connector
+        /// grammars, restart the timer, stop playback, and then report the state. SpeechTranscriptFormInstance
         /// therefore sees the state only after everything else has been reset.
         /// </summary>
         internal void ResetSession()
@@ -517,7 +517,7 @@ namespace BRALERIX
             StartAutoTimer(0);
             HandleStopRequest(true);
 
-            Connector.SetStatusText(true, CurrentCallId, IsAutoStart2);
+            SpeechTranscriptFormInstance.SetStatusText(true, CurrentCallId, IsAutoStart2);
         }
 
         /// <summary>
@@ -677,7 +677,7 @@ namespace BRALERIX
                         SetTextBoxValue(false, false);
                     else
                     {
-                        DialerState.ReadEntry(lngSelItem, Index, 0, ref VoicemailPath, ref CallerIdText, ref LineStateText);
+                        OutlookSessionInstance.ReadEntry(lngSelItem, Index, 0, ref VoicemailPath, ref CallerIdText, ref LineStateText);
                         if (VoicemailPath.Length > 9)
                             SipPhone.NumberTextBox.Text = LastMessage = VoicemailPath = PhoneNumberFormatter.NormalizePhoneNumber(VoicemailPath);
                     }
@@ -707,7 +707,7 @@ namespace BRALERIX
                         SetTextBoxValue(false, false);
                     else
                     {
-                        DialerState.ReadEntry(lngSelItem - 1, Index, 0, ref VoicemailPath, ref CallerIdText, ref LineStateText);
+                        OutlookSessionInstance.ReadEntry(lngSelItem - 1, Index, 0, ref VoicemailPath, ref CallerIdText, ref LineStateText);
                         if (VoicemailPath.Length > 9)
                             SipPhone.NumberTextBox.Text = LastMessage = VoicemailPath = PhoneNumberFormatter.NormalizePhoneNumber(VoicemailPath);
                     }
@@ -726,11 +726,11 @@ namespace BRALERIX
         /// </summary>
         internal void SetControlsEnabled(bool enabled)
         {
-            ListPresenter.SetEnabled(enabled);
-            HistoryPanel.SetButtonsState(enabled);
-            ContactsPanel.SetAllEnabled(enabled);
-            CallPanel.StopButton.Enabled = enabled;
-            CallPanel.StopButton.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;
+            SpeechCommandPanelInstance.SetEnabled(enabled);
+            BrowserPanelInstance.SetButtonsState(enabled);
+            CalendarPanelInstance.SetAllEnabled(enabled);
+            DataViewHostInstance.StopButton.Enabled = enabled;
+            DataViewHostInstance.StopButton.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;
         }
 
         /// <summary>
@@ -740,15 +740,15 @@ namespace BRALERIX
         /// </summary>
         internal void SetButtonImages(bool enabled)
         {
-            ContactsPanel.PreviousButton.Image = enabled ? AppResources.ArrowActive : AppResources.ArrowInactive;
-            ContactsPanel.PreviousButton.Enabled = enabled;
-            ContactsPanel.NextButton.Image = enabled ? AppResources.ArrowActive : AppResources.ArrowInactive;
-            ContactsPanel.NextButton.Enabled = enabled;
-            if (ContactsPanel.ActionButton1.Enabled
-                && Regex.IsMatch(ContactsPanel.FieldCombo4.Text, StringDecoder.DecodeText("ᒷᓞᓖᓋᓎᓛᓥᒹᓑᓘᓗᓎ"), RegexOptions.IgnoreCase))
+            CalendarPanelInstance.PreviousButton.Image = enabled ? AppResources.ArrowActive : AppResources.ArrowInactive;
+            CalendarPanelInstance.PreviousButton.Enabled = enabled;
+            CalendarPanelInstance.NextButton.Image = enabled ? AppResources.ArrowActive : AppResources.ArrowInactive;
+            CalendarPanelInstance.NextButton.Enabled = enabled;
+            if (CalendarPanelInstance.ActionButton1.Enabled
+                && Regex.IsMatch(CalendarPanelInstance.FieldCombo4.Text, StringDecoder.DecodeText("ᒷᓞᓖᓋᓎᓛᓥᒹᓑᓘᓗᓎ"), RegexOptions.IgnoreCase))
             {
-                ContactsPanel.ActionButton6.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;
-                ContactsPanel.ActionButton6.Enabled = enabled;
+                CalendarPanelInstance.ActionButton6.Image = enabled ? AppResources.StopActive : AppResources.StopInactive;
+                CalendarPanelInstance.ActionButton6.Enabled = enabled;
             }
         }
 
@@ -762,15 +762,15 @@ namespace BRALERIX
         {
             // Only the whole hour is compared, so minutes are ignored. 21:59 counts as hour 21.
             int hour = DateTime.Now.TimeOfDay.Hours;
-            if (CallPanel.NightBeginTime < CallPanel.NightEndTime
-                && hour >= CallPanel.NightBeginTime
-                && hour < CallPanel.NightEndTime)
+            if (DataViewHostInstance.NightBeginTime < DataViewHostInstance.NightEndTime
+                && hour >= DataViewHostInstance.NightBeginTime
+                && hour < DataViewHostInstance.NightEndTime)
             {
                 return true;
             }
-            else if (CallPanel.NightBeginTime > CallPanel.NightEndTime)
+            else if (DataViewHostInstance.NightBeginTime > DataViewHostInstance.NightEndTime)
             {
-                if (hour >= CallPanel.NightBeginTime || hour < CallPanel.NightEndTime)
+                if (hour >= DataViewHostInstance.NightBeginTime || hour < DataViewHostInstance.NightEndTime)
                     return true;
             }
             return false;
@@ -851,14 +851,14 @@ namespace BRALERIX
         /// </summary>
         internal NumberType GetNumberType(int contactIndex, int afterKind, bool flagA, bool flagB)
         {
-            if (DialerState != null && SipPhone != null && contactIndex >= 0)
+            if (OutlookSessionInstance != null && SipPhone != null && contactIndex >= 0)
             {
                 for (NumberType kind = (NumberType)(afterKind + 1); kind <= NumberType.Pager; kind++)
                 {
                     string number = "";
                     string name = "";
                     string label = "";
-                    DialerState.ReadEntry(SipPhone.MapModeToCode(kind), contactIndex, 0, ref number, ref name, ref label);
+                    OutlookSessionInstance.ReadEntry(SipPhone.MapModeToCode(kind), contactIndex, 0, ref number, ref name, ref label);
                     if (number.Length > 0)
                         return kind;
                 }
@@ -869,7 +869,7 @@ namespace BRALERIX
         /// <summary>The kind of number of the contact of that name in the command list.</summary>
         internal NumberType fhu(string contactName)
         {
-            return GetNumberType(CallPanel.ItemList2.Items.IndexOf(contactName), -1, true, true);
+            return GetNumberType(DataViewHostInstance.ItemList2.Items.IndexOf(contactName), -1, true, true);
         }
 
         internal bool ShowRegistrationDialog()
@@ -886,7 +886,7 @@ namespace BRALERIX
             BlinkCount++;
             IsBlinkOn = !IsBlinkOn;
             if (DebugMode)
-                Connector.hiddenTagLabel.Text = BlinkCount.ToString();
+                SpeechTranscriptFormInstance.hiddenTagLabel.Text = BlinkCount.ToString();
             if (MaxBlinkCount > 0 && BlinkCount >= MaxBlinkCount)
                 ListenForName();
         }
@@ -909,7 +909,7 @@ namespace BRALERIX
         internal void OnRetryTimerTick(object sender, EventArgs e)
         {
             IdleSeconds = (int)(DateTime.Now - LastActivityTime).TotalSeconds;
-            IsIdle = IdleSeconds >= Convert.ToInt32(CallPanel.TimeoutSeconds);
+            IsIdle = IdleSeconds >= Convert.ToInt32(DataViewHostInstance.TimeoutSeconds);
         }
 
         /// <summary>

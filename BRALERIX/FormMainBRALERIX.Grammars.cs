@@ -114,35 +114,35 @@ namespace BRALERIX
             // One buffer is passed by ref through the loader calls below, so each call sees what
             // the previous one left in it.
             string grammarText = "";
-            ContactList.BuildNamedRuleGrammar(ref GrammarSlot02, 19800621, ref grammarText, 10, DisplayName, IsLineInFocus, PendingCommand);
+            SpeechGrammarBuilderInstance.BuildNamedRuleGrammar(ref GrammarSlot02, 19800621, ref grammarText, 10, DisplayName, IsLineInFocus, PendingCommand);
             // Primary and secondary grammars are committed in pairs, for example slot 02 with slot
             // 36 and slot 30 with slot 64. Keep the pairing when adding a grammar.
             this.TryCommitGrammar(ref GrammarSlot02, ref GrammarSlot36);
-            ContactList.BuildDirectionGrammar(ref GrammarSlot30, 88402157, ref grammarText, DisplayName);
+            SpeechGrammarBuilderInstance.BuildDirectionGrammar(ref GrammarSlot30, 88402157, ref grammarText, DisplayName);
 	        this.TryCommitGrammar(ref GrammarSlot30, ref GrammarSlot64);
-            ContactList.BuildRecognitionGrammar(ref GrammarSlot32, 4621334, ref grammarText);
+            SpeechGrammarBuilderInstance.BuildRecognitionGrammar(ref GrammarSlot32, 4621334, ref grammarText);
             this.TryCommitGrammar(ref GrammarSlot32, ref GrammarSlot66);
-            ContactList.BuildStartGrammar(ref GrammarSlot01, 19480626, ref grammarText, IsSipLoggedIn);
+            SpeechGrammarBuilderInstance.BuildStartGrammar(ref GrammarSlot01, 19480626, ref grammarText, IsSipLoggedIn);
             this.TryCommitGrammar(ref GrammarSlot01, ref GrammarSlot35);
-            ContactList.TryAddNamedRule(ref GrammarSlot07, 6261948, ref grammarText, 30, DisplayName);
+            SpeechGrammarBuilderInstance.TryAddNamedRule(ref GrammarSlot07, 6261948, ref grammarText, 30, DisplayName);
             this.TryCommitGrammar(ref GrammarSlot07, ref GrammarSlot41);
-            ContactList.AddCommandRules(ref GrammarSlot08, 6244976, ref grammarText, 40);
+            SpeechGrammarBuilderInstance.AddCommandRules(ref GrammarSlot08, 6244976, ref grammarText, 40);
             this.TryCommitGrammar(ref GrammarSlot08, ref GrammarSlot42);
 
-			ContactList.TryBuildPageGrammar(ref GrammarSlot14, 6211980, ref grammarText, 2700, DisplayName);
+			SpeechGrammarBuilderInstance.TryBuildPageGrammar(ref GrammarSlot14, 6211980, ref grammarText, 2700, DisplayName);
             this.TryCommitGrammar(ref GrammarSlot14, ref GrammarSlot48);
 			
-			CallPanel.LoadToggleState(); CallPanel.LoadDetailText();
-            ContactList.BuildMinimalGrammar(ref GrammarSlot23);
-	        ContactList.BuildMinimalGrammar(ref GrammarSlot57);
+			DataViewHostInstance.LoadToggleState(); DataViewHostInstance.LoadDetailText();
+            SpeechGrammarBuilderInstance.BuildMinimalGrammar(ref GrammarSlot23);
+	        SpeechGrammarBuilderInstance.BuildMinimalGrammar(ref GrammarSlot57);
 
             // Stays empty when the checkbox is unchecked or the text is empty. Otherwise every
             // character is followed by the decoded separator, so a three-character entry gives
             // three char-plus-separator pieces.
             string cheat = "";
-            if (CallPanel.EnableCheck.Checked)
+            if (DataViewHostInstance.EnableCheck.Checked)
             {
-                string num = CallPanel.SourceBox.Text;
+                string num = DataViewHostInstance.SourceBox.Text;
                 for (int count = 0; count < num.Length; count++)
                 {
                     cheat += num.Substring(count, 1) + StringDecoder.DecodeText("ᒉ");
@@ -150,10 +150,10 @@ namespace BRALERIX
             }
             // The same digit data goes into one primary grammar (22) and one secondary grammar
             // (56), so both contexts accept the same input.
-            ContactList.AddPhraseRule(ref GrammarSlot22, DialedDigits, PendingCommand, cheat);
-            ContactList.AddPhraseRule(ref GrammarSlot56, DialedDigits, PendingCommand, cheat);
-            ContactList.TryBuildNavigationGrammar(ref GrammarSlot25, ref grammarText, 5400, DisplayName);
-            ContactList.TryBuildNavigationGrammar(ref GrammarSlot59, ref grammarText, 5400, DisplayName);
+            SpeechGrammarBuilderInstance.AddPhraseRule(ref GrammarSlot22, DialedDigits, PendingCommand, cheat);
+            SpeechGrammarBuilderInstance.AddPhraseRule(ref GrammarSlot56, DialedDigits, PendingCommand, cheat);
+            SpeechGrammarBuilderInstance.TryBuildNavigationGrammar(ref GrammarSlot25, ref grammarText, 5400, DisplayName);
+            SpeechGrammarBuilderInstance.TryBuildNavigationGrammar(ref GrammarSlot59, ref grammarText, 5400, DisplayName);
             // Any non-empty result stops initialisation. The form is disposed and the method
             // returns, so no code after this block runs on that path.
             string missingGrammars = GetGrammarIds();
@@ -222,7 +222,7 @@ namespace BRALERIX
             var error = "";
             try
             {
-                if (ColorScheme != null) ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒼᓎᓗᓍᒘᒻᓎᓌᓎᓒᓟᓎᒉᓒᓗᒉᒹᓛᓘᓐᓛᓎᓜᓜᒗᒗᒗ"), 77);
+                if (StartupProgressFormInstance != null) StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒼᓎᓗᓍᒘᒻᓎᓌᓎᓒᓟᓎᒉᓒᓗᒉᒹᓛᓘᓐᓛᓎᓜᓜᒗᒗᒗ"), 77);
 
                 // A false result means the retry loop ended without a connection. The message is
                 // logged and spoken, and setup stops here.
@@ -233,13 +233,13 @@ namespace BRALERIX
                     Active = false;
                     return;
                 }
-                DialerState.NewMail += HandleNewMail;
-                DialerState.ReminderDue += HandleReminder;
+                OutlookSessionInstance.NewMail += HandleNewMail;
+                OutlookSessionInstance.ReminderDue += HandleReminder;
 
-                if (ColorScheme != null) ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒮᒖᒶᓊᓒᓕᒗᒗᒗ"), 78);
+                if (StartupProgressFormInstance != null) StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒮᒖᒶᓊᓒᓕᒗᒗᒗ"), 78);
                 // An empty string from this call means success. Any other value is treated as the
                 // error text.
-                error = CallPanel.CheckMailFolder();
+                error = DataViewHostInstance.CheckMailFolder();
 
                 if (error == "")
                 {
@@ -264,7 +264,7 @@ namespace BRALERIX
 
                 // Runs only when both the speaker flag and the export flag are set. The export
                 // flag is set above only on the success path.
-                if (IsSpeakerActive && IsExportEnabled) DialerState.StartWatchingInbox();
+                if (IsSpeakerActive && IsExportEnabled) OutlookSessionInstance.StartWatchingInbox();
             }
             catch (Exception ex)
             {
@@ -311,11 +311,11 @@ namespace BRALERIX
                 // The timer runs only during each attempt, so the tick prompt appears only if an
                 // attempt takes longer than the interval.
                 IdleTimer.Start();
-                if (DialerState.Connect(ref error))
+                if (OutlookSessionInstance.Connect(ref error))
                 {
                     IdleTimer.Stop();
                     IdleTimer.Dispose();
-                    ColorScheme.BringToFront();
+                    StartupProgressFormInstance.BringToFront();
                     return true;
                 }
                 IdleTimer.Stop();
@@ -343,7 +343,7 @@ namespace BRALERIX
             DialogResult dialogResult;
             if (error.StartsWith(StringDecoder.DecodeText("ᒷᓘᒉᒸᓞᓝᓕᓘᓘᓔᒉᓙᓛᓘᓏᓒᓕᓎ")))
             {
-                dialogResult = MessageBox.Show(ColorScheme,
+                dialogResult = MessageBox.Show(StartupProgressFormInstance,
 				 	       StringDecoder.DecodeText("ᒉᒉᒉᒉᒉᒉᒉᒹᒪᒵᒉᓌᓊᓗᓗᓘᓝᒉᓍᓎᓝᓎᓌᓝᒉᓊᓗᓢᒉᒸᓞᓝᓕᓘᓘᓔᒉᓙᓛᓘᓏᓒᓕᓎᒗᒉᒉᒉᑳᑳᒉᒉᒉᒉᒉᒉᒉᒹᓕᓎᓊᓜᓎᒉᓌᓑᓘᓘᓜᓎᒉᓘᓗᓎᒉᓘᓏᒉᓝᓑᓎᓜᓎᒉᓘᓙᓝᓒᓘᓗᓜᒣᒉᒉᑳᑳᒉᒉᒉᒉᒉᒉᒉ㒋ᒉᒬᓕᓒᓌᓔᒉᒐᒲᓐᓗᓘᓛᓎᒐᒉᓝᓘᒉᓛᓞᓗᒉᓠᓒᓝᓑᓘᓞᓝᒉᒸᓞᓝᓕᓘᓘᓔᒗᑳᒉᒉᒉᒉᒉᒉᒉ㒋ᒉᒬᓕᓒᓌᓔᒉᒐᒪᓋᓘᓛᓝᒐᒉᓝᓘᒉᓜᓑᓞᓝᒉᓍᓘᓠᓗᒉᒹᒪᒵᒉᓗᓘᓠᒗᑳᒉᒉᒉᒉᒉᒉᒉ㒋ᒉᒾᓜᓎᒉᓝᓑᓎᒉᒶᓊᓒᓕᒉᓌᓘᓗᓝᓛᓘᓕᒉᓙᓊᓗᓎᓕᒉᓝᓘᒉᓌᓛᓎᓊᓝᓎᑳᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᓊᓗᒉᒸᓞᓝᓕᓘᓘᓔᒉᓙᓛᓘᓏᓒᓕᓎᒕᒉᓝᓑᓎᓗᒉᒬᓕᓒᓌᓔᒉᒐᒻᓎᓝᓛᓢᒐᒗᑳ"),
 						 StringDecoder.DecodeText("ᒬᓘᓗᓗᓎᓌᓝᓒᓗᓐᒉᓝᓘᒉᒸᓞᓝᓕᓘᓘᓔ"), MessageBoxButtons.AbortRetryIgnore);
             }
@@ -351,13 +351,13 @@ namespace BRALERIX
             {
                 // The owner form is made topmost only while the modal box is shown, so the prompt
                 // is not hidden behind other windows, then it is reset.
-                if (ColorScheme != null) ColorScheme.TopMost = true;
-                dialogResult = MessageBox.Show(ColorScheme,
+                if (StartupProgressFormInstance != null) StartupProgressFormInstance.TopMost = true;
+                dialogResult = MessageBox.Show(StartupProgressFormInstance,
                              StringDecoder.DecodeText("ᒉᒉᒉᒹᒪᒵᒉᓒᓜᒉᓗᓘᓝᒉᓢᓎᓝᒉᓊᓋᓕᓎᒉᓝᓘᒉᓌᓘᓗᓗᓎᓌᓝᒉᓝᓘᒉᒸᓞᓝᓕᓘᓘᓔᒗᒉᒉᒉᑳᒉᒉᒉᒉᒑᒉ")
 						     + error
                            + StringDecoder.DecodeText("ᒉᒒᒉᒉᒉᒉᑳᑳᒉᒉᒉᒉᒉᒉᒉᒉᒹᓕᓎᓊᓜᓎᒉᓖᓊᓔᓎᒉᓜᓞᓛᓎᒉᓢᓘᓞᒉᓑᓊᓟᓎᒉᓕᓘᓐᓐᓎᓍᑳᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᓒᓗᓝᓘᒉᒸᓞᓝᓕᓘᓘᓔᒕᒉᓝᓑᓎᓗᒉᒬᓕᓒᓌᓔᒉᒐᒻᓎᓝᓛᓢᒐᒗᑳᑳᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒸᒻᑳᑳᒉᒉᒉᒉᒉᒉᒉᒉᒉᒬᓕᓒᓌᓔᒉᒐᒬᓊᓗᓌᓎᓕᒐᒉᓝᓘᒉᓜᓑᓞᓝᒉᓍᓘᓠᓗᒉᒹᒪᒵᒉᓗᓘᓠᒗᑳᑳᒷᓘᓝᓎᒣᒉᒲᓏᒉᓝᓑᓒᓜᒉᓖᓎᓜᓜᓊᓐᓎᒉᓠᓒᓕᓕᒉᓗᓘᓝᒉᓜᓝᓘᓙᒉᓊᓙᓙᓎᓊᓛᓒᓗᓐᒕᑳᓙᓕᓎᓊᓜᓎᒉᓞᓗᓒᓗᓜᓝᓊᓕᓕᒉᓊᓗᓍᒉᓛᓎᒖᓒᓗᓜᓝᓊᓕᓕᒉᒸᓏᓏᓒᓌᓎᒉᓁᒹᒉᓘᓛᒉᒛᒙᒙᒜᒗᑳ"),
                              StringDecoder.DecodeText("ᒬᓘᓗᓗᓎᓌᓝᓒᓗᓐᒉᓝᓘᒉᒸᓞᓝᓕᓘᓘᓔ"), MessageBoxButtons.RetryCancel);
-                if (ColorScheme != null) ColorScheme.TopMost = false;
+                if (StartupProgressFormInstance != null) StartupProgressFormInstance.TopMost = false;
             }
 
             if (dialogResult == DialogResult.Abort || dialogResult == DialogResult.Ignore)
@@ -394,15 +394,15 @@ namespace BRALERIX
             {
                 try
                 {
-                    if (DialerState != null)
+                    if (OutlookSessionInstance != null)
                     {
                         if (shutDown)
                         {
-                            DialerState.Disconnect();
+                            OutlookSessionInstance.Disconnect();
 
                             try
                             {
-                                Marshal.ReleaseComObject(DialerState);
+                                Marshal.ReleaseComObject(OutlookSessionInstance);
                             }
                             catch (Exception ex)
                             {
@@ -411,7 +411,7 @@ namespace BRALERIX
 
                             // Clearing the field lets a repeated call skip the release, because of
                             // the null check above.
-                            DialerState = null;
+                            OutlookSessionInstance = null;
                         }
                     }
                 }
@@ -521,7 +521,7 @@ namespace BRALERIX
                     return;
                 }
 
-                if (ColorScheme != null) ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᒲᒹᒉᒹᓑᓘᓗᓎᒗᒗᒗ"), 29);
+                if (StartupProgressFormInstance != null) StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᒲᒹᒉᒹᓑᓘᓗᓎᒗᒗᒗ"), 29);
 
                 SipPhone = new SIPPhoneForm(this);
 

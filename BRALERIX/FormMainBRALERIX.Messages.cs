@@ -21,7 +21,7 @@ namespace BRALERIX
 			}
 			try
 			{
-				int unreadCount = this.DialerState.GetUnreadCount();
+				int unreadCount = this.OutlookSessionInstance.GetUnreadCount();
 				if (this.DebugMode)
 				{
 					object[] logParts = new object[] { StringDecoder.DecodeText("ᒮᒖᒶᓊᓒᓕᒉᒮᓟᓎᓗᓝᒉᒹᓛᓎᒖᒬᓘᓞᓗᓝᒉᒦᒉ"), this.LastItemCount, StringDecoder.DecodeText("ᒕᒉᒹᓘᓜᓝᒖᒬᓘᓞᓗᓝᒉᒦᒉ"), unreadCount };
@@ -47,7 +47,7 @@ namespace BRALERIX
 						return;
 					}
 					string description = StringDecoder.DecodeText("");
-					if (mailItem != null && this.DialerState.TryReadMailItem(mailItem, ref description))
+					if (mailItem != null && this.OutlookSessionInstance.TryReadMailItem(mailItem, ref description))
 					{
 						// FirmwareVersion is used as a running buffer of pending mail
 						// descriptions. It is cleared only after the text is mailed or spoken, so
@@ -103,15 +103,15 @@ namespace BRALERIX
 			}
 			string reminderText = StringDecoder.DecodeText("");
 			// The appointments must be loaded before GetNextAppointment reads them.
-			this.DialerState.LoadAppointments(913609137);
-			this.DialerState.GetNextAppointment(ref reminderText, 69355012, false);
+			this.OutlookSessionInstance.LoadAppointments(913609137);
+			this.OutlookSessionInstance.GetNextAppointment(ref reminderText, 69355012, false);
 			// These two reminder texts are control markers, not user appointments. Each one is
 			// dismissed first, so it won't fire again, and then handled by its own spoken action.
 			if (reminderText.IndexOf(StringDecoder.DecodeText("ᒹᒪᒵᒉᓀᓊᓔᓎᒉᒾᓙᒉᒬᓊᓕᓕ")) > -1)
 			{
-				this.DialerState.DismissReminder(StringDecoder.DecodeText("ᒹᒪᒵᒉᓀᓊᓔᓎᒉᒾᓙᒉᒬᓊᓕᓕ"));
+				this.OutlookSessionInstance.DismissReminder(StringDecoder.DecodeText("ᒹᒪᒵᒉᓀᓊᓔᓎᒉᒾᓙᒉᒬᓊᓕᓕ"));
 				this.LastErrorText = this.BuildSpokenText(reminderText);
-				this.ContactName = this.AudioSettings.ApplyReplacements(this.LastErrorText);
+				this.ContactName = this.ExcelReportProcessorInstance.ApplyReplacements(this.LastErrorText);
 				try
 				{
 					// Speech happens only when StartAutoTimer declines the slot; otherwise the
@@ -129,7 +129,7 @@ namespace BRALERIX
 			}
 			else if (reminderText.IndexOf(StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓊᓕᓕᒉᒫᓊᓌᓔ")) > -1)
 			{
-				this.DialerState.DismissReminder(StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓊᓕᓕᒉᒫᓊᓌᓔ"));
+				this.OutlookSessionInstance.DismissReminder(StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓊᓕᓕᒉᒫᓊᓌᓔ"));
 				try
 				{
 					if (!this.StartAutoTimer(0))
@@ -230,12 +230,12 @@ namespace BRALERIX
 		internal void BeginSession()
 		{
 			// The view is switched before speaking so the display matches the spoken greeting.
-			this.HistoryPanel.ViewIndex = 9;
+			this.BrowserPanelInstance.ViewIndex = 9;
 			this.SpeakText(StringDecoder.DecodeText("ᒸᓗᓎᒉᓜᓎᓌᓘᓗᓍᒗ"));
 			string appointmentText = StringDecoder.DecodeText("");
-			this.DialerState.LoadAppointments(913609137);
+			this.OutlookSessionInstance.LoadAppointments(913609137);
 			this.LastErrorText = this.BuildSpokenText(appointmentText);
-			this.LastCommandHeard = this.AudioSettings.ApplyReplacements(this.LastErrorText);
+			this.LastCommandHeard = this.ExcelReportProcessorInstance.ApplyReplacements(this.LastErrorText);
 			this.SpeakResponse(this.LastCommandHeard);
 		}
 
@@ -243,12 +243,12 @@ namespace BRALERIX
 		{
 			// GetNextAppointment fills appointmentText through the ref parameter and returns the
 			// minutes until that appointment.
-			int minutesUntil = this.DialerState.GetNextAppointment(ref appointmentText, 69355012, true);
+			int minutesUntil = this.OutlookSessionInstance.GetNextAppointment(ref appointmentText, 69355012, true);
 			this.ContactName = this.BuildGreeting(this.GreetingPrefix, minutesUntil, appointmentText);
 			try
 			{
 				bool hasMail = true;
-				string mailSummary = this.DialerState.GetMailSummary(ref hasMail);
+				string mailSummary = this.OutlookSessionInstance.GetMailSummary(ref hasMail);
 				// The first letter of the summary is lowercased so it reads on from the greeting.
 				// An empty summary throws on Substring, which lands in the catch below and returns
 				// the fallback sentence.
@@ -302,13 +302,13 @@ namespace BRALERIX
 			{
 				greeting = greeting + StringDecoder.DecodeText("ᒉ") + FormMainBRALERIX.UserName + StringDecoder.DecodeText("ᒗᒉᒉ");
 			}
-			if (this.CallState != null)
+			if (this.TimeZoneConverterInstance != null)
 			{
-				greeting += this.CallState.ToOffsetText(StringDecoder.DecodeText("ᓀᓑᓊᓝᒉᓝᓒᓖᓎᒉᓒᓜᒉᓒᓝᒨ"), 615340);
+				greeting += this.TimeZoneConverterInstance.ToOffsetText(StringDecoder.DecodeText("ᓀᓑᓊᓝᒉᓝᓒᓖᓎᒉᓒᓜᒉᓒᓝᒨ"), 615340);
 			}
-			if (this.DialerPanelInstance != null)
+			if (this.WeatherDataProviderInstance != null)
 			{
-				greeting += this.DialerPanelInstance.BuildWeatherReport(StringDecoder.DecodeText("ᓀᓑᓊᓝᒐᓜᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒨ"), location, false, 3111947);
+				greeting += this.WeatherDataProviderInstance.BuildWeatherReport(StringDecoder.DecodeText("ᓀᓑᓊᓝᒐᓜᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒨ"), location, false, 3111947);
 			}
 			timing = StringDecoder.DecodeText("");
 			suffix = StringDecoder.DecodeText("");
@@ -366,7 +366,7 @@ namespace BRALERIX
 			// The scheduled check runs on every dictation event, even when nothing was dictated.
 			this.Narration.RunScheduledCheck(this.Profile);
 			string recipient = StringDecoder.DecodeText("");
-			string dictatedText = this.CallPanel.Grammar.CheckDueAlarms(ref recipient);
+			string dictatedText = this.DataViewHostInstance.Grammar.CheckDueAlarms(ref recipient);
 			// A result of one character or less is treated as no dictation and ignored.
 			if (dictatedText.Length > 1)
 			{
@@ -438,10 +438,10 @@ namespace BRALERIX
 		internal void ShowConfirmDialog()
 		{
 			// The reminder timer is stopped while this handler runs, so ticks don't overlap.
-			this.DialerState.ReminderTimer.Stop();
+			this.OutlookSessionInstance.ReminderTimer.Stop();
 			if (!this.IsPrimaryEngineActive())
 			{
-				this.DialerState.ReminderTimer.Start();
+				this.OutlookSessionInstance.ReminderTimer.Start();
 				return;
 			}
 			if (this.ConfirmForm == null)
@@ -449,7 +449,7 @@ namespace BRALERIX
 				// The timer is restarted before the modal dialog. While the dialog is open, a
 				// later tick finds ConfirmForm set and closes it (the else branch), acting as an
 				// auto-confirm.
-				this.DialerState.ReminderTimer.Start();
+				this.OutlookSessionInstance.ReminderTimer.Start();
 				bool skipPrompt = false;
 				this.ConfirmForm = new OptionPromptForm(ref skipPrompt, 2);
 				if (!skipPrompt)
@@ -459,12 +459,12 @@ namespace BRALERIX
 						DialogResult result = this.ConfirmForm.ShowDialog();
 						if (result == DialogResult.OK)
 						{
-							this.DialerState.ReminderTimer.Stop();
+							this.OutlookSessionInstance.ReminderTimer.Stop();
 							this.RestartRecognition();
 						}
 						else if (result == DialogResult.Cancel)
 						{
-							this.DialerState.ReminderTimer.Stop();
+							this.OutlookSessionInstance.ReminderTimer.Stop();
 						}
 					}
 					catch (Exception exception)
@@ -493,8 +493,8 @@ namespace BRALERIX
 			// reset throws.
 			this.Cursor = Cursors.WaitCursor;
 			this.SetListeningState(true, StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᒉᒻᓎᓏᓛᓎᓜᓑ"));
-			this.CallPanel.IsSearching = true;
-			this.CallPanel.ItemList2.Hide();
+			this.DataViewHostInstance.IsSearching = true;
+			this.DataViewHostInstance.ItemList2.Hide();
 			try
 			{
 				this.GrammarSlot04.Reset(0);
@@ -511,21 +511,21 @@ namespace BRALERIX
 				}
 				else
 				{
-					ListBox profiles = this.CallPanel.ProfilesList;
-					CheckedListBox items = this.CallPanel.ItemList2;
-					ComboBox fieldCombo = this.ContactsPanel.FieldCombo4;
+					ListBox profiles = this.DataViewHostInstance.ProfilesList;
+					CheckedListBox items = this.DataViewHostInstance.ItemList2;
+					ComboBox fieldCombo = this.CalendarPanelInstance.FieldCombo4;
 					this.ApplyControlSettings(ref fieldCombo, ref profiles, ref items, FormMainBRALERIX.Active, FormMainBRALERIX.DisplayOnly);
 				}
-				this.ActionPanel.SetStatusText(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᓜ"));
+				this.SettingsPanelInstance.SetStatusText(StringDecoder.DecodeText("ᒬᓘᓗᓝᓊᓌᓝᓜ"));
 				Logger.Log(string.Concat(StringDecoder.DecodeText("ᒹᒪᒵᒉᒬᓘᓗᓝᓊᓌᓝᓜᒉᒻᓎᓏᓛᓎᓜᓑᓎᓍᒉᒑ"), OutlookSession.ContactItems.Count, StringDecoder.DecodeText("ᒒ")));
 			}
 			catch (Exception exception)
 			{
 				Logger.Log(string.Concat(StringDecoder.DecodeText("ᒻᓎᓏᓛᓎᓜᓑᒸᓞᓝᓕᓘᓘᓔᒬᓘᓗᓝᓊᓌᓝᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ"), exception.ToString()));
 			}
-			this.CallPanel.ItemList2.Show();
-			this.CallPanel.ItemList2.Update();
-			this.CallPanel.IsSearching = false;
+			this.DataViewHostInstance.ItemList2.Show();
+			this.DataViewHostInstance.ItemList2.Update();
+			this.DataViewHostInstance.IsSearching = false;
 			// While HoldStatus is set, the listening indicator stays on after the refresh.
 			if (!this.HoldStatus)
 			{
@@ -536,17 +536,17 @@ namespace BRALERIX
 
 		internal void NavigatePrevious()
 		{
-			this.ContactsPanel.UpdateLabelsAndButtons(false, true);
+			this.CalendarPanelInstance.UpdateLabelsAndButtons(false, true);
 		}
 
 		internal void NavigateNext()
 		{
-			this.ContactsPanel.UpdateSecondaryButton(true, true);
+			this.CalendarPanelInstance.UpdateSecondaryButton(true, true);
 		}
 
 		internal void NavigateBack()
 		{
-			this.ContactsPanel.UpdateSecondaryButton(false, true);
+			this.CalendarPanelInstance.UpdateSecondaryButton(false, true);
 		}
 
 		internal string GetDictationText()
@@ -558,7 +558,7 @@ namespace BRALERIX
 			}
 			// An empty string means success. Any other text is an error message, which is returned
 			// to the caller as well as logged.
-			error = this.Dictation.FinishSynthesis();
+			error = this.SpeechDeviceManagerInstance.FinishSynthesis();
 			if (error.Length > 0 && this.EnableLogging)
 			{
 				Logger.Log(StringDecoder.DecodeText("ᒪᓞᓍᓒᓘᒉᒬᓘᓖᓙᓒᓕᓊᓝᓒᓘᓗᒉᒮᓛᓛᓘᓛᒣᒉ") + error);
@@ -626,7 +626,7 @@ namespace BRALERIX
 			// cleared whether or not they match.
 			if (key == 11)
 			{
-				if (this.CallPanel.MatchesDetailText(this.CommandKeys))
+				if (this.DataViewHostInstance.MatchesDetailText(this.CommandKeys))
 				{
 					this.CommandActive = true;
 					this.SetCallState(2);
@@ -676,12 +676,12 @@ namespace BRALERIX
 
 		internal void DisposePopup()
 		{
-			if (this.AudioHelper != null)
+			if (this.MortgageCalculatorFormInstance != null)
 			{
-				this.AudioHelper.Hide();
-				this.AudioHelper.Dispose();
+				this.MortgageCalculatorFormInstance.Hide();
+				this.MortgageCalculatorFormInstance.Dispose();
 			}
-			this.AudioHelper = null;
+			this.MortgageCalculatorFormInstance = null;
 		}
 
 		internal void OnRepeatTimerTick(object sender, EventArgs e)
@@ -721,12 +721,12 @@ namespace BRALERIX
 					try
 					{
 						this.SetActivePage(9);
-						this.ContactsPanel.PageIndex = 14;
+						this.CalendarPanelInstance.PageIndex = 14;
 						this.SetStatusImage(AppResources.ActiveImage);
-						if (this.DialerState != null)
+						if (this.OutlookSessionInstance != null)
 						{
 							bool hasMail = true;
-							this.LastCommandHeard = this.DialerState.GetMailSummary(ref hasMail);
+							this.LastCommandHeard = this.OutlookSessionInstance.GetMailSummary(ref hasMail);
 							if (hasMail)
 							{
 								// When there is mail, the summary is spoken first and then the
@@ -752,21 +752,21 @@ namespace BRALERIX
 					break;
 				case 3701:
 					this.SetActivePage(9);
-					this.ContactsPanel.PageIndex = 14;
+					this.CalendarPanelInstance.PageIndex = 14;
 					this.SetStatusImage(AppResources.ActiveImage);
 					this.LastCommandHeard = this.BuildMailSummary(true, true);
 					this.SpeakResponse(this.LastCommandHeard);
 					break;
 				case 4650:
 					this.SetActivePage(5);
-					this.ContactsPanel.PageIndex = 21;
+					this.CalendarPanelInstance.PageIndex = 21;
 					this.SetStatusImage(AppResources.ActiveImage);
 					this.LastCommandHeard = StringDecoder.DecodeText("ᒸᓗᓎᒉᓜᓎᓌᓘᓗᓍᒗ");
 					this.ShowAndSpeak(this.LastCommandHeard, false, false, false);
 					string appointmentText = StringDecoder.DecodeText("");
-					this.DialerState.LoadAppointments(913609137);
+					this.OutlookSessionInstance.LoadAppointments(913609137);
 					this.LastErrorText = this.BuildSpokenText(appointmentText);
-					this.LastCommandHeard = this.AudioSettings.ApplyReplacements(this.LastErrorText);
+					this.LastCommandHeard = this.ExcelReportProcessorInstance.ApplyReplacements(this.LastErrorText);
 					this.SpeakResponse(this.LastCommandHeard);
 					break;
 			}
@@ -782,7 +782,7 @@ namespace BRALERIX
 		internal void RunContactCommand(int ruleId, string[] values, int[] ids)
 		{
 			ContactGrammarManager.ResultStatus contact = default(ContactGrammarManager.ResultStatus);
-			if (!this.ContactSessionInstance.FindContact(values, ref contact))
+			if (!this.ContactGrammarManagerInstance.FindContact(values, ref contact))
 			{
 				return;
 			}
@@ -790,7 +790,7 @@ namespace BRALERIX
 			string emailAddresses = "";
 			string spokenEmail = "";
 			string answer = "";
-			ContactSpeechManager outlook = this.ContactSessionInstance.LocalContacts;
+			ContactSpeechManager outlook = this.ContactGrammarManagerInstance.LocalContacts;
 			if (ruleId == 3620 && contact.Kind == 0)
 			{
 				answer = outlook.BuildFullNameResponse(this.ConfigPath, values, ids, 9303921, ref dialString, ref emailAddresses);
@@ -806,7 +806,7 @@ namespace BRALERIX
 				return;
 			}
 			string error = "";
-			if (this.ContactSessionInstance.Mode == ContactGrammarManager.ContactMode.Outlook && this.SipPhone != null)
+			if (this.ContactGrammarManagerInstance.Mode == ContactGrammarManager.ContactMode.Outlook && this.SipPhone != null)
 			{
 				if (this.SipPhone.IsLineBusy())
 				{
@@ -821,42 +821,42 @@ namespace BRALERIX
 					this.SipPhone.BeginDial(dialString, ref error, false);
 				}
 			}
-			else if (this.CallSessionInstance != null)
+			else if (this.SkypeControllerInstance != null)
 			{
-				this.CallSessionInstance.PlaceCall(dialString, false);
+				this.SkypeControllerInstance.PlaceCall(dialString, false);
 			}
 		}
 
 		internal string GetNextMessage()
 		{
-			if (this.HighAccuracy && this.CallRouter != null)
+			if (this.HighAccuracy && this.WavePlayerInstance != null)
 			{
-				this.CallRouter.StopPlayback(false);
+				this.WavePlayerInstance.StopPlayback(false);
 			}
-			this.LastErrorText = this.DialerState.GetNextMessageText();
+			this.LastErrorText = this.OutlookSessionInstance.GetNextMessageText();
 			// The attachment list is rebuilt for each message so it matches the message just read.
-			this.PendingItems = this.DialerState.GetSoundAttachmentsList();
-			return this.AudioSettings.ApplyReplacements(this.LastErrorText);
+			this.PendingItems = this.OutlookSessionInstance.GetSoundAttachmentsList();
+			return this.ExcelReportProcessorInstance.ApplyReplacements(this.LastErrorText);
 		}
 
 		internal void SyncItemCount()
 		{
-			if (this.HighAccuracy && this.CallRouter != null)
+			if (this.HighAccuracy && this.WavePlayerInstance != null)
 			{
-				this.CallRouter.StopPlayback(false);
+				this.WavePlayerInstance.StopPlayback(false);
 				// Pending sounds are dropped along with the stopped playback so they aren't played
 				// for the wrong item.
 				this.PendingItems.Clear();
 			}
-			this.LastItemCount = this.DialerState.GetUnreadCount();
+			this.LastItemCount = this.OutlookSessionInstance.GetUnreadCount();
 		}
 
 		internal void RefreshSounds()
 		{
-			this.LastItemCount = this.DialerState.GetUnreadCount();
+			this.LastItemCount = this.OutlookSessionInstance.GetUnreadCount();
 			if (this.HighAccuracy)
 			{
-				this.PendingItems = this.DialerState.GetSoundAttachmentsList();
+				this.PendingItems = this.OutlookSessionInstance.GetSoundAttachmentsList();
 			}
 			this.IsDoNotDisturb = false;
 		}
@@ -922,7 +922,7 @@ namespace BRALERIX
 		internal string BuildMailSummary(bool allMessages, bool sounds)
 		{
 			string summary = "";
-			int count = allMessages ? this.DialerState.GetUnreadCount() : 1;
+			int count = allMessages ? this.OutlookSessionInstance.GetUnreadCount() : 1;
 			for (int i = 0; i < count; i++)
 			{
 				summary = summary + this.GetNextMessage() + " ";
@@ -939,7 +939,7 @@ namespace BRALERIX
 		/// </summary>
 		internal void SetActivePage(int page)
 		{
-			this.HistoryPanel.ViewIndex = page;
+			this.BrowserPanelInstance.ViewIndex = page;
 		}
 	}
 }

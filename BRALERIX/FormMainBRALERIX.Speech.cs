@@ -26,56 +26,56 @@ namespace BRALERIX
             
             // The progress form is created lazily, because HideAllWindows may already have created
             // it.
-            if (ColorScheme == null) { ColorScheme = new StartupProgressForm(EnableLogging); }
-            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓀᓊᓝᓌᓑᒉᒼᓌᓛᓎᓎᓗᒗᒗᒗ"), 32);
+            if (StartupProgressFormInstance == null) { StartupProgressFormInstance = new StartupProgressForm(EnableLogging); }
+            StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓀᓊᓝᓌᓑᒉᒼᓌᓛᓎᓎᓗᒗᒗᒗ"), 32);
 
-            Connector = new SpeechTranscriptForm(this);
-            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓀᓎᓊᓝᓑᓎᓛᒗᒗᒗ"), 33);
+            SpeechTranscriptFormInstance = new SpeechTranscriptForm(this);
+            StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓀᓎᓊᓝᓑᓎᓛᒗᒗᒗ"), 33);
 
-            DialerPanelInstance = new WeatherDataProvider();
-            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓛᓊᓏᓏᓒᓌᒗᒗᒗ"), 34);
+            WeatherDataProviderInstance = new WeatherDataProvider();
+            StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓛᓊᓏᓏᓒᓌᒗᒗᒗ"), 34);
 
-            RecognitionState = new ArticleSummarizer();
-            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓞᓛᓛᓎᓗᓌᓢᒗᒗᒗ"), 35);
+            ArticleSummarizerInstance = new ArticleSummarizer();
+            StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓞᓛᓛᓎᓗᓌᓢᒗᒗᒗ"), 35);
 
-            AudioRouterInstance = new CurrencyConverter();
-            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓒᓖᓎᒉᓘᓏᒉᒭᓊᓢᒗᒗᒗ"), 36);
+            CurrencyConverterInstance = new CurrencyConverter();
+            StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓒᓖᓎᒉᓘᓏᒉᒭᓊᓢᒗᒗᒗ"), 36);
 
-            CallState = new TimeZoneConverter();
-            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒱᓎᓕᓙᒗᒗᒗ"), 37);
+            TimeZoneConverterInstance = new TimeZoneConverter();
+            StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒱᓎᓕᓙᒗᒗᒗ"), 37);
 
-            HotkeyManagerInstance = new PathResolver();
-            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒗᒗᒗ"), 38);
+            PathResolverInstance = new PathResolver();
+            StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒗᒗᒗ"), 38);
 
-            LogWriter = new SpokenNumberParser();
+            SpokenNumberParserInstance = new SpokenNumberParser();
 
             // The tracer is created only when logging is on, so DebugTracerInstance may stay null.
             if (IsLogEnabled)
             {
                 
-                ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒭᓒᓌᓝᓒᓘᓗᓊᓛᓢᒗᒗᒗ"), 39);
+                StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒭᓒᓌᓝᓒᓘᓗᓊᓛᓢᒗᒗᒗ"), 39);
                 DebugTracerInstance = new DebugTracer();
             }
 
-            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒻᓎᓐᓎᓡᒗᒗᒗ"), 40);
-            AudioSettings = new ExcelReportProcessor();
+            StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒻᓎᓐᓎᓡᒗᒗᒗ"), 40);
+            ExcelReportProcessorInstance = new ExcelReportProcessor();
 
-            // DialerState gets one of two implementations depending on HighAccuracy, and
+            // OutlookSessionInstance gets one of two implementations depending on HighAccuracy, and
             // Initialize runs only when Active is set.
             if (Active)
             {
                 
-                ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒪᓝᓝᓊᓌᓑᓒᓗᓐᒉᓝᓘᒉᒸᓞᓝᓕᓘᓘᓔᒉᒗᒗᒗ"), 45);
+                StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒪᓝᓝᓊᓌᓑᓒᓗᓐᒉᓝᓘᒉᒸᓞᓝᓕᓘᓘᓔᒉᒗᒗᒗ"), 45);
                 if (HighAccuracy)
                 {
-                    DialerState = new SoundAttachmentCleaner();
+                    OutlookSessionInstance = new SoundAttachmentCleaner();
                 }
                 else
                 {
-                    DialerState = new OutlookSession();
+                    OutlookSessionInstance = new OutlookSession();
                 }
-                DialerState.Initialize();
-                DialerState.ReminderTimer.Elapsed += OnPollTick;
+                OutlookSessionInstance.Initialize();
+                OutlookSessionInstance.ReminderTimer.Elapsed += OnPollTick;
             }
 
 
@@ -85,18 +85,18 @@ namespace BRALERIX
             // before.
             CallHistory.Clear();
             for (int Index = 0; Index < 10; Index++) { CallHistory.Add(0); }
-            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒰᓛᓊᓖᓖᓊᓛᒉᒫᓞᓒᓕᓍᓒᓗᓐᒉᒬᓕᓊᓜᓜᒗᒗᒗ"), 50);
+            StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒰᓛᓊᓖᓖᓊᓛᒉᒫᓞᓒᓕᓍᓒᓗᓐᒉᒬᓕᓊᓜᓜᒗᒗᒗ"), 50);
 
 
             if (HighAccuracy)
             {
-                ContactList = new DefaultGrammarBuilder();
+                SpeechGrammarBuilderInstance = new DefaultGrammarBuilder();
             }
             else
             {
-                ContactList = new SpeechGrammarBuilder();
+                SpeechGrammarBuilderInstance = new SpeechGrammarBuilder();
             }
-            ColorScheme.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓒᓖᓎᓛᓜᒗᒗᒗ"), 52);
+            StartupProgressFormInstance.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓒᓖᓎᓛᓜᒗᒗᒗ"), 52);
 
 
             // Each timer is created only if it is missing, so calling this method again does not
@@ -127,7 +127,7 @@ namespace BRALERIX
 
 
 
-            ActionBarInstance.VisibleChanged += new System.EventHandler(OnTrayHover);
+            StartupOptionsFormInstance.VisibleChanged += new System.EventHandler(OnTrayHover);
 
         }
 
@@ -156,22 +156,22 @@ namespace BRALERIX
                 MenuAutoAnswerItem.Checked = false;
             }
             
-            if (Connector != null)
+            if (SpeechTranscriptFormInstance != null)
             {
-                Connector.Hide();
+                SpeechTranscriptFormInstance.Hide();
                 ControlMenuItem.Checked = false;
             }
-            if (ColorScheme == null) { ColorScheme = new StartupProgressForm(EnableLogging); }
+            if (StartupProgressFormInstance == null) { StartupProgressFormInstance = new StartupProgressForm(EnableLogging); }
         }
 
         internal void CleanUpMemory()
         {
             try
             {
-                if (!DisplayOnly && CallSessionInstance != null)
+                if (!DisplayOnly && SkypeControllerInstance != null)
                 {
-                    CallSessionInstance.ToggleContactsTab(true);
-                    CallSessionInstance = null;
+                    SkypeControllerInstance.ToggleContactsTab(true);
+                    SkypeControllerInstance = null;
                 }
                 // The call state is kept only when DisplayOnly and AutoReadAloud are both set.
                 if (!DisplayOnly || !AutoReadAloud)
@@ -186,7 +186,7 @@ namespace BRALERIX
 
                 if (!AdvancedMode)
                 {
-                    ContactSessionInstance = null;
+                    ContactGrammarManagerInstance = null;
                 }
 
                 // Without auto start, the SIP control is detached before the phone reference is
@@ -235,7 +235,7 @@ namespace BRALERIX
 
         internal void OnReadyTimerTick(object sender, System.EventArgs ex)
         {
-            if (ActionBarInstance.PreviousTrayChecked)
+            if (StartupOptionsFormInstance.PreviousTrayChecked)
             {
                 HideMainWindow(false);
             }
@@ -268,12 +268,12 @@ namespace BRALERIX
             Loader.SetRecognizer(ref PrimaryRecoContext, ref PrimaryRecognizer);
 
             SecondaryRecognizer = new SpInprocRecognizerClass();
-            KeypadModel = new RegistrySpeechSettings();
+            RegistrySpeechSettingsInstance = new RegistrySpeechSettings();
             SecondaryRecoContext = (SpInProcRecoContext)SecondaryRecognizer.CreateRecoContext();
             // The secondary recognizer gets its own context, also disabled, and is configured
             // separately from the primary one.
             SecondaryRecoContext.State = SpeechRecoContextState.SRCS_Disabled;
-            KeypadModel.SetRecognizer(ref SecondaryRecoContext, ref SecondaryRecognizer);
+            RegistrySpeechSettingsInstance.SetRecognizer(ref SecondaryRecoContext, ref SecondaryRecognizer);
 
 
             ////Speech Voice
@@ -287,10 +287,10 @@ namespace BRALERIX
             TertiaryVoice = new SpVoiceClass();
             QuaternaryVoice = new SpVoiceClass();
 
-            ComboBox cmbVoiceVoice = CallPanel.TargetBox;
-            Dictation.PopulateTtsOutputs(PrimaryVoice, ref cmbVoiceVoice);
-            Dictation.FillSpeechChannels(ref PrimaryVoice, ref SecondaryVoice, ref TertiaryVoice, ref QuaternaryVoice, ref cmbVoiceVoice, true, true);
-            CallPanel.TargetBox = cmbVoiceVoice;
+            ComboBox cmbVoiceVoice = DataViewHostInstance.TargetBox;
+            SpeechDeviceManagerInstance.PopulateTtsOutputs(PrimaryVoice, ref cmbVoiceVoice);
+            SpeechDeviceManagerInstance.FillSpeechChannels(ref PrimaryVoice, ref SecondaryVoice, ref TertiaryVoice, ref QuaternaryVoice, ref cmbVoiceVoice, true, true);
+            DataViewHostInstance.TargetBox = cmbVoiceVoice;
 
             try
             {
@@ -319,8 +319,8 @@ namespace BRALERIX
                     // Refilling the channels after the registry value is cleared lets the voices
                     // pick another output; the combo box copy is written back because it is passed
                     // by ref.
-                    Dictation.FillSpeechChannels(ref PrimaryVoice, ref SecondaryVoice, ref TertiaryVoice, ref QuaternaryVoice, ref cmbVoiceVoice, true, true);
-                    CallPanel.TargetBox = cmbVoiceVoice;
+                    SpeechDeviceManagerInstance.FillSpeechChannels(ref PrimaryVoice, ref SecondaryVoice, ref TertiaryVoice, ref QuaternaryVoice, ref cmbVoiceVoice, true, true);
+                    DataViewHostInstance.TargetBox = cmbVoiceVoice;
 
                     PrimaryVoice.EventInterests = SpeechVoiceEvents.SVEPrivate;
                     PrimaryVoice.Speak(StringDecoder.DecodeText("ᒮᓡᓌᓞᓜᓎᒉᓖᓎᒗᒉᒉᒭᓞᓎᒉᓝᓘᒉᓊᓗᒉᓊᓞᓍᓒᓘᒉᓍᓒᓏᓏᓒᓌᓞᓕᓝᓢᒕᒉᒲᒉᓗᓎᓎᓍᓎᓍᒉᓝᓘᒉᓜᓎᓕᓎᓌᓝᒉᓊᒉᓗᓎᓠᒉᓜᓙᓎᓊᓔᓎᓛᒗᒉᒉᒲᒉᓑᓘᓙᓎᒉᓝᓑᓊᓝᒐᓜᒉᓘᓔᓊᓢᒗᒉᒉᒸᓗᓎᒉᒶᓘᓖᓎᓗᓝᒗ"), Flags: SpeakFlagsAlternate);
@@ -350,16 +350,16 @@ namespace BRALERIX
 
         internal void StartRecognition()
         {
-            ComboBox cmbVoiceSR = CallPanel.ActionBox;
-            Dictation.PopulateSreInputs(PrimaryRecognizer, ref cmbVoiceSR);
+            ComboBox cmbVoiceSR = DataViewHostInstance.ActionBox;
+            SpeechDeviceManagerInstance.PopulateSreInputs(PrimaryRecognizer, ref cmbVoiceSR);
             ////Speech Recognition Inprocc
-            Dictation.ApplySreInput(ref SecondaryRecognizer, true);
-            Dictation.CheckSreInput(ref SecondaryRecognizer, AudioRoute.Remote);
+            SpeechDeviceManagerInstance.ApplySreInput(ref SecondaryRecognizer, true);
+            SpeechDeviceManagerInstance.CheckSreInput(ref SecondaryRecognizer, AudioRoute.Remote);
             // The secondary recognizer is put into the inactive state, purging queued audio, so
             // only the primary recognizer listens after start-up.
             SecondaryRecognizer.State = SpeechRecognizerState.SRSInactiveWithPurge;
-            Dictation.FillSpeechRecognitionRecognizer(ref PrimaryRecognizer, ref cmbVoiceSR, true, true);
-            CallPanel.ActionBox = cmbVoiceSR;
+            SpeechDeviceManagerInstance.FillSpeechRecognitionRecognizer(ref PrimaryRecognizer, ref cmbVoiceSR, true, true);
+            DataViewHostInstance.ActionBox = cmbVoiceSR;
 
             try
             {
@@ -390,9 +390,9 @@ namespace BRALERIX
                     string MensajeError = MyReg.GetValue(StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ")).ToString();
                     MyReg.SetValue(StringDecoder.DecodeText("ᒼᒻᒮᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎ"), StringDecoder.DecodeText(""));
 
-                    Dictation.FillSpeechRecognitionRecognizer(ref PrimaryRecognizer, ref cmbVoiceSR, true, true);
+                    SpeechDeviceManagerInstance.FillSpeechRecognitionRecognizer(ref PrimaryRecognizer, ref cmbVoiceSR, true, true);
 
-                    CallPanel.ActionBox = cmbVoiceSR;
+                    DataViewHostInstance.ActionBox = cmbVoiceSR;
 
                     GrammarSlot01.State = SpeechGrammarState.SGSEnabled;
                     GrammarSlot30.State = SpeechGrammarState.SGSEnabled;
@@ -420,7 +420,7 @@ namespace BRALERIX
             }
             // Runs whatever the grammar retry did; a failed check only logs and speaks a hint and
             // does not stop start-up.
-            if (!Dictation.CheckSreInput(ref PrimaryRecognizer, AudioRoute.Local))
+            if (!SpeechDeviceManagerInstance.CheckSreInput(ref PrimaryRecognizer, AudioRoute.Local))
             {
                 Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓑᓊᓗᓐᓒᓗᓐᒉᓝᓑᓎᒉᒼᒻᒮᒉᓊᓞᓍᓒᓘᒉᓏᓘᓛᓖᓊᓝᒗ"));
 
@@ -435,7 +435,7 @@ namespace BRALERIX
                 }
             }
 
-            Dictation.InitializeSynthesizer();
+            SpeechDeviceManagerInstance.InitializeSynthesizer();
 
 
             if (HighAccuracy && Active)
@@ -483,12 +483,12 @@ namespace BRALERIX
 
             // The player is created only once, and only in high-accuracy mode; later calls leave
             // the existing instance alone and return false.
-            if (HighAccuracy && CallRouter == null)
+            if (HighAccuracy && WavePlayerInstance == null)
             {
                 try
                 {
-                    CallRouter = new WavePlayer();
-                    CallRouter.FindOutputDevice(Dictation.GetTtsDeviceName());
+                    WavePlayerInstance = new WavePlayer();
+                    WavePlayerInstance.FindOutputDevice(SpeechDeviceManagerInstance.GetTtsDeviceName());
                 }
                 catch (Exception ex)
                 {
@@ -504,7 +504,7 @@ namespace BRALERIX
 
                 // If construction failed, high-accuracy mode is switched off so later code does
                 // not expect a wave player.
-                if (CallRouter == null)
+                if (WavePlayerInstance == null)
                 {
                     HighAccuracy = false;
                 }
@@ -513,8 +513,8 @@ namespace BRALERIX
                     Result = true;
 
                     // The playback-ended handler is attached only once, because this branch runs
-                    // only while CallRouter was null.
-                    CallRouter.EndedHandler += new WavePlayer.PlaybackEndedHandler(OnPlaybackEnded);
+                    // only while WavePlayerInstance was null.
+                    WavePlayerInstance.EndedHandler += new WavePlayer.PlaybackEndedHandler(OnPlaybackEnded);
                 }
             }
 
@@ -580,10 +580,10 @@ namespace BRALERIX
         /// </summary>
         internal void RefreshGuiFields(bool save)
         {
-            DisplayName = CallPanel.NoteBox.Text.Trim();
-            DialedDigits = CallPanel.PreviewText.Text.Trim();
-            IsLineInFocus = CallPanel.WildcardCheck.Checked;
-            PendingCommand = CallPanel.FilterBox.Text.Trim();
+            DisplayName = DataViewHostInstance.NoteBox.Text.Trim();
+            DialedDigits = DataViewHostInstance.PreviewText.Text.Trim();
+            IsLineInFocus = DataViewHostInstance.WildcardCheck.Checked;
+            PendingCommand = DataViewHostInstance.FilterBox.Text.Trim();
             if (save)
             {
                 SaveSettingsToRegistry();
@@ -618,7 +618,7 @@ namespace BRALERIX
             if ((string)AppResources.ReadSetting(SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), 0) == "")
             {
                 SpeechSetupForm setup = new SpeechSetupForm();
-                setup.BindSpeechEngines(ref PrimaryRecognizer, ref PrimaryVoice, ref Dictation);
+                setup.BindSpeechEngines(ref PrimaryRecognizer, ref PrimaryVoice, ref SpeechDeviceManagerInstance);
                 WaitWhileOpen(setup);
             }
             if (!IsDisposed && (string)AppResources.ReadSetting(SetupKey, StringDecoder.DecodeText("ᒭᓒᓍᒽᒽᒼᒿᓘᓒᓌᓎ"), 0) == "")
@@ -643,7 +643,7 @@ namespace BRALERIX
         /// </summary>
         internal void LoadOutlookPanelSettings()
         {
-            ContactsPanel.LoadSettings(CallPanel.ItemList2.Items);
+            CalendarPanelInstance.LoadSettings(DataViewHostInstance.ItemList2.Items);
         }
 
         /// <summary>
@@ -652,9 +652,9 @@ namespace BRALERIX
         /// </summary>
         internal void FinishStartup()
         {
-            if (!IsStartupComplete && CallPanel.Grammar != null)
+            if (!IsStartupComplete && DataViewHostInstance.Grammar != null)
             {
-                CallPanel.Grammar.alarmTimer.Tick += new EventHandler(HandleDictation);
+                DataViewHostInstance.Grammar.alarmTimer.Tick += new EventHandler(HandleDictation);
             }
             IsStartupComplete = true;
             ResetTimestamp();
@@ -690,7 +690,7 @@ namespace BRALERIX
             {
                 return;
             }
-            CallPanel.NoteBox.Text = (string)AppResources.ReadSetting(OptionsKey, StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), 0);
+            DataViewHostInstance.NoteBox.Text = (string)AppResources.ReadSetting(OptionsKey, StringDecoder.DecodeText("ᒹᒪᒵᓜᒷᓊᓖᓎ"), 0);
             if (IsStartupComplete)
             {
                 RunStartup();
@@ -714,9 +714,9 @@ namespace BRALERIX
         /// <summary>The start options window closed: the window follows its tray choice.</summary>
         internal void OnTrayHover(object sender, EventArgs e)
         {
-            if (!ActionBarInstance.Visible)
+            if (!StartupOptionsFormInstance.Visible)
             {
-                ShowInTaskbar = !ActionBarInstance.PreviousTrayChecked;
+                ShowInTaskbar = !StartupOptionsFormInstance.PreviousTrayChecked;
             }
         }
 
@@ -727,7 +727,7 @@ namespace BRALERIX
             {
                 string path = PendingItems[0].ToString();
                 PendingItems.RemoveAt(0);
-                CallRouter.StartPlayback(false, "", path);
+                WavePlayerInstance.StartPlayback(false, "", path);
             }
         }
     }

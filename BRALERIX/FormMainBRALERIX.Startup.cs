@@ -159,10 +159,10 @@ namespace BRALERIX
 		internal void ShowHelp(object sender, System.EventArgs e)
 		{
 			// The helper form is created lazily, once, and reused on every later call.
-			if (AudioHelper == null) {
-				AudioHelper = new MortgageCalculatorForm(this);
+			if (MortgageCalculatorFormInstance == null) {
+				MortgageCalculatorFormInstance = new MortgageCalculatorForm(this);
 			}
-			AudioHelper.Show();
+			MortgageCalculatorFormInstance.Show();
 			LastCommandHeard = StringDecoder.DecodeText("ᒻᓎᓊᓍᓢᒉᓠᓒᓝᓑᒉᒽᓘᓞᓌᓑᒽᓘᓗᓎᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒗᒉᒉᒹᓛᓎᓜᓜᒉᓝᓑᓎᒉᓜᓝᓊᓛᒉᓔᓎᓢᒉᓏᓘᓛᒉᓊᓞᓍᓒᓘᒉᓙᓛᓘᓖᓙᓝᓜᒗ");
 			this.ShowAndSpeak(LastCommandHeard, true, true, false);
 		}
@@ -171,8 +171,8 @@ namespace BRALERIX
 		{
 			// The chained assignment clears both the input box and CurrentStatus to the same empty
 			// string.
-			CallPanel.InputTextBox.Text = CurrentStatus = "";
-			CallPanel.InputTextBox.Enabled = false;
+			DataViewHostInstance.InputTextBox.Text = CurrentStatus = "";
+			DataViewHostInstance.InputTextBox.Enabled = false;
 			// Resets both call flags so the next call starts without a played greeting or a
 			// ringing state.
 			IsGreetingPlayed = IsCallRinging = false;
@@ -211,7 +211,7 @@ namespace BRALERIX
 			Logger = new Logger();
 			// Reuses the existing splash form if there is one, so InitializeServices and
 			// StartApplication share a single splash form.
-			StartupProgressForm formSplash = ColorScheme ?? (ColorScheme = new StartupProgressForm(EnableLogging));
+			StartupProgressForm formSplash = StartupProgressFormInstance ?? (StartupProgressFormInstance = new StartupProgressForm(EnableLogging));
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓎᓡᓝᒖᓝᓘᒖᒼᓙᓎᓎᓌᓑᒉᒮᓗᓐᓒᓗᓎᓜᒗᒗᒗ"), 20);
 			InitSpeechRecognition();
 			// A recognizer that can't be created has disposed the window.
@@ -222,8 +222,8 @@ namespace BRALERIX
 		    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒪᓞᓍᓒᓘᒉᒭᓎᓟᓒᓌᓎᓜᒗᒗᒗ"), 25);
 			// An output device set earlier is kept. HighAccuracy only decides which type is
 			// created the first time.
-			if (Dictation == null) {
-				Dictation = (HighAccuracy ? new SipAwareOutputDevice() : new SpeechDeviceManager());
+			if (SpeechDeviceManagerInstance == null) {
+				SpeechDeviceManagerInstance = (HighAccuracy ? new SipAwareOutputDevice() : new SpeechDeviceManager());
 			}
 			// Logger is assigned at the start, so the null-conditional never skips the call here.
 			Logger?.Flush();
@@ -236,7 +236,7 @@ namespace BRALERIX
 		internal void StartApplication()
 		{
 			Hide();
-			StartupProgressForm formSplash = ColorScheme ?? (ColorScheme = new StartupProgressForm(EnableLogging));
+			StartupProgressForm formSplash = StartupProgressFormInstance ?? (StartupProgressFormInstance = new StartupProgressForm(EnableLogging));
 			// A failure in this block is logged and shown, but startup carries on with the steps
 			// after the catch.
 			try {
@@ -251,8 +251,8 @@ namespace BRALERIX
 				}
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒾᓜᓎᓛᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 60);
 				ReadControlFile();
-				if (Connector != null) {
-					Connector.StartSession(DisplayName);
+				if (SpeechTranscriptFormInstance != null) {
+					SpeechTranscriptFormInstance.StartSession(DisplayName);
 				}
 				if (!IsAutoStart) {
 					CleanUpMemory();
@@ -265,29 +265,29 @@ namespace BRALERIX
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒪᓞᓍᓒᓘᒗᒗᒗ"), 66);
 				StartRecognition();
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓘᓗᓝᓛᓘᓕᓜᒗᒗᒗ"), 67);
-				CallPanel.LoadSettings();
+				DataViewHostInstance.LoadSettings();
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒹᒪᒵᒉᒼᓑᓎᓎᓝᒉᒽᓒᓝᓕᓎᓜᒗᒗᒗ"), 68);
 				LastCommandHeard = BuildGrammarStatus();
 				// Speaks only when BuildGrammarStatus returned a non-empty status.
 				if (LastCommandHeard != "") {
 					PrimaryVoice.Speak(LastCommandHeard, SpeakFlagsAlternate);
 				}
-				bool boolean0 = AudioSettings.LoadReplacementTable();
+				bool boolean0 = ExcelReportProcessorInstance.LoadReplacementTable();
 				if (!boolean0) {
 					LastCommandHeard = StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ") + UserName + StringDecoder.DecodeText("ᒕᒉᒲᒉᓌᓘᓞᓕᓍᒉᓗᓘᓝᒉᓘᓙᓎᓗᒉᓝᓑᓎᒉᒻᓎᓐᓞᓕᓊᓛᒉᒮᓡᓙᓛᓎᓜᓜᓒᓘᓗᓜᒉᓜᓑᓎᓎᓝᒗ");
 					PrimaryVoice.Speak(LastCommandHeard, SpeakFlagsAlternate);
 				}
 				formSplash.ReportProgress(StringDecoder.DecodeText("ᒻᓎᓐᓎᓡᒉᒵᓘᓊᓍᓎᓍᒉ") + boolean0, 69);
-				ListPresenter.UpdateCommandItems(ItemList);
+				SpeechCommandPanelInstance.UpdateCommandItems(ItemList);
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᓙᓎᓎᓍᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 70);
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 72);
 				// The decimal cast is needed because NumericUpDown.Value is a decimal.
-				CallPanel.LevelUpDown.Value = (decimal)LogWriter.LoadPrecision();
-				string diretorioConfiguracao = HistoryPanel.LoadPresetLists();
-				HistoryPanel.ApplyItems();
-				CallPanel.SetEditMode(false);
-				CallPanel.RefreshSpeechProfiles();
-				CallPanel.SetEditState(true, true);
+				DataViewHostInstance.LevelUpDown.Value = (decimal)SpokenNumberParserInstance.LoadPrecision();
+				string diretorioConfiguracao = BrowserPanelInstance.LoadPresetLists();
+				BrowserPanelInstance.ApplyItems();
+				DataViewHostInstance.SetEditMode(false);
+				DataViewHostInstance.RefreshSpeechProfiles();
+				DataViewHostInstance.SetEditState(true, true);
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒹᒪᒵᒉᓀᓎᓋᒣ") + diretorioConfiguracao, 75);
 				if (AutoReadAloud) {
 					InitializeTimers();
@@ -296,8 +296,8 @@ namespace BRALERIX
 				// depends on it.
 				AdvancedMode = DisplayOnly;
 				if (AdvancedMode) {
-					ContactSessionInstance = new ContactGrammarManager();
-					ContactSessionInstance.ContactsChanged += delegate { BeginInvoke(new MethodInvoker(RestartRecognition)); };
+					ContactGrammarManagerInstance = new ContactGrammarManager();
+					ContactGrammarManagerInstance.ContactsChanged += delegate { BeginInvoke(new MethodInvoker(RestartRecognition)); };
 				}
 				if (Active) {
 				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒗᒗᒗ"), 76);
@@ -320,7 +320,7 @@ namespace BRALERIX
 						ActionButton.Location = new System.Drawing.Point(65, 510);
 					}
 				}
-				CallPanel.ConfigureTabs();
+				DataViewHostInstance.ConfigureTabs();
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒲᓗᓝᓎᓛᓗᓎᓝᒉᒬᓘᓗᓗᓎᓌᓝᓒᓘᓗᒗᒗᒗ"), 82);
 				AppResources appResources = new AppResources();
 				long long0 = appResources.MeasureNetworkDelay(true);
@@ -370,7 +370,7 @@ namespace BRALERIX
 				}
 				if (Active) {
 				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒗᒗᒗ"), 87);
-					DialerState.LoadAppointments(913609137);
+					OutlookSessionInstance.LoadAppointments(913609137);
 					SyncGrammarPrimary();
 					formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒶᓊᓒᓕᒗᒗᒗ"), 88);
 					SyncGrammarCallBack();
@@ -404,9 +404,9 @@ namespace BRALERIX
 				SyncGrammarVoice();
 			}
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᓌᓛᓒᓙᓝᓜᒉᓊᓗᓍᒉᒪᓕᓊᓛᓖᓜᒗᒗᒗ"), 100);
-			CallPanel.StartMonitoring();
+			DataViewHostInstance.StartMonitoring();
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓘᓞᓌᓑᒽᓘᓗᓎᒉᒴᓎᓢᓜᒗᒗᒗ"), 105);
-			ActionPanel.RefreshStatus();
+			SettingsPanelInstance.RefreshStatus();
 			if (Active && !IsInitializing) {
 				LoadOutlookPanelSettings();
 			} else if (!Active) {
@@ -420,9 +420,9 @@ namespace BRALERIX
 				HelpTab.Text = StringDecoder.DecodeText("ᒹᒪᒵᒉᒭᓊᓝᓊᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉ");
 			}
 			if (AdvancedMode) {
-				System.Windows.Forms.ListBox listBox0 = CallPanel.ProfilesList;
-				System.Windows.Forms.CheckedListBox listBox1 = CallPanel.ItemList2;
-				System.Windows.Forms.ComboBox comboBox0 = ContactsPanel.FieldCombo4;
+				System.Windows.Forms.ListBox listBox0 = DataViewHostInstance.ProfilesList;
+				System.Windows.Forms.CheckedListBox listBox1 = DataViewHostInstance.ItemList2;
+				System.Windows.Forms.ComboBox comboBox0 = CalendarPanelInstance.FieldCombo4;
 				this.ApplyControlSettings(ref comboBox0, ref listBox0, ref listBox1, Active, DisplayOnly);
 			}
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒪᓕᓕᒉᒯᓒᓗᓒᓜᓑᓎᓍ"), 115);
@@ -463,7 +463,7 @@ namespace BRALERIX
 			CloseLoadingForm();
 			// Restores the previous tray choice: the window is shown with a taskbar entry, or it
 			// stays hidden and leaves the taskbar.
-			if ((!ActionBarInstance.PreviousTrayChecked)) {
+			if ((!StartupOptionsFormInstance.PreviousTrayChecked)) {
 				this.ShowMainWindow(true);
 				ShowInTaskbar = true;
 			} else {
@@ -472,7 +472,7 @@ namespace BRALERIX
 			}
 			IsBusy = false;
 			StartReadyTimer();
-			HistoryPanel.ApplyItems();
+			BrowserPanelInstance.ApplyItems();
 		}
 	}
 }

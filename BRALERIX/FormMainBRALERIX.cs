@@ -246,49 +246,49 @@ namespace BRALERIX
 
 		internal int WatchdogCount;
 
-		internal static StartupProgressForm ColorScheme;
+		internal static StartupProgressForm StartupProgressFormInstance;
 
-		internal ExcelReportProcessor AudioSettings;
+		internal ExcelReportProcessor ExcelReportProcessorInstance;
 
-		internal PathResolver HotkeyManagerInstance;
+		internal PathResolver PathResolverInstance;
 
-		internal OutlookSession DialerState;
+		internal OutlookSession OutlookSessionInstance;
 
-		internal TimeZoneConverter CallState;
+		internal TimeZoneConverter TimeZoneConverterInstance;
 
-		internal ArticleSummarizer RecognitionState;
+		internal ArticleSummarizer ArticleSummarizerInstance;
 
-		internal WeatherDataProvider DialerPanelInstance;
+		internal WeatherDataProvider WeatherDataProviderInstance;
 
-		internal SpokenNumberParser LogWriter;
+		internal SpokenNumberParser SpokenNumberParserInstance;
 
-		internal CurrencyConverter AudioRouterInstance;
+		internal CurrencyConverter CurrencyConverterInstance;
 
 		internal Logger Logger;
 
 		internal DebugTracer DebugTracerInstance;
 
-		internal SpeechGrammarBuilder ContactList;
+		internal SpeechGrammarBuilder SpeechGrammarBuilderInstance;
 
-		internal RegistrySpeechSettings KeypadModel;
+		internal RegistrySpeechSettings RegistrySpeechSettingsInstance;
 
-		internal SpeechDeviceManager Dictation;
+		internal SpeechDeviceManager SpeechDeviceManagerInstance;
 
 		internal SpeechRecognitionSettings Loader;
 
 		internal TrialInfoForm HistoryWindow;
 
-		internal AboutForm NetworkClient;
+		internal AboutForm AboutFormInstance;
 
 		internal OptionPromptForm ConfirmForm;
 
 		internal OptionPromptForm SecondaryHelper;
 
-		internal StartupOptionsForm ActionBarInstance;
+		internal StartupOptionsForm StartupOptionsFormInstance;
 
-		internal SpeechTranscriptForm Connector;
+		internal SpeechTranscriptForm SpeechTranscriptFormInstance;
 
-		internal MortgageCalculatorForm AudioHelper;
+		internal MortgageCalculatorForm MortgageCalculatorFormInstance;
 
 		internal bool IsHighContrast;
 
@@ -551,7 +551,7 @@ namespace BRALERIX
 
 		internal bool IsDoNotDisturb;
 
-		internal WavePlayer CallRouter;
+		internal WavePlayer WavePlayerInstance;
 
 		internal ArrayList PendingItems;
 
@@ -567,7 +567,7 @@ namespace BRALERIX
 
 		internal static bool DisplayOnly;
 
-		internal SkypeController CallSessionInstance;
+		internal SkypeController SkypeControllerInstance;
 
 		internal bool IsCollecting;
 
@@ -601,7 +601,7 @@ namespace BRALERIX
 
 		internal bool CanUseTrial;
 
-		internal ContactGrammarManager ContactSessionInstance;
+		internal ContactGrammarManager ContactGrammarManagerInstance;
 
 		internal System.Windows.Forms.NotifyIcon TrayIcon;
 
@@ -659,15 +659,15 @@ namespace BRALERIX
 
 		internal System.Windows.Forms.MenuItem MenuExitItem;
 
-		internal SettingsPanel ActionPanel;
+		internal SettingsPanel SettingsPanelInstance;
 
-		internal BrowserPanel HistoryPanel;
+		internal BrowserPanel BrowserPanelInstance;
 
-		internal CalendarPanel ContactsPanel;
+		internal CalendarPanel CalendarPanelInstance;
 
-		internal SpeechCommandPanel ListPresenter;
+		internal SpeechCommandPanel SpeechCommandPanelInstance;
 
-		internal DataViewHost CallPanel;
+		internal DataViewHost DataViewHostInstance;
 
 		internal System.Windows.Forms.MenuItem MainMenuItem;
 
@@ -719,7 +719,7 @@ namespace BRALERIX
 			IdleTimer = new System.Windows.Forms.Timer();
 			VolumeTimer = new System.Windows.Forms.Timer();
 			VolumeTimer.Tick += new EventHandler(OnTimeoutTick);
-			ActionBarInstance = new StartupOptionsForm();
+			StartupOptionsFormInstance = new StartupOptionsForm();
 			Narration = new BralerixLicenseClient();
 			Presets = new Data.Presets();
 			SpeakFlagsDefault = SpeechLib.SpeechVoiceSpeakFlags.SVSFlagsAsync;
@@ -874,10 +874,10 @@ namespace BRALERIX
 		/// <summary>Closes the startup splash; the next start makes a new one.</summary>
 		internal void CloseLoadingForm()
 		{
-			if (ColorScheme != null)
+			if (StartupProgressFormInstance != null)
 			{
-				ColorScheme.Dispose();
-				ColorScheme = null;
+				StartupProgressFormInstance.Dispose();
+				StartupProgressFormInstance = null;
 			}
 		}
 
@@ -917,8 +917,8 @@ namespace BRALERIX
 		{
 			if (!Visible || WindowState == FormWindowState.Minimized)
 				return false;
-			if (transcript && Connector != null && Connector.Visible)
-				Connector.Location = new Point(Left + 720, Top + 8);
+			if (transcript && SpeechTranscriptFormInstance != null && SpeechTranscriptFormInstance.Visible)
+				SpeechTranscriptFormInstance.Location = new Point(Left + 720, Top + 8);
 			else if (!transcript && SipPhone != null && SipPhone.Visible)
 				SipPhone.Location = new Point(Left - SipPhone.Width, Top + 8);
 			else
@@ -941,10 +941,10 @@ namespace BRALERIX
 
 		internal void OnTranscriptWindowClick(object sender, EventArgs e)
 		{
-			if (Connector == null)
+			if (SpeechTranscriptFormInstance == null)
 				return;
-			Connector.Visible = !Connector.Visible;
-			ControlMenuItem.Checked = Connector.Visible;
+			SpeechTranscriptFormInstance.Visible = !SpeechTranscriptFormInstance.Visible;
+			ControlMenuItem.Checked = SpeechTranscriptFormInstance.Visible;
 		}
 
 		internal void OnPhoneWindowClick(object sender, EventArgs e)
@@ -986,7 +986,7 @@ namespace BRALERIX
 
 		internal void OnSpeechDevicesClick(object sender, EventArgs e)
 		{
-			new SpeechSetupForm().BindSpeechEngines(ref PrimaryRecognizer, ref PrimaryVoice, ref Dictation);
+			new SpeechSetupForm().BindSpeechEngines(ref PrimaryRecognizer, ref PrimaryVoice, ref SpeechDeviceManagerInstance);
 		}
 
 		internal void OnVoiceClick(object sender, EventArgs e)
@@ -996,12 +996,12 @@ namespace BRALERIX
 
 		internal void OnTrainingClick(object sender, EventArgs e)
 		{
-			new TrainingForm().StartSession(ref SecondaryRecognizer, ref PrimaryVoice, ref Dictation, ref SipPhone, ref Loader, ref KeypadModel);
+			new TrainingForm().StartSession(ref SecondaryRecognizer, ref PrimaryVoice, ref SpeechDeviceManagerInstance, ref SipPhone, ref Loader, ref RegistrySpeechSettingsInstance);
 		}
 
 		internal void OnMicrophoneTrainingClick(object sender, EventArgs e)
 		{
-			new VoiceDialerForm().AttachSpeechServices(ref PrimaryRecognizer, ref PrimaryVoice, ref Dictation, ref SipPhone, ref Loader, ref KeypadModel);
+			new VoiceDialerForm().AttachSpeechServices(ref PrimaryRecognizer, ref PrimaryVoice, ref SpeechDeviceManagerInstance, ref SipPhone, ref Loader, ref RegistrySpeechSettingsInstance);
 		}
 
 		/// <summary>
@@ -1029,7 +1029,7 @@ namespace BRALERIX
 
 		internal void OnStartOptionsClick(object sender, EventArgs e)
 		{
-			ActionBarInstance.Show();
+			StartupOptionsFormInstance.Show();
 		}
 
 		internal void OnEmailClick(object sender, EventArgs e)
@@ -1042,8 +1042,8 @@ namespace BRALERIX
 
 		internal void OnAboutClick(object sender, EventArgs e)
 		{
-			NetworkClient = new AboutForm(this);
-			NetworkClient.Show();
+			AboutFormInstance = new AboutForm(this);
+			AboutFormInstance.Show();
 		}
 
 		internal void OnInfoClick(object sender, EventArgs e)
@@ -1082,8 +1082,8 @@ namespace BRALERIX
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
 			if (keyData == Keys.Escape)
-				if (Connector != null)
-					Connector.lastKeyTicks = DateTime.Now.Ticks;
+				if (SpeechTranscriptFormInstance != null)
+					SpeechTranscriptFormInstance.lastKeyTicks = DateTime.Now.Ticks;
 			
 			return base.ProcessCmdKey(ref msg, keyData);
 		}
@@ -1160,48 +1160,48 @@ namespace BRALERIX
 		/// </summary>
 		internal void BuildTabPages()
 		{
-			ActionPanel = new SettingsPanel(this);
+			SettingsPanelInstance = new SettingsPanel(this);
 			// The background is RGB 226, 231, 234, the same shade given to all five panels.
-			ActionPanel.BackColor = Color.FromArgb(226, 231, 234);
-			ActionPanel.Location = new Point(0, 0);
-			ActionPanel.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒬᓘᓖᓖᓊᓗᓍᓜ");
-			ActionPanel.Size = new Size(715, 480);
+			SettingsPanelInstance.BackColor = Color.FromArgb(226, 231, 234);
+			SettingsPanelInstance.Location = new Point(0, 0);
+			SettingsPanelInstance.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒬᓘᓖᓖᓊᓗᓍᓜ");
+			SettingsPanelInstance.Size = new Size(715, 480);
 			// TabIndex 0 makes each panel the first stop within its own page. Every panel except
 			// the one on DialTab also sets TabStop explicitly.
-			ActionPanel.TabIndex = 0;
-			DialTab.Controls.Add(ActionPanel);
-			HistoryPanel = new BrowserPanel(this);
-			HistoryPanel.BackColor = Color.FromArgb(226, 231, 234);
-			HistoryPanel.Location = new Point(0, 0);
-			HistoryPanel.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒹᒪᒵᓀᓎᓋ");
-			HistoryPanel.Size = new Size(715, 480);
-			HistoryPanel.TabIndex = 0;
-			HistoryPanel.TabStop = true;
-			ContactsTab.Controls.Add(HistoryPanel);
-			ContactsPanel = new CalendarPanel(this);
-			ContactsPanel.BackColor = Color.FromArgb(226, 231, 234);
-			ContactsPanel.Location = new Point(0, 0);
-			ContactsPanel.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒹᒪᒵᒸᓞᓝᓕᓘᓘᓔ");
-			ContactsPanel.Size = new Size(715, 480);
-			ContactsPanel.TabIndex = 0;
-			ContactsPanel.TabStop = true;
-			AdvancedTab.Controls.Add(ContactsPanel);
-			ListPresenter = new SpeechCommandPanel(this);
-			ListPresenter.BackColor = Color.FromArgb(226, 231, 234);
-			ListPresenter.Location = new Point(0, 0);
-			ListPresenter.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒹᒪᒵᒭᓊᓝᓊ");
-			ListPresenter.Size = new Size(715, 480);
-			ListPresenter.TabIndex = 0;
-			ListPresenter.TabStop = true;
-			HelpTab.Controls.Add(ListPresenter);
-			CallPanel = new DataViewHost(this);
-			CallPanel.BackColor = Color.FromArgb(226, 231, 234);
-			CallPanel.Location = new Point(0, 0);
-			CallPanel.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒸᓙᓝᓒᓘᓗᓜ");
-			CallPanel.Size = new Size(715, 480);
-			CallPanel.TabIndex = 0;
-			CallPanel.TabStop = true;
-			HistoryTab.Controls.Add(CallPanel);
+			SettingsPanelInstance.TabIndex = 0;
+			DialTab.Controls.Add(SettingsPanelInstance);
+			BrowserPanelInstance = new BrowserPanel(this);
+			BrowserPanelInstance.BackColor = Color.FromArgb(226, 231, 234);
+			BrowserPanelInstance.Location = new Point(0, 0);
+			BrowserPanelInstance.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒹᒪᒵᓀᓎᓋ");
+			BrowserPanelInstance.Size = new Size(715, 480);
+			BrowserPanelInstance.TabIndex = 0;
+			BrowserPanelInstance.TabStop = true;
+			ContactsTab.Controls.Add(BrowserPanelInstance);
+			CalendarPanelInstance = new CalendarPanel(this);
+			CalendarPanelInstance.BackColor = Color.FromArgb(226, 231, 234);
+			CalendarPanelInstance.Location = new Point(0, 0);
+			CalendarPanelInstance.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒹᒪᒵᒸᓞᓝᓕᓘᓘᓔ");
+			CalendarPanelInstance.Size = new Size(715, 480);
+			CalendarPanelInstance.TabIndex = 0;
+			CalendarPanelInstance.TabStop = true;
+			AdvancedTab.Controls.Add(CalendarPanelInstance);
+			SpeechCommandPanelInstance = new SpeechCommandPanel(this);
+			SpeechCommandPanelInstance.BackColor = Color.FromArgb(226, 231, 234);
+			SpeechCommandPanelInstance.Location = new Point(0, 0);
+			SpeechCommandPanelInstance.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒹᒪᒵᒭᓊᓝᓊ");
+			SpeechCommandPanelInstance.Size = new Size(715, 480);
+			SpeechCommandPanelInstance.TabIndex = 0;
+			SpeechCommandPanelInstance.TabStop = true;
+			HelpTab.Controls.Add(SpeechCommandPanelInstance);
+			DataViewHostInstance = new DataViewHost(this);
+			DataViewHostInstance.BackColor = Color.FromArgb(226, 231, 234);
+			DataViewHostInstance.Location = new Point(0, 0);
+			DataViewHostInstance.Name = StringDecoder.DecodeText("ᓞᓜᓎᓛᒬᓘᓗᓝᓛᓘᓕᒸᓙᓝᓒᓘᓗᓜ");
+			DataViewHostInstance.Size = new Size(715, 480);
+			DataViewHostInstance.TabIndex = 0;
+			DataViewHostInstance.TabStop = true;
+			HistoryTab.Controls.Add(DataViewHostInstance);
 		}
 		
 		/// <summary>

@@ -70,8 +70,8 @@ namespace BRALERIX.Tests
 
 		public void Dispose()
 		{
-			if (Form.DialerState != null)
-				Form.DialerState.Disconnect();
+			if (Form.OutlookSessionInstance != null)
+				Form.OutlookSessionInstance.Disconnect();
 			// The next window attaches to a client of its own, as a new run of the program does.
 			if (SkypeController.reconnectTimer != null)
 				SkypeController.reconnectTimer.Stop();
@@ -124,7 +124,7 @@ namespace BRALERIX.Tests
 				Assert.Equal(3610, dial.Rules.FindRule(StringDecoder.DecodeText("ᒭᓒᓊᓕᒸᓞᓝᒻᓞᓕᓎ")).Id);
 
 				// A new Outlook contact: the refresh is offered, and taken when the prompt is left open.
-				window.Form.DialerState.ReminderTimer.Interval = 300;
+				window.Form.OutlookSessionInstance.ReminderTimer.Interval = 300;
 				Microsoft.Office.Interop.Outlook.ContactItem eve = (Microsoft.Office.Interop.Outlook.ContactItem)OutlookSession.Application.CreateItem(Microsoft.Office.Interop.Outlook.OlItemType.olContactItem);
 				eve.FirstName = "Eve";
 				eve.LastName = "Ng";
@@ -139,7 +139,7 @@ namespace BRALERIX.Tests
 		{
 			using (AssistantWindow window = new AssistantWindow(Outlook, Friends, "Active", "DisplayOnly"))
 			{
-				SkypeController skype = window.Form.CallSessionInstance;
+				SkypeController skype = window.Form.SkypeControllerInstance;
 				window.Hear("call Bob Smith");
 				Assert.Equal("bob.smith", skype.currentCall.PartnerHandle);
 				Assert.Equal(TCallStatus.clsInProgress, skype.currentCall.Status);
@@ -174,7 +174,7 @@ namespace BRALERIX.Tests
 			using (AssistantWindow window = new AssistantWindow(new string[0], Friends, "DisplayOnly"))
 			try
 			{
-				SkypeController skype = window.Form.CallSessionInstance;
+				SkypeController skype = window.Form.SkypeControllerInstance;
 				Assert.True(skype.IsConnected);
 				Assert.False(skype.PlaceCall("dee.day", false));
 				Assert.Equal(0, skype.activeCalls.Count);

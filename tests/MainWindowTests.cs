@@ -114,7 +114,7 @@ namespace BRALERIX.Tests
 		{
 			Run((form, spoken) =>
 			{
-				form.CallPanel.TimeoutSeconds = 1;
+				form.DataViewHostInstance.TimeoutSeconds = 1;
 				int said = spoken.ToString().Length;
 				form.PrimaryRecoContext.EmulateRecognition("Zorby");
 				Application.DoEvents();
@@ -139,7 +139,7 @@ namespace BRALERIX.Tests
 			{
 				form.Presets.webpage.Clear();
 				form.Presets.webpage.Rows.Add("Zorbnews", ServeOnce("<html><body><p>Quiet day in Zorbtown.</p></body></html>"), "", "0,0");
-				form.HistoryPanel.RefreshMainForm(null, EventArgs.Empty);
+				form.BrowserPanelInstance.RefreshMainForm(null, EventArgs.Empty);
 				form.PrimaryRecoContext.EmulateRecognition("Zorby");
 				form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᒻᓎᓊᓍ") + " Zorbnews");
 				Application.DoEvents();
@@ -163,10 +163,10 @@ namespace BRALERIX.Tests
 			{
 				form.ExecuteCommand(3700, "", null, null);
 
-				Assert.Null(form.DialerState);
+				Assert.Null(form.OutlookSessionInstance);
 				Assert.True(form.LastCommandHeard.StartsWith(StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒉ") + "Tess"));
 				Assert.True(spoken.ToString().Contains(form.LastCommandHeard));
-				Assert.Equal(1, form.HistoryPanel.ViewIndex);
+				Assert.Equal(1, form.BrowserPanelInstance.ViewIndex);
 			});
 		}
 
@@ -175,13 +175,13 @@ namespace BRALERIX.Tests
 		{
 			Run((form, spoken) =>
 			{
-				form.CallPanel.WriteStoredText("47");
+				form.DataViewHostInstance.WriteStoredText("47");
 				form.HandleKeyInput(4);
 				form.HandleKeyInput(7);
 				form.HandleKeyInput(11);
 				Assert.False(form.IsPrimaryEngineActive());
 				Assert.Equal("", form.CommandKeys);
-				form.Dictation.ApplySreInput(ref form.SecondaryRecognizer, true);
+				form.SpeechDeviceManagerInstance.ApplySreInput(ref form.SecondaryRecognizer, true);
 				form.SecondaryRecoContext.EmulateRecognition("Zorby");
 				Assert.Equal("Zorby", form.StatusLabel.Text);
 
@@ -230,11 +230,11 @@ namespace BRALERIX.Tests
 			Run((form, spoken) =>
 			{
 				form.MenuEditItem.MenuItems[5].PerformClick();
-				form.ActionBarInstance.TrayCheck.Checked = true;
+				form.StartupOptionsFormInstance.TrayCheck.Checked = true;
 				try
 				{
-					form.ActionBarInstance.OkButton.PerformClick();
-					Assert.False(form.ActionBarInstance.Visible);
+					form.StartupOptionsFormInstance.OkButton.PerformClick();
+					Assert.False(form.StartupOptionsFormInstance.Visible);
 					AppLifecycle.NotifyDialogFinished();
 					Assert.False(form.Visible);
 					Assert.False(form.ShowInTaskbar);
@@ -295,11 +295,11 @@ namespace BRALERIX.Tests
 							open.Dispose();
 				}
 
-				bool transcript = form.Connector.Visible;
+				bool transcript = form.SpeechTranscriptFormInstance.Visible;
 				form.ActionButton.PerformClick();
-				Assert.NotEqual(transcript, form.Connector.Visible);
+				Assert.NotEqual(transcript, form.SpeechTranscriptFormInstance.Visible);
 				form.ControlMenuItem.PerformClick();
-				Assert.Equal(transcript, form.Connector.Visible);
+				Assert.Equal(transcript, form.SpeechTranscriptFormInstance.Visible);
 				form.MainMenuItem.PerformClick();
 				Assert.False(form.Visible);
 				form.MenuOpen.PerformClick();
@@ -436,9 +436,9 @@ namespace BRALERIX.Tests
 			{
 				form.GrammarSlot08.State = SpeechGrammarState.SGSEnabled;
 				form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᒷᓎᓡᓝ"));
-				Assert.Equal(System.Drawing.Color.Maroon, form.ContactsPanel.FieldLabel13.ForeColor);
+				Assert.Equal(System.Drawing.Color.Maroon, form.CalendarPanelInstance.FieldLabel13.ForeColor);
 				form.PrimaryRecoContext.EmulateRecognition(StringDecoder.DecodeText("ᒰᓘᒉᓋᓊᓌᓔ"));
-				Assert.Equal(System.Drawing.Color.FromArgb(200, 160, 160), form.ContactsPanel.FieldLabel13.ForeColor);
+				Assert.Equal(System.Drawing.Color.FromArgb(200, 160, 160), form.CalendarPanelInstance.FieldLabel13.ForeColor);
 			});
 		}
 	}

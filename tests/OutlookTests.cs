@@ -160,7 +160,7 @@ namespace BRALERIX.Tests
 
 				window.Form.ExecuteCommand(3700, "", null, null);
 				Assert.Contains("Noon at the cafe.", window.Spoken);
-				Assert.Equal(0, window.Form.DialerState.GetUnreadCount());
+				Assert.Equal(0, window.Form.OutlookSessionInstance.GetUnreadCount());
 			}
 		}
 

@@ -164,9 +164,9 @@ namespace BRALERIX.Tests
 				using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\BRALERIX\\Stand-ins"))
 					key.SetValue("Outlook", data);
 				string error = "";
-				w.Main.DialerState = new OutlookSession();
-				w.Main.DialerState.Initialize();
-				Assert.True(w.Main.DialerState.Connect(ref error), error);
+				w.Main.OutlookSessionInstance = new OutlookSession();
+				w.Main.OutlookSessionInstance.Initialize();
+				Assert.True(w.Main.OutlookSessionInstance.Connect(ref error), error);
 				w.Phone.ContactListBox.Items.Add("Grace Hopper");
 
 				w.Phone.ContactListBox.SelectedIndex = 0;
@@ -177,7 +177,7 @@ namespace BRALERIX.Tests
 				w.Phone.CallButton.PerformClick();
 				w.Until(() => w.Stack.State(1) == SipStack.Line.Established);
 				Assert.Equal("sip:12125550202@example.test", w.Stack.Remote(1));
-				w.Main.DialerState.Disconnect();
+				w.Main.OutlookSessionInstance.Disconnect();
 			}
 			File.Delete(data);
 		}

@@ -88,14 +88,14 @@ namespace BRALERIX.Tests
 		public void ANewNameTypedInTheSettingsIsHeardInPlaceOfTheOld()
 		{
 			FormMainBRALERIX form = MainWindowHarness.Start();
-			string old = form.CallPanel.NoteBox.Text;
+			string old = form.DataViewHostInstance.NoteBox.Text;
 			try
 			{
 				int heard = 0;
 				form.PrimaryRecoContext.Recognition += (stream, position, type, result) => heard = result.PhraseInfo.Rule.Id;
 				form.PrimaryRecoContext.FalseRecognition += (stream, position, result) => heard = -1;
-				form.CallPanel.NoteBox.Text = "Orla Quinn";
-				form.CallPanel.HidePrimaryPanel(form.CallPanel.NoteBox, EventArgs.Empty);
+				form.DataViewHostInstance.NoteBox.Text = "Orla Quinn";
+				form.DataViewHostInstance.HidePrimaryPanel(form.DataViewHostInstance.NoteBox, EventArgs.Empty);
 				form.PrimaryRecoContext.EmulateRecognition("Orla Quinn");
 				Assert.Equal(10, heard);
 				form.PrimaryRecoContext.EmulateRecognition(old != "" ? old : StringDecoder.DecodeText("ᒹᒪᒵ"));
@@ -103,8 +103,8 @@ namespace BRALERIX.Tests
 			}
 			finally
 			{
-				form.CallPanel.NoteBox.Text = old;
-				form.CallPanel.HidePrimaryPanel(form.CallPanel.NoteBox, EventArgs.Empty);
+				form.DataViewHostInstance.NoteBox.Text = old;
+				form.DataViewHostInstance.HidePrimaryPanel(form.DataViewHostInstance.NoteBox, EventArgs.Empty);
 				Close(form);
 			}
 		}
@@ -162,8 +162,8 @@ namespace BRALERIX.Tests
 			FormMainBRALERIX form = MainWindowHarness.Start();
 			try
 			{
-				Assert.Equal(2, form.CallPanel.Grammar.scripts.dailyAlarms.Count);
-				form.CallPanel.Grammar.alarmTimer.Interval = 100;
+				Assert.Equal(2, form.DataViewHostInstance.Grammar.scripts.dailyAlarms.Count);
+				form.DataViewHostInstance.Grammar.alarmTimer.Interval = 100;
 				for (DateTime end = DateTime.Now.AddSeconds(5); !(form.LastCommandHeard ?? "").Contains("Water the plants") && DateTime.Now < end; )
 					Application.DoEvents();
 				Assert.Contains("Water the plants", form.LastCommandHeard);

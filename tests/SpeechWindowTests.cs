@@ -231,7 +231,7 @@ namespace BRALERIX.Tests
 			FormMainBRALERIX form = MainWindowHarness.Start();
 			try
 			{
-				SpeechTranscriptForm transcript = form.Connector;
+				SpeechTranscriptForm transcript = form.SpeechTranscriptFormInstance;
 				if (!transcript.timestampItem.Checked) transcript.timestampItem.PerformClick();
 				form.SpeakText("Say " + StringDecoder.DecodeText("ᒸᓗᒖᒶᓞᓝᓎ") + " now");
 				Assert.Contains("Say " + StringDecoder.DecodeText("ᒾᓗᒶᓞᓝᓎ") + " now", transcript.transcriptBox.Text);
@@ -255,14 +255,14 @@ namespace BRALERIX.Tests
 			string folder = Path.GetDirectoryName(prefix + "x"), pattern = Path.GetFileName(prefix + "*.wav");
 			try
 			{
-				foreach (MenuItem item in new[] { form.Connector.disableSpeechItem, form.Connector.disableDictationItem })
+				foreach (MenuItem item in new[] { form.SpeechTranscriptFormInstance.disableSpeechItem, form.SpeechTranscriptFormInstance.disableDictationItem })
 				{
 					foreach (string old in Directory.Exists(folder) ? Directory.GetFiles(folder, pattern) : new string[0]) File.Delete(old);
 					item.PerformClick();
 					string written = Assert.Single(Directory.GetFiles(folder, pattern));
 					using (WaveFileReader wave = new WaveFileReader(written))
 					{
-						Assert.Equal(item == form.Connector.disableSpeechItem ? 16000 : 48000, wave.WaveFormat.SampleRate);
+						Assert.Equal(item == form.SpeechTranscriptFormInstance.disableSpeechItem ? 16000 : 48000, wave.WaveFormat.SampleRate);
 						Assert.True(wave.Length > 0);
 					}
 				}
@@ -332,7 +332,7 @@ namespace BRALERIX.Tests
 				Rename(Open<VoiceSettingsForm>());
 
 				Assert.Equal("Quibble", AppResources.ReadSetting(FormMainBRALERIX.OptionsKey, NameValue, 0));
-				Assert.Equal("Quibble", form.CallPanel.NoteBox.Text);
+				Assert.Equal("Quibble", form.DataViewHostInstance.NoteBox.Text);
 				Assert.True(Hear(form, "Quibble").Contains(form.StatusText.Trim()));
 			}
 			finally

@@ -18,8 +18,8 @@ namespace BRALERIX.Tests
 		{
 			MainWindowTests.Run((form, spoken) =>
 			{
-				string[] operations = form.LogWriter.NumberWords;
-				form.CallPanel.LevelUpDown.Value = 1;
+				string[] operations = form.SpokenNumberParserInstance.NumberWords;
+				form.DataViewHostInstance.LevelUpDown.Value = 1;
 				form.PrimaryRecoContext.EmulateRecognition("Zorby");
 
 				form.PrimaryRecoContext.EmulateRecognition(Sum("7", StringDecoder.DecodeText("ᓙᓘᓒᓗᓝ"), "5", operations[7], "4"));
@@ -27,8 +27,8 @@ namespace BRALERIX.Tests
 				Assert.True(spoken.ToString().Contains(form.LastCommandHeard));
 
 				// The spinner turned up and back again keeps its last value.
-				form.CallPanel.LevelUpDown.Value = 4;
-				form.CallPanel.LevelUpDown.Value = 1;
+				form.DataViewHostInstance.LevelUpDown.Value = 4;
+				form.DataViewHostInstance.LevelUpDown.Value = 1;
 				form.PrimaryRecoContext.EmulateRecognition(Sum("7", StringDecoder.DecodeText("ᓙᓘᓒᓗᓝ"), "5", operations[7], "4"));
 				Assert.True(form.LastCommandHeard == (1.9).ToString());
 
@@ -43,8 +43,8 @@ namespace BRALERIX.Tests
 		{
 			MainWindowTests.Run((form, spoken) =>
 			{
-				string[] operations = form.LogWriter.NumberWords;
-				form.CallPanel.LevelUpDown.Value = 2;
+				string[] operations = form.SpokenNumberParserInstance.NumberWords;
+				form.DataViewHostInstance.LevelUpDown.Value = 2;
 				form.PrimaryRecoContext.EmulateRecognition("Zorby");
 
 				// The root term first takes the number after it; a term naming the last answer reads it.
@@ -71,7 +71,7 @@ namespace BRALERIX.Tests
 			MainWindowTests.Run((form, spoken) =>
 			{
 				form.PrimaryRecoContext.EmulateRecognition("Zorby");
-				form.PrimaryRecoContext.EmulateRecognition(Sum("5", form.LogWriter.NumberWords[7], "0"));
+				form.PrimaryRecoContext.EmulateRecognition(Sum("5", form.SpokenNumberParserInstance.NumberWords[7], "0"));
 
 				Assert.True(form.LastCommandHeard == StringDecoder.DecodeText("ᓜᓘᓛᓛᓢᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓍᓒᓟᓒᓍᓎᒉᓋᓢᒉᓣᓎᓛᓘ"));
 				Assert.True(spoken.ToString().Contains(form.LastCommandHeard));

@@ -152,7 +152,7 @@ namespace BRALERIX.Tests
 			presets.stocks.Rows.Add("Numbat Limited", "NMBT", site + "quote", origin);
 			presets.WriteXml(folder + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
 
-			BrowserPanel panel = Restart().HistoryPanel;
+			BrowserPanel panel = Restart().BrowserPanelInstance;
 			// Each list holds its presets after the entry that opens its editor, the first selected.
 			Assert.Equal(new object[] { "Quokka Bulletin", "Quokka Silence" }, panel.LanguageCombo.Items.Cast<object>().Skip(1));
 			Assert.Equal(1, panel.LanguageCombo.SelectedIndex);
@@ -194,7 +194,7 @@ namespace BRALERIX.Tests
 		[Fact]
 		public void TheSpeechTabsSettingsComeBackAtTheNextStart()
 		{
-			DataViewHost panel = Restart().CallPanel;
+			DataViewHost panel = Restart().DataViewHostInstance;
 			panel.FilteredLines = new string[] { "farewell quokka", "so long wombat" };
 			panel.NoteBox.Text = "Quokka Relay";
 			// Leaving the name box keeps the name; a new timeout is kept at once.
@@ -204,7 +204,7 @@ namespace BRALERIX.Tests
 			panel.CultureBox.SelectedIndex = 6;
 			Assert.Equal(23, panel.NightBeginTime);
 
-			panel = Restart().CallPanel;
+			panel = Restart().DataViewHostInstance;
 			Assert.Equal("Quokka Relay", panel.NoteBox.Text);
 			Assert.Equal(45m, panel.RepeatUpDown.Value);
 			Assert.Equal(45m, panel.TimeoutSeconds);
@@ -226,7 +226,7 @@ namespace BRALERIX.Tests
 			presets.stocks.Rows.Add("Wombat Holdings", "WMBT", "http://127.0.0.1:9/", StringDecoder.DecodeText("ᒙᒕᒙ"));
 			presets.WriteXml(folder + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
 
-			DataViewHost panel = Restart().CallPanel;
+			DataViewHost panel = Restart().DataViewHostInstance;
 			// A script without an answer is dropped; the commands of the others are listed.
 			Assert.Same(panel.Grammar.scripts.userScripts, panel.PhraseTable.DataSource);
 			Assert.Same(panel.Grammar.scripts.dailyAlarms, panel.AlarmGrid.DataSource);
@@ -247,7 +247,7 @@ namespace BRALERIX.Tests
 		{
 			string first = "Quokka Voice " + Guid.NewGuid().ToString("N");
 			string second = "Wombat Voice " + Guid.NewGuid().ToString("N");
-			DataViewHost panel = Restart().CallPanel;
+			DataViewHost panel = Restart().DataViewHostInstance;
 			foreach (string name in new string[] { first, second })
 			{
 				Click(ButtonOf(panel.AdvancedTab, "New"));
@@ -291,7 +291,7 @@ namespace BRALERIX.Tests
 		[Fact]
 		public void TheStoredCodeLetsACallerGiveCommands()
 		{
-			DataViewHost panel = Restart().CallPanel;
+			DataViewHost panel = Restart().DataViewHostInstance;
 			form.AutoReadAloud = true;
 			panel.EnableCheck.Checked = true;
 			Assert.True(form.IsVoiceTagSaved);
@@ -320,8 +320,8 @@ namespace BRALERIX.Tests
 		public void TheContactOptionsAreKeptAndABadTimeIsRefused()
 		{
 			FormMainBRALERIX main = Restart();
-			main.CallPanel.ItemList2.Items.AddRange(new object[] { "Quokka Jones", "Wombat Smith" });
-			CalendarPanel panel = main.ContactsPanel;
+			main.DataViewHostInstance.ItemList2.Items.AddRange(new object[] { "Quokka Jones", "Wombat Smith" });
+			CalendarPanel panel = main.CalendarPanelInstance;
 			main.LoadOutlookPanelSettings();
 			Assert.Equal(new object[] { "Quokka Jones", "Wombat Smith" }, panel.FieldCombo6.Items.Cast<object>());
 			panel.FieldCombo6.SelectedIndex = 1;
@@ -347,13 +347,13 @@ namespace BRALERIX.Tests
 		public void TheOptionsPanelShowsTheSavedNameAndReopensOnItsLastPage()
 		{
 			FormMainBRALERIX main = Restart();
-			main.CallPanel.NoteBox.Text = "Quokka Relay";
-			main.CallPanel.HidePrimaryPanel(main.CallPanel.NoteBox, EventArgs.Empty);
-			Assert.Equal("Quokka Relay", main.ActionPanel.HelpLabel.Text);
-			main.ActionPanel.DrawnTabs.SelectedIndex = 1;
+			main.DataViewHostInstance.NoteBox.Text = "Quokka Relay";
+			main.DataViewHostInstance.HidePrimaryPanel(main.DataViewHostInstance.NoteBox, EventArgs.Empty);
+			Assert.Equal("Quokka Relay", main.SettingsPanelInstance.HelpLabel.Text);
+			main.SettingsPanelInstance.DrawnTabs.SelectedIndex = 1;
 			using (SettingsPanel again = new SettingsPanel(main))
 				Assert.Equal(1, again.DrawnTabs.SelectedIndex);
-			main.ActionPanel.DrawnTabs.SelectedIndex = 0;
+			main.SettingsPanelInstance.DrawnTabs.SelectedIndex = 0;
 			using (SettingsPanel again = new SettingsPanel(main))
 				Assert.Equal(0, again.DrawnTabs.SelectedIndex);
 		}
@@ -370,7 +370,7 @@ namespace BRALERIX.Tests
 		public void TheListeningHotkeyTurnsListeningOnAndOff()
 		{
 			FormMainBRALERIX main = Restart();
-			HotkeyControl hotkey = main.CallPanel.PrimaryHotkey;
+			HotkeyControl hotkey = main.DataViewHostInstance.PrimaryHotkey;
 			bool listening = main.IsAutoStart2;
 			Press(hotkey, hotkey.HotkeyId);
 			Assert.Equal(!listening, main.IsAutoStart2);
@@ -399,7 +399,7 @@ namespace BRALERIX.Tests
 		[Fact]
 		public void NewPresetsAreAddedFromTheEditorEntryOfTheirList()
 		{
-			BrowserPanel panel = Restart().HistoryPanel;
+			BrowserPanel panel = Restart().BrowserPanelInstance;
 			// An RSS feed and a weather place, each from the first entry of its list.
 			WhenShown<NewFeedDialog>(dialog =>
 			{

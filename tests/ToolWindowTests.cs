@@ -169,7 +169,7 @@ namespace BRALERIX.Tests
 			try
 			{
 				form.MenuToolItem3.PerformClick();
-				MortgageCalculatorForm c = form.AudioHelper;
+				MortgageCalculatorForm c = form.MortgageCalculatorFormInstance;
 				string said = Spoken(() => { Key(c, "100000", c.ModeButton6); Key(c, "360", c.ModeButton6); Key(c, "6", c.ModeButton6); });
 				Assert.Equal("599.55", c.LoanAmountBox.Text);
 				Assert.Contains("The monthly payment is 599.55", said);
@@ -195,7 +195,7 @@ namespace BRALERIX.Tests
 			try
 			{
 				form.MenuToolItem3.PerformClick();
-				MortgageCalculatorForm c = form.AudioHelper;
+				MortgageCalculatorForm c = form.MortgageCalculatorFormInstance;
 				// 400 a month does not cover the 500 interest on 100000 at 6%: no term, the months stay.
 				Key(c, "100000", c.ModeButton5);
 				Key(c, "400", c.ModeButton5);
@@ -249,7 +249,7 @@ namespace BRALERIX.Tests
 				try
 				{
 					ServiceAddress.Host = server.Host;
-					BrowserPanel panel = form.HistoryPanel;
+					BrowserPanel panel = form.BrowserPanelInstance;
 					panel.ShowItem(8);
 					panel.FilterCombo.SelectedIndex = 0;
 					WhenShown<StockImportForm>(dialog =>
@@ -350,7 +350,7 @@ namespace BRALERIX.Tests
 			FormMainBRALERIX form = MainWindowHarness.Start();
 			try
 			{
-				BrowserPanel panel = form.HistoryPanel;
+				BrowserPanel panel = form.BrowserPanelInstance;
 				panel.ShowItem(2);
 				panel.PodcastComboBox.SelectedIndex = 0;
 				int rows = 0;
@@ -539,14 +539,14 @@ namespace BRALERIX.Tests
 				// The first step and the last (past 100: the bar holds it); the splash is closed after it.
 				Assert.Contains(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒽᓎᓡᓝᒖᓝᓘᒖᒼᓙᓎᓎᓌᓑᒉᒮᓗᓐᓒᓗᓎᓜᒗᒗᒗ"), log);
 				Assert.Contains(StringDecoder.DecodeText("ᒪᓕᓕᒉᒯᓒᓗᓒᓜᓑᓎᓍ"), log);
-				Assert.Null(FormMainBRALERIX.ColorScheme);
+				Assert.Null(FormMainBRALERIX.StartupProgressFormInstance);
 
 				form.MenuHelpItem.MenuItems[1].PerformClick();
-				form.NetworkClient.FirstButton.PerformClick();
+				form.AboutFormInstance.FirstButton.PerformClick();
 				Assert.Same(form.HistoryTab, form.MainTabs.SelectedTab);
-				Assert.Same(form.CallPanel.OptionsTab, ((System.Windows.Forms.TabControl)form.CallPanel.OptionsTab.Parent).SelectedTab);
-				form.NetworkClient.SecondButton.PerformClick();
-				Assert.Same(form.CallPanel.AdvancedTab, ((System.Windows.Forms.TabControl)form.CallPanel.AdvancedTab.Parent).SelectedTab);
+				Assert.Same(form.DataViewHostInstance.OptionsTab, ((System.Windows.Forms.TabControl)form.DataViewHostInstance.OptionsTab.Parent).SelectedTab);
+				form.AboutFormInstance.SecondButton.PerformClick();
+				Assert.Same(form.DataViewHostInstance.AdvancedTab, ((System.Windows.Forms.TabControl)form.DataViewHostInstance.AdvancedTab.Parent).SelectedTab);
 			}
 			finally
 			{
