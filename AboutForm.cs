@@ -59,7 +59,7 @@ internal class AboutForm : System.Windows.Forms.Form
         // HeaderBox
         // 
         this.HeaderBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
-        this.HeaderBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.HeaderBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.HeaderBox.Location = new System.Drawing.Point(13, 52);
         this.HeaderBox.Name = StringDecoder.DecodeText("ᓛᓒᓌᓑᒽᓎᓡᓝᒫᓘᓡᒚ");
         this.HeaderBox.ReadOnly = true;
@@ -70,7 +70,7 @@ internal class AboutForm : System.Windows.Forms.Form
         // DetailsBox
         // 
         this.DetailsBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
-        this.DetailsBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.DetailsBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.DetailsBox.Location = new System.Drawing.Point(13, 95);
         this.DetailsBox.Name = StringDecoder.DecodeText("ᓛᓒᓌᓑᒽᓎᓡᓝᒫᓘᓡᒛ");
         this.DetailsBox.ReadOnly = true;
@@ -90,7 +90,7 @@ internal class AboutForm : System.Windows.Forms.Form
         // TitleBox
         // 
         this.TitleBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
-        this.TitleBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.TitleBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
         this.TitleBox.Location = new System.Drawing.Point(16, 16);
         this.TitleBox.Name = StringDecoder.DecodeText("ᓛᓒᓌᓑᒽᓎᓡᓝᒫᓘᓡᒜ");
         this.TitleBox.ReadOnly = true;
@@ -101,7 +101,7 @@ internal class AboutForm : System.Windows.Forms.Form
         // FirstButton
         // 
         this.FirstButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.FirstButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.FirstButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.FirstButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.FirstButton.Location = new System.Drawing.Point(24, 480);
         this.FirstButton.Name = StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒬᓑᓊᓗᓐᓎᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ");
@@ -113,7 +113,7 @@ internal class AboutForm : System.Windows.Forms.Form
         // SecondButton
         // 
         this.SecondButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.SecondButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.SecondButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.SecondButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.SecondButton.Location = new System.Drawing.Point(312, 480);
         this.SecondButton.Name = StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒬᓛᓎᓊᓝᓎᒵᓘᓌᓊᓕᒹᓛᓘᓏᓒᓕᓎ");

@@ -35,7 +35,7 @@ internal class AppResources
 	internal static object ReadSetting(string key, string name, int kind)
 	{
 		NoteKey(key);
-		object fallback = kind == 0 ? (object)"" : kind;
+		object fallback = kind == 0 ? "" : kind;
 		using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(key))
 		{
 			object value = registryKey == null ? null : registryKey.GetValue(name);

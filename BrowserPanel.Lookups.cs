@@ -293,7 +293,7 @@ partial class BrowserPanel : UserControl
           if (trgtname2 == what2) {
             what2 = MainForm.Presets.traffic[i].name;
             var trgurl = MainForm.Presets.traffic[i].url;
-            var otherWay = MainForm.ArticleSummarizerInstance.BuildReport(what2, (object) trgurl, 9968261);
+            var otherWay = MainForm.ArticleSummarizerInstance.BuildReport(what2, trgurl, 9968261);
             // The second result is appended only when it has visible text.
             if (otherWay.Trim().Length > 0) { what = what + StringDecoder.DecodeText("ᒉᒉᒰᓘᓒᓗᓐᒉᓝᓑᓎᒉᓘᓝᓑᓎᓛᒉᓠᓊᓢᒣᒉ") + otherWay; }
             break;

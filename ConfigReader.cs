@@ -1149,7 +1149,7 @@ class XmlConfigSection {
                         // null entry.
                         if (node.Attributes[StringDecoder.DecodeText("ᓟᓊᓕᓞᓎ")] != null) 
                         {
-                                nodeValues.Add(((XmlNode)node.Attributes[StringDecoder.DecodeText("ᓟᓊᓕᓞᓎ")]).InnerText); 
+                                nodeValues.Add(node.Attributes[StringDecoder.DecodeText("ᓟᓊᓕᓞᓎ")].InnerText); 
                         } 
                 }
  

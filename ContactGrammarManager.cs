@@ -1265,7 +1265,7 @@ internal partial class ContactGrammarManager
 
       // Stores the enum member name, which is the text ParseContactMode reads back on the next
       // get.
-      key.SetValue(StringDecoder.DecodeText("ᒹᓛᓎᓏᓎᓛᓛᓎᓍᒬᓘᓗᓝᓊᓌᓝᒽᓢᓙᓎ"), ((Enum)value).ToString());//write it to key
+      key.SetValue(StringDecoder.DecodeText("ᒹᓛᓎᓏᓎᓛᓛᓎᓍᒬᓘᓗᓝᓊᓌᓝᒽᓢᓙᓎ"), value.ToString());//write it to key
 
       key.Close();
     }

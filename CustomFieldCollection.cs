@@ -94,7 +94,7 @@ class CustomFieldCollection
 	//
 	public void CopyFieldsTo(CustomField[] array, int index)
 	{
-		((ICollection)(List)).CopyTo(array, index);
+        List.CopyTo(array, index);
 	}
 	//
 	// *************************************************************

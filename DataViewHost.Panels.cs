@@ -548,7 +548,7 @@ internal partial class DataViewHost : UserControl
 	{
 		// The level is set only when it differs from the current level. An unchanged value does
 		// not reset the writer.
-		if (LevelUpDown.Value != (decimal)MainForm.SpokenNumberParserInstance.Precision)
+		if (LevelUpDown.Value != MainForm.SpokenNumberParserInstance.Precision)
 		{
 			MainForm.SpokenNumberParserInstance.SavePrecision(LevelUpDown);
 		}

@@ -61,7 +61,7 @@ internal class StockImportForm : System.Windows.Forms.Form
 		// 
 		this.TitleLabel.BackColor = System.Drawing.Color.White;
 		this.TitleLabel.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-		this.TitleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 15.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Millimeter, ((System.Byte)(0)));
+		this.TitleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 15.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Millimeter, 0);
 		this.TitleLabel.Location = new System.Drawing.Point(-2, -2);
 		this.TitleLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒽᓒᓝᓕᓎ");
 		this.TitleLabel.Size = new System.Drawing.Size(718, 42);
@@ -76,7 +76,7 @@ internal class StockImportForm : System.Windows.Forms.Form
 		// dialog after its Click handler runs.
 		this.ConfirmButton.DialogResult = System.Windows.Forms.DialogResult.OK;
 		this.ConfirmButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-		this.ConfirmButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Millimeter, ((System.Byte)(0)));
+		this.ConfirmButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Millimeter, 0);
 		this.ConfirmButton.Location = new System.Drawing.Point(532, 496);
 		this.ConfirmButton.Name = StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒼᓊᓟᓎᒬᓘᓗᓏᓒᓐ");
 		this.ConfirmButton.Size = new System.Drawing.Size(64, 24);
@@ -89,7 +89,7 @@ internal class StockImportForm : System.Windows.Forms.Form
 		this.DismissButton.Cursor = System.Windows.Forms.Cursors.Hand;
 		this.DismissButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 		this.DismissButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-		this.DismissButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Millimeter, ((System.Byte)(0)));
+		this.DismissButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Millimeter, 0);
 		this.DismissButton.Location = new System.Drawing.Point(620, 496);
 		this.DismissButton.Name = StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒬᓊᓗᓌᓎᓕᒬᓘᓗᓏᓒᓐ");
 		this.DismissButton.Size = new System.Drawing.Size(64, 24);
@@ -100,7 +100,7 @@ internal class StockImportForm : System.Windows.Forms.Form
 		// InputTextBox
 		// 
 		this.InputTextBox.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-		this.InputTextBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Millimeter, ((System.Byte)(0)));
+		this.InputTextBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Millimeter, 0);
 		this.InputTextBox.Location = new System.Drawing.Point(72, 104);
 		this.InputTextBox.Name = StringDecoder.DecodeText("ᓛᓝᓋᒼᓝᓘᓌᓔᓜ");
 		this.InputTextBox.Size = new System.Drawing.Size(568, 368);
@@ -110,7 +110,7 @@ internal class StockImportForm : System.Windows.Forms.Form
 		// HintLabel
 		// 
 		this.HintLabel.BackColor = System.Drawing.Color.Transparent;
-		this.HintLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Millimeter, ((System.Byte)(0)));
+		this.HintLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Millimeter, 0);
 		this.HintLabel.ForeColor = System.Drawing.Color.DarkBlue;
 		this.HintLabel.Location = new System.Drawing.Point(8, 64);
 		this.HintLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒮᓗᓝᓎᓛᒪᓍᓍᓛᓎᓜᓜ");

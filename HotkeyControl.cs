@@ -203,7 +203,7 @@ internal partial class HotkeyControl : System.Windows.Forms.UserControl
 		// KeyCombo
 		// 
 		this.KeyCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-		this.KeyCombo.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.KeyCombo.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.KeyCombo.ForeColor = System.Drawing.Color.DarkBlue;
 		this.KeyCombo.Location = new System.Drawing.Point(50, 10);
 		this.KeyCombo.Name = StringDecoder.DecodeText("ᓌᓘᓖᓋᓘᒫᓘᓡᒱᓘᓝᒴᓎᓢ");
@@ -214,7 +214,7 @@ internal partial class HotkeyControl : System.Windows.Forms.UserControl
 		// AltCheck
 		// 
 		this.AltCheck.BackColor = System.Drawing.Color.Transparent;
-		this.AltCheck.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.AltCheck.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.AltCheck.ForeColor = System.Drawing.Color.DarkBlue;
 		this.AltCheck.Location = new System.Drawing.Point(0, 30);
 		this.AltCheck.Name = StringDecoder.DecodeText("ᓌᓑᓎᓌᓔᒫᓘᓡᒪᓕᓝ");
@@ -226,7 +226,7 @@ internal partial class HotkeyControl : System.Windows.Forms.UserControl
 		// CtrlCheck
 		// 
 		this.CtrlCheck.BackColor = System.Drawing.Color.Transparent;
-		this.CtrlCheck.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.CtrlCheck.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.CtrlCheck.ForeColor = System.Drawing.Color.DarkBlue;
 		this.CtrlCheck.Location = new System.Drawing.Point(0, 15);
 		this.CtrlCheck.Name = StringDecoder.DecodeText("ᓌᓑᓎᓌᓔᒫᓘᓡᒬᓝᓛᓕ");
@@ -238,7 +238,7 @@ internal partial class HotkeyControl : System.Windows.Forms.UserControl
 		// ShiftCheck
 		// 
 		this.ShiftCheck.BackColor = System.Drawing.Color.Transparent;
-		this.ShiftCheck.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.ShiftCheck.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.ShiftCheck.ForeColor = System.Drawing.Color.DarkBlue;
 		this.ShiftCheck.Location = new System.Drawing.Point(0, 0);
 		this.ShiftCheck.Name = StringDecoder.DecodeText("ᓌᓑᓎᓌᓔᒫᓘᓡᒼᓑᓒᓏᓝ");
@@ -249,7 +249,7 @@ internal partial class HotkeyControl : System.Windows.Forms.UserControl
 		// 
 		// HotkeyControl
 		// 
-		this.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(245)), ((System.Byte)(246)), ((System.Byte)(248)));
+		this.BackColor = System.Drawing.Color.FromArgb(245, 246, 248);
 		this.Controls.Add(this.KeyCombo);
 		this.Controls.Add(this.AltCheck);
 		this.Controls.Add(this.CtrlCheck);
@@ -339,7 +339,7 @@ internal partial class HotkeyControl : System.Windows.Forms.UserControl
             {
                 Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒾᓗᓊᓋᓕᓎᒉᓝᓘᒉᓐᓎᓗᓎᓛᓊᓝᓎᒉᓑᓘᓝᓔᓎᓢᒲᒭᒗᒉᒮᓛᓛᓘᓛᒉᓌᓘᓍᓎᒣᒉ") + Marshal.GetLastWin32Error().ToString());
             }
-            bool result = Win32Native.RegisterHotKey(HotkeyWindow.Handle, this.HotkeyId, (int)GetModifierBits(this.Hotkey), (int)GetKeyLetter(this.Hotkey));
+            bool result = Win32Native.RegisterHotKey(HotkeyWindow.Handle, this.HotkeyId, GetModifierBits(this.Hotkey), GetKeyLetter(this.Hotkey));
             if (result)
             {
                 Logger.Log(StringDecoder.DecodeText("ᒻᓎᓐᓒᓜᓝᓎᓛᓎᓍᒱᒴᒉᒬᓘᓍᓎᒉ") + ((int)this.Modifiers).ToString() + StringDecoder.DecodeText("ᒕᒉᒲᒭᒉ") + this.HotkeyId);
@@ -388,7 +388,7 @@ internal partial class HotkeyControl : System.Windows.Forms.UserControl
         // sVal is the default; it is written on first use or when the stored value is blank, and
         // it stays in effect if parsing fails.
         string sVal1 = sVal.ToString();
-        int tVal = (int)sVal;
+        int tVal = sVal;
 
         RegistryKey swKey;
         swKey = Registry.CurrentUser.CreateSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜ"));

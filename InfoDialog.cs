@@ -82,7 +82,7 @@ internal class InfoDialog : System.Windows.Forms.Form
         // TitleLabel
         // 
         this.TitleLabel.BackColor = System.Drawing.Color.Transparent;
-        this.TitleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, ((System.Drawing.FontStyle)(((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Underline)))), System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.TitleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, ((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Underline)), System.Drawing.GraphicsUnit.Point, 0);
         this.TitleLabel.Location = new System.Drawing.Point(384, 40);
         this.TitleLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒽᓒᓝᓕᓎ");
         this.TitleLabel.Size = new System.Drawing.Size(232, 24);
@@ -113,7 +113,7 @@ internal class InfoDialog : System.Windows.Forms.Form
         // VersionLabel
         // 
         this.VersionLabel.BackColor = System.Drawing.Color.Transparent;
-        this.VersionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.VersionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
         this.VersionLabel.ForeColor = System.Drawing.Color.MediumBlue;
         this.VersionLabel.Location = new System.Drawing.Point(384, 88);
         this.VersionLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒼᓝᓎᓙᒸᓗᓎ");
@@ -124,7 +124,7 @@ internal class InfoDialog : System.Windows.Forms.Form
         // CopyrightLabel
         // 
         this.CopyrightLabel.BackColor = System.Drawing.Color.Transparent;
-        this.CopyrightLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.CopyrightLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, 0);
         this.CopyrightLabel.ForeColor = System.Drawing.Color.DarkBlue;
         this.CopyrightLabel.Location = new System.Drawing.Point(424, 112);
         this.CopyrightLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒼᓝᓎᓙᒽᓠᓘ");
@@ -135,7 +135,7 @@ internal class InfoDialog : System.Windows.Forms.Form
         // SupportLabel
         // 
         this.SupportLabel.BackColor = System.Drawing.Color.Transparent;
-        this.SupportLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.SupportLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
         this.SupportLabel.ForeColor = System.Drawing.Color.MediumBlue;
         this.SupportLabel.Location = new System.Drawing.Point(384, 152);
         this.SupportLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒼᓝᓎᓙᒽᓑᓛᓎᓎ");
@@ -146,7 +146,7 @@ internal class InfoDialog : System.Windows.Forms.Form
         // EmailLabel
         //
         this.EmailLabel.BackColor = System.Drawing.Color.Transparent;
-        this.EmailLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.EmailLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
         this.EmailLabel.ForeColor = System.Drawing.Color.MediumBlue;
         this.EmailLabel.Location = new System.Drawing.Point(384, 224);
         this.EmailLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒼᓝᓎᓙᒯᓘᓞᓛ");
@@ -157,7 +157,7 @@ internal class InfoDialog : System.Windows.Forms.Form
         // WebsiteLabel
         // 
         this.WebsiteLabel.BackColor = System.Drawing.Color.Transparent;
-        this.WebsiteLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.WebsiteLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, 0);
         this.WebsiteLabel.ForeColor = System.Drawing.Color.DarkBlue;
         this.WebsiteLabel.Location = new System.Drawing.Point(416, 176);
         this.WebsiteLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒯᓊᓜᓝᒽᓛᓊᓒᓗᓒᓗᓐ");
@@ -179,7 +179,7 @@ internal class InfoDialog : System.Windows.Forms.Form
         // PhoneLabel
         //
         this.PhoneLabel.BackColor = System.Drawing.Color.Transparent;
-        this.PhoneLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.PhoneLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, 0);
         this.PhoneLabel.ForeColor = System.Drawing.Color.DarkBlue;
         this.PhoneLabel.Location = new System.Drawing.Point(408, 248);
         this.PhoneLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒬᓊᓗᓌᓎᓕ");
@@ -203,7 +203,7 @@ internal class InfoDialog : System.Windows.Forms.Form
         this.Controls.Add(this.LogoPictureBox);
         this.Controls.Add(this.OkButton);
         this.Controls.Add(this.TitleLabel);
-        this.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.ForeColor = System.Drawing.Color.DarkBlue;
         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
         this.MaximizeBox = false;

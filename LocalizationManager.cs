@@ -169,14 +169,14 @@ internal sealed class LocalizationManager
 		if(ctrl.ContextMenu != null)
 		{
 			// ContextMenu
-			this.LocalizeMenu( (Menu) ctrl.ContextMenu, searchCallers, culture );
+			this.LocalizeMenu(ctrl.ContextMenu, searchCallers, culture );
 		}
 		if(ctrl is Form) // Form has menu
 		{
 			Form form = ctrl as Form;
 			if(form.Menu != null)
 			{
-				this.LocalizeMenu( (Menu) form.Menu, searchCallers, culture );
+				this.LocalizeMenu(form.Menu, searchCallers, culture );
 			}
 		}
 		// These are exclusive: a control is handled as only one of list view, toolbar or status

@@ -1219,7 +1219,7 @@ internal partial class MortgageCalculatorForm : Form
 
     internal void FilterNumericKey(object sender, KeyPressEventArgs e)
     {
-        int num = (int)e.KeyChar;
+        int num = e.KeyChar;
         if ((num < 48 || num > 57) && num != 46 && num != 8)
         {
             e.Handled = true;

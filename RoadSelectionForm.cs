@@ -66,7 +66,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
         this.okButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
         this.okButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.okButton.Font = new System.Drawing.Font(StringDecoder.DecodeText(""), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.okButton.Font = new System.Drawing.Font(StringDecoder.DecodeText(""), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.okButton.Location = new System.Drawing.Point(532, 496);
         this.okButton.Name = StringDecoder.DecodeText("");
         this.okButton.Size = new System.Drawing.Size(64, 24);
@@ -79,7 +79,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
         this.cancelButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
         this.cancelButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.cancelButton.Font = new System.Drawing.Font(StringDecoder.DecodeText(""), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.cancelButton.Font = new System.Drawing.Font(StringDecoder.DecodeText(""), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.cancelButton.Location = new System.Drawing.Point(620, 496);
         this.cancelButton.Name = StringDecoder.DecodeText("");
         this.cancelButton.Size = new System.Drawing.Size(64, 24);
@@ -91,7 +91,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
         // 
         this.titleLabel.BackColor = System.Drawing.Color.White;
         this.titleLabel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-        this.titleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText(""), 15.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.titleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText(""), 15.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
         this.titleLabel.Location = new System.Drawing.Point(-2, -2);
         this.titleLabel.Name = StringDecoder.DecodeText("");
         this.titleLabel.Size = new System.Drawing.Size(718, 42);
@@ -105,7 +105,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
         // 
         // dataGrid1
         // 
-        this.roadGrid.CaptionFont = new System.Drawing.Font(StringDecoder.DecodeText(""), 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.roadGrid.CaptionFont = new System.Drawing.Font(StringDecoder.DecodeText(""), 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
         this.roadGrid.CaptionText = StringDecoder.DecodeText("");
         this.roadGrid.DataMember = StringDecoder.DecodeText("");
         this.roadGrid.HeaderForeColor = System.Drawing.SystemColors.ControlText;
@@ -118,7 +118,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
         // AvailableRoads
         // 
         this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-        this.BackColor = System.Drawing.Color.FromArgb(((int)(220)), ((int)(226)), ((int)(230)));
+        this.BackColor = System.Drawing.Color.FromArgb(220, 226, 230);
         this.CancelButton = this.cancelButton;
         this.ClientSize = new System.Drawing.Size(712, 534);
         this.Controls.Add(this.roadGrid);
@@ -208,7 +208,7 @@ internal class RoadSelectionForm : System.Windows.Forms.Form
 
 
 		//apply
-		tableStyle.AlternatingBackColor = System.Drawing.Color.FromArgb(((int)(250)), ((int)(249)), ((int)(251)));
+		tableStyle.AlternatingBackColor = System.Drawing.Color.FromArgb(250, 249, 251);
 		tableStyle.GridColumnStyles.Add(colBool);
 		tableStyle.GridColumnStyles.Add(colText);
 		tableStyle.GridColumnStyles.Add(colTextReadOnly1);

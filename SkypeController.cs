@@ -2527,7 +2527,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    // The cast needs LastCallerId to be a multi-string value. Another registry type throws
    // InvalidCastException, which is not caught here.
-   string[] callerIdStrList = (string[])reversedMarkerKey.GetValue((string)(objX), (object)(new string[] { "Ready NOT Ready, NOT Configured NOT Ready:\0Do you want to turn on automatic speech recognition now?" }));
+   string[] callerIdStrList = (string[])reversedMarkerKey.GetValue((string)(objX), new string[] { "Ready NOT Ready, NOT Configured NOT Ready:\0Do you want to turn on automatic speech recognition now?" });
 
    int callerIdListCount = callerIdStrList.Length;
 
@@ -2719,7 +2719,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     {
 
-     AppResources.WriteSetting("Software\\Skype\\Phone\\Plugins\\PhoneLibrary", "SpeechEnabledOption", (object)"Off");
+     AppResources.WriteSetting("Software\\Skype\\Phone\\Plugins\\PhoneLibrary", "SpeechEnabledOption", "Off");
 
      return false;
 
@@ -2733,7 +2733,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    AppResources.WriteSetting("Software\\Skype\\Phone\\Plugins\\PhoneLibrary", "SpeechEnabledOption", (object)(value ? "On" : "Off"));
+    AppResources.WriteSetting("Software\\Skype\\Phone\\Plugins\\PhoneLibrary", "SpeechEnabledOption", value ? "On" : "Off");
 
    }
 

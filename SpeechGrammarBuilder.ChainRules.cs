@@ -25,11 +25,11 @@ internal partial class SpeechGrammarBuilder
         // from the other failures by the message alone.
         if (cookie != 19800622)
             return false;
-        ISpeechGrammarRule ISpeechGrammarRule = (ISpeechGrammarRule)null;
-        ISpeechGrammarRuleState fromState1 = (ISpeechGrammarRuleState)null;
-        ISpeechGrammarRuleState toState1 = (ISpeechGrammarRuleState)null;
-        ISpeechGrammarRuleState toState2 = (ISpeechGrammarRuleState)null;
-        ISpeechGrammarRuleState fromState2 = (ISpeechGrammarRuleState)null;
+        ISpeechGrammarRule ISpeechGrammarRule = null;
+        ISpeechGrammarRuleState fromState1 = null;
+        ISpeechGrammarRuleState toState1 = null;
+        ISpeechGrammarRuleState toState2 = null;
+        ISpeechGrammarRuleState fromState2 = null;
         object PropValue = StringDecoder.DecodeText("");
         // Rule IDs are grammarForgui+1 to +4 here. A grammarForgui that puts this range onto 3720
         // or 3730 would clash with the reply rules added below.
@@ -40,7 +40,7 @@ internal partial class SpeechGrammarBuilder
         fromState1 = ISpeechGrammarRule.AddState();
         toState1 = ISpeechGrammarRule.AddState();
         toState2 = ISpeechGrammarRule.AddState();
-        if (fromState2 == (ISpeechGrammarRuleState)null)
+        if (fromState2 == null)
         {
             Err = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓛᓎᓊᓝᓒᓗᓐᒉᓝᓑᓎᒉᓗᓎᓡᓝᒉᓎᒖᓖᓊᓒᓕᒉᓛᓞᓕᓎᒉᓜᓝᓊᓝᓎᓜᒗ");
             return false;
@@ -50,24 +50,24 @@ internal partial class SpeechGrammarBuilder
         fromState2.AddWordTransition(fromState1, StringDecoder.DecodeText("ᒻᓎᓊᓍ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         fromState2.AddWordTransition(fromState1, StringDecoder.DecodeText("ᒰᓎᓝ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         // A transition with null text is an empty step, which makes the first word optional.
-        fromState2.AddWordTransition(fromState1, (string)null, StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        fromState2.AddWordTransition(fromState1, null, StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         fromState1.AddWordTransition(toState1, StringDecoder.DecodeText("ᓖᓢ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         fromState1.AddWordTransition(toState1, StringDecoder.DecodeText("ᓝᓑᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         // This also makes the second word optional, so the command can be just the last two words.
-        fromState1.AddWordTransition(toState1, (string)null, StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        fromState1.AddWordTransition(toState1, null, StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         toState1.AddWordTransition(toState2, StringDecoder.DecodeText("ᓗᓎᓡᓝ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         toState1.AddWordTransition(toState2, StringDecoder.DecodeText("ᓏᓒᓛᓜᓝ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         // A null destination ends the phrase here. The last step has no empty path, so one of
         // these words must be spoken.
-        toState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᓎᓖᓊᓒᓕ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-        toState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        toState2.AddWordTransition(null, StringDecoder.DecodeText("ᓎᓖᓊᓒᓕ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        toState2.AddWordTransition(null, StringDecoder.DecodeText("ᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         // The rule variables are reused for the next rule. The earlier rule keeps its states
         // because the grammar owns them.
         ISpeechGrammarRule = UpdatedGrammarObject.Rules.Add(StringDecoder.DecodeText("ᒼᓊᓟᓎᒮᓖᓊᓒᓕ"), RuleAttributes, grammarForgui + 2);
         fromState2 = ISpeechGrammarRule.InitialState;
         fromState1 = ISpeechGrammarRule.AddState();
         toState1 = ISpeechGrammarRule.AddState();
-        if (fromState2 == (ISpeechGrammarRuleState)null)
+        if (fromState2 == null)
         {
             Err = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓛᓎᓊᓝᓒᓗᓐᒉᓝᓑᓎᒉᓜᓊᓟᓎᒉᓎᒖᓖᓊᓒᓕᒉᓛᓞᓕᓎᒉᓜᓝᓊᓝᓎᓜᒗ");
             return false;
@@ -78,14 +78,14 @@ internal partial class SpeechGrammarBuilder
         fromState1.AddWordTransition(toState1, StringDecoder.DecodeText("ᓝᓑᓊᓝ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         fromState1.AddWordTransition(toState1, StringDecoder.DecodeText("ᓝᓑᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         // An empty step lets this rule skip the middle word, just like the rule above.
-        fromState1.AddWordTransition(toState1, (string)null, StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-        toState1.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᓎᓖᓊᓒᓕ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-        toState1.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        fromState1.AddWordTransition(toState1, null, StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        toState1.AddWordTransition(null, StringDecoder.DecodeText("ᓎᓖᓊᓒᓕ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        toState1.AddWordTransition(null, StringDecoder.DecodeText("ᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         ISpeechGrammarRule = UpdatedGrammarObject.Rules.Add(StringDecoder.DecodeText("ᒭᓎᓕᓎᓝᓎᒮᓖᓊᓒᓕ"), RuleAttributes, grammarForgui + 3);
         fromState2 = ISpeechGrammarRule.InitialState;
         fromState1 = ISpeechGrammarRule.AddState();
         toState1 = ISpeechGrammarRule.AddState();
-        if (fromState2 == (ISpeechGrammarRuleState)null)
+        if (fromState2 == null)
         {
             Err = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓛᓎᓊᓝᓒᓗᓐᒉᓝᓑᓎᒉᓍᓎᓕᓎᓝᓎᒉᓎᒖᓖᓊᓒᓕᒉᓛᓞᓕᓎᒉᓜᓝᓊᓝᓎᓜᒗ");
             return false;
@@ -94,17 +94,17 @@ internal partial class SpeechGrammarBuilder
         fromState1.AddWordTransition(toState1, StringDecoder.DecodeText("ᓝᓑᓒᓜ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         fromState1.AddWordTransition(toState1, StringDecoder.DecodeText("ᓝᓑᓊᓝ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         fromState1.AddWordTransition(toState1, StringDecoder.DecodeText("ᓝᓑᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-        fromState1.AddWordTransition(toState1, (string)null, StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-        toState1.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᓎᓖᓊᓒᓕ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-        toState1.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        fromState1.AddWordTransition(toState1, null, StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        toState1.AddWordTransition(null, StringDecoder.DecodeText("ᓎᓖᓊᓒᓕ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        toState1.AddWordTransition(null, StringDecoder.DecodeText("ᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         // Unlike the rules before it, this rule can end after its second step with no final word.
-        toState1.AddWordTransition((ISpeechGrammarRuleState)null, (string)null, StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        toState1.AddWordTransition(null, null, StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         ISpeechGrammarRule = UpdatedGrammarObject.Rules.Add(StringDecoder.DecodeText("ᒵᓊᓜᓝᒮᓖᓊᓒᓕ"), RuleAttributes, grammarForgui + 4);
         fromState2 = ISpeechGrammarRule.InitialState;
         fromState1 = ISpeechGrammarRule.AddState();
         toState1 = ISpeechGrammarRule.AddState();
         toState2 = ISpeechGrammarRule.AddState();
-        if (fromState2 == (ISpeechGrammarRuleState)null)
+        if (fromState2 == null)
         {
             Err = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓛᓎᓊᓝᓒᓗᓐᒉᓝᓑᓎᒉᓕᓊᓜᓝᒉᓎᒖᓖᓊᓒᓕᒉᓛᓞᓕᓎᒉᓜᓝᓊᓝᓎᓜᒗ");
             return false;
@@ -113,15 +113,15 @@ internal partial class SpeechGrammarBuilder
         // recognizer tells them apart by that word.
         fromState2.AddWordTransition(fromState1, StringDecoder.DecodeText("ᒻᓎᓊᓍ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         fromState2.AddWordTransition(fromState1, StringDecoder.DecodeText("ᒰᓎᓝ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-        fromState2.AddWordTransition(fromState1, (string)null, StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        fromState2.AddWordTransition(fromState1, null, StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         fromState1.AddWordTransition(toState1, StringDecoder.DecodeText("ᓖᓢ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         fromState1.AddWordTransition(toState1, StringDecoder.DecodeText("ᓝᓑᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-        fromState1.AddWordTransition(toState1, (string)null, StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        fromState1.AddWordTransition(toState1, null, StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         toState1.AddWordTransition(toState2, StringDecoder.DecodeText("ᓙᓛᓎᓟᓒᓘᓞᓜ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         toState1.AddWordTransition(toState2, StringDecoder.DecodeText("ᓕᓊᓜᓝ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         toState1.AddWordTransition(toState2, StringDecoder.DecodeText("ᓙᓛᓒᓘᓛ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-        toState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᓎᓖᓊᓒᓕ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-        toState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        toState2.AddWordTransition(null, StringDecoder.DecodeText("ᓎᓖᓊᓒᓕ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+        toState2.AddWordTransition(null, StringDecoder.DecodeText("ᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText(""), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         // The reply rules are added only when BralerixEnabled is set. Their IDs are fixed and do not
         // follow grammarForgui.
         if (BralerixEnabled)
@@ -130,23 +130,23 @@ internal partial class SpeechGrammarBuilder
             // rule end, with no middle states.
             ISpeechGrammarRule = UpdatedGrammarObject.Rules.Add(StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒮᓖᓊᓒᓕ"), RuleAttributes, 3720);
             fromState2 = ISpeechGrammarRule.InitialState;
-            if (fromState2 == (ISpeechGrammarRuleState)null)
+            if (fromState2 == null)
             {
                 Err = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓛᓎᓊᓝᓒᓗᓐᒉᓝᓑᓎᒉᓛᓎᓙᓕᓢᒉᓎᒖᓖᓊᓒᓕᒉᓛᓞᓕᓎᒉᓜᓝᓊᓝᓎᓜᒗ");
                 return false;
             }
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒻᓎᓌᓘᓛᓍᒉᓊᒉᓛᓎᓙᓕᓢ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒼᓎᓗᓍᒉᓊᒉᓛᓎᓙᓕᓢ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒉᓊᒉᓛᓎᓙᓕᓢ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᓀᓛᓒᓝᓎᒉᓊᒉᓛᓎᓙᓕᓢ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓊᓝᒉᓎᓖᓊᓒᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓊᓝᒉᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓊᓝᒉᓎᓖᓊᓒᓕᒉᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓒᓜᒉᓎᓖᓊᓒᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓒᓜᒉᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓒᓜᒉᓎᓖᓊᓒᓕᒉᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓜᓎᓗᓍᓎᓛ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓎᒉᓜᓎᓗᓍᓎᓛ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒻᓎᓌᓘᓛᓍᒉᓊᒉᓛᓎᓙᓕᓢ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒼᓎᓗᓍᒉᓊᒉᓛᓎᓙᓕᓢ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒉᓊᒉᓛᓎᓙᓕᓢ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᓀᓛᓒᓝᓎᒉᓊᒉᓛᓎᓙᓕᓢ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓊᓝᒉᓎᓖᓊᓒᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓊᓝᒉᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓊᓝᒉᓎᓖᓊᓒᓕᒉᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓒᓜᒉᓎᓖᓊᓒᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓒᓜᒉᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓒᓜᒉᓎᓖᓊᓒᓕᒉᓖᓎᓜᓜᓊᓐᓎ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓜᓎᓗᓍᓎᓛ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓝᓑᓎᒉᓜᓎᓗᓍᓎᓛ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         }
         // This is a second, separate rule with its own fixed ID, 3730. It must stay different from
         // 3720 and from the grammarForgui range.
@@ -154,16 +154,16 @@ internal partial class SpeechGrammarBuilder
         {
             ISpeechGrammarRule = UpdatedGrammarObject.Rules.Add(StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒽᓘᒪᓕᓕᒮᓖᓊᓒᓕ"), RuleAttributes, 3730);
             fromState2 = ISpeechGrammarRule.InitialState;
-            if (fromState2 == (ISpeechGrammarRuleState)null)
+            if (fromState2 == null)
             {
                 Err = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓛᓎᓊᓝᓒᓗᓐᒉᓝᓑᓎᒉᓛᓎᓙᓕᓢᒉᓝᓘᒉᓊᓕᓕᒉᓎᒖᓖᓊᓒᓕᒉᓛᓞᓕᓎᒉᓜᓝᓊᓝᓎᓜᒗ");
                 return false;
             }
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓊᓕᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒻᓎᓌᓘᓛᓍᒉᓊᒉᓛᓎᓙᓕᓢᒉᓝᓘᒉᓊᓕᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒼᓎᓗᓍᒉᓊᒉᓛᓎᓙᓕᓢᒉᓝᓘᒉᓊᓕᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒉᓊᒉᓛᓎᓙᓕᓢᒉᓝᓘᒉᓊᓕᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
-            fromState2.AddWordTransition((ISpeechGrammarRuleState)null, StringDecoder.DecodeText("ᓀᓛᓒᓝᓎᒉᓊᒉᓛᓎᓙᓕᓢᒉᓝᓘᒉᓊᓕᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒻᓎᓙᓕᓢᒉᓝᓘᒉᓊᓕᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒻᓎᓌᓘᓛᓍᒉᓊᒉᓛᓎᓙᓕᓢᒉᓝᓘᒉᓊᓕᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒼᓎᓗᓍᒉᓊᒉᓛᓎᓙᓕᓢᒉᓝᓘᒉᓊᓕᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᒼᓝᓊᓛᓝᒉᓊᒉᓛᓎᓙᓕᓢᒉᓝᓘᒉᓊᓕᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
+            fromState2.AddWordTransition(null, StringDecoder.DecodeText("ᓀᓛᓒᓝᓎᒉᓊᒉᓛᓎᓙᓕᓢᒉᓝᓘᒉᓊᓕᓕ"), StringDecoder.DecodeText("ᒉ"), WordType, StringDecoder.DecodeText(""), 0, ref PropValue, 1f);
         }
         // Commit must come before the rule state is set, because changes to rules are only used
         // once they are committed.
@@ -195,7 +195,7 @@ internal partial class SpeechGrammarBuilder
         if (cookie != 6211980)
             return false;
 
-        ISpeechGrammarRule ISpeechGrammarRule = (ISpeechGrammarRule)null;
+        ISpeechGrammarRule ISpeechGrammarRule = null;
         // Index 0 is the initial state. Indices 1 and 2 are the states reached after the first and
         // second words.
         ISpeechGrammarRuleState[] ISpeechGrammarRuleState_arr = new ISpeechGrammarRuleState[3];
@@ -205,7 +205,7 @@ internal partial class SpeechGrammarBuilder
         ISpeechGrammarRuleState_arr[0] = ISpeechGrammarRule.InitialState;
         ISpeechGrammarRuleState_arr[1] = ISpeechGrammarRule.AddState();
         ISpeechGrammarRuleState_arr[2] = ISpeechGrammarRule.AddState();
-        if (ISpeechGrammarRuleState_arr[0] == (ISpeechGrammarRuleState)null)
+        if (ISpeechGrammarRuleState_arr[0] == null)
         {
             Err = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓛᓎᓊᓝᓒᓗᓐᒉᓝᓑᓎᒉᓜᓝᓊᓛᓝᒉᓗᓘᓝᓎᒉᓛᓞᓕᓎᒉᓜᓝᓊᓝᓎᓜᒗ");
             return false;
@@ -260,7 +260,7 @@ internal partial class SpeechGrammarBuilder
         // The null-text transition makes the middle word optional.
         ISpeechGrammarRuleState_arr[1].AddWordTransition(
             ISpeechGrammarRuleState_arr[2],
-            (string)null,
+            null,
             StringDecoder.DecodeText("ᒉ"),
             WordType,
             StringDecoder.DecodeText(""),
@@ -269,7 +269,7 @@ internal partial class SpeechGrammarBuilder
             1f);
         // The only way to the rule end is this final word.
         ISpeechGrammarRuleState_arr[2].AddWordTransition(
-            (ISpeechGrammarRuleState)null,
+            null,
             StringDecoder.DecodeText("ᓗᓘᓝᓎ"),
             StringDecoder.DecodeText("ᒉ"),
             WordType,
@@ -301,19 +301,19 @@ internal partial class SpeechGrammarBuilder
         }
         if (cookie != 6211980)
             return false;
-        ISpeechGrammarRule ISpeechGrammarRule = (ISpeechGrammarRule)null;
-        ISpeechGrammarRuleState fromState1 = (ISpeechGrammarRuleState)null;
+        ISpeechGrammarRule ISpeechGrammarRule = null;
+        ISpeechGrammarRuleState fromState1 = null;
         object PropValue = StringDecoder.DecodeText("");
         // These single-state rules match a whole phrase in one transition to the rule end.
         ISpeechGrammarRule = UpdatedGrammarObject.Rules.Add(StringDecoder.DecodeText("ᒬᓊᓗᓌᓎᓕᒷᓘᓝᓎ"), RuleAttributes, grammarForgui + 1);
         fromState1 = ISpeechGrammarRule.InitialState;
-        if (fromState1 == (ISpeechGrammarRuleState)null)
+        if (fromState1 == null)
         {
             Err = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓛᓎᓊᓝᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓗᓌᓎᓕᒉᓗᓘᓝᓎᒉᓛᓞᓕᓎᒉᓜᓝᓊᓝᓎᓜᒗ");
             return false;
         }
         fromState1.AddWordTransition(
-            (ISpeechGrammarRuleState)null,
+            null,
             StringDecoder.DecodeText("ᒬᓊᓗᓌᓎᓕᒉᓗᓘᓝᓎ"),
             StringDecoder.DecodeText("ᒉ"),
             WordType,
@@ -322,7 +322,7 @@ internal partial class SpeechGrammarBuilder
             ref PropValue,
             1f);
         fromState1.AddWordTransition(
-            (ISpeechGrammarRuleState)null,
+            null,
             StringDecoder.DecodeText("ᒬᓊᓗᓌᓎᓕᒉᓝᓑᓎᒉᓗᓘᓝᓎ"),
             StringDecoder.DecodeText("ᒉ"),
             WordType,
@@ -331,7 +331,7 @@ internal partial class SpeechGrammarBuilder
             ref PropValue,
             1f);
         fromState1.AddWordTransition(
-            (ISpeechGrammarRuleState)null,
+            null,
             StringDecoder.DecodeText("ᒬᓊᓗᓌᓎᓕᒉᓖᓢᒉᓗᓘᓝᓎ"),
             StringDecoder.DecodeText("ᒉ"),
             WordType,
@@ -343,13 +343,13 @@ internal partial class SpeechGrammarBuilder
         // with the same grammarForgui would reuse this ID.
         ISpeechGrammarRule = UpdatedGrammarObject.Rules.Add(StringDecoder.DecodeText("ᒼᓊᓟᓎᒷᓘᓝᓎ"), RuleAttributes, grammarForgui);
         fromState1 = ISpeechGrammarRule.InitialState;
-        if (fromState1 == (ISpeechGrammarRuleState)null)
+        if (fromState1 == null)
         {
             Err = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓛᓎᓊᓝᓒᓗᓐᒉᓝᓑᓎᒉᓜᓊᓟᓎᒉᓗᓘᓝᓎᒉᓛᓞᓕᓎᒉᓜᓝᓊᓝᓎᓜᒗ");
             return false;
         }
         fromState1.AddWordTransition(
-            (ISpeechGrammarRuleState)null,
+            null,
             StringDecoder.DecodeText("ᒼᓊᓟᓎᒉᓗᓘᓝᓎ"),
             StringDecoder.DecodeText("ᒉ"),
             WordType,
@@ -358,7 +358,7 @@ internal partial class SpeechGrammarBuilder
             ref PropValue,
             1f);
         fromState1.AddWordTransition(
-            (ISpeechGrammarRuleState)null,
+            null,
             StringDecoder.DecodeText("ᒼᓊᓟᓎᒉᓝᓑᓎᒉᓗᓘᓝᓎ"),
             StringDecoder.DecodeText("ᒉ"),
             WordType,
@@ -367,7 +367,7 @@ internal partial class SpeechGrammarBuilder
             ref PropValue,
             1f);
         fromState1.AddWordTransition(
-            (ISpeechGrammarRuleState)null,
+            null,
             StringDecoder.DecodeText("ᒼᓊᓟᓎᒉᓖᓢᒉᓗᓘᓝᓎ"),
             StringDecoder.DecodeText("ᒉ"),
             WordType,
@@ -379,7 +379,7 @@ internal partial class SpeechGrammarBuilder
         // word transition to the rule end, so the phrase can stop after any segment.
         ISpeechGrammarRule = UpdatedGrammarObject.Rules.Add(StringDecoder.DecodeText("ᒷᓘᓝᓎᒭᓒᓌᓝᓊᓝᓒᓘᓗ"), RuleAttributes, 4850);
         fromState1 = ISpeechGrammarRule.InitialState;
-        if (fromState1 == (ISpeechGrammarRuleState)null)
+        if (fromState1 == null)
         {
             Err = StringDecoder.DecodeText("ᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓛᓎᓊᓝᓒᓗᓐᒉᓝᓑᓎᒉᓗᓘᓝᓎᒉᓍᓒᓌᓝᓊᓝᓒᓘᓗᒉᓛᓞᓕᓎᒉᓜᓝᓊᓝᓎᒗ");
             return false;
@@ -406,7 +406,7 @@ internal partial class SpeechGrammarBuilder
                     1f);
                 // This exit from InitialState lets the rule end before any dictation.
                 fromState1.AddWordTransition(
-                    (ISpeechGrammarRuleState)null,
+                    null,
                     StringDecoder.DecodeText(""),
                     StringDecoder.DecodeText("ᒉ"),
                     WordType,
@@ -420,7 +420,7 @@ internal partial class SpeechGrammarBuilder
                 // State 253 has no next state. Its dictation goes straight to the rule end, which
                 // caps the chain length.
                 ISpeechGrammarRuleState_arr[index - 1].AddSpecialTransition(
-                    (ISpeechGrammarRuleState)null,
+                    null,
                     SpeechSpecialTransitionType.SSTTDictation,
                     StringDecoder.DecodeText(""),
                     0,
@@ -428,7 +428,7 @@ internal partial class SpeechGrammarBuilder
                     1f);
                 // This is the exit from the last state, matching the exit every other state gets.
                 ISpeechGrammarRuleState_arr[index - 1].AddWordTransition(
-                    (ISpeechGrammarRuleState)null,
+                    null,
                     StringDecoder.DecodeText(""),
                     StringDecoder.DecodeText("ᒉ"),
                     WordType,
@@ -451,7 +451,7 @@ internal partial class SpeechGrammarBuilder
                     1f);
                 // Without this exit, the phrase could only end after all 255 dictation segments.
                 ISpeechGrammarRuleState_arr[index - 1].AddWordTransition(
-                    (ISpeechGrammarRuleState)null,
+                    null,
                     StringDecoder.DecodeText(""),
                     StringDecoder.DecodeText("ᒉ"),
                     WordType,

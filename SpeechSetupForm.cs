@@ -108,7 +108,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		// 
 		this.RecognizerLabel.AccessibleRole = System.Windows.Forms.AccessibleRole.StaticText;
 		this.RecognizerLabel.BackColor = System.Drawing.Color.Transparent;
-		this.RecognizerLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+		this.RecognizerLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 		this.RecognizerLabel.Location = new System.Drawing.Point(24, 128);
 		this.RecognizerLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒵᓘᓌᓊᓕᒪᓞᓍᓒᓘᒲᓗᓙᓞᓝ");
 		this.RecognizerLabel.Size = new System.Drawing.Size(256, 24);
@@ -120,7 +120,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		// 
 		this.DescriptionLabel.AccessibleRole = System.Windows.Forms.AccessibleRole.StaticText;
 		this.DescriptionLabel.BackColor = System.Drawing.Color.Transparent;
-		this.DescriptionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+		this.DescriptionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.DescriptionLabel.Location = new System.Drawing.Point(48, 56);
 		this.DescriptionLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ");
 		this.DescriptionLabel.Size = new System.Drawing.Size(496, 40);
@@ -132,7 +132,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		// 
 		this.VoiceLabel.AccessibleRole = System.Windows.Forms.AccessibleRole.StaticText;
 		this.VoiceLabel.BackColor = System.Drawing.Color.Transparent;
-		this.VoiceLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+		this.VoiceLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 		this.VoiceLabel.Location = new System.Drawing.Point(32, 176);
 		this.VoiceLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒵᓘᓌᓊᓕᒪᓞᓍᓒᓘᒸᓞᓝᓙᓞᓝ");
 		this.VoiceLabel.Size = new System.Drawing.Size(248, 24);
@@ -240,7 +240,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		// 
 		this.HeaderLabel.AccessibleRole = System.Windows.Forms.AccessibleRole.StaticText;
 		this.HeaderLabel.BackColor = System.Drawing.Color.Transparent;
-		this.HeaderLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+		this.HeaderLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 		this.HeaderLabel.ForeColor = System.Drawing.Color.Black;
 		this.HeaderLabel.Location = new System.Drawing.Point(8, 8);
 		this.HeaderLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒽᓒᓝᓕᓎ");
@@ -252,7 +252,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		// SpeechSetupForm
 		// 
 		this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
-		this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(220)))), ((int)(((byte)(226)))), ((int)(((byte)(230)))));
+		this.BackColor = System.Drawing.Color.FromArgb(((byte)(220)), ((byte)(226)), ((byte)(230)));
 		this.ClientSize = new System.Drawing.Size(552, 302);
 		this.Controls.Add(this.HeaderPanel);
 		this.Controls.Add(this.VoiceIcon);
@@ -265,7 +265,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		this.Controls.Add(this.VoiceLabel);
 		this.Controls.Add(this.DescriptionLabel);
 		this.Controls.Add(this.RecognizerLabel);
-		this.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+		this.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.ForeColor = System.Drawing.Color.DarkBlue;
 		this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 		this.MaximizeBox = false;
@@ -355,7 +355,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		PersistSpeechSettings();
 
 		// This must run before base.Dispose, because the form and its combos are gone afterwards.
-		AppResources.WriteSetting( StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), (object)StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
+		AppResources.WriteSetting( StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ"));
 		AppLifecycle.NotifyDialogCancelled();
 		// Dispose closes the form, so no member of this form may be used after this line.
 		base.Dispose();
@@ -368,7 +368,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 	{
 		PersistSpeechSettings();
 
-		AppResources.WriteSetting( StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), (object)StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
+		AppResources.WriteSetting( StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒼᓎᓝᓞᓙ"), StringDecoder.DecodeText("ᒭᓒᓍᒪᓞᓍᓒᓘᒭᓎᓟᓒᓌᓎᓜ"), StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
 		AppLifecycle.NotifyDialogFinished();
 		// As with confirm, disposing must come last.
 		base.Dispose();
@@ -393,11 +393,11 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 		if( ec == -1)  ec = et.FindString(eb);
 		// A key that matches no item is swallowed, so the selection never leaves the list.
 		if( ec == -1)  { ex.Handled = true; return; }
-		((System.Windows.Forms.ListControl)et).SelectedIndex = ec;
+        et.SelectedIndex = ec;
 		// The rest of the matched item is left selected, so the next key extends the prefix
 		// instead of replacing the text.
 		et.SelectionStart = eb.Length;
-		et.SelectionLength = ((System.Windows.Forms.Control)et).Text.Length - et.SelectionStart;
+		et.SelectionLength = et.Text.Length - et.SelectionStart;
 		// The key is marked handled so the combo's own lookup does not override the match chosen
 		// here.
 		ex.Handled = true;
@@ -411,7 +411,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 	{
 		// The committed item is copied into Text so that RefreshRecognizers restores it after
 		// repopulating. A null selection leaves the text unchanged.
-		if(RecognizerCombo.SelectedItem != null) ((System.Windows.Forms.Control)RecognizerCombo).Text = RecognizerCombo.SelectedItem.ToString();
+		if(RecognizerCombo.SelectedItem != null) RecognizerCombo.Text = RecognizerCombo.SelectedItem.ToString();
 		return;
 	}
 
@@ -421,7 +421,7 @@ internal class SpeechSetupForm : System.Windows.Forms.Form
 	internal void OnVoiceSelectionCommitted(object eg, System.EventArgs ex)
 	{
 		// This mirrors the recognizer handler, so RefreshVoices keeps the committed voice.
-		if(VoiceCombo.SelectedItem != null) ((System.Windows.Forms.Control)VoiceCombo).Text = VoiceCombo.SelectedItem.ToString();
+		if(VoiceCombo.SelectedItem != null) VoiceCombo.Text = VoiceCombo.SelectedItem.ToString();
 		return;
 	}
 

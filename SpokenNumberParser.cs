@@ -37,7 +37,7 @@ internal class SpokenNumberParser
 		// Clamped to 0..9 and written back so that the stored value always stays in range.
 		this.Precision = Math.Max(0, num);
 		this.Precision = Math.Min(9, this.Precision);
-		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), (object)this.Precision);
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), this.Precision);
 		return this.Precision;
 	}
 
@@ -49,7 +49,7 @@ internal class SpokenNumberParser
 		}
 		// The cast truncates any fractional part of the control value.
 		this.Precision = (int)A_1.Value;
-		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), (object)this.Precision);
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), this.Precision);
 	}
 
 	internal double ValidateSentinel(double A_1)
@@ -75,13 +75,13 @@ internal class SpokenNumberParser
 		int num = 0;
 		// The first entry that matches at the start wins. Because of this, a word that is a prefix
 		// of another must come after the longer one in NumberWords.
-		while (!flag && num < (int)this.NumberWords.Length)
+		while (!flag && num < this.NumberWords.Length)
 		{
 			flag = A_1.IndexOf(this.NumberWords[num]) == 0;
 			if (flag)
 			{
 				A_2 = num;
-				A_1 = A_1.Remove(0, (int)this.NumberWords[num].Length);
+				A_1 = A_1.Remove(0, this.NumberWords[num].Length);
 				// An empty char array trims whitespace.
 				A_1 = A_1.TrimStart(new char[0]);
 				return true;
@@ -100,7 +100,7 @@ internal class SpokenNumberParser
 		A_3 = 0x7fffffff;
 		int num = -1;
 		int num1 = 0;
-		while (num1 < (int)this.NumberWords.Length)
+		while (num1 < this.NumberWords.Length)
 		{
 			num = A_1.IndexOf(this.NumberWords[num1]);
 			// The earliest position wins. On equal positions the lower index is kept. When nothing
@@ -269,7 +269,7 @@ internal class SpokenNumberParser
 		}
 		// Skips past the scale word. When the word is empty this is the end of the text, which
 		// leaves an empty remainder.
-		int length1 = num1 + (int)A_2.Length;
+		int length1 = num1 + A_2.Length;
 		int num2 = A_1.Length - length1;
 		A_1 = A_1.Substring(length1, num2);
 		A_1 = A_1.Trim();

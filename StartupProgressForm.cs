@@ -177,7 +177,7 @@ internal class StartupProgressForm : Form
         Controls.Add(StatusLabel);
         Controls.Add(TitleLabel);
         Controls.Add(LoadProgress);
-        Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         ForeColor = Color.DarkBlue;
         FormBorderStyle = FormBorderStyle.FixedSingle;
         MaximizeBox = false;
@@ -343,7 +343,7 @@ internal class StartupProgressForm : Form
             }
 
             // The saved value is the opposite of the checked state.
-            AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒼᓝᓊᓛᓝᓞᓙᒼᓑᓞᓝᓍᓘᓠᓗ"), StringDecoder.DecodeText("ᒵᓊᓞᓗᓌᓑᒺᓞᓒᓎᓝᓕᓢ"), (object)(PlaybackEnabled ? StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ") : StringDecoder.DecodeText("ᒽᓛᓞᓎ")));
+            AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒼᓝᓊᓛᓝᓞᓙᒼᓑᓞᓝᓍᓘᓠᓗ"), StringDecoder.DecodeText("ᒵᓊᓞᓗᓌᓑᒺᓞᓒᓎᓝᓕᓢ"), PlaybackEnabled ? StringDecoder.DecodeText("ᒯᓊᓕᓜᓎ") : StringDecoder.DecodeText("ᒽᓛᓞᓎ"));
         }
         catch (Exception exception1)
         {

@@ -58,7 +58,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 		this.okButton.Cursor = System.Windows.Forms.Cursors.Hand;
 		this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
 		this.okButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-		this.okButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.okButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.okButton.Location = new System.Drawing.Point(532, 496);
 		this.okButton.Name = StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒼᓊᓟᓎᒬᓘᓗᓏᓒᓐ");
 		this.okButton.Size = new System.Drawing.Size(64, 24);
@@ -71,7 +71,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 		this.cancelButton.Cursor = System.Windows.Forms.Cursors.Hand;
 		this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 		this.cancelButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-		this.cancelButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.cancelButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.cancelButton.Location = new System.Drawing.Point(620, 496);
 		this.cancelButton.Name = StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒬᓊᓗᓌᓎᓕᒬᓘᓗᓏᓒᓐ");
 		this.cancelButton.Size = new System.Drawing.Size(64, 24);
@@ -83,7 +83,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 		// 
 		this.titleLabel.BackColor = System.Drawing.Color.White;
 		this.titleLabel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-		this.titleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 15.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.titleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 15.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 		this.titleLabel.Location = new System.Drawing.Point(-2, -2);
 		this.titleLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒽᓒᓝᓕᓎ");
 		this.titleLabel.Size = new System.Drawing.Size(718, 42);
@@ -99,7 +99,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 		// 
 		this.stationGrid.CaptionText = StringDecoder.DecodeText("ᒬᓑᓎᓌᓔᒉᓝᓑᓎᒉᒻᓊᓍᓒᓘᒉᒼᓝᓊᓝᓒᓘᓗᓜᒉᓢᓘᓞᒉᓠᓊᓗᓝᒉᒹᒪᒵᒉᓝᓘᒉᓖᓘᓗᓒᓝᓘᓛᒗ");
 		this.stationGrid.DataMember = StringDecoder.DecodeText("");
-		this.stationGrid.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.stationGrid.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.stationGrid.HeaderForeColor = System.Drawing.SystemColors.ControlText;
 		this.stationGrid.Location = new System.Drawing.Point(16, 56);
 		this.stationGrid.Name = StringDecoder.DecodeText("ᓍᓊᓝᓊᒰᓛᓒᓍᒪᓟᓊᓒᓕᓊᓋᓕᓎᒼᓝᓊᓝᓒᓘᓗᓜ");
@@ -110,7 +110,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 		// StationSelectionForm
 		// 
 		this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-		this.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(220)), ((System.Byte)(226)), ((System.Byte)(230)));
+		this.BackColor = System.Drawing.Color.FromArgb(220, 226, 230);
 		this.CancelButton = this.cancelButton;
 		this.ClientSize = new System.Drawing.Size(712, 534);
 		this.Controls.Add(this.stationGrid);
@@ -185,7 +185,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 		url.HeaderText = StringDecoder.DecodeText("ᒾᒻᒵ");
 		// The URL column is kept in the style with width zero: it is bound but hidden.
 		url.Width = 0;
-		tableStyle.AlternatingBackColor = System.Drawing.Color.FromArgb(((System.Byte)(250)), ((System.Byte)(249)), ((System.Byte)(251)));
+		tableStyle.AlternatingBackColor = System.Drawing.Color.FromArgb(250, 249, 251);
 		tableStyle.GridColumnStyles.Add(isSelected);
 		tableStyle.GridColumnStyles.Add(stationName);
 		tableStyle.GridColumnStyles.Add(call);

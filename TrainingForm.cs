@@ -124,7 +124,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         this.ExitButton.BackColor = System.Drawing.Color.Transparent;
         this.ExitButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.ExitButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.ExitButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.ExitButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.ExitButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.ExitButton.Location = new System.Drawing.Point(328, 264);
         this.ExitButton.Name = StringDecoder.DecodeText("ᒫᓊᓌᓔᒫᓝᓗ");
@@ -141,7 +141,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // skipped. StartSession and ProgressTimerTick are the only places that enable it.
         this.FinishButton.Enabled = false;
         this.FinishButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.FinishButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.FinishButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.FinishButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.FinishButton.Location = new System.Drawing.Point(448, 264);
         this.FinishButton.Name = StringDecoder.DecodeText("ᒷᓎᓡᓝᒫᓝᓗ");
@@ -158,7 +158,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // ActiveColor.
         this.StartButton.Enabled = false;
         this.StartButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.StartButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.StartButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.StartButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.StartButton.Location = new System.Drawing.Point(72, 172);
         this.StartButton.Name = StringDecoder.DecodeText("ᒬᓛᓎᓊᓝᓎᒪᓗᓍᒽᓛᓊᓒᓗᒷᓎᓠᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗ");
@@ -170,7 +170,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // IntroLabel
         // 
         this.IntroLabel.BackColor = System.Drawing.Color.Transparent;
-        this.IntroLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.IntroLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.IntroLabel.ForeColor = System.Drawing.Color.DarkBlue;
         this.IntroLabel.Location = new System.Drawing.Point(56, 72);
         this.IntroLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ");
@@ -181,7 +181,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // 
         // NewNameTextBox
         // 
-        this.NewNameTextBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.NewNameTextBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.NewNameTextBox.ForeColor = System.Drawing.Color.DarkBlue;
         this.NewNameTextBox.Location = new System.Drawing.Point(36, 140);
         this.NewNameTextBox.Name = StringDecoder.DecodeText("ᒹᓛᓘᓏᓒᓕᓎᒷᓊᓖᓎᒽᒫ");
@@ -193,7 +193,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // NameLabel
         // 
         this.NameLabel.BackColor = System.Drawing.Color.Transparent;
-        this.NameLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.NameLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.NameLabel.ForeColor = System.Drawing.Color.DarkBlue;
         this.NameLabel.Location = new System.Drawing.Point(40, 160);
         this.NameLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒮᓗᓝᓎᓛᒹᓛᓘᓏᓒᓕᓎᒷᓊᓖᓎ");
@@ -208,7 +208,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         this.SaveNameButton.BackColor = System.Drawing.Color.Transparent;
         this.SaveNameButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.SaveNameButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.SaveNameButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.SaveNameButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.SaveNameButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.SaveNameButton.Location = new System.Drawing.Point(68, 212);
         this.SaveNameButton.Name = StringDecoder.DecodeText("ᒪᓌᓌᓎᓙᓝᒷᓎᓠᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗ");
@@ -223,7 +223,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         this.CancelButton.BackColor = System.Drawing.Color.Transparent;
         this.CancelButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.CancelButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.CancelButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.CancelButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.CancelButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.CancelButton.Location = new System.Drawing.Point(164, 212);
         this.CancelButton.Name = StringDecoder.DecodeText("ᒬᓊᓗᓌᓎᓕᒷᓎᓠᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗ");
@@ -236,7 +236,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // NameHintLabel
         // 
         this.NameHintLabel.BackColor = System.Drawing.Color.Transparent;
-        this.NameHintLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.NameHintLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.NameHintLabel.ForeColor = System.Drawing.Color.DarkBlue;
         this.NameHintLabel.Location = new System.Drawing.Point(52, 180);
         this.NameHintLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒮᓡᓊᓖᓙᓕᓎᒹᓛᓘᓏᓒᓕᓎᒷᓊᓖᓎ");
@@ -252,7 +252,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // DropDownList only allows listed names. Together with Sorted and the KeyPress handler,
         // typing jumps to an existing profile instead of entering free text.
         this.ProfileComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-        this.ProfileComboBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.ProfileComboBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.ProfileComboBox.ForeColor = System.Drawing.Color.DarkBlue;
         this.ProfileComboBox.Location = new System.Drawing.Point(288, 140);
         this.ProfileComboBox.Name = StringDecoder.DecodeText("ᒻᓎᓖᓘᓝᓎᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎᒫᓘᓡ");
@@ -267,7 +267,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         this.SelectProfileButton.BackColor = System.Drawing.Color.Transparent;
         this.SelectProfileButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.SelectProfileButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.SelectProfileButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.SelectProfileButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.SelectProfileButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.SelectProfileButton.Location = new System.Drawing.Point(288, 176);
         this.SelectProfileButton.Name = StringDecoder.DecodeText("ᒽᓛᓊᓒᓗᒽᓑᓒᓜᒮᓡᓒᓜᓝᓒᓗᓐᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗ");
@@ -279,7 +279,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // 
         // ProfileListBox
         // 
-        this.ProfileListBox.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(230)))), ((int)(((byte)(234)))), ((int)(((byte)(237)))));
+        this.ProfileListBox.BackColor = System.Drawing.Color.FromArgb(((byte)(230)), ((byte)(234)), ((byte)(237)));
         this.ProfileListBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
         // This list is never shown or selectable. It exists only as a second target that
         // LoadProfiles fills alongside the combo box.
@@ -307,7 +307,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // StatusLabel
         // 
         this.StatusLabel.BackColor = System.Drawing.Color.Transparent;
-        this.StatusLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.StatusLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
         this.StatusLabel.ForeColor = System.Drawing.Color.Sienna;
         this.StatusLabel.Location = new System.Drawing.Point(8, 8);
         this.StatusLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒽᓒᓝᓕᓎ");
@@ -320,7 +320,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // 
         this.SubtitleLabel.BackColor = System.Drawing.Color.Transparent;
         this.SubtitleLabel.Enabled = false;
-        this.SubtitleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.SubtitleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
         this.SubtitleLabel.Location = new System.Drawing.Point(156, 48);
         this.SubtitleLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒹᒪᒵᒹᓑᓘᓗᓎᒷᓞᓖᓋᓎᓛ");
         this.SubtitleLabel.Size = new System.Drawing.Size(264, 16);
@@ -330,7 +330,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // LeftCaptionLabel
         // 
         this.LeftCaptionLabel.BackColor = System.Drawing.Color.Transparent;
-        this.LeftCaptionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.LeftCaptionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, 0);
         this.LeftCaptionLabel.ForeColor = System.Drawing.Color.DarkBlue;
         this.LeftCaptionLabel.Location = new System.Drawing.Point(76, 132);
         this.LeftCaptionLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒯᓒᓛᓜᓝᒽᓒᓖᓎᒾᓜᓎᓛᓜ");
@@ -342,7 +342,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // RightCaptionLabel
         // 
         this.RightCaptionLabel.BackColor = System.Drawing.Color.Transparent;
-        this.RightCaptionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.RightCaptionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, 0);
         this.RightCaptionLabel.Location = new System.Drawing.Point(336, 132);
         this.RightCaptionLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒮᓡᓙᓎᓛᓒᓎᓗᓌᓎᓍᒾᓜᓎᓛᓜ");
         this.RightCaptionLabel.Size = new System.Drawing.Size(140, 20);
@@ -355,7 +355,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         this.ConfirmButton.BackColor = System.Drawing.Color.Transparent;
         this.ConfirmButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.ConfirmButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.ConfirmButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.ConfirmButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.ConfirmButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.ConfirmButton.Location = new System.Drawing.Point(288, 212);
         this.ConfirmButton.Name = StringDecoder.DecodeText("ᒳᓞᓜᓝᒼᓎᓕᓎᓌᓝᒮᓡᓒᓜᓝᓒᓗᓐᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗ");
@@ -371,7 +371,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         this.ChooseButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.ChooseButton.Enabled = false;
         this.ChooseButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.ChooseButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.ChooseButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.ChooseButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.ChooseButton.Location = new System.Drawing.Point(332, 172);
         this.ChooseButton.Name = StringDecoder.DecodeText("ᒼᓎᓕᓎᓌᓝᒸᓛᒽᓛᓊᓒᓗᒮᓡᓒᓜᓝᓒᓗᓐᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗ");
@@ -396,7 +396,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // ReadyLabel
         // 
         this.ReadyLabel.BackColor = System.Drawing.Color.Transparent;
-        this.ReadyLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.ReadyLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
         this.ReadyLabel.ForeColor = System.Drawing.Color.Sienna;
         this.ReadyLabel.Location = new System.Drawing.Point(96, 266);
         this.ReadyLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒻᓎᓝᓛᓢᒻᓎᓐᓒᓜᓝᓎᓛ");
@@ -408,7 +408,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // StatusIndicatorLabel
         // 
         this.StatusIndicatorLabel.BackColor = System.Drawing.Color.Transparent;
-        this.StatusIndicatorLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.StatusIndicatorLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.StatusIndicatorLabel.ForeColor = System.Drawing.Color.DarkBlue;
         this.StatusIndicatorLabel.Location = new System.Drawing.Point(172, 292);
         this.StatusIndicatorLabel.Name = StringDecoder.DecodeText("ᓙᓊᓕᓜᒹᓑᓘᓗᓎᒷᓞᓖᓋᓎᓛᒵᓋᓕ");
@@ -420,7 +420,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         // TrainingForm
         // 
         this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-        this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(220)))), ((int)(((byte)(226)))), ((int)(((byte)(230)))));
+        this.BackColor = System.Drawing.Color.FromArgb(((byte)(220)), ((byte)(226)), ((byte)(230)));
         this.ClientSize = new System.Drawing.Size(552, 302);
         this.Controls.Add(this.ReadyLabel);
         this.Controls.Add(this.LoadProgressBar);
@@ -443,7 +443,7 @@ internal class TrainingForm : System.Windows.Forms.Form
         this.Controls.Add(this.NewNameTextBox);
         this.Controls.Add(this.FinishButton);
         this.Controls.Add(this.ExitButton);
-        this.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.ForeColor = System.Drawing.Color.DarkBlue;
         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
         this.MaximizeBox = false;

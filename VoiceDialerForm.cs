@@ -117,7 +117,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // TitleLabel
         // 
         this.TitleLabel.BackColor = System.Drawing.Color.Transparent;
-        this.TitleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.TitleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.TitleLabel.ForeColor = System.Drawing.Color.DarkBlue;
         this.TitleLabel.Location = new System.Drawing.Point(76, 52);
         this.TitleLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ");
@@ -131,7 +131,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         this.CloseButton.BackColor = System.Drawing.Color.Transparent;
         this.CloseButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.CloseButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.CloseButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.CloseButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.CloseButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.CloseButton.Location = new System.Drawing.Point(328, 264);
         this.CloseButton.Name = StringDecoder.DecodeText("ᒫᓊᓌᓔᒫᓝᓗ");
@@ -148,7 +148,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // only visibility, not Enabled.
         this.ExitButton.Enabled = false;
         this.ExitButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.ExitButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.ExitButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.ExitButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.ExitButton.Location = new System.Drawing.Point(448, 264);
         this.ExitButton.Name = StringDecoder.DecodeText("ᒷᓎᓡᓝᒫᓝᓗ");
@@ -159,7 +159,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // 
         // NewEntryTextBox
         // 
-        this.NewEntryTextBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.NewEntryTextBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.NewEntryTextBox.ForeColor = System.Drawing.Color.DarkBlue;
         this.NewEntryTextBox.Location = new System.Drawing.Point(36, 140);
         this.NewEntryTextBox.Name = StringDecoder.DecodeText("ᒹᓛᓘᓏᓒᓕᓎᒷᓊᓖᓎᒽᒫ");
@@ -171,7 +171,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // PromptLabel
         // 
         this.PromptLabel.BackColor = System.Drawing.Color.Transparent;
-        this.PromptLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.PromptLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.PromptLabel.ForeColor = System.Drawing.Color.DarkBlue;
         this.PromptLabel.Location = new System.Drawing.Point(40, 160);
         this.PromptLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒮᓗᓝᓎᓛᒹᓛᓘᓏᓒᓕᓎᒷᓊᓖᓎ");
@@ -186,7 +186,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         this.SaveEntryButton.BackColor = System.Drawing.Color.Transparent;
         this.SaveEntryButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.SaveEntryButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.SaveEntryButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.SaveEntryButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.SaveEntryButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.SaveEntryButton.Location = new System.Drawing.Point(68, 212);
         this.SaveEntryButton.Name = StringDecoder.DecodeText("ᒪᓌᓌᓎᓙᓝᒷᓎᓠᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗ");
@@ -201,7 +201,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         this.CancelEntryButton.BackColor = System.Drawing.Color.Transparent;
         this.CancelEntryButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.CancelEntryButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.CancelEntryButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.CancelEntryButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.CancelEntryButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.CancelEntryButton.Location = new System.Drawing.Point(164, 212);
         this.CancelEntryButton.Name = StringDecoder.DecodeText("ᒬᓊᓗᓌᓎᓕᒷᓎᓠᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗ");
@@ -214,7 +214,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // HintLabel
         // 
         this.HintLabel.BackColor = System.Drawing.Color.Transparent;
-        this.HintLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.HintLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.HintLabel.ForeColor = System.Drawing.Color.DarkBlue;
         this.HintLabel.Location = new System.Drawing.Point(52, 180);
         this.HintLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒮᓡᓊᓖᓙᓕᓎᒹᓛᓘᓏᓒᓕᓎᒷᓊᓖᓎ");
@@ -240,7 +240,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // DropDownList means the combo text can only be one of its items. OnContactKeyPress
         // depends on this, because it moves the selection instead of letting free text in.
         this.ContactComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-        this.ContactComboBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.ContactComboBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.ContactComboBox.ForeColor = System.Drawing.Color.DarkBlue;
         this.ContactComboBox.Location = new System.Drawing.Point(288, 140);
         this.ContactComboBox.Name = StringDecoder.DecodeText("ᒵᓘᓌᓊᓕᒼᓙᓎᓎᓌᓑᒹᓛᓘᓏᓒᓕᓎᒫᓘᓡ");
@@ -257,7 +257,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         this.DialButton.BackColor = System.Drawing.Color.Transparent;
         this.DialButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.DialButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.DialButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.DialButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.DialButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.DialButton.Location = new System.Drawing.Point(288, 176);
         this.DialButton.Name = StringDecoder.DecodeText("ᒽᓛᓊᓒᓗᒽᓑᓒᓜᒮᓡᓒᓜᓝᓒᓗᓐᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗ");
@@ -269,7 +269,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // 
         // ResultsListBox
         // 
-        this.ResultsListBox.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(230)), ((System.Byte)(234)), ((System.Byte)(237)));
+        this.ResultsListBox.BackColor = System.Drawing.Color.FromArgb(230, 234, 237);
         this.ResultsListBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
         this.ResultsListBox.Enabled = false;
         this.ResultsListBox.ForeColor = System.Drawing.Color.DarkBlue;
@@ -297,7 +297,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // HeaderLabel
         // 
         this.HeaderLabel.BackColor = System.Drawing.Color.Transparent;
-        this.HeaderLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.HeaderLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
         this.HeaderLabel.ForeColor = System.Drawing.Color.Black;
         this.HeaderLabel.Location = new System.Drawing.Point(8, 8);
         this.HeaderLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒽᓒᓝᓕᓎ");
@@ -309,7 +309,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // RightCaptionLabel
         // 
         this.RightCaptionLabel.BackColor = System.Drawing.Color.Transparent;
-        this.RightCaptionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))), System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.RightCaptionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic), System.Drawing.GraphicsUnit.Point, 0);
         this.RightCaptionLabel.Location = new System.Drawing.Point(336, 132);
         this.RightCaptionLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒮᓡᓙᓎᓛᓒᓎᓗᓌᓎᓍᒾᓜᓎᓛᓜ");
         this.RightCaptionLabel.Size = new System.Drawing.Size(140, 20);
@@ -320,7 +320,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // LeftCaptionLabel
         // 
         this.LeftCaptionLabel.BackColor = System.Drawing.Color.Transparent;
-        this.LeftCaptionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))), System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.LeftCaptionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75F, (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic), System.Drawing.GraphicsUnit.Point, 0);
         this.LeftCaptionLabel.ForeColor = System.Drawing.Color.DarkBlue;
         this.LeftCaptionLabel.Location = new System.Drawing.Point(76, 132);
         this.LeftCaptionLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒯᓒᓛᓜᓝᒽᓒᓖᓎᒾᓜᓎᓛᓜ");
@@ -334,7 +334,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         this.AutoDetectButton.BackColor = System.Drawing.Color.Transparent;
         this.AutoDetectButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.AutoDetectButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.AutoDetectButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.AutoDetectButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.AutoDetectButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.AutoDetectButton.Location = new System.Drawing.Point(72, 172);
         this.AutoDetectButton.Name = StringDecoder.DecodeText("ᒬᓛᓎᓊᓝᓎᒪᓗᓍᒽᓛᓊᓒᓗᒷᓎᓠᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗ");
@@ -348,7 +348,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         this.ShowContactsButton.BackColor = System.Drawing.Color.Transparent;
         this.ShowContactsButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.ShowContactsButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.ShowContactsButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.ShowContactsButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.ShowContactsButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.ShowContactsButton.Location = new System.Drawing.Point(332, 172);
         this.ShowContactsButton.Name = StringDecoder.DecodeText("ᒼᓎᓕᓎᓌᓝᒸᓛᒽᓛᓊᓒᓗᒮᓡᓒᓜᓝᓒᓗᓐᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗ");
@@ -362,7 +362,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         this.ConfirmSelectionButton.BackColor = System.Drawing.Color.Transparent;
         this.ConfirmSelectionButton.Cursor = System.Windows.Forms.Cursors.Hand;
         this.ConfirmSelectionButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-        this.ConfirmSelectionButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.ConfirmSelectionButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.ConfirmSelectionButton.ForeColor = System.Drawing.Color.DarkBlue;
         this.ConfirmSelectionButton.Location = new System.Drawing.Point(288, 212);
         this.ConfirmSelectionButton.Name = StringDecoder.DecodeText("ᒳᓞᓜᓝᒼᓎᓕᓎᓌᓝᒮᓡᓒᓜᓝᓒᓗᓐᒹᓛᓘᓏᓒᓕᓎᒫᓝᓗ");
@@ -375,7 +375,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         // VoiceDialerForm
         // 
         this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-        this.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(220)), ((System.Byte)(226)), ((System.Byte)(230)));
+        this.BackColor = System.Drawing.Color.FromArgb(220, 226, 230);
         this.ClientSize = new System.Drawing.Size(552, 302);
         this.Controls.Add(this.ShowContactsButton);
         this.Controls.Add(this.DialButton);
@@ -395,7 +395,7 @@ internal class VoiceDialerForm : System.Windows.Forms.Form
         this.Controls.Add(this.ExitButton);
         this.Controls.Add(this.CloseButton);
         this.Controls.Add(this.TitleLabel);
-        this.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+        this.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.ForeColor = System.Drawing.Color.DarkBlue;
         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
         this.MaximizeBox = false;

@@ -96,7 +96,7 @@ class VoiceRegistryStore
         int iSourceComboIndex = FileSourceCombo.SelectedIndex;
         if (iSourceComboIndex >= 0 && iSourceComboIndex < 22)
         {
-            AppResources.WriteSetting("Software\\BRALERIX", "TTSSpeed", (object)(iSourceComboIndex - 10));
+            AppResources.WriteSetting("Software\\BRALERIX", "TTSSpeed", iSourceComboIndex - 10);
         }
     }
 

@@ -88,7 +88,7 @@ internal class VoiceSettingsForm : Form
 		// VoiceLabel
 		// 
 		this.VoiceLabel.BackColor = System.Drawing.Color.Transparent;
-		this.VoiceLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.VoiceLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 		this.VoiceLabel.ForeColor = System.Drawing.Color.DarkBlue;
 		this.VoiceLabel.Location = new System.Drawing.Point(24, 160);
 		this.VoiceLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒿᓘᓒᓌᓎᓜ");
@@ -103,7 +103,7 @@ internal class VoiceSettingsForm : Form
 		this.CancelButton.CausesValidation = false;
 		this.CancelButton.Cursor = System.Windows.Forms.Cursors.Hand;
 		this.CancelButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-		this.CancelButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.CancelButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.CancelButton.ForeColor = System.Drawing.Color.DarkBlue;
 		this.CancelButton.Location = new System.Drawing.Point(328, 264);
 		this.CancelButton.Name = StringDecoder.DecodeText("ᒫᓊᓌᓔᒫᓝᓗ");
@@ -117,7 +117,7 @@ internal class VoiceSettingsForm : Form
 		this.OkButton.BackColor = System.Drawing.Color.Transparent;
 		this.OkButton.Cursor = System.Windows.Forms.Cursors.Hand;
 		this.OkButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-		this.OkButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.OkButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.OkButton.ForeColor = System.Drawing.Color.DarkBlue;
 		this.OkButton.Location = new System.Drawing.Point(448, 264);
 		this.OkButton.Name = StringDecoder.DecodeText("ᒷᓎᓡᓝᒫᓝᓗ");
@@ -129,7 +129,7 @@ internal class VoiceSettingsForm : Form
 		// VoiceComboBox
 		// 
 		this.VoiceComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-		this.VoiceComboBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.VoiceComboBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.VoiceComboBox.ForeColor = System.Drawing.Color.DarkBlue;
 		this.VoiceComboBox.Location = new System.Drawing.Point(232, 160);
 		this.VoiceComboBox.Name = StringDecoder.DecodeText("ᓌᓘᓖᓋᓘᒫᓘᓡᒿᓘᓒᓌᓎᓜ");
@@ -143,7 +143,7 @@ internal class VoiceSettingsForm : Form
 		this.TestButton.BackColor = System.Drawing.Color.Transparent;
 		this.TestButton.Cursor = System.Windows.Forms.Cursors.Hand;
 		this.TestButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
-		this.TestButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.TestButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.TestButton.ForeColor = System.Drawing.Color.DarkBlue;
 		this.TestButton.Location = new System.Drawing.Point(472, 184);
 		this.TestButton.Name = StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒼᓙᓎᓊᓔᒿᓘᓒᓌᓎ");
@@ -154,7 +154,7 @@ internal class VoiceSettingsForm : Form
 		// 
 		// NameTextBox
 		// 
-		this.NameTextBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.NameTextBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.NameTextBox.ForeColor = System.Drawing.Color.DarkBlue;
 		this.NameTextBox.Location = new System.Drawing.Point(232, 120);
 		this.NameTextBox.Name = StringDecoder.DecodeText("ᒹᒪᒵᒷᓊᓖᓎᒫᓘᓡ");
@@ -166,7 +166,7 @@ internal class VoiceSettingsForm : Form
 		// NameLabel
 		// 
 		this.NameLabel.BackColor = System.Drawing.Color.Transparent;
-		this.NameLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.NameLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 		this.NameLabel.Location = new System.Drawing.Point(32, 120);
 		this.NameLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒹᒪᒵᒷᓊᓖᓎ");
 		this.NameLabel.Size = new System.Drawing.Size(192, 24);
@@ -177,7 +177,7 @@ internal class VoiceSettingsForm : Form
 		// HelpLink
 		// 
 		this.HelpLink.BackColor = System.Drawing.Color.Transparent;
-		this.HelpLink.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.HelpLink.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.HelpLink.Location = new System.Drawing.Point(488, 136);
 		this.HelpLink.Name = StringDecoder.DecodeText("ᓕᓒᓗᓔᒵᓊᓋᓎᓕᒱᓎᓕᓙ");
 		this.HelpLink.Size = new System.Drawing.Size(32, 24);
@@ -199,7 +199,7 @@ internal class VoiceSettingsForm : Form
 		// TitleLabel
 		// 
 		this.TitleLabel.BackColor = System.Drawing.Color.Transparent;
-		this.TitleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 11.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.TitleLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 11.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 		this.TitleLabel.ForeColor = System.Drawing.Color.Black;
 		this.TitleLabel.Location = new System.Drawing.Point(8, 8);
 		this.TitleLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒽᓒᓝᓕᓎ");
@@ -211,7 +211,7 @@ internal class VoiceSettingsForm : Form
 		// DescriptionLabel
 		// 
 		this.DescriptionLabel.BackColor = System.Drawing.Color.Transparent;
-		this.DescriptionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.DescriptionLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9.75f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.DescriptionLabel.ForeColor = System.Drawing.Color.DarkBlue;
 		this.DescriptionLabel.Location = new System.Drawing.Point(64, 56);
 		this.DescriptionLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ");
@@ -228,7 +228,7 @@ internal class VoiceSettingsForm : Form
 		// RateComboBox
 		// 
 		this.RateComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-		this.RateComboBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.RateComboBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.RateComboBox.ForeColor = System.Drawing.Color.DarkBlue;
 		this.RateComboBox.Items.AddRange(new object[] {
 			StringDecoder.DecodeText("ᒼᓕᓘᓠᓎᓜᓝᒉᒖᒚᒙ"),
@@ -261,7 +261,7 @@ internal class VoiceSettingsForm : Form
 		// RateLabel
 		// 
 		this.RateLabel.BackColor = System.Drawing.Color.Transparent;
-		this.RateLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.RateLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 		this.RateLabel.ForeColor = System.Drawing.Color.DarkBlue;
 		this.RateLabel.Location = new System.Drawing.Point(24, 208);
 		this.RateLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒼᓙᓎᓎᓍ");
@@ -273,7 +273,7 @@ internal class VoiceSettingsForm : Form
 		// VoiceSettingsForm
 		// 
 		this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-		this.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(220)), ((System.Byte)(226)), ((System.Byte)(230)));
+		this.BackColor = System.Drawing.Color.FromArgb(220, 226, 230);
 		this.ClientSize = new System.Drawing.Size(552, 302);
 		this.Controls.Add(this.RateComboBox);
 		this.Controls.Add(this.RateLabel);
@@ -287,7 +287,7 @@ internal class VoiceSettingsForm : Form
 		this.Controls.Add(this.OkButton);
 		this.Controls.Add(this.CancelButton);
 		this.Controls.Add(this.VoiceLabel);
-		this.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.ForeColor = System.Drawing.Color.DarkBlue;
 		this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 		this.MaximizeBox = false;

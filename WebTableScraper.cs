@@ -254,7 +254,7 @@ class WebTableScraper
             num = text.Length - 1;
             while (num >= 0)
             {
-                num2 += (System.Convert.ToInt32(text[num]) - System.Convert.ToInt32('A') + 1) * System.Convert.ToInt32(Math.Pow(26.0, (double)(text.Length - 1 - num)));
+                num2 += (System.Convert.ToInt32(text[num]) - System.Convert.ToInt32('A') + 1) * System.Convert.ToInt32(Math.Pow(26.0, text.Length - 1 - num));
                 num--;
             }
             // A column beyond the snapshot yields an empty string. A last row beyond it is clamped

@@ -433,11 +433,11 @@ internal class Win32Native
 	internal  void SendMciCommandOne()
 	{
 		// A null return buffer means any reply text from the command is not collected.
-		mciSendString(StringDecoder.DecodeText("ᓜᓎᓝᒉᒬᒭᒪᓞᓍᓒᓘᒉᓍᓘᓘᓛᒉᓘᓙᓎᓗ"), (string) null, 127, 0);
+		mciSendString(StringDecoder.DecodeText("ᓜᓎᓝᒉᒬᒭᒪᓞᓍᓒᓘᒉᓍᓘᓘᓛᒉᓘᓙᓎᓗ"), null, 127, 0);
 	}
 	internal  void SendMciCommandTwo()
 	{
-		mciSendString(StringDecoder.DecodeText("ᓜᓎᓝᒉᒬᒭᒪᓞᓍᓒᓘᒉᓍᓘᓘᓛᒉᓌᓕᓘᓜᓎᓍ"), (string) null, 127, 0);
+		mciSendString(StringDecoder.DecodeText("ᓜᓎᓝᒉᒬᒭᒪᓞᓍᓒᓘᒉᓍᓘᓘᓛᒉᓌᓕᓘᓜᓎᓍ"), null, 127, 0);
 	}
 	internal  void SaveScreenshot(string fileName)
 	{

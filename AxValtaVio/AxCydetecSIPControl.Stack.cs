@@ -182,7 +182,7 @@ namespace AxValtaVio
                             ICydetecSIPControlEvents_OnNotifyLineStateEvent e = new ICydetecSIPControlEvents_OnNotifyLineStateEvent();
                             e.lineID = line;
                             e.connectionState = mLineStates[line];
-                            OnNotifyLineState((object)this, e);
+                            OnNotifyLineState(this, e);
                         }
                     }
                     break;

@@ -324,7 +324,7 @@ namespace AxValtaVio
                     ICydetecSIPControlEvents_OnNotifyLineStateEvent e = new ICydetecSIPControlEvents_OnNotifyLineStateEvent();
                     e.lineID = lineID;
                     e.connectionState = mLineStates[lineID];
-                    OnNotifyLineState((object)this, e);
+                    OnNotifyLineState(this, e);
                 }
 
                 // Only EHangingUp reaches the stack. The immediate EHungUp path finishes locally
@@ -339,7 +339,7 @@ namespace AxValtaVio
                     {
                         ICydetecSIPControlEvents_OnNotifyLineHungUpEvent e = new ICydetecSIPControlEvents_OnNotifyLineHungUpEvent();
                         e.lineID = lineID;
-                        OnNotifyLineHungUp((object)this, e);
+                        OnNotifyLineHungUp(this, e);
                     }
 
                     // Update audio
@@ -386,7 +386,7 @@ namespace AxValtaVio
                 ICydetecSIPControlEvents_OnNotifyRequestLineSelectEvent e = new ICydetecSIPControlEvents_OnNotifyRequestLineSelectEvent();
                 e.lineID = lineID;
                 e.requestFromRemoteControl = true;
-                OnNotifyRequestLineSelect((object)this, e);
+                OnNotifyRequestLineSelect(this, e);
             }
 
             // The off-hook event is raised only on the first selection, that is, when no line had
@@ -396,7 +396,7 @@ namespace AxValtaVio
                 if (OnNotifyOffHook != null)
                 {
                     WriteToLog("Taking phone off hook");
-                    OnNotifyOffHook((object)this, null);
+                    OnNotifyOffHook(this, null);
                 }
             }
 
@@ -438,7 +438,7 @@ namespace AxValtaVio
                 ICydetecSIPControlEvents_OnNotifyLineStateEvent e = new ICydetecSIPControlEvents_OnNotifyLineStateEvent();
                 e.lineID = lineID;
                 e.connectionState = mLineStates[lineID];
-                OnNotifyLineState((object)this, e);
+                OnNotifyLineState(this, e);
             }
 
             if (mLineStates[lineID] == ValtaVio.ESIPConnectionState.EAnswering)
@@ -450,7 +450,7 @@ namespace AxValtaVio
             {
                 ICydetecSIPControlEvents_OnNotifyLineInFocusEvent e = new ICydetecSIPControlEvents_OnNotifyLineInFocusEvent();
                 e.lineID = mLineWithFocus;
-                OnNotifyLineInFocus((object)this, e);
+                OnNotifyLineInFocus(this, e);
             }
                 
         }
@@ -504,7 +504,7 @@ namespace AxValtaVio
                         ICydetecSIPControlEvents_OnNotifyEnableConferencingForLineEvent e = new ICydetecSIPControlEvents_OnNotifyEnableConferencingForLineEvent();
                         e.lineID = i;
                         e.enable = true;
-                        OnNotifyEnableConferencingForLine((object)this, e);
+                        OnNotifyEnableConferencingForLine(this, e);
                     }
                 }
             }
@@ -516,7 +516,7 @@ namespace AxValtaVio
                 WriteToLog("WARNING: audio was already running; what if BRALERIX changed the audio device?");
             }
 
-            for (i = AXX_USER_LINE; i <= AXX_USER_LINE_MAX; i++)
+            for (i = 1; i <= 3; i++)
             {
                 // Clears ringback on every user line so no ringback tone mixes into the
                 // conference.
@@ -657,7 +657,7 @@ namespace AxValtaVio
                 e.lineID = j;
                 mLineStates[j] = ValtaVio.ESIPConnectionState.EPreincoming;
                 e.connectionState = ValtaVio.ESIPConnectionState.EPreincoming;
-                OnNotifyLineState((object)this, e);
+                OnNotifyLineState(this, e);
             }
 
             return j;
@@ -685,7 +685,7 @@ namespace AxValtaVio
                     e.registered = ValtaVio.ERegistration.ERegistered;
                 else
                     e.registered = ValtaVio.ERegistration.ERegisterUnknown;
-                OnNotifyRegisterForProxyID((object)this, e);
+                OnNotifyRegisterForProxyID(this, e);
             }
 
             if (OnNotifyRegister != null)
@@ -695,7 +695,7 @@ namespace AxValtaVio
                     e.registered = ValtaVio.ERegistration.ERegistered;
                 else
                     e.registered = ValtaVio.ERegistration.ERegisterUnknown;
-                OnNotifyRegister((object)this, e);
+                OnNotifyRegister(this, e);
             }
         }
 
@@ -715,7 +715,7 @@ namespace AxValtaVio
                 ICydetecSIPControlEvents_OnNotifyUsingCodecEvent e = new ICydetecSIPControlEvents_OnNotifyUsingCodecEvent();
                 e.lineID = lineID;
                 e.codecMagicNumber = 0;
-                OnNotifyUsingCodec((object)this, e);
+                OnNotifyUsingCodec(this, e);
             }
 
             mLineStates[lineID] = ValtaVio.ESIPConnectionState.EEstablished;
@@ -730,7 +730,7 @@ namespace AxValtaVio
                 e.proxyID = 0;
                 e.connectionState = mLineStates[lineID];
                 e.popToTop = false;
-                OnNotifyLineState((object)this, e);
+                OnNotifyLineState(this, e);
             }
         }
 
@@ -742,7 +742,7 @@ namespace AxValtaVio
                 e.lineID = lineID;
                 mLineStates[lineID] = ValtaVio.ESIPConnectionState.EConnecting;
                 e.connectionState = ValtaVio.ESIPConnectionState.EConnecting;
-                OnNotifyLineState((object)this, e);
+                OnNotifyLineState(this, e);
             }
         }
 
@@ -765,7 +765,7 @@ namespace AxValtaVio
                 mLineStates[lineID] = ValtaVio.ESIPConnectionState.ERinging;
                 e.connectionState = ValtaVio.ESIPConnectionState.ERinging;
                 e.popToTop = false;
-                OnNotifyLineState((object)this, e);
+                OnNotifyLineState(this, e);
             }
         }
 
@@ -785,7 +785,7 @@ namespace AxValtaVio
                 mLineStates[lineID] = ValtaVio.ESIPConnectionState.EBusy;
                 e.connectionState = ValtaVio.ESIPConnectionState.EBusy;
                 e.popToTop = false;
-                OnNotifyLineState((object)this, e);
+                OnNotifyLineState(this, e);
             }
 
             StopAudio();
@@ -805,7 +805,7 @@ namespace AxValtaVio
                 ICydetecSIPControlEvents_OnNotifyLineMessageEvent e = new ICydetecSIPControlEvents_OnNotifyLineMessageEvent();
                 e.lineID = lineID;
                 e.lineMessage = ValtaVio.ELineMessage.EMessageHungUp;
-                OnNotifyLineMessage((object)this, e);
+                OnNotifyLineMessage(this, e);
             }
 
             if (OnNotifyLineState != null)
@@ -816,19 +816,19 @@ namespace AxValtaVio
                 mLineStates[lineID] = ValtaVio.ESIPConnectionState.EHungUp;
                 e.connectionState = ValtaVio.ESIPConnectionState.EHungUp;
                 e.popToTop = false;
-                OnNotifyLineState((object)this, e);
+                OnNotifyLineState(this, e);
             }
 
             if (OnNotifyLineHungUp != null)
             {
                 ICydetecSIPControlEvents_OnNotifyLineHungUpEvent e = new ICydetecSIPControlEvents_OnNotifyLineHungUpEvent();
                 e.lineID = lineID;
-                OnNotifyLineHungUp((object)this, e);
+                OnNotifyLineHungUp(this, e);
             }
 
             if (OnNotifyOnHook != null)
             {
-                OnNotifyOnHook((object)this, null);
+                OnNotifyOnHook(this, null);
             }
 
             mLineWithFocus = -1;
@@ -843,12 +843,12 @@ namespace AxValtaVio
             {
                 // Check if there are more than one line in call after this line has hung up
                 int i;
-                for (i = AXX_USER_LINE; i <= AXX_USER_LINE_MAX; i++)
+                for (i = 1; i <= 3; i++)
                     if (mLineStates[i] == ValtaVio.ESIPConnectionState.EEstablished)
                         break;
 
                 // Yes - more in conference
-                if (i >= AXX_USER_LINE && i <= AXX_USER_LINE_MAX)
+                if (i >= 1 && i <= 3)
                 {
                     // A remaining established line gets focus back and takes over the call audio.
                     // Its ID is sent in the focus event below; otherwise the event carries -1.
@@ -861,7 +861,7 @@ namespace AxValtaVio
             {
                 ICydetecSIPControlEvents_OnNotifyLineInFocusEvent e = new ICydetecSIPControlEvents_OnNotifyLineInFocusEvent();
                 e.lineID = mLineWithFocus;
-                OnNotifyLineInFocus((object)this, e);
+                OnNotifyLineInFocus(this, e);
             }
         }
 
@@ -872,7 +872,7 @@ namespace AxValtaVio
         public unsafe void OnCallIncoming(int lineID, SipInfo* callerID)
         {
             int i;
-            for (i = AXX_USER_LINE; i <= AXX_USER_LINE_MAX; i++)
+            for (i = 1; i <= 3; i++)
             {
                 mRingbackFlag[i] = false;
             }
@@ -882,7 +882,7 @@ namespace AxValtaVio
                 ICydetecSIPControlEvents_OnNotifyUsingCodecEvent e = new ICydetecSIPControlEvents_OnNotifyUsingCodecEvent();
                 e.lineID = lineID;
                 e.codecMagicNumber = 0;
-                OnNotifyUsingCodec((object)this, e);
+                OnNotifyUsingCodec(this, e);
             }
 
             StartAudioRinging();
@@ -894,7 +894,7 @@ namespace AxValtaVio
                 // Both the caller name and the SIP URL are filled from getDisplayName().
                 e.callerIDName = new string(callerID->getDisplayName());
                 e.callerIDSIPURL = new string(callerID->getDisplayName());
-                OnNotifyLineCallerID((object)this, e);
+                OnNotifyLineCallerID(this, e);
             }
 
             if (OnNotifyLineState != null)
@@ -906,11 +906,11 @@ namespace AxValtaVio
                 e.lineID = lineID;
                 mLineStates[lineID] = ValtaVio.ESIPConnectionState.EPreincomingRTPReady;
                 e.connectionState = ValtaVio.ESIPConnectionState.EPreincomingRTPReady;
-                OnNotifyLineState((object)this, e);
+                OnNotifyLineState(this, e);
 
                 mLineStates[lineID] = ValtaVio.ESIPConnectionState.EIncoming;
                 e.connectionState = ValtaVio.ESIPConnectionState.EIncoming;
-                OnNotifyLineState((object)this, e);
+                OnNotifyLineState(this, e);
             }
 
             // Auto-answer selects the ringing line, which answers it.
@@ -943,7 +943,7 @@ namespace AxValtaVio
                     ICydetecSIPControlEvents_OnNotifyLineStateEvent e = new ICydetecSIPControlEvents_OnNotifyLineStateEvent();
                     e.lineID = lineID;
                     e.connectionState = mLineStates[lineID];
-                    OnNotifyLineState((object)this, e);
+                    OnNotifyLineState(this, e);
                 }
             }
         }
@@ -973,7 +973,7 @@ namespace AxValtaVio
             {
                 ICydetecSIPControlEvents_OnNotifyConnectedEvent e = new ICydetecSIPControlEvents_OnNotifyConnectedEvent();
                 e.connected = b;
-                OnNotifyConnected((object)this, e);
+                OnNotifyConnected(this, e);
             }
         }
 
@@ -1029,7 +1029,7 @@ namespace AxValtaVio
                         e.nATMode = ValtaVio.ENATMode.ENotDiscoveredNAT;
                         break;
                 }
-                OnNotifyNATMode((object)this, e);
+                OnNotifyNATMode(this, e);
             }
         }
 
@@ -1042,7 +1042,7 @@ namespace AxValtaVio
             e.xTunnels = (b == false) ? ValtaVio.EXTunnelsConnect.EXTunnelsNotEngaged : ValtaVio.EXTunnelsConnect.EXTunnelsConnected;
             if (OnNotifyXTunnels != null)
             {
-                OnNotifyXTunnels((object)this, e);
+                OnNotifyXTunnels(this, e);
             }
         }
 
@@ -1062,7 +1062,7 @@ namespace AxValtaVio
                 e.@event = (ValtaVio.ESIPDTMFTones)@event;
                 e.volume = volume;
                 e.duration = duration;
-                OnNotifyDTMF((object)this, e);
+                OnNotifyDTMF(this, e);
             }
         }
 
@@ -1155,7 +1155,7 @@ namespace AxValtaVio
 				    mRecordBuffer = new byte[size];
                     for (int z = 0; z < size; z++)
                     {
-                        mRecordBuffer[z] = (byte)0;
+                        mRecordBuffer[z] = 0;
                     }
 			    }
 		
@@ -1201,7 +1201,7 @@ namespace AxValtaVio
                         g = mAverageInputLevel / 5;
                         if (g > 1000) { g = 1000; }
                         e.recordLevel = (int)g;
-                        OnNotifyLevels((object)this, e);
+                        OnNotifyLevels(this, e);
                     }
                 }
 
@@ -1226,7 +1226,7 @@ namespace AxValtaVio
                         mRecordResampleBuffer = new byte[num];
                         for (int z=0; z < num; z++)
                         {
-                            mRecordResampleBuffer[z] = (byte)0;
+                            mRecordResampleBuffer[z] = 0;
                         }
                     }
                     resampleDown(mRecordResampleBuffer, num, mRecordBuffer);

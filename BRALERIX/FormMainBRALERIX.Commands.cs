@@ -633,7 +633,7 @@ namespace BRALERIX
 								// The scaled volume is clamped at 10000, and IsConferenceActive
 								// records whether the cap was hit. While it is set, later quiet
 								// readings are not boosted.
-								this.CurrentCallId = (int)((decimal)this.CurrentVolume * factor);
+								this.CurrentCallId = (int)(this.CurrentVolume * factor);
 								if (this.CurrentCallId < 10000)
 								{
 									this.IsConferenceActive = false;
@@ -746,7 +746,7 @@ namespace BRALERIX
 			// The rate and volume both come from the selected index. Index 0 gives a volume of
 			// 10^(62/21) rounded, ≈ 895, and a rate of 52-62 = -10. Each step down the list lowers
 			// the volume exponent by 1/21 and raises the rate by 1.
-			double num = 62.0 - (double)this.DataViewHostInstance.LanguageBox.SelectedIndex;
+			double num = 62.0 - this.DataViewHostInstance.LanguageBox.SelectedIndex;
 			double num2 = Math.Round(Math.Pow(10.0, num / 21.0), 0);
 			string text = num2.ToString();
 			int num3 = (int)(52.0 - Convert.ToDouble(num));

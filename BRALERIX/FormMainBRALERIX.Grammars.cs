@@ -39,74 +39,74 @@ namespace BRALERIX
         /// </summary>
         internal void InitializeGrammars()
         {
-            GrammarSlot01 = PrimaryRecoContext.CreateGrammar((object)0);
-            GrammarSlot02 = PrimaryRecoContext.CreateGrammar((object)1);
-            GrammarSlot10 = PrimaryRecoContext.CreateGrammar((object)2);
-            GrammarSlot11 = PrimaryRecoContext.CreateGrammar((object)3);
-            GrammarSlot09 = PrimaryRecoContext.CreateGrammar((object)4);
-            GrammarSlot03 = PrimaryRecoContext.CreateGrammar((object)5);
-            GrammarSlot04 = PrimaryRecoContext.CreateGrammar((object)6);
-            GrammarSlot07 = PrimaryRecoContext.CreateGrammar((object)7);
-            GrammarSlot12 = PrimaryRecoContext.CreateGrammar((object)8);
-            GrammarSlot14 = PrimaryRecoContext.CreateGrammar((object)9);
-            GrammarSlot15 = PrimaryRecoContext.CreateGrammar((object)10);
-            GrammarSlot16 = PrimaryRecoContext.CreateGrammar((object)11);
-            GrammarSlot17 = PrimaryRecoContext.CreateGrammar((object)12);
-            GrammarSlot18 = PrimaryRecoContext.CreateGrammar((object)13);
-            GrammarSlot19 = PrimaryRecoContext.CreateGrammar((object)14);
-            GrammarSlot20 = PrimaryRecoContext.CreateGrammar((object)15);
-            GrammarSlot21 = PrimaryRecoContext.CreateGrammar((object)16);
-            GrammarSlot22 = PrimaryRecoContext.CreateGrammar((object)17);
-            GrammarSlot13 = PrimaryRecoContext.CreateGrammar((object)18);
-            GrammarSlot23 = PrimaryRecoContext.CreateGrammar((object)19);
-            GrammarSlot24 = PrimaryRecoContext.CreateGrammar((object)20);
-            GrammarSlot25 = PrimaryRecoContext.CreateGrammar((object)21);
-            CommandGrammar = PrimaryRecoContext.CreateGrammar((object)22);
-            GrammarSlot27 = PrimaryRecoContext.CreateGrammar((object)23);
-            GrammarSlot05 = PrimaryRecoContext.CreateGrammar((object)24);
-            ConfirmGrammar = PrimaryRecoContext.CreateGrammar((object)25);
-            GrammarSlot28 = PrimaryRecoContext.CreateGrammar((object)26);
-            GrammarSlot29 = PrimaryRecoContext.CreateGrammar((object)27);
-            GrammarSlot08 = PrimaryRecoContext.CreateGrammar((object)28);
-            GrammarSlot30 = PrimaryRecoContext.CreateGrammar((object)29);
-            GrammarSlot31 = PrimaryRecoContext.CreateGrammar((object)30);
-            GrammarSlot32 = PrimaryRecoContext.CreateGrammar((object)31);
-            GrammarSlot33 = PrimaryRecoContext.CreateGrammar((object)32);
-            GrammarSlot34 = PrimaryRecoContext.CreateGrammar((object)33);
-            GrammarSlot35 = SecondaryRecoContext.CreateGrammar((object)0);
-            GrammarSlot36 = SecondaryRecoContext.CreateGrammar((object)1);
-            GrammarSlot44 = SecondaryRecoContext.CreateGrammar((object)2);
-            GrammarSlot45 = SecondaryRecoContext.CreateGrammar((object)3);
-            GrammarSlot43 = SecondaryRecoContext.CreateGrammar((object)4);
-            GrammarSlot37 = SecondaryRecoContext.CreateGrammar((object)5);
-            ControlGrammar = SecondaryRecoContext.CreateGrammar((object)6);
-            GrammarSlot41 = SecondaryRecoContext.CreateGrammar((object)7);
-            GrammarSlot46 = SecondaryRecoContext.CreateGrammar((object)8);
-            GrammarSlot48 = SecondaryRecoContext.CreateGrammar((object)9);
-            GrammarSlot49 = SecondaryRecoContext.CreateGrammar((object)10);
-            GrammarSlot50 = SecondaryRecoContext.CreateGrammar((object)11);
-            GrammarSlot51 = SecondaryRecoContext.CreateGrammar((object)12);
-            GrammarSlot52 = SecondaryRecoContext.CreateGrammar((object)13);
-            GrammarSlot53 = SecondaryRecoContext.CreateGrammar((object)14);
-            GrammarSlot54 = SecondaryRecoContext.CreateGrammar((object)15);
-            GrammarSlot55 = SecondaryRecoContext.CreateGrammar((object)16);
-            GrammarSlot56 = SecondaryRecoContext.CreateGrammar((object)17);
-            GrammarSlot47 = SecondaryRecoContext.CreateGrammar((object)18);
-            GrammarSlot57 = SecondaryRecoContext.CreateGrammar((object)19);
-            GrammarSlot58 = SecondaryRecoContext.CreateGrammar((object)20);
-            GrammarSlot59 = SecondaryRecoContext.CreateGrammar((object)21);
-            GrammarSlot60 = SecondaryRecoContext.CreateGrammar((object)22);
-            GrammarSlot61 = SecondaryRecoContext.CreateGrammar((object)23);
-            DictationGrammar = SecondaryRecoContext.CreateGrammar((object)24);
-            GrammarSlot40 = SecondaryRecoContext.CreateGrammar((object)25);
-            GrammarSlot62 = SecondaryRecoContext.CreateGrammar((object)26);
-            GrammarSlot63 = SecondaryRecoContext.CreateGrammar((object)27);
-            GrammarSlot42 = SecondaryRecoContext.CreateGrammar((object)28);
-            GrammarSlot64 = SecondaryRecoContext.CreateGrammar((object)29);
-            GrammarSlot65 = SecondaryRecoContext.CreateGrammar((object)30);
-            GrammarSlot66 = SecondaryRecoContext.CreateGrammar((object)31);
-            GrammarSlot67 = SecondaryRecoContext.CreateGrammar((object)32);
-            GrammarSlot68 = SecondaryRecoContext.CreateGrammar((object)33);
+            GrammarSlot01 = PrimaryRecoContext.CreateGrammar(0);
+            GrammarSlot02 = PrimaryRecoContext.CreateGrammar(1);
+            GrammarSlot10 = PrimaryRecoContext.CreateGrammar(2);
+            GrammarSlot11 = PrimaryRecoContext.CreateGrammar(3);
+            GrammarSlot09 = PrimaryRecoContext.CreateGrammar(4);
+            GrammarSlot03 = PrimaryRecoContext.CreateGrammar(5);
+            GrammarSlot04 = PrimaryRecoContext.CreateGrammar(6);
+            GrammarSlot07 = PrimaryRecoContext.CreateGrammar(7);
+            GrammarSlot12 = PrimaryRecoContext.CreateGrammar(8);
+            GrammarSlot14 = PrimaryRecoContext.CreateGrammar(9);
+            GrammarSlot15 = PrimaryRecoContext.CreateGrammar(10);
+            GrammarSlot16 = PrimaryRecoContext.CreateGrammar(11);
+            GrammarSlot17 = PrimaryRecoContext.CreateGrammar(12);
+            GrammarSlot18 = PrimaryRecoContext.CreateGrammar(13);
+            GrammarSlot19 = PrimaryRecoContext.CreateGrammar(14);
+            GrammarSlot20 = PrimaryRecoContext.CreateGrammar(15);
+            GrammarSlot21 = PrimaryRecoContext.CreateGrammar(16);
+            GrammarSlot22 = PrimaryRecoContext.CreateGrammar(17);
+            GrammarSlot13 = PrimaryRecoContext.CreateGrammar(18);
+            GrammarSlot23 = PrimaryRecoContext.CreateGrammar(19);
+            GrammarSlot24 = PrimaryRecoContext.CreateGrammar(20);
+            GrammarSlot25 = PrimaryRecoContext.CreateGrammar(21);
+            CommandGrammar = PrimaryRecoContext.CreateGrammar(22);
+            GrammarSlot27 = PrimaryRecoContext.CreateGrammar(23);
+            GrammarSlot05 = PrimaryRecoContext.CreateGrammar(24);
+            ConfirmGrammar = PrimaryRecoContext.CreateGrammar(25);
+            GrammarSlot28 = PrimaryRecoContext.CreateGrammar(26);
+            GrammarSlot29 = PrimaryRecoContext.CreateGrammar(27);
+            GrammarSlot08 = PrimaryRecoContext.CreateGrammar(28);
+            GrammarSlot30 = PrimaryRecoContext.CreateGrammar(29);
+            GrammarSlot31 = PrimaryRecoContext.CreateGrammar(30);
+            GrammarSlot32 = PrimaryRecoContext.CreateGrammar(31);
+            GrammarSlot33 = PrimaryRecoContext.CreateGrammar(32);
+            GrammarSlot34 = PrimaryRecoContext.CreateGrammar(33);
+            GrammarSlot35 = SecondaryRecoContext.CreateGrammar(0);
+            GrammarSlot36 = SecondaryRecoContext.CreateGrammar(1);
+            GrammarSlot44 = SecondaryRecoContext.CreateGrammar(2);
+            GrammarSlot45 = SecondaryRecoContext.CreateGrammar(3);
+            GrammarSlot43 = SecondaryRecoContext.CreateGrammar(4);
+            GrammarSlot37 = SecondaryRecoContext.CreateGrammar(5);
+            ControlGrammar = SecondaryRecoContext.CreateGrammar(6);
+            GrammarSlot41 = SecondaryRecoContext.CreateGrammar(7);
+            GrammarSlot46 = SecondaryRecoContext.CreateGrammar(8);
+            GrammarSlot48 = SecondaryRecoContext.CreateGrammar(9);
+            GrammarSlot49 = SecondaryRecoContext.CreateGrammar(10);
+            GrammarSlot50 = SecondaryRecoContext.CreateGrammar(11);
+            GrammarSlot51 = SecondaryRecoContext.CreateGrammar(12);
+            GrammarSlot52 = SecondaryRecoContext.CreateGrammar(13);
+            GrammarSlot53 = SecondaryRecoContext.CreateGrammar(14);
+            GrammarSlot54 = SecondaryRecoContext.CreateGrammar(15);
+            GrammarSlot55 = SecondaryRecoContext.CreateGrammar(16);
+            GrammarSlot56 = SecondaryRecoContext.CreateGrammar(17);
+            GrammarSlot47 = SecondaryRecoContext.CreateGrammar(18);
+            GrammarSlot57 = SecondaryRecoContext.CreateGrammar(19);
+            GrammarSlot58 = SecondaryRecoContext.CreateGrammar(20);
+            GrammarSlot59 = SecondaryRecoContext.CreateGrammar(21);
+            GrammarSlot60 = SecondaryRecoContext.CreateGrammar(22);
+            GrammarSlot61 = SecondaryRecoContext.CreateGrammar(23);
+            DictationGrammar = SecondaryRecoContext.CreateGrammar(24);
+            GrammarSlot40 = SecondaryRecoContext.CreateGrammar(25);
+            GrammarSlot62 = SecondaryRecoContext.CreateGrammar(26);
+            GrammarSlot63 = SecondaryRecoContext.CreateGrammar(27);
+            GrammarSlot42 = SecondaryRecoContext.CreateGrammar(28);
+            GrammarSlot64 = SecondaryRecoContext.CreateGrammar(29);
+            GrammarSlot65 = SecondaryRecoContext.CreateGrammar(30);
+            GrammarSlot66 = SecondaryRecoContext.CreateGrammar(31);
+            GrammarSlot67 = SecondaryRecoContext.CreateGrammar(32);
+            GrammarSlot68 = SecondaryRecoContext.CreateGrammar(33);
             // Must run after every CreateGrammar call above. The group arrays store the references
             // the fields hold at this moment, so a field assigned later through a ref parameter
             // will not change what the arrays hold.
@@ -201,14 +201,14 @@ namespace BRALERIX
             // Group 5 is group 1 followed by group 3, so its length is 25 + 9 = 34. It is a copy,
             // so later changes to group 1 or group 3 do not show up here.
             GrammarGroup5 = new ISpeechRecoGrammar[GrammarGroup1.Length + GrammarGroup3.Length];
-            Array.Copy((Array)GrammarGroup1, 0, (Array)GrammarGroup5, 0, GrammarGroup1.Length);
-            Array.Copy((Array)GrammarGroup3, 0, (Array)GrammarGroup5, GrammarGroup1.Length, GrammarGroup3.Length);
+            Array.Copy(GrammarGroup1, 0, GrammarGroup5, 0, GrammarGroup1.Length);
+            Array.Copy(GrammarGroup3, 0, GrammarGroup5, GrammarGroup1.Length, GrammarGroup3.Length);
 
             // Group 6 is group 2 followed by group 4, also 34 entries, built the same way as group
             // 5.
             GrammarGroup6 = new ISpeechRecoGrammar[GrammarGroup2.Length + GrammarGroup4.Length];
-            Array.Copy((Array)GrammarGroup2, 0, (Array)GrammarGroup6, 0, GrammarGroup2.Length);
-            Array.Copy((Array)GrammarGroup4, 0, (Array)GrammarGroup6, GrammarGroup2.Length, GrammarGroup4.Length);
+            Array.Copy(GrammarGroup2, 0, GrammarGroup6, 0, GrammarGroup2.Length);
+            Array.Copy(GrammarGroup4, 0, GrammarGroup6, GrammarGroup2.Length, GrammarGroup4.Length);
         }
 
         /// <summary>

@@ -281,8 +281,7 @@ namespace BRALERIX
 				SpeechCommandPanelInstance.UpdateCommandItems(ItemList);
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᓙᓎᓎᓍᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 70);
 			    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ"), 72);
-				// The decimal cast is needed because NumericUpDown.Value is a decimal.
-				DataViewHostInstance.LevelUpDown.Value = (decimal)SpokenNumberParserInstance.LoadPrecision();
+				DataViewHostInstance.LevelUpDown.Value = SpokenNumberParserInstance.LoadPrecision();
 				string diretorioConfiguracao = BrowserPanelInstance.LoadPresetLists();
 				BrowserPanelInstance.ApplyItems();
 				DataViewHostInstance.SetEditMode(false);

@@ -398,7 +398,7 @@ namespace BRALERIX
 			// StatusLabel
 			// 
 			this.StatusLabel.BackColor = Color.Transparent;
-			this.StatusLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.StatusLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.StatusLabel.ForeColor = Color.DarkBlue;
 			this.StatusLabel.Location = new Point(36, 500);
 			this.StatusLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒹᓑᓘᓗᓎᒼᓝᓊᓝᓞᓜ");
@@ -441,7 +441,7 @@ namespace BRALERIX
 			// 
 			// Line1Caption
 			// 
-			this.Line1Caption.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.Line1Caption.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.Line1Caption.ForeColor = Color.DarkGray;
 			this.Line1Caption.Location = new Point(30, 187);
 			this.Line1Caption.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒵᓒᓗᓎᒚ");
@@ -452,7 +452,7 @@ namespace BRALERIX
 			// 
 			// Line2Caption
 			// 
-			this.Line2Caption.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.Line2Caption.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.Line2Caption.ForeColor = Color.DarkGray;
 			this.Line2Caption.Location = new Point(84, 187);
 			this.Line2Caption.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒵᓒᓗᓎᒛ");
@@ -463,7 +463,7 @@ namespace BRALERIX
 			// 
 			// Line3Caption
 			// 
-			this.Line3Caption.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.Line3Caption.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.Line3Caption.ForeColor = Color.DarkGray;
 			this.Line3Caption.Location = new Point(138, 187);
 			this.Line3Caption.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒵᓒᓗᓎᒜ");
@@ -497,7 +497,7 @@ namespace BRALERIX
 			// NumberTextBox
 			// 
 			this.NumberTextBox.BackColor = Color.FromArgb(233,239,233);
-			this.NumberTextBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 12F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.NumberTextBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 12F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.NumberTextBox.ForeColor = Color.DimGray;
 			this.NumberTextBox.Location = new Point(13, 8);
 			// The designer limit of 25 leaves room for the prompt text. LimitNumberLength tightens
@@ -533,7 +533,7 @@ namespace BRALERIX
 			this.CallButton.Cursor = Cursors.Hand;
 			this.CallButton.Enabled = false;
 			this.CallButton.FlatStyle = FlatStyle.System;
-			this.CallButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 8.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+			this.CallButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
 			this.CallButton.ForeColor = Color.Transparent;
 			this.CallButton.Location = new Point(4, 210);
 			this.CallButton.Name = StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒭᓒᓊᓕ");
@@ -547,7 +547,7 @@ namespace BRALERIX
 			this.DialKeyRow1Col1.BackColor = Color.FromArgb(220,226,230);
 			this.DialKeyRow1Col1.Cursor = Cursors.Hand;
 			this.DialKeyRow1Col1.FlatStyle = FlatStyle.System;
-			this.DialKeyRow1Col1.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+			this.DialKeyRow1Col1.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Bold, GraphicsUnit.Point, 0);
 			this.DialKeyRow1Col1.ForeColor = Color.DarkBlue;
 			this.DialKeyRow1Col1.Location = new Point(15, 44);
 			this.DialKeyRow1Col1.Name = StringDecoder.DecodeText("ᓋᓝᓗᒚ");
@@ -674,7 +674,7 @@ namespace BRALERIX
 			this.DialKeyRow2Col3.BackColor = Color.FromArgb(220,226,230);
 			this.DialKeyRow2Col3.Cursor = Cursors.Hand;
 			this.DialKeyRow2Col3.FlatStyle = FlatStyle.System;
-			this.DialKeyRow2Col3.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+			this.DialKeyRow2Col3.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6F, FontStyle.Bold, GraphicsUnit.Point, 0);
 			this.DialKeyRow2Col3.ForeColor = Color.DarkBlue;
 			this.DialKeyRow2Col3.Location = new Point(135, 108);
 			this.DialKeyRow2Col3.Name = StringDecoder.DecodeText("ᓋᓝᓗᒢ");
@@ -690,7 +690,7 @@ namespace BRALERIX
 			this.DialKeyRow4Col2.BackColor = Color.FromArgb(220,226,230);
 			this.DialKeyRow4Col2.Cursor = Cursors.Hand;
 			this.DialKeyRow4Col2.FlatStyle = FlatStyle.System;
-			this.DialKeyRow4Col2.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+			this.DialKeyRow4Col2.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Bold, GraphicsUnit.Point, 0);
 			this.DialKeyRow4Col2.ForeColor = Color.DarkBlue;
 			this.DialKeyRow4Col2.Location = new Point(75, 140);
 			this.DialKeyRow4Col2.Name = StringDecoder.DecodeText("ᓋᓝᓗᒙ");
@@ -705,7 +705,7 @@ namespace BRALERIX
 			this.DialKeyRow4Col1.BackColor = Color.FromArgb(220,226,230);
 			this.DialKeyRow4Col1.Cursor = Cursors.Hand;
 			this.DialKeyRow4Col1.FlatStyle = FlatStyle.System;
-			this.DialKeyRow4Col1.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 15.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.DialKeyRow4Col1.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 15.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.DialKeyRow4Col1.ForeColor = Color.DarkBlue;
 			this.DialKeyRow4Col1.Location = new Point(13, 140);
 			this.DialKeyRow4Col1.Name = StringDecoder.DecodeText("ᓋᓝᓗᒼᓝᓊᓛ");
@@ -721,7 +721,7 @@ namespace BRALERIX
 			this.DialKeyRow4Col3.BackColor = Color.FromArgb(220,226,230);
 			this.DialKeyRow4Col3.Cursor = Cursors.Hand;
 			this.DialKeyRow4Col3.FlatStyle = FlatStyle.System;
-			this.DialKeyRow4Col3.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.DialKeyRow4Col3.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 9.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.DialKeyRow4Col3.ForeColor = Color.DarkBlue;
 			this.DialKeyRow4Col3.Location = new Point(135, 140);
 			this.DialKeyRow4Col3.Name = StringDecoder.DecodeText("ᓋᓝᓗᒹᓘᓞᓗᓍ");
@@ -795,7 +795,7 @@ namespace BRALERIX
 			// 
 			this.SpeakerVolumeLabel.BackColor = Color.Transparent;
 			this.SpeakerVolumeLabel.Enabled = false;
-			this.SpeakerVolumeLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.SpeakerVolumeLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.SpeakerVolumeLabel.ForeColor = Color.Navy;
 			this.SpeakerVolumeLabel.Location = new Point(132, 451);
 			this.SpeakerVolumeLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒼᓙᓔᓛᒿᓘᓕᓞᓖᓎ");
@@ -808,7 +808,7 @@ namespace BRALERIX
 			// 
 			this.MicrophoneVolumeLabel.BackColor = Color.Transparent;
 			this.MicrophoneVolumeLabel.Enabled = false;
-			this.MicrophoneVolumeLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.MicrophoneVolumeLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.MicrophoneVolumeLabel.ForeColor = Color.Navy;
 			this.MicrophoneVolumeLabel.Location = new Point(16, 451);
 			this.MicrophoneVolumeLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒶᓒᓌᒿᓘᓕᓞᓖᓎ");
@@ -821,7 +821,7 @@ namespace BRALERIX
 			// 
 			this.VolumeLegendLabel.BackColor = Color.Transparent;
 			this.VolumeLegendLabel.Enabled = false;
-			this.VolumeLegendLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.VolumeLegendLabel.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.VolumeLegendLabel.ForeColor = Color.Navy;
 			this.VolumeLegendLabel.Location = new Point(0, 500);
 			this.VolumeLegendLabel.Name = StringDecoder.DecodeText("ᓕᓊᓋᓎᓕᒼᓝᓊᓝᓞᓜ");
@@ -890,7 +890,7 @@ namespace BRALERIX
 			this.ToggleMuteButton.Cursor = Cursors.Hand;
 			this.ToggleMuteButton.Enabled = false;
 			this.ToggleMuteButton.FlatStyle = FlatStyle.System;
-			this.ToggleMuteButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 6.75F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+			this.ToggleMuteButton.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 6.75F, FontStyle.Bold, GraphicsUnit.Point, 0);
 			this.ToggleMuteButton.ForeColor = Color.DarkBlue;
 			this.ToggleMuteButton.Location = new Point(50, 472);
 			this.ToggleMuteButton.Name = StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒶᓞᓝᓎ");
@@ -922,7 +922,7 @@ namespace BRALERIX
 			// ContactComboBox
 			// 
 			this.ContactComboBox.Enabled = false;
-			this.ContactComboBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.ContactComboBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕ"), 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.ContactComboBox.ForeColor = Color.DarkBlue;
 			this.ContactComboBox.Location = new Point(22, 118);
 			this.ContactComboBox.Name = StringDecoder.DecodeText("ᓌᓘᓖᓋᓘᒫᓘᓡᒹᓑᓘᓗᓎᒽᓢᓙᓎ");
@@ -935,7 +935,7 @@ namespace BRALERIX
 			// 
 			this.SecondModeRadio.BackColor = Color.Transparent;
 			this.SecondModeRadio.Enabled = false;
-			this.SecondModeRadio.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.SecondModeRadio.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.SecondModeRadio.Location = new Point(55, 152);
 			this.SecondModeRadio.Name = StringDecoder.DecodeText("ᓛᓊᓍᓒᓘᒫᓞᓝᓝᓘᓗᒬᓎᓕᓕ");
 			this.SecondModeRadio.Size = new Size(38, 16);
@@ -948,7 +948,7 @@ namespace BRALERIX
 			// 
 			this.ThirdModeRadio.BackColor = Color.Transparent;
 			this.ThirdModeRadio.Enabled = false;
-			this.ThirdModeRadio.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.ThirdModeRadio.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.ThirdModeRadio.Location = new Point(148, 152);
 			this.ThirdModeRadio.Name = StringDecoder.DecodeText("ᓛᓊᓍᓒᓘᒫᓞᓝᓝᓘᓗᓀᓘᓛᓔ");
 			this.ThirdModeRadio.Size = new Size(44, 16);
@@ -961,7 +961,7 @@ namespace BRALERIX
 			// 
 			this.FourthModeRadio.BackColor = Color.Transparent;
 			this.FourthModeRadio.Enabled = false;
-			this.FourthModeRadio.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.FourthModeRadio.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.FourthModeRadio.Location = new Point(196, 152);
 			this.FourthModeRadio.Name = StringDecoder.DecodeText("ᓛᓊᓍᓒᓘᒫᓞᓝᓝᓘᓗᒸᓝᓑᓎᓛ");
 			this.FourthModeRadio.Size = new Size(55, 16);
@@ -974,7 +974,7 @@ namespace BRALERIX
 			// 
 			this.FifthModeRadio.BackColor = Color.Transparent;
 			this.FifthModeRadio.Enabled = false;
-			this.FifthModeRadio.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.FifthModeRadio.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.FifthModeRadio.Location = new Point(100, 152);
 			this.FifthModeRadio.Name = StringDecoder.DecodeText("ᓛᓊᓍᓒᓘᒫᓞᓝᓝᓘᓗᒱᓘᓖᓎ");
 			this.FifthModeRadio.Size = new Size(46, 16);
@@ -989,7 +989,7 @@ namespace BRALERIX
 			this.ContactListBox.BorderStyle = BorderStyle.None;
 			this.ContactListBox.ColumnWidth = 78;
 			this.ContactListBox.Cursor = Cursors.Hand;
-			this.ContactListBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕᒉᒷᓊᓛᓛᓘᓠ"), 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.ContactListBox.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕᒉᒷᓊᓛᓛᓘᓠ"), 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.ContactListBox.ForeColor = Color.Black;
 			this.ContactListBox.HorizontalScrollbar = true;
 			this.ContactListBox.IntegralHeight = false;
@@ -1016,7 +1016,7 @@ namespace BRALERIX
 			// 
 			this.FirstModeRadio.BackColor = Color.Transparent;
 			this.FirstModeRadio.Enabled = false;
-			this.FirstModeRadio.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.FirstModeRadio.Font = new System.Drawing.Font(StringDecoder.DecodeText("ᒶᓒᓌᓛᓘᓜᓘᓏᓝᒉᒼᓊᓗᓜᒉᒼᓎᓛᓒᓏ"), 6.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.FirstModeRadio.Location = new Point(10, 152);
 			this.FirstModeRadio.Name = StringDecoder.DecodeText("ᓛᓊᓍᓒᓘᒫᓞᓝᓝᓘᓗᒪᓜᓜᓝ");
 			this.FirstModeRadio.Size = new Size(40, 16);
@@ -1353,11 +1353,11 @@ namespace BRALERIX
 				// The compact and large views differ only in column width (78 or 117) and font
 				// size (8.25 or 12 pt).
 				ContactListBox.ColumnWidth=78;
-				ContactListBox.Font=new Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕᒉᒷᓊᓛᓛᓘᓠ"), 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+				ContactListBox.Font=new Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕᒉᒷᓊᓛᓛᓘᓠ"), 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
 				return;
 			}
 			ContactListBox.ColumnWidth=117;
-			ContactListBox.Font=new Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕᒉᒷᓊᓛᓛᓘᓠ"), 12F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			ContactListBox.Font=new Font(StringDecoder.DecodeText("ᒪᓛᓒᓊᓕᒉᒷᓊᓛᓛᓘᓠ"), 12F, FontStyle.Regular, GraphicsUnit.Point, 0);
 		}
 
 		internal void SetButtonLayout(string side)

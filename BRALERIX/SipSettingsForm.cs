@@ -351,7 +351,7 @@ namespace BRALERIX
 			
 			//configure myself
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(220)), ((System.Byte)(226)), ((System.Byte)(230)));
+			this.BackColor = System.Drawing.Color.FromArgb(220, 226, 230);
 			this.ClientSize = new System.Drawing.Size(552, 302);
 			this.Controls.Add(this.ProfileLabel);
 			this.Controls.Add(this.HelpLinkLabel);

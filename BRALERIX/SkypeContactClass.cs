@@ -98,7 +98,7 @@ namespace BRALERIX
 		
 		internal void CheckContactItems(ref CheckedListBox contactList)
 		{
-			if (!(contactNames.Count > 0 && (object) contactList != null)) {
+			if (!(contactNames.Count > 0 && contactList != null)) {
 				Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒉᒷᓘᒉᓕᓒᓜᓝᒉᓘᓏᒉᓌᓘᓗᓝᓊᓌᓝᒉᓏᓛᓒᓎᓗᓍᓕᓢᒉᓗᓊᓖᓎᓜᒉᓏᓘᓛᒉᒼᓔᓢᓙᓎᒗ"));
 				return;
 			}

@@ -107,7 +107,7 @@ namespace BRALERIX
 			{
         // The argument is first tried as a subkey name; if no such key exists, the subkeys are
         // searched for one whose default value equals the argument.
-        if( (object)regKey != null )
+        if(regKey != null )
         {
           DialogResult iWant2Delete = System.Windows.Forms.MessageBox.Show(StringDecoder.DecodeText("ᒪᓛᓎᒉᓢᓘᓞᒉᓜᓞᓛᓎᒉᓢᓘᓞᒉᓠᓊᓗᓝᒉᓝᓘᒉᒭᒮᒵᒮᒽᒮᒉᓝᓑᓎᒉᓏᓘᓕᓕᓘᓠᓒᓗᓐᒉᓙᓛᓘᓏᓒᓕᓎᒨᒉᒉᒉᒉᑳᑳᒉᒉᒉᒉᒉᒉᒉᒉᒉᒉ") + thisProfile + StringDecoder.DecodeText("ᑳ"), StringDecoder.DecodeText("ᒪᓛᓎᒉᓢᓘᓞᒉᓜᓞᓛᓎᒨ"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
           
@@ -149,7 +149,7 @@ namespace BRALERIX
 			}
 			finally
 			{
-				if ((object)regKey != null) regKey.Close();
+				if (regKey != null) regKey.Close();
 			}
 			return false;
     }
@@ -186,7 +186,7 @@ namespace BRALERIX
             // the recognizer knows counts as not found.
             if ( comboBoxProfiles != null ) Found &= comboBoxProfiles.Items.Contains(profileName);
           }
-          if ( Found  && (object)thisToken != null)
+          if ( Found  && thisToken != null)
           {
             ApplyProfile(thisToken, saveToRegistry);
             
@@ -383,7 +383,7 @@ namespace BRALERIX
 
       try
       {
-        if ((object)regKey != null)
+        if (regKey != null)
         {
           // A missing value is written with the current default instead of being read, so after
           // the first run every value exists in the key.
@@ -587,7 +587,7 @@ namespace BRALERIX
       string thisReturn = "";
       
       RegistryKey thisKey = Registry.CurrentUser.OpenSubKey(StringDecoder.DecodeText("ᒼᒸᒯᒽᓀᒪᒻᒮᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒪᓞᓍᓒᓘᒸᓞᓝᓙᓞᓝ"));
-      if ((object)thisKey != null)
+      if (thisKey != null)
       {
         if (thisKey.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᒭ")) != null) thisReturn = thisKey.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᒭ")).ToString();
         thisKey.Close();
@@ -604,7 +604,7 @@ namespace BRALERIX
       string thisReturn = "";
       
       RegistryKey thisKey = Registry.CurrentUser.OpenSubKey(StringDecoder.DecodeText("ᒼᒸᒯᒽᓀᒪᒻᒮᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒪᓞᓍᓒᓘᒲᓗᓙᓞᓝ"));
-      if ((object)thisKey != null)
+      if (thisKey != null)
       {
         if (thisKey.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᒭ")) != null) thisReturn = thisKey.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᒭ")).ToString();
         thisKey.Close();
@@ -623,7 +623,7 @@ namespace BRALERIX
       bool thisReturn = false;
 
       RegistryKey thisKey = Registry.CurrentUser.CreateSubKey(StringDecoder.DecodeText("ᒼᒸᒯᒽᓀᒪᒻᒮᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒪᓞᓍᓒᓘᒸᓞᓝᓙᓞᓝ"));
-      if ((object)thisKey == null)
+      if (thisKey == null)
       {
         thisReturn = false;
       }
@@ -656,7 +656,7 @@ namespace BRALERIX
       bool thisReturn = false;
 
       RegistryKey thisKey = Registry.CurrentUser.CreateSubKey(StringDecoder.DecodeText("ᒼᒸᒯᒽᓀᒪᒻᒮᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒪᓞᓍᓒᓘᒲᓗᓙᓞᓝ"));
-      if ((object)thisKey == null)
+      if (thisKey == null)
       {
         thisReturn = false;
       }
@@ -691,7 +691,7 @@ namespace BRALERIX
       SpeechLib.ISpeechObjectTokens theseRecognition = BRALERIX_InprocReco.GetRecognizers("", "");
       SpeechLib.SpObjectToken matchTokenEngine = null;
       
-      if ((object)theseRecognition == null)
+      if (theseRecognition == null)
       {
         sReturn = StringDecoder.DecodeText("ᒷᓘᒉᓛᓎᓌᓘᓐᓗᓒᓣᓎᓛᓜᒉᓏᓘᓞᓗᓍ");
         return sReturn;
@@ -828,7 +828,7 @@ namespace BRALERIX
       RegistryKey regKey = null;
       RegistryKey regSubKey = null;
       regKey = Registry.CurrentUser.OpenSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒻᓎᓌᓘᒹᓛᓘᓏᓒᓕᓎᓜᓅᒽᓘᓔᓎᓗᓜ"));
-      if ((object)regKey != null)
+      if (regKey != null)
       {
         string[] regSubKeys = regKey.GetSubKeyNames();
         // Stops at the first value, in any subkey, equal to thisAuthor ignoring case; a value
@@ -836,7 +836,7 @@ namespace BRALERIX
         for (int i = 0; !thisReturn && i < regSubKeys.GetLength(0); i++)
         {
           regSubKey = regKey.OpenSubKey(regSubKeys[i]);
-          if ((object)regSubKey != null)
+          if (regSubKey != null)
           {
             string[] regValueNames = regSubKey.GetValueNames();
             for (int j = 0; !thisReturn && j < regValueNames.GetLength(0); j++)
@@ -881,7 +881,7 @@ namespace BRALERIX
       if (thisBool)
       {
         regKey = Registry.CurrentUser.CreateSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒻᓎᓌᓘᒹᓛᓘᓏᓒᓕᓎᓜ"));
-        if ((object)regKey != null)
+        if (regKey != null)
         {
           regKey.SetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᓍ"), thisAuthor);
           regKey.Close();
@@ -890,14 +890,14 @@ namespace BRALERIX
       else
       {
         regKey = Registry.CurrentUser.OpenSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒻᓎᓌᓘᒹᓛᓘᓏᓒᓕᓎᓜᓅᒽᓘᓔᓎᓗᓜ"));
-        if ((object)regKey != null)
+        if (regKey != null)
         {
           string[] regSubKeys = regKey.GetSubKeyNames();
           int i = 0;
           while (!thisReturn && i < regSubKeys.GetLength(0))
           {
             regSubKey = regKey.OpenSubKey(regSubKeys[i]);
-            if ((object)regSubKey != null)
+            if (regSubKey != null)
             {
               string[] regValueNames = regSubKey.GetValueNames();
               for (int j = 0; !thisReturn && j < regValueNames.GetLength(0); j++)
@@ -911,7 +911,7 @@ namespace BRALERIX
                   // not just its short name.
                   keyName = regSubKey.Name;
                   RegistryKey custKey = Registry.CurrentUser.CreateSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒻᓎᓌᓘᒹᓛᓘᓏᓒᓕᓎᓜ"));
-                  if ((object)custKey != null)
+                  if (custKey != null)
                   {
                     custKey.SetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᓍ"), keyName);
                     custKey.Close();
@@ -934,7 +934,7 @@ namespace BRALERIX
       string thisReturn = "";
       RegistryKey regKey = null;
       regKey = Registry.CurrentUser.CreateSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒻᓎᓌᓘᒹᓛᓘᓏᓒᓕᓎᓜ"));
-      if ((object)regKey != null)
+      if (regKey != null)
       {
         if (regKey.GetValue(StringDecoder.DecodeText("ᒭᓎᓏᓊᓞᓕᓝᒽᓘᓔᓎᓗᒲᓍ")) != null)
           {
@@ -952,13 +952,13 @@ namespace BRALERIX
       RegistryKey regSubKey = null;
       RegistryKey regSubKey2 = null;
       regKey = Registry.CurrentUser.OpenSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒻᓎᓌᓘᒹᓛᓘᓏᓒᓕᓎᓜᓅᒽᓘᓔᓎᓗᓜ"));
-      if ((object)regKey != null)
+      if (regKey != null)
       {
         string[] regSubKeys = regKey.GetSubKeyNames();
         for (int i = 0; i < regSubKeys.GetLength(0); i++)
         {
           regSubKey = regKey.OpenSubKey(regSubKeys[i]);
-          if ((object)regSubKey != null)
+          if (regSubKey != null)
           {
             string[] regValueNames = regSubKey.GetValueNames();
             bool found = false;
@@ -976,7 +976,7 @@ namespace BRALERIX
                 for (int k = 0; k < thisSubKeyNames.GetLength(0); k++)
                 {
                   regSubKey2 = regSubKey.OpenSubKey(thisSubKeyNames[k], true);
-                  if ((object)regSubKey2 != null)
+                  if (regSubKey2 != null)
                   {
                     // When thisDirection is true, thisHigh and thisLow are ignored and fixed
                     // values 1, 0 and 100 are written instead.
@@ -1008,7 +1008,7 @@ namespace BRALERIX
     internal string ShowRecognizerUI(int theseOptions)
     {
       // Passed by ref to both calls, so the same object reaches IsUISupported and DisplayUI.
-      object inobj = (object)"";
+      object inobj = "";
       string thisReturn = "";
       try
       {
@@ -1038,13 +1038,13 @@ namespace BRALERIX
       currentWord2 = GetSavedRecognizerKey();
 
       regKey = Registry.CurrentUser.OpenSubKey(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒶᓒᓌᓛᓘᓜᓘᓏᓝᓅᒼᓙᓎᓎᓌᓑᓅᒻᓎᓌᓘᒹᓛᓘᓏᓒᓕᓎᓜᓅᒽᓘᓔᓎᓗᓜ"));
-      if ((object)regKey != null)
+      if (regKey != null)
       {
         string[] regSubKeys = regKey.GetSubKeyNames();
         for ( int i = 0; i < regSubKeys.GetLength(0); i++)
         {
           regSubKey = regKey.OpenSubKey(regSubKeys[i]);
-          if ((object)regSubKey != null)
+          if (regSubKey != null)
           {
             string[] regValueNames = regSubKey.GetValueNames();
             bool found = false;
@@ -1060,7 +1060,7 @@ namespace BRALERIX
                 for ( int k = 0; k < thisSubKeyNames.GetLength(0); k++)
                 {
                   regSubKey2 = regSubKey.OpenSubKey(thisSubKeyNames[k], true);
-                  if ((object)regSubKey2 != null)
+                  if (regSubKey2 != null)
                   {
                     if (regSubKey2.GetValue(StringDecoder.DecodeText("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒉᒪᓍᓊᓙᓝᓊᓝᓒᓘᓗ")) != null)
                     {

@@ -226,7 +226,7 @@ namespace BRALERIX
 
         internal static void SetSelectedOutputName(string outputName)
         {
-            AppResources.WriteSetting("Software\\BRALERIX", "TTSAudioCard", (object)outputName);
+            AppResources.WriteSetting("Software\\BRALERIX", "TTSAudioCard", outputName);
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace BRALERIX
 
         internal static void SetVoiceRate(int rate)
         {
-            AppResources.WriteSetting("Software\\BRALERIX", "TTSSpeed", (object)rate);
+            AppResources.WriteSetting("Software\\BRALERIX", "TTSSpeed", rate);
         }
 
         /// <summary>
