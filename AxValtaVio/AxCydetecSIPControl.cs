@@ -277,7 +277,7 @@ namespace AxValtaVio
         {
             WriteToLog("RequestLineHangup() called");
             WriteToLog("Line " + lineID.ToString());
-            if ((lineID >= 1) && (lineID <= 3))
+            if ((lineID >= AXX_USER_LINE) && (lineID <= AXX_USER_LINE_MAX))
             {
                 switch (mLineStates[lineID])
                 {
@@ -356,12 +356,12 @@ namespace AxValtaVio
                         int i;
                         // The loop stops at the first established line. If none is found, i ends
                         // as 4.
-                        for (i = 1; i <= 3; i++)
+                        for (i = AXX_USER_LINE; i <= AXX_USER_LINE_MAX; i++)
                             if (mLineStates[i] == ValtaVio.ESIPConnectionState.EEstablished)
                                 break;
 
                         // Yes - more in conference
-                        if (i >= 1 && i <= 3)
+                        if (i >= AXX_USER_LINE && i <= AXX_USER_LINE_MAX)
                         {
                             StartAudioCall(i);
                         }
@@ -490,7 +490,7 @@ namespace AxValtaVio
 
             int i;
             int count = 0;
-            for (i = 1; i <= 3; i++)
+            for (i = AXX_USER_LINE; i <= AXX_USER_LINE_MAX; i++)
             {
                 WriteToLog("Found line " + i.ToString());
                 // Held lines are counted too, because the loop below releases them into the
@@ -516,7 +516,7 @@ namespace AxValtaVio
                 WriteToLog("WARNING: audio was already running; what if BRALERIX changed the audio device?");
             }
 
-            for (i = 1; i <= 3; i++)
+            for (i = AXX_USER_LINE; i <= AXX_USER_LINE_MAX; i++)
             {
                 // Clears ringback on every user line so no ringback tone mixes into the
                 // conference.
@@ -843,12 +843,12 @@ namespace AxValtaVio
             {
                 // Check if there are more than one line in call after this line has hung up
                 int i;
-                for (i = 1; i <= 3; i++)
+                for (i = AXX_USER_LINE; i <= AXX_USER_LINE_MAX; i++)
                     if (mLineStates[i] == ValtaVio.ESIPConnectionState.EEstablished)
                         break;
 
                 // Yes - more in conference
-                if (i >= 1 && i <= 3)
+                if (i >= AXX_USER_LINE && i <= AXX_USER_LINE_MAX)
                 {
                     // A remaining established line gets focus back and takes over the call audio.
                     // Its ID is sent in the focus event below; otherwise the event carries -1.
@@ -872,7 +872,7 @@ namespace AxValtaVio
         public unsafe void OnCallIncoming(int lineID, SipInfo* callerID)
         {
             int i;
-            for (i = 1; i <= 3; i++)
+            for (i = AXX_USER_LINE; i <= AXX_USER_LINE_MAX; i++)
             {
                 mRingbackFlag[i] = false;
             }
