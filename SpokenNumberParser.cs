@@ -41,35 +41,35 @@ internal class SpokenNumberParser
 		return this.Precision;
 	}
 
-	internal void SavePrecision(NumericUpDown A_1)
+	internal void SavePrecision(NumericUpDown spinner)
 	{
-		if (A_1 == null)
+		if (spinner == null)
 		{
 			return ;
 		}
 		// The cast truncates any fractional part of the control value.
-		this.Precision = (int)A_1.Value;
+		this.Precision = (int)spinner.Value;
 		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᒹᒪᒵᒭᓊᓝᓊ"), StringDecoder.DecodeText("ᒭᓎᓌᓒᓖᓊᓕᒹᓕᓊᓌᓎᓜ"), this.Precision);
 	}
 
-	internal double ValidateSentinel(double A_1)
+	internal double ValidateSentinel(double value)
 	{
 		double num = 3.1119470621198e+06;
 		// Exact floating-point equality: any other value, including a near match, gives -1.
-		if (A_1 == num)
+		if (value == num)
 		{
-			return A_1;
+			return value;
 		}
 		return -1;
 	}
 
-	internal bool ContainsSymbol(string A_1)
+	internal bool ContainsSymbol(string text)
 	{
 		string str = StringDecoder.DecodeText("ᒙᒚᒛᒜᒝᒞᒟᒠᒡᒢ");
-		return A_1.IndexOfAny(str.ToCharArray()) > -1;
+		return text.IndexOfAny(str.ToCharArray()) > -1;
 	}
 
-	internal bool TryConsumeNumberWord(ref string A_1, ref int A_2)
+	internal bool TryConsumeNumberWord(ref string text, ref int wordIndex)
 	{
 		bool flag = false;
 		int num = 0;
@@ -77,13 +77,13 @@ internal class SpokenNumberParser
 		// of another must come after the longer one in NumberWords.
 		while (!flag && num < this.NumberWords.Length)
 		{
-			flag = A_1.IndexOf(this.NumberWords[num]) == 0;
+			flag = text.IndexOf(this.NumberWords[num]) == 0;
 			if (flag)
 			{
-				A_2 = num;
-				A_1 = A_1.Remove(0, this.NumberWords[num].Length);
+				wordIndex = num;
+				text = text.Remove(0, this.NumberWords[num].Length);
 				// An empty char array trims whitespace.
-				A_1 = A_1.TrimStart(new char[0]);
+				text = text.TrimStart(new char[0]);
 				return true;
 			}
 			else
@@ -94,105 +94,105 @@ internal class SpokenNumberParser
 		return false;
 	}
 
-	internal bool FindFirstNumberWord(string A_1, ref int A_2, ref int A_3)
+	internal bool FindFirstNumberWord(string text, ref int position, ref int wordIndex)
 	{
-		A_2 = 0x7fffffff;
-		A_3 = 0x7fffffff;
+		position = 0x7fffffff;
+		wordIndex = 0x7fffffff;
 		int num = -1;
 		int num1 = 0;
 		while (num1 < this.NumberWords.Length)
 		{
-			num = A_1.IndexOf(this.NumberWords[num1]);
+			num = text.IndexOf(this.NumberWords[num1]);
 			// The earliest position wins. On equal positions the lower index is kept. When nothing
 			// matches, both outputs stay int.MaxValue and the method returns false.
-			if (num > -1 && num < A_2)
+			if (num > -1 && num < position)
 			{
-				A_2 = num;
-				A_3 = num1;
+				position = num;
+				wordIndex = num1;
 			}
 			num1++;
 		}
-		return A_2 < 0x7fffffff;
+		return position < 0x7fffffff;
 	}
 
-	internal bool TryConsumeWord(ref string A_1)
+	internal bool TryConsumeWord(ref string text)
 	{
-		if (A_1.IndexOf(StringDecoder.DecodeText("ᓕᓊᓜᓝ")) != 0)
+		if (text.IndexOf(StringDecoder.DecodeText("ᓕᓊᓜᓝ")) != 0)
 		{
 			return false;
 		}
 		// The 4 here is tied to the length of the literal checked above.
-		A_1 = A_1.Remove(0, 4);
-		A_1 = A_1.TrimStart(new char[0]);
+		text = text.Remove(0, 4);
+		text = text.TrimStart(new char[0]);
 		return true;
 	}
 
-	internal bool SplitAtKeyword(string A_1, ref string A_2, ref string A_3)
+	internal bool SplitAtKeyword(string text, ref string before, ref string after)
 	{
-		A_2 = StringDecoder.DecodeText("");
-		A_3 = StringDecoder.DecodeText("");
-		if (A_1 == StringDecoder.DecodeText(""))
+		before = StringDecoder.DecodeText("");
+		after = StringDecoder.DecodeText("");
+		if (text == StringDecoder.DecodeText(""))
 		{
 			return false;
 		}
-		int length = A_1.Length;
-		int num = A_1.IndexOf(StringDecoder.DecodeText("ᓙᓘᓒᓗᓝ"));
+		int length = text.Length;
+		int num = text.IndexOf(StringDecoder.DecodeText("ᓙᓘᓒᓗᓝ"));
 		if (num <= -1)
 		{
-			A_2 = A_1;
-			A_3 = StringDecoder.DecodeText("");
+			before = text;
+			after = StringDecoder.DecodeText("");
 		}
 		else
 		{
 			// The num - 1 also drops the character just before the keyword, which is expected to
 			// be a space.
-			A_2 = A_1.Substring(0, Math.Max(0, num - 1));
+			before = text.Substring(0, Math.Max(0, num - 1));
 			// Skips five characters, the length of the keyword literal. Both lengths must change
 			// together.
-			A_3 = A_1.Substring(Math.Min(num + 5, length), length - (num + 5));
-			A_2 = A_2.Trim();
-			A_3 = A_3.Trim();
+			after = text.Substring(Math.Min(num + 5, length), length - (num + 5));
+			before = before.Trim();
+			after = after.Trim();
 		}
 		return true;
 	}
 
-	internal double ParseLargeNumber(string A_1)
+	internal double ParseLargeNumber(string text)
 	{
 		double num = 0;
-		if (A_1.Length == 0)
+		if (text.Length == 0)
 		{
 			return 0;
 		}
 		// Groups are read largest scale first, and each call consumes the text up to and including
 		// its scale word. A group whose word is absent adds 0 and leaves the text untouched, so "3
 		// <scale 1E+06 word> 20" gives 3E+06 + 20.
-		num = num + this.ParseGroup(ref A_1, StringDecoder.DecodeText("ᓚᓞᓒᓗᓝᓒᓕᓕᓒᓘᓗ")) * 1E+18;
-		if (A_1 == StringDecoder.DecodeText(""))
+		num = num + this.ParseGroup(ref text, StringDecoder.DecodeText("ᓚᓞᓒᓗᓝᓒᓕᓕᓒᓘᓗ")) * 1E+18;
+		if (text == StringDecoder.DecodeText(""))
 		{
 			return num;
 		}
-		num = num + this.ParseGroup(ref A_1, StringDecoder.DecodeText("ᓚᓞᓊᓍᓛᓒᓕᓕᓒᓘᓗ")) * 1E+15;
-		if (A_1 == StringDecoder.DecodeText(""))
+		num = num + this.ParseGroup(ref text, StringDecoder.DecodeText("ᓚᓞᓊᓍᓛᓒᓕᓕᓒᓘᓗ")) * 1E+15;
+		if (text == StringDecoder.DecodeText(""))
 		{
 			return num;
 		}
-		num = num + this.ParseGroup(ref A_1, StringDecoder.DecodeText("ᓝᓛᓒᓕᓕᓒᓘᓗ")) * 1E+12;
-		if (A_1 == StringDecoder.DecodeText(""))
+		num = num + this.ParseGroup(ref text, StringDecoder.DecodeText("ᓝᓛᓒᓕᓕᓒᓘᓗ")) * 1E+12;
+		if (text == StringDecoder.DecodeText(""))
 		{
 			return num;
 		}
-		num = num + this.ParseGroup(ref A_1, StringDecoder.DecodeText("ᓋᓒᓕᓕᓒᓘᓗ")) * 1E+09;
-		if (A_1 == StringDecoder.DecodeText(""))
+		num = num + this.ParseGroup(ref text, StringDecoder.DecodeText("ᓋᓒᓕᓕᓒᓘᓗ")) * 1E+09;
+		if (text == StringDecoder.DecodeText(""))
 		{
 			return num;
 		}
-		num = num + this.ParseGroup(ref A_1, StringDecoder.DecodeText("ᓖᓒᓕᓕᓒᓘᓗ")) * 1E+06;
-		if (A_1 == StringDecoder.DecodeText(""))
+		num = num + this.ParseGroup(ref text, StringDecoder.DecodeText("ᓖᓒᓕᓕᓒᓘᓗ")) * 1E+06;
+		if (text == StringDecoder.DecodeText(""))
 		{
 			return num;
 		}
-		num = num + this.ParseGroup(ref A_1, StringDecoder.DecodeText("ᓝᓑᓘᓞᓜᓊᓗᓍ")) * 1000;
-		if (A_1 == StringDecoder.DecodeText(""))
+		num = num + this.ParseGroup(ref text, StringDecoder.DecodeText("ᓝᓑᓘᓞᓜᓊᓗᓍ")) * 1000;
+		if (text == StringDecoder.DecodeText(""))
 		{
 			return num;
 		}
@@ -200,31 +200,31 @@ internal class SpokenNumberParser
 		// remainder is summed up to the end of the text.
 		if (num == 0)
 		{
-			num = this.ParseUnits(ref A_1);
+			num = this.ParseUnits(ref text);
 		}
 		else
 		{
-			num += this.ParseGroup(ref A_1, StringDecoder.DecodeText(""));
+			num += this.ParseGroup(ref text, StringDecoder.DecodeText(""));
 		}
 		return num;
 	}
 
-	internal double ParseGroup(ref string A_1, string A_2)
+	internal double ParseGroup(ref string text, string keyword)
 	{
 		double num = 0;
 		string str = StringDecoder.DecodeText("");
 		int length = 0;
-		if (A_1.Length == 0)
+		if (text.Length == 0)
 		{
 			return 0;
 		}
-		if (A_2 == StringDecoder.DecodeText(""))
+		if (keyword == StringDecoder.DecodeText(""))
 		{
-			length = A_1.Length;
+			length = text.Length;
 		}
 		else
 		{
-			length = A_1.IndexOf(A_2);
+			length = text.IndexOf(keyword);
 		}
 		if (length < 0)
 		{
@@ -235,11 +235,11 @@ internal class SpokenNumberParser
 		{
 			while (num1 < length)
 			{
-				if (!this.ContainsSymbol(A_1.Substring(num1, 1)))
+				if (!this.ContainsSymbol(text.Substring(num1, 1)))
 				{
 					break;
 				}
-				str = string.Concat(str, A_1.Substring(num1, 1));
+				str = string.Concat(str, text.Substring(num1, 1));
 				num1++;
 			}
 			str = str.TrimStart(new char[0]);
@@ -258,30 +258,30 @@ internal class SpokenNumberParser
 				Logger.Log(StringDecoder.DecodeText("ᒹᓊᓛᓜᓎᓀᓑᓘᓕᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 			}
 			str = StringDecoder.DecodeText("");
-			while (num1 < length && A_1.Substring(num1, 1) == StringDecoder.DecodeText("ᒉ"))
+			while (num1 < length && text.Substring(num1, 1) == StringDecoder.DecodeText("ᒉ"))
 			{
 				num1++;
 			}
-			if (num1 >= length || !this.ContainsSymbol(A_1.Substring(num1, 1)))
+			if (num1 >= length || !this.ContainsSymbol(text.Substring(num1, 1)))
 			{
 				break;
 			}
 		}
 		// Skips past the scale word. When the word is empty this is the end of the text, which
 		// leaves an empty remainder.
-		int length1 = num1 + A_2.Length;
-		int num2 = A_1.Length - length1;
-		A_1 = A_1.Substring(length1, num2);
-		A_1 = A_1.Trim();
+		int length1 = num1 + keyword.Length;
+		int num2 = text.Length - length1;
+		text = text.Substring(length1, num2);
+		text = text.Trim();
 		return num;
 	}
 
-	internal double ParseUnits(ref string A_1)
+	internal double ParseUnits(ref string text)
 	{
 		bool flag = true;
 		float single = 0;
 		string str = StringDecoder.DecodeText("");
-		if (A_1.Length == 0)
+		if (text.Length == 0)
 		{
 			return 0;
 		}
@@ -289,13 +289,13 @@ internal class SpokenNumberParser
 		int num1 = 0;
 		while (true)
 		{
-			while (num1 < A_1.Length)
+			while (num1 < text.Length)
 			{
-				if (!this.ContainsSymbol(A_1.Substring(num1, 1)))
+				if (!this.ContainsSymbol(text.Substring(num1, 1)))
 				{
 					break;
 				}
-				str = string.Concat(str, A_1.Substring(num1, 1));
+				str = string.Concat(str, text.Substring(num1, 1));
 				num1++;
 			}
 			str = str.TrimStart(new char[0]);
@@ -323,29 +323,28 @@ internal class SpokenNumberParser
 				Logger.Log(StringDecoder.DecodeText("ᒹᓊᓛᓜᓎᓀᓑᓘᓕᓎᒼᓎᓛᓒᓎᓜᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 			}
 			str = StringDecoder.DecodeText("");
-			while (num1 < A_1.Length && A_1.Substring(num1, 1) == StringDecoder.DecodeText("ᒉ"))
+			while (num1 < text.Length && text.Substring(num1, 1) == StringDecoder.DecodeText("ᒉ"))
 			{
 				num1++;
 			}
-			if (num1 >= A_1.Length || !this.ContainsSymbol(A_1.Substring(num1, 1)))
+			if (num1 >= text.Length || !this.ContainsSymbol(text.Substring(num1, 1)))
 			{
 				break;
 			}
 		}
-		int num2 = num1;
-		int length = A_1.Length - num2;
-		A_1 = A_1.Substring(num2, length);
-		A_1 = A_1.Trim();
+		int length = text.Length - num1;
+		text = text.Substring(num1, length);
+		text = text.Trim();
 		return (double)single;
 	}
 
-	internal double ParseFraction(string A_1)
+	internal double ParseFraction(string text)
 	{
-		if (A_1 == StringDecoder.DecodeText(""))
+		if (text == StringDecoder.DecodeText(""))
 		{
 			return 0;
 		}
-		string str = A_1.Replace(StringDecoder.DecodeText("ᒉ"), StringDecoder.DecodeText(""));
+		string str = text.Replace(StringDecoder.DecodeText("ᒉ"), StringDecoder.DecodeText(""));
 		double single = 0;
 		double single1 = 0;
 		int num = 0;
@@ -367,117 +366,117 @@ internal class SpokenNumberParser
 	}
 
 	/// <summary>
-	/// A_3 indexes NumberWords. Indices 5 and 12 divide A_2 by A_1, and 8 and 9 subtract in
+	/// The operation indexes NumberWords. Indices 5 and 12 divide second by first, and 8 and 9 subtract in
 	/// reverse. Unknown indices return 0 with an empty message.
 	/// </summary>
-	internal double ApplyOperation(double A_1, double A_2, int A_3, ref string A_4)
+	internal double ApplyOperation(double first, double second, int operation, ref string message)
 	{
-		A_4 = StringDecoder.DecodeText("");
+		message = StringDecoder.DecodeText("");
 		double single = 0;
-		int num = A_3;
+		int num = operation;
 		switch (num)
 		{
 			case 0:
 			{
-				single = A_1 * A_2;
+				single = first * second;
 				break;
 			}
 			case 1:
 			{
-				single = A_1 * A_2;
+				single = first * second;
 				break;
 			}
 			case 2:
 			{
-				single = A_1 + A_2;
+				single = first + second;
 				break;
 			}
 			case 3:
 			{
-				single = A_1 + A_2;
+				single = first + second;
 				break;
 			}
 			case 4:
 			{
-				single = A_1 - A_2;
+				single = first - second;
 				break;
 			}
 			case 5:
 			{
-				if (A_1 != 0)
+				if (first != 0)
 				{
-					single = A_2 / A_1;
+					single = second / first;
 					break;
 				}
 				else
 				{
-					// On failure the result is 0 and A_4 carries the message, so callers must
-					// check A_4 and not the value.
-					A_4 = StringDecoder.DecodeText("ᓜᓘᓛᓛᓢᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓍᓒᓟᓒᓍᓎᒉᓋᓢᒉᓣᓎᓛᓘ");
+					// On failure the result is 0 and message tells why, so callers must
+					// check message and not the value.
+					message = StringDecoder.DecodeText("ᓜᓘᓛᓛᓢᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓍᓒᓟᓒᓍᓎᒉᓋᓢᒉᓣᓎᓛᓘ");
 					single = 0;
 					break;
 				}
 			}
 			case 6:
 			{
-				single = A_1 - A_2;
+				single = first - second;
 				break;
 			}
 			case 7:
 			{
-				if (A_2 != 0)
+				if (second != 0)
 				{
-					single = A_1 / A_2;
+					single = first / second;
 					break;
 				}
 				else
 				{
-					A_4 = StringDecoder.DecodeText("ᓜᓘᓛᓛᓢᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓍᓒᓟᓒᓍᓎᒉᓋᓢᒉᓣᓎᓛᓘ");
+					message = StringDecoder.DecodeText("ᓜᓘᓛᓛᓢᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓍᓒᓟᓒᓍᓎᒉᓋᓢᒉᓣᓎᓛᓘ");
 					single = 0;
 					break;
 				}
 			}
 			case 8:
 			{
-				single = A_2 - A_1;
+				single = second - first;
 				break;
 			}
 			case 9:
 			{
-				single = A_2 - A_1;
+				single = second - first;
 				break;
 			}
 			case 10:
 			{
-				// A_1 percent of A_2, so 50 and 200 give 100.
-				single = A_1 * 0.01 * A_2;
+				// first percent of second, so 50 and 200 give 100.
+				single = first * 0.01 * second;
 				break;
 			}
 			case 11:
 			{
-				// Only A_1 is used. A negative value reports an error instead of returning NaN.
-				if (A_1 < 0)
+				// Only the first number is used. A negative value reports an error instead of returning NaN.
+				if (first < 0)
 				{
-					A_4 = StringDecoder.DecodeText("ᓜᓘᓛᓛᓢᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓍᓘᒉᓝᓑᓎᒉᓜᓚᓞᓊᓛᓎᒉᓛᓘᓘᓝᒉᓘᓏᒉᓊᒉᓗᓎᓐᓊᓝᓒᓟᓎᒉᓗᓞᓖᓋᓎᓛ");
+					message = StringDecoder.DecodeText("ᓜᓘᓛᓛᓢᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓍᓘᒉᓝᓑᓎᒉᓜᓚᓞᓊᓛᓎᒉᓛᓘᓘᓝᒉᓘᓏᒉᓊᒉᓗᓎᓐᓊᓝᓒᓟᓎᒉᓗᓞᓖᓋᓎᓛ");
 					single = 0;
 					break;
 				}
 				else
 				{
-					single = Math.Sqrt(A_1);
+					single = Math.Sqrt(first);
 					break;
 				}
 			}
 			case 12:
 			{
-				if (A_1 != 0)
+				if (first != 0)
 				{
-					single = A_2 / A_1;
+					single = second / first;
 					break;
 				}
 				else
 				{
-					A_4 = StringDecoder.DecodeText("ᓜᓘᓛᓛᓢᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓍᓒᓟᓒᓍᓎᒉᓋᓢᒉᓣᓎᓛᓘ");
+					message = StringDecoder.DecodeText("ᓜᓘᓛᓛᓢᒉᒲᒉᓌᓊᓗᓗᓘᓝᒉᓍᓒᓟᓒᓍᓎᒉᓋᓢᒉᓣᓎᓛᓘ");
 					single = 0;
 					break;
 				}
@@ -491,9 +490,9 @@ internal class SpokenNumberParser
 		return single;
 	}
 
-	internal string ExpandShorthand(string A_1)
+	internal string ExpandShorthand(string text)
 	{
-		string str = A_1;
+		string str = text;
 		bool flag = false;
 		bool flag1 = false;
 		int num = 0;
@@ -521,16 +520,16 @@ internal class SpokenNumberParser
 			{
 				str = StringDecoder.DecodeText("");
 				int num1 = 0;
-				int num2 = A_1.Length;
+				int num2 = text.Length;
 				while (num1 < num2)
 				{
-					if (A_1.Substring(num1, 1) != StringDecoder.DecodeText("ᒗ"))
+					if (text.Substring(num1, 1) != StringDecoder.DecodeText("ᒗ"))
 					{
-						if (A_1.Substring(num1, 1) != StringDecoder.DecodeText("ᒔ"))
+						if (text.Substring(num1, 1) != StringDecoder.DecodeText("ᒔ"))
 						{
-							if (A_1.Substring(num1, 1) != StringDecoder.DecodeText("ᒖ"))
+							if (text.Substring(num1, 1) != StringDecoder.DecodeText("ᒖ"))
 							{
-								str = string.Concat(str, A_1.Substring(num1, 1));
+								str = string.Concat(str, text.Substring(num1, 1));
 								str = string.Concat(str, StringDecoder.DecodeText("ᒉ"));
 							}
 							else

@@ -297,15 +297,14 @@ namespace BRALERIX
 			array[2, 1] = StringDecoder.DecodeText("ᒉ");
 			array[3, 0] = StringDecoder.DecodeText("ᒉᒔ");
 			array[3, 1] = StringDecoder.DecodeText("ᒉ");
-			string[,] array2 = array;
 			try
 			{
-				// Array2.Length counts every cell of the 4x2 table, so dividing by 2 gives the
+				// array.Length counts every cell of the 4x2 table, so dividing by 2 gives the
 				// number of pattern/replacement rows. The rows are applied in order, each one on
 				// the result of the row before.
-				for (int i = 0; i < array2.Length / 2; i++)
+				for (int i = 0; i < array.Length / 2; i++)
 				{
-					text = Regex.Replace(text, array2[i, 0], array2[i, 1]);
+					text = Regex.Replace(text, array[i, 0], array[i, 1]);
 				}
 			}
 			catch (Exception ex)
