@@ -253,7 +253,7 @@ namespace BRALERIX
 			this.BrowserPanelInstance.ShowItem(-1);
 			this.BrowserPanelInstance.ApplyItems();
 			this.SettingsPanelInstance.SetStatusText(StringDecoder.DecodeText("ᒹᒪᒵᒉᓀᓎᓋ"));
-			this.SyncGrammarVoice();
+			this.SyncGrammarPresets();
 			this.DataViewHostInstance.BindGrid();
 		}
 
@@ -276,7 +276,7 @@ namespace BRALERIX
 					this.BrowserPanelInstance.ShowItem(7);
 					this.BrowserPanelInstance.ShowItem(8);
 					this.BrowserPanelInstance.ApplyItems();
-					this.SyncGrammarVoice();
+					this.SyncGrammarPresets();
 					this.DataViewHostInstance.BindGrid();
 				}
 			}

@@ -46,38 +46,38 @@ namespace BRALERIX
         /// not the other would leave the engines out of step. A failed copy is only logged, and the
         /// freshly loaded slot stays in place.
         /// </summary>
-        internal void SyncGrammarPrimary()
+        internal void SyncGrammarAppointments()
         {
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                SpeechGrammarBuilderInstance.BuildAppointmentGrammar(ref GrammarSlot49, 6211980, ref strHiddenChar, 3400);
-                if (!this.TryCommitGrammar(ref GrammarSlot49, ref GrammarSlot15))
+                SpeechGrammarBuilderInstance.BuildAppointmentGrammar(ref SecondaryAppointmentGrammar, 6211980, ref strHiddenChar, 3400);
+                if (!this.TryCommitGrammar(ref SecondaryAppointmentGrammar, ref PrimaryAppointmentGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                SpeechGrammarBuilderInstance.BuildAppointmentGrammar(ref GrammarSlot15, 6211980, ref strHiddenChar, 3400);
-                if (!this.TryCommitGrammar(ref GrammarSlot15, ref GrammarSlot49))
+                SpeechGrammarBuilderInstance.BuildAppointmentGrammar(ref PrimaryAppointmentGrammar, 6211980, ref strHiddenChar, 3400);
+                if (!this.TryCommitGrammar(ref PrimaryAppointmentGrammar, ref SecondaryAppointmentGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
-        internal void SyncGrammarSecondary()
+        internal void SyncGrammarReminders()
         {
             // Both branches always reload the slot, but they copy it to the other engine only
             // while IsCallRinging is true. Outside a ringing call the other engine keeps its
             // previous rules.
             if (this.IsPrimaryEngineActive())
             {
-                SpeechGrammarBuilderInstance.BuildReminderGrammar(ref GrammarSlot61, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
-                if (IsCallRinging && !this.TryCommitGrammar(ref GrammarSlot61, ref GrammarSlot27))
+                SpeechGrammarBuilderInstance.BuildReminderGrammar(ref SecondaryReminderGrammar, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
+                if (IsCallRinging && !this.TryCommitGrammar(ref SecondaryReminderGrammar, ref PrimaryReminderGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓕᒉᓋᓊᓌᓔᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                SpeechGrammarBuilderInstance.BuildReminderGrammar(ref GrammarSlot27, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
-                if (IsCallRinging && !this.TryCommitGrammar(ref GrammarSlot27, ref GrammarSlot61))
+                SpeechGrammarBuilderInstance.BuildReminderGrammar(ref PrimaryReminderGrammar, StringDecoder.DecodeText("ᒜᒛᒡᒡᒞᒚᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 5250, IsCallRinging);
+                if (IsCallRinging && !this.TryCommitGrammar(ref PrimaryReminderGrammar, ref SecondaryReminderGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓕᒉᓋᓊᓌᓔᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
@@ -87,64 +87,64 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                SpeechGrammarBuilderInstance.BuildDigitsGrammar(ref GrammarSlot67, 47110328, ref strHiddenChar, 5270);
-                if (!this.TryCommitGrammar(ref GrammarSlot67, ref GrammarSlot33))
+                SpeechGrammarBuilderInstance.BuildDigitsGrammar(ref SecondaryDigitsGrammar, 47110328, ref strHiddenChar, 5270);
+                if (!this.TryCommitGrammar(ref SecondaryDigitsGrammar, ref PrimaryDigitsGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓛᓎᓌᓝᒉᓍᓒᓊᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                SpeechGrammarBuilderInstance.BuildDigitsGrammar(ref GrammarSlot33, 47110328, ref strHiddenChar, 5270);
-                if (!this.TryCommitGrammar(ref GrammarSlot33, ref GrammarSlot67))
+                SpeechGrammarBuilderInstance.BuildDigitsGrammar(ref PrimaryDigitsGrammar, 47110328, ref strHiddenChar, 5270);
+                if (!this.TryCommitGrammar(ref PrimaryDigitsGrammar, ref SecondaryDigitsGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓛᓎᓌᓝᒉᓍᓒᓊᓕᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
-        internal void SyncGrammarTimeout()
+        internal void SyncGrammarSums()
         {
             if (this.IsPrimaryEngineActive())
             {
-                SpeechGrammarBuilderInstance.BuildGrammar(ref GrammarSlot51, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
-                if (!this.TryCommitGrammar(ref GrammarSlot51, ref GrammarSlot17))
+                SpeechGrammarBuilderInstance.BuildGrammar(ref SecondarySumsGrammar, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
+                if (!this.TryCommitGrammar(ref SecondarySumsGrammar, ref PrimarySumsGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                SpeechGrammarBuilderInstance.BuildGrammar(ref GrammarSlot17, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
-                if (!this.TryCommitGrammar(ref GrammarSlot17, ref GrammarSlot51))
+                SpeechGrammarBuilderInstance.BuildGrammar(ref PrimarySumsGrammar, StringDecoder.DecodeText("ᒜᒚᒚᒚᒢᒝᒠᒗᒙᒟᒛᒚᒚᒢᒡᒙ"), 3000);
+                if (!this.TryCommitGrammar(ref PrimarySumsGrammar, ref SecondarySumsGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓊᓕᓌᓞᓕᓊᓝᓘᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
-        internal void SyncGrammarRecording()
+        internal void SyncGrammarItemPairs()
         {
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                SpeechGrammarBuilderInstance.BuildGrammar(ref GrammarSlot55, 26061948, ref strHiddenChar, 2900);
-                if (!this.TryCommitGrammar(ref GrammarSlot55, ref GrammarSlot21))
+                SpeechGrammarBuilderInstance.BuildGrammar(ref SecondaryItemPairsGrammar, 26061948, ref strHiddenChar, 2900);
+                if (!this.TryCommitGrammar(ref SecondaryItemPairsGrammar, ref PrimaryItemPairsGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓞᓛᓛᓎᓗᓌᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                SpeechGrammarBuilderInstance.BuildGrammar(ref GrammarSlot21, 26061948, ref strHiddenChar, 2900);
-                if (!this.TryCommitGrammar(ref GrammarSlot21, ref GrammarSlot55))
+                SpeechGrammarBuilderInstance.BuildGrammar(ref PrimaryItemPairsGrammar, 26061948, ref strHiddenChar, 2900);
+                if (!this.TryCommitGrammar(ref PrimaryItemPairsGrammar, ref SecondaryItemPairsGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓌᓞᓛᓛᓎᓗᓌᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
-        internal void SyncGrammarPlayback()
+        internal void SyncGrammarTimes()
         {
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                SpeechGrammarBuilderInstance.BuildTimeGrammar(ref GrammarSlot52, 26194806, ref strHiddenChar, 3100);
-                if (!this.TryCommitGrammar(ref GrammarSlot52, ref GrammarSlot18))
+                SpeechGrammarBuilderInstance.BuildTimeGrammar(ref SecondaryTimeGrammar, 26194806, ref strHiddenChar, 3100);
+                if (!this.TryCommitGrammar(ref SecondaryTimeGrammar, ref PrimaryTimeGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓌᓝᓒᓘᓗᓊᓛᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                SpeechGrammarBuilderInstance.BuildTimeGrammar(ref GrammarSlot18, 26194806, ref strHiddenChar, 3100);
-                if (!this.TryCommitGrammar(ref GrammarSlot18, ref GrammarSlot52))
+                SpeechGrammarBuilderInstance.BuildTimeGrammar(ref PrimaryTimeGrammar, 26194806, ref strHiddenChar, 3100);
+                if (!this.TryCommitGrammar(ref PrimaryTimeGrammar, ref SecondaryTimeGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓍᓒᓌᓝᓒᓘᓗᓊᓛᓢᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
@@ -154,14 +154,14 @@ namespace BRALERIX
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                SpeechGrammarBuilderInstance.BuildNumberGrammar(ref GrammarSlot63, 44802361, ref strHiddenChar, 2100);
-                if (!this.TryCommitGrammar(ref GrammarSlot63, ref GrammarSlot29))
+                SpeechGrammarBuilderInstance.BuildNumberGrammar(ref SecondaryNumberGrammar, 44802361, ref strHiddenChar, 2100);
+                if (!this.TryCommitGrammar(ref SecondaryNumberGrammar, ref PrimaryNumberGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                SpeechGrammarBuilderInstance.BuildNumberGrammar(ref GrammarSlot29, 44802361, ref strHiddenChar, 2100);
-                if (!this.TryCommitGrammar(ref GrammarSlot29, ref GrammarSlot63))
+                SpeechGrammarBuilderInstance.BuildNumberGrammar(ref PrimaryNumberGrammar, 44802361, ref strHiddenChar, 2100);
+                if (!this.TryCommitGrammar(ref PrimaryNumberGrammar, ref SecondaryNumberGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
@@ -254,36 +254,36 @@ namespace BRALERIX
                 Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒮᒖᓖᓊᓒᓕᒉᓊᓞᓍᓒᓘᒉᓗᓘᓝᓎᒉᒼᒲᒹᒉᓐᓛᓊᓖᓖᓊᓛᒉᓎᓛᓛᓘᓛᒉᒦᒉ") + strReturn);
         }
 
-        internal void SyncGrammarRedial()
+        internal void SyncGrammarWeather()
         {
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                SpeechGrammarBuilderInstance.BuildWeatherGrammar(ref GrammarSlot53, 19470311, ref strHiddenChar, 2800);
-                if (!this.TryCommitGrammar(ref GrammarSlot53, ref GrammarSlot19))
+                SpeechGrammarBuilderInstance.BuildWeatherGrammar(ref SecondaryWeatherGrammar, 19470311, ref strHiddenChar, 2800);
+                if (!this.TryCommitGrammar(ref SecondaryWeatherGrammar, ref PrimaryWeatherGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                SpeechGrammarBuilderInstance.BuildWeatherGrammar(ref GrammarSlot19, 19470311, ref strHiddenChar, 2800);
-                if (!this.TryCommitGrammar(ref GrammarSlot19, ref GrammarSlot53))
+                SpeechGrammarBuilderInstance.BuildWeatherGrammar(ref PrimaryWeatherGrammar, 19470311, ref strHiddenChar, 2800);
+                if (!this.TryCommitGrammar(ref PrimaryWeatherGrammar, ref SecondaryWeatherGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᓠᓎᓊᓝᓑᓎᓛᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
 
-        internal void SyncGrammarVoice()
+        internal void SyncGrammarPresets()
         {
             string strHiddenChar = StringDecoder.DecodeText("");
             if (this.IsPrimaryEngineActive())
             {
-                DataViewHostInstance.BuildGrammar(ref GrammarSlot62, 33857742, ref strHiddenChar, 5700);
-                if (!this.TryCommitGrammar(ref GrammarSlot62, ref GrammarSlot28))
+                DataViewHostInstance.BuildGrammar(ref SecondaryPresetsGrammar, 33857742, ref strHiddenChar, 5700);
+                if (!this.TryCommitGrammar(ref SecondaryPresetsGrammar, ref PrimaryPresetsGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓏᓛᓘᓖᒉᒼᒲᒹ"));
             }
             else
             {
-                DataViewHostInstance.BuildGrammar(ref GrammarSlot28, 33857742, ref strHiddenChar, 5700);
-                if (!this.TryCommitGrammar(ref GrammarSlot28, ref GrammarSlot62))
+                DataViewHostInstance.BuildGrammar(ref PrimaryPresetsGrammar, 33857742, ref strHiddenChar, 5700);
+                if (!this.TryCommitGrammar(ref PrimaryPresetsGrammar, ref SecondaryPresetsGrammar))
                     Logger.Log(StringDecoder.DecodeText("ᒓᒓᒓᒓᒉᒽᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓙᓢᓒᓗᓐᒉᓝᓑᓎᒉᒹᒪᒵᒉᓀᓎᓋᒉᓐᓛᓊᓖᓖᓊᓛᒉᓝᓘᒉᒼᒲᒹ"));
             }
         }
@@ -794,7 +794,7 @@ namespace BRALERIX
             LineStateText = e.connectionState.ToString();
             IsCallRinging = e.connectionState == ESIPConnectionState.ERinging;
             if (IsCallRinging)
-                SyncGrammarSecondary();
+                SyncGrammarReminders();
             if (e.connectionState == ESIPConnectionState.EEstablished && !IsPhoneConnected)
                 LastCallStart = DateTime.Now;
             IsPhoneConnected = e.connectionState == ESIPConnectionState.EEstablished;

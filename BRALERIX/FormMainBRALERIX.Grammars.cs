@@ -49,29 +49,29 @@ namespace BRALERIX
             GrammarSlot07 = PrimaryRecoContext.CreateGrammar(7);
             GrammarSlot12 = PrimaryRecoContext.CreateGrammar(8);
             GrammarSlot14 = PrimaryRecoContext.CreateGrammar(9);
-            GrammarSlot15 = PrimaryRecoContext.CreateGrammar(10);
+            PrimaryAppointmentGrammar = PrimaryRecoContext.CreateGrammar(10);
             GrammarSlot16 = PrimaryRecoContext.CreateGrammar(11);
-            GrammarSlot17 = PrimaryRecoContext.CreateGrammar(12);
-            GrammarSlot18 = PrimaryRecoContext.CreateGrammar(13);
-            GrammarSlot19 = PrimaryRecoContext.CreateGrammar(14);
+            PrimarySumsGrammar = PrimaryRecoContext.CreateGrammar(12);
+            PrimaryTimeGrammar = PrimaryRecoContext.CreateGrammar(13);
+            PrimaryWeatherGrammar = PrimaryRecoContext.CreateGrammar(14);
             GrammarSlot20 = PrimaryRecoContext.CreateGrammar(15);
-            GrammarSlot21 = PrimaryRecoContext.CreateGrammar(16);
+            PrimaryItemPairsGrammar = PrimaryRecoContext.CreateGrammar(16);
             GrammarSlot22 = PrimaryRecoContext.CreateGrammar(17);
             GrammarSlot13 = PrimaryRecoContext.CreateGrammar(18);
             GrammarSlot23 = PrimaryRecoContext.CreateGrammar(19);
             GrammarSlot24 = PrimaryRecoContext.CreateGrammar(20);
             GrammarSlot25 = PrimaryRecoContext.CreateGrammar(21);
             CommandGrammar = PrimaryRecoContext.CreateGrammar(22);
-            GrammarSlot27 = PrimaryRecoContext.CreateGrammar(23);
+            PrimaryReminderGrammar = PrimaryRecoContext.CreateGrammar(23);
             GrammarSlot05 = PrimaryRecoContext.CreateGrammar(24);
             ConfirmGrammar = PrimaryRecoContext.CreateGrammar(25);
-            GrammarSlot28 = PrimaryRecoContext.CreateGrammar(26);
-            GrammarSlot29 = PrimaryRecoContext.CreateGrammar(27);
+            PrimaryPresetsGrammar = PrimaryRecoContext.CreateGrammar(26);
+            PrimaryNumberGrammar = PrimaryRecoContext.CreateGrammar(27);
             GrammarSlot08 = PrimaryRecoContext.CreateGrammar(28);
             GrammarSlot30 = PrimaryRecoContext.CreateGrammar(29);
             GrammarSlot31 = PrimaryRecoContext.CreateGrammar(30);
             GrammarSlot32 = PrimaryRecoContext.CreateGrammar(31);
-            GrammarSlot33 = PrimaryRecoContext.CreateGrammar(32);
+            PrimaryDigitsGrammar = PrimaryRecoContext.CreateGrammar(32);
             GrammarSlot34 = PrimaryRecoContext.CreateGrammar(33);
             GrammarSlot35 = SecondaryRecoContext.CreateGrammar(0);
             GrammarSlot36 = SecondaryRecoContext.CreateGrammar(1);
@@ -83,29 +83,29 @@ namespace BRALERIX
             GrammarSlot41 = SecondaryRecoContext.CreateGrammar(7);
             GrammarSlot46 = SecondaryRecoContext.CreateGrammar(8);
             GrammarSlot48 = SecondaryRecoContext.CreateGrammar(9);
-            GrammarSlot49 = SecondaryRecoContext.CreateGrammar(10);
+            SecondaryAppointmentGrammar = SecondaryRecoContext.CreateGrammar(10);
             GrammarSlot50 = SecondaryRecoContext.CreateGrammar(11);
-            GrammarSlot51 = SecondaryRecoContext.CreateGrammar(12);
-            GrammarSlot52 = SecondaryRecoContext.CreateGrammar(13);
-            GrammarSlot53 = SecondaryRecoContext.CreateGrammar(14);
+            SecondarySumsGrammar = SecondaryRecoContext.CreateGrammar(12);
+            SecondaryTimeGrammar = SecondaryRecoContext.CreateGrammar(13);
+            SecondaryWeatherGrammar = SecondaryRecoContext.CreateGrammar(14);
             GrammarSlot54 = SecondaryRecoContext.CreateGrammar(15);
-            GrammarSlot55 = SecondaryRecoContext.CreateGrammar(16);
+            SecondaryItemPairsGrammar = SecondaryRecoContext.CreateGrammar(16);
             GrammarSlot56 = SecondaryRecoContext.CreateGrammar(17);
             GrammarSlot47 = SecondaryRecoContext.CreateGrammar(18);
             GrammarSlot57 = SecondaryRecoContext.CreateGrammar(19);
             GrammarSlot58 = SecondaryRecoContext.CreateGrammar(20);
             GrammarSlot59 = SecondaryRecoContext.CreateGrammar(21);
             GrammarSlot60 = SecondaryRecoContext.CreateGrammar(22);
-            GrammarSlot61 = SecondaryRecoContext.CreateGrammar(23);
+            SecondaryReminderGrammar = SecondaryRecoContext.CreateGrammar(23);
             DictationGrammar = SecondaryRecoContext.CreateGrammar(24);
             GrammarSlot40 = SecondaryRecoContext.CreateGrammar(25);
-            GrammarSlot62 = SecondaryRecoContext.CreateGrammar(26);
-            GrammarSlot63 = SecondaryRecoContext.CreateGrammar(27);
+            SecondaryPresetsGrammar = SecondaryRecoContext.CreateGrammar(26);
+            SecondaryNumberGrammar = SecondaryRecoContext.CreateGrammar(27);
             GrammarSlot42 = SecondaryRecoContext.CreateGrammar(28);
             GrammarSlot64 = SecondaryRecoContext.CreateGrammar(29);
             GrammarSlot65 = SecondaryRecoContext.CreateGrammar(30);
             GrammarSlot66 = SecondaryRecoContext.CreateGrammar(31);
-            GrammarSlot67 = SecondaryRecoContext.CreateGrammar(32);
+            SecondaryDigitsGrammar = SecondaryRecoContext.CreateGrammar(32);
             GrammarSlot68 = SecondaryRecoContext.CreateGrammar(33);
             // Must run after every CreateGrammar call above. The group arrays store the references
             // the fields hold at this moment, so a field assigned later through a ref parameter
@@ -193,8 +193,8 @@ namespace BRALERIX
         /// </summary>
         internal void GroupGrammars()
         {
-            GrammarGroup1 = new ISpeechRecoGrammar[] { GrammarSlot23, GrammarSlot30, GrammarSlot32, GrammarSlot20, GrammarSlot01, GrammarSlot29, GrammarSlot09, GrammarSlot10, GrammarSlot17, GrammarSlot27, GrammarSlot33, GrammarSlot34, GrammarSlot21, GrammarSlot18, GrammarSlot28, GrammarSlot03, GrammarSlot11, GrammarSlot02, GrammarSlot19, GrammarSlot15, GrammarSlot04, GrammarSlot05, GrammarSlot16, GrammarSlot12, ConfirmGrammar };
-            GrammarGroup2 = new ISpeechRecoGrammar[] { GrammarSlot57, GrammarSlot64, GrammarSlot66, GrammarSlot54, GrammarSlot35, GrammarSlot63, GrammarSlot43, GrammarSlot44, GrammarSlot51, GrammarSlot61, GrammarSlot67, GrammarSlot68, GrammarSlot55, GrammarSlot52, GrammarSlot62, GrammarSlot37, GrammarSlot45, GrammarSlot36, GrammarSlot53, GrammarSlot49, ControlGrammar, DictationGrammar, GrammarSlot50, GrammarSlot46, GrammarSlot40 };
+            GrammarGroup1 = new ISpeechRecoGrammar[] { GrammarSlot23, GrammarSlot30, GrammarSlot32, GrammarSlot20, GrammarSlot01, PrimaryNumberGrammar, GrammarSlot09, GrammarSlot10, PrimarySumsGrammar, PrimaryReminderGrammar, PrimaryDigitsGrammar, GrammarSlot34, PrimaryItemPairsGrammar, PrimaryTimeGrammar, PrimaryPresetsGrammar, GrammarSlot03, GrammarSlot11, GrammarSlot02, PrimaryWeatherGrammar, PrimaryAppointmentGrammar, GrammarSlot04, GrammarSlot05, GrammarSlot16, GrammarSlot12, ConfirmGrammar };
+            GrammarGroup2 = new ISpeechRecoGrammar[] { GrammarSlot57, GrammarSlot64, GrammarSlot66, GrammarSlot54, GrammarSlot35, SecondaryNumberGrammar, GrammarSlot43, GrammarSlot44, SecondarySumsGrammar, SecondaryReminderGrammar, SecondaryDigitsGrammar, GrammarSlot68, SecondaryItemPairsGrammar, SecondaryTimeGrammar, SecondaryPresetsGrammar, GrammarSlot37, GrammarSlot45, GrammarSlot36, SecondaryWeatherGrammar, SecondaryAppointmentGrammar, ControlGrammar, DictationGrammar, GrammarSlot50, GrammarSlot46, GrammarSlot40 };
             GrammarGroup3 = new ISpeechRecoGrammar[] { GrammarSlot14, CommandGrammar, GrammarSlot07, GrammarSlot08, GrammarSlot31, GrammarSlot13, GrammarSlot22, GrammarSlot24, GrammarSlot25 };
             GrammarGroup4 = new ISpeechRecoGrammar[] { GrammarSlot48, GrammarSlot60, GrammarSlot41, GrammarSlot42, GrammarSlot65, GrammarSlot47, GrammarSlot56, GrammarSlot58, GrammarSlot59 };
 

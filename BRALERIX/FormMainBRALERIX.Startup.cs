@@ -370,7 +370,7 @@ namespace BRALERIX
 				if (Active) {
 				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒗᒗᒗ"), 87);
 					OutlookSessionInstance.LoadAppointments(913609137);
-					SyncGrammarPrimary();
+					SyncGrammarAppointments();
 					formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒸᓞᓝᓕᓘᓘᓔᒉᒶᓊᓒᓕᒗᒗᒗ"), 88);
 					SyncGrammarCallBack();
 					formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒷᓘᓝᓎᓜᒗᒗᒗ"), 89);
@@ -381,26 +381,26 @@ namespace BRALERIX
 				}
 				if (IsCallRinging) {
 				    formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓕᒉᒫᓊᓌᓔᒗᒗᒗ"), 91);
-					SyncGrammarSecondary();
+					SyncGrammarReminders();
 				}
 				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒭᓒᓛᓎᓌᓝᒉᒭᓒᓊᓕᒗᒗᒗ"), 92);
 				SyncGrammarDigits();
 				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓊᓕᓌᓞᓕᓊᓝᓘᓛᒗᒗᒗ"), 93);
-				SyncGrammarTimeout();
+				SyncGrammarSums();
 				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒬᓞᓛᓛᓎᓗᓌᓢᒗᒗᒗ"), 94);
-				SyncGrammarRecording();
+				SyncGrammarItemPairs();
 				if (IsLogEnabled) {
 					formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒭᓒᓌᓝᓒᓘᓗᓊᓛᓢᒗᒗᒗ"), 95);
-					SyncGrammarPlayback();
+					SyncGrammarTimes();
 				}
 				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒱᓎᓕᓙᒗᒗᒗ"), 96);
 				SyncGrammarNumbers();
 				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒭᒽᒶᒯᒉᒬᓘᓖᓖᓊᓗᓍᓜᒗᒗᒗ"), 97);
 				SyncGrammarHistory();
 				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᓀᓎᓊᓝᓑᓎᓛᒗᒗᒗ"), 98);
-				SyncGrammarRedial();
+				SyncGrammarWeather();
 				formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒹᒪᒵᒉᓀᓎᓋᒗᒗᒗ"), 99);
-				SyncGrammarVoice();
+				SyncGrammarPresets();
 			}
 			formSplash.ReportProgress(StringDecoder.DecodeText("ᒲᓗᓒᓝᓒᓊᓕᓒᓣᓒᓗᓐᒉᒼᓌᓛᓒᓙᓝᓜᒉᓊᓗᓍᒉᒪᓕᓊᓛᓖᓜᒗᒗᒗ"), 100);
 			DataViewHostInstance.StartMonitoring();

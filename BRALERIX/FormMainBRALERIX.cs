@@ -368,19 +368,19 @@ namespace BRALERIX
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot14;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot15;
+		internal SpeechLib.ISpeechRecoGrammar PrimaryAppointmentGrammar;
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot16;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot17;
+		internal SpeechLib.ISpeechRecoGrammar PrimarySumsGrammar;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot18;
+		internal SpeechLib.ISpeechRecoGrammar PrimaryTimeGrammar;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot19;
+		internal SpeechLib.ISpeechRecoGrammar PrimaryWeatherGrammar;
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot20;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot21;
+		internal SpeechLib.ISpeechRecoGrammar PrimaryItemPairsGrammar;
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot22;
 
@@ -392,11 +392,11 @@ namespace BRALERIX
 
 		internal SpeechLib.ISpeechRecoGrammar CommandGrammar;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot27;
+		internal SpeechLib.ISpeechRecoGrammar PrimaryReminderGrammar;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot28;
+		internal SpeechLib.ISpeechRecoGrammar PrimaryPresetsGrammar;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot29;
+		internal SpeechLib.ISpeechRecoGrammar PrimaryNumberGrammar;
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot30;
 
@@ -404,7 +404,7 @@ namespace BRALERIX
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot32;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot33;
+		internal SpeechLib.ISpeechRecoGrammar PrimaryDigitsGrammar;
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot34;
 
@@ -436,19 +436,19 @@ namespace BRALERIX
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot48;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot49;
+		internal SpeechLib.ISpeechRecoGrammar SecondaryAppointmentGrammar;
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot50;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot51;
+		internal SpeechLib.ISpeechRecoGrammar SecondarySumsGrammar;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot52;
+		internal SpeechLib.ISpeechRecoGrammar SecondaryTimeGrammar;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot53;
+		internal SpeechLib.ISpeechRecoGrammar SecondaryWeatherGrammar;
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot54;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot55;
+		internal SpeechLib.ISpeechRecoGrammar SecondaryItemPairsGrammar;
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot56;
 
@@ -460,11 +460,11 @@ namespace BRALERIX
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot60;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot61;
+		internal SpeechLib.ISpeechRecoGrammar SecondaryReminderGrammar;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot62;
+		internal SpeechLib.ISpeechRecoGrammar SecondaryPresetsGrammar;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot63;
+		internal SpeechLib.ISpeechRecoGrammar SecondaryNumberGrammar;
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot64;
 
@@ -472,7 +472,7 @@ namespace BRALERIX
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot66;
 
-		internal SpeechLib.ISpeechRecoGrammar GrammarSlot67;
+		internal SpeechLib.ISpeechRecoGrammar SecondaryDigitsGrammar;
 
 		internal SpeechLib.ISpeechRecoGrammar GrammarSlot68;
 

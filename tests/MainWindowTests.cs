@@ -348,7 +348,7 @@ namespace BRALERIX.Tests
 			Run((form, spoken) =>
 			{
 				// Nothing rings yet: the reminder is not listened for.
-				Assert.Null(form.GrammarSlot27.Rules.FindRule(5250));
+				Assert.Null(form.PrimaryReminderGrammar.Rules.FindRule(5250));
 				// Two lines ring one after the other, so the grammar is made twice.
 				for (int line = 1; line <= 2; line++)
 					form.HandleLineStateEvent(null, new ICydetecSIPControlEvents_OnNotifyLineStateEvent { lineID = line, connectionState = ESIPConnectionState.ERinging });
