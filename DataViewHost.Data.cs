@@ -25,27 +25,27 @@ internal partial class DataViewHost : System.Windows.Forms.UserControl
             loaded.ReadXml(BRALERIX.FormMainBRALERIX.DataFilePath + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
             MainForm.Presets.Clear();
             MainForm.Presets.Merge(loaded);
-            PhrasesView = MainForm.Presets.podcast.DefaultView;
-            PhrasesView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
+            PodcastView = MainForm.Presets.podcast.DefaultView;
+            PodcastView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
             PlaylistView = MainForm.Presets.playlist.DefaultView;
             PlaylistView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
             RadioView = MainForm.Presets.radio.DefaultView;
             RadioView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
-            ActionsView = MainForm.Presets.document.DefaultView;
-            ActionsView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
-            ItemsView = MainForm.Presets.rssfeed.DefaultView;
-            ItemsView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
-            CommandsView = MainForm.Presets.webpage.DefaultView;
-            CommandsView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
-            ParamsView = MainForm.Presets.traffic.DefaultView;
-            ParamsView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
+            DocumentView = MainForm.Presets.document.DefaultView;
+            DocumentView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
+            RssFeedView = MainForm.Presets.rssfeed.DefaultView;
+            RssFeedView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
+            WebPageView = MainForm.Presets.webpage.DefaultView;
+            WebPageView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
+            TrafficView = MainForm.Presets.traffic.DefaultView;
+            TrafficView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
             // Only the traffic view blocks adding new rows through its bound grid; the other views
             // still allow it.
-            ParamsView.AllowNew = false;
-            ResultsView = MainForm.Presets.weather.DefaultView;
-            ResultsView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
-            HistoryView = MainForm.Presets.stocks.DefaultView;
-            HistoryView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
+            TrafficView.AllowNew = false;
+            WeatherView = MainForm.Presets.weather.DefaultView;
+            WeatherView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
+            StocksView = MainForm.Presets.stocks.DefaultView;
+            StocksView.Sort = StringDecoder.DecodeText("ᓗᓊᓖᓎᒉᒪᒼᒬ");
         }
         catch (Exception ex)
         {

@@ -218,7 +218,7 @@ internal partial class DataViewHost : UserControl
 	/// </summary>
 	internal void BuildGrids()
 	{
-		Grammar = new AlarmScheduler();
+		AlarmSchedulerInstance = new AlarmScheduler();
 		Session = new VoiceRegistryStore();
 		Profile = new ReminderParser();
 		foreach (string table in new string[] { "podcast", "playlist", "radio", "rssfeed", "webpage", "document", "traffic", "weather", "stocks" })
@@ -397,7 +397,7 @@ internal partial class DataViewHost : UserControl
 	/// </summary>
 	internal void StartMonitoring()
 	{
-		string error = Grammar.RefreshAlarms(ref ItemList, ref PhraseTable, ref AlarmGrid, true, StringDecoder.DecodeText(""));
+		string error = AlarmSchedulerInstance.RefreshAlarms(ref ItemList, ref PhraseTable, ref AlarmGrid, true, StringDecoder.DecodeText(""));
 		if (error != StringDecoder.DecodeText(""))
 		{
 			Logger.Log(error);
@@ -434,7 +434,7 @@ internal partial class DataViewHost : UserControl
 	/// </summary>
 	internal void BindGrid()
 	{
-		DataView[] views = { PhrasesView, PlaylistView, RadioView, ItemsView, CommandsView, ActionsView, ParamsView, ResultsView, HistoryView };
+		DataView[] views = { PodcastView, PlaylistView, RadioView, RssFeedView, WebPageView, DocumentView, TrafficView, WeatherView, StocksView };
 		ResultTable.DataSource = PresetTypeBox.SelectedIndex < 0 ? null : views[PresetTypeBox.SelectedIndex];
 	}
 

@@ -47,25 +47,25 @@ internal partial class DataViewHost : UserControl
 	
 	internal SpeechLib.SpeechRuleAttributes RuleAttributes;
 
-	internal DataView PhrasesView;
+	internal DataView PodcastView;
 
 	internal DataView PlaylistView;
 	
 	internal DataView RadioView;
 	
-	internal DataView ItemsView;
+	internal DataView RssFeedView;
 	
-	internal DataView CommandsView;
+	internal DataView WebPageView;
 	
-	internal DataView ActionsView;
+	internal DataView DocumentView;
 	
-	internal DataView ParamsView;
+	internal DataView TrafficView;
 	
-	internal DataView ResultsView;
+	internal DataView WeatherView;
 	
-	internal DataView HistoryView;
+	internal DataView StocksView;
 	
-	internal AlarmScheduler Grammar;
+	internal AlarmScheduler AlarmSchedulerInstance;
 	
 	internal VoiceRegistryStore Session;
 	
@@ -482,16 +482,16 @@ internal partial class DataViewHost : UserControl
 		// it active as soon as the grammar is committed, and Dynamic allows the rule to be changed
 		// at run time.
 		RuleAttributes = SpeechRuleAttributes.SRATopLevel | SpeechRuleAttributes.SRADefaultToActive | SpeechRuleAttributes.SRADynamic;
-		PhrasesView = null;
+		PodcastView = null;
 		PlaylistView = null;
 		RadioView = null;
-		ItemsView = null;
-		CommandsView = null;
-		ActionsView = null;
-		ParamsView = null;
-		ResultsView = null;
-		HistoryView = null;
-		Grammar = null;
+		RssFeedView = null;
+		WebPageView = null;
+		DocumentView = null;
+		TrafficView = null;
+		WeatherView = null;
+		StocksView = null;
+		AlarmSchedulerInstance = null;
 		Session = null;
 		Profile = null;
 		HasMatch = false;

@@ -366,7 +366,7 @@ namespace BRALERIX
 			// The scheduled check runs on every dictation event, even when nothing was dictated.
 			this.Narration.RunScheduledCheck(this.Profile);
 			string recipient = StringDecoder.DecodeText("");
-			string dictatedText = this.DataViewHostInstance.Grammar.CheckDueAlarms(ref recipient);
+			string dictatedText = this.DataViewHostInstance.AlarmSchedulerInstance.CheckDueAlarms(ref recipient);
 			// A result of one character or less is treated as no dictation and ignored.
 			if (dictatedText.Length > 1)
 			{

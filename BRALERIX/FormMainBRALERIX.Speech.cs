@@ -652,9 +652,9 @@ namespace BRALERIX
         /// </summary>
         internal void FinishStartup()
         {
-            if (!IsStartupComplete && DataViewHostInstance.Grammar != null)
+            if (!IsStartupComplete && DataViewHostInstance.AlarmSchedulerInstance != null)
             {
-                DataViewHostInstance.Grammar.alarmTimer.Tick += new EventHandler(HandleDictation);
+                DataViewHostInstance.AlarmSchedulerInstance.alarmTimer.Tick += new EventHandler(HandleDictation);
             }
             IsStartupComplete = true;
             ResetTimestamp();

@@ -162,8 +162,8 @@ namespace BRALERIX.Tests
 			FormMainBRALERIX form = MainWindowHarness.Start();
 			try
 			{
-				Assert.Equal(2, form.DataViewHostInstance.Grammar.scripts.dailyAlarms.Count);
-				form.DataViewHostInstance.Grammar.alarmTimer.Interval = 100;
+				Assert.Equal(2, form.DataViewHostInstance.AlarmSchedulerInstance.scripts.dailyAlarms.Count);
+				form.DataViewHostInstance.AlarmSchedulerInstance.alarmTimer.Interval = 100;
 				for (DateTime end = DateTime.Now.AddSeconds(5); !(form.LastCommandHeard ?? "").Contains("Water the plants") && DateTime.Now < end; )
 					Application.DoEvents();
 				Assert.Contains("Water the plants", form.LastCommandHeard);

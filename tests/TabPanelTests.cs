@@ -228,8 +228,8 @@ namespace BRALERIX.Tests
 
 			DataViewHost panel = Restart().DataViewHostInstance;
 			// A script without an answer is dropped; the commands of the others are listed.
-			Assert.Same(panel.Grammar.scripts.userScripts, panel.PhraseTable.DataSource);
-			Assert.Same(panel.Grammar.scripts.dailyAlarms, panel.AlarmGrid.DataSource);
+			Assert.Same(panel.AlarmSchedulerInstance.scripts.userScripts, panel.PhraseTable.DataSource);
+			Assert.Same(panel.AlarmSchedulerInstance.scripts.dailyAlarms, panel.AlarmGrid.DataSource);
 			Assert.Equal(new object[] { "quokka report" }, panel.ItemList.ToArray());
 
 			// The presets grid shows the kind chosen, and the choice is kept.
