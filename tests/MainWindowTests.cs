@@ -410,22 +410,28 @@ namespace BRALERIX.Tests
 			BRALERIX.Data.Presets presets = new BRALERIX.Data.Presets();
 			presets.radio.Rows.Add("Jazz One", "KAAA", "http://127.0.0.1:1/kaaa", "80", "0,0");
 			presets.WriteXml(FormMainBRALERIX.DataFilePath + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
-			Run((form, spoken) =>
+			try
 			{
-				string phrase = StringDecoder.DecodeText("ᒹᓕᓊᓢ") + " " + form.NormalizeText("Jazz One");
-				form.PrimaryRecoContext.EmulateRecognition("Zorby");
-				form.LastCommandHeard = null;
-				form.PrimaryRecoContext.EmulateRecognition(phrase);
-				Assert.NotNull(form.LastCommandHeard);
+				Run((form, spoken) =>
+				{
+					string phrase = StringDecoder.DecodeText("ᒹᓕᓊᓢ") + " " + form.NormalizeText("Jazz One");
+					form.PrimaryRecoContext.EmulateRecognition("Zorby");
+					form.LastCommandHeard = null;
+					form.PrimaryRecoContext.EmulateRecognition(phrase);
+					Assert.NotNull(form.LastCommandHeard);
 
-				form.Presets.radio.Clear();
-				form.ResetRecognitionState();
-				form.PrimaryRecoContext.EmulateRecognition("Zorby");
-				form.LastCommandHeard = null;
-				form.PrimaryRecoContext.EmulateRecognition(phrase);
-				Assert.Null(form.LastCommandHeard);
-			});
-			File.Delete(FormMainBRALERIX.DataFilePath + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
+					form.Presets.radio.Clear();
+					form.ResetRecognitionState();
+					form.PrimaryRecoContext.EmulateRecognition("Zorby");
+					form.LastCommandHeard = null;
+					form.PrimaryRecoContext.EmulateRecognition(phrase);
+					Assert.Null(form.LastCommandHeard);
+				});
+			}
+			finally
+			{
+				File.Delete(FormMainBRALERIX.DataFilePath + StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
+			}
 		}
 
 		/// <summary>The program builds the navigation grammar but never switches it on; the test does.</summary>
