@@ -219,8 +219,8 @@ internal partial class DataViewHost : UserControl
 	internal void BuildGrids()
 	{
 		AlarmSchedulerInstance = new AlarmScheduler();
-		Session = new VoiceRegistryStore();
-		Profile = new ReminderParser();
+		VoiceRegistryStoreInstance = new VoiceRegistryStore();
+		ReminderParserInstance = new ReminderParser();
 		foreach (string table in new string[] { "podcast", "playlist", "radio", "rssfeed", "webpage", "document", "traffic", "weather", "stocks" })
 		{
 			PresetTypeBox.Items.Add(table);
@@ -235,13 +235,13 @@ internal partial class DataViewHost : UserControl
 	internal void InitializeHotkeys()
 	{
 		PrimaryHotkey = new HotkeyControl(MainForm, StringDecoder.DecodeText("ᒶᓞᓝᓎᒾᓗᒶᓞᓝᓎᒱᓘᓝᒴᓎᓢ"));
-		RuleSet = new HotkeyControl(MainForm, StringDecoder.DecodeText("ᒲᓗᓝᓎᓛᓛᓞᓙᓝᒱᓘᓝᒴᓎᓢ"));
+		HotkeyControlInstance = new HotkeyControl(MainForm, StringDecoder.DecodeText("ᒲᓗᓝᓎᓛᓛᓞᓙᓝᒱᓘᓝᒴᓎᓢ"));
 		PrimaryHotkey.LoadFromRegistry((int)(Keys.Control | Keys.Alt | Keys.M), PrimaryHotkey.RegistryName);
-		RuleSet.LoadFromRegistry((int)(Keys.Control | Keys.Alt | Keys.L), RuleSet.RegistryName);
+		HotkeyControlInstance.LoadFromRegistry((int)(Keys.Control | Keys.Alt | Keys.L), HotkeyControlInstance.RegistryName);
 		Place(OptionsTab, PrimaryHotkey, 10, 150, 100);
-		Place(OptionsTab, RuleSet, 120, 150, 100);
+		Place(OptionsTab, HotkeyControlInstance, 120, 150, 100);
 		PrimaryHotkey.RegisterHotkey();
-		RuleSet.RegisterHotkey();
+		HotkeyControlInstance.RegisterHotkey();
 	}
 
 	/// <summary>
@@ -380,8 +380,8 @@ internal partial class DataViewHost : UserControl
 		CultureBox.SelectedIndex = Convert.ToInt32(AppResources.ReadSetting(key, "NightEnd", NightEndTime));
 		OnFirstBrowseClicked(this, EventArgs.Empty);
 		OnSecondBrowseClicked(this, EventArgs.Empty);
-		Session.LoadVoiceList(ref DeviceBox);
-		Session.RestoreSelections(ref DeviceBox, ref LanguageBox);
+		VoiceRegistryStoreInstance.LoadVoiceList(ref DeviceBox);
+		VoiceRegistryStoreInstance.RestoreSelections(ref DeviceBox, ref LanguageBox);
 		MainForm.Loader.GetInterruptionFromRegistry(ref RuleTypeBox);
 		MainForm.RegistrySpeechSettingsInstance.GetInterruptionFromRegistry(ref RuleActiveBox);
 		if (!IsLoaded)

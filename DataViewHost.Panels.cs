@@ -340,8 +340,8 @@ internal partial class DataViewHost : UserControl
 	{
 		// The first pass works from the stored status and number. The second works from the two
 		// text boxes. Both write into the same combo boxes and fields by reference.
-		Profile.Apply(MainForm.CurrentStatus, MainForm.PhoneNumberText, ref ModeBox, ref IsRecognizing, ref IsPaused, ref VoiceBox, ref CultureBox, ref DefaultWidth, ref Spacing);
-		Profile.Apply(ref InputTextBox, ref CommentBox, ref ModeBox, ref IsRecognizing, ref IsPaused, ref VoiceBox, ref CultureBox, ref DefaultWidth, ref Spacing);
+		ReminderParserInstance.Apply(MainForm.CurrentStatus, MainForm.PhoneNumberText, ref ModeBox, ref IsRecognizing, ref IsPaused, ref VoiceBox, ref CultureBox, ref DefaultWidth, ref Spacing);
+		ReminderParserInstance.Apply(ref InputTextBox, ref CommentBox, ref ModeBox, ref IsRecognizing, ref IsPaused, ref VoiceBox, ref CultureBox, ref DefaultWidth, ref Spacing);
 	}
 
 	internal void OnFirstBrowseClicked(object sender, EventArgs e)
@@ -363,7 +363,7 @@ internal partial class DataViewHost : UserControl
 	internal void OnThirdBrowseClicked(object sender, EventArgs e)
 	{
 		string previousText = DeviceBox.Text;
-		Session.LoadVoiceList(ref DeviceBox);
+		VoiceRegistryStoreInstance.LoadVoiceList(ref DeviceBox);
 		DeviceBox.Text = previousText;
 	}
 
@@ -475,7 +475,7 @@ internal partial class DataViewHost : UserControl
 			// session restarts only after that.
 			LanguageBox.SelectedIndex = languageIndex;
 			GeneralTab.Update();
-			Session.SaveSelections(ref DeviceBox, ref LanguageBox);
+			VoiceRegistryStoreInstance.SaveSelections(ref DeviceBox, ref LanguageBox);
 			MainForm.StartVoiceSession();
 			TrainButton.Focus();
 			// The wait cursor is reset only on this path. An exception in the steps above leaves
@@ -489,7 +489,7 @@ internal partial class DataViewHost : UserControl
 		if (LanguageBox.SelectedItem != null)
 		{
 			LanguageBox.Text = LanguageBox.SelectedItem.ToString();
-			Session.SaveSelections(ref DeviceBox, ref LanguageBox);
+			VoiceRegistryStoreInstance.SaveSelections(ref DeviceBox, ref LanguageBox);
 			TrainButton.Focus();
 		}
 	}
@@ -510,9 +510,9 @@ internal partial class DataViewHost : UserControl
 	{
 		// The test runs only when the voice, the session and both selections exist. Otherwise
 		// nothing is spoken or prepared.
-		if (MainForm.PrimaryVoice != null && Session != null && DeviceBox.SelectedItem != null && LanguageBox.SelectedItem != null)
+		if (MainForm.PrimaryVoice != null && VoiceRegistryStoreInstance != null && DeviceBox.SelectedItem != null && LanguageBox.SelectedItem != null)
 		{
-			Session.SaveVoiceSelection(ref DeviceBox, ref LanguageBox);
+			VoiceRegistryStoreInstance.SaveVoiceSelection(ref DeviceBox, ref LanguageBox);
 			string deviceName = DeviceBox.SelectedItem.ToString();
 			if (deviceName != StringDecoder.DecodeText(""))
 			{
@@ -540,7 +540,7 @@ internal partial class DataViewHost : UserControl
 					Logger.Log(StringDecoder.DecodeText("ᓋᓞᓝᓝᓘᓗᒼᓙᓎᓊᓔᒿᓘᓒᓌᓎᒉᒮᓡᓌᓎᓙᓝᓒᓘᓗᒣᒉ") + exception.ToString());
 				}
 			}
-			Session.SaveSelectedVoice();
+			VoiceRegistryStoreInstance.SaveSelectedVoice();
 		}
 	}
 

@@ -67,9 +67,9 @@ internal partial class DataViewHost : UserControl
 	
 	internal AlarmScheduler AlarmSchedulerInstance;
 	
-	internal VoiceRegistryStore Session;
+	internal VoiceRegistryStore VoiceRegistryStoreInstance;
 	
-	internal ReminderParser Profile;
+	internal ReminderParser ReminderParserInstance;
 	
 	internal bool HasMatch;
 	
@@ -383,7 +383,7 @@ internal partial class DataViewHost : UserControl
 
 	internal HotkeyControl PrimaryHotkey;
 
-	internal HotkeyControl RuleSet;
+	internal HotkeyControl HotkeyControlInstance;
 	
 	internal LinkLabel OpenLink;
 	
@@ -492,8 +492,8 @@ internal partial class DataViewHost : UserControl
 		WeatherView = null;
 		StocksView = null;
 		AlarmSchedulerInstance = null;
-		Session = null;
-		Profile = null;
+		VoiceRegistryStoreInstance = null;
+		ReminderParserInstance = null;
 		HasMatch = false;
 		EditMode = false;
 		BindingManager = null;
