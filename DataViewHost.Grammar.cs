@@ -495,11 +495,11 @@ using System.Xml.Serialization;
             }
             try
             {
-                System.Data.DataTable[] categories = { this.MainForm.Presets.podcast, this.MainForm.Presets.playlist, this.MainForm.Presets.radio, this.MainForm.Presets.rssfeed, this.MainForm.Presets.webpage, this.MainForm.Presets.document, this.MainForm.Presets.traffic, this.MainForm.Presets.weather, this.MainForm.Presets.stocks };
-                for (int i = 0; i < categories.Length; i++)
+                // The Presets tables stand in the order of the rule ids, 10 apart from 5710.
+                for (int i = 0; i < this.MainForm.Presets.Tables.Count; i++)
                 {
                     ISpeechGrammarRule oldRule = grammar.Rules.FindRule(5710 + (10 * i));
-                    if ((categories[i].Rows.Count == 0) && (oldRule != null))
+                    if ((this.MainForm.Presets.Tables[i].Rows.Count == 0) && (oldRule != null))
                     {
                         oldRule.Clear();
                     }
