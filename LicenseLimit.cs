@@ -341,7 +341,7 @@ internal abstract partial class LicenseLimit : MarshalByRefObject, IDisposable
 						// This strips the quality suffix, so "en-GB;q=0.8" is read as "en-GB".
 						int separator = language.IndexOf(';');
 						CultureInfo culture = new CultureInfo((separator == -1) ? language : language.Substring(0, separator));
-						culture = ApplyUICulture(culture);
+						ApplyUICulture(culture);
 						// This is a reference comparison; it detects whether ApplyUICulture
 						// replaced the thread culture rather than leaving it as it was.
 						if (System.Globalization.CultureInfo.CurrentUICulture != original) return System.Globalization.CultureInfo.CurrentUICulture;
