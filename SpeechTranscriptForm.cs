@@ -936,7 +936,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 
 	internal void SaveFontSetting()
 	{
-		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᓀᓊᓝᓌᓑ"), StringDecoder.DecodeText("ᒼᓊᓟᓎᓍᒯᓘᓗᓝ"), this.textFont.Name + StringDecoder.DecodeText("ᒕ") + this.textFont.Size + StringDecoder.DecodeText("ᒕ") + this.textFont.Style + StringDecoder.DecodeText("ᒕ") + this.textColor.ToArgb());
+		AppResources.WriteSetting(StringDecoder.DecodeText("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒪᓍᓘᓗᓍᓘᓅᒹᒪᒵᓅᒸᓙᓝᓒᓘᓗᓜᓅᓀᓊᓝᓌᓑ"), StringDecoder.DecodeText("ᒼᓊᓟᓎᓍᒯᓘᓗᓝ"), this.textFont.Name + StringDecoder.DecodeText("ᒕ") + this.textFont.Size.ToString(System.Globalization.CultureInfo.InvariantCulture) + StringDecoder.DecodeText("ᒕ") + this.textFont.Style + StringDecoder.DecodeText("ᒕ") + this.textColor.ToArgb());
 	}
 
 	internal void LoadUserSettings()
@@ -999,7 +999,7 @@ internal partial class SpeechTranscriptForm : System.Windows.Forms.Form
 				int index;
 				parts = setting.Split(',');
 				fontName = parts[0].Trim();
-				fontSize = float.Parse(parts[1].Trim());
+				fontSize = float.Parse(parts[1].Trim(), System.Globalization.CultureInfo.InvariantCulture);
 				style = FontStyle.Regular;
 				partStyle = FontStyle.Italic;
 				// Style names sit between the size and the final colour. For five parts, indices 2

@@ -229,6 +229,7 @@ namespace BRALERIX.Tests
 		public void TranscriptShowsSpokenTextWithItsReplacementsAndTheMuteState()
 		{
 			FormMainBRALERIX form = MainWindowHarness.Start();
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
 			try
 			{
 				SpeechTranscriptForm transcript = form.SpeechTranscriptFormInstance;
@@ -240,9 +241,21 @@ namespace BRALERIX.Tests
 				Assert.Equal(StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᒉᒵᒸᒬᒪᒵᒉᒑᒉᓖᓞᓝᓎᓍᒉᒒ"), transcript.Text);
 				form.MenuSettings.PerformClick();
 				Assert.Equal(StringDecoder.DecodeText("ᓀᓊᓝᓌᓑᒉᒵᒸᒬᒪᒵᒉᒑᒉᓖᓒᓌᓛᓘᓙᓑᓘᓗᓎᒉᒒ"), transcript.Text);
+
+				// A chosen size with a fraction comes back the same where the decimal separator is a comma.
+				System.Drawing.Font font = transcript.textFont;
+				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+				transcript.textFont = new System.Drawing.Font(font.FontFamily, 10.5f);
+				transcript.SaveFontSetting();
+				transcript.StartSession("");
+				Assert.Equal(10.5f, transcript.textFont.Size);
+				Assert.Equal(System.Drawing.FontStyle.Regular, transcript.textFont.Style);
+				transcript.textFont = font;
+				transcript.SaveFontSetting();
 			}
 			finally
 			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
 				form.Dispose();
 			}
 		}
