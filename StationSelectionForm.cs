@@ -208,18 +208,20 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 			presets.Clear();
 			presets.ReadXml(FormMainBRALERIX.DataFilePath+StringDecoder.DecodeText("ᒹᓛᓎᓜᓎᓝᓜᒗᓡᓖᓕ"));
 			bool Found;
+			System.Collections.ArrayList named = new System.Collections.ArrayList();
 			foreach(Presets.radioRow presetsrow in presets.radio)
 			{
 				Found = false;
 				foreach(AvailableStations.stationRow stationsrow in availableStations.station)
 				{
 					// A preset belongs to a station when either the call or the URL matches, and
-					// it can mark more than one row. Its name is copied into the synonyms column
-					// so the grid shows the saved friendly names.
+					// it can mark more than one row. Its name is added to the synonyms column
+					// so the grid shows all the saved friendly names of the station.
 					if((stationsrow.stationID == presetsrow.call) || (stationsrow.url == presetsrow.url))
 					{
 						stationsrow.selected = true;
-						stationsrow.synonyms = presetsrow.name;
+						stationsrow.synonyms = named.Contains(stationsrow) ? stationsrow.synonyms + ", " + presetsrow.name : presetsrow.name;
+						named.Add(stationsrow);
 						Found = true;
 					}
 				}
@@ -227,7 +229,7 @@ internal class StationSelectionForm : System.Windows.Forms.Form
 				// on the next save.
 				if(!Found)
 				{
-					availableStations.station.AddstationRow(true,StringDecoder.DecodeText("ᓞᓗᓔᓗᓘᓠᓗ"),presetsrow.call,StringDecoder.DecodeText("ᓞᓗᓔᓗᓘᓠᓗ"),presetsrow.name,presetsrow.url);
+					named.Add(availableStations.station.AddstationRow(true,StringDecoder.DecodeText("ᓞᓗᓔᓗᓘᓠᓗ"),presetsrow.call,StringDecoder.DecodeText("ᓞᓗᓔᓗᓘᓠᓗ"),presetsrow.name,presetsrow.url));
 				}
 			}
 		}

@@ -371,6 +371,17 @@ namespace BRALERIX.Tests
 				Assert.Equal("KAAA", form.Presets.radio[0].call);
 				Assert.Contains("Jazz One", panel.PodcastComboBox.Items.Cast<object>());
 				Assert.DoesNotContain("Old", panel.PodcastComboBox.Items.Cast<object>());
+
+				// A station saved with two names shows both when the list is opened again, and keeps both.
+				string names = null;
+				foreach (Action<StationSelectionForm> step in new Action<StationSelectionForm>[] { dialog => dialog.stationGrid[0, 4] = "Jazz One, Smooth", dialog => names = (string)dialog.stationGrid[0, 4] })
+				{
+					panel.PodcastComboBox.SelectedIndex = 0;
+					WhenShown<StationSelectionForm>(dialog => { step(dialog); dialog.okButton.PerformClick(); });
+					panel.OnPresetChosen(panel.PodcastComboBox, EventArgs.Empty);
+				}
+				Assert.Equal("Jazz One, Smooth", names);
+				Assert.Equal(2, form.Presets.radio.Count);
 			}
 			finally
 			{
