@@ -315,7 +315,7 @@ namespace BRALERIX
                 {
                     IdleTimer.Stop();
                     IdleTimer.Dispose();
-                    StartupProgressFormInstance.BringToFront();
+                    if (StartupProgressFormInstance != null) StartupProgressFormInstance.BringToFront();
                     return true;
                 }
                 IdleTimer.Stop();

@@ -131,6 +131,10 @@ namespace BRALERIX.Tests
 				eve.Save();
 				Assert.True(window.Until(() => ContactGrammarManager.ContactNames.ContainsKey("Eve Ng")));
 				Assert.Contains(ContactValue("Eve Ng").ToString(), window.Hear("call Eve Ng"));
+
+				// Connecting once more, with the startup window gone, keeps Outlook in use.
+				window.Form.RunRecognitionLoop();
+				Assert.True(FormMainBRALERIX.Active);
 			}
 		}
 
