@@ -1890,9 +1890,9 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
    {
 
-    // "D" maps to 11 and "E" to 10. Any other text goes through Convert.ToInt32, which throws on
-    // non-numeric input such as "*" or "#".
-    if(sdigit.CompareTo("D") == 0)
+    // "D" and "#" map to 11, "E" and "*" to 10. Any other text is a digit and goes through
+    // Convert.ToInt32.
+    if(sdigit.CompareTo("D") == 0 || sdigit.CompareTo("#") == 0)
 
     {
 
@@ -1900,7 +1900,7 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     }
 
-    else if(sdigit.CompareTo("E") == 0)
+    else if(sdigit.CompareTo("E") == 0 || sdigit.CompareTo("*") == 0)
 
     {
 

@@ -194,6 +194,11 @@ namespace BRALERIX.Tests
 				skype.currentCall.KeyTone("2");
 				skype.currentCall.KeyTone("D");
 				Assert.True(window.Form.CommandActive);
+				window.Form.CommandActive = false;
+				skype.currentCall.KeyTone("4");
+				skype.currentCall.KeyTone("2");
+				skype.currentCall.KeyTone("#");
+				Assert.True(window.Form.CommandActive);
 
 				Assert.True(skype.HangUpCall());
 				first.Finish();
