@@ -349,10 +349,9 @@ partial class BrowserPanel : System.Windows.Forms.UserControl
 							d++;
 							System.Net.WebRequest webRequest = System.Net.WebRequest.Create((string)this.CurrentUrl);
 							webRequest.Timeout = 2000;
-							System.Net.WebResponse response = webRequest.GetResponse();
-							System.IO.Stream responseStream = response.GetResponseStream();
-							System.IO.StreamReader streamReader = new System.IO.StreamReader(responseStream);
-							text = streamReader.ReadToEnd();
+							using (System.Net.WebResponse response = webRequest.GetResponse())
+							using (System.IO.StreamReader streamReader = new System.IO.StreamReader(response.GetResponseStream()))
+								text = streamReader.ReadToEnd();
 							flag = false;
 						}
 						catch (Exception ex)
@@ -537,10 +536,10 @@ partial class BrowserPanel : System.Windows.Forms.UserControl
 		string result;
 		System.Net.WebRequest webRequest = System.Net.WebRequest.Create(url);
 		webRequest.Timeout = 10000;
-		System.Net.WebResponse response = webRequest.GetResponse();
-		System.IO.Stream responseStream = response.GetResponseStream();
-		System.IO.StreamReader streamReader = new System.IO.StreamReader(responseStream);
-		string text = streamReader.ReadToEnd();
+		string text;
+		using (System.Net.WebResponse response = webRequest.GetResponse())
+		using (System.IO.StreamReader streamReader = new System.IO.StreamReader(response.GetResponseStream()))
+			text = streamReader.ReadToEnd();
 		text = Regex.Replace(text, StringDecoder.DecodeText("ᒥᓑᓎᓊᓍᒑᒗᓥᓅᓗᒒᒓᒨᓑᓎᓊᓍᒧ"), StringDecoder.DecodeText(""), RegexOptions.IgnoreCase);
 		text = Regex.Replace(text, StringDecoder.DecodeText("ᒥᒑᓓᓊᓟᓊᒒᒨᓜᓌᓛᓒᓙᓝᒑᒗᓥᓅᓗᒒᒓᒨᓜᓌᓛᓒᓙᓝᒧ"), StringDecoder.DecodeText(""), RegexOptions.IgnoreCase);
 		text = Regex.Replace(text, StringDecoder.DecodeText("ᒥᓅᒘᒑᓕᓒᓥᓍᓒᓟᓥᓝᓍᓥᓝᓌᓥᓝᓊᓋᓕᓎᒒᒉᒓᒧ"), StringDecoder.DecodeText("ᔟ"), RegexOptions.IgnoreCase);
