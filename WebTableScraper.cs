@@ -61,14 +61,16 @@ class WebTableScraper
 
     /// <summary>
     /// text is passed to the web query. text1 is searched for range pairs. If text1 has matches,
-    /// those explicit ranges are read. Otherwise, detected table regions are read. When neither
-    /// gives anything, the preset message in result is returned.
+    /// those explicit ranges are read. Otherwise, detected table regions are read. When the query
+    /// fails, or neither gives anything, the preset message in result is returned.
     /// </summary>
     internal string ExtractTables(string text, string text1)
     {
-        // Fills CellValues. Both branches below index into it.
-        this.RunWebQuery(text, false);
+        // Fills CellValues. Both branches below index into it, so nothing is read when it fails.
+        bool loaded = this.RunWebQuery(text, false);
         string result = StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᓝᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓖᓙᓒᓕᓒᓗᓐᒉᓝᓑᓎᒉᓜᓌᓛᓒᓙᓝᒗ");
+        if (!loaded)
+            return result;
         string pattern = StringDecoder.DecodeText("ᒑᓄᒪᒖᓃᓆᓤᒚᒕᒛᓦᓅᓍᓤᒚᒕᒝᓦᒒᒗᒨᒣᒗᒨᒑᓄᒪᒖᓃᓆᓤᒚᒕᒛᓦᓅᓍᓤᒚᒕᒝᓦᒒ");
         MatchCollection matchCollection = Regex.Matches(text1, pattern, RegexOptions.IgnoreCase);
         try

@@ -87,6 +87,8 @@ namespace BRALERIX.Tests
 				Assert.DoesNotContain("ddddd27", text);
 				Assert.DoesNotContain("bbbbb28", text);
 			}
+			// A page that can't be had gives the message, not tables read from no page.
+			Assert.True(new WebTableScraper().ExtractTables("http://127.0.0.1:1/", "A1:A2") == StringDecoder.DecodeText("ᒼᓘᓛᓛᓢᒕᒉᓝᓑᓎᓛᓎᒉᓠᓊᓜᒉᓊᓗᒉᓎᓛᓛᓘᓛᒉᓌᓘᓖᓙᓒᓕᓒᓗᓐᒉᓝᓑᓎᒉᓜᓌᓛᓒᓙᓝᒗ"));
 		}
 	
 		[Fact]
