@@ -772,11 +772,11 @@ internal bool setupAudio(ref SIPPhoneForm f, ref SpVoice ttsVoice, ref SpVoice w
 
     {
 
-     if(SetAudioInput(false))
+     if(SetAudioInput(true))
 
      {
 
-      if(SetAudioOutput(false))
+      if(SetAudioOutput(true))
 
       {
 
