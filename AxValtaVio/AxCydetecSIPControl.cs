@@ -792,8 +792,8 @@ namespace AxValtaVio
         }
 
         /// <summary>
-        /// Event order is line message, state EHungUp, line hung up, then on hook. Focus is always
-        /// cleared.
+        /// Event order is line message, state EHungUp, line hung up, then on hook. Focus is cleared
+        /// unless another line's call is in focus.
         /// </summary>
         public void OnCallHangup(int lineID)
         {
@@ -831,13 +831,16 @@ namespace AxValtaVio
                 OnNotifyOnHook(this, null);
             }
 
-            mLineWithFocus = -1;
-
             // The conference flag is captured before StopAudio, because StopAudio resets
             // mAudioState to Stopped.
             bool wasInConference = (mAudioState == InConference);
 
-            StopAudio();
+            // A line hanging up in the background leaves the call in focus and its audio alone.
+            if (mAudioState != InCall || mLineWithFocus == lineID)
+            {
+                mLineWithFocus = -1;
+                StopAudio();
+            }
 
             if (wasInConference)
             {

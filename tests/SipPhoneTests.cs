@@ -162,6 +162,10 @@ namespace BRALERIX.Tests
 				phone.Control.RequestLineSelect(1);
 				Assert.Equal(SipStack.Line.Established, phone.Stack.State(1));
 				Assert.Equal(SipStack.Line.Held, phone.Stack.State(3));
+
+				// The held line hanging up leaves the call in focus.
+				phone.Stack.RemoteHangUp(3);
+				Assert.Equal("focus 1", phone.Events[phone.Events.Length - 1]);
 			}
 		}
 
