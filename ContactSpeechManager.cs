@@ -441,10 +441,7 @@ internal partial class ContactSpeechManager
             object[] saColumns = (object[])oRow;
             for (int k = 0; k < 5; ++k)
             {
-                if (saColumns[k] != null)
-                {
-                    saMAPITableColumns[k] = saColumns[k].ToString().Trim();
-                }
+                saMAPITableColumns[k] = saColumns[k] != null ? saColumns[k].ToString().Trim() : null;
                 // A column equal to the placeholder text is treated as empty, the same as a
                 // missing column.
                 if (saMAPITableColumns[k] == null || saMAPITableColumns[k] == StringDecoder.DecodeText("ᒖᒛᒚᒝᒠᒛᒛᒚᒛᒜᒜ")) { saMAPITableColumns[k] = ""; }
